@@ -1,0 +1,34 @@
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.IDataAccess;
+using EvleVo.KMS.Clients.Configuration;
+using System.Transactions;
+using System.Xml.Serialization;
+using System.IO;
+
+
+namespace EvleVo.KMS.Clients.Business
+{
+    /// <summary>
+    /// 描述：订阅合集操作
+    /// </summary>
+    public class RssSourceInstallBLL : RssSourceInstall
+    {
+        /// <summary>
+        /// Resolved once, when the type is first used, for the user current at that moment. Every
+        /// later call writes through this same data-access instance.
+        /// </summary>
+        private static IRSSSourceDAL dal = PhysicalData<RSSSource>.GetInstance(UserContext.Current.UserId) as IRSSSourceDAL;
+
+        public RssSourceInstallBLL() { }
+
+
+        //插入订阅合集
+        public void InsertSource(RssSourceInstallBLL source)
+        {
+            dal.CreateSoucesInstall(source);
+            // Runs only after the create call returns, so a failing insert is never queued for
+            // synchronisation.
+            Synchronization.Synchronize(ItemType.RssSourceInstall, source.ID, OperationType.Create);
+        }
+    }
+}

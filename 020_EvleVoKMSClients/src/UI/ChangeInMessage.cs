@@ -1,0 +1,7 @@
+namespace EvleVo.KMS.Clients.UI
+{
+    /// <summary>
+    /// Reports the new message count.
+    /// </summary>
+    public delegate void ChangeInMessage(int mesCount);
+}

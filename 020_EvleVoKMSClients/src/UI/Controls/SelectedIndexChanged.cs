@@ -1,0 +1,7 @@
+namespace EvleVo.KMS.Clients.UI.Controls
+{
+    /// <summary>
+    /// Signals a change of selection.
+    /// </summary>
+    public delegate void SelectedIndexChanged();
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Xml.Serialization;
+using System.IO;
+
+namespace EvleVo.KMS.Clients.OfficeAddin
+{
+    /// <summary>
+    /// Generic XML serializer helper, one static instance per closed type T. The serializer is
+    /// built once in the static constructor and reused by every call.
+    /// </summary>
+    public static class Formatter<T>
+    {
+        static XmlSerializer _formatter;
+        static MemoryStream _ms;
+        static Formatter()
+        {
+            _formatter = new XmlSerializer(typeof(T));
+        }
+        public static byte[] Serializer(T obj)
+        {
+            // A fresh stream per call replaces the shared static field, so concurrent callers can
+            // overwrite each other's _ms reference.
+            _ms = new MemoryStream();
+            _ms.Seek(0, SeekOrigin.Begin);
+            _formatter.Serialize(_ms, obj);
+            _ms.Seek(0, SeekOrigin.Begin);
+            return _ms.ToArray();
+        }
+        public static T Deserializer(byte[] buffers)
+        {
+            _ms = new MemoryStream(buffers);
+            _ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(_ms);
+        }
+        public static T Deserializer(string content)
+        {
+            _ms = new MemoryStream(Convert.FromBase64String(content));
+            _ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(_ms);
+        }
+        public static string GetString(T obj)
+        {
+            // Base64 with line breaks inserts a CRLF every 76 characters; Convert.FromBase64String
+            // in Deserializer(string) ignores that whitespace, so the two round-trip.
+            return Convert.ToBase64String(Formatter<T>.Serializer(obj), System.Base64FormattingOptions.InsertLineBreaks);
+        }
+    }  
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Xml.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Model.Mapping;
+using Ixririo.EvleVo.Model.Layouts;
+using System.Data;
+
+namespace EvleVo.KMS.Clients.Model
+{
+    /// <summary>
+    /// 字段和样式对应关系类
+    /// </summary>
+    [Serializable]
+    [Table("RelationShip-Field^Style")]
+    public class FieldXStyle
+    {
+        /// <summary>
+        /// 字段ID
+        /// </summary>
+        [Column("FieldId", DbType.String, true)]
+        public Guid FieldId { get; set; }
+
+        /// <summary>
+        /// 样式ID
+        /// </summary>
+        [Column("StyleId", DbType.String, true)]
+        public Guid StyleId { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Ixririo.EvleVo.Model.Mapping
+{
+    using System;
+
+    /// <summary>
+    /// 数据表存储
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+    public sealed class TableAttribute : DataAttribute
+    {
+        /// <summary>
+        /// 构造器
+        /// </summary>
+        /// <param name="storageName"></param>
+        public TableAttribute(string storageName)
+            : base(storageName)
+        {
+
+        }
+    }   
+}
