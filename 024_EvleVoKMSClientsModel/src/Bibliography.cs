@@ -9,7 +9,6 @@ using System.Data;
 
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.Mapping;
-using Ixririo.EvleVo.Model.Layouts;
 namespace EvleVo.KMS.Clients.Model
 {
     /// <summary>

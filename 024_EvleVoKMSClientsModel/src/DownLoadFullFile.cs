@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.Mapping;
-using Ixririo.EvleVo.Model.Layouts;
 using System.Data;
 
 namespace EvleVo.KMS.Clients.Model

@@ -201,6 +201,27 @@ namespace Ixririo.EvleVo.Model
         /// </summary>
         [XmlEnum("eBulletin")]
         EBulletin = 0x00000F,
+        None = 0x000010,
+        Default = 0x000011,
+        GBT_7714_2005 = 0x000012,
+        PatentGuobie = 0x000013,
+        Academic = 0x000014,
+        JournalJM = 0x000015,
+        JournalJMCN = 0x000016,
+        JournalJMKJ = 0x000017,
+        ConferencePaper = 0x000018,
+        BoardOfStandards = 0x000019,
+        BookSection = 0x00001A,
+        China = 0x00001B,
+        Law = 0x00001C,
+        IEEE = 0x00001D,
+        InPress = 0x00001E,
+        Course = 0x00001F,
+        WebPage = 0x000020,
+        Dictionary = 0x000021,
+        Standards = 0x000022,
+        Chapter = 0x000023,
+        Other = 0x000024,
     }
 
     /// <summary>
@@ -281,7 +302,9 @@ namespace Ixririo.EvleVo.Model
         /// <summary>
         /// CheckBox
         /// </summary>
-        CheckBox = 3
+        CheckBox = 3,
+        Text = 4,
+        None = 5
     }
 
     /// <summary>
@@ -679,6 +702,13 @@ namespace Ixririo.EvleVo.Model
         /// 自定义
         /// </summary>
         Custom = 3,
+        Main = 4,
+        Reference = 5,
+        Attachment = 6,
+        Start = 7,
+        Right = 8,
+        Default = 9,
+        End = 10,
     }
 
     /// <summary>

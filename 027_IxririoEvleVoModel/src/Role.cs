@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using Ixririo.EvleVo.Model.Mapping;
-using Ixririo.EvleVo.Resouces;
 
 namespace Ixririo.EvleVo.Model
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
-using Ixririo.EvleVo.Resouces;
 
 namespace Ixririo.EvleVo.Model
 {

@@ -1,4 +1,6 @@
 using System;
+using BibliographyReadyState = EvleVo.KMS.Clients.Model.BibliographyReadyState;
+using BibliographyStatusFlag = EvleVo.KMS.Clients.Model.BibliographyStatusFlag;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;

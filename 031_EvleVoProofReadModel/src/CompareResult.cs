@@ -1,3 +1,4 @@
+using EvleVo.Proofread.Server.Common.Model;
 namespace EvleVo.ProofRead.Model
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Xml.Serialization;
+using Ixririo.EvleVo.Model;
 
 namespace EvleVo.ProofRead.Model
 {

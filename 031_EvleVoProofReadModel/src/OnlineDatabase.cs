@@ -1,4 +1,5 @@
 using System;
+using EvleVo.KMS.Clients.Model;
 using System.Text;
 using System.Xml.Serialization;
 using Ixririo.EvleVo.Model.Mapping;

@@ -1,4 +1,6 @@
 using System;
+using ProofReadState = EvleVo.KMS.Clients.Model.ProofReadState;
+using Ixririo.EvleVo.Model;
 using System.Drawing;
 
 namespace EvleVo.ProofRead.Model

@@ -1,4 +1,5 @@
 using System;
+using EvleVo.KMS.Clients.Model;
 
 namespace EvleVo.ProofRead.Model
 {

@@ -1,4 +1,5 @@
 using EvleVo.ProofRead.Model;
+using Ixririo.EvleVo.Model;
 using System.Xml.Serialization;
 
 namespace EvleVo.ProofRead.Model

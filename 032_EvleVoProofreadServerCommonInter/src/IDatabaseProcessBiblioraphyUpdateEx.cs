@@ -1,4 +1,6 @@
 using Ixririo.EvleVo.Model;
+using SearchResults = EvleVo.Proofread.Server.Common.Model.SearchResults;
+using SearchResult = EvleVo.Proofread.Server.Common.Model.SearchResult;
 using EvleVo.Proofread.Server.Common.Model;
 using EvleVo.ProofRead.Model;
 

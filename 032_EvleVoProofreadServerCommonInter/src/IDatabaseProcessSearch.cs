@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SearchResult = EvleVo.Proofread.Server.Common.Model.SearchResult;
 using Ixririo.EvleVo.Model;
 using EvleVo.Proofread.Server.Common.Model;
 using EvleVo.ProofRead.Model;

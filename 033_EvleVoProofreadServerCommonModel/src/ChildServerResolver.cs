@@ -1,5 +1,4 @@
 using System;
-using EvleVo.Data.Attributes;
 namespace EvleVo.Proofread.Server.Common.Model
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using EvleVo.Data.Attributes;
 
 namespace EvleVo.Proofread.Server.Common.Model
 {

@@ -9,7 +9,7 @@ namespace Ixririo.EvleVo.Model.Mapping {
         protected DataAttribute(string storageName) {
             this.StorageName = storageName;//table name or column name
         }
-        public string StorageName { get; private set; }
+        public string StorageName { get; protected set; }
     }
     /// <summary>
     /// A property may carry only one Column attribute, and subclasses inherit it.
@@ -23,6 +23,10 @@ namespace Ixririo.EvleVo.Model.Mapping {
         /// Type stays at its default DbType value, and PrimaryKey stays false.
         /// </summary>
         public ColumnAttribute(string storageName) : base(storageName) { }
+        public ColumnAttribute() : base(null) { }
+        public string Name { get { return StorageName; } set { StorageName = value; } }
+        public DbType DbType { get { return Type; } set { Type = value; } }
+        public bool IsPrimaryKey { get { return PrimaryKey; } set { PrimaryKey = value; } }
         public ColumnAttribute(string storageName, DbType type) : base(storageName) {
             this.Type = type;
         }

@@ -17,5 +17,9 @@ namespace Ixririo.EvleVo.Model.Mapping
         {
 
         }
+
+        public TableAttribute() : base(null) { }
+
+        public string Name { get { return StorageName; } set { StorageName = value; } }
     }   
 }

@@ -1,5 +1,4 @@
 using System;
-using Ixririo.EvleVo.Model.Reflection;
 
 namespace Ixririo.EvleVo.Model.RefStyle
 {
