@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using EvleVo.KMS.Clients.Common;
 using Ixririo.EvleVo.Model.RefStyle;
 
 namespace EvleVo.KMS.Clients.Controls

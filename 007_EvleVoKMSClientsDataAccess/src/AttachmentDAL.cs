@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.DataAccess.Configuration;

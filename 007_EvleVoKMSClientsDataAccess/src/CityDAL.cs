@@ -5,7 +5,6 @@ using System.Data.Common;
 using Ixririo.EvleVo.Model;
 
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Model;

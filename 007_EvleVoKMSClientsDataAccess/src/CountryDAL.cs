@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Common;
 using System.Data.Common;
 using System.Data;
 using EvleVo.KMS.Clients.DataAccess.Databases;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using EvleVo.KMS.Clients.Model;
 using System.Data;
 using System.Data.Common;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Resources;

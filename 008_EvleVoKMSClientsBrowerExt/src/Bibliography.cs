@@ -4,7 +4,6 @@ using System.Runtime.Remoting;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.BrowerExt
 {
@@ -68,18 +67,18 @@ namespace EvleVo.KMS.Clients.BrowerExt
                     MessageBox.Show("抱歉，客户端无法完成对此网页的解析，可能在线数据库尚未配置与此网页相关的解析规则。", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
-            catch (EvleVo.KMS.Clients.Common.DisruptionException)
+            catch (EvleVo.KMS.Clients.DisruptionException)
             {
             }
-            catch (EvleVo.KMS.Clients.Common.MainProgramNotFoundException)
+            catch (EvleVo.KMS.Clients.MainProgramNotFoundException)
             {
                 MessageBox.Show(@"无法找到EvleVo客户端程序的位置，请先尝试重新安装EvleVo客户端软件，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch (EvleVo.KMS.Clients.Common.MainProgramFailsToStartException)
+            catch (EvleVo.KMS.Clients.MainProgramFailsToStartException)
             {
                 MessageBox.Show(@"EvleVo客户端启动失败，请先尝试重新安装EvleVo客户端软件，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch (EvleVo.KMS.Clients.Common.ServiceFailsToStartException)
+            catch (EvleVo.KMS.Clients.ServiceFailsToStartException)
             {
                 MessageBox.Show(@"无法连接到EvleVo客户端，请确认您启动并且已经登录到EvleVo客户端，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -119,18 +118,18 @@ namespace EvleVo.KMS.Clients.BrowerExt
                 // No result is checked here, unlike CreateBibliography.
                 proxy.GetSourceFileBySaveType(savePageInfoText);
             }
-            catch (EvleVo.KMS.Clients.Common.DisruptionException)
+            catch (EvleVo.KMS.Clients.DisruptionException)
             {
             }
-            catch (EvleVo.KMS.Clients.Common.MainProgramNotFoundException)
+            catch (EvleVo.KMS.Clients.MainProgramNotFoundException)
             {
                 MessageBox.Show(@"无法找到EvleVo客户端程序的位置，请先尝试重新安装EvleVo客户端软件，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch (EvleVo.KMS.Clients.Common.MainProgramFailsToStartException)
+            catch (EvleVo.KMS.Clients.MainProgramFailsToStartException)
             {
                 MessageBox.Show(@"EvleVo客户端启动失败，请先尝试重新安装EvleVo客户端软件，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            catch (EvleVo.KMS.Clients.Common.ServiceFailsToStartException)
+            catch (EvleVo.KMS.Clients.ServiceFailsToStartException)
             {
                 MessageBox.Show(@"无法连接到EvleVo客户端，请确认您启动并且已经登录到EvleVo客户端，如果问题依旧，请联系我们的技术支持人员寻求帮助。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.BrowerExt
 {

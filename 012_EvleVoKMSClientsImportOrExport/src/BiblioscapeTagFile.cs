@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 using Ixririo.EvleVo.Model;
 
 using EvleVo.KMS.Clients.Business;

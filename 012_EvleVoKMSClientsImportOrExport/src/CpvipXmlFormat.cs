@@ -5,7 +5,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Ixririo.EvleVo.Model;
 using BibliographyClient = EvleVo.KMS.Clients.Model.Bibliography;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using EvleVo.KMS.Clients.Configuration;

@@ -1,7 +1,6 @@
 #region Using Directives
 using System;
 using System.Text;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.Model;
 #endregion

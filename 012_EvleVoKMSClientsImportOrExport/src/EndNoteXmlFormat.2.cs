@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using System.Xml.Schema;
 using EvleVo.KMS.Clients.Model;

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Text;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Resources;
 using System.Text;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;

@@ -5,7 +5,6 @@ using Ixririo.EvleVo.Model;
 using System.Windows.Forms;
 using Ixririo.EvleVo.Resources;
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using System.Xml.Serialization;
 

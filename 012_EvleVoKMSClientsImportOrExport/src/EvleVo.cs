@@ -6,7 +6,6 @@ using System.Text;
 using System.Timers;
 using System.Windows.Forms;
 using System.Xml;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;

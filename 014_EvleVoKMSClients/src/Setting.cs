@@ -335,13 +335,13 @@ namespace EvleVo.KMS.Clients
                 string data1 = ConfigurationTools.ReadUserSetting(UserContext.Current.UserId, "LastInsertBibliographyType");
                 try
                 {
-                    // An unset or unknown name makes the parse throw, and FileReference is
+                    // An unset or unknown name makes the parse throw, and General is
                     // returned instead.
                     return Ixririo.EvleVo.Model.Enum<BibliographyType>.Parse(data1);
                 }
                 catch
                 {
-                    return BibliographyType.FileReference;
+                    return BibliographyType.General;
                 }
             }
             set

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using EvleVo.KMS.Clients.Common;
 using System.Diagnostics;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Configuration;

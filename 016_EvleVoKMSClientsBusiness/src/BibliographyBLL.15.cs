@@ -13,7 +13,6 @@ using System.Data;
 using System.Xml.Serialization;
 using System.Net;
 using EvleVo.KMS.Clients.IDataAccess;
-using EvleVo.KMS.Clients.Common;
 using System.ServiceModel;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvleVo.KMS.Clients.Model;
 using System.IO.IsolatedStorage;
-using EvleVo.KMS.Clients.Common;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
 using System.Web;

@@ -6,7 +6,6 @@ using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Data;
 using System.Transactions;
 using EvleVo.KMS.Clients;
-using EvleVo.KMS.Clients.Common;
 using NFSecurity;
 using Ixririo.EvleVo.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;

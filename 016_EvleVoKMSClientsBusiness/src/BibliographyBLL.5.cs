@@ -5,7 +5,6 @@ using System.IO;
 using System.Data;
 using System.Data.SQLite;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Common;
 using Ixririo.EvleVo.Analyzer;
 using Ixririo.EvleVo.Tool;
 using EvleVo.KMS.Clients.Model;

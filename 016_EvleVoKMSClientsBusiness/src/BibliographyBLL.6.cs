@@ -8,7 +8,6 @@ using Ixririo.EvleVo.Analyzer;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
 
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.SearchOfficialData;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.Common;
 
 using Ixririo.EvleVo.Model;
 

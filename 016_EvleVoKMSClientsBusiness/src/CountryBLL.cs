@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using System.Transactions;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.Business
 {

@@ -6,7 +6,6 @@ using Ixririo.EvleVo.Model;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.Common;
 
 
 namespace EvleVo.KMS.Clients.Business

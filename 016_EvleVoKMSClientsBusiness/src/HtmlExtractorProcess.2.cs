@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using EvleVo.KMS.Clients;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.SearchOfficialData;
 using Ixririo.EvleVo.Model;

@@ -1,6 +1,5 @@
 using System;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.Business
 {

@@ -3,7 +3,6 @@ using System.IO;
 using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients;
-using EvleVo.KMS.Clients.Common;
 using System.Xml.Serialization;
 using System.Xml;
 

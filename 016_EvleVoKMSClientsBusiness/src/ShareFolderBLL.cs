@@ -5,7 +5,6 @@ using System.Text;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.SearchOfficialData;
-using EvleVo.KMS.Clients.Common;
 using System.Transactions;
 using Ixririo.EvleVo.Model;
 using EvleVo.Proofread.Server.Common.Model;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Model;
-using Resources;
 
 namespace EvleVo.KMS.Clients
 {

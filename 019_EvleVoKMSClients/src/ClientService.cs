@@ -25,7 +25,7 @@ namespace EvleVo.KMS.Clients
 
         private int CheckFieled = 0;
 
-        private NotifyIcon Notify = new NotifyIcon() { Icon = Resources.EvleVo };
+        private NotifyIcon Notify = new NotifyIcon() { Icon = Resources.Resources.EvleVo };
 
         private ClientService()
         {

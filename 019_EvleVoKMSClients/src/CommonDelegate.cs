@@ -5,6 +5,8 @@ using Ixririo.EvleVo.Model;
 using System.Runtime.CompilerServices;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients
 {

@@ -5,6 +5,7 @@ using System.Text;
 using EvleVo.KMS.Clients.Model;
 using System.Security.Principal;
 using System.IO;
+using File = System.IO.File;
 using Ixririo.EvleVo.Tool;
 using Ixririo.EvleVo.Model;
 

@@ -1,6 +1,7 @@
 using System;
 using Sync = System.Threading;
 using System.IO;
+using File = System.IO.File;
 using System.Xml.Serialization;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients;
@@ -129,11 +130,8 @@ namespace EvleVo.KMS.Clients
             info.FrameworkVersion = Environment.Version.ToString();
             info.UserDomainInfo = Environment.UserName;
             info.UserDomainName = Environment.UserDomainName;
-            if (Configuration.Application != null)
-            {
-                info.EvleVoVersion = Configuration.Application.Version;
-            }
-            if (Configuration.UserContext != null && Configuration.UserContext.Current != null)
+            info.EvleVoVersion = Configuration.Application.Version;
+            if (Configuration.UserContext.Current != null)
             {
                 info.UserId = Configuration.UserContext.Current.UserId;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using File = System.IO.File;
 
 using Ixririo.EvleVo.Model;
 
@@ -133,10 +134,7 @@ namespace EvleVo.KMS.Clients
             exceptionLog.UrlMainProfixID   = Guid.NewGuid();
             exceptionLog.BrowserType = "";
             exceptionLog.url = "http://www.error.com/IePulgProcess.aspx";
-            if (Configuration.Application != null)
-            {
-                exceptionLog.EvleVoVersion = Configuration.Application.Version;
-            }
+            exceptionLog.EvleVoVersion = Configuration.Application.Version;
             return exceptionLog;
         }
 
@@ -153,10 +151,7 @@ namespace EvleVo.KMS.Clients
 
             exceptionLog.BrowserType = browserInfo;
             exceptionLog.url = url;
-            if (Configuration.Application != null)
-            {
-                exceptionLog.EvleVoVersion = Configuration.Application.Version;
-            }
+            exceptionLog.EvleVoVersion = Configuration.Application.Version;
             return exceptionLog;
         }
 

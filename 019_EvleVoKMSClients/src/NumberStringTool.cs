@@ -14,7 +14,7 @@ namespace EvleVo.KMS.Clients
     public class NumberStringTool
     {
         /// <summary>
-        /// Scales a value by a fixed factor for its unit: 1.5 Cm or 1.5 Character gives 150, 2 Line
+        /// Scales a value by a fixed factor for its unit: 1.5 Millimeter or 1.5 Character gives 150, 2 Line
         /// gives 40, 2 Pt gives 114. Any other unit is returned unchanged.
         /// </summary>
         public static float ConvertUnit(ParagraphUnit paraUnit, float i_number)
@@ -22,7 +22,7 @@ namespace EvleVo.KMS.Clients
             float converValue = 0;
             switch (paraUnit)
             {
-                case ParagraphUnit.Cm:
+                case ParagraphUnit.Millimeter:
                     converValue = i_number * 100;
                     break;
                 case ParagraphUnit.Character:
@@ -31,7 +31,7 @@ namespace EvleVo.KMS.Clients
                 case ParagraphUnit.Line:
                     converValue = i_number * 20;
                     break;
-                case ParagraphUnit.Pt:
+                case ParagraphUnit.Points:
                     converValue = i_number * 57f;
                     break;
                 default:
@@ -216,12 +216,12 @@ namespace EvleVo.KMS.Clients
                         result = MappingLetter(number, 0);
                         break;
                     }
-                case NumberFormat.UpperLetter:
+                case NumberFormat.LargeLetter:
                     {
                         result = MappingLetter(number, 1);
                         break;
                     }
-                case NumberFormat.UpperRoman:
+                case NumberFormat.CapitalRome:
                     {
                         string[] c1 = new string[] { "", "I", "II", "III", "IV", "V", "VI", "VII", "VIII", "IX" };
                         string[] c2 = new string[] { "", "X", "XX", "XXX", "XL", "L", "LX", "LXX", "LXXX", "XC" };
@@ -230,7 +230,7 @@ namespace EvleVo.KMS.Clients
                         result = MappingLuoMa(number, c1, c2, c3, c4);
                         break;
                     }
-                case NumberFormat.LowerRoman:
+                case NumberFormat.LowerRome:
                     {
                         string[] c1 = new string[] { "", "i", "ii", "iii", "iv", "v", "vi", "vii", "viii", "ix" };
                         string[] c2 = new string[] { "", "x", "xx", "xxx", "xl", "l", "lx", "lxx", "lxxx", "xc" };
@@ -240,7 +240,7 @@ namespace EvleVo.KMS.Clients
                         break;
                     }
 
-                case NumberFormat.CircleChar:
+                case NumberFormat.RoundNum:
                     {
                         // Index 0 is an empty string, so 0 yields "" and the circled symbols line
                         // up with 1 to 20.

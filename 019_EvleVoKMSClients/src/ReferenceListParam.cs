@@ -1,11 +1,12 @@
 using System;
 using System.Linq;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.Model.Refresh;
 using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.OfficeAddin;
 using System.Net;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients
 {

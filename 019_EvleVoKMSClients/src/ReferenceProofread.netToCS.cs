@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 
 namespace EvleVo.KMS.Clients

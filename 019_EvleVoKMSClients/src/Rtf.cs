@@ -100,9 +100,9 @@ namespace EvleVo.KMS.Clients
                 {
                     switch (rt.Paragraph.Alignment)
                     {
-                        case Alignment.LeftAlignment: sb.Append(@"\ql"); break;
-                        case Alignment.CenterAlignment: sb.Append(@"\qc"); break;
-                        case Alignment.RightAlignment: sb.Append(@"\qr"); break;
+                        case Alignment.Left: sb.Append(@"\ql"); break;
+                        case Alignment.Center: sb.Append(@"\qc"); break;
+                        case Alignment.Right: sb.Append(@"\qr"); break;
                     }
 
                     if (rt.Paragraph.ParagraphBefore > 0) sb.AppendFormat(@"\lisb{0}", NumberStringTool.ConvertUnit(rt.Paragraph.ParagraphBeforeUnit, rt.Paragraph.ParagraphBefore));
@@ -144,9 +144,9 @@ namespace EvleVo.KMS.Clients
                 {
                     switch (rt.Paragraph.Alignment)
                     {
-                        case Alignment.LeftAlignment: sb.Append(@"\ql"); break;
-                        case Alignment.CenterAlignment: sb.Append(@"\qc"); break;
-                        case Alignment.RightAlignment: sb.Append(@"\qr"); break;
+                        case Alignment.Left: sb.Append(@"\ql"); break;
+                        case Alignment.Center: sb.Append(@"\qc"); break;
+                        case Alignment.Right: sb.Append(@"\qr"); break;
                     }
 
                     if (rt.Paragraph.ParagraphBefore > 0) sb.AppendFormat(@"\lisb{0}", NumberStringTool.ConvertUnit(rt.Paragraph.ParagraphBeforeUnit, rt.Paragraph.ParagraphBefore));

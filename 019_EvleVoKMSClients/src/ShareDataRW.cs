@@ -50,7 +50,15 @@ namespace EvleVo.KMS.Clients
             // Backed by the paging file (handle -1) with protection 4 (read/write), 1024 bytes.
             // Opening an existing mapping of the same name returns it, so every process in the
             // session shares one block.
-            Handle = CreateFileMappingA(new IntPtr(-1), IntPtr.Zero, 4, 0, 1024, ShareDataMapName);
+            try
+            {
+                Handle = CreateFileMappingA(new IntPtr(-1), IntPtr.Zero, 4, 0, 1024, ShareDataMapName);
+            }
+            catch (TypeLoadException)
+            {
+                // No kernel32 (Mono off Windows): the block is a file that the user's processes map.
+                Handle = ShareDataMemoryPoint = MapSharedFile();
+            }
 
             // On failure the view stays zero and every property access below would marshal from a
             // null pointer.
@@ -61,7 +69,10 @@ namespace EvleVo.KMS.Clients
 
             // The struct needs only 16 bytes (four ints); mapping 1024 leaves spare room in the
             // block.
-            ShareDataMemoryPoint = MapViewOfFile(Handle, SECTION_ALL_ACCESS, 0, 0, 1024);
+            if (ShareDataMemoryPoint == IntPtr.Zero)
+            {
+                ShareDataMemoryPoint = MapViewOfFile(Handle, SECTION_ALL_ACCESS, 0, 0, 1024);
+            }
 
             ShareDataType = typeof(ShareData);
 
@@ -84,6 +95,15 @@ namespace EvleVo.KMS.Clients
             {
                 WpsAddinServicesPort = 4311;
             }
+        }
+
+        private static unsafe IntPtr MapSharedFile()
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "EvleVoShare_Memory");
+            var view = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateFromFile(path, System.IO.FileMode.OpenOrCreate, null, 1024).CreateViewAccessor(0, 1024);
+            byte* pointer = null;
+            view.SafeMemoryMappedViewHandle.AcquirePointer(ref pointer);
+            return new IntPtr(pointer);
         }
 
         /// <summary>

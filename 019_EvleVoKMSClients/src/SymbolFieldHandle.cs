@@ -11,6 +11,8 @@ using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using EvleVo.Proofread.Server.Common.Interface;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients
 {

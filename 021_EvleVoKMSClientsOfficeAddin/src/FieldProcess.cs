@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Reflection;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

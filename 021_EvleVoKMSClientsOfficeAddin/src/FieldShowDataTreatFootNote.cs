@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients;
 
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Common.Helper;
 using Ixririo.EvleVo.Model;

@@ -1,6 +1,5 @@
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net.Json;
 using Microsoft.Office.Interop.Word;
 using System.Collections.Generic;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using _Ixririo_ = Ixririo.EvleVo.Model;
 

@@ -11,7 +11,6 @@ using EvleVo.KMS.Clients.UI;
 using EvleVo.KMS.Clients.OfficeAddin.UI;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Tray;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Model;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 
 
 using Word = Microsoft.Office.Interop.Word;

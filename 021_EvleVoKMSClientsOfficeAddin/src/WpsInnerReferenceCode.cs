@@ -3,7 +3,6 @@ using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using Ixririo.EvleVo.Model;
 using System.Linq;
-using EvleVo.KMS.Clients.Common;
 using System;
 
 namespace EvleVo.KMS.Clients.OfficeAddin

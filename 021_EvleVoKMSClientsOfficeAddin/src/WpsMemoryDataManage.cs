@@ -4,7 +4,6 @@ using System.Linq;
 using EvleVo.KMS.Clients.Model;
 using Word=NetOffice.WordApi;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

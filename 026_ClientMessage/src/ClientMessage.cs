@@ -8,8 +8,9 @@ using Ixririo.EvleVo.Tool;
 using System.Net;
 using System.Net.Sockets;
 
-namespace ClientMessage
+namespace EvleVo.KMS.Clients.ClientMessage
 {
+    using StringTool = Ixririo.EvleVo.Tool.StringTool;
     public class ClientMessage
     {
         /// <summary>

@@ -2480,7 +2480,12 @@ namespace Ixririo.EvleVo.Model.Synchronization
         /// 131, the last member; new operations appended after it take 132 onward without
         /// disturbing existing numbers.
         /// </summary>
-        GetMemberByGroupIDAndUserID
+        GetMemberByGroupIDAndUserID,
+
+        /// <summary>
+        /// 132, IE插件异常
+        /// </summary>
+        IEPulgCatchExcpeion
     }
 
     /// <summary>

@@ -228,6 +228,37 @@ namespace Ixririo.EvleVo.Model {
 
         public DateTime LastTryDate { get; set; }
 
+        /// <summary>
+        /// 登录帐号
+        /// </summary>
+        public string Account { get; set; }
+
+        /// <summary>
+        /// 离线授权次数
+        /// </summary>
+        public int LicenseNumber { get; set; }
+
+        /// <summary>
+        /// 付费到期提醒剩余天数，0表示未设置
+        /// </summary>
+        public int PayRemindDay { get; set; }
+
+        /// <summary>
+        /// 不登录服务器时使用的离线用户
+        /// </summary>
+        public static User OfflineUser
+        {
+            get { return new User { UserId = Guid.Empty, Username = "OfflineUser", Account = "OfflineUser", Roles = new string[] { "Offline Users" } }; }
+        }
+
+        /// <summary>
+        /// 是否属于某个角色
+        /// </summary>
+        public bool IsInRole(string role)
+        {
+            return Roles != null && Array.IndexOf(Roles, role) >= 0;
+        }
+
         public User() { }
         /// <summary>
         /// A shallow copy: reference values such as Roles end up shared with the source. Any

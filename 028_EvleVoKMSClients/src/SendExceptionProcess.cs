@@ -24,8 +24,8 @@ namespace EvleVo.KMS.Clients
 
         public string SendClickException(ExceptionInfo exceptionInfo)
         {
-            NFClientRequest request = NFHTTPClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
-                OperationType.SubmitExceptionLog);
+            NFClientRequest request = NFHTTPClientRequest.CreateReqeust(ProtocolVersion.V1,
+                OperationType.SendClickException);
             
             using (MemoryStream mStream = new MemoryStream())
             {
@@ -35,7 +35,7 @@ namespace EvleVo.KMS.Clients
                 request.Parameters.Add(new NFParameter("exceptionInfo", mStream.ToArray(), true));
             }
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Sucess)
+            if (response.Status == ServerStatus.Success)
             {
                 // On success, the server's "result" string is returned. It throws if that
                 // parameter is missing. Any other status returns an empty string.
@@ -62,7 +62,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public string SendIEPulgExceptions(FilterExceptionLog exceptionInfo)
         {
-            NFClientRequest request = NFHTTPClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
+            NFClientRequest request = NFHTTPClientRequest.CreateReqeust(ProtocolVersion.V1,
                 OperationType.IEPulgCatchExcpeion);
 
             using (MemoryStream mStream = new MemoryStream())
@@ -73,7 +73,7 @@ namespace EvleVo.KMS.Clients
                 request.Parameters.Add(new NFParameter("exceptionInfo", mStream.ToArray(), true));
             }
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Sucess)
+            if (response.Status == ServerStatus.Success)
             {
                 return response.Parameters["result"].ParameterValueString;
             }

@@ -3,7 +3,6 @@ using Ixririo.EvleVo.Common;
 using Word = Microsoft.Office.Interop.Word;
 using EvleVo.KMS.Clients.Bibilography;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

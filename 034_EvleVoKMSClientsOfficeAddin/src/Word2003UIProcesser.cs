@@ -6,7 +6,6 @@ using Ixririo.EvleVo.Common.EventArgs.UIEvent;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.WordAddin.Properties;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.KMS.Clients.Common;
 using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;
 

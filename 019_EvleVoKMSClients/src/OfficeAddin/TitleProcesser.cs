@@ -435,7 +435,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         private static void GetFamiliarWords()
         {
-            string _txt = Resources.FamiliarWords;
+            string _txt = Resources.Resources.FamiliarWords;
             // The resource holds one word per CRLF line. The line index is stored only as a
             // placeholder value, and duplicates keep their first index.
             _txt = _txt.Replace("\r\n", "*");

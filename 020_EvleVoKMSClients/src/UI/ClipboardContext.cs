@@ -8,7 +8,6 @@ using EvleVo.KMS.Clients.UILibs;
 using Ixririo.EvleVo.Tool;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.Techsoft.UIMini;
-using EvleVo.KMS.Clients.Common;
 namespace EvleVo.KMS.Clients.UI
 {
     /// <summary>

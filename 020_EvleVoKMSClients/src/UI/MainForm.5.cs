@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Business;
 using System.IO;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.Model;
 

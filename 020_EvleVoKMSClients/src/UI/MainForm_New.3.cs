@@ -19,7 +19,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Net.Sockets;
-using EvleVo.KMS.Clients.Common;
 using Microsoft.Win32;
 using EvleVo.KMS.Clients.UI.Composing;
 using EvleVo.KMS.Clients.UI.OfimateWindow.OfimateManager;

@@ -8,7 +8,6 @@ using EvleVo.DC;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.UI.Controls;
 using EvleVo.KMS.Client.ServiceProcess;
 using EvleVo.KMS.Clients.NFHookBase;

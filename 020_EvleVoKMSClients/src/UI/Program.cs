@@ -13,7 +13,6 @@ namespace EvleVo.KMS.Clients.UI
     using EvleVo.KMS.Clients.Business;
     using EvleVo.KMS.Clients.Business.BInterface;
     using EvleVo.KMS.Clients.ComAddInBaseInterface.InterFace;
-    using EvleVo.KMS.Clients.Common;
     using EvleVo.KMS.Clients.DBVersion;
     using EvleVo.KMS.Clients.Model;
     using EvleVo.KMS.Clients.StyleLib.BInterface;
@@ -215,7 +214,7 @@ namespace EvleVo.KMS.Clients.UI
                                         catch (Exception ex)
                                         {
                                             MessageBox.Show("更新数据库..." + ex.Message + "\r\n" + ex.StackTrace);
-                                            EvleVo.KMS.Clients.Common.EventLogProcess.Write(ex);
+                                            EvleVo.KMS.Clients.EventLogProcess.Write(ex);
                                             Application.Exit();
                                             return;
                                         }
@@ -278,7 +277,7 @@ namespace EvleVo.KMS.Clients.UI
                                         {
                                             MessageBox.Show("抱歉,EvleVo应用现在程序发生异常，现在强制退出。请联系我们的技术支持帮您解决问题。", "错误",
                                                              MessageBoxButtons.OK, MessageBoxIcon.Error);
-                                            EvleVo.KMS.Clients.Common.EventLogProcess.Write(ex);
+                                            EvleVo.KMS.Clients.EventLogProcess.Write(ex);
                                         }
                                     }
                                 }
@@ -301,14 +300,14 @@ namespace EvleVo.KMS.Clients.UI
                     MessageBox.Show(ex.Message + "\r\n" + ex.StackTrace);
                     MessageBox.Show("抱歉,EvleVo应用现在程序发生异常，现在强制退出。请联系我们的技术支持帮您解决问题。", "错误",
                      MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    EvleVo.KMS.Clients.Common.EventLogProcess.Write(ex);
+                    EvleVo.KMS.Clients.EventLogProcess.Write(ex);
                 }
             }
         }
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
-            EvleVo.KMS.Clients.Common.EventLogProcess.Write(e.Exception);
+            EvleVo.KMS.Clients.EventLogProcess.Write(e.Exception);
         }          
 
         private static void ExecuteArgs(string[] args)

@@ -1,4 +1,3 @@
-using EvleVo.KMS.Clients.Common;
 using System;
 using System.Data;
 using System.Drawing;

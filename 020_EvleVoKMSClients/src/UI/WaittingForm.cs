@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;

@@ -67,13 +67,13 @@ namespace EvleVo.KMS.Clients.HttpClient
             this.Parameters = ConvertBytesToParameters(this.Data);
             try
             {
-                // A missing or unrecognized RECODE header maps to ServerStatus.Error rather than
-                // throwing.
+                // A missing or unrecognized RECODE header maps to ServerStatus.UnknownError rather
+                // than throwing.
                 this.Status = (ServerStatus)Enum.Parse(typeof(ServerStatus), response.Headers["RECODE"]);
             }
             catch
             {
-                this.Status = ServerStatus.Error;
+                this.Status = ServerStatus.UnknownError;
             }
         }
 

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using EvleVo.Business.ShareBibliography;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Configuration.Application;
 using EvleVo.KMS.Clients.Configuration.SoftVersion;

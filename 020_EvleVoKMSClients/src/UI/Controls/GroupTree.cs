@@ -1,6 +1,5 @@
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Model;
 using System;
 using System.ComponentModel;

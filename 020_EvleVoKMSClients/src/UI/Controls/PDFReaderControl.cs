@@ -12,7 +12,6 @@ using AxEvvaVan;
 using System.Globalization;
 using System.Security.Cryptography;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Business;
 using System.IO;
 using System.Text.RegularExpressions;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
 using System.Drawing.Text;
 using System.Drawing;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using System.Text;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.UI.Win_Form;
 

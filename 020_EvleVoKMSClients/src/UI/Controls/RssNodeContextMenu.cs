@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using EvleVo.Proofread.Server.Common.Model;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Tool;
 

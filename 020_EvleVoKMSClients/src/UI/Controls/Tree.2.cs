@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;

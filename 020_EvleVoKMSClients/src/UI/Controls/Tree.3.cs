@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Ixririo.EvleVo.Business;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Resource;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
 using BuinessSpace;
 using EvleVo.KMS.Clients.Foundation;
-using EvleVo.KMS.Clients.Common;
 using EvleVo.KMS.Clients.Configuration;
 
 namespace EvleVo.KMS.Clients.UI.Controls

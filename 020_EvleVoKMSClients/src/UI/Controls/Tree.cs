@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using Ixririo.EvleVo.Tool;
 using Ixririo.EvleVo.Document;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Common;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

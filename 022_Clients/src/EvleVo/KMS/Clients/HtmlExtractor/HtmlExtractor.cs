@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using EvleVo.KMS.Clients.Common;
 using System;
 using System.Collections;
 using System.ComponentModel;
