@@ -12,9 +12,10 @@ namespace EvleVo.KMS.Clients.Configuration
     public static class Configuration
     {
         /// <summary>
-        /// The database version this program works with; RenewDatabase upgrades to it.
+        /// The database version this program works with; RenewDatabase upgrades to it. It is the
+        /// version Program.IsExistsSystemData keeps the system database at.
         /// </summary>
-        public const string DBVersion = "4.2.2016.0801";
+        public const string DBVersion = "4.1.2015.0929";
 
         public static string InstallPath
         {
