@@ -102,7 +102,7 @@ namespace EvleVo.KMS.Clients.Updating
             }
             set
             {
-                Process.Start("Updating", value);
+                Process.Start("Updating.exe", value);
             }
         }
 

@@ -10,6 +10,7 @@ using System.Diagnostics;
 using EvleVo.KMS.Clients.Updating.Update;
 using EvleVo.KMS.Clients.Updating.Properties;
 using EvleVo.KMS.Clients.Updating.Controls;
+using UpdatePatchOrDataView = Ixririo.EvleVo.Model.UpdatePatchOrDataView;
 
 namespace EvleVo.KMS.Clients.Updating {
     /// <summary>

@@ -27,17 +27,17 @@ namespace EvleVo.LocalServer
             return "\\EvleVo\\Package\\EvleVo-" + newest.v + ".zip\uE666\uE666" + tip;
         }
 
-        /// <summary>GET /GetUpdate.ashx?Uri=\EvleVo\Package\EvleVo-V.zip&amp;Product=..: the update packet of version V.
-        /// Building the packet (gzip + BinaryFormatter of UpdateSDK.Packet) needs the UpdateSDK types, which are not in the tree,
-        /// so for now the packet is the file V.SP of the updates folder when one is given.</summary>
+        /// <summary>GET /GetUpdate.ashx?Uri=\EvleVo\Package\EvleVo-V.zip&amp;Product=..: the update packet of version V:
+        /// the file V.SP of the updates folder when one is given, else an UpdateSDK.Packet built from the files of folder V.</summary>
         public static byte[] GetPackage(string uri)
         {
             if (uri == null) return null;
             string name = uri.Substring(uri.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             int dash = name.LastIndexOf('-');
             Version v = name.EndsWith(".zip") && dash >= 0 ? Parse(name.Substring(dash + 1, name.Length - dash - 5)) : null;
-            string path = v == null ? null : Path.Combine(Program.UpdatesDir, v + ".SP");
-            return path != null && File.Exists(path) ? File.ReadAllBytes(path) : null;
+            if (v == null) return null;
+            string path = Path.Combine(Program.UpdatesDir, v + ".SP"), folder = Path.Combine(Program.UpdatesDir, v.ToString());
+            return File.Exists(path) ? File.ReadAllBytes(path) : Directory.Exists(folder) ? UpdateSDK.Packet.FromFolder(folder).ToArray() : null;
         }
     }
 }
