@@ -595,7 +595,7 @@ COMMIT;";
                     PrintError.OutError(ex.Message.ToString(), ex.StackTrace.ToString());
                 }
 
-                string sysPath = Configuration.InstallPath;
+                string sysPath = Configuration.Configuration.InstallPath;
                 // Makes sure sysPath ends with a separator before the data file path is appended.
                 if (!sysPath.EndsWith("\\"))
                 {

@@ -1,5 +1,6 @@
 namespace EvleVo.KMS.Clients.RenewDatabase
 {
+    using Resources = EvleVo.KMS.Clients.Resources.Resources;
     using EvleVo.KMS.Clients.Business;
     using EvleVo.KMS.Clients.Model;
     using System;

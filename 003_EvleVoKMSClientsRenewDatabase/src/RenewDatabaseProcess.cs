@@ -13,10 +13,10 @@ namespace EvleVo.KMS.Clients.RenewDatabase
     {
         public static void Process()
         {
-            string dBVersion = Configuration.DBVersion;
-            string userData = Path.Combine(ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId), "Database.nfdb");
-            string systemData = Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb");
-            string installPath = Configuration.InstallPath;
+            string dBVersion = Configuration.Configuration.DBVersion;
+            string userData = Path.Combine(Configuration.ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId), "Database.nfdb");
+            string systemData = Path.Combine(Configuration.ConfigurationTools.GetSystemData(), "SystemData.nfdb");
+            string installPath = Configuration.Configuration.InstallPath;
             // The install path is joined by plain concatenation, so it needs a trailing backslash;
             // "C:\App" becomes "C:\App\Data\Database.nfdb".
             if (!installPath.EndsWith(@"\"))

@@ -60,7 +60,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 else
                 {
-                    xmlDoc.Load(new DirectoryInfo(Application.StartupPath).FullName + @"\Data\BibTex.xml");
+                    xmlDoc.Load(new DirectoryInfo(System.Windows.Forms.Application.StartupPath).FullName + @"\Data\BibTex.xml");
                 }
             }
             catch (Exception ex)
@@ -76,7 +76,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 // path.
                 strRead = filePath;
             }
-            else if (File.Exists(filePath))
+            else if (System.IO.File.Exists(filePath))
             {
                 StreamReader sr = new StreamReader(filePath, encoding);
                 strRead = sr.ReadToEnd();
@@ -145,7 +145,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 type = BibliographyType.Default;
                                 break;
                             case "article":
-                                type = BibliographyType.JournalURL;
+                                type = BibliographyType.Journal;
                                 break;
                             case "book":
                                 type = BibliographyType.Book;
@@ -160,7 +160,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 type = BibliographyType.BookSection;
                                 break;
                             case "phdthesis":
-                                type = BibliographyType.Disertation;
+                                type = BibliographyType.Degree;
                                 break;
                             case "patent":
                                 type = BibliographyType.Patent;
@@ -190,7 +190,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // This matches "name = {value}" with exactly one space on each side of
                         // '='. The value may not contain '{', so nested braces or other spacing
                         // produce no match for that field.
-                        MatchCollection m = System.Text.RegularExpressions.Regex.Matches(line, @"\s{0,3}\w+\s{1}=\s{1}\{[^\{]*\}");
+                        MatchCollection m = System.Text.RegularExpressions.Regex.Matches(line, @"\s{0,3}\w+\s{1}=\s{1}\{[^\{]*?\}");
                         int iPoint = 0;
                         // The quoted form ("name = \"value\"") is tried only when no braced field
                         // matched anywhere in the entry. iPoint records that the quoted form was
@@ -420,7 +420,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 XmlDocument xmlDoc = new XmlDocument();
                 // Export always reads the template file from Data\BibTex.xml and never the
                 // embedded resource, so that file must exist beside the executable.
-                xmlDoc.Load(new DirectoryInfo(Application.StartupPath).FullName + @"\Data\BibTex.xml");
+                xmlDoc.Load(new DirectoryInfo(System.Windows.Forms.Application.StartupPath).FullName + @"\Data\BibTex.xml");
                 string[] array = null;
                 // iterate every object, to read every values，then append to the values to the specific file type.
                 PropertyInfo[] properties = typeof(Bibliography).GetProperties();
@@ -447,7 +447,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         case BibliographyType.Default:
                             val = "misc";
                             break;
-                        case BibliographyType.JournalURL:
+                        case BibliographyType.Journal:
                             val = "article";
                             break;
                         case BibliographyType.Book:
@@ -462,7 +462,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         case BibliographyType.BookSection:
                             val = "Incollection";
                             break;
-                        case BibliographyType.Disertation:
+                        case BibliographyType.Degree:
                             val = "Phdthesis";
                             break;
                         case BibliographyType.Patent:

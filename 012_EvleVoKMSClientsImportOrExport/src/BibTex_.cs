@@ -282,17 +282,17 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 string splitBibType = strRow.Substring(start, end - start);
                 splitBibType = splitBibType.Trim().ToLower().Replace("conference", "inproceedings");
 
-                b.Type = BibliographyType.Normal;
+                b.Type = BibliographyType.General;
                 // Each match returns at once, since the header piece holds no field value.
                 if (splitBibType.Equals(BibTexType.Journal)) { b.Type = BibliographyType.Journal; return; }
-                if (splitBibType.Equals(BibTexType.Book)) { b.Type = BibliographyType.Monograph; return; }
-                if (splitBibType.Equals(BibTexType.Book2)) { b.Type = BibliographyType.Monograph; return; }
+                if (splitBibType.Equals(BibTexType.Book)) { b.Type = BibliographyType.Book; return; }
+                if (splitBibType.Equals(BibTexType.Book2)) { b.Type = BibliographyType.Book; return; }
                 if (splitBibType.Equals(BibTexType.Conference)) { b.Type = BibliographyType.Conference; return; }
                 if (splitBibType.Equals(BibTexType.Report)) { b.Type = BibliographyType.Report; return; }
-                if (splitBibType.Equals(BibTexType.Collection)) { b.Type = BibliographyType.ArticleInBook; return; }
-                if (splitBibType.Equals(BibTexType.Degree)) { b.Type = BibliographyType.Dissertation; return; }
+                if (splitBibType.Equals(BibTexType.Collection)) { b.Type = BibliographyType.Collection; return; }
+                if (splitBibType.Equals(BibTexType.Degree)) { b.Type = BibliographyType.Degree; return; }
                 if (splitBibType.Equals(BibTexType.Patent)) { b.Type = BibliographyType.Standard; return; }
-                if (splitBibType.Equals(BibTexType.General)) { b.Type = BibliographyType.Normal; return; }
+                if (splitBibType.Equals(BibTexType.General)) { b.Type = BibliographyType.General; return; }
             }
             else
             {
@@ -411,7 +411,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 else if (curAttribute.Equals(BibTexAttribute.Address))
                 {
                     //书,会议可以赋值
-                    if (b.Type == BibliographyType.Monograph || b.Type == BibliographyType.Conference)
+                    if (b.Type == BibliographyType.Book || b.Type == BibliographyType.Conference)
                     {
                         b.Place = curContent.Replace(",\n=PAMEE", "");
                     }

@@ -54,6 +54,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             catch { }
                             IEvleVoService anObject = Activator.GetObject(typeof(IEvleVoService),
                                                   string.Format(ClientService.ServiceUrl, IPAddress.Loopback.ToString(), portNumber)) as IEvleVoService;
+                            // Handed over before the window is raised: the raising goes through user32,
+                            // which is missing where the client runs under Mono.
+                            anObject.ImportBibFile(planFilePath);
                             IntPtr parentHandle = anObject.GetMainWindowHandle();
                             // A minimized window is restored without activation first, since
                             // bringing it to the foreground alone would leave it minimized.
@@ -62,7 +65,6 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 Win32APIs.ShowWindow(parentHandle, Win32APIs.WindowState.SW_SHOWNOACTIVATE);
                             }
                             Win32APIs.SetForegroundWindow(parentHandle);
-                            anObject.ImportBibFile(planFilePath);
                         }
                     }
                     catch { }

@@ -22,6 +22,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// </summary>
     public class BiblioscapeTagFile : IImport, IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         /// <summary>
         /// 导出为Biblioscape Tag文件
         /// </summary>
@@ -57,7 +62,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     #region 文献类型自动归一
 
-                    var temptype = BibliographyType.Generic;
+                    var temptype = BibliographyType.General;
                     // An enum's ToString is never empty, so the item's own type is always used
                     // here.
                     if (!string.IsNullOrEmpty(item.Type.ToString()))
@@ -70,16 +75,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     // as Info.
                     switch (temptype)
                     {
-                        case BibliographyType.Generic:
+                        case BibliographyType.General:
                             Type = "Book";
                             break;
-                        case BibliographyType.JournalArticle:
+                        case BibliographyType.Journal:
                             Type = "Journal Article";
                             break;
-                        case BibliographyType.Info:
+                        case BibliographyType.Book:
                             Type = "Book";
                             break;
-                        case BibliographyType.ConferenceProceedings:
+                        case BibliographyType.Conference:
                             Type = "Conference Proceedings";
                             break;
                         default:
@@ -100,7 +105,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // If there is no template for this type, the Generic one is used. The
                         // caller's item also has its Type changed to Generic.
-                        temptype = BibliographyType.Generic;
+                        temptype = BibliographyType.General;
                         item.Type = temptype;
                         node = xdoc.SelectSingleNode("BiblioscapeTagFile/" + temptype.ToString());
                         temp = node.InnerText.Trim().Split('|');
@@ -277,7 +282,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 // In clipboard mode, filePath holds the text to parse, not a path.
                 context = filePath;
             }
-            else if (File.Exists(filePath))
+            else if (System.IO.File.Exists(filePath))
             {
                 var tt = new StreamReader(filePath, encoding);
                 context = tt.ReadToEnd();
@@ -313,21 +318,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             type = str.Substring(str.IndexOf(' ')).Trim();
                         }
-                        var t1 = BibliographyType.Generic;
+                        var t1 = BibliographyType.General;
                         // The comparison ignores case. Unknown type names fall back to Generic.
                         switch (type.ToLower())
                         {
                             case "book":
-                                t1 = BibliographyType.Info;
+                                t1 = BibliographyType.Book;
                                 break;
                             case "journal article":
-                                t1 = BibliographyType.JournalArticle;
+                                t1 = BibliographyType.Journal;
                                 break;
                             case "conference proceedings":
-                                t1 = BibliographyType.ConferenceProceedings;
+                                t1 = BibliographyType.Conference;
                                 break;
                             default:
-                                t1 = BibliographyType.Generic;
+                                t1 = BibliographyType.General;
                                 break;
                         }
                         var node = xdoc.SelectSingleNode("BiblioscapeTagFile/" + t1.ToString());

@@ -21,7 +21,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// filePath is handed straight to LoadXml, so it must carry the XML text itself rather than
         /// a path to it.
         /// </summary>
-        public System.Collections.Generic.List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding)
+        public System.Collections.Generic.List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding)
         {
             return GetPubMedBibliography(filePath);
         }

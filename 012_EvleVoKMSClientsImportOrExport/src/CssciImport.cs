@@ -11,7 +11,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 {
     public class CssciImport : IImport
     {
-        public List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
+        public List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
         {
             string txtData = "";
             if (isClipboard)
@@ -23,13 +28,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             else
             {
                 //读取文本文件
-                byte[] fileData = File.ReadAllBytes(filePath);
+                byte[] fileData = System.IO.File.ReadAllBytes(filePath);
 
                 // File bytes are always decoded as UTF-8.
                 txtData = Encoding.UTF8.GetString(fileData);//文本内容
             }
 
-            List<EvleVo.KMS.Clients.Model.Bibliography> list = new List<EvleVo.KMS.Clients.Model.Bibliography>();
+            List<global::EvleVo.KMS.Clients.Model.Bibliography> list = new List<global::EvleVo.KMS.Clients.Model.Bibliography>();
             
 
             try
@@ -282,13 +287,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 switch (bibType)
                 {
-                    case "论文": return BibliographyType.JournalArticle;
-                    case "综述": return BibliographyType.ReviewArticle;
-                    case "评论": return BibliographyType.Review;
+                    case "论文": return BibliographyType.Journal;
+                    case "综述": return BibliographyType.Journal;
+                    case "评论": return BibliographyType.Journal;
 
                 }
             }
-            return BibliographyType.Review;
+            return BibliographyType.Journal;
         }
 
         /// <summary>
@@ -359,7 +364,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         private void ResolveBibType(string oneBibContent, Model.Bibliography bib)
         {
             //论文  评论   综述
-            bib.Type = BibliographyType.JournalArticle;
+            bib.Type = BibliographyType.Journal;
         }
 
         #region 公共方法

@@ -11,6 +11,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 {
     public class EndNoteExport : IImport,IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         public bool Export(List<Bibliography> data, string filePath, bool isBorad)
         {
             try
@@ -19,7 +24,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
                 // The embedded resource copy of the template takes priority. The file under the
                 // startup Data folder is read only when the resource is empty.
-                string res_data = Resources.EndNoteExport;
+                string res_data = Resources.Resources.EndNoteExport;
 
                 if (!String.IsNullOrEmpty(res_data))
                 {
@@ -35,7 +40,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 var stringS = new StringBuilder();
                 foreach (var item in data)
                 {
-                    BibliographyType t = BibliographyType.Generic;
+                    BibliographyType t = BibliographyType.General;
                     if (!String.IsNullOrEmpty(item.Type.ToString()))
                     {
                         t = item.Type;
@@ -43,10 +48,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     string typeString = "";
                     switch (t)
                     {
-                        case BibliographyType.Generic:
+                        case BibliographyType.General:
                             typeString = "Generic";
                             break;
-                        case BibliographyType.JournalArticle:
+                        case BibliographyType.Journal:
                             typeString = "Journal Article";
                             break;
                         case BibliographyType.Book:
@@ -58,16 +63,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         case BibliographyType.Patent:
                             typeString = "Patent";
                             break;
-                        case BibliographyType.NewspaperArticle:
+                        case BibliographyType.Newspaper:
                             // NewspaperArticle is written with the "Magazine Article" tag. Import
                             // maps "newspaper article" to NewspaperArticle, and "magazine article"
                             // falls to Generic there.
                             typeString = "Magazine Article";
                             break;
-                        case BibliographyType.Programme:
+                        case BibliographyType.Software:
                             typeString = "Computer Program";
                             break;
-                        case BibliographyType.Thesis:
+                        case BibliographyType.Degree:
                             typeString = "Thesis";
                             break;
                         case BibliographyType.Report:
@@ -94,7 +99,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // passed in comes back changed. If the template has no Generic element
                         // either, the exception reaches the outer catch and the whole export
                         // returns false.
-                        t = BibliographyType.Generic;
+                        t = BibliographyType.General;
                         item.Type = t;
                         node = doc.SelectSingleNode("EndNoteExport/" + t);
                         type = node.InnerText.Trim().Split('|');
@@ -270,7 +275,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 XmlDocument doc = new XmlDocument();
 
-                string res_data = Resources.EndNoteExport;
+                string res_data = Resources.Resources.EndNoteExport;
 
                 if (!String.IsNullOrEmpty(res_data))
                 {
@@ -331,14 +336,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             typeStr = "General";
                         }
 
-                        BibliographyType t = BibliographyType.Generic;
+                        BibliographyType t = BibliographyType.General;
                         switch (typeStr.ToLower())
                         {
                             case "general":
-                                t = BibliographyType.Generic;
+                                t = BibliographyType.General;
                                 break;
                             case "journal article":
-                                t = BibliographyType.JournalArticle;
+                                t = BibliographyType.Journal;
                                 break;
                             case "book":
                                 t = BibliographyType.Book;
@@ -350,13 +355,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 t = BibliographyType.Patent;
                                 break;
                             case "newspaper article":
-                                t = BibliographyType.NewspaperArticle;
+                                t = BibliographyType.Newspaper;
                                 break;
                             case "computer program":
-                                t = BibliographyType.Programme;
+                                t = BibliographyType.Software;
                                 break;
                             case "thesis":
-                                t = BibliographyType.Thesis;
+                                t = BibliographyType.Degree;
                                 break;
                             case "report":
                                 t = BibliographyType.Report;
@@ -368,10 +373,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             // Both of these tag names map to the same enum value. Any unrecognised
                             // type is read as Generic.
                             case "unused 1":
-                                t = BibliographyType.LegalRuleOrRegulation;
+                                t = BibliographyType.Law;
                                 break;
                             default:
-                                t = BibliographyType.Generic;
+                                t = BibliographyType.General;
                                 break;                            
                         }
 
@@ -419,7 +424,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         // Chinese characters or equals the Media value already
                                         // read. That comparison only works when the template lists
                                         // Media before MediaEn.
-                                        if (val == "MediaEn" && key == "%J" && ( EvleVo.KMS.Clients.Business.DataFormat.IsChineseCharacters(item.Value) || "%J " + bibinfo.Media == item.Value.Replace("&nbsp;", "")))
+                                        if (val == "MediaEn" && key == "%J" && ( global::EvleVo.KMS.Clients.Business.DataFormat.IsChineseCharacters(item.Value) || "%J " + bibinfo.Media == item.Value.Replace("&nbsp;", "")))
                                         {
                                             continue;
                                         }
@@ -475,7 +480,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         {
                                             if (item.Name == "Keywords")
                                             {
-                                                string[] codeStr3 = EvleVo.KMS.Clients.Business.DataFormat.KeyWordDispose(codeStr2);
+                                                string[] codeStr3 = global::EvleVo.KMS.Clients.Business.DataFormat.KeyWordDispose(codeStr2);
                                                 item.SetValue(bibinfo, codeStr3, null);
                                                 break;
 
@@ -496,7 +501,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         {
                                             if (item.Name == "Issue")
                                             {
-                                                codeStr2 = EvleVo.KMS.Clients.Business.DataFormat.IssueDispose(codeStr2);
+                                                codeStr2 = global::EvleVo.KMS.Clients.Business.DataFormat.IssueDispose(codeStr2);
                                             }
                                             else if(item.Name == "Volume")
                                             {
@@ -506,12 +511,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                                 // entry order.
                                                 if (bibinfo.Type != BibliographyType.Patent)
                                                 {
-                                                    codeStr2 = EvleVo.KMS.Clients.Business.DataFormat.VolumeDispose(codeStr2);
+                                                    codeStr2 = global::EvleVo.KMS.Clients.Business.DataFormat.VolumeDispose(codeStr2);
                                                 }
                                             }
                                             else if(item.Name == "PageScope")
                                             {
-                                                codeStr2 = EvleVo.KMS.Clients.Business.DataFormat.PageScopeDispose(codeStr2);
+                                                codeStr2 = global::EvleVo.KMS.Clients.Business.DataFormat.PageScopeDispose(codeStr2);
                                             }
                                             item.SetValue(bibinfo, codeStr2, null);
                                             break;
@@ -524,7 +529,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         {
                                             if (item.Name == "Version")
                                             {
-                                                i = EvleVo.KMS.Clients.Business.DataFormat.VersionDispose(codeStr2);
+                                                i = global::EvleVo.KMS.Clients.Business.DataFormat.VersionDispose(codeStr2);
                                             }
                                             else
                                             {
@@ -592,7 +597,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                             author = codeStr2;
                                         }
 
-                                        Author[] authors = EvleVo.KMS.Clients.ImportOrExport.AuthorNameProcess.AuthorsDispost(author, bibinfo.BibliographyId);
+                                        Author[] authors = AuthorNameProcess.AuthorsDispost(author, bibinfo.BibliographyId);
 
                                         // If the name parser returns nothing, the whole raw string
                                         // is kept as a single author, so the record never loses

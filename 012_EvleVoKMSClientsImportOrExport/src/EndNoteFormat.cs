@@ -11,6 +11,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 {
     public class EndNoteFormat : IImport, IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
+        /// <summary>This format is imported only.</summary>
+        bool IExport.Export(System.Collections.Generic.List<global::EvleVo.KMS.Clients.Model.Bibliography> data, string filePath, bool isBorad)
+        {
+            throw new System.NotSupportedException();
+        }
         public delegate void ChangeStr(ref string s);
         /// <summary>
         /// 判断字符串是不是EndNote格式
@@ -48,7 +58,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 else
                 {
-                    B = File.ReadAllBytes(filePath);
+                    B = System.IO.File.ReadAllBytes(filePath);
                     str = encoding.GetString(B);
                 }
                 //去掉"<br>"
@@ -229,51 +239,51 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     switch (content)
                     {
                         case "Book": //Book
-                            b.Type = BibliographyType.专著;
+                            b.Type = BibliographyType.Book;
                             break;
                         case "Book Section": //Book Section
-                            b.Type = BibliographyType.析出文献;
+                            b.Type = BibliographyType.Collection;
                             break;
                         case "Journal Article": //Journal Article
-                            b.Type = BibliographyType.期刊;
+                            b.Type = BibliographyType.Journal;
                             break;
                         case "Conference Paper": //Conference Paper
                         case "Conference Proceedings": //Conference Proceedings
-                            b.Type = BibliographyType.会议;
+                            b.Type = BibliographyType.Conference;
                             break;
                         case "Thesis": //Thesis
-                            b.Type = BibliographyType.学位论文;
+                            b.Type = BibliographyType.Degree;
                             break;
                         case "Newspaper Article": //Newspaper Article
-                            b.Type = BibliographyType.报纸;
+                            b.Type = BibliographyType.Newspaper;
                             break;
                         case "Report": //Report
-                            b.Type = BibliographyType.报告;
+                            b.Type = BibliographyType.Report;
                             break;
                         case "Standard":  //Standard
                         case "Legal Rule or Regulation":  //Legal Rule or Regulation
-                            b.Type = BibliographyType.标准;
+                            b.Type = BibliographyType.Standard;
                             break;
                         case "Patent":  //Patent
-                            b.Type = BibliographyType.专利;
+                            b.Type = BibliographyType.Patent;
                             break;
                         case "Ancient Text":  //Ancient Text
-                            b.Type = BibliographyType.古籍;
+                            b.Type = BibliographyType.Ancient;
                             break;
                         case "Online Database": //"Online Database"
                         case "Aggregated Database"://"Aggregated Database"
-                            b.Type = BibliographyType.数据库;
+                            b.Type = BibliographyType.Database;
                             break;
                         case "Computer Program": //"Computer Program"
-                            b.Type = BibliographyType.软件;
+                            b.Type = BibliographyType.Software;
                             break;
                         case "Electronic Article": //"Electronic Article"
                         case "Electronic Book": //"Electronic Book"
                         case "Web Page": //"Web Page"
-                            b.Type = BibliographyType.网络文献;
+                            b.Type = BibliographyType.WebPage;
                             break;
                         default:
-                            b.Type = BibliographyType.未知;
+                            b.Type = BibliographyType.Other;
                             break;
                     }
                     break;
@@ -289,7 +299,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         b.Media = content;
                     }
-                    else if (StringTool.GetLanguage(b.Title) == LanguageSystemEnum.Chinese && StringTool.GetLanguage(content) == LanguageSystemEnum.English)
+                    else if (StringTool.GetLanguage(b.Title) == LanguageSystemEnum.CTSystem && StringTool.GetLanguage(content) == LanguageSystemEnum.NonCTStstem)
                     {
                         b.MediaEn = content;
 
@@ -346,7 +356,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     { }
                     break;
                 case "9":
-                    if (b.Type == BibliographyType.专利)
+                    if (b.Type == BibliographyType.Patent)
                     {
                         b.Media = content;
                     }
@@ -367,11 +377,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 case "N":
                     // The meaning of %N depends on Type, so it must come after %0. With Type still
                     // unknown, the value is stored as Issue.
-                    if(b.Type==BibliographyType.期刊 ||b.Type==BibliographyType.未知)
+                    if(b.Type==BibliographyType.Journal ||b.Type==BibliographyType.Other)
                     {
                         b.Issue = content;
                     }
-                    else if (b.Type == BibliographyType.报纸)
+                    else if (b.Type == BibliographyType.Newspaper)
                     {
                         b.Media = content;
                     }
@@ -398,7 +408,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     break;
 
                 case "V":
-                    if (b.Type == BibliographyType.标准)
+                    if (b.Type == BibliographyType.Standard)
                     {
                         b.Media=content;
                     }
@@ -446,10 +456,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             switch (b.Type)
                             {
-                                case BibliographyType.专著:
+                                case BibliographyType.Book:
                                     b.Place = publishers[0].Trim();
                                     break;
-                                case BibliographyType.学位论文:
+                                case BibliographyType.Degree:
                                     b.Media = publishers[0].Trim();
                                     break;
                                 default:

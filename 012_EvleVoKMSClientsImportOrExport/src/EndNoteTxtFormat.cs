@@ -49,7 +49,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // A missing file is not an error. data stays empty and an empty list is
                         // returned.
-                        if (File.Exists(filePath))
+                        if (System.IO.File.Exists(filePath))
                         {
                             using (StreamReader sr = new StreamReader(filePath, encoding))
                             {
@@ -136,6 +136,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             List<Bibliography> bibList = new List<Bibliography>();
             if (!string.IsNullOrEmpty( content ) )
             {
+                // Export writes Environment.NewLine; the fields below are matched on "\r\n".
+                content = content.Replace("\r\n", "\n").Replace("\n", "\r\n");
                 //把原字符串安分成N了独立的字符串，然后将分割后的字符串组合成文献集合
                 string[] biblios =content.Split(new string[] { "\r\n\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                 
@@ -470,57 +472,51 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 switch (bib.Type)
                 {
-                    case BibliographyType.CATEGORY_GENERAL:
+                    case BibliographyType.General:
                         ExportBibToTxt_General(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_BOOK:
+                    case BibliographyType.Book:
                         ExportBibToTxt_Book(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_JOURNAL:
+                    case BibliographyType.Journal:
                         ExportBibToTxt_Journal(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_CONFERENCE:
+                    case BibliographyType.Conference:
                         ExportBibToTxt_Conference(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_DEGREE:
+                    case BibliographyType.Degree:
                         ExportBibToTxt_Degree(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_NEWSPAPER:
+                    case BibliographyType.Newspaper:
                         ExportBibToTxt_Newspaper(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_REPORT:
+                    case BibliographyType.Report:
                         ExportBibToTxt_Report(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_STANDARD:
+                    case BibliographyType.Standard:
                         ExportBibToTxt_Standard(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_PATENT:
+                    case BibliographyType.Patent:
                         ExportBibToTxt_Patent(bib, sb);
                         break;
                     // Collection records are written as "Book Section", which Import maps to the
                     // Book Section parser.
-                    case BibliographyType.CATEGORY_COLLECTION:
+                    case BibliographyType.Collection:
                         ExportBibToTxt_Collection(bib, sb);
                         break;
-                    // Magazine, hearings, case and "other" records have no dedicated layout and
-                    // are written as Generic. On re-import they come back through the generic
-                    // parser, not their original local type.
-                    case BibliographyType.CATEGORY_MAGAZINE:
-                        ExportBibToTxt_General( bib,sb);
-                        break;
-                    case BibliographyType.CATEGORY_ANCIENT:
+                    case BibliographyType.Ancient:
                         ExportBibToTxt_Ancient(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_HEARINGS:
+                    // Case and "other" records have no dedicated layout and
+                    // are written as Generic. On re-import they come back through the generic
+                    // parser, not their original local type.
+                    case BibliographyType.Law:
                         ExportBibToTxt_General(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_CASE:
-                        ExportBibToTxt_General(bib, sb);
-                        break;
-                    case BibliographyType.CATEGORY_SOFTWARE:
+                    case BibliographyType.Software:
                         ExportBibToTxt_Software(bib, sb);
                         break;
-                    case BibliographyType.CATEGORY_OTHER:
+                    case BibliographyType.Other:
                         ExportBibToTxt_General(bib, sb);
                         break;
                     default:

@@ -15,7 +15,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// <summary>
         /// 将参考文献对象转成标准XML格式并写入sb。
         /// </summary>
-        static void ExportBibToString_Database(EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
+        static void ExportBibToString_Database(global::EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
         {
             // Output order follows the order GetProperties returns, which .NET does not guarantee,
             // so element order in the fragment is not fixed. Each branch handles one property

@@ -21,7 +21,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// name contribute nothing, and every branch ends with continue so only one branch handles
         /// a given property.
         /// </summary>
-        private static void ExportBibToString_Software(Bibliography bib, StringBuilder sb)
+        private static void ExportBibToString_Software(global::EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
         {
             // The order of the elements in the output follows the order in which reflection
             // returns the properties, not a fixed schema order. Reordering or adding properties on

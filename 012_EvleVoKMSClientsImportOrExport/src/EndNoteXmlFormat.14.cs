@@ -669,7 +669,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 // type alone is set explicitly after conversion.
                                 if (reftype == "Online Database")
                                 {
-                                    bib.Type = BibliographyType.OnlineDatabase;
+                                    bib.Type = BibliographyType.Database;
                                 }
                                 #region 日期处理
                                 // Readers leave zero-tick dates where no value was found. These

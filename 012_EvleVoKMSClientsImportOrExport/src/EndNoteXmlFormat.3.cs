@@ -20,7 +20,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// schema order. Nothing is cleared from sb first, so callers own the opening and closing
         /// record tags.
         /// </summary>
-        private static void ExportBibToString_Degree(EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
+        private static void ExportBibToString_Degree(global::EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
         {
             // Each property name matches at most one branch below. A property whose name matches
             // no branch adds nothing, so adding a property to the model does not change the output

@@ -4,16 +4,10 @@ using System.Xml.Xsl;
 using System.Xml.Serialization;
 using System.Reflection;
 
-using EvleVo.KMS.Clients.Common.Custom;
 
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.KMS.Clients.Common.Interface;
-using EvleVo.KMS.Clients.Common.Helper;
-using EvleVo.KMS.Clients.Common.Custom.Model;
-using EvleVo.KMS.Clients.ImportOrExport.Model;
-using Ixririo.EvleVo.Resources.Model;
 
 
 namespace EvleVo.KMS.Clients.ImportOrExport
@@ -25,7 +19,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// picks one branch, and a field that is null, empty or not positive writes nothing. Values
         /// are appended exactly as stored.
         /// </summary>
-        private static void ExportBibToString_General(EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
+        private static void ExportBibToString_General(global::EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
         {
             // Elements come out in the order GetProperties returns, and .NET does not promise that
             // this is declaration order. Anything that needs a fixed element order cannot rely on

@@ -6,7 +6,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     using System.Text;
     using System.Windows.Forms;
 
-    using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+    using Bibliography = global::EvleVo.KMS.Clients.Model.Bibliography;
     using Author = Ixririo.EvleVo.Model.Author;
 
     /// <summary>

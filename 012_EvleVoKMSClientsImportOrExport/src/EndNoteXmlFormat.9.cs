@@ -16,7 +16,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         /// <param name="bib">文献对象</param>
         /// <param name="sb">doc报告输出</param>
-        private static void ExportBibToString_Report(EvleVo.KMS.Clients.Model.Bibliography bib, System.Text.StringBuilder sb)
+        private static void ExportBibToString_Report(global::EvleVo.KMS.Clients.Model.Bibliography bib, System.Text.StringBuilder sb)
         {
             #region
             // Output order follows the order reflection returns the properties in, so moving a

@@ -25,9 +25,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             if (data != null && data.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
-                // The declaration is written without the closing ?>, and all record values below
-                // are appended as raw text with no escaping.
-                sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"><xml><records>");
+                // All record values below are appended as raw text with no escaping.
+                sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?><xml><records>");
                 foreach (var item in data)
                 {
                     sb.Append(GetBisExprotString(item));
@@ -109,7 +108,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         break;
                     // Appointment records have no mapping of their own and are written with the
                     // General layout.
-                    case BibliographyType.Appointment:
+                    case BibliographyType.Other:
                         ExportBibToString_General(bib, sb);
                         break;
                     case BibliographyType.Ancient:
@@ -556,7 +555,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         }
                         xd.LoadXml(filePath);
                     }
-                    else if (File.Exists(filePath))
+                    else if (System.IO.File.Exists(filePath))
                     {
                         using (StreamReader sr = new StreamReader(filePath, encoding))
                         {

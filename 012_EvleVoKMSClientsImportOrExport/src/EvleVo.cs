@@ -209,19 +209,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 case BibliographyType.Book:
                     strResult.Append("Book");
                     break;
-                case BibliographyType.JournalArticle:
+                case BibliographyType.Journal:
                     strResult.Append("JournalArticle");
                     break;
-                case BibliographyType.Proceeding:
+                case BibliographyType.Conference:
                     strResult.Append("Proceeding");
                     break;
-                case BibliographyType.Thesis:
+                case BibliographyType.Degree:
                     strResult.Append("Thesis");
                     break;
                 case BibliographyType.Newspaper:
                     strResult.Append("Newspaper");
                     break;
-                case BibliographyType.TechReport:
+                case BibliographyType.Report:
                     strResult.Append("TechReport");
                     break;
                 case BibliographyType.Standard:
@@ -230,7 +230,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 case BibliographyType.Patent:
                     strResult.Append("Patent");
                     break;
-                case BibliographyType.InCollection:
+                case BibliographyType.Collection:
                     strResult.Append("InCollection");
                     break;
                 case BibliographyType.Archive:
@@ -594,7 +594,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         private string GetLangValueByStr(string str)
         {
             string authorLang = string.Empty;
-            if (Clients.Common.AuthorNameProcess.IsChineseCharacters(str))
+            if (AuthorNameProcess.IsChineseCharacters(str))
             {
                 authorLang = "chi";
             }
@@ -676,7 +676,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             StringBuilder strResult = new StringBuilder();
             if (bibliography.DutyPerson != null && !string.IsNullOrEmpty(bibliography.DutyPerson))
             {
-                Author[] authors = Clients.Common.AuthorNameProcess.AuthorsDispost(bibliography.DutyPerson,default(Guid));
+                Author[] authors = AuthorNameProcess.AuthorsDispost(bibliography.DutyPerson,default(Guid));
 
                 // If the split yields no names, the Contributors element is omitted entirely.
                 if (authors.Length > 0)
@@ -768,7 +768,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             string authorLang = string.Empty;
             switch (bibliography.Type)
             {
-                case BibliographyType.JournalArticle:
+                case BibliographyType.Journal:
                     // The element opens when either Media or MediaEn is set. MediaEn is only
                     // written inside the Media branch, so a record with only MediaEn gets an empty
                     // Media element.
@@ -836,8 +836,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         strResult.Append(this.secSpace);
                     }
                     break;
-                case BibliographyType.Proceeding:
-                case BibliographyType.Thesis:
+                case BibliographyType.Conference:
+                case BibliographyType.Degree:
                     //068-7国际化导出论文节点报纸节点
                     if (!string.IsNullOrEmpty(bibliography.Media) || !string.IsNullOrEmpty(bibliography.MediaEn))
                     {
@@ -988,7 +988,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         strResult.Append(this.secSpace);
                     }
                     break;
-                case BibliographyType.JournalArticle:
+                case BibliographyType.Journal:
                     if (!string.IsNullOrEmpty(bibliography.ISSN))
                     {
                         strResult.Append(this.GetXMLNodeByNameAndValue("Code", bibliography.ISSN));
@@ -1002,7 +1002,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         strResult.Append(this.secSpace);
                     }
                     break;
-                case BibliographyType.TechReport:
+                case BibliographyType.Report:
                 case BibliographyType.Standard:
                     if (!string.IsNullOrEmpty(bibliography.Media))
                     {
@@ -1068,7 +1068,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             }
             StringBuilder strResult = new StringBuilder();
               //068-7 国际化导出卷
-            if (bibliography.Type == BibliographyType.JournalArticle && !string.IsNullOrEmpty(bibliography.Volume))
+            if (bibliography.Type == BibliographyType.Journal && !string.IsNullOrEmpty(bibliography.Volume))
             {
                 strResult.Append(this.GetXMLNodeByNameAndValue("Volume", bibliography.Volume));
                 strResult.Append(this.secSpace);
@@ -1087,7 +1087,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             }
             StringBuilder strResult = new StringBuilder();
             //068-7 国际化导出期刊
-            if (bibliography.Type == BibliographyType.JournalArticle && !string.IsNullOrEmpty(bibliography.Issue))
+            if (bibliography.Type == BibliographyType.Journal && !string.IsNullOrEmpty(bibliography.Issue))
             {
                 strResult.Append(this.GetXMLNodeByNameAndValue("Issue", bibliography.Issue));
                 strResult.Append(this.secSpace);
@@ -1179,11 +1179,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 case BibliographyType.General:
                 case BibliographyType.Book:
-                case BibliographyType.Proceeding:
-                case BibliographyType.TechReport:
+                case BibliographyType.Conference:
+                case BibliographyType.Report:
                 case BibliographyType.Standard:
                 case BibliographyType.Patent:
-                case BibliographyType.InCollection:
+                case BibliographyType.Collection:
                 case BibliographyType.Reference://NF6增加导出“参考文献”
                     if (!string.IsNullOrEmpty(bibliography.Press))
                     {
@@ -1223,11 +1223,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 case BibliographyType.General:
                 case BibliographyType.Book:
-                case BibliographyType.Proceeding:
-                case BibliographyType.TechReport:
+                case BibliographyType.Conference:
+                case BibliographyType.Report:
                 case BibliographyType.Standard:
                 case BibliographyType.Patent:
-                case BibliographyType.InCollection:
+                case BibliographyType.Collection:
                 case BibliographyType.Reference://NF6增加导出“参考文献”
                     //068-7 国际化导出出版地
                     if (!string.IsNullOrEmpty(bibliography.Place))
@@ -1268,7 +1268,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             }
             StringBuilder strResult = new StringBuilder();
              //068-7 国际化导出会议地点
-            if (bibliography.Type == BibliographyType.Proceeding && !string.IsNullOrEmpty(bibliography.Issue))
+            if (bibliography.Type == BibliographyType.Conference && !string.IsNullOrEmpty(bibliography.Issue))
             {
                 strResult.Append(this.GetXMLNodeByNameAndValue("ConferencePlace", bibliography.Issue));
                 strResult.Append(this.secSpace);
@@ -1386,13 +1386,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 case BibliographyType.General:
                 case BibliographyType.Book:
-                case BibliographyType.JournalArticle:
-                case BibliographyType.Thesis:
+                case BibliographyType.Journal:
+                case BibliographyType.Degree:
                 case BibliographyType.Newspaper:
-                case BibliographyType.TechReport:
+                case BibliographyType.Report:
                 case BibliographyType.Standard:
                 case BibliographyType.Patent:
-                case BibliographyType.InCollection:
+                case BibliographyType.Collection:
                 case BibliographyType.Ancient:
                 case BibliographyType.Reference://NF6增加导出“参考文献”
                    DateTime? printDate =  bibliography.PrintDate;
@@ -1433,7 +1433,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 throw new ArgumentNullException("ConferenceDate");
             }
             StringBuilder strResult = new StringBuilder();
-            if (bibliography.Type == BibliographyType.Proceeding)
+            if (bibliography.Type == BibliographyType.Conference)
             {
                 DateTime? confDate = bibliography.PrintDate;
                 if (confDate.HasValue)

@@ -20,13 +20,18 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// </summary>
     public class EvleVoFormat:IImport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         /// <summary>
         /// For clipboard input, filePath holds the pasted text itself and encoding is not used.
         /// Returns null when the text lacks the XML markers or the document has no Bibliographies
         /// root. Otherwise it returns a list with one record per Bibliography node, which may be
         /// empty.
         /// </summary>
-        public List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath,bool isClipboard, Encoding encoding)
+        public List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath,bool isClipboard, Encoding encoding)
         {
             XmlDocument xmldocInit = new XmlDocument();
             // With no resolver, external DTDs and entities are not fetched while the document
@@ -74,13 +79,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
             XmlNode root = xmldocInit.SelectSingleNode("Bibliographies");
             if (root == null) { return null; }
-            List<EvleVo.KMS.Clients.Model.Bibliography> bibs =
-                new List<EvleVo.KMS.Clients.Model.Bibliography>();
+            List<global::EvleVo.KMS.Clients.Model.Bibliography> bibs =
+                new List<global::EvleVo.KMS.Clients.Model.Bibliography>();
             XmlNodeList bibsNodeList = root.SelectNodes("Bibliography");
             if (bibsNodeList == null) { return null; }
             foreach (XmlNode xnAll in bibsNodeList)
             {
-                EvleVo.KMS.Clients.Model.Bibliography myM = new EvleVo.KMS.Clients.Model.Bibliography();
+                global::EvleVo.KMS.Clients.Model.Bibliography myM = new global::EvleVo.KMS.Clients.Model.Bibliography();
                 // A new id is generated per record. It is also passed to author parsing so each
                 // Author links to this record.
                 myM.BibliographyId = Guid.NewGuid();
@@ -105,15 +110,15 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             break;
                         case "Journal":
                         case "JournalArticle":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.JournalArticle;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Journal;
                             break;
                         case "ConferencePaper":
                         case "InProceeding":
                         case "ConferenceProceedings":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.ConferenceDataBase;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Conference;
                             break;
                         case "Thesis":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.DegreeDissertation;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Degree;
                             break;
                         case "NewspaperArticle":
                         case "Newspaper":
@@ -131,14 +136,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             myM.Type = Ixririo.EvleVo.Model.BibliographyType.Patent;
                             break;
                         case "AncientText":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.TEXT;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Ancient;
                             break;
                         case "OnlineDatabase":
                         case "AggregatedDatabase":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.DataBase;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Database;
                             break;
                         case "ComputerProgram":
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.CAProgram;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Software;
                             break;
                         case "ElectronicArticle":
                         case "ElectronicBook":
@@ -146,7 +151,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             myM.Type = Ixririo.EvleVo.Model.BibliographyType.WebPage;
                             break;
                         default:
-                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Others;
+                            myM.Type = Ixririo.EvleVo.Model.BibliographyType.Other;
                             break;
                     }
                 }
@@ -902,7 +907,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         myM.Media = codeNode.InnerText;
                     }
-                    else if (myM.Type == Ixririo.EvleVo.Model.BibliographyType.Archives)
+                    else if (myM.Type == Ixririo.EvleVo.Model.BibliographyType.Archive)
                     {
                         myM.Volume = codeNode.InnerText;
                     }

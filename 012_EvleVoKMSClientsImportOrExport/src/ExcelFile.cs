@@ -13,7 +13,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// <summary>
     /// 类实现将数据导出为excel
     /// </summary>
-    public class ExcelFile : Ixririo.EvleVo.Model.IExport
+    public class ExcelFile : IExport
     {
         /// <summary>
         /// Writes the interop assembly held in the resources to the install folder, and only when
@@ -23,10 +23,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public ExcelFile()
         {
-            string filePath = Path.Combine(EvleVo.KMS.Clients.Configuration.Configuration.InstallPath, "Microsoft.Office.Interop.dll");
+            string filePath = Path.Combine(global::EvleVo.KMS.Clients.Configuration.Configuration.InstallPath, "Microsoft.Office.Interop.dll");
             if (!File.Exists(filePath))
             {
-                File.WriteAllBytes(filePath, EvleVo.KMS.Clients.Resources.Resources.Microsoft_Office_Interop_Excel);
+                File.WriteAllBytes(filePath, global::EvleVo.KMS.Clients.Resources.Resources.Microsoft_Office_Interop_Excel);
             }
         }
 

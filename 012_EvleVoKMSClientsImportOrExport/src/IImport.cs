@@ -14,7 +14,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// <param name="filePath">文件路径</param>
         /// <param name="isClipboard">是否为剪切板读取信息</param>
         /// <returns>Bibliography集合</returns>
-        List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding);
+        List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding);
         /// <summary>
         /// 提取全文
         /// </summary>

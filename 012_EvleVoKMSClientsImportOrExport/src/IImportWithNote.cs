@@ -12,6 +12,6 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// Like IImport.Import, but it also returns the notes parsed alongside the references,
         /// through noteList.
         /// </summary>
-        List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding, out List<Note[]> noteList);
+        List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding, out List<Note[]> noteList);
     }
 }

@@ -506,7 +506,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 Content = noteString,
                                 DateCreated = DateTime.Now,
                                 LastUpdate = DateTime.Now,
-                                Deleted = ItemDeleted.NotDeleted
+                                Deleted = ItemDeleted.None
                             };
                             this.notes = new Note[] { clsNote };
                         }

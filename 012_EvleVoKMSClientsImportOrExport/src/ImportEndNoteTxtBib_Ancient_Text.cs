@@ -42,7 +42,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public override BibliographyType Type
         {
-            get { return BibliographyType.AncientText; }
+            get { return BibliographyType.Ancient; }
         }
         #endregion
 

@@ -43,7 +43,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public override BibliographyType Type
         {
-            get { return BibliographyType.ComputerProgram; }
+            get { return BibliographyType.Software; }
         }
         #endregion
 

@@ -25,7 +25,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public override Ixririo.EvleVo.Model.BibliographyType Type
         {
-            get { return Ixririo.EvleVo.Model.BibliographyType.ConferenceDoc; }
+            get { return Ixririo.EvleVo.Model.BibliographyType.Conference; }
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public override Ixririo.EvleVo.Model.BibliographyType Type
         {
-            get { return Ixririo.EvleVo.Model.BibliographyType.DegreeThesis; }
+            get { return Ixririo.EvleVo.Model.BibliographyType.Degree; }
         }
 
         /// <summary>

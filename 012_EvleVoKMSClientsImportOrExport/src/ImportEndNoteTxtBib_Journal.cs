@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// </summary>
         public override Ixririo.EvleVo.Model.BibliographyType Type
         {
-            get { return Ixririo.EvleVo.Model.BibliographyType.JournalArticle; }
+            get { return Ixririo.EvleVo.Model.BibliographyType.Journal; }
         }
     }
 }

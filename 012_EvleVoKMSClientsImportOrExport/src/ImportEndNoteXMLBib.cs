@@ -32,7 +32,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_UNKNOWN;
+				return BibliographyType.General;
 			}
 		}
 
@@ -517,7 +517,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 							currentNote.Content = content;
 							currentNote.DateCreated = DateTime.Now;
 							currentNote.LastUpdate = DateTime.Now;
-							currentNote.Deleted = ItemDeleted.ID_NO;
+							currentNote.Deleted = ItemDeleted.None;
 							this.notes = new Note[] { currentNote };
 						}
 					}

@@ -24,7 +24,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_CONFERENCE;
+				return BibliographyType.Conference;
 			}
 		}
 

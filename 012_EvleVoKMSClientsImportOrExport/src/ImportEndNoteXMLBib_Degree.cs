@@ -21,7 +21,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_DEGREE;
+				return BibliographyType.Degree;
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_JOURNAL;
+				return BibliographyType.Journal;
 			}
 		}
 	}
@@ -44,7 +44,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_MONOGRAPH;
+				return BibliographyType.Book;
 			}
 		}
 
@@ -281,7 +281,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_STANDARD;
+				return BibliographyType.Standard;
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_PATENT;
+				return BibliographyType.Patent;
 			}
 		}
 
@@ -468,7 +468,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_NEWSPAPER;
+				return BibliographyType.Newspaper;
 			}
 		}
 
@@ -531,7 +531,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_REPORT;
+				return BibliographyType.Report;
 			}
 		}
 
@@ -595,7 +595,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_NETWORKDB;
+				return BibliographyType.Database;
 			}
 		}
 
@@ -693,7 +693,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 		{
 			get
 			{
-				return BibliographyType.BITP_MAGAZINECONTRIBUTION;
+				return BibliographyType.Collection;
 			}
 		}
 

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 namespace EvleVo.KMS.Clients.ImportOrExport
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using Ixririo.EvleVo.Resources;
     using System.Data;
@@ -37,7 +36,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         {
             get
             {
-                return BibliographyType.AncientText;
+                return BibliographyType.Ancient;
             }
         }
         /// <summary>
@@ -93,8 +92,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 }
 namespace EvleVo.KMS.Clients.ImportOrExport
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using Ixririo.EvleVo.Resources;
     using System.Data;
@@ -152,8 +150,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 }
 namespace EvleVo.KMS.Clients.ImportOrExport
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using Ixririo.EvleVo.Resources;
     using System.Data;
@@ -187,7 +184,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         {
             get
             {
-                return BibliographyType.ComputerProgram;
+                return BibliographyType.Software;
             }
         }
         /// <summary>
@@ -291,8 +288,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 }
 namespace EvleVo.KMS.Clients.ImportOrExport 
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using Ixririo.EvleVo.Resources;
     using System.Data;
@@ -325,7 +321,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         {
             get
             {
-                return BibliographyType.ElectronicArticle;
+                return BibliographyType.WebPage;
             }
         }
         /// <summary>
@@ -400,8 +396,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 }
 namespace EvleVo.KMS.Clients.ImportOrExport
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using Ixririo.EvleVo.Resources;
     using System.Data;
@@ -499,8 +494,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 }
 namespace EvleVo.KMS.Clients.ImportOrExport
 {
-    using EvleVo.KMS.Clients.Core;
-    using EvleVo.KMS.Clients.Model;
+    using global::EvleVo.KMS.Clients.Model;
     using Ixririo.EvleVo.Model;
     using System;
     using System.Collections.Generic;
@@ -510,6 +504,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
     public partial class ProQuest : IImport, IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
+        /// <summary>This format is imported only.</summary>
+        bool IExport.Export(System.Collections.Generic.List<global::EvleVo.KMS.Clients.Model.Bibliography> data, string filePath, bool isBorad)
+        {
+            throw new System.NotSupportedException();
+        }
         public List<Bibliography> Import(string filePath, bool isClipboard, System.Text.Encoding encoding)
         {
             // Clipboard input is not supported by this importer, so it yields null.
@@ -537,7 +541,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     bibliography.BibliographyId = Guid.NewGuid();
                     // Every spreadsheet row is imported as a collection article, whatever the
                     // source record type was.
-                    bibliography.Type = BibliographyType.CollectionArticle;
+                    bibliography.Type = BibliographyType.Collection;
                     bibliography.Title = Row[0].ToString();  //取得标题
                     bibliography.Abstract = Row[1].ToString(); //取得摘要
                     if (!string.IsNullOrEmpty(Row[2].ToString()))

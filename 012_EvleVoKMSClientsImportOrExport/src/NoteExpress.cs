@@ -19,7 +19,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
         #region IExport 成员
 
-        public bool Export(List<EvleVo.KMS.Clients.Model.Bibliography> data, String filePath, bool isBorad)
+        public bool Export(List<global::EvleVo.KMS.Clients.Model.Bibliography> data, String filePath, bool isBorad)
         {
             bool isSuccessful; 
 
@@ -28,12 +28,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 XmlDocument noteExpressDoc = new XmlDocument(); 
                 // The embedded template is preferred. Data\NoteExpress.xml under the startup
                 // folder is used only when the resource is empty.
-                string xmlContent = EvleVo.KMS.Clients.Resources.Resources.NoteExpress;
+                string xmlContent = global::EvleVo.KMS.Clients.Resources.Resources.NoteExpress;
                 if (!string.IsNullOrEmpty(xmlContent))
                     noteExpressDoc.LoadXml(xmlContent);
                 else
                 {
-                    DirectoryInfo directoryInfo = new DirectoryInfo(Application.StartupPath);
+                    DirectoryInfo directoryInfo = new DirectoryInfo(System.Windows.Forms.Application.StartupPath);
                     noteExpressDoc.Load(directoryInfo.FullName + "\\Data\\NoteExpress.xml");
                 }
 
@@ -64,7 +64,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         case Ixririo.EvleVo.Model.BibliographyType.Conference:
                             strTypeRef = "Conference Proceedings";
                             break;
-                        case Ixririo.EvleVo.Model.BibliographyType.Thesis:
+                        case Ixririo.EvleVo.Model.BibliographyType.Degree:
                             strTypeRef = "Thesis";
                             break;
                         case Ixririo.EvleVo.Model.BibliographyType.Standard:
@@ -256,12 +256,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             XmlDocument inportDoc = new XmlDocument();
             try
             {
-                string xmlContent = EvleVo.KMS.Clients.Resources.Resources.NoteExpress;
+                string xmlContent = global::EvleVo.KMS.Clients.Resources.Resources.NoteExpress;
                 if (!string.IsNullOrEmpty(xmlContent))
                     inportDoc.LoadXml(xmlContent);
                 else
                 {
-                    DirectoryInfo directoryInfo = new DirectoryInfo(Application.StartupPath);
+                    DirectoryInfo directoryInfo = new DirectoryInfo(System.Windows.Forms.Application.StartupPath);
                     inportDoc.Load(directoryInfo.FullName + "\\Data\\NoteExpress.xml");
                 }
             }
@@ -346,7 +346,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             refTypeTeam = BibliographyType.Conference;
                             break;
                         case "thesis":
-                            refTypeTeam = BibliographyType.Thesis;
+                            refTypeTeam = BibliographyType.Degree;
                             break;
                         case "report":
                             refTypeTeam = BibliographyType.Report;

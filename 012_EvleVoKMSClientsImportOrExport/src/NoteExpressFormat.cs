@@ -14,6 +14,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// </summary>
     public class NoteExpressFormat : IImport, IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
+        /// <summary>This format is imported only.</summary>
+        bool IExport.Export(System.Collections.Generic.List<global::EvleVo.KMS.Clients.Model.Bibliography> data, string filePath, bool isBorad)
+        {
+            throw new System.NotSupportedException();
+        }
 
         public static bool IsNE(string strRIS)
         {
@@ -180,16 +190,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             b.Type = BibliographyType.Book;
                             break;
                         case "Journal Article":
-                            b.Type = BibliographyType.JournalArticle;
+                            b.Type = BibliographyType.Journal;
                             break;
                         case "Conference Paper":
-                            b.Type = BibliographyType.Confreence;
+                            b.Type = BibliographyType.Conference;
                             break;
                         case "Conference Proceedings":
-                            b.Type = BibliographyType.Confreence;
+                            b.Type = BibliographyType.Conference;
                             break;
                         case "Thesis":
-                            b.Type = BibliographyType.Dissertation;
+                            b.Type = BibliographyType.Degree;
                             break;
                         case "Newspaper Article":
                             b.Type = BibliographyType.Newspaper;
@@ -201,10 +211,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             b.Type = BibliographyType.Standard;
                             break;
                         case "Patent":
-                            b.Type = BibliographyType.Patant;
+                            b.Type = BibliographyType.Patent;
                             break;
                         case "Ancient Text":
-                            b.Type = BibliographyType.AncientText;
+                            b.Type = BibliographyType.Ancient;
                             break;
                         case "Online Database":
                             b.Type = BibliographyType.Database;
@@ -216,17 +226,17 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             b.Type = BibliographyType.Software;
                             break;
                         case "Electronic Article":
-                            b.Type = BibliographyType.ElectronicJournals;
+                            b.Type = BibliographyType.WebPage;
                             break;
                         case "Electronic Book":
-                            b.Type = BibliographyType.ElectronicJournals;
+                            b.Type = BibliographyType.WebPage;
                             break;
                         case "Web Page":
-                            b.Type = BibliographyType.ElectronicJournals;
+                            b.Type = BibliographyType.WebPage;
                             break;
                         // Any unmatched or differently cased type name becomes Miscellaneous.
                         default:
-                            b.Type = BibliographyType.Miscellaneous;
+                            b.Type = BibliographyType.Other;
                             break;
                     }
                     break;
@@ -253,7 +263,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         b.Place = msgarray[0].Trim();
                                         break;
                                     }
-                                case BibliographyType.Dissertation:
+                                case BibliographyType.Degree:
                                     {
                                         b.Media = msgarray[0].Trim();
                                         break;
@@ -271,13 +281,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     }
                 case "type of work":
                     // For theses, Media comes from the publisher field instead.
-                    if (b.Type != BibliographyType.Dissertation)
+                    if (b.Type != BibliographyType.Degree)
                     {
                         b.Media = value;
                     }
                     break;
                 case "secondary title":
-                    if (b.Type != BibliographyType.Dissertation)
+                    if (b.Type != BibliographyType.Degree)
                     {
                         b.Media = value;
                     }
@@ -314,14 +324,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     kStr += value + ";";
                     break;
                 case "issue":
-                    if (b.Type == BibliographyType.Patant)
+                    if (b.Type == BibliographyType.Patent)
                         b.ISSN = value;
                     else
                         b.Issue = value;
                     break;
                 case "place published":
                     // For conference types, the place goes to Issue rather than Place.
-                    if (b.Type == BibliographyType.Confreence)
+                    if (b.Type == BibliographyType.Conference)
                         b.Issue = value;
                     else
                         b.Place = value;
@@ -375,7 +385,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     b.MediaEn = value;
                     break;
                 case "notes":
-                    if (b.Type == BibliographyType.Patant)
+                    if (b.Type == BibliographyType.Patent)
                         b.ISSN = value;
                     break;
                 case "newspaper":
@@ -383,7 +393,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         b.Media = value;
                     break;
                 case "srcdatabase":
-                    if (b.Type == BibliographyType.Patant)
+                    if (b.Type == BibliographyType.Patent)
                         b.Media = value;
                     break;
                 case "date":
@@ -392,7 +402,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         if (b.Type == BibliographyType.Newspaper)
                             b.PrintDate = outDate1;
-                        else if (b.Type == BibliographyType.Patant)
+                        else if (b.Type == BibliographyType.Patent)
                             b.PublishDate = outDate1;
                     }
                     break;

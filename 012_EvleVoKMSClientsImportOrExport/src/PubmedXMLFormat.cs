@@ -14,15 +14,20 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// </summary>
     public class PubmedXMLFormat : IImport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         /// <summary>
         /// The filePath argument is used as the XML text itself and is never opened as a file.
         /// isClipboard and encoding are not read. A null or empty string returns an empty list, and
         /// malformed XML throws from LoadXml.
         /// </summary>
-        public List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
+        public List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
         {
             string pageSourceCode = filePath;
-            List<EvleVo.KMS.Clients.Model.Bibliography> bibliographies = new List<EvleVo.KMS.Clients.Model.Bibliography>();
+            List<global::EvleVo.KMS.Clients.Model.Bibliography> bibliographies = new List<global::EvleVo.KMS.Clients.Model.Bibliography>();
             string pubmedUrl = "http://www.ncbi.nlm.nih.gov/pubmed";
             if (!string.IsNullOrEmpty(pageSourceCode))
             {
@@ -36,7 +41,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 XmlNodeList articles = doc.SelectNodes("/pre/PubmedArticle");
                 foreach (XmlNode article in articles)
                 {
-                    EvleVo.KMS.Clients.Model.Bibliography result = new EvleVo.KMS.Clients.Model.Bibliography();
+                    global::EvleVo.KMS.Clients.Model.Bibliography result = new global::EvleVo.KMS.Clients.Model.Bibliography();
                     // Each authored row below copies this id, so it must be set before the author
                     // loop runs.
                     result.BibliographyId = Guid.NewGuid();
@@ -224,9 +229,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// keywords and the URL are not read, FullName uses child 2 instead of child 1, and the
         /// fourth child goes to FullNameEn.
         /// </summary>
-        public List<EvleVo.KMS.Clients.Model.Bibliography> GetPubMedBibliography(string pageSourceCode)
+        public List<global::EvleVo.KMS.Clients.Model.Bibliography> GetPubMedBibliography(string pageSourceCode)
         {
-            List<EvleVo.KMS.Clients.Model.Bibliography> bibliographies = new List<EvleVo.KMS.Clients.Model.Bibliography>();
+            List<global::EvleVo.KMS.Clients.Model.Bibliography> bibliographies = new List<global::EvleVo.KMS.Clients.Model.Bibliography>();
             if (!string.IsNullOrEmpty(pageSourceCode))
             {
                 XmlDocument doc = new XmlDocument();
@@ -235,7 +240,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 XmlNodeList articles = doc.SelectNodes("/pre/PubmedArticle");
                 foreach (XmlNode article in articles)
                 {
-                    EvleVo.KMS.Clients.Model.Bibliography result = new EvleVo.KMS.Clients.Model.Bibliography();
+                    global::EvleVo.KMS.Clients.Model.Bibliography result = new global::EvleVo.KMS.Clients.Model.Bibliography();
                     result.Type = BibliographyType.Journal;//期刊
                     List<Author> authorList = new List<Author>();
                     //--Year

@@ -15,12 +15,17 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     /// </summary>
     public class PubmedXMLFormat_UI : IImport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         public List<Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
         {
             string pageSourceCode = filePath;
             // If the path is not an existing file, the string itself is treated as the XML.
-            if (File.Exists(filePath))
-                pageSourceCode = File.ReadAllText(filePath, encoding);
+            if (System.IO.File.Exists(filePath))
+                pageSourceCode = System.IO.File.ReadAllText(filePath, encoding);
             List<Model.Bibliography> bibliographies = new List<Model.Bibliography>();
             string pubmedUrl = "http://www.ncbi.nlm.nih.gov/pubmed";
             if (!string.IsNullOrEmpty(pageSourceCode))

@@ -114,7 +114,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 BibliographyType = Ixririo.EvleVo.Model.BibliographyType.BookSection;
                                 break;
                             case "THES":
-                                BibliographyType = Ixririo.EvleVo.Model.BibliographyType.Paper;
+                                BibliographyType = Ixririo.EvleVo.Model.BibliographyType.Degree;
                                 break;
                             case "PAT":
                                 BibliographyType = Ixririo.EvleVo.Model.BibliographyType.Patent;
@@ -506,7 +506,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                                 case Ixririo.EvleVo.Model.BibliographyType.BookSection:
                                                     temp = "CHAP";
                                                     break;
-                                                case Ixririo.EvleVo.Model.BibliographyType.Paper:
+                                                case Ixririo.EvleVo.Model.BibliographyType.Degree:
                                                     temp = "THES";
                                                     break;
                                                 case Ixririo.EvleVo.Model.BibliographyType.Patent:

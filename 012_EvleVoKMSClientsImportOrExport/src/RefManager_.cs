@@ -219,9 +219,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 else if (tempType.Equals(RIS_Type.RPRT))
                     b.Type = BibliographyType.Report;
                 else if (tempType.Equals(RIS_Type.NEWS))
-                    b.Type = BibliographyType.NewsPaper;
+                    b.Type = BibliographyType.Newspaper;
                 else if (tempType.Equals(RIS_Type.THES))
-                    b.Type = BibliographyType.Dissertation;
+                    b.Type = BibliographyType.Degree;
                 else if (tempType.Equals(RIS_Type.PAT))
                     b.Type = BibliographyType.Patent;
                 else if (tempType.Equals(RIS_Type.GEN))
@@ -231,7 +231,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 else if (tempType.Equals(RIS_Type.CONF))
                     b.Type = BibliographyType.Conference;
                 else if (tempType.Equals(RIS_Type.STD))
-                    b.Type = BibliographyType.Technology;
+                    b.Type = BibliographyType.Standard;
             }
             else if ((tempAttr.Equals(RIS_Attribute.TI) || tempAttr.Equals(RIS_Attribute.T1)))
                 b.Title = value;

@@ -17,6 +17,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 {
     public class RefWorks : IImport, IExport
     {
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
         #region 匯出
         
         /// <summary>
@@ -35,7 +40,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             string refWortXml;
             try
             {
-                refWortXml = EvleVo.KMS.Clients.Resources.Resources.RefWorks;
+                refWortXml = global::EvleVo.KMS.Clients.Resources.Resources.RefWorks;
                 if (!string.IsNullOrEmpty(refWortXml))
                 {
                     xmlDocument.LoadXml(refWortXml);
@@ -44,7 +49,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // The file next to the executable is used only when the embedded resource is
                     // empty. A load failure in either case is only logged.
-                    xmlDocument.Load(new DirectoryInfo(Application.StartupPath).FullName + "\\Data\\RefWorks.xml");
+                    xmlDocument.Load(new DirectoryInfo(System.Windows.Forms.Application.StartupPath).FullName + "\\Data\\RefWorks.xml");
                 }
 
             }
@@ -56,7 +61,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             string content = string.Empty;
             if (isClipboard)//剪贴板
                 content = filePath;
-            else if (File.Exists(filePath))
+            else if (System.IO.File.Exists(filePath))
             {
                 // The caller's encoding decides how the file is decoded.
                 StreamReader streamReader = new StreamReader(filePath, encoding);
@@ -121,19 +126,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     break;
 
                                 case "NEWSPAPER ARTICLE":
-                                    bibliographyType = BibliographyType.News;
+                                    bibliographyType = BibliographyType.Newspaper;
                                     break;
                                 case "REPORT":
                                     bibliographyType = BibliographyType.Report;
                                     break;
                                 case "BOOK, SECTION":
                                 case "CHAP":
-                                    bibliographyType = BibliographyType.Inbook;
+                                    bibliographyType = BibliographyType.Collection;
                                     break;
                                 case "DISSERTATION/THESIS":
                                 case "DISSERTATION":
                                 case "THESIS":
-                                    bibliographyType = BibliographyType.Thesis;
+                                    bibliographyType = BibliographyType.Degree;
                                     break;
                                 case "CONFERENCE PROCEEDING":
                                     bibliographyType = BibliographyType.Conference;
@@ -142,7 +147,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     bibliographyType = BibliographyType.Patent;
                                     break;
                                 case "COMPUTER PROGRAM":
-                                    bibliographyType = BibliographyType.Computer;
+                                    bibliographyType = BibliographyType.Software;
                                     break;
                                 // Three import names share the Law type, but export writes
                                 // "Laws/Statutes" for all of them. A "STANDARD" record read in and
@@ -266,7 +271,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         // For newspapers AD holds the paper name and is mapped as
                                         // JF. For every other type AD lines are collected as
                                         // organisations and later assigned to authors by position.
-                                        if (bibliographyType == BibliographyType.News)
+                                        if (bibliographyType == BibliographyType.Newspaper)
                                         {
                                             value = inner.Replace("AD ", "JF ");
                                         }
@@ -571,7 +576,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 xmlDocument.XmlResolver = null;
                 // Export always reads the template from the Data folder and never from the
                 // embedded resource, so both copies have to stay in step.
-                xmlDocument.Load(new DirectoryInfo(Application.StartupPath).FullName + "\\Data\\RefWorks.xml");
+                xmlDocument.Load(new DirectoryInfo(System.Windows.Forms.Application.StartupPath).FullName + "\\Data\\RefWorks.xml");
                 string[] dataStandards = null;
                 PropertyInfo[] properties = typeof(Bibliography).GetProperties();
                 StringBuilder builder = new StringBuilder();
@@ -679,19 +684,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                             case BibliographyType.Report:
                                                 newData = "Report";
                                                 break;
-                                            case BibliographyType.News:
+                                            case BibliographyType.Newspaper:
                                                 newData = "Newspaper Article";
                                                 break;
-                                            case BibliographyType.Inbook:
+                                            case BibliographyType.Collection:
                                                 newData = "Book, Section";
                                                 break;
-                                            case BibliographyType.Thesis:
+                                            case BibliographyType.Degree:
                                                 newData = "Dissertation/Thesis";
                                                 break;
                                             case BibliographyType.Patent:
                                                 newData = "Patent";
                                                 break;
-                                            case BibliographyType.Computer:
+                                            case BibliographyType.Software:
                                                 newData = "Computer Program";
                                                 break;
                                             case BibliographyType.Conference:

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.Resources.Utilities;
 using System.Data.SqlTypes;
 using System.Windows.Forms;
 
@@ -12,7 +11,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 {
     public class SCITex : IImport
     {
-        public List<EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
+        /// <summary>The interface's text extractor is not offered by this format.</summary>
+        System.Collections.Generic.List<Ixririo.EvleVo.Model.Bibliography> IImport.Extractor(string context)
+        {
+            throw new System.NotSupportedException();
+        }
+        public List<global::EvleVo.KMS.Clients.Model.Bibliography> Import(string filePath, bool isClipboard, Encoding encoding)
         {
             string fileContent = string.Empty;
 
@@ -20,8 +24,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 fileContent = filePath;
             }
+            else
+            {
+                fileContent = System.IO.File.ReadAllText(filePath, encoding);
+            }
 
-            List<EvleVo.KMS.Clients.Model.Bibliography> bibliographys = new List<EvleVo.KMS.Clients.Model.Bibliography>();
+            List<global::EvleVo.KMS.Clients.Model.Bibliography> bibliographys = new List<global::EvleVo.KMS.Clients.Model.Bibliography>();
 
             string sContent = fileContent;
             // Records are cut at each line beginning with ER. Whatever follows the last ER becomes
@@ -30,7 +38,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
             foreach (string content in biblographies)
             {
-                EvleVo.KMS.Clients.Model.Bibliography bibliography = null;
+                global::EvleVo.KMS.Clients.Model.Bibliography bibliography = null;
 
                 // The tag must begin a line and be two uppercase letters or digits followed by a
                 // space. The lazy value runs up to the next line that starts with two such
@@ -44,7 +52,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 var itemMatches = regexItem.Matches(content + "\nZZ 00");
                 if (itemMatches.Count > 0)
                 {
-                    bibliography = new EvleVo.KMS.Clients.Model.Bibliography();
+                    bibliography = new global::EvleVo.KMS.Clients.Model.Bibliography();
                 }
                 // PD only stores the month text here and is used when PY arrives. So PD must come
                 // before PY in the record to affect the print date, and it is cleared once PY has

@@ -15,6 +15,7 @@ using Ixririo.EvleVo.Tool;
 
 namespace EvleVo.KMS.Clients.Business
 {
+    using HttpClient = HtmlSearch.HttpClient;
 /// <summary>
 /// Carries the summary text that is raised when the background update finishes.
 /// </summary>
@@ -62,8 +63,8 @@ public class AddinUpdate
        string returnMsg = string.Empty;
        // The service URIs are format strings that receive the locally stored version, so the
        // server can send only newer data.
-       string journalNameXmlUri = string.Format(Configuration.Application.ServiceUris.JournalNameUpdate, Configuration.JournalNameVersion);
-       string onlineDatabaseXmlUri =string.Format(Configuration.Application.ServiceUris.OnlineDatabaseUpdate, Configuration.OnlineDatabaseVersion);
+       string journalNameXmlUri = string.Format(Configuration.Application.ServiceUris.JournalNameUpdate, Configuration.Configuration.JournalNameVersion);
+       string onlineDatabaseXmlUri =string.Format(Configuration.Application.ServiceUris.OnlineDatabaseUpdate, Configuration.Configuration.OnlineDatabaseVersion);
 
       int JournalNameCount = 0;
       string strJournalName1 = string.Empty;

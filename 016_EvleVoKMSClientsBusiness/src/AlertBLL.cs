@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Datas;
-using EvleVo.KMS.Clients.Communication.Serialization;
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.Communication;
 using EvleVo.KMS.Clients;
 using System.Security.Permissions;
 using Ixririo.EvleVo.Model;
@@ -44,7 +41,7 @@ namespace EvleVo.KMS.Clients.Business
                 alertDal.Insert(alert);
                 // Sync runs after the local insert; if it throws, 0 is returned but the local row
                 // remains.
-                SynchronizationAlert(OperationType.Create, alert.AlertId);
+                SynchronizationAlert(OperationType.Insert, alert.AlertId);
             }
             catch
             {
@@ -73,7 +70,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Alert> SelectAlertByGroup(Guid groupId)
         {
-            QueryTerms a_queryTerms = new QueryTerms(new Term(typeof(Alert), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms a_queryTerms = new QueryTerms(new Term(typeof(Alert), "GroupId", groupId, MatchMode.Equals));
             return alertDal.SelectItemSetByQueryTerms(a_queryTerms, null);
         }
 

@@ -62,7 +62,7 @@ namespace EvleVo.KMS.Clients.Business
                 alertGroupDal.Insert(alertGroup);
                 // The local insert happens first, so if the sync call throws, the row stays in
                 // place even though 0 is returned.
-                SynchronizationAlertGroup(OperationType.INSERT, alertGroup.GroupId);
+                SynchronizationAlertGroup(OperationType.Insert, alertGroup.GroupId);
             }
             catch
             {
@@ -107,7 +107,7 @@ namespace EvleVo.KMS.Clients.Business
             try
             {
                 alertGroupDal.Update(alertGroup);
-                SynchronizationAlertGroup(OperationType.UPDATE, alertGroup.GroupId);
+                SynchronizationAlertGroup(OperationType.Update, alertGroup.GroupId);
             }
             catch
             {
@@ -128,7 +128,7 @@ namespace EvleVo.KMS.Clients.Business
             try
             {
                 alertGroupDal.Update(alertGroup);
-                SynchronizationAlertGroup(OperationType.UPDATE, alertGroup.GroupId);
+                SynchronizationAlertGroup(OperationType.Update, alertGroup.GroupId);
             }
             catch
             {
@@ -157,7 +157,7 @@ namespace EvleVo.KMS.Clients.Business
 
             //然后在删除此分组
             alertGroupDal.Delete(groupId);
-            SynchronizationAlertGroup(OperationType.DELETE, groupId);
+            SynchronizationAlertGroup(OperationType.Delete, groupId);
             //递归删除分组
             foreach (AlertGroup group in list)
             {
@@ -261,8 +261,8 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<AlertGroup> GetGroupByParent(Guid groupId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(AlertGroup), "ParentGroupId", groupId, MatchMode.EXACT));
-            SortOrder order = new SortOrder(new SortField(typeof(AlertGroup), "Order", SortDirection.ASCEND));
+            QueryTerms terms = new QueryTerms(new Term(typeof(AlertGroup), "ParentGroupId", groupId, MatchMode.Equals));
+            SortOrder order = new SortOrder(new SortField(typeof(AlertGroup), "Order", SortDirection.Ascending));
             return alertGroupDal.SelectItemSetByQueryTerms(terms, order);
         }
 
@@ -280,7 +280,7 @@ namespace EvleVo.KMS.Clients.Business
 
         public static void SynchronizationAlertGroup(OperationType operationType, Guid groupId)
         {
-            Synchronization.Synchronize(ItemType.ALERTGROUP, groupId, operationType);
+            Synchronization.Synchronize(ItemType.AlertGroup, groupId, operationType);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public AlertGroup SynchronizeAlterGroup(UserDataChangeLog userDataChangeLog)
         {
-            if (userDataChangeLog.Operation != ChangeOperationType.DELETE)
+            if (userDataChangeLog.Operation != ChangeOperationType.Delete)
             {
 
                 AlertGroup groupLocal = GetGroupByGroupID(userDataChangeLog.DataId1);

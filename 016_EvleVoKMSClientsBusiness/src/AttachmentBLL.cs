@@ -9,6 +9,7 @@ namespace EvleVo.KMS.Clients.Business
     using System.Text.RegularExpressions;
     using System.Transactions;
     using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+    using File = System.IO.File;
 
     public class AttachmentBLL
     {
@@ -42,7 +43,7 @@ namespace EvleVo.KMS.Clients.Business
             bool attachmentBiblioChanged = false;
             switch (attachment.Type)
             {
-                case AttachmentType.LocalFile:
+                case AttachmentType.File:
                     {
                         // Only the first file becomes the record's full text. It is copied into
                         // the attachment folder under a unique name, and the attachment then
@@ -65,12 +66,12 @@ namespace EvleVo.KMS.Clients.Business
                             attachmentBiblioChanged = true;
                             // A local file that becomes the full text is stored as Fulltext, so
                             // the type checked inside the transaction below is the converted one.
-                            attachment.Type = AttachmentType.Fulltext;
+                            attachment.Type = AttachmentType.FullText;
                             attachment.Address = newFullName;
                         }
                         break;
                     }
-                case AttachmentType.Url:
+                case AttachmentType.URL:
                     {
                         if (string.IsNullOrEmpty(bibliography.Url))
                         {
@@ -80,7 +81,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         break;
                     }
-                case AttachmentType.Fulltext:
+                case AttachmentType.FullText:
                     {
                         if (string.IsNullOrEmpty(bibliography.LocalFulltext) && File.Exists(attachment.Address))
                         {
@@ -109,7 +110,7 @@ namespace EvleVo.KMS.Clients.Business
                 // Sample records are never queued. File-based attachments are not queued as
                 // attachment changes either, only links are.
                 if (!bibliography.IsSample &&
-                    (attachment.Type != AttachmentType.LocalFile && attachment.Type != AttachmentType.Fulltext))
+                    (attachment.Type != AttachmentType.File && attachment.Type != AttachmentType.FullText))
                 {
                     Synchronization.Synchronize(ItemType.Attachment, attachment.AttachmentId, OperationType.Insert);
                 }
@@ -118,7 +119,7 @@ namespace EvleVo.KMS.Clients.Business
                     bibliographyDAL.Update(bibliography);
                     // The record change is queued only for a link. A full-text change made here is
                     // saved locally without being queued.
-                    if (!bibliography.IsSample && attachment.Type == AttachmentType.Url)
+                    if (!bibliography.IsSample && attachment.Type == AttachmentType.URL)
                     {
                         Synchronization.Synchronize(ItemType.Bibliography, bibliography.BibliographyId, OperationType.Update);
                     }
@@ -141,7 +142,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 attachmentDAL.Update(attachment);
                 if (!bibliography.IsSample &&
-                    (attachment.Type != AttachmentType.LocalFile && attachment.Type != AttachmentType.Fulltext))
+                    (attachment.Type != AttachmentType.File && attachment.Type != AttachmentType.FullText))
                 {
                     Synchronization.Synchronize(ItemType.Attachment, attachment.AttachmentId, OperationType.Update);
                 }
@@ -157,7 +158,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 attachmentDAL.Delete(attachment.AttachmentId);
                 if (!bibliography.IsSample &&
-                    (attachment.Type != AttachmentType.LocalFile && attachment.Type != AttachmentType.Fulltext))
+                    (attachment.Type != AttachmentType.File && attachment.Type != AttachmentType.FullText))
                 {
                     Synchronization.Synchronize(ItemType.Attachment, attachment.AttachmentId, OperationType.Delete);
                 }
@@ -221,12 +222,12 @@ namespace EvleVo.KMS.Clients.Business
         }
         public List<Attachment> GetAttachmentsByBibliographyId(Guid bibliographyId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Exact)); 
+            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Equals)); 
             return attachmentDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
         public List<Attachment> GetAttachmentsByType(AttachmentType type)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Equals));
             return attachmentDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -235,8 +236,8 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public List<Attachment> GetAttachments()
         {
-            QueryTerms localterms = new QueryTerms(new Term(typeof(Attachment), "Type", AttachmentType.LocalFile.ToString(), MatchMode.Exact));
-            QueryTerms fulltermrms = new QueryTerms(new Term(typeof(Attachment), "Type", AttachmentType.Fulltext.ToString(), MatchMode.Exact));
+            QueryTerms localterms = new QueryTerms(new Term(typeof(Attachment), "Type", AttachmentType.File.ToString(), MatchMode.Equals));
+            QueryTerms fulltermrms = new QueryTerms(new Term(typeof(Attachment), "Type", AttachmentType.FullText.ToString(), MatchMode.Equals));
 
             List<Attachment> listlocal = attachmentDAL.SelectItemSetByQueryTerms(localterms, new SortOrder());
             List<Attachment> listfull = attachmentDAL.SelectItemSetByQueryTerms(fulltermrms, new SortOrder());
@@ -249,16 +250,16 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Attachment> GetAttachmentsByBibliographyIdandType(AttachmentType type, Guid bibliographyId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Exact));
-            terms.Add(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Equals));
+            terms.Add(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Equals));
             return attachmentDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
         public List<Attachment> GetAttachmentsByAddressandType(AttachmentType type,string address,Guid bibliographyId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Exact));
-            terms.Add(new Term(typeof(Attachment), "Address", address, MatchMode.Exact));
-            terms.Add(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Attachment), "Type", type.ToString(), MatchMode.Equals));
+            terms.Add(new Term(typeof(Attachment), "Address", address, MatchMode.Equals));
+            terms.Add(new Term(typeof(Attachment), "BibliographyId", bibliographyId, MatchMode.Equals));
             return attachmentDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -354,24 +355,24 @@ namespace EvleVo.KMS.Clients.Business
         {
             
             Attachment attachment = new Attachment();
-            List<Attachment> list = GetAttachmentsByBibliographyIdandType(AttachmentType.Fulltext, clientsbib.BibliographyId);
+            List<Attachment> list = GetAttachmentsByBibliographyIdandType(AttachmentType.FullText, clientsbib.BibliographyId);
             attachment.AttachmentId = Guid.NewGuid();
             attachment.Address = file.FullName;
             // The first file for a record becomes its full text. Later ".html" files become links
             // and all others become local files. The extension comparison is case-sensitive.
             if (list.Count == 0)
             {
-                attachment.Type = AttachmentType.Fulltext;
+                attachment.Type = AttachmentType.FullText;
             }
             else
             {
                 if (file.Extension == ".html")
                 {
-                    attachment.Type = AttachmentType.Url;
+                    attachment.Type = AttachmentType.URL;
                 }
                 else
                 {
-                    attachment.Type = AttachmentType.LocalFile;
+                    attachment.Type = AttachmentType.File;
                 }
             }
             attachment.Title = GetFileName(file.Name);
@@ -389,7 +390,7 @@ namespace EvleVo.KMS.Clients.Business
             File.Copy(attachment.Address, newFullName);
             switch (attachment.Type)
             {
-                case AttachmentType.LocalFile:
+                case AttachmentType.File:
                     {
                         if (string.IsNullOrEmpty(clientsbib.LocalFulltext) && File.Exists(attachment.Address))
                         {
@@ -399,7 +400,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         break;
                     }
-                case AttachmentType.Url:
+                case AttachmentType.URL:
                     {
                         if (string.IsNullOrEmpty(clientsbib.Url))
                         {
@@ -410,7 +411,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         break;
                     }
-                case AttachmentType.Fulltext:
+                case AttachmentType.FullText:
                     {
                         if (string.IsNullOrEmpty(clientsbib.LocalFulltext) && File.Exists(attachment.Address))
                         {
@@ -579,24 +580,24 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Any current full text is demoted to LocalFile first, so at most one Fulltext
             // attachment per record remains. These updates run outside the transaction below.
-            List<Attachment> Alist = GetAttachmentsByBibliographyIdandType(AttachmentType.Fulltext, clientsbib.BibliographyId);
+            List<Attachment> Alist = GetAttachmentsByBibliographyIdandType(AttachmentType.FullText, clientsbib.BibliographyId);
             foreach (Attachment item in Alist)
             {
-                item.Type = AttachmentType.LocalFile;
+                item.Type = AttachmentType.File;
                 attachmentDAL.Update(item);
             }
 
             Attachment attachment = new Attachment();
             attachment.AttachmentId = Guid.NewGuid();
             attachment.Address = file.FullName;
-            attachment.Type = AttachmentType.Fulltext;
+            attachment.Type = AttachmentType.FullText;
             attachment.Title = GetFileName(file.Name);
             attachment.DateCreated = System.DateTime.Now;
             attachment.BibliographyId = clientsbib.BibliographyId;
 
             clientsbib.FileId = Guid.Empty;
             clientsbib.LastUpdate = System.DateTime.Now;
-            if (attachment.Type == AttachmentType.Fulltext || attachment.Type == AttachmentType.LocalFile)
+            if (attachment.Type == AttachmentType.FullText || attachment.Type == AttachmentType.File)
             {
                 FileInfo fileinfo = new FileInfo(attachment.Address);
                 // The title has no extension, so the copy keeps the file's base name with its own

@@ -11,6 +11,8 @@ using Ixririo.EvleVo.Analyzer;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Configuration;
+using File = System.IO.File;
+using ItemType = Ixririo.EvleVo.Model.RefStyle.ItemType;
 namespace EvleVo.KMS.Clients.Business
 {
     ///后台校对处理模块
@@ -45,7 +47,7 @@ namespace EvleVo.KMS.Clients.Business
                     try
                     {
                         //如果任务刚从暂停状态启开始，则删除记录过的校对报告
-                        if (pr.ProofReadState == ProofReadState.Continue)
+                        if (pr.ProofReadState == ProofReadState.Doing)
                         {
                             // Reports kept from the interrupted run are removed so the resumed run
                             // does not duplicate them.
@@ -53,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         //任务设置为处理中
 
-                        pr.ProofReadState = ProofReadState.Processing;
+                        pr.ProofReadState = ProofReadState.Doing;
                         // The state is saved before any work, so the next poll does not pick up
                         // the same task again.
                         BllProofRead.UpdateProofRead(pr);
@@ -106,7 +108,7 @@ namespace EvleVo.KMS.Clients.Business
                                     List<string> context = new List<string>();
                                     for (int i = 0; i < groups.Count; i++)
                                     {
-                                        if (groups[i].Type == ItemType.CharData)
+                                        if (groups[i].Type == ItemType.Field)
                                         {
                                             // Each field name is handled once per entry, even if
                                             // it appears in several groups.
@@ -268,7 +270,7 @@ namespace EvleVo.KMS.Clients.Business
                 // Aborting deletes all reports for the task, clears OffhandReport, and saves the
                 // Abort state. The request is then removed, so the abort is handled once.
                 Thread.Sleep(5000);
-                pr.ProofReadState = ProofReadState.Abort;
+                pr.ProofReadState = ProofReadState.Error;
                 pr.OffhandReport = string.Empty;
                 BllProofReadReport.DelProofReadReport(pr.ProofReadId);
                 BllProofRead.UpdateProofRead(pr);

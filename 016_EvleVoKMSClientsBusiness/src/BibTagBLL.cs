@@ -4,6 +4,8 @@ using System.Transactions;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -33,7 +35,7 @@ namespace EvleVo.KMS.Clients.Business
             // Exact match on BibliographyId; an empty list means the reference has no tags.
             var qts = new QueryTerms
                           {
-                              new Term(typeof(BibliographyXBibTag), "BibliographyId", bibliographyId, MatchMode.Exact)
+                              new Term(typeof(BibliographyXBibTag), "BibliographyId", bibliographyId, MatchMode.Equals)
                           };
             var result = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
 
@@ -49,7 +51,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             var qts = new QueryTerms
             {
-                new Term(typeof(BibliographyXBibTag), "BibTagId", bibTagId, MatchMode.Exact)
+                new Term(typeof(BibliographyXBibTag), "BibTagId", bibTagId, MatchMode.Equals)
             };
             List<BibliographyXBibTag> bibliographyXBibTags = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
 
@@ -65,7 +67,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             var qts = new QueryTerms
             {
-                new Term(typeof(KnowledgeCardXBBibTag), "CardId", knowledgecardid, MatchMode.Exact)
+                new Term(typeof(KnowledgeCardXBBibTag), "CardId", knowledgecardid, MatchMode.Equals)
             };
             List<KnowledgeCardXBBibTag> knowledgecardXBibTags = knowledgecardXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
 
@@ -81,7 +83,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             var qts = new QueryTerms
             {
-                new Term(typeof(BibliographyXBibTag), "BibTagId", tagId, MatchMode.Exact)
+                new Term(typeof(BibliographyXBibTag), "BibTagId", tagId, MatchMode.Equals)
             };
             List<BibliographyXBibTag> bibliographyXBibTags = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
 
@@ -120,7 +122,7 @@ namespace EvleVo.KMS.Clients.Business
             var bibs = new List<Bibliography>();
             var qts = new QueryTerms
             {
-                new Term(typeof(BibliographyXBibTag), "BibTagId", tagId, MatchMode.Exact)
+                new Term(typeof(BibliographyXBibTag), "BibTagId", tagId, MatchMode.Equals)
             };
             List<BibliographyXBibTag> bibliographyXBibTags = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
             // Links whose bibliography no longer resolves are skipped, so the result can be
@@ -244,7 +246,7 @@ namespace EvleVo.KMS.Clients.Business
             // the result is null.
             var qts = new QueryTerms
             {
-                new Term(typeof (BibTag), "Name", name, MatchMode.Exact)
+                new Term(typeof (BibTag), "Name", name, MatchMode.Equals)
             };
             List<BibTag> tags = bibTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
             if (tags.Count > 0)
@@ -264,8 +266,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             var qts = new QueryTerms
             {
-                new Term(typeof (BibliographyXBibTag), "BibTagId", tagId, MatchMode.Exact),
-                new Term(typeof (BibliographyXBibTag), "BibliographyId", bibliographyId, MatchMode.Exact)
+                new Term(typeof (BibliographyXBibTag), "BibTagId", tagId, MatchMode.Equals),
+                new Term(typeof (BibliographyXBibTag), "BibliographyId", bibliographyId, MatchMode.Equals)
             };
             // Both terms apply, so only a link between this tag and this bibliography counts.
             int i = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder()).Count;

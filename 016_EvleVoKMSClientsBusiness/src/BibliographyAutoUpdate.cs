@@ -86,20 +86,20 @@ namespace EvleVo.KMS.Clients.Business
 			// creation date.
 			QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "AutoUpdate",
 																		 true,
-																		 MatchMode.Exactly));
-			Term deletedTerm = new Term(typeof(Bibliography), "Deleted", ItemDeleted.Normal,
-																		 MatchMode.Exactly);
+																		 MatchMode.Equals));
+			Term deletedTerm = new Term(typeof(Bibliography), "Deleted", ItemDeleted.None,
+																		 MatchMode.Equals);
 			queryTerms.Add(deletedTerm);
 			SortOrder sortOrder=new SortOrder();
-			sortOrder.Add(new SortField(typeof(Bibliography), "DateCreated",SortDirection.ASC));
+			sortOrder.Add(new SortField(typeof(Bibliography), "DateCreated",SortDirection.Ascending));
 			return bibliographyDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
 		}
 
 		private void AutoUpdateBibliography(Bibliography bibliography, bool isAllFieldUpdate)
 		{
 			BackMissionEventArgs args = new BackMissionEventArgs();
-			args.Type = BackMissionType.Check;
-			args.Status = BackMissionStatus.Added;
+			args.Type = BackMissionType.AutoUpdate;
+			args.Status = BackMissionStatus.Unstarted;
 			args.Message = string.Format("题录名称:{0}", bibliography.Title);
 			// Start and complete are raised with the same args object, so listeners can pair the
 			// two events.

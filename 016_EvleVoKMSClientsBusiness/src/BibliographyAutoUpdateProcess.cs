@@ -8,15 +8,12 @@ using System.Transactions;
 using System.Collections.Specialized;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
-using EvleVo.KMS.Clients.SearchOfficialData;
 using EvleVo.KMS.Clients.AutoUpdateBibliography;
 using System.Threading;
 using System.Text.RegularExpressions;
 using EvleVo.KMS.Clients.Delegates;
-using EvleVo.KMS.Clients.RSSXML;
 using System.Linq;
 using System.Collections.Concurrent;
-using EvleVo.KMS.Clients.Daemon;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
@@ -88,9 +85,9 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// 自动更新题录
         /// </summary>
-        public static void AutoUpdateBibliography(List<BibliographyAutoUpdate> bibs,BibliographyAutoUpdateRule rule,int isDownLoadFullFile)
+        public static void AutoUpdateBibliography(List<Model.BibliographyAutoUpdate> bibs,BibliographyAutoUpdateRule rule,int isDownLoadFullFile)
         {
-            AutoInsertOrUpdate(bibs, rule,BibliographyAutoUpdateState.Waiting);
+            AutoInsertOrUpdate(bibs, rule,BibliographyAutoUpdateState.B_WaitProcess);
             // Full-text download is queued only when the flag is exactly 1, and only after the
             // update tasks were saved.
             if (isDownLoadFullFile==1)
@@ -103,14 +100,14 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         /// <param name="bibs"></param>
         /// <returns></returns>
-        private static void AutoInsertOrUpdate(List<BibliographyAutoUpdate> bibs,
+        private static void AutoInsertOrUpdate(List<Model.BibliographyAutoUpdate> bibs,
             BibliographyAutoUpdateRule rule,BibliographyAutoUpdateState state)
         {
             // All rows are written in one transaction, so a failure on any task leaves none of the
             // batch saved.
             using (TransactionScope ts = new TransactionScope())
             {
-                foreach (BibliographyAutoUpdate autoUpdate in bibs)
+                foreach (Model.BibliographyAutoUpdate autoUpdate in bibs)
                 {
                     // Rule and state are assigned to the caller's objects before saving, so the
                     // caller sees the new values as well.
@@ -142,11 +139,11 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         /// <param name="bibs"></param>
         /// <returns></returns>
-        public static void AutoInsertOrUpdateDownLoad(List<BibliographyAutoUpdate> bibs)
+        public static void AutoInsertOrUpdateDownLoad(List<Model.BibliographyAutoUpdate> bibs)
         {
             using (TransactionScope ts = new TransactionScope())
             {
-                foreach (BibliographyAutoUpdate autoUpdate in bibs)
+                foreach (Model.BibliographyAutoUpdate autoUpdate in bibs)
                 {
                     // Each task gets a new download row, which is always UnTreated. It carries the
                     // same access-database list as the update task.
@@ -156,7 +153,7 @@ namespace EvleVo.KMS.Clients.Business
                         DownLoadFullFileID = System.Guid.NewGuid(),
                         ReferDate=DateTime.Now,
 
-                        State = DownLoadFullFileState.UnTreated,
+                        State = DownLoadFullFileState.F_UnSubmit,
                         AccessDatabase=autoUpdate.AccessDatabase
                     };
                     FullTextSearch.AddForSearch(downLoadFullFile);
@@ -175,13 +172,13 @@ namespace EvleVo.KMS.Clients.Business
             {
                 using (TransactionScope ts = new TransactionScope())
                 {
-                    BibliographyAutoUpdate bibliographyAutoUpdate = bibliographyAutoUpdateDAL.SelectItemByItemId(bauID);
+                    Model.BibliographyAutoUpdate bibliographyAutoUpdate = bibliographyAutoUpdateDAL.SelectItemByItemId(bauID);
                     if (bibliographyAutoUpdate != null)
                     {
                         // Tasks that are in transmission or waiting for manual handling cannot be
                         // deleted. The early return leaves the scope without Complete, so nothing
                         // is committed, and nothing had been changed yet.
-                        if (bibliographyAutoUpdate.State == BibliographyAutoUpdateState.Transmission || bibliographyAutoUpdate.State == BibliographyAutoUpdateState.WaitingForTreatment)
+                        if (bibliographyAutoUpdate.State == BibliographyAutoUpdateState.B_Processing || bibliographyAutoUpdate.State == BibliographyAutoUpdateState.B_WaitForArtificialRegeneration)
                         {
                             return false;
                         }
@@ -221,7 +218,7 @@ namespace EvleVo.KMS.Clients.Business
         public static void ChangeBibliographyAutoUpdateState(Guid bauID,BibliographyAutoUpdateState state)
         {
             // A missing task is ignored silently. This update runs outside any transaction.
-            BibliographyAutoUpdate bibliographyAutoUpdate = bibliographyAutoUpdateDAL.SelectItemByItemId(bauID);
+            Model.BibliographyAutoUpdate bibliographyAutoUpdate = bibliographyAutoUpdateDAL.SelectItemByItemId(bauID);
             if (bibliographyAutoUpdate != null)
             {
                 bibliographyAutoUpdate.State = state;
@@ -351,11 +348,11 @@ namespace EvleVo.KMS.Clients.Business
                                             // Replace, and only by a non-empty source value. Under
                                             // any other rule except Ignore, the target keeps its
                                             // value.
-                                            if (!ObjectTool.IsNull(valueB) && rule == BibliographyAutoUpdateRule.Replace)
+                                            if (!ObjectTool.IsNull(valueB) && rule == BibliographyAutoUpdateRule.OfficialMetadate)
                                             {
                                                 property.SetValue(bibA, valueB, null);
                                             }
-                                            else if (rule == BibliographyAutoUpdateRule.Ignore)
+                                            else if (rule == BibliographyAutoUpdateRule.OldMetadate)
                                             {
                                                 // Ignore stops at the first field where the target
                                                 // already has a value. It returns false without
@@ -477,11 +474,11 @@ namespace EvleVo.KMS.Clients.Business
                                         }
                                         else
                                         {
-                                            if (!ObjectTool.IsNull(valueB) && rule == BibliographyAutoUpdateRule.Replace)
+                                            if (!ObjectTool.IsNull(valueB) && rule == BibliographyAutoUpdateRule.OfficialMetadate)
                                             {
                                                 property.SetValue(bibA, valueB, null);
                                             }
-                                            else if (rule == BibliographyAutoUpdateRule.Ignore)
+                                            else if (rule == BibliographyAutoUpdateRule.OldMetadate)
                                             {
                                                 return false;
                                             }
@@ -500,44 +497,44 @@ namespace EvleVo.KMS.Clients.Business
         /// 暂时保存题录
         /// </summary>
         /// <param name="bibIds"></param>
-        public static void AutoUpdateBibliographyTemporaryKeep(List<BibliographyAutoUpdate> bibs, BibliographyAutoUpdateRule rule)
+        public static void AutoUpdateBibliographyTemporaryKeep(List<Model.BibliographyAutoUpdate> bibs, BibliographyAutoUpdateRule rule)
         {
-            AutoInsertOrUpdate(bibs, rule,BibliographyAutoUpdateState.TemporaryKeep);
+            AutoInsertOrUpdate(bibs, rule,BibliographyAutoUpdateState.B_TemporaryKeep);
         }
 
         /// <summary>
         /// 获取暂存数据
         /// </summary>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetTemporaryKeepAutoUpdate()
+        public static List<Model.BibliographyAutoUpdate> GetTemporaryKeepAutoUpdate()
         {
 
-            return GetBibliographyAutoUpdateByState(new BibliographyAutoUpdateState[1] { BibliographyAutoUpdateState.TemporaryKeep});
+            return GetBibliographyAutoUpdateByState(new BibliographyAutoUpdateState[1] { BibliographyAutoUpdateState.B_TemporaryKeep});
         }
         /// <summary>
         /// GetAutoUpdateByState
         /// </summary>
         /// <param name="state"></param>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetBibliographyAutoUpdateByState(BibliographyAutoUpdateState[] states)
+        public static List<Model.BibliographyAutoUpdate> GetBibliographyAutoUpdateByState(BibliographyAutoUpdateState[] states)
         {
             QueryTerms qs = new QueryTerms();
             // Each state is added as an alternative, so a task in any of the given states matches.
             // Results are ordered by ReferDate ascending.
             for (int i = 0; i < states.Length; i++)
             {
-                Term term = new Term(typeof(BibliographyAutoUpdate), "State", (int)states[i], MatchMode.Exact);
+                Term term = new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)states[i], MatchMode.Equals);
                 qs.Add(term, true);
             }
-            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate")));
+            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate")));
         }
         /// <summary>
         /// 获取所有更新题录
         /// </summary>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetAllBibliographyAuto()
+        public static List<Model.BibliographyAutoUpdate> GetAllBibliographyAuto()
         {
-            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate", SortDirection.Decending)));
+            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate", SortDirection.Descending)));
 
         }
 
@@ -549,16 +546,16 @@ namespace EvleVo.KMS.Clients.Business
         public static bool CanCreateBibliographyAutoUpdate(Guid bibID)
         {
             QueryTerms qs = new QueryTerms();
-            Term term = new Term(typeof(BibliographyAutoUpdate), "BibliographyID", bibID, MatchMode.Exact);
+            Term term = new Term(typeof(Model.BibliographyAutoUpdate), "BibliographyID", bibID, MatchMode.Equals);
             qs.Add(term, false);
             QueryTerms optionQs = new QueryTerms();
             // Any task for this record that is neither Complete nor HandleFailue blocks a new one.
             // Finished and failed tasks do not.
-            optionQs.Add(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.Complete, MatchMode.NotExact), false);
-            optionQs.Add(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.HandleFailue, MatchMode.NotExact), false);
+            optionQs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_Complete, MatchMode.Unequals), false);
+            optionQs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_NotFound, MatchMode.Unequals), false);
             qs.Add(optionQs,false);
             // This returns true only when no such open task exists.
-            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate"))).Count == 0;
+            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate"))).Count == 0;
         }
 
         /// <summary>
@@ -579,11 +576,11 @@ namespace EvleVo.KMS.Clients.Business
         /// 获取自动更新的 日志
         /// </summary>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetAutoUpdateLog()
+        public static List<Model.BibliographyAutoUpdate> GetAutoUpdateLog()
         {
             QueryTerms qs = new QueryTerms();
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "State", 100, MatchMode.Similar));
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "State", 200, MatchMode.Perfect));
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", 100, MatchMode.Contains));
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", 200, MatchMode.Equals));
             return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder());
 
         }
@@ -593,12 +590,12 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         /// <param name="renewalId"></param>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetAutoUpdateBibByRenewalId(Guid renewalId)
+        public static List<Model.BibliographyAutoUpdate> GetAutoUpdateBibByRenewalId(Guid renewalId)
         {
             QueryTerms qs = new QueryTerms();
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "BibliographyAutoUpdateID", 100, MatchMode.Similar));
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "BibliographyAutoUpdateID", 100, MatchMode.Contains));
 
-            SortOrder sos = new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate", SortDirection.Accending));
+            SortOrder sos = new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate", SortDirection.Ascending));
             return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, sos);
         }
         /// <summary>
@@ -606,10 +603,10 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         /// <param name="state"></param>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetRenewalsByState(BibliographyAutoUpdateState state)
+        public static List<Model.BibliographyAutoUpdate> GetRenewalsByState(BibliographyAutoUpdateState state)
         {
-            QueryTerms qs = new QueryTerms(new Term(typeof(BibliographyAutoUpdate), "State", (int)state, MatchMode.Exact));
-            SortOrder so = new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate", SortDirection.Accending));
+            QueryTerms qs = new QueryTerms(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)state, MatchMode.Equals));
+            SortOrder so = new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate", SortDirection.Ascending));
             return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, so);
         }
 
@@ -617,14 +614,14 @@ namespace EvleVo.KMS.Clients.Business
         /// 获取作业中的集合  获取暂存的+待处理的+正在处理的
         /// </summary>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetRenewalsPending()
+        public static List<Model.BibliographyAutoUpdate> GetRenewalsPending()
         {
             // "Pending" covers TemporaryKeep, Waiting and Transmission, oldest first. Transmission
             // rows left by an earlier run are therefore picked up again here.
-            QueryTerms qs = new QueryTerms(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.TemporaryKeep, MatchMode.Exact));
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.Waiting, MatchMode.Exact), true);
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.Transmission, MatchMode.Exact), true);
-            SortOrder so = new SortOrder(new SortField(typeof(BibliographyAutoUpdate), "ReferDate", SortDirection.Accending));
+            QueryTerms qs = new QueryTerms(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_TemporaryKeep, MatchMode.Equals));
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_WaitProcess, MatchMode.Equals), true);
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_Processing, MatchMode.Equals), true);
+            SortOrder so = new SortOrder(new SortField(typeof(Model.BibliographyAutoUpdate), "ReferDate", SortDirection.Ascending));
             return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, so);
         }
 
@@ -632,12 +629,12 @@ namespace EvleVo.KMS.Clients.Business
         /// 获取正在更新的题录
         /// </summary>
         /// <returns></returns>
-        public static List<BibliographyAutoUpdate> GetRenewalsProcess()
+        public static List<Model.BibliographyAutoUpdate> GetRenewalsProcess()
         {
             // This covers only Waiting and Transmission, unlike the pending set, which also
             // includes TemporaryKeep.
-            QueryTerms qs = new QueryTerms(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.Waiting, MatchMode.Exact));
-            qs.Add(new Term(typeof(BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.Transmission, MatchMode.Exact), true);
+            QueryTerms qs = new QueryTerms(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_WaitProcess, MatchMode.Equals));
+            qs.Add(new Term(typeof(Model.BibliographyAutoUpdate), "State", (int)BibliographyAutoUpdateState.B_Processing, MatchMode.Equals), true);
             return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder());
         }
 
@@ -646,13 +643,13 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public static void BibliographyAutoUpdate()
         {
-            List<BibliographyAutoUpdate> transmissionAutoUpdates = GetRenewalsByState(BibliographyAutoUpdateState.Transmission);
+            List<Model.BibliographyAutoUpdate> transmissionAutoUpdates = GetRenewalsByState(BibliographyAutoUpdateState.B_Processing);
             if (transmissionAutoUpdates.Count > 0)
             {
                 // Transmission tasks are grouped by JobNumber. Tasks with the same number land in
                 // one list.
-                System.Collections.Generic.Dictionary<Int32, List<BibliographyAutoUpdate>> dicNumbers = new System.Collections.Generic.Dictionary<Int32, List<BibliographyAutoUpdate>>();
-                foreach (BibliographyAutoUpdate transmissionAutoUpdate in transmissionAutoUpdates)
+                System.Collections.Generic.Dictionary<Int32, List<Model.BibliographyAutoUpdate>> dicNumbers = new System.Collections.Generic.Dictionary<Int32, List<Model.BibliographyAutoUpdate>>();
+                foreach (Model.BibliographyAutoUpdate transmissionAutoUpdate in transmissionAutoUpdates)
                 {
                     if (dicNumbers.ContainsKey(transmissionAutoUpdate.JobNumber))
                     {
@@ -660,7 +657,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
                     else
                     {
-                        dicNumbers.Add(transmissionAutoUpdate.JobNumber, new List<BibliographyAutoUpdate>());
+                        dicNumbers.Add(transmissionAutoUpdate.JobNumber, new List<Model.BibliographyAutoUpdate>());
                         dicNumbers[transmissionAutoUpdate.JobNumber].Add(transmissionAutoUpdate);
                     }
                 }
@@ -673,7 +670,7 @@ namespace EvleVo.KMS.Clients.Business
         private static void Process()
         {
             //把所有待更新的设置为请求中
-            List<BibliographyAutoUpdate> waitingAutoUpdates = GetRenewalsPending();
+            List<Model.BibliographyAutoUpdate> waitingAutoUpdates = GetRenewalsPending();
             try
             {
                 if (waitingAutoUpdates != null && waitingAutoUpdates.Count > 0)
@@ -685,7 +682,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         IsShowEvent(true);
                     }
-                    foreach (BibliographyAutoUpdate waitingAutoUpdate in waitingAutoUpdates)
+                    foreach (Model.BibliographyAutoUpdate waitingAutoUpdate in waitingAutoUpdates)
                     {
                         ProcessBibAutoUpdate(waitingAutoUpdate);
                     }
@@ -713,15 +710,15 @@ namespace EvleVo.KMS.Clients.Business
             //循环处理待更新的题录
             try
             {
-                waitingAutoUpdates = new List<BibliographyAutoUpdate>();
+                waitingAutoUpdates = new List<Model.BibliographyAutoUpdate>();
                 // This loop runs for the thread's life. Any exception that reaches the outer catch
                 // ends polling permanently, because the catch is outside the loop.
                 while (true)
                 {
-                    waitingAutoUpdates = GetRenewalsByState(BibliographyAutoUpdateState.Waiting);
+                    waitingAutoUpdates = GetRenewalsByState(BibliographyAutoUpdateState.B_WaitProcess);
                     if (waitingAutoUpdates != null && waitingAutoUpdates.Count > 0)
                     {
-                        foreach (BibliographyAutoUpdate waitingAutoUpdate in waitingAutoUpdates)
+                        foreach (Model.BibliographyAutoUpdate waitingAutoUpdate in waitingAutoUpdates)
                         {
                             ProcessBibAutoUpdate(waitingAutoUpdate);
                         }
@@ -744,7 +741,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="obj"></param>
         private static void GetResultProcess(object obj)
         {
-            List<BibliographyAutoUpdate> transmissionAutoUpdates = obj as List<BibliographyAutoUpdate>;
+            List<Model.BibliographyAutoUpdate> transmissionAutoUpdates = obj as List<Model.BibliographyAutoUpdate>;
             List<Ixririo.EvleVo.Model.Bibliography> values = new List<Ixririo.EvleVo.Model.Bibliography>();
             if (transmissionAutoUpdates == null || transmissionAutoUpdates.Count <= 0)
             {
@@ -760,7 +757,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     using (TransactionScope ts = new TransactionScope())
                     {
-                        foreach (BibliographyAutoUpdate transmissionAutoUpdate in transmissionAutoUpdates)
+                        foreach (Model.BibliographyAutoUpdate transmissionAutoUpdate in transmissionAutoUpdates)
                         {
                             Bibliography newBibliography = null;
                             // Returned records are matched to tasks by the original record ID. A
@@ -776,7 +773,7 @@ namespace EvleVo.KMS.Clients.Business
                             Bibliography originalBibliography = bibliographyBLL.GetBibliographyByBibliograpyId(transmissionAutoUpdate.BibliographyID, true);
                             if (newBibliography == null)
                             {
-                                transmissionAutoUpdate.State = BibliographyAutoUpdateState.HandleFailue;
+                                transmissionAutoUpdate.State = BibliographyAutoUpdateState.B_NotFound;
                                 transmissionAutoUpdate.CompleteDate = DateTime.Now;
                                 transmissionAutoUpdate.UserDate = DataFormat.ConvertTime(transmissionAutoUpdate.CompleteDate, transmissionAutoUpdate.StartDate);
                                 bibliographyAutoUpdateDAL.Update(transmissionAutoUpdate);
@@ -804,11 +801,11 @@ namespace EvleVo.KMS.Clients.Business
                                 if (!BibliographyAutoUpdateReplase(originalBibliography,
                                     newBibliography, transmissionAutoUpdate.Rule, null))
                                 {
-                                    transmissionAutoUpdate.State = BibliographyAutoUpdateState.WaitingForTreatment;
+                                    transmissionAutoUpdate.State = BibliographyAutoUpdateState.B_WaitForArtificialRegeneration;
                                 }
                                 else
                                 {
-                                    transmissionAutoUpdate.State = BibliographyAutoUpdateState.Complete;
+                                    transmissionAutoUpdate.State = BibliographyAutoUpdateState.B_Complete;
                                 }
                                 // The source name comes from the returned record's CustomString1,
                                 // when that field has text.
@@ -825,7 +822,7 @@ namespace EvleVo.KMS.Clients.Business
                                 bibliographyBLL.Create(newBibliography, new Folder(), false);
                                 if (ShowNotify != null && originalBibliography != null)
                                 {
-                                    if (transmissionAutoUpdate.State == BibliographyAutoUpdateState.WaitingForTreatment)
+                                    if (transmissionAutoUpdate.State == BibliographyAutoUpdateState.B_WaitForArtificialRegeneration)
                                     {
                                         ShowNotify("题录更新" + '\uE666', "更新任务已完成，等待人工处理");
                                     }
@@ -855,14 +852,14 @@ namespace EvleVo.KMS.Clients.Business
         /// 提交更新任务
         /// </summary>
         /// <param name="bibliographyAutoUpdates"></param>
-        private static void SubmitUpdateTask(List<BibliographyAutoUpdate> bibliographyAutoUpdates)
+        private static void SubmitUpdateTask(List<Model.BibliographyAutoUpdate> bibliographyAutoUpdates)
         {
             // A null or empty list does nothing.
             if (bibliographyAutoUpdates != null && bibliographyAutoUpdates.Count > 0)
             {
                 List<UpdateTask> tasks = new List<UpdateTask>();
                 Dictionary<Guid, Bibliography> dicBibIDs = new Dictionary<Guid, Bibliography>();
-                foreach (BibliographyAutoUpdate bibliographyAutoUpdate in bibliographyAutoUpdates)
+                foreach (Model.BibliographyAutoUpdate bibliographyAutoUpdate in bibliographyAutoUpdates)
                 {
                     Bibliography orginalBibliography = bibliographyBLL.GetBibliographyByBibliograpyId(bibliographyAutoUpdate.BibliographyID, true);
                     if (orginalBibliography != null)
@@ -875,7 +872,7 @@ namespace EvleVo.KMS.Clients.Business
                             BibliographyTitle = orginalBibliography.Title,
                             Language = StringTool.GetLanguage(orginalBibliography.Title).ToString(),
                             Authors = orginalBibliography.Authors,
-                            SearchType = Ixririo.EvleVo.Model.SearchType.submit
+                            SearchType = Ixririo.EvleVo.Model.SearchType.BibliographyAutoUpdate
                         };
                         tasks.Add(task);
                         // Each original record is loaded once. Duplicates among the tasks reuse
@@ -891,7 +888,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     using (TransactionScope ts = new TransactionScope())
                     {
-                        foreach (BibliographyAutoUpdate bibliographyAutoUpdate in bibliographyAutoUpdates)
+                        foreach (Model.BibliographyAutoUpdate bibliographyAutoUpdate in bibliographyAutoUpdates)
                         {
                             tempBib = null;
                             if (dicBibIDs.ContainsKey(bibliographyAutoUpdate.BibliographyID))
@@ -914,7 +911,7 @@ namespace EvleVo.KMS.Clients.Business
                             // A task whose record no longer exists still moves to Transmission,
                             // with an empty backup ID.
                             bibliographyAutoUpdate.PrimaryBibliographyId = tempBib == null ? Guid.Empty : tempBib.BibliographyId;
-                            bibliographyAutoUpdate.State = BibliographyAutoUpdateState.Transmission;
+                            bibliographyAutoUpdate.State = BibliographyAutoUpdateState.B_Processing;
                             bibliographyAutoUpdate.StartDate = System.DateTime.Now;
                             bibliographyAutoUpdateDAL.Update(bibliographyAutoUpdate);
                         }
@@ -933,7 +930,7 @@ namespace EvleVo.KMS.Clients.Business
         /// 题录更新
         /// </summary>
         /// <param name="autoUpdate"></param>
-        private static void ProcessBibAutoUpdate(BibliographyAutoUpdate autoUpdate)
+        private static void ProcessBibAutoUpdate(Model.BibliographyAutoUpdate autoUpdate)
         {
             try
             {
@@ -958,7 +955,7 @@ namespace EvleVo.KMS.Clients.Business
                     autoUpdate.PrimaryBibliographyId = newBib == null ? Guid.Empty : newBib.BibliographyId;
                     // The task is marked Transmission and timed before the lookup. The duration
                     // saved later is measured from this StartDate.
-                    autoUpdate.State = BibliographyAutoUpdateState.Transmission;
+                    autoUpdate.State = BibliographyAutoUpdateState.B_Processing;
                     autoUpdate.StartDate = System.DateTime.Now;
                     bibliographyAutoUpdateDAL.Update(autoUpdate);
                 }
@@ -973,19 +970,19 @@ namespace EvleVo.KMS.Clients.Business
                 // extra word.
                 switch (transmissionBibliography.Type)
                 {
-                    case BibliographyType.M:
-                    case BibliographyType.A:
-                    case BibliographyType.P:
-                    case BibliographyType.D:
-                    case BibliographyType.J:
+                    case BibliographyType.Book:
+                    case BibliographyType.Archive:
+                    case BibliographyType.Patent:
+                    case BibliographyType.Degree:
+                    case BibliographyType.Journal:
                         if (transmissionBibliography.Authors != null && transmissionBibliography.Authors.Length > 0)
                             searchWords.Add(transmissionBibliography.Authors[0].FullName);
                         break;
-                    case BibliographyType.DB:
+                    case BibliographyType.Database:
                         if (!string.IsNullOrEmpty(transmissionBibliography.Media))
                             searchWords.Add(transmissionBibliography.Media);
                         break;
-                    case BibliographyType.S:
+                    case BibliographyType.Standard:
                         if (!string.IsNullOrEmpty(transmissionBibliography.ISSN))
                             searchWords.Add(transmissionBibliography.ISSN);
                         break;
@@ -1002,7 +999,7 @@ namespace EvleVo.KMS.Clients.Business
                 string language = StringTool.GetLanguage(transmissionBibliography.Title).ToString();
                 // This default is used only if the extractor leaves the error type unchanged. The
                 // out argument overwrites it on every call.
-                BibliographyAutoUpdateState errorType = BibliographyAutoUpdateState.HandleFailue;
+                BibliographyAutoUpdateState errorType = BibliographyAutoUpdateState.B_NotFound;
                 Bibliography newBibliography = compareManager.Extractor(
                     transmissionBibliography.Title, language, transmissionBibliography.Type, GetConfigureResolvers(autoUpdate.AccessDatabase),
                     transmissionBibliography.BibliographyId, out datas, out url, searchWords.ToArray(), out errorType);
@@ -1015,12 +1012,12 @@ namespace EvleVo.KMS.Clients.Business
                         // Login failures and login validation errors keep their own state, so they
                         // stay distinguishable from "no data found". Everything else becomes
                         // HandleFailue.
-                        case BibliographyAutoUpdateState.LoginFailue:
-                        case BibliographyAutoUpdateState.LoginValidateError:
+                        case BibliographyAutoUpdateState.B_UserNameOrPassError:
+                        case BibliographyAutoUpdateState.B_IPError:
                             autoUpdate.State = errorType;
                             break;
                         default:
-                            autoUpdate.State = BibliographyAutoUpdateState.HandleFailue;
+                            autoUpdate.State = BibliographyAutoUpdateState.B_NotFound;
                             break;
                     }
 
@@ -1052,12 +1049,12 @@ namespace EvleVo.KMS.Clients.Business
                             BibliographyId = transmissionBibliography.BibliographyId,
                             Address = newBibliography.Url,
                             DateCreated = DateTime.Now,
-                            Deleted = ItemDeleted.NotDeleted,
+                            Deleted = ItemDeleted.None,
                             LastUpdate = DateTime.Now,
                             OpenCount = 0,
                             Size = 0,
                             Title = "网页",
-                            Type = AttachmentType.Url
+                            Type = AttachmentType.URL
                         };
                         attachmentBll.Create(link, transmissionBibliography);
                     }
@@ -1065,11 +1062,11 @@ namespace EvleVo.KMS.Clients.Business
                     // handling, in the same way as the job-result path.
                     if (!BibliographyAutoUpdateReplase(transmissionBibliography, newBibliography, autoUpdate.Rule, null))
                     {
-                        autoUpdate.State = BibliographyAutoUpdateState.WaitingForTreatment;
+                        autoUpdate.State = BibliographyAutoUpdateState.B_WaitForArtificialRegeneration;
                     }
                     else
                     {
-                        autoUpdate.State = BibliographyAutoUpdateState.Complete;
+                        autoUpdate.State = BibliographyAutoUpdateState.B_Complete;
                         //刷新题录UI  生僻字查询会用到
                         if (RefurbishBibliography != null)
                         {
@@ -1091,7 +1088,7 @@ namespace EvleVo.KMS.Clients.Business
                     bibliographyBLL.Create(newBibliography, new Folder(), false);
                     if (ShowNotify != null && transmissionBibliography != null)
                     {
-                        if (autoUpdate.State == BibliographyAutoUpdateState.WaitingForTreatment)
+                        if (autoUpdate.State == BibliographyAutoUpdateState.B_WaitForArtificialRegeneration)
                         {
                             ShowNotify("题录自动更新" + '\uE666', "题录：“" + transmissionBibliography.Title + "” 已获取官方数据，等待人工处理。");
                         }
@@ -1106,7 +1103,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // Any exception marks the task HandleFailue and saves it. If StartDate was never
                 // set, the recorded duration is computed from its default value.
-                autoUpdate.State = BibliographyAutoUpdateState.HandleFailue;
+                autoUpdate.State = BibliographyAutoUpdateState.B_NotFound;
                 autoUpdate.CompleteDate = DateTime.Now;
                 autoUpdate.UserDate = DataFormat.ConvertTime(autoUpdate.CompleteDate, autoUpdate.StartDate);
                 bibliographyAutoUpdateDAL.Update(autoUpdate);
@@ -1229,8 +1226,8 @@ namespace EvleVo.KMS.Clients.Business
             {
                 return;
             }
-            List<BibliographyAutoUpdate> bibliographyAutoUpdates = new List<BibliographyAutoUpdate>();
-            BibliographyAutoUpdate bibliographyAutoUpdate;
+            List<Model.BibliographyAutoUpdate> bibliographyAutoUpdates = new List<Model.BibliographyAutoUpdate>();
+            Model.BibliographyAutoUpdate bibliographyAutoUpdate;
             foreach (Bibliography bibliography in bibliographies)
             {
                 bibliographyBLL.JudgeBibliographyIntegrality(bibliography);
@@ -1239,7 +1236,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     continue;
                 }
-                bibliographyAutoUpdate = new BibliographyAutoUpdate();
+                bibliographyAutoUpdate = new Model.BibliographyAutoUpdate();
                 bibliographyAutoUpdate.BibliographyAutoUpdateID = System.Guid.NewGuid();
                 bibliographyAutoUpdate.BibliographyID = bibliography.BibliographyId;
                 bibliographyAutoUpdate.ReferDate = DateTime.Now;
@@ -1248,7 +1245,7 @@ namespace EvleVo.KMS.Clients.Business
             }
             // All new tasks start as Waiting and are saved in one transaction. The polling loop in
             // Process picks them up.
-            AutoInsertOrUpdate(bibliographyAutoUpdates, autoRule,BibliographyAutoUpdateState.Waiting);
+            AutoInsertOrUpdate(bibliographyAutoUpdates, autoRule,BibliographyAutoUpdateState.B_WaitProcess);
 
         }
 
@@ -1260,7 +1257,7 @@ namespace EvleVo.KMS.Clients.Business
         public static void AddRssAutoUpdateTask(List<Bibliography> bibliographies, string rssUrl)
         {
             // Records arriving by RSS are always queued with the FieldReplace rule.
-            AutoUpdateTask(bibliographies, BibliographyAutoUpdateRule.FieldReplace);
+            AutoUpdateTask(bibliographies, BibliographyAutoUpdateRule.OfficialMetadate);
 
         }
         /// <summary>
@@ -1358,7 +1355,7 @@ namespace EvleVo.KMS.Clients.Business
             if (!IsFound)
             {
                 string holdStr = string.Empty;
-                if (StringTool.GetLanguage(title) == LanguageSystemEnum.CHS)
+                if (StringTool.GetLanguage(title) == LanguageSystemEnum.CTSystem)
                 {
                     holdStr = "zh-CHS";
                 }
@@ -1394,7 +1391,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// 题录自动更新DAL
         /// </summary>
-        private static PhysicalData<BibliographyAutoUpdate> bibliographyAutoUpdateDAL = PhysicalData<BibliographyAutoUpdate>.GetInstance(Configuration.UserContext.Current.UserId);
+        private static PhysicalData<Model.BibliographyAutoUpdate> bibliographyAutoUpdateDAL = PhysicalData<Model.BibliographyAutoUpdate>.GetInstance(Configuration.UserContext.Current.UserId);
         /// <summary>
         /// DownLoadFullFile
         /// </summary>

@@ -389,7 +389,7 @@ namespace EvleVo.KMS.Clients.Business
             // is never set here.
             if ((noteDAL is INoteDAL) && (noteDAL as INoteDAL).GetNoteNumCountByBibliographyId(bibliography.BibliographyId) > 0)
             {
-                bibliography.StatusFlags |= BibliographyStatusFlag.HasNote;
+                bibliography.StatusFlags |= BibliographyStatusFlag.Note;
             }
 
             // Starts as an empty list, so when attachmentDAL is not an IAttachmentDAL the loop
@@ -409,7 +409,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     if ((bibliography.StatusFlags & BibliographyStatusFlag.Attachment) == BibliographyStatusFlag.Attachment)
                     {
-                        bibliography.StatusFlags |= BibliographyStatusFlag.HasMultiAttachment;
+                        bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
                     }
 
                     bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
@@ -418,14 +418,14 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     if ((bibliography.StatusFlags & BibliographyStatusFlag.Attachment) == BibliographyStatusFlag.Attachment)
                     {
-                        bibliography.StatusFlags |= BibliographyStatusFlag.HasMultiAttachment;
+                        bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
                     }
                     else
                     {
                         bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
                     }
                 }
-                else if ((attachment.Type & AttachmentType.LocalLink) == AttachmentType.LocalLink)
+                else if ((attachment.Type & AttachmentType.File) == AttachmentType.File)
                 {
                     // LocalLink adds only its own flag and does not count toward Attachment or
                     // HasMultiAttachment.
@@ -442,7 +442,7 @@ namespace EvleVo.KMS.Clients.Business
             // HasURL depends only on Url being non-empty; whitespace still counts as a URL.
             if (!string.IsNullOrEmpty(bibliography.Url))
             {
-                bibliography.StatusFlags |= BibliographyStatusFlag.HasURL;
+                bibliography.StatusFlags |= BibliographyStatusFlag.Url;
             }
             
             bibliography.ReadyState = BibliographyReadyState.Complete;
@@ -636,7 +636,7 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if ((item.StatusFlags & BibliographyStatusFlag.Attachment) == BibliographyStatusFlag.Attachment)
                             {
-                                item.StatusFlags |= BibliographyStatusFlag.HasMultiAttachment;
+                                item.StatusFlags |= BibliographyStatusFlag.Attachment;
                             }
                             item.StatusFlags |= BibliographyStatusFlag.Attachment;
                         }
@@ -644,14 +644,14 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if ((item.StatusFlags & BibliographyStatusFlag.Attachment) == BibliographyStatusFlag.Attachment)
                             {
-                                item.StatusFlags |= BibliographyStatusFlag.HasMultiAttachment;
+                                item.StatusFlags |= BibliographyStatusFlag.Attachment;
                             }
                             else
                             {
                                 item.StatusFlags |= BibliographyStatusFlag.Attachment;
                             }
                         }
-                        else if ((attachment.Type & AttachmentType.LocalLink) == AttachmentType.LocalLink)
+                        else if ((attachment.Type & AttachmentType.File) == AttachmentType.File)
                         {
                             item.StatusFlags |= BibliographyStatusFlag.LocalLink;
                         }
@@ -660,7 +660,7 @@ namespace EvleVo.KMS.Clients.Business
 
                 if (dicNotes.ContainsKey(item.BibliographyId) && dicNotes[item.BibliographyId].Count > 0)
                 {
-                    item.StatusFlags |= BibliographyStatusFlag.HasNote;
+                    item.StatusFlags |= BibliographyStatusFlag.Note;
                 }
 
                 // 兼容原先的逻辑
@@ -671,7 +671,7 @@ namespace EvleVo.KMS.Clients.Business
 
                 if (!string.IsNullOrEmpty(item.Url))
                 {
-                    item.StatusFlags |= BibliographyStatusFlag.HasURL;
+                    item.StatusFlags |= BibliographyStatusFlag.Url;
                 }
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Ixririo.EvleVo.SafeClient;
 using System.Reflection;
 using System.Globalization;
 using Ixririo.EvleVo.Model;
@@ -128,16 +127,16 @@ namespace EvleVo.KMS.Clients.Business
                     // MediaType values without a case here display as "".
                     switch (bibliography.MediaType)
                     {
-                        case Ixririo.EvleVo.Model.MediaType.Paper:
+                        case Ixririo.EvleVo.Model.MediaType.Print:
                             showContent = "纸张";
                             break;
-                        case Ixririo.EvleVo.Model.MediaType.Disk:
+                        case Ixririo.EvleVo.Model.MediaType.CD:
                             showContent = "光盘";
                             break;
-                        case Ixririo.EvleVo.Model.MediaType.Net:
+                        case Ixririo.EvleVo.Model.MediaType.MK:
                             showContent = "磁盘";
                             break;
-                        case Ixririo.EvleVo.Model.MediaType.Telnet:
+                        case Ixririo.EvleVo.Model.MediaType.Online:
                             showContent = "联机网络";
                             break;
                         default:
@@ -381,8 +380,8 @@ namespace EvleVo.KMS.Clients.Business
             {
                 case "Issue":
                     // Issue text is normalized by DataFormat for every record type except
-                    // BibliographyType.BookmIIIk, which keeps the raw text.
-                    if (bibliography.Type != BibliographyType.BookmIIIk)
+                    // BibliographyType.Book, which keeps the raw text.
+                    if (bibliography.Type != BibliographyType.Book)
                     {
                         temp = DataFormat.IssueDispose(value);
                     }

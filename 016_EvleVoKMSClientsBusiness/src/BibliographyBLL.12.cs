@@ -35,7 +35,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Conference papers and books keep the issue text exactly as entered.
                         // Other types go through IssueDispose.
-                        if (bibliography.Type != BibliographyType.CONFERENCE_PAPER && bibliography.Type != BibliographyType.BOOK)
+                        if (bibliography.Type != BibliographyType.ConferencePaper && bibliography.Type != BibliographyType.Book)
                         {
                             val = DataFormat.IssueDispose(value);
                         }
@@ -49,7 +49,7 @@ namespace EvleVo.KMS.Clients.Business
                 case "Volume":      //期刊的卷
                     {
                         // Patents and files keep the volume text exactly as entered.
-                        if (bibliography.Type != BibliographyType.PATENT && bibliography.Type != BibliographyType.FILE)
+                        if (bibliography.Type != BibliographyType.Patent && bibliography.Type != BibliographyType.Archive)
                         {
                             val = DataFormat.VolumeDispose(value);
                         }
@@ -208,16 +208,16 @@ namespace EvleVo.KMS.Clients.Business
                         switch (value)
                         {
                             case "纸张":          //纸张
-                                bibliography.MediaType = MediaType.PAPER;
+                                bibliography.MediaType = MediaType.Print;
                                 break;
                             case "联机网络":      //联机网络
-                                bibliography.MediaType = MediaType.ONLINE;
+                                bibliography.MediaType = MediaType.Online;
                                 break;
                             case "磁盘":          //磁盘
-                                bibliography.MediaType = MediaType.DISK;
+                                bibliography.MediaType = MediaType.MK;
                                 break;
                             case "光盘":          //光盘
-                                bibliography.MediaType = MediaType.CDROM;
+                                bibliography.MediaType = MediaType.CD;
                                 break;
                             default:
                                 break;
@@ -294,52 +294,52 @@ namespace EvleVo.KMS.Clients.Business
                         switch (value)
                         {
                             case "期刊文章":
-                                bibType = BibliographyType.JOURNAL_ARTICLE;
+                                bibType = BibliographyType.Journal;
                                 break;
                             case "报纸文章":
-                                bibType = BibliographyType.NEWSPAPER_ARTICLE;
+                                bibType = BibliographyType.Newspaper;
                                 break;
                             case "会议文章":
-                                bibType = BibliographyType.CONFERENCE_PAPER;
+                                bibType = BibliographyType.ConferencePaper;
                                 break;
                             case "学位论文":
-                                bibType = BibliographyType.THESIS_ARTICLE;
+                                bibType = BibliographyType.Degree;
                                 break;
                             case "图书":
-                                bibType = BibliographyType.BOOK;
+                                bibType = BibliographyType.Book;
                                 break;
                             case "报告":
-                                bibType = BibliographyType.REPORT;
+                                bibType = BibliographyType.Report;
                                 break;
                             case "标准":
-                                bibType = BibliographyType.STANDARD;
+                                bibType = BibliographyType.Standard;
                                 break;
                             case "专利":
-                                bibType = BibliographyType.PATENT;
+                                bibType = BibliographyType.Patent;
                                 break;
                             case "汇编":
-                                bibType = BibliographyType.COMPILATION;
+                                bibType = BibliographyType.Collection;
                                 break;
                             case "档案":
-                                bibType = BibliographyType.FILE;
+                                bibType = BibliographyType.Archive;
                                 break;
                             case "古籍":
-                                bibType = BibliographyType.ANCIENT_BOOK;
+                                bibType = BibliographyType.Ancient;
                                 break;
                             case "参考工具":
-                                bibType = BibliographyType.REFERENCES;
+                                bibType = BibliographyType.Reference;
                                 break;
                             case "数据库":
-                                bibType = BibliographyType.DATABASE;
+                                bibType = BibliographyType.Database;
                                 break;
                             case "软件":
-                                bibType = BibliographyType.SOFTWARE;
+                                bibType = BibliographyType.Software;
                                 break;
                             case "电子公告":
-                                bibType = BibliographyType.BBS;
+                                bibType = BibliographyType.EBulletin;
                                 break;
                             case "通用":
-                                bibType = BibliographyType.GENERAL;
+                                bibType = BibliographyType.General;
                                 break;
                             default:
                                 break;
@@ -480,13 +480,13 @@ namespace EvleVo.KMS.Clients.Business
                         // still forced to paper.
                         if (String.IsNullOrEmpty(value) && String.IsNullOrEmpty(bibliography.Url))
                         {
-                            bibliography.MediaType = MediaType.PAPER;
+                            bibliography.MediaType = MediaType.Print;
                             isSame = false;
                             return value;
                         }
                         if (String.IsNullOrEmpty(value) && !String.IsNullOrEmpty(bibliography.Url)) //如果编辑条目时，URL由非空值变成空值，MediaType设为纸张
                         {
-                            bibliography.MediaType = MediaType.PAPER;
+                            bibliography.MediaType = MediaType.Print;
                             isSame = true;
                             bibliography.Url = string.Empty;
                             return value;
@@ -499,7 +499,7 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             isSame = true;
                         }
-                        bibliography.MediaType = MediaType.ONLINE;
+                        bibliography.MediaType = MediaType.Online;
                         bibliography.Url = value;
                     }
                     break;
@@ -649,7 +649,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // For conference papers dispose stays empty, so Issue is set to empty and
                         // false is returned.
-                        if (bibliography.Type != BibliographyType.CONFERENCE_PAPER)
+                        if (bibliography.Type != BibliographyType.ConferencePaper)
                         {
                             dispose = DataFormat.IssueDispose(value);
                             isOneBoolean = bibliography.Issue != dispose;
@@ -920,8 +920,8 @@ namespace EvleVo.KMS.Clients.Business
         public bool Contains(Guid bibligoraphyId, Guid folderId)
         {
             // Both id terms must match. Any number of matching link rows counts as membership.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(BibliographyXFolder), "BibliographyId", bibligoraphyId, MatchMode.EQUAL));
-            queryTerms.Add(new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.EQUAL));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(BibliographyXFolder), "BibliographyId", bibligoraphyId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.Equals));
             List<BibliographyXFolder> list = bibliographyXFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (list.Count > 0)
             {
@@ -938,7 +938,7 @@ namespace EvleVo.KMS.Clients.Business
         public static void SynchronizationBibliography(OperationType operationType, Guid bibliographyId)
         {
             // The entry is queued as a bibliography item under its own id.
-            Synchronization.Synchronize(ItemType.BIBLIOGRAPHY, bibliographyId, operationType);
+            Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, operationType);
         }
 
         /// <summary>
@@ -949,7 +949,7 @@ namespace EvleVo.KMS.Clients.Business
         public static void SynchronBibliographyXFolder(OperationType operationType, Guid bibliographyId)
         {
             // This also queues the entry as a bibliography item under the given id.
-            Synchronization.Synchronize(ItemType.BIBLIOGRAPHY, bibliographyId, operationType);
+            Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, operationType);
         }
     }
 }

@@ -10,7 +10,6 @@ using Ixririo.EvleVo.Tool;
 
 
 using EvleVo.KMS.Clients.Model;
-using Ixririo.EvleVo.DataProtector;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
@@ -43,7 +42,7 @@ namespace EvleVo.KMS.Clients.Business
                     if (dbBibliography == null)
                     {//插入资料
                         //删除标志等于2代表此bibliography已经删除，则不处理
-                        if (bibliography.Deleted == ItemDeleted.DELETE)
+                        if (bibliography.Deleted == ItemDeleted.Deleted)
                         {
                             // The scope is left without Complete, but nothing has been written
                             // yet, so there is nothing to undo.
@@ -79,7 +78,7 @@ namespace EvleVo.KMS.Clients.Business
                         //更新资料
                         ModelConvertor.ConvertBibliography(bibliography,ref dbBibliography);
                         //删除标志等于2代表此bibliography已经删除，则不处理
-                        if (bibliography.Deleted == ItemDeleted.DELETE)
+                        if (bibliography.Deleted == ItemDeleted.Deleted)
                         {
                             // Deletion is committed inside the same scope. The early return also
                             // skips the link rebuilding and the cache refresh below.
@@ -99,8 +98,8 @@ namespace EvleVo.KMS.Clients.Business
                         downloadFile.BibliographyId = bibliography.BibliographyId;
                         downloadFile.AutoDownLoadFileId = Guid.NewGuid();
                         downloadFile.DateCreated = DateTime.Now;
-                        downloadFile.OperationType = OperateType.Download;
-                        downloadFile.Priority = PriorityType.High;
+                        downloadFile.OperationType = OperateType.DownLoad;
+                        downloadFile.Priority = PriorityType.AutoDownLoad;
                         // One task is added per sync that brings a new file id. Repeated syncs
                         // with the same id do not add more, because of the comparison above.
                         autoDownloadDAL.Insert(downloadFile);
@@ -176,7 +175,7 @@ namespace EvleVo.KMS.Clients.Business
                         foreach (var item in dbBibliography.Keywords)
                         {
                             QueryTerms qt = new QueryTerms();
-                            qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Exact));
+                            qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Equals));
                             Keyword dbKeyword = null;
                             // Keywords are matched by exact name, and the first match is reused.
                             // Normal and foreign keywords share this table and are told apart only
@@ -231,7 +230,7 @@ namespace EvleVo.KMS.Clients.Business
                         foreach (var item in dbBibliography.ForeignKeywords)
                         {
                             QueryTerms qt = new QueryTerms();
-                            qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Exact));
+                            qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Equals));
                             Keyword dbKeyword = null;
                             List<Keyword> keywordList = keywordDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
                             if (keywordList.Count > 0)
@@ -273,7 +272,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
                     //清除原有Bibliography与Folder之间的关系
                     QueryTerms queryTerms = new QueryTerms(
-                      new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Exact)
+                      new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals)
                       );
                     // All folder links are replaced. The folders passed in become this record's
                     // only folders.
@@ -298,7 +297,7 @@ namespace EvleVo.KMS.Clients.Business
                     scope.Complete();
                 }
             //更新或插入资料后更新内存
-            if (dbBibliography != null && dbBibliography.Deleted != ItemDeleted.ALREADY_DELETED)
+            if (dbBibliography != null && dbBibliography.Deleted != ItemDeleted.Deleted)
             {
                 // A record with no folder is cached under Guid.Empty. Otherwise it gets one cache
                 // entry per folder.
@@ -333,7 +332,7 @@ namespace EvleVo.KMS.Clients.Business
                 if (dbBibliography == null)
                 {//插入资料
                     //删除标志等于2代表此bibliography已经删除，则不处理
-                    if (bibliography.Deleted == ItemDeleted.DELETE)
+                    if (bibliography.Deleted == ItemDeleted.Deleted)
                     {
                         // Nothing has been written, so leaving the scope without Complete loses
                         // nothing.
@@ -369,7 +368,7 @@ namespace EvleVo.KMS.Clients.Business
                     //更新资料
                     ModelConvertor.ConvertBibliography(bibliography, ref dbBibliography);
                     //删除标志等于2代表此bibliography已经删除，则不处理
-                    if (bibliography.Deleted == ItemDeleted.DELETE)
+                    if (bibliography.Deleted == ItemDeleted.Deleted)
                     {
                         // The deletion commits here, and the cache refresh below is skipped.
                         Delete(dbBibliography, true);
@@ -384,8 +383,8 @@ namespace EvleVo.KMS.Clients.Business
                     downloadFile.BibliographyId = bibliography.BibliographyId;
                     downloadFile.AutoDownLoadFileId = Guid.NewGuid();
                     downloadFile.DateCreated = DateTime.Now;
-                    downloadFile.OperationType = OperateType.Download;
-                    downloadFile.Priority = PriorityType.High;
+                    downloadFile.OperationType = OperateType.DownLoad;
+                    downloadFile.Priority = PriorityType.AutoDownLoad;
                     autoDownloadDAL.Insert(downloadFile);
                 }
 
@@ -450,7 +449,7 @@ namespace EvleVo.KMS.Clients.Business
                     foreach (var item in dbBibliography.Keywords)
                     {
                         QueryTerms qt = new QueryTerms();
-                        qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Exact));
+                        qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Equals));
                         Keyword dbKeyword = null;
                         List<Keyword> keywordList = keywordDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
                         if (keywordList.Count > 0)
@@ -500,7 +499,7 @@ namespace EvleVo.KMS.Clients.Business
                     foreach (var item in dbBibliography.ForeignKeywords)
                     {
                         QueryTerms qt = new QueryTerms();
-                        qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Exact));
+                        qt.Add(new Term(typeof(Keyword), "Name", item, MatchMode.Equals));
                         Keyword dbKeyword = null;
                         List<Keyword> keywordList = keywordDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
                         if (keywordList.Count > 0)
@@ -540,7 +539,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 //清除原有Bibliography与Folder之间的关系
                 QueryTerms queryTerms = new QueryTerms(
-                  new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Exact)
+                  new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals)
                   );
                 // Shared-folder links for this record are fully replaced by the incoming set. Each
                 // link also records the folder's group.
@@ -564,7 +563,7 @@ namespace EvleVo.KMS.Clients.Business
                 scope.Complete();
                     }
             //更新或插入资料后更新内存
-            if (dbBibliography != null && dbBibliography.Deleted != ItemDeleted.ALREADY_DELETED)
+            if (dbBibliography != null && dbBibliography.Deleted != ItemDeleted.Deleted)
             {
                 // The cache key is the shared folder id. A record with no shared folder is cached
                 // under Guid.Empty.
@@ -849,7 +848,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms qt = new QueryTerms();
             
-            qt.Add(new Term(typeof(Bibliography), "BibliographyOldId", oldid, MatchMode.Exact));
+            qt.Add(new Term(typeof(Bibliography), "BibliographyOldId", oldid, MatchMode.Equals));
 
             // Only the first match is returned, or null when none is found.
             List<Bibliography> items = bibliographyDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
@@ -897,13 +896,13 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms qt = new QueryTerms();
 
-            qt.Add(new Term(typeof(Bibliography), "Title", title, MatchMode.Exact));
+            qt.Add(new Term(typeof(Bibliography), "Title", title, MatchMode.Equals));
 
-            qt.Add(new Term(typeof(Bibliography), "Media", media, MatchMode.Exact));
+            qt.Add(new Term(typeof(Bibliography), "Media", media, MatchMode.Equals));
 
             // Only records with Reserve equal to 0 are matched. The first one is returned, or null
             // when none is found.
-            qt.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            qt.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             List<Bibliography> items = bibliographyDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
             if (items.Count > 0)

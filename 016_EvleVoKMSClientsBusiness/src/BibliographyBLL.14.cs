@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.DataAccess;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using System.Transactions;
 using System.Reflection;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using ItemType = Ixririo.EvleVo.Model.RefStyle.ItemType;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -92,7 +92,7 @@ namespace EvleVo.KMS.Clients.Business
                 string languageName = string.Empty;
                 switch (bibLanguage)
                 { 
-                    case KMS.Clients.LanguageSystemEnum.CN:
+                    case KMS.Clients.LanguageSystemEnum.CTSystem:
                         languageName = "zh-CHS";
                         break;
                     default:
@@ -114,7 +114,7 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             // Only mandatory groups are checked; the first missing mandatory value
                             // stops the loop and leaves isCite false.
-                            if (editor.Type == ItemType.Mandatory)    // all mandatories should be included.
+                            if (editor.Type == ItemType.Field)    // all mandatories should be included.
                             {
                                 try
                                 {
@@ -385,8 +385,8 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public bool CreateBibXShareFolder(Guid bibId, Guid groupId)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibId, MatchMode.Equal));
-            query.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibId, MatchMode.Equals));
+            query.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Equals));
             List<ShareFolderXBibliography> folderXBibs = bibliographyXShareFolderDAL.SelectItemSetByQueryTerms(query, new SortOrder());
             Int32 statusCode = -1;
             if (folderXBibs != null && folderXBibs.Count > 0)
@@ -419,18 +419,18 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public bool BibliographyRepeat(Bibliography bibliography, Guid shareFolderId)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Title", bibliography.Title, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Type", bibliography.Type, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "MediaType", bibliography.MediaType, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.existed, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.NotEqual));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Title", bibliography.Title, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Type", bibliography.Type, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "MediaType", bibliography.MediaType, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
 
             List<Bibliography> bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder());
             foreach (Bibliography temp in bibliographyList)
             {
-                QueryTerms q = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", temp.BibliographyId, MatchMode.Equal));
-                q.Add(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Equal));
+                QueryTerms q = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", temp.BibliographyId, MatchMode.Equals));
+                q.Add(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Equals));
                 List<ShareFolderXBibliography> folderXBibList = bibliographyXShareFolderDAL.SelectItemSetByQueryTerms(q, new SortOrder());
 
                 if (folderXBibList != null && folderXBibList.Count > 0)
@@ -451,7 +451,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             switch (changeType)
             {
-                case Ixririo.EvleVo.Model.ChangeType.Undelete:
+                case Ixririo.EvleVo.Model.ChangeType.Update:
                     Ixririo.EvleVo.Model.Bibliography bibliography1 = synchronizeProcess.GetShareBibliography(UserContext.SessionId, bibliographyId, groupId);
                     if (bibliography1 == null) return;
                     Bibliography bibliography = bibliographyDAL.SelectItemByItemId(bibliographyId);
@@ -596,7 +596,7 @@ namespace EvleVo.KMS.Clients.Business
                     int i = 0;
                     foreach(string keywordName in Clientbibliography.Keywords)
                     {
-                        QueryTerms query = new QueryTerms(new Term(typeof(Keyword), "Name", keywordName, MatchMode.Equal));
+                        QueryTerms query = new QueryTerms(new Term(typeof(Keyword), "Name", keywordName, MatchMode.Equals));
                         Keyword keyword = null;
                         // Keywords are shared by name across records; an existing keyword with
                         // this name is reused rather than duplicated.
@@ -633,7 +633,7 @@ namespace EvleVo.KMS.Clients.Business
                     int i = 0;
                     foreach (string keywordName in Clientbibliography.ForeignKeywords)
                     {
-                        QueryTerms query = new QueryTerms(new Term(typeof(Keyword), "Name", keywordName, MatchMode.Equal));
+                        QueryTerms query = new QueryTerms(new Term(typeof(Keyword), "Name", keywordName, MatchMode.Equals));
                         Keyword keyword = null;
                         List<Keyword> keywordSet = keywordDAL.SelectItemSetByQueryTerms(query, new SortOrder());
                         if (keywordSet.Count > 0)
@@ -738,9 +738,9 @@ namespace EvleVo.KMS.Clients.Business
 
         private bool IsExistsShareFolderXBib(ShareFolderXBibliography shareFolderXBib)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", shareFolderXBib.BibliographyId, MatchMode.Equal));
-            query.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", shareFolderXBib.GroupId, MatchMode.Equal));
-            query.Add(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderXBib.ShareFolderId, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", shareFolderXBib.BibliographyId, MatchMode.Equals));
+            query.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", shareFolderXBib.GroupId, MatchMode.Equals));
+            query.Add(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderXBib.ShareFolderId, MatchMode.Equals));
             List<ShareFolderXBibliography> folderXBibs = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder());
             if (folderXBibs != null && folderXBibs.Count > 0)
             {
@@ -757,7 +757,7 @@ namespace EvleVo.KMS.Clients.Business
         public bool IsCurrentData(Guid bibliographyId, out Bibliography bibliography)
         {
             bibliography = null;
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", bibliographyId, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", bibliographyId, MatchMode.Equals));
             List<Bibliography> bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder());
             if (bibliographyList.Count > 0)
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
-using EvleVo.KMS.Clients.IService;
 using EvleVo.KMS.Clients.Model;
 using System.IO;
 using System.Net.NetworkInformation;
@@ -34,7 +33,7 @@ namespace EvleVo.KMS.Clients.Business
             // Looks up every share-folder link for this bibliography. More than one row means it
             // is still linked somewhere besides the current link. Exactly one row or none gives
             // false.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Equals));
             List<ShareFolderXBibliography> shareBibliographys = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (shareBibliographys.Count > 1)
                 return true;
@@ -371,7 +370,7 @@ namespace EvleVo.KMS.Clients.Business
                             RefurbishBibliography(localBibliography, 3);
                     }
                     break;
-                case ChangeOperationType.Add:
+                case ChangeOperationType.Insert:
                 case ChangeOperationType.Update:
                     Ixririo.EvleVo.Model.Bibliography syncBibliography = null;
                     //数据已经下载
@@ -394,7 +393,7 @@ namespace EvleVo.KMS.Clients.Business
                     ItemDeleted deleted;
                     ////先判断本地数据库中是否有这个文献，如果没有，暂时设为T
                     if (localBibliography == null)
-                        deleted = Ixririo.EvleVo.Model.ItemDeleted.T;
+                        deleted = Ixririo.EvleVo.Model.ItemDeleted.Deleted;
                     else
                         deleted = localBibliography.Deleted;
                     // The ref argument lets the merge create the local object when none existed.
@@ -403,7 +402,7 @@ namespace EvleVo.KMS.Clients.Business
                     // The shared-cache removal runs only when the deleted state actually changed.
                     if (syncBibliography.Deleted != deleted)
                     {
-                        if (syncBibliography.Deleted == ItemDeleted.F2 || syncBibliography.Deleted == ItemDeleted.F2)
+                        if (syncBibliography.Deleted == ItemDeleted.Deleted || syncBibliography.Deleted == ItemDeleted.Deleted)
                         {
                             ////如果是调组时的隐藏文献就在cache的共享文献中删除
                             CacheData.GetInstance().DelBibliographyFromAll(syncBibliography.BibliographyId);
@@ -439,7 +438,7 @@ namespace EvleVo.KMS.Clients.Business
                         bibliographyXFolderDAL.Remove(new BibliographyXFolder() { BibliographyId = userDataChangeLog.DataId2, FolderId = userDataChangeLog.DataId1 });
                     CacheData.GetInstance().DelBibliographyFromCurrnt(userDataChangeLog.DataId2, userDataChangeLog.DataId1);
                     break;
-                case ChangeOperationType.Add:
+                case ChangeOperationType.Insert:
                     Folder lF = folderDAL.SelectItemByItemId(userDataChangeLog.DataId1);
                     Bibliography localBibliography = bibliographyDAL.SelectItemByItemId(userDataChangeLog.DataId2);
 
@@ -451,7 +450,7 @@ namespace EvleVo.KMS.Clients.Business
                         lF = synchronizeProcess.GetFolder(UserContext.SessionId, userDataChangeLog.DataId1);
                         if (lF != null)
                         {
-                            if (lF.Deleted != ItemDeleted.T2)
+                            if (lF.Deleted != ItemDeleted.Deleted)
                             {
                                 folderDAL.Insert(lF);
                             }
@@ -499,38 +498,38 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // The else-if chain means an attachment whose Type carries several bits is
                     // counted only under the first branch it matches, in this order.
-                    if ((attachment.Type & EvleVo.KMS.Clients.Model.AttachmentType.OriginalFullTextLink) == AttachmentType.OriginalFullTextLink)
+                    if ((attachment.Type & AttachmentType.URL) == AttachmentType.URL)
                     {
                         // A second full-text link adds FullTextMay. Example: two
                         // OriginalFullTextLink attachments give HasFullTextLink from the first and
                         // FullTextMay from the second. A flag already set before the call counts
                         // as a first link.
-                        if ((bibliography.StatusFlags & BibliographyStatusFlag.HasFullTextLink) == BibliographyStatusFlag.HasFullTextLink)
+                        if ((bibliography.StatusFlags & BibliographyStatusFlag.Fulltext) == BibliographyStatusFlag.Fulltext)
                             bibliography.StatusFlags |= BibliographyStatusFlag.FullTextMay;
-                        bibliography.StatusFlags |= BibliographyStatusFlag.HasFullTextLink;
+                        bibliography.StatusFlags |= BibliographyStatusFlag.Fulltext;
                     }
-                    else if ((attachment.Type & EvleVo.KMS.Clients.Model.AttachmentType.SelfLink) == AttachmentType.SelfLink)
+                    else if ((attachment.Type & AttachmentType.URL) == AttachmentType.URL)
                     {
                         // Unlike the branch above, this sets FullTextMay or HasFullTextLink, never
                         // both in one step.
-                        if ((bibliography.StatusFlags & BibliographyStatusFlag.HasFullTextLink) == BibliographyStatusFlag.HasFullTextLink)
+                        if ((bibliography.StatusFlags & BibliographyStatusFlag.Fulltext) == BibliographyStatusFlag.Fulltext)
                             bibliography.StatusFlags |= BibliographyStatusFlag.FullTextMay;
                         else
-                            bibliography.StatusFlags |= BibliographyStatusFlag.HasFullTextLink;
+                            bibliography.StatusFlags |= BibliographyStatusFlag.Fulltext;
                     }
-                    else if ((attachment.Type & EvleVo.KMS.Clients.Model.AttachmentType.Picture) == AttachmentType.Picture)
+                    else if ((attachment.Type & AttachmentType.Picture) == AttachmentType.Picture)
                     {
-                        bibliography.StatusFlags |= BibliographyStatusFlag.HasPDFOrPic;
+                        bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
                     }
                 }
                 // A non-empty Url alone is enough to set HasPDFOrPic.
                 if (!string.IsNullOrEmpty(bibliography.Url))
                 {
-                    bibliography.StatusFlags |= BibliographyStatusFlag.HasPDFOrPic;
+                    bibliography.StatusFlags |= BibliographyStatusFlag.Attachment;
                 }
                 if (noteBLL.GetNotesByBibliographyId(bibliography.BibliographyId).Count > 0)
                 {
-                    bibliography.StatusFlags |= BibliographyStatusFlag.HasNotes;
+                    bibliography.StatusFlags |= BibliographyStatusFlag.Note;
                 }
             }
             return bibliographyList;
@@ -578,10 +577,10 @@ namespace EvleVo.KMS.Clients.Business
             // Dates are written without leading zeros, for example 2014-3-5. Whether each bound is
             // inclusive is decided by DateMore and DateLess. T2 items are left out and results
             // come back oldest first.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "DateCreated", sTime.ToString("yyyy-M-d"), MatchMode.DateMore));
-            queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", eTime.ToString("yyyy-M-d"), MatchMode.DateLess));
-            queryTerms.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.T2, MatchMode.NotEqual));
-            SortOrder order = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.ASC));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "DateCreated", sTime.ToString("yyyy-M-d"), MatchMode.Greater));
+            queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", eTime.ToString("yyyy-M-d"), MatchMode.Lesser));
+            queryTerms.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
+            SortOrder order = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Ascending));
             return bibliographyDAL.SelectItemSetByQueryTerms(queryTerms, order);
         }
         #endregion

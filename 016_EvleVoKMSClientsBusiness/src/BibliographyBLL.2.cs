@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.Business
                 // Each folder link of the record is selected and removed one by one, so the record
                 // ends up in no folder.
                 QueryTerms qt = new QueryTerms();
-                qt.Add(new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Exact));
+                qt.Add(new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals));
                 SortOrder so = new SortOrder();
                 List<BibliographyXFolder> bibliogrphyXFolderSet = bibliographyXFolderDAL.SelectItemSetByQueryTerms(qt, so);
                 foreach (BibliographyXFolder item in bibliogrphyXFolderSet)
@@ -260,7 +260,7 @@ namespace EvleVo.KMS.Clients.Business
             if (baseFolderId == Guid.Empty)
             {
                 QueryTerms qt = new QueryTerms();
-                qt.Add(new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Exact));
+                qt.Add(new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals));
                 SortOrder so = new SortOrder();
                 List<BibliographyXFolder> bibliogrphyXFolderSet = bibliographyXFolderDAL.SelectItemSetByQueryTerms(qt, so);
                 if(bibliogrphyXFolderSet!=null&&bibliogrphyXFolderSet.Count>0)
@@ -290,7 +290,7 @@ namespace EvleVo.KMS.Clients.Business
                         bibliographyFolder.BibliographyId = bibliography.BibliographyId;
                         bibliographyFolder.FolderId = movedFolderId;
                         bibliographyXFolderDAL.Add(bibliographyFolder);
-                        SynchronizationBibliography(OperationType.Create, bibliography.BibliographyId);
+                        SynchronizationBibliography(OperationType.Insert, bibliography.BibliographyId);
 
                     }
                 }
@@ -548,7 +548,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 point = point + 100;
             }
-            if (this.noteBLL.GetNoteCountByBibId(bib.BibliographyId) > 0)
+            if (noteBLL.GetNoteCountByBibId(bib.BibliographyId) > 0)
             {
                 point = point + 50;
             }
@@ -692,7 +692,7 @@ namespace EvleVo.KMS.Clients.Business
             Term term;
             foreach (KeyValuePair<string, string> kvp in searchTerm)
             {
-                term = new Term(typeof(Bibliography), kvp.Key, kvp.Value, MatchMode.ContainLeft);
+                term = new Term(typeof(Bibliography), kvp.Key, kvp.Value, MatchMode.StartsWith);
                 q1.Add(term);
             }
             SortOrder so = new SortOrder();
@@ -721,13 +721,13 @@ namespace EvleVo.KMS.Clients.Business
                 typeof(BibliographyXFolder),
                 "FolderId",
                  folderId,
-                MatchMode.Exact),
-                MatchMode.Subset)
+                MatchMode.Equals),
+                MatchMode.In)
                 );
 
             foreach (KeyValuePair<string, string> kvp in searchTerm)
             {
-                q1.Add(new Term(typeof(Bibliography), kvp.Key, kvp.Value, MatchMode.ContainLeft));
+                q1.Add(new Term(typeof(Bibliography), kvp.Key, kvp.Value, MatchMode.StartsWith));
             }
 
 

@@ -12,7 +12,7 @@ using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Configuration;
 using System.Transactions;
 using HtmlSearch;
-using EvleVo.KMS.Clients.Resources.Language;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 namespace EvleVo.KMS.Clients.Business
 {
     /// <summary>
@@ -49,14 +49,14 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // Each folder contributes an Exists sub-term on the BibliographyXFolder link,
                 // matched exactly by FolderId.
-                queryTerms.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.Exact), MatchMode.Exists));
+                queryTerms.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.Equals), MatchMode.In));
             }
 
             foreach (KeyValuePair<string, string> data in searchTerm)
             {
                 // Each key is used as a Bibliography field name, and its value may match anywhere
                 // inside that field. A key that does not name a field cannot be matched.
-                queryTerms.Add(new Term(typeof(Bibliography), data.Key, data.Value, MatchMode.Anywhere));
+                queryTerms.Add(new Term(typeof(Bibliography), data.Key, data.Value, MatchMode.Contains));
             }
 
             SortOrder s = new SortOrder();
@@ -74,10 +74,10 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Only DeletedToLeaveNotClean is excluded, so records in the recycle bin are still
             // returned.
-            QueryTerms us = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.DeletedToLeaveNotClean, MatchMode.NotExact));
+            QueryTerms us = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             // Reserve is filtered as "not 1" here, while most other methods require Reserve to
             // equal 0.
-            us.Add(new Term(typeof(Bibliography), "Reserve", 1, MatchMode.NotExact), false);
+            us.Add(new Term(typeof(Bibliography), "Reserve", 1, MatchMode.Unequals), false);
             return bibliographyDAL.SelectItemSetByQueryTerms(us, new SortOrder());
         }
         #endregion
@@ -91,8 +91,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // The user id is passed in by the caller rather than taken from UserContext, and only
             // that user's records are returned.
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Exact)));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             return bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
         }
@@ -107,8 +107,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // This excludes only DeletedToLeaveNotClean, so records that are not deleted and
             // records in the recycle bin are returned together.
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.DeletedToLeaveNotClean, MatchMode.NotExact));
-            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Exact)));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
+            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             return bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
         }
@@ -121,13 +121,13 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Bibliography> GetUploadFileBibliographies()
         {
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             QueryTerms queryTerm2 = new QueryTerms();
             // This keeps only records whose LocalFulltext is not an empty string, that is, records
             // with an attached full-text file.
-            queryTerm2.Add(new Term(typeof(Bibliography), "LocalFulltext", string.Empty, MatchMode.NotExact), true);
+            queryTerm2.Add(new Term(typeof(Bibliography), "LocalFulltext", string.Empty, MatchMode.Unequals), true);
 
             queryTerm.Add(queryTerm2);
 
@@ -142,15 +142,15 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Bibliography> GetBibliographiesByNoDeleted()
         {
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
-            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             // This adds the Guid.Empty alternative to the current-user term, so records with no
             // owner show up alongside the user's own. The group is then added to the main query as
             // one unit.
-            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Exact), true);
+            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
 
             queryTerm.Add(queryTermEmpty);
 
@@ -167,19 +167,19 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Bibliography> GetBibliographiesByNoDeletedHaveFullText()
         {
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
-            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             // This is the same ownership group as in GetBibliographiesByNoDeleted: the current
             // user or Guid.Empty.
-            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Exact), true);
+            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
 
             queryTerm.Add(queryTermEmpty);
 
             // This adds the full-text condition as its own group after the ownership group.
-            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "LocalFulltext", string.Empty, MatchMode.NotExact)));
+            queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "LocalFulltext", string.Empty, MatchMode.Unequals)));
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
@@ -197,8 +197,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             //获取Delete为0的文献
 
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
@@ -216,13 +216,13 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>文献集合</returns>
         public List<Bibliography> GetBibliograpiesByType(BibliographyType type)
         {
-            QueryTerms querterms = new QueryTerms(new Term(typeof(Bibliography), "Type", type.ToString(), MatchMode.Exact));
-            querterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            querterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
-            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            QueryTerms querterms = new QueryTerms(new Term(typeof(Bibliography), "Type", type.ToString(), MatchMode.Equals));
+            querterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            querterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
+            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             // This is the same ownership group: the current user or no owner.
-            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Exact), true);
+            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
 
             querterms.Add(queryTermEmpty);
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
@@ -248,8 +248,8 @@ namespace EvleVo.KMS.Clients.Business
             }
             // Only person authors are matched, since IsOrganization is false. The name must match
             // FullName exactly, so differences in spelling or spacing find nothing.
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Author), "FullName", author.FullName, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Author), "IsOrganization", false, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Author), "FullName", author.FullName, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Author), "IsOrganization", false, MatchMode.Equals));
             List<Author> authors = authorDAL.SelectItemSetByQueryTerms(queryTerm, new SortOrder());
             List<Bibliography> bList = new List<Bibliography>();
             foreach (Author a in authors)
@@ -264,7 +264,7 @@ namespace EvleVo.KMS.Clients.Business
                 Bibliography b = GetBibliographyByBibliograpyId(a.BibliographyId);
                 if (b != null)
                 {
-                    if ((b.Deleted == ItemDeleted.NonDelete) && (b.Reserve == 0))
+                    if ((b.Deleted == ItemDeleted.None) && (b.Reserve == 0))
                     {
                         // The record is kept only if it belongs to the current user or has no
                         // owner (Guid.Empty). This is the same ownership rule the query-based
@@ -296,15 +296,15 @@ namespace EvleVo.KMS.Clients.Business
                 return null;
             }
             // The record must have a BibliographyXKeyword link row with this exact KeywordId.
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keyword.KeywordId, MatchMode.Exact), MatchMode.Exists));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keyword.KeywordId, MatchMode.Equals), MatchMode.In));
 
-            queryTerm.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
+            queryTerm.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
 
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             // Only the current user's records match. Ownerless records (Guid.Empty) are not added
             // here, unlike in the overload without a callback.
-            queryTerm.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            queryTerm.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
@@ -328,16 +328,16 @@ namespace EvleVo.KMS.Clients.Business
                 return null;
             }
 
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keyword.KeywordId, MatchMode.Exact), MatchMode.Exists));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keyword.KeywordId, MatchMode.Equals), MatchMode.In));
 
-            queryTerm.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            queryTerm.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
-            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            QueryTerms queryTermEmpty = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             // Records owned by the current user or by nobody are included here. The asynchronous
             // overload of this method keeps only the current user's records.
-            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Exact), true);
+            queryTermEmpty.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
 
             queryTerm.Add(queryTermEmpty);
 
@@ -358,8 +358,8 @@ namespace EvleVo.KMS.Clients.Business
 
             // This is the organisation counterpart of the author search. FullName must match
             // exactly and IsOrganization must be true.
-            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Author), "FullName", organName, MatchMode.Exact));
-            queryTerm.Add(new Term(typeof(Author), "IsOrganization", true, MatchMode.Exact));
+            QueryTerms queryTerm = new QueryTerms(new Term(typeof(Author), "FullName", organName, MatchMode.Equals));
+            queryTerm.Add(new Term(typeof(Author), "IsOrganization", true, MatchMode.Equals));
             List<Author> authors = authorDAL.SelectItemSetByQueryTerms(queryTerm, new SortOrder());
             List<Bibliography> bList = new List<Bibliography>();
             Bibliography b;
@@ -370,7 +370,7 @@ namespace EvleVo.KMS.Clients.Business
                 b = GetBibliographyByBibliograpyId(a.BibliographyId);
                 if (b != null)
                 {
-                    if ((b.Deleted == ItemDeleted.NonDelete) && (b.Reserve == 0))
+                    if ((b.Deleted == ItemDeleted.None) && (b.Reserve == 0))
                     {
                         if ((b.UserId == EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId) || (b.UserId == Guid.Empty))
                         {
@@ -396,7 +396,7 @@ namespace EvleVo.KMS.Clients.Business
             Bibliography bibliography = GetBibliographyByBibliograpyId(bibliograpyId, false);
             if (bibliography != null)
             {
-                if (bibliography.Deleted != ItemDeleted.NonDelete)
+                if (bibliography.Deleted != ItemDeleted.None)
                 {
                     return null;
                 }
@@ -463,11 +463,11 @@ namespace EvleVo.KMS.Clients.Business
         {
             // IsAuthor marks the user's own authored works. Only the current user's non-deleted,
             // non-reserved ones match.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Equals));
 
-            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
             return bibliographyDAL.SelectItemSetByQueryTerms(queryTerms, so);
@@ -476,17 +476,17 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Bibliography> GetBibliographiesByGreenOA(string type, int StartYear, int EndYear, string order)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Equals));
 
-            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             // This label string stands for "all types" and adds no Type term. Any other value is
             // matched exactly against Type.
             if (type != "全部类型")
             {
-                queryTerms.Add(new Term(typeof(Bibliography), "Type", type.ToString(), MatchMode.Exact));
+                queryTerms.Add(new Term(typeof(Bibliography), "Type", type.ToString(), MatchMode.Equals));
             }
             // The pair 1 and 9999 means "any year". In that case no Year terms are added, so
             // records of every year are returned.
@@ -495,8 +495,8 @@ namespace EvleVo.KMS.Clients.Business
                 // The year bounds are exclusive, so each end is widened by one to make the range
                 // inclusive. For example, StartYear 2000 and EndYear 2010 become Year > 1999 and
                 // Year < 2011.
-                queryTerms.Add(new Term(typeof(Bibliography), "Year", StartYear - 1, MatchMode.GreaterThan));
-                queryTerms.Add(new Term(typeof(Bibliography), "Year", EndYear + 1, MatchMode.LessThan));
+                queryTerms.Add(new Term(typeof(Bibliography), "Year", StartYear - 1, MatchMode.Greater));
+                queryTerms.Add(new Term(typeof(Bibliography), "Year", EndYear + 1, MatchMode.Lesser));
             }
             // The caller's order string is used directly as the name of the sort field, so it must
             // name a Bibliography field. Sorting is always descending.
@@ -522,9 +522,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<Bibliography> GetBibliographiesByIsSample(bool IsSample)
         {
             // There is no ownership filter, so sample records of every user are returned.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsSample", IsSample, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsSample", IsSample, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
@@ -541,8 +541,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // This matches only DeletedToLeave, the recycle-bin state. DeletedToLeaveNotClean
             // records are not included.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.DeletedToLeave, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
             return bibliographyDAL.SelectItemSetByQueryTerms(queryTerms, so);
@@ -558,11 +558,11 @@ namespace EvleVo.KMS.Clients.Business
         {
             // These are the same terms as the parameterless GetBibliographiesByGreenOA, with
             // results reported through the handler.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Bibliography), "IsAuthor", true, MatchMode.Equals));
 
-            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NonDelete, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 

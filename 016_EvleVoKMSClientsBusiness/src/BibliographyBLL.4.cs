@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Data;
 using System.Transactions;
 using EvleVo.KMS.Clients;
-using NFSecurity;
 using Ixririo.EvleVo.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
@@ -19,8 +17,8 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public List<Bibliography> GetBibliographiesByDelete(SearchedItemHandler OnSearchItem)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.UniqueMatch));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Deleted, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             return bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder, OnSearchItem);
         }
@@ -39,10 +37,10 @@ namespace EvleVo.KMS.Clients.Business
         public static List<Bibliography> SearchBibliographiesByFolderIDHaveFullText(Guid folderID)
         {
             QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId",
-                new Term(typeof(BibliographyXFolder), "FolderId", folderID, MatchMode.UniqueMatch), MatchMode.BatchMatch));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "LocalFulltext", String.Empty, MatchMode.Unequal)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+                new Term(typeof(BibliographyXFolder), "FolderId", folderID, MatchMode.Equals), MatchMode.In));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "LocalFulltext", String.Empty, MatchMode.Unequals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             return bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
         }
@@ -53,9 +51,9 @@ namespace EvleVo.KMS.Clients.Business
         public static List<Bibliography> SearchNoDelNoSampleByFolderID(Guid folderID)
         {
             QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId",
-                new Term(typeof(BibliographyXFolder), "FolderId", folderID, MatchMode.UniqueMatch), MatchMode.BatchMatch));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new Term(typeof(Bibliography), "IsSample", false, MatchMode.UniqueMatch));
+                new Term(typeof(BibliographyXFolder), "FolderId", folderID, MatchMode.Equals), MatchMode.In));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "IsSample", false, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             return bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
         }
@@ -64,10 +62,10 @@ namespace EvleVo.KMS.Clients.Business
             List<Bibliography> bibliographyList = new List<Bibliography>();
             // Only the day part is passed as text, so records from any time on that day should
             // match. For example, a value at 14:30 is reduced to its date.
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "DateCreated", dateCreated.ToString("yyyy-MM-dd"), MatchMode.SearchMatch));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.UniqueMatch)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "DateCreated", dateCreated.ToString("yyyy-MM-dd"), MatchMode.StartsWith));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
             return bibliographyList;
@@ -75,10 +73,10 @@ namespace EvleVo.KMS.Clients.Business
         public  List<Bibliography> SearchBibliographiesByStar(Guid userId)
         {
             List<Bibliography> bibliographyList = new List<Bibliography>();
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Star", 0, MatchMode.SearchMatch));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.UniqueMatch)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Star", 0, MatchMode.Greater));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // Unlike the other lists, this one is ordered by Star rather than by creation date.
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "Star", SortDirection.Descending));
             bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
@@ -89,10 +87,10 @@ namespace EvleVo.KMS.Clients.Business
             List<Bibliography> bibliographyList = new List<Bibliography>();
             // The tag condition is a raw SQL subquery over the bibliography–tag relationship
             // table. Renaming that table or column breaks it without a compile error.
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", "SELECT BibliographyId FROM [Relationship-Bibliography^Tag]", MatchMode.SimpleQuery));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.UniqueMatch)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", "SELECT BibliographyId FROM [Relationship-Bibliography^Tag]", MatchMode.In));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
             return bibliographyList;
@@ -110,7 +108,7 @@ namespace EvleVo.KMS.Clients.Business
                 // Each qualifying attachment adds its bibliography, so a bibliography with several
                 // attachments appears once per attachment. The order follows the attachment list.
                 // The deleted check is on the attachment, not on the bibliography.
-                if(bibliography != null && bibliography.UserId == userId && attachment.Deleted == ItemDeleted.Undefined && bibliography.Reserve == 0)
+                if(bibliography != null && bibliography.UserId == userId && attachment.Deleted == ItemDeleted.None && bibliography.Reserve == 0)
                 {
                     bibliographyList.Add(bibliography);
                 }
@@ -122,10 +120,10 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Bibliography> bibliographyList = new List<Bibliography>();
             // Only records whose Integerity exceeds 10 are returned, with the highest first.
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Integerity", 10, MatchMode.Larger));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.UniqueMatch)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Integerity", 10, MatchMode.Greater));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "Integerity", SortDirection.Descending));
             bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
             return bibliographyList;
@@ -133,10 +131,10 @@ namespace EvleVo.KMS.Clients.Business
         public List<Bibliography> SearchBibliographiesByNoRead(Guid userId)
         {
             List<Bibliography> bibliographyList = new List<Bibliography>();
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "IsRead", false, MatchMode.UniqueMatch));
-            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Undefined, MatchMode.UniqueMatch));
-            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.UniqueMatch)));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.UniqueMatch));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "IsRead", false, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
             bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(query, sortOrder);
             List<Bibliography> noReadBibliographylist = new List<Bibliography>();
@@ -175,7 +173,7 @@ namespace EvleVo.KMS.Clients.Business
                 Bibliography bibliography = GetBibliographyByBibliograpyId(note.BibliographyId);
                 // A bibliography must be live, non-reserved and owned by the user. The note itself
                 // must also be undeleted.
-                if (bibliography != null && bibliography.Deleted == ItemDeleted.Undefined && bibliography.Reserve == 0 && bibliography.UserId == userId && note.Deleted == ItemDeleted.Undefined)
+                if (bibliography != null && bibliography.Deleted == ItemDeleted.None && bibliography.Reserve == 0 && bibliography.UserId == userId && note.Deleted == ItemDeleted.None)
                 {
                         // This deduplicates by id string, so the first qualifying note decides the
                         // position. Later notes on the same bibliography are skipped.

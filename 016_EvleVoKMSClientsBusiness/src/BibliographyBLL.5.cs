@@ -83,7 +83,7 @@ namespace EvleVo.KMS.Clients.Business
                 List<Attachment> attachmentList = attachmentBLL.GetAttachmentsByBibliographyId(bibliography.BibliographyId);
                 foreach (Attachment att in attachmentList)
                 {//按正文类型的附件来判断附件类型
-                    if (att.Type == AttachmentType.MainText)
+                    if (att.Type == AttachmentType.FullText)
                     {
                         // The extension comes from the LocalFulltext path, not from the
                         // attachment, so all MainText attachments give the same result.

@@ -10,7 +10,6 @@ using Ixririo.EvleVo.Tool;
 
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.KMS.Clients.SearchOfficialData;
 using System.Text;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Configuration;
@@ -178,7 +177,7 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (Attachment attachmentItem in attachments)
                             {
                                 //如果attachment类型是全文
-                                if (attachmentItem.Type == AttachmentType.Fulltext)
+                                if (attachmentItem.Type == AttachmentType.FullText)
                                 {
                                     FileInfo File = new FileInfo(bibliography.LocalFulltext);
                                     // Extension includes the leading dot and is lower-cased so

@@ -68,7 +68,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.Thesis://D学位论文
+                case BibliographyType.Degree://D学位论文
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -105,7 +105,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.MediaArticle://N报纸
+                case BibliographyType.Newspaper://N报纸
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -266,7 +266,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.Proceedings://C会议录
+                case BibliographyType.Conference://C会议录
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -377,7 +377,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.Compilation://G汇编
+                case BibliographyType.Collection://G汇编
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -469,7 +469,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.Classic://K
+                case BibliographyType.Ancient://K
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -508,7 +508,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.DBProduct:  //DB数据库
+                case BibliographyType.Database:  //DB数据库
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -532,7 +532,7 @@ namespace EvleVo.KMS.Clients.Business
                         showStr.Append(".");
                     }
                     break;
-                case BibliographyType.CPOL://CP计算机程序
+                case BibliographyType.Software://CP计算机程序
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))
@@ -568,7 +568,7 @@ namespace EvleVo.KMS.Clients.Business
                         // breaks after the other blocks do.
                         break;
                     }
-                case BibliographyType.ELMES://EB电子文献
+                case BibliographyType.EBulletin://EB电子文献
                     {
                         showStr.Append(authorStr);
                         if (!string.IsNullOrEmpty(authorStr.ToString()))

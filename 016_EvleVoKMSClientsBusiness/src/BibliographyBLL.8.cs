@@ -1,5 +1,6 @@
 namespace EvleVo.KMS.Clients.Business
 {
+    using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
     using System;
     using System.Collections.Generic;
 
@@ -16,10 +17,10 @@ namespace EvleVo.KMS.Clients.Business
         static QueryTerms GetQueryOnSearchBibliographies(Guid folderId)
         {
             QueryTerms queryOnFolderId = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId",
-                new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.SameAs), MatchMode.InValueRange)); ;
+                new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.Equals), MatchMode.In)); ;
 
-            queryOnFolderId.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.No, MatchMode.SameAs));
-            queryOnFolderId.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            queryOnFolderId.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryOnFolderId.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             return queryOnFolderId;
         }
@@ -230,11 +231,11 @@ namespace EvleVo.KMS.Clients.Business
             if (folderId != Guid.Empty)
             {
                 qt.Add(new Term(typeof(Bibliography), "BibliographyId",
-                    new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.SameAs), MatchMode.InValueRange));
+                    new Term(typeof(BibliographyXFolder), "FolderId", folderId, MatchMode.Equals), MatchMode.In));
             }
             
             //不是文献集文献也要显示出来
-            qt.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            qt.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             SortOrder so = new SortOrder();
             // Sort priority follows the dictionary's enumeration order. Columns set to None add no
@@ -289,7 +290,7 @@ namespace EvleVo.KMS.Clients.Business
                     continue;
                 }
                 typeQT.Add(new Term(typeof(Bibliography), "Type", item,
-                    MatchMode.SameAs), true);
+                    MatchMode.Equals), true);
             }
 
             queryterms.Add(typeQT);
@@ -323,7 +324,7 @@ namespace EvleVo.KMS.Clients.Business
                                 }
                             }
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                gardBibliography, MatchMode.InValueRange), true);
+                                gardBibliography, MatchMode.In), true);
                         }
                         break;
                     case "Title":
@@ -340,8 +341,8 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (Keyword key in kmodels)
                             {
                                 researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.SameAs),
-                                        MatchMode.InValueRange), true);
+                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.Equals),
+                                        MatchMode.In), true);
                             }
                         }
                         else
@@ -350,7 +351,7 @@ namespace EvleVo.KMS.Clients.Business
                             // keeps the field group non-empty, so a Keywords-only search runs the
                             // query instead of returning early.
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                 Guid.Empty, MatchMode.SameAs), true);
+                                 Guid.Empty, MatchMode.Equals), true);
                         }
                         break;
                     case "Abstract":
@@ -375,8 +376,8 @@ namespace EvleVo.KMS.Clients.Business
 
             
 
-            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.No, MatchMode.SameAs));
-            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             SortOrder sortOrder = new SortOrder();
             // Search results are ordered by title, A to Z.
@@ -402,7 +403,7 @@ namespace EvleVo.KMS.Clients.Business
                     continue;
                 }
                 typeQT.Add(new Term(typeof(Bibliography), "Type", item,
-                    MatchMode.SameAs), true);
+                    MatchMode.Equals), true);
             }
 
             queryterms.Add(typeQT);
@@ -430,7 +431,7 @@ namespace EvleVo.KMS.Clients.Business
                                 gardBibliography[i] = models[i].BibliographyId;
                             }
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                gardBibliography, MatchMode.InValueRange), true);
+                                gardBibliography, MatchMode.In), true);
                         }
                         break;
                     case "Title":
@@ -445,14 +446,14 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (Keyword key in kmodels)
                             {
                                 researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.SameAs),
-                                        MatchMode.InValueRange), true);
+                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.Equals),
+                                        MatchMode.In), true);
                             }
                         }
                         else
                         {
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                 Guid.Empty, MatchMode.SameAs), true);
+                                 Guid.Empty, MatchMode.Equals), true);
                         }
                         break;
                     case "Abstract":
@@ -472,10 +473,10 @@ namespace EvleVo.KMS.Clients.Business
                 return new List<Bibliography>();
             }
            
-            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.No, MatchMode.SameAs));
-            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             //查询当前文件夹下的参考文献
-            queryterms.Add(new Term(typeof(Bibliography), "BibliographyId",new Term(typeof(BibliographyXFolder), "FolderId", folderid, MatchMode.SameAs), MatchMode.InValueRange));
+            queryterms.Add(new Term(typeof(Bibliography), "BibliographyId",new Term(typeof(BibliographyXFolder), "FolderId", folderid, MatchMode.Equals), MatchMode.In));
 
             SortOrder sortOrder = new SortOrder();
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
@@ -501,7 +502,7 @@ namespace EvleVo.KMS.Clients.Business
                     continue;
                 }
                 typeQT.Add(new Term(typeof(Bibliography), "Type", item,
-                    MatchMode.SameAs), true);
+                    MatchMode.Equals), true);
             }
 
             queryterms.Add(typeQT);
@@ -527,7 +528,7 @@ namespace EvleVo.KMS.Clients.Business
                                 gardBibliography[i] = models[i].BibliographyId;
                             }
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                gardBibliography, MatchMode.InValueRange), true);
+                                gardBibliography, MatchMode.In), true);
                         }
                         break;
                     case "Title":
@@ -542,14 +543,14 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (Keyword key in kmodels)
                             {
                                 researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.SameAs),
-                                        MatchMode.InValueRange), true);
+                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.Equals),
+                                        MatchMode.In), true);
                             }
                         }
                         else
                         {
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                 Guid.Empty, MatchMode.SameAs), true);
+                                 Guid.Empty, MatchMode.Equals), true);
                         }
                         break;
                     case "Abstract":
@@ -570,8 +571,8 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             
-            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.No, MatchMode.SameAs));
-            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             FolderBLL fb = new FolderBLL();
             SortOrder sortOrder = new SortOrder();
             List<Folder> folders = new List<Folder>();
@@ -591,7 +592,7 @@ namespace EvleVo.KMS.Clients.Business
                 foreach (Folder item in folders)
                 {
                     queryTermIncludeChildren.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.SameAs), MatchMode.InValueRange), true);//注意true
+                                new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.Equals), MatchMode.In), true);//注意true
                 }
                 queryterms.Add(queryTermIncludeChildren);
             }
@@ -600,7 +601,7 @@ namespace EvleVo.KMS.Clients.Business
                 // With only the folder itself, its filter is added directly with no group around
                 // it.
                 queryterms.Add(new Term(typeof(Bibliography), "BibliographyId",
-                            new Term(typeof(BibliographyXFolder), "FolderId", folders[0].FolderId, MatchMode.SameAs), MatchMode.InValueRange));
+                            new Term(typeof(BibliographyXFolder), "FolderId", folders[0].FolderId, MatchMode.Equals), MatchMode.In));
             }
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
             List<Bibliography> list = bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
@@ -625,7 +626,7 @@ namespace EvleVo.KMS.Clients.Business
                     continue;
                 }
                 typeQT.Add(new Term(typeof(Bibliography), "Type", item,
-                    MatchMode.SameAs), true);
+                    MatchMode.Equals), true);
             }
 
             queryterms.Add(typeQT);
@@ -654,7 +655,7 @@ namespace EvleVo.KMS.Clients.Business
                                 }
                             }
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                gardBibliography, MatchMode.InValueRange), true);
+                                gardBibliography, MatchMode.In), true);
                         }
                         break;
                     case "Title":
@@ -669,14 +670,14 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (Keyword key in kmodels)
                             {
                                 researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.SameAs),
-                                        MatchMode.InValueRange), true);
+                                        new Term(typeof(BibliographyXKeyword), "KeywordId", key.KeywordId, MatchMode.Equals),
+                                        MatchMode.In), true);
                             }
                         }
                         else
                         {
                             researchtypeQT.Add(new Term(typeof(Bibliography), "BibliographyId",
-                                 Guid.Empty, MatchMode.SameAs), true);
+                                 Guid.Empty, MatchMode.Equals), true);
                         }
                         break;
                     case "Abstract":
@@ -697,8 +698,8 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             
-            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.No, MatchMode.SameAs));
-            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.SameAs));
+            queryterms.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            queryterms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             SortOrder sortOrder = new SortOrder();
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));

@@ -8,12 +8,10 @@ using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
 {
-    public class BibliographyBLL
+    public partial class BibliographyBLL
     {
         #region 成员变量
 
-        private static PhysicalData<Bibliography> bibliographyDAL;
-        private static ShareFolderBLL shareFolderBll;
         #endregion
         # region 检索
         /// <summary>
@@ -28,7 +26,7 @@ namespace EvleVo.KMS.Clients.Business
             foreach (string t in type)
             {
                 if (!string.IsNullOrEmpty(t))
-                    types.Add(new Term(typeof(Bibliography), "Type", t, MatchMode.Equal), true);
+                    types.Add(new Term(typeof(Bibliography), "Type", t, MatchMode.Equals), true);
             }
             // The type group is added even when every entry in type was empty and nothing was
             // added to it.
@@ -58,7 +56,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         break;
                     case "Title": //标题
-                        qt.Add(new Term(typeof(Bibliography), "Title", keyword, MatchMode.Like), true);
+                        qt.Add(new Term(typeof(Bibliography), "Title", keyword, MatchMode.Contains), true);
                         break;
                     case "Keywords": //关键词
                         KeywordBLL keywordbll = new KeywordBLL();
@@ -67,14 +65,14 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             foreach (Keyword kw in keywords)
                             {
-                                qt.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", kw.KeywordId, MatchMode.Equal), MatchMode.Contains), true);
+                                qt.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", kw.KeywordId, MatchMode.Equals), MatchMode.Contains), true);
                             }
                         }
                         else
-                            qt.Add(new Term(typeof(Bibliography), "BibliographyId", Guid.Empty, MatchMode.Equal), true);
+                            qt.Add(new Term(typeof(Bibliography), "BibliographyId", Guid.Empty, MatchMode.Equals), true);
                         break;
                     case "Abstract":
-                        qt.Add(new Term(typeof(Bibliography), "Abstract", keyword, MatchMode.Like), true);
+                        qt.Add(new Term(typeof(Bibliography), "Abstract", keyword, MatchMode.Contains), true);
                         break;
                 }
             }
@@ -86,11 +84,11 @@ namespace EvleVo.KMS.Clients.Business
                 return new List<Bibliography>();
             // Deleted and Reserve are restricted the same way in every search: only records that
             // are not deleted and have Reserve 0 are returned.
-            ct.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NO, MatchMode.Equal));
-            ct.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            ct.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            ct.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // The folder restriction is a nested term. A record matches when its id appears among
             // the ShareFolderXBibliography rows that belong to folderId.
-            ct.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", folderId, MatchMode.Equal), MatchMode.Contains));
+            ct.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", folderId, MatchMode.Equals), MatchMode.Contains));
             SortOrder so = new SortOrder();
             // Results are ordered by Title, A to Z.
             so.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
@@ -112,7 +110,7 @@ namespace EvleVo.KMS.Clients.Business
             foreach (string t in type)
             {
                 if (!string.IsNullOrEmpty(t))
-                    types.Add(new Term(typeof(Bibliography), "Type", t, MatchMode.Equal), true);
+                    types.Add(new Term(typeof(Bibliography), "Type", t, MatchMode.Equals), true);
             }
             ct.Add(types);
             QueryTerms qt = new QueryTerms(); //检索条件
@@ -135,7 +133,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                         break;
                     case "Title": //标题
-                        qt.Add(new Term(typeof(Bibliography), "Title", keyword, MatchMode.Like), true);
+                        qt.Add(new Term(typeof(Bibliography), "Title", keyword, MatchMode.Contains), true);
                         break;
                     case "Keywords": //关键词
                         KeywordBLL keywordbll = new KeywordBLL();
@@ -146,14 +144,14 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 // Each matching keyword adds its own nested membership term, so a
                                 // record linked to any of these keywords can match.
-                                qt.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", kw.KeywordId, MatchMode.Equal), MatchMode.Contains), true);
+                                qt.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", kw.KeywordId, MatchMode.Equals), MatchMode.Contains), true);
                             }
                         }
                         else
-                            qt.Add(new Term(typeof(Bibliography), "BibliographyId", Guid.Empty, MatchMode.Equal),true);
+                            qt.Add(new Term(typeof(Bibliography), "BibliographyId", Guid.Empty, MatchMode.Equals),true);
                         break;
                     case "Abstract":
-                        qt.Add(new Term(typeof(Bibliography), "Abstract", keyword, MatchMode.Like), true);
+                        qt.Add(new Term(typeof(Bibliography), "Abstract", keyword, MatchMode.Contains), true);
                         break;
                 }
             }
@@ -162,8 +160,8 @@ namespace EvleVo.KMS.Clients.Business
                 ct.Add(qt);
             else
                 return new List<Bibliography>();
-            ct.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.NO, MatchMode.Equal));
-            ct.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            ct.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            ct.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             QueryTerms shareterms = new QueryTerms();
             FolderBLL folderbll = new FolderBLL();
             SortOrder so = new SortOrder();
@@ -179,12 +177,12 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // Each folder in the list adds a membership term. A record stored in any of
                     // these folders can match.
-                    shareterm.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", sf.ShareFolderId, MatchMode.Equal), MatchMode.Contains), true);
+                    shareterm.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", sf.ShareFolderId, MatchMode.Equals), MatchMode.Contains), true);
                 }
                 ct.Add(shareterm);
             }
             else
-                ct.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shares[0].ShareFolderId, MatchMode.Equal), MatchMode.Contains));
+                ct.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shares[0].ShareFolderId, MatchMode.Equals), MatchMode.Contains));
 
             so.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
             List<Bibliography> l = bibliographyDAL.SelectItemSetByQueryTerms(ct, so);
@@ -212,7 +210,7 @@ namespace EvleVo.KMS.Clients.Business
             // the repeats.
             foreach (Bibliography bib in list)
             {
-                if (((bib != null) && (bib.Deleted != ItemDeleted.YES)))
+                if (((bib != null) && (bib.Deleted != ItemDeleted.Deleted)))
                 {
                     for (int i = 0; i != BSearchFields.Length; i++)
                     {
@@ -293,12 +291,12 @@ namespace EvleVo.KMS.Clients.Business
         {
             // 1. 创建查询条件对象
             QueryTerms query = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Star", 0, MatchMode.Greater));
-            query.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.NO, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            query.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // A record is listed if it belongs to the current user or has UserId Guid.Empty. The
             // same pair of terms is used by the other list methods.
-            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equal));
-            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equal), true);
+            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
+            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
             query.Add(userIdFilter);
 
             // 2. 创建用于排序的SortOrder对象
@@ -314,14 +312,14 @@ namespace EvleVo.KMS.Clients.Business
         public List<Bibliography> GetBibliographiesByNicety()
         {
             // 1. 创建查询条件对象
-            QueryTerms query = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.NO, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // Integerity must equal one of the two listed values. The second value is added with
             // the flag true, in the same way as the alternatives elsewhere in this class.
-            QueryTerms Integerities = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Integerity", 11, MatchMode.Equal));
-            Integerities.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Integerity", 12, MatchMode.Equal), true);
-            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equal));
-            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equal), true);
+            QueryTerms Integerities = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Integerity", 11, MatchMode.Equals));
+            Integerities.Add(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Integerity", 12, MatchMode.Equals), true);
+            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
+            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
 
             query.Add(Integerities);
             query.Add(userIdFilter);
@@ -339,14 +337,14 @@ namespace EvleVo.KMS.Clients.Business
         public List<Bibliography> GetBibliographiesByNew()
         {
             // 1. 创建查询条件对象
-            QueryTerms query = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.NO, MatchMode.Equal));
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // DateCreated is compared as formatted text against the time from
             // DataFormat.ConvertTime. The comparison therefore depends on the stored dates using
             // the same text format.
-            query.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Less));
-            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equal));
-            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equal), true);
+            query.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Lesser));
+            QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
+            userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
             query.Add(userIdFilter);
 
             // 2. 创建用于排序的SortOrder对象
@@ -384,9 +382,9 @@ namespace EvleVo.KMS.Clients.Business
         public int GetBibliographiesCount()
         {
             // 1. 创建用于回收站查询的查询条件对象
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.Failed, MatchMode.Greater));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Greater));
             // Reserve must be 0 here, as in every other query in this class.
-            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equal));
+            query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // 2. 执行查询，返回回收站文献的总个数
             int x = bibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder()).Count;
 

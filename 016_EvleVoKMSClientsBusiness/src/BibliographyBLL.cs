@@ -6,9 +6,11 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Tool;
 using System.Transactions;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
 {
+    using Resources = EvleVo.KMS.Clients.Resources.Resources;
 	/// <summary>
 	/// 文献数据的业务实现类。
 	/// </summary>
@@ -75,10 +77,10 @@ namespace EvleVo.KMS.Clients.Business
 							Address = bibliography.Url,
 							BibliographyId = bibliography.BibliographyId,
 							DateCreated = DateTime.Now,
-							Deleted = ItemDeleted.NotDelete,
+							Deleted = ItemDeleted.None,
 							LastUpdate = DateTime.Now,
 							Title = "网页",
-							Type = AttachmentType.Url
+							Type = AttachmentType.URL
 						};
 					}
 					// The record always belongs to the current user, whatever UserId the caller
@@ -181,7 +183,7 @@ namespace EvleVo.KMS.Clients.Business
 
 							if (isShow)
 							{
-								SynchronBibliographyXFolder(OperationType.Modify,
+								SynchronBibliographyXFolder(OperationType.Update,
 									bibliography.BibliographyId);
 							}
 
@@ -286,7 +288,7 @@ namespace EvleVo.KMS.Clients.Business
 					// The clone needs a new id, otherwise Create would insert a second row with
 					// the original's key.
 					bibliographyNew.BibliographyId = Guid.NewGuid();
-					bibliographyNew.SourceType = BibSourceType.Copy;
+					bibliographyNew.SourceType = BibSourceType.ShareBib;
 					Create(bibliographyNew, folder);
 
 					foreach (Note note in noteList)
@@ -336,7 +338,7 @@ namespace EvleVo.KMS.Clients.Business
 			{
 				bibliographyDAL.Update(bibliography);
 
-				SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+				SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 
 				// Existing authors, keyword links and tag links are all removed, then rebuilt from
 				// the arrays below; a null or empty array therefore leaves none.
@@ -447,7 +449,7 @@ namespace EvleVo.KMS.Clients.Business
 			{
 				bibliographyDAL.Update(bibliography);
 
-				SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+				SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 				ts.Complete();
 			}
 			CacheData.GetInstance().UpdateBibliography(bibliography);
@@ -470,7 +472,7 @@ namespace EvleVo.KMS.Clients.Business
 				// With isSyn false the change is saved and cached but not flagged for the server.
 				if (isSyn)
 				{
-					SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+					SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 				}
 				ts.Complete();
 			}
@@ -503,7 +505,7 @@ namespace EvleVo.KMS.Clients.Business
 					}
 				}
 
-				SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+				SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 				ts.Complete();
 			}
 		}
@@ -554,7 +556,7 @@ namespace EvleVo.KMS.Clients.Business
 						keywordBLL.Insert(keywords, bibliographyXKeyword);
 					}
 				}
-				SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+				SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 				ts.Complete();
 			}
 		}
@@ -605,7 +607,7 @@ namespace EvleVo.KMS.Clients.Business
 						keywordBLL.Insert(keywords, bibliographyXKeyword);
 					}
 				}
-				SynchronizationBibliography(OperationType.Modify, bibliography.BibliographyId);
+				SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);
 				ts.Complete();
 			}
 		}
@@ -672,7 +674,7 @@ namespace EvleVo.KMS.Clients.Business
 				});
 
 				// Leaving a folder is flagged as a Modify of the bibliography, not a delete.
-				Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, OperationType.Modify);
+				Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, OperationType.Update);
 
 				ts.Complete();
 			}
@@ -706,7 +708,7 @@ namespace EvleVo.KMS.Clients.Business
 				QueryTerms queryTerms = new QueryTerms(
 
 					new Term(typeof(BibliographyXFolder), "BibliographyId",
-						bibliography.BibliographyId, MatchMode.Exact)
+						bibliography.BibliographyId, MatchMode.Equals)
 				);
 				SortOrder sortOrder = new SortOrder();
 
@@ -771,7 +773,7 @@ namespace EvleVo.KMS.Clients.Business
 						QueryTerms queryTermsBibliographyXShareFolder = new QueryTerms(
 
 						new Term(typeof(ShareFolderXBibliography), "BibliographyId",
-							bibliography.BibliographyId, MatchMode.Exact));
+							bibliography.BibliographyId, MatchMode.Equals));
 
 						List<ShareFolderXBibliography> listBibliographyXShareFolder =
 							bibliographyXShareFolderDAL.SelectItemSetByQueryTerms(queryTermsBibliographyXShareFolder, new SortOrder());
@@ -824,7 +826,7 @@ namespace EvleVo.KMS.Clients.Business
 				{
 					keywordDAL.Delete(keywordId);
 				}
-				Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, OperationType.Modify);
+				Synchronization.Synchronize(ItemType.Bibliography, bibliographyId, OperationType.Update);
 
 				ts.Complete();
 			}

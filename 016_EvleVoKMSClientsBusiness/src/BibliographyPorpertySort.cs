@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -68,9 +69,9 @@ namespace EvleVo.KMS.Clients.Business
 				(SortProperty.PropertyType == typeof(string[])) ||
 				(SortProperty.PropertyType == typeof(BibliographyStatusFlag)))
 			{
-				if (x.ReadyState == BibliographyReadyState.Ready)
+				if (x.ReadyState == BibliographyReadyState.Complete)
 					bibliographyBLL.LoadExtraData(ref x);
-				if (y.ReadyState == BibliographyReadyState.Ready)
+				if (y.ReadyState == BibliographyReadyState.Complete)
 					bibliographyBLL.LoadExtraData(ref y);
 			}
 			// The property is looked up by name on each object's runtime type.

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 #endregion
 

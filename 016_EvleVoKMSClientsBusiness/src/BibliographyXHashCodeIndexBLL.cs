@@ -127,7 +127,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public int GetMaxIndexID()
         {
-            SortOrder order = new SortOrder(new SortField(typeof(BibliographyXHashCodeIndex), "IndexId", SortDirection.Asc));
+            SortOrder order = new SortOrder(new SortField(typeof(BibliographyXHashCodeIndex), "IndexId", SortDirection.Ascending));
             // Every row is loaded and sorted ascending, so the last element is the maximum. For
             // example, ids 1, 2 and 5 give 6. An empty table gives 1.
             List<BibliographyXHashCodeIndex> indexList = indexDAL.SelectItemSetByQueryTerms(new QueryTerms(), order);
@@ -181,10 +181,10 @@ namespace EvleVo.KMS.Clients.Business
             // Recycled status, and any other state gets Normal.
             if (bibliography.Deleted != Ixririo.EvleVo.Model.ItemDeleted.Deleted)//没有被彻底删除的文献 重新生成索引
             {
-                EnumBibligraphyStatus status = EnumBibligraphyStatus.Normal;
-                if (bibliography.Deleted == Ixririo.EvleVo.Model.ItemDeleted.Recycled)//回收的文献
+                EnumBibligraphyStatus status = EnumBibligraphyStatus.None;
+                if (bibliography.Deleted == Ixririo.EvleVo.Model.ItemDeleted.RecycleBin)//回收的文献
                 {
-                    status = EnumBibligraphyStatus.Recycled;
+                    status = EnumBibligraphyStatus.RecycleBin;
                 }
                 CreateIndex(bibliography.Title, bibliography.BibliographyId, status);
             }

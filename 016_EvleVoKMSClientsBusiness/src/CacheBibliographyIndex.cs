@@ -2,10 +2,8 @@
 
 using System;
 using System.Collections.Generic;
-using EvleVo.KMS.Clients.Datas;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Utility;
 using Ixririo.EvleVo.Model;
 
 #endregion

@@ -29,7 +29,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Nested term: selects databases whose id appears among the CitationDatabaseXStyle
             // rows for this style.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(CitationDatabase), "CitationDatabaseId", new Term(typeof(CitationDatabaseXStyle), "StyleId", styleId, MatchMode.Exact), MatchMode.In));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(CitationDatabase), "CitationDatabaseId", new Term(typeof(CitationDatabaseXStyle), "StyleId", styleId, MatchMode.Equals), MatchMode.In));
             return citationDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 

@@ -90,8 +90,8 @@ namespace EvleVo.KMS.Clients.Business
         public static City GetCityByCityName(string cityName)
         {
             QueryTerms queryTerms = new QueryTerms();
-            Term termCityName = new Term(typeof(City), "CityName", cityName, MatchMode.Exact);
-            Term termCityEnName = new Term(typeof(City), "CityEnName", cityName, MatchMode.Exact);
+            Term termCityName = new Term(typeof(City), "CityName", cityName, MatchMode.Equals);
+            Term termCityEnName = new Term(typeof(City), "CityEnName", cityName, MatchMode.Equals);
             queryTerms.Add(termCityName);
             // The second term is joined with OR, so a city is found when either its Chinese or its
             // English name equals the given name exactly.
@@ -114,7 +114,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<City> GetCityByCountryId(Guid countryId)
         {
             QueryTerms queryTerms = new QueryTerms();
-            Term termCityName = new Term(typeof(City), "CountryId", countryId, MatchMode.Exact);
+            Term termCityName = new Term(typeof(City), "CountryId", countryId, MatchMode.Equals);
             queryTerms.Add(termCityName);
             return cityDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
@@ -164,11 +164,11 @@ namespace EvleVo.KMS.Clients.Business
             // Dependent publishers and grant-degree units are read before the transaction opens,
             // so only the deletes run inside it.
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(Publisher), "CityId", cityId, MatchMode.Exact), true);
+            queryTerms.Add(new Term(typeof(Publisher), "CityId", cityId, MatchMode.Equals), true);
             List<Publisher> list = publisherDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             QueryTerms queryTerms2 = new QueryTerms();
-            queryTerms2.Add(new Term(typeof(GrantDrgreeUnit), "CityId", cityId, MatchMode.Exact), true);
+            queryTerms2.Add(new Term(typeof(GrantDrgreeUnit), "CityId", cityId, MatchMode.Equals), true);
             List<GrantDrgreeUnit> list2 = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(queryTerms2, new SortOrder());
 
             // Dependents are removed before the city itself, and all deletes commit together or
@@ -205,17 +205,17 @@ namespace EvleVo.KMS.Clients.Business
             {
                 QueryTerms queryTerms1 = new QueryTerms();
 
-                queryTerms1.Add(new Term(typeof(City), "CityName", city.CityName, MatchMode.Exact), true);
-                queryTerms1.Add(new Term(typeof(City), "CityEnName", city.CityEnName, MatchMode.Exact), true);
+                queryTerms1.Add(new Term(typeof(City), "CityName", city.CityName, MatchMode.Equals), true);
+                queryTerms1.Add(new Term(typeof(City), "CityEnName", city.CityEnName, MatchMode.Equals), true);
                 queryTerms.Add(queryTerms1);
-                queryTerms.Add(new Term(typeof(City), "CityId", city.CityId, MatchMode.NotEqual));
+                queryTerms.Add(new Term(typeof(City), "CityId", city.CityId, MatchMode.Unequals));
             }
             else
             {
                 // On insert, any city sharing either the Chinese or the English name counts as a
                 // duplicate.
-                queryTerms.Add(new Term(typeof(City), "CityName", city.CityName, MatchMode.Exact), true);
-                queryTerms.Add(new Term(typeof(City), "CityEnName", city.CityEnName, MatchMode.Exact), true);
+                queryTerms.Add(new Term(typeof(City), "CityName", city.CityName, MatchMode.Equals), true);
+                queryTerms.Add(new Term(typeof(City), "CityEnName", city.CityEnName, MatchMode.Equals), true);
             }
             List<City> list = cityDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             // Returns the first clashing city, or null when the name is free.

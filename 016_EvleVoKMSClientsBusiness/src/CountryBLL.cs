@@ -58,8 +58,8 @@ namespace EvleVo.KMS.Clients.Business
                 // the flag that the other queries also use, so it joins the first as an
                 // alternative.
                 QueryTerms terms = new QueryTerms();
-                Term term = new Term(typeof(EvleVo.KMS.Clients.Model.Country), "CountryName", keyWords, MatchMode.Exact);
-                Term term1 = new Term(typeof(EvleVo.KMS.Clients.Model.Country), "CountryShortName", keyWords, MatchMode.Exact);
+                Term term = new Term(typeof(EvleVo.KMS.Clients.Model.Country), "CountryName", keyWords, MatchMode.Equals);
+                Term term1 = new Term(typeof(EvleVo.KMS.Clients.Model.Country), "CountryShortName", keyWords, MatchMode.Equals);
                 terms.Add(term);
                 terms.Add(term1,true);
 
@@ -97,7 +97,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms terms = new QueryTerms();
             // Exact match on the foreign key; an empty Guid simply returns no cities.
-            terms.Add(new Term(typeof(City), "CountryId", countryId, MatchMode.Exact), true);
+            terms.Add(new Term(typeof(City), "CountryId", countryId, MatchMode.Equals), true);
             return cityDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
         /// <summary>
@@ -145,7 +145,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope scope = new TransactionScope())
             {
                 QueryTerms cityQueryTerms = new QueryTerms();
-                cityQueryTerms.Add(new Term(typeof(City), "CountryId", countryId, MatchMode.Exact), true);
+                cityQueryTerms.Add(new Term(typeof(City), "CountryId", countryId, MatchMode.Equals), true);
                 List<City> citys = cityDAL.SelectItemSetByQueryTerms(cityQueryTerms, new SortOrder());
 
                 //迭代删除该国家下的所有城市、出版商和学位授予单位
@@ -155,7 +155,7 @@ namespace EvleVo.KMS.Clients.Business
                     // Publishers and degree-granting units are removed before their city so that
                     // no row is left pointing at a deleted city.
                     QueryTerms pubQueryTerms = new QueryTerms();
-                    pubQueryTerms.Add(new Term(typeof(Publisher), "CityId", citys[i].CityId, MatchMode.Exact), true);
+                    pubQueryTerms.Add(new Term(typeof(Publisher), "CityId", citys[i].CityId, MatchMode.Equals), true);
                     List<Publisher> pubs = publisherDAL.SelectItemSetByQueryTerms(pubQueryTerms, new SortOrder());
                     for (int j = 0; j < pubs.Count; j++)
                     {
@@ -163,7 +163,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
 
                     QueryTerms grantQueryTerms = new QueryTerms();
-                    grantQueryTerms.Add(new Term(typeof(GrantDrgreeUnit), "CityId", citys[i].CityId, MatchMode.Exact), true);
+                    grantQueryTerms.Add(new Term(typeof(GrantDrgreeUnit), "CityId", citys[i].CityId, MatchMode.Equals), true);
                     List<GrantDrgreeUnit> grants = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(grantQueryTerms, new SortOrder());
                     for (int j = 0; j < grants.Count; j++)
                     {
@@ -196,17 +196,17 @@ namespace EvleVo.KMS.Clients.Business
                  // name) AND CountryId != this one, which stops the row being edited from counting
                  // as its own duplicate.
                  QueryTerms terms = new QueryTerms();
-                terms.Add(new Term(typeof(Country), "CountryName", country.CountryName, MatchMode.Exact), true);
-                 terms.Add(new Term(typeof(Country), "CountryEnName", country.CountryEnName, MatchMode.Exact), true);
+                terms.Add(new Term(typeof(Country), "CountryName", country.CountryName, MatchMode.Equals), true);
+                 terms.Add(new Term(typeof(Country), "CountryEnName", country.CountryEnName, MatchMode.Equals), true);
 
                  queryTerms.Add(terms);
-                queryTerms.Add(new Term(typeof(Country), "CountryId", country.CountryId, MatchMode.Unequal));
+                queryTerms.Add(new Term(typeof(Country), "CountryId", country.CountryId, MatchMode.Unequals));
             }
             else
             {
                 // On insert either name matching is enough to report a duplicate.
-                queryTerms.Add(new Term(typeof(Country), "CountryName", country.CountryName, MatchMode.Exact), true);
-                queryTerms.Add(new Term(typeof(Country), "CountryEnName", country.CountryEnName, MatchMode.Exact), true);
+                queryTerms.Add(new Term(typeof(Country), "CountryName", country.CountryName, MatchMode.Equals), true);
+                queryTerms.Add(new Term(typeof(Country), "CountryEnName", country.CountryEnName, MatchMode.Equals), true);
                
             }
             List<Country> result = countryDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());

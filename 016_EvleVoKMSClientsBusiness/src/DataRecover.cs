@@ -4,8 +4,8 @@ using System.Text;
 using EvleVo.KMS.Clients.Configuration;
 using System.IO;
 using EvleVo.KMS.Clients.Model;
-using Synchronization;
 using Ixririo.EvleVo.Model;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -27,7 +27,7 @@ namespace EvleVo.KMS.Clients.Business
 
         private System.IO.StreamWriter sw;
 
-        private System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(EvleVo.KMS.Clients.User));
+        private System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(Ixririo.EvleVo.Model.User));
 
         SymmetricEncrypt symm = new SymmetricEncrypt();
 
@@ -243,7 +243,7 @@ namespace EvleVo.KMS.Clients.Business
         public void GroupDataRecover(Guid userId)
         {
             PhysicalData<Group> groupDal = PhysicalData<Group>.GetInstance(userId);
-            List<Group> groups = groupDal.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.Local, MatchMode.NotEqual))
+            List<Group> groups = groupDal.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals))
                 , new SortOrder(new SortField(typeof(Group), "Timestamp", SortDirection.Descending)));
             foreach (Group group in groups)
             {

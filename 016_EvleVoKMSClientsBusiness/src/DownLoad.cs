@@ -1,5 +1,8 @@
 namespace EvleVo.KMS.Clients.Business
 {
+    using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+    using File = System.IO.File;
+    using Application = EvleVo.KMS.Clients.Configuration.Application;
     using EvleVo.KMS.Clients;
     using EvleVo.KMS.Clients.Configuration;
     using EvleVo.KMS.Clients.Model;
@@ -203,7 +206,7 @@ namespace EvleVo.KMS.Clients.Business
                             continue;
                         }
 
-                        BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownLoadFile, Status = BackMissionStatus.Downing };
+                        BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownloadFullText, Status = BackMissionStatus.Running };
                         e.Message = string.Format("题录名称:{0}", bib.Title);
                         StartBackMissionItem(null, e);
 
@@ -212,7 +215,7 @@ namespace EvleVo.KMS.Clients.Business
                             // The file the record pointed to before is kept as its own attachment
                             // before LocalFulltext is overwritten, so the earlier full text stays
                             // reachable.
-                            if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
+                            if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
                             {
                                 FileInfo oldFile = new FileInfo(bib.LocalFulltext);
 
@@ -225,8 +228,8 @@ namespace EvleVo.KMS.Clients.Business
                                     LastUpdate = DateTime.Now,
                                     Size = (Int32)oldFile.Length / 1024,
                                     Title = oldFile.Name.Replace(oldFile.Extension, ""),
-                                    Type = AttachmentType.LocalFile,
-                                    Deleted = ItemDeleted.Normal
+                                    Type = AttachmentType.File,
+                                    Deleted = ItemDeleted.None
                                 };
                                 attachmentDAL.Insert(attach);
                             }
@@ -235,7 +238,7 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 FileInfo newFile = new FileInfo(filePath);
 
-                                if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, filePath, autoFile.BibliographyId).Count <= 0)
+                                if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, filePath, autoFile.BibliographyId).Count <= 0)
                                 {
                                     Ixririo.EvleVo.Model.Attachment attach = new Ixririo.EvleVo.Model.Attachment
                                     {
@@ -246,8 +249,8 @@ namespace EvleVo.KMS.Clients.Business
                                         LastUpdate = DateTime.Now,
                                         Size = (Int32)newFile.Length / 1024,
                                         Title = string.IsNullOrEmpty(newFile.Extension) ? newFile.Name : newFile.Name.Replace(newFile.Extension, ""),
-                                        Type = AttachmentType.LocalFile,
-                                        Deleted = ItemDeleted.Normal
+                                        Type = AttachmentType.File,
+                                        Deleted = ItemDeleted.None
                                     };
                                     attachmentDAL.Insert(attach);
                                 }
@@ -331,7 +334,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             string filePath = string.Empty;
-            BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownLoadFile, Status = BackMissionStatus.Downing };
+            BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownloadFullText, Status = BackMissionStatus.Running };
             e.Message = string.Format("题录名称:{0}", bib.Title);
             e.Tag = bib;
             StartBackMissionItem(null, e);
@@ -341,7 +344,7 @@ namespace EvleVo.KMS.Clients.Business
 
             if (DownLoadFile(autoFile.FileId.ToString(), userId, out filePath))
             {
-                if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
+                if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
                 {
                     FileInfo oldFile = new FileInfo(bib.LocalFulltext);
 
@@ -354,8 +357,8 @@ namespace EvleVo.KMS.Clients.Business
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
                         Title = oldFile.Name.Replace(oldFile.Extension, ""),
-                        Type = AttachmentType.NetFile,
-                        Deleted = ItemDeleted.Normal
+                        Type = AttachmentType.URL,
+                        Deleted = ItemDeleted.None
                     };
                     attachmentDAL.Insert(attach);
                 }
@@ -364,7 +367,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     FileInfo newFile = new FileInfo(filePath);
 
-                    if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, filePath, autoFile.BibliographyId).Count <= 0)
+                    if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, filePath, autoFile.BibliographyId).Count <= 0)
                     {
                         Ixririo.EvleVo.Model.Attachment attach = new Ixririo.EvleVo.Model.Attachment
                         {
@@ -375,8 +378,8 @@ namespace EvleVo.KMS.Clients.Business
                             LastUpdate = DateTime.Now,
                             Size = (Int32)newFile.Length / 1024,
                             Title = string.IsNullOrEmpty(newFile.Extension) ? newFile.Name : newFile.Name.Replace(newFile.Extension, ""),
-                            Type = AttachmentType.NetFile,
-                            Deleted = ItemDeleted.Normal
+                            Type = AttachmentType.URL,
+                            Deleted = ItemDeleted.None
                         };
                         attachmentDAL.Insert(attach);
                     }
@@ -529,7 +532,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             string filePath = string.Empty;
-            BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownLoadFile, Status = BackMissionStatus.Downing };
+            BackMissionEventArgs e = new BackMissionEventArgs() { Type = BackMissionType.DownloadFullText, Status = BackMissionStatus.Running };
             e.Message = string.Format("题录名称:{0}", bib.Title);
             e.Tag = bib;
             StartBackMissionItem(null, e);
@@ -538,7 +541,7 @@ namespace EvleVo.KMS.Clients.Business
 
             if (DownLoadFile(autoFile.FileId.ToString(), userId, out filePath))
             {
-                if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
+                if (!string.IsNullOrEmpty(bib.LocalFulltext) && attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, bib.LocalFulltext, autoFile.BibliographyId).Count <= 0 && File.Exists(bib.LocalFulltext))
                 {
                     FileInfo oldFile = new FileInfo(bib.LocalFulltext);
 
@@ -551,8 +554,8 @@ namespace EvleVo.KMS.Clients.Business
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
                         Title = oldFile.Name.Replace(oldFile.Extension, ""),
-                        Type = AttachmentType.NetFile,
-                        Deleted = ItemDeleted.Normal
+                        Type = AttachmentType.URL,
+                        Deleted = ItemDeleted.None
                     };
                     attachmentDAL.Insert(attach);
                 }
@@ -561,7 +564,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     FileInfo newFile = new FileInfo(filePath);
 
-                    if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.LocalFile, filePath, autoFile.BibliographyId).Count <= 0)
+                    if (attachmentBll.GetAttachmentsByAddressandType(AttachmentType.File, filePath, autoFile.BibliographyId).Count <= 0)
                     {
                         Ixririo.EvleVo.Model.Attachment attach = new Ixririo.EvleVo.Model.Attachment
                         {
@@ -572,8 +575,8 @@ namespace EvleVo.KMS.Clients.Business
                             LastUpdate = DateTime.Now,
                             Size = (Int32)newFile.Length / 1024,
                             Title = string.IsNullOrEmpty(newFile.Extension) ? newFile.Name : newFile.Name.Replace(newFile.Extension, ""),
-                            Type = AttachmentType.NetFile,
-                            Deleted = ItemDeleted.Normal
+                            Type = AttachmentType.URL,
+                            Deleted = ItemDeleted.None
                         };
                         attachmentDAL.Insert(attach);
                     }

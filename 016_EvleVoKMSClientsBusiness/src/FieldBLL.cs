@@ -34,7 +34,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Field> GetParentFields()
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Field), "ParentId", "00000000-0000-0000-0000-000000000000", MatchMode.FullTermMatch));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Field), "ParentId", "00000000-0000-0000-0000-000000000000", MatchMode.Equals));
             return fieldDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -45,7 +45,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Field> GetChildrenFields(Guid parentId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(Field), "ParentId", parentId, MatchMode.FullTermMatch));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Field), "ParentId", parentId, MatchMode.Equals));
             return fieldDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 

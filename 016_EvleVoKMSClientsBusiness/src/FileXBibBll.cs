@@ -54,8 +54,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Both terms must match exactly, so the same path under another bibliography counts as
             // a separate link.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(FileXBib), "BibliographyId", bibId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(FileXBib), "LocalPath", localFullTextPath, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(FileXBib), "BibliographyId", bibId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(FileXBib), "LocalPath", localFullTextPath, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder();
             List<FileXBib> fileXBibs = fileXBibDAl.SelectItemSetByQueryTerms(queryTerms, sortOrder);
             // A link is inserted only when none exists for this bibliography and path, so calling

@@ -4,7 +4,6 @@ using System.Text;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.DataProtector;
 using EvleVo.KMS.Clients.Configuration;
 using System.Transactions;
 using System.IO;
@@ -62,7 +61,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope scope = new TransactionScope())
             {
                 folderDAL.Insert(child);
-                Synchronization.Synchronize(ItemType.Folder, child.FolderId, OperationType.Write);//同步
+                Synchronization.Synchronize(ItemType.Folder, child.FolderId, OperationType.Update);//同步
                 scope.Complete();
             }
         }
@@ -126,14 +125,14 @@ namespace EvleVo.KMS.Clients.Business
                     bibliographyList = BibliographyBLL.SearchBibliographiesByFolderID(folder.FolderId);//根据文件夹Id搜索题录
                     foreach (EvleVo.KMS.Clients.Model.Bibliography bibliography in bibliographyList)
                     {
-                        bibliography.Deleted = ItemDeleted.Recycled;//题录设置为删除状态
+                        bibliography.Deleted = ItemDeleted.RecycleBin;//题录设置为删除状态
                         bibliography.LastUpdate = DateTime.Now;
                         bibliographyDAL.Update(bibliography);
                         BibliographyBLL.SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);//题录信息，同步
                     }
                 }
                 // A single InSet query removes the links for all collected folder ids at once.
-                QueryTerms queryTerms = new QueryTerms(new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "FolderId", folderId.ToArray(), MatchMode.InSet));
+                QueryTerms queryTerms = new QueryTerms(new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "FolderId", folderId.ToArray(), MatchMode.In));
                 foreach (EvleVo.KMS.Clients.Model.BibliographyXFolder bibliographyXFolder in bibliographyXFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()))
                 {
                     bibliographyXFolderDAL.Remove(bibliographyXFolder);
@@ -169,14 +168,14 @@ namespace EvleVo.KMS.Clients.Business
                 //对题录信息进行处理状态
                 foreach (EvleVo.KMS.Clients.Model.Bibliography bibliography in bibliographyList)
                 {
-                    bibliography.Deleted = ItemDeleted.Recycled;//题录设置为删除状态
+                    bibliography.Deleted = ItemDeleted.RecycleBin;//题录设置为删除状态
                     bibliography.LastUpdate = DateTime.Now;
                     bibliographyDAL.Update(bibliography);
                     BibliographyBLL.SynchronizationBibliography(OperationType.Update, bibliography.BibliographyId);//题录信息，同步
                 }
 
                 //题录与文件夹间的关系信息
-                QueryTerms queryTerms = new QueryTerms(new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "FolderId", delFolder.FolderId, MatchMode.Exact));
+                QueryTerms queryTerms = new QueryTerms(new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "FolderId", delFolder.FolderId, MatchMode.Equals));
                 foreach (EvleVo.KMS.Clients.Model.BibliographyXFolder bibliographyXFolder in bibliographyXFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()))
                 {
                     bibliographyXFolderDAL.Remove(bibliographyXFolder);
@@ -249,7 +248,7 @@ namespace EvleVo.KMS.Clients.Business
         public int GetFolderCount()
         {
             // Counts every folder whose Deleted value is anything other than Deleted.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "Deleted", ItemDeleted.Deleted, MatchMode.Inequality));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()).Count;
         }
 
@@ -261,7 +260,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Folder> SortByFolderName(Guid folderID, SortDirection sort)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", folderID, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", folderID, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Folder), "Name", sort));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -337,7 +336,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Folder> GetChildren(Guid parentId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Equals));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 
@@ -348,7 +347,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public void GetChildren(Guid parentId, List<Folder> folders)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Folder), "Order", SortDirection.Ascending));
             List<Folder> _folders = folderDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
             // When null is passed, the new list is local to this call. The caller never sees the
@@ -376,7 +375,7 @@ namespace EvleVo.KMS.Clients.Business
         public static List<Folder> SearchByBibliographyId(Guid bibliographyID)
         {
             // Selects folders whose id appears among the link rows for this reference.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "FolderId", new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "BibliographyId", bibliographyID, MatchMode.Exact), MatchMode.InSet));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "FolderId", new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "BibliographyId", bibliographyID, MatchMode.Equals), MatchMode.In));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 
@@ -455,7 +454,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Folder> Display()
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "Deleted", ItemDeleted.Deleted, MatchMode.Inequality));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Folder), "Order", SortDirection.Ascending));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -467,7 +466,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public int GetFolderLastSon(Guid parentFolderId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderId, MatchMode.Equals));
             // The child count serves as the next Order value. For example, three existing children
             // give 3, which places the new folder after Orders 0 to 2.
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()).Count;
@@ -481,13 +480,13 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public bool IsExistRepeatName(Guid parentFolderGuid, string folderName, Guid folderId)
         {
-            QueryTerms parentIdTerm = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderGuid, MatchMode.Exact));
-            parentIdTerm.Add(new Term(typeof(Folder), "Name", folderName, MatchMode.Exact));
+            QueryTerms parentIdTerm = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderGuid, MatchMode.Equals));
+            parentIdTerm.Add(new Term(typeof(Folder), "Name", folderName, MatchMode.Equals));
             // Guid.Empty means a folder that is not yet stored, so nothing is excluded from the
             // check.
             if (folderId != Guid.Empty)
             {
-                parentIdTerm.Add(new Term(typeof(Folder), "FolderId", folderId, MatchMode.Inequality));
+                parentIdTerm.Add(new Term(typeof(Folder), "FolderId", folderId, MatchMode.Unequals));
             }
             List<Folder> folder = folderDAL.SelectItemSetByQueryTerms(parentIdTerm, new SortOrder());
             if (folder.Count == 0)
@@ -506,7 +505,7 @@ namespace EvleVo.KMS.Clients.Business
         public string CreatFolderName(string folderName, Guid parentFolderGuid)
         {
             string realFolderName = "";
-            QueryTerms queryParentFolderGuid = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderGuid, MatchMode.Exact));
+            QueryTerms queryParentFolderGuid = new QueryTerms(new Term(typeof(Folder), "ParentId", parentFolderGuid, MatchMode.Equals));
             // Contains matching collects every sibling whose name includes the base name. For
             // "Notes" this matches both "Notes(2)" and "My Notes".
             queryParentFolderGuid.Add(new Term(typeof(Folder), "Name", folderName, MatchMode.Contains));
@@ -672,8 +671,8 @@ namespace EvleVo.KMS.Clients.Business
                         new Term(typeof(Folder), "FolderId",
                             new Term(typeof(EvleVo.KMS.Clients.Model.BibliographyXFolder), "BibliographyId",
                                 bibliographyId,
-                            MatchMode.Exact),
-                        MatchMode.InSet)
+                            MatchMode.Equals),
+                        MatchMode.In)
                     );
             List<Folder> folders = new List<Folder>();
             foreach (Folder folder in folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()))
@@ -691,9 +690,9 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<Folder> GetFolderByFolderId(Guid parentId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Folder), "ParentId", parentId, MatchMode.Equals));
             // Deleted is compared with the string "None" here, not with an enum value.
-            queryTerms.Add(new Term(typeof(Folder), "Deleted", "None", MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Folder), "Deleted", "None", MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Folder), "Order", SortDirection.Ascending));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -757,8 +756,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Folder> CheckFolderByFolderName(String foldername, Guid folderid)
         {
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(Folder), "Name", foldername, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Folder), "ParentId", folderid, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Folder), "Name", foldername, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Folder), "ParentId", folderid, MatchMode.Equals));
             return folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 

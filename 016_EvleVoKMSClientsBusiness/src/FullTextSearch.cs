@@ -9,11 +9,12 @@ using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.AutoUpdateBibliography;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.SearchOfficialData;
 
 using Ixririo.EvleVo.Model;
 
 using EvleVo.KMS.Clients.Delegates;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -110,7 +111,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // Records being scanned or downloaded are still held by the worker thread, so they
                 // are left in place and false is returned; a missing id also returns false.
-                if (downloadfull.State != DownLoadFullFileState.扫描中 && downloadfull.State != DownLoadFullFileState.下载中)
+                if (downloadfull.State != DownLoadFullFileState.F_Searching && downloadfull.State != DownLoadFullFileState.F_Downloading)
                 {
                     DownLoadFullFileDAL.Delete(recordId);
                     result = true;
@@ -126,7 +127,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public static List<DownLoadFullFile> GetDownLoadFullFileByState(DownLoadFullFileState state)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "State", Convert.ToInt32(state), MatchMode.Exact));
+            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "State", Convert.ToInt32(state), MatchMode.Equals));
 
             List<DownLoadFullFile> _downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
             return _downLoadFullFileItemSet;
@@ -140,9 +141,9 @@ namespace EvleVo.KMS.Clients.Business
         {
             // The three terms are ORed together, so this returns every record whose state is 0, 1
             // or 2, newest ReferDate first.
-            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "State", 2, MatchMode.Exact));
-            query.Add(new Term(typeof(DownLoadFullFile), "State", 1, MatchMode.Exact), true);
-            query.Add(new Term(typeof(DownLoadFullFile), "State", 0, MatchMode.Exact), true);
+            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "State", 2, MatchMode.Equals));
+            query.Add(new Term(typeof(DownLoadFullFile), "State", 1, MatchMode.Equals), true);
+            query.Add(new Term(typeof(DownLoadFullFile), "State", 0, MatchMode.Equals), true);
 
             List<DownLoadFullFile> _downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
             return _downLoadFullFileItemSet;
@@ -191,7 +192,7 @@ namespace EvleVo.KMS.Clients.Business
                     BibliographyID = bibliographyId,
                     DownLoadFullFileID = Guid.NewGuid(),
                     ReferDate = DateTime.Now,
-                    State = DownLoadFullFileState.等待扫描
+                    State = DownLoadFullFileState.F_UnSubmit
                 };
                 downLoadFullFile.AccessDatabase = GetAccessDatabaseIdByBib(url, title);
                 AddForSearch(downLoadFullFile);
@@ -256,7 +257,7 @@ namespace EvleVo.KMS.Clients.Business
             if (!isUrl)
             {
                 string default_zh = string.Empty;
-                if (StringTool.GetLanguage(title) == LanguageSystemEnum.中文)
+                if (StringTool.GetLanguage(title) == LanguageSystemEnum.CTSystem)
                 {
                     default_zh = "zh-CHS（中文）";
                 }
@@ -293,7 +294,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public static bool SearchDownLoadFullFileByBibId(Guid bibliographyId)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "BibliographyID", bibliographyId, MatchMode.Exact));
+            QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "BibliographyID", bibliographyId, MatchMode.Equals));
             List<DownLoadFullFile> downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder());
             bool result = false;
             if (downLoadFullFileItemSet != null)
@@ -303,9 +304,9 @@ namespace EvleVo.KMS.Clients.Business
                     // The final condition uses == rather than !=, so this returns true only when
                     // the first record's state is 服务器访问次数过多; AddForSearch then refuses to insert a
                     // new record for that bibliography.
-                    if (downLoadFullFileItemSet[0].State != DownLoadFullFileState.由于题录详细信息中题录标题为空所以不能下载
-                        && downLoadFullFileItemSet[0].State != DownLoadFullFileState.下载失败
-                        && downLoadFullFileItemSet[0].State == DownLoadFullFileState.服务器访问次数过多)
+                    if (downLoadFullFileItemSet[0].State != DownLoadFullFileState.F_NotFound
+                        && downLoadFullFileItemSet[0].State != DownLoadFullFileState.F_DownloadError
+                        && downLoadFullFileItemSet[0].State == DownLoadFullFileState.F_IPError)
                     {
                         result = true;
                     }
@@ -333,7 +334,7 @@ namespace EvleVo.KMS.Clients.Business
                 BibliographyID = bibliography.BibliographyId,
                 DownLoadFullFileID = Guid.NewGuid(),
                 ReferDate = DateTime.Now,
-                State = DownLoadFullFileState.等待扫描,
+                State = DownLoadFullFileState.F_UnSubmit,
                 AccessDatabase = accessDatabaseId.ToString()
             };
             AddForSearch(downLoadFullFile);
@@ -367,7 +368,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 //SubmitTask:添加任务操作
                 QueryTerms query = new QueryTerms();
-                Term readyToDownTerm = new Term(typeof(DownLoadFullFile), "State", 0, MatchMode.Exact);
+                Term readyToDownTerm = new Term(typeof(DownLoadFullFile), "State", 0, MatchMode.Equals);
                 query.Add(readyToDownTerm);
                 List<DownLoadFullFile> lstReadyDownFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate")));
                 List<DownLoadFullFile> lstSubmitItemSet = new List<DownLoadFullFile>();
@@ -390,11 +391,11 @@ namespace EvleVo.KMS.Clients.Business
                 //DownloadTas:下载全文操作
                 query = new QueryTerms();
 
-                readyToDownTerm = new Term(typeof(DownLoadFullFile), "State", 1, MatchMode.Exact);
+                readyToDownTerm = new Term(typeof(DownLoadFullFile), "State", 1, MatchMode.Equals);
                 query.Add(readyToDownTerm);
                 List<DownLoadFullFile> downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "JobNumber")));
                 int tempJobNumber = 0;
-                List<Bibliography> lstBibliography = null;
+                List<Ixririo.EvleVo.Model.Bibliography> lstBibliography = null;
                 foreach (var item in downLoadFullFileItemSet)
                 {
                     if (tempJobNumber != item.JobNumber)
@@ -408,8 +409,8 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (var itemBiblio in lstBibliography)
                             {
                                 query = new QueryTerms();
-                                Term term = new Term(typeof(DownLoadFullFile), "BibliographyID", itemBiblio.BibliographyId, MatchMode.Exact);
-                                Term term1 = new Term(typeof(DownLoadFullFile), "JobNumber", tempJobNumber, MatchMode.Equal);
+                                Term term = new Term(typeof(DownLoadFullFile), "BibliographyID", itemBiblio.BibliographyId, MatchMode.Equals);
+                                Term term1 = new Term(typeof(DownLoadFullFile), "JobNumber", tempJobNumber, MatchMode.Equals);
                                 query.Add(term);
                                 query.Add(term1);
                                 // This takes the first matching record and throws if none exists;
@@ -417,7 +418,7 @@ namespace EvleVo.KMS.Clients.Business
                                 // this pass.
                                 var downLoadFullFileItem = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "JobNumber")))[0];
 
-                                if (downLoadFullFileItem.State == DownLoadFullFileState.扫描中)
+                                if (downLoadFullFileItem.State == DownLoadFullFileState.F_Searching)
                                 {
                                     Bibliography bb = ModelConvertor.ConvertBibliography(itemBiblio);
                                     ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadTask), new ParameterObject(bb, tempJobNumber));
@@ -449,7 +450,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 item.JobNumber = jobNumber;
                 item.StartDate = DateTime.Now;
-                item.State = DownLoadFullFileState.扫描中;
+                item.State = DownLoadFullFileState.F_Searching;
                 DownLoadFullFileDAL.Update(item);
             }
         }
@@ -470,8 +471,8 @@ namespace EvleVo.KMS.Clients.Business
             lock (DownLoadFullFileDAL)
             {
                 QueryTerms query = new QueryTerms();
-                Term termBibliographyID = new Term(typeof(DownLoadFullFile), "BibliographyID", pObj.ParameterBibliography.BibliographyId, MatchMode.Exact);
-                Term temJobNumber = new Term(typeof(DownLoadFullFile), "JobNumber", pObj.JobNumber, MatchMode.Exact);
+                Term termBibliographyID = new Term(typeof(DownLoadFullFile), "BibliographyID", pObj.ParameterBibliography.BibliographyId, MatchMode.Equals);
+                Term temJobNumber = new Term(typeof(DownLoadFullFile), "JobNumber", pObj.JobNumber, MatchMode.Equals);
                 query.Add(termBibliographyID);
                 query.Add(temJobNumber);
                 downLoadFullFile = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder())[0];
@@ -486,7 +487,7 @@ namespace EvleVo.KMS.Clients.Business
             if (string.IsNullOrEmpty(fullfileAddress))
             {
                 downLoadFullFile.CompleteDate = DateTime.Now;
-                downLoadFullFile.State = DownLoadFullFileState.由于题录详细信息中题录标题为空所以不能下载;
+                downLoadFullFile.State = DownLoadFullFileState.F_NotFound;
                 downLoadFullFile.UserDate = DataFormat.ConvertTime(downLoadFullFile.CompleteDate, downLoadFullFile.StartDate);
                 lock (DownLoadFullFileDAL)
                 {
@@ -503,7 +504,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 downLoadFullFile.CompleteDate = DateTime.Now;
                 downLoadFullFile.Souce = pObj.ParameterBibliography.CustomString1;
-                downLoadFullFile.State = DownLoadFullFileState.下载失败;
+                downLoadFullFile.State = DownLoadFullFileState.F_DownloadError;
                 downLoadFullFile.UserDate = DataFormat.ConvertTime(downLoadFullFile.CompleteDate, downLoadFullFile.StartDate);
                 downLoadFullFile.LocalFullFile = localPath;
                 lock (DownLoadFullFileDAL)
@@ -516,7 +517,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 downLoadFullFile.CompleteDate = DateTime.Now;
                 downLoadFullFile.Souce = pObj.ParameterBibliography.CustomString1;
-                downLoadFullFile.State = DownLoadFullFileState.下载完成;
+                downLoadFullFile.State = DownLoadFullFileState.F_Download;
                 downLoadFullFile.UserDate = DataFormat.ConvertTime(downLoadFullFile.CompleteDate, downLoadFullFile.StartDate);
                 downLoadFullFile.OfficialBibliographyId = pObj.ParameterBibliography.BibliographyId;
                 downLoadFullFile.LocalFullFile = localPath;
@@ -541,9 +542,9 @@ namespace EvleVo.KMS.Clients.Business
                     Address = localPath,
                     BibliographyId = downLoadFullFile.BibliographyID,
                     DateCreated = DateTime.Now,
-                    Type = AttachmentType.文件,
+                    Type = AttachmentType.File,
                     AttachmentId = Guid.NewGuid(),
-                    Deleted = ItemDeleted.NO,
+                    Deleted = ItemDeleted.None,
                     Size = (int)fileSize,
                     LastUpdate = DateTime.Now,
                     Title = fullTitle.Substring(0, fullTitle.LastIndexOf("."))
@@ -555,7 +556,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 downLoadFullFile.CompleteDate = DateTime.Now;
                 downLoadFullFile.Souce = pObj.ParameterBibliography.CustomString1;
-                downLoadFullFile.State = DownLoadFullFileState.下载失败;
+                downLoadFullFile.State = DownLoadFullFileState.F_DownloadError;
                 downLoadFullFile.UserDate = DataFormat.ConvertTime(downLoadFullFile.CompleteDate, downLoadFullFile.StartDate);
                 downLoadFullFile.LocalFullFile = localPath;
                 lock (DownLoadFullFileDAL)
@@ -658,7 +659,7 @@ namespace EvleVo.KMS.Clients.Business
                 // exactly as written here.
                 task.Language = tempBibliography.Language == "zh-CHS" ? "CTSystem" : "NonCTStstem";
                 task.Type = tempBibliography.Type;
-                task.SearchType = SearchType.全文搜索;
+                task.SearchType = SearchType.FullFileSearch;
                 lstTask.Add(task);
             }
             return lstTask;
@@ -748,7 +749,7 @@ namespace EvleVo.KMS.Clients.Business
                 catch (Exception)
                 {
                     temp.CompleteDate = DateTime.Now;
-                    temp.State = DownLoadFullFileState.下载失败;
+                    temp.State = DownLoadFullFileState.F_DownloadError;
                     temp.UserDate = DataFormat.ConvertTime(temp.CompleteDate, temp.StartDate);
                     Bibliography bibObject = bibBll.GetBibliographyByBibliograpyId(temp.BibliographyID, true);
                     DownLoadFullFileDAL.Update(temp);
@@ -765,7 +766,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // If the query throws, the previous list is kept and processed again on this
                     // pass.
-                    _downLoadFullFileItemSetWaitingScan = GetDownLoadFullFileByState(DownLoadFullFileState.等待扫描);
+                    _downLoadFullFileItemSetWaitingScan = GetDownLoadFullFileByState(DownLoadFullFileState.F_UnSubmit);
                 }
                 catch (Exception ex)
                 {
@@ -797,7 +798,7 @@ namespace EvleVo.KMS.Clients.Business
                     catch (Exception)
                     {
                         temp.CompleteDate = DateTime.Now;
-                        temp.State = DownLoadFullFileState.下载失败;
+                        temp.State = DownLoadFullFileState.F_DownloadError;
                         temp.UserDate = DataFormat.ConvertTime(temp.CompleteDate, temp.StartDate);
                         Bibliography bibObject = bibBll.GetBibliographyByBibliograpyId(temp.BibliographyID, true);
                         DownLoadFullFileDAL.Update(temp);
@@ -844,7 +845,7 @@ namespace EvleVo.KMS.Clients.Business
             if (bibObject == null)//题录不存在
             {
                 tempDownLoadFullFile.CompleteDate = DateTime.Now;
-                tempDownLoadFullFile.State = DownLoadFullFileState.题录已删除;//题录已删除
+                tempDownLoadFullFile.State = DownLoadFullFileState.F_BibDelete;//题录已删除
                 tempDownLoadFullFile.UserDate = DataFormat.ConvertTime(tempDownLoadFullFile.CompleteDate, tempDownLoadFullFile.StartDate);
                 DownLoadFullFileDAL.Update(tempDownLoadFullFile);
                 return;
@@ -852,7 +853,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // The record is moved to 扫描中 before the long-running extraction, which also stops
             // DeleteDownloadRecord from removing it meanwhile.
-            tempDownLoadFullFile.State = DownLoadFullFileState.扫描中;
+            tempDownLoadFullFile.State = DownLoadFullFileState.F_Searching;
             tempDownLoadFullFile.ReferDate = DateTime.Now;
 
             DownLoadFullFileDAL.Update(tempDownLoadFullFile);
@@ -872,23 +873,22 @@ namespace EvleVo.KMS.Clients.Business
             // search by title alone.
             switch (bibObject.Type)
             {
-                case BibliographyType.书:
-                case BibliographyType.标准:
-                case BibliographyType.图书整本:
-                case BibliographyType.学术会议:
-                case BibliographyType.图书章节:
+                case BibliographyType.Book:
+                case BibliographyType.Standard:
+                case BibliographyType.Conference:
+                case BibliographyType.BookSection:
                     if (bibObject.Authors != null && bibObject.Authors.Length > 0)
                     {
                         tempTermList.Add(bibObject.Authors[0].FullName);
                     }
                     break;
-                case BibliographyType.专利:
+                case BibliographyType.Patent:
                     if (!string.IsNullOrEmpty(bibObject.Media))
                     {
                         tempTermList.Add(bibObject.Media);
                     }
                     break;
-                case BibliographyType.期刊:
+                case BibliographyType.Journal:
                     if (!string.IsNullOrEmpty(bibObject.ISSN))
                     {
                         tempTermList.Add(bibObject.ISSN);
@@ -905,7 +905,7 @@ namespace EvleVo.KMS.Clients.Business
             OfficialMetadataResolveManager.LoginValidate = LoginValidate;
             OfficialMetadataResolveManager.LoginValidateError = LoginValidateError;
             string language = StringTool.GetLanguage(bibObject.Title).ToString();
-           DownLoadFullFileState downloadState = DownLoadFullFileState.由于题录详细信息中题录标题为空所以不能下载;
+           DownLoadFullFileState downloadState = DownLoadFullFileState.F_NotFound;
            byte[] fileBytes = dataResolveManager.ExtractorFullFile(bibObject.Title, language, out fileName,
                 bibObject.Type, BibliographyAutoUpdateProcess.GetConfigureResolvers(tempDownLoadFullFile.AccessDatabase),
                 bibObject.BibliographyId, out lstOfficialMetaAccessResult, out remarkMessage, tempTermList.ToArray(),
@@ -920,18 +920,18 @@ namespace EvleVo.KMS.Clients.Business
                     // These two states are passed through as reported. Any other failure is
                     // recorded as a plain failure with the source name, or as the "empty title"
                     // state when no file name came back.
-                    case Model.DownLoadFullFileState.服务器访问次数过多:
-                    case Model.DownLoadFullFileState.用户ID过期:
+                    case Model.DownLoadFullFileState.F_IPError:
+                    case Model.DownLoadFullFileState.F_UserNameOrPassError:
                         tempDownLoadFullFile.State = downloadState;
                         break;
                     default:
                         if(string.IsNullOrEmpty(fileName))
                         {
-                            tempDownLoadFullFile.State = DownLoadFullFileState.由于题录详细信息中题录标题为空所以不能下载;
+                            tempDownLoadFullFile.State = DownLoadFullFileState.F_NotFound;
                         }
                         else
                         {
-                            tempDownLoadFullFile.State = DownLoadFullFileState.下载失败;
+                            tempDownLoadFullFile.State = DownLoadFullFileState.F_DownloadError;
                             tempDownLoadFullFile.Souce = fileName;
                         }
                         break;
@@ -978,7 +978,7 @@ namespace EvleVo.KMS.Clients.Business
                     File.WriteAllBytes(copyFilePath, fileBytes);
                     tempDownLoadFullFile.CompleteDate = DateTime.Now;
                     tempDownLoadFullFile.Souce = fileName;
-                    tempDownLoadFullFile.State = DownLoadFullFileState.下载完成;
+                    tempDownLoadFullFile.State = DownLoadFullFileState.F_Download;
                     tempDownLoadFullFile.UserDate = DataFormat.ConvertTime(tempDownLoadFullFile.CompleteDate, tempDownLoadFullFile.StartDate);
                     tempDownLoadFullFile.LocalFullFile = copyFilePath;
                     DownLoadFullFileDAL.Update(tempDownLoadFullFile);
@@ -997,9 +997,9 @@ namespace EvleVo.KMS.Clients.Business
                             Address = copyFilePath,//保存文件的绝对路径
                             BibliographyId = tempDownLoadFullFile.BibliographyID,
                             DateCreated = DateTime.Now,
-                            Type = AttachmentType.全文,
+                            Type = AttachmentType.FullText,
                             AttachmentId = Guid.NewGuid(),
-                            Deleted = ItemDeleted.NO,
+                            Deleted = ItemDeleted.None,
                             Size = (int)fileBytes.Length,
                             LastUpdate = DateTime.Now,
                             Title = bibObject.Title
@@ -1018,13 +1018,13 @@ namespace EvleVo.KMS.Clients.Business
                         string strNotifyType = string.Empty;
                         switch (tempDownLoadFullFile.State)
                         {
-                            case DownLoadFullFileState.下载完成:
+                            case DownLoadFullFileState.F_Download:
                                 strNotifyType = "下载成功！";
                                 break;
-                            case DownLoadFullFileState.由于题录详细信息中题录标题为空所以不能下载:
-                            case DownLoadFullFileState.下载失败:
-                            case DownLoadFullFileState.服务器访问次数过多:
-                            case DownLoadFullFileState.用户ID过期:
+                            case DownLoadFullFileState.F_NotFound:
+                            case DownLoadFullFileState.F_DownloadError:
+                            case DownLoadFullFileState.F_IPError:
+                            case DownLoadFullFileState.F_UserNameOrPassError:
                                 strNotifyType = "下载失败!";
                                 break;
                             default:
@@ -1036,7 +1036,7 @@ namespace EvleVo.KMS.Clients.Business
                 catch (Exception)
                 {
                     tempDownLoadFullFile.CompleteDate = DateTime.Now;
-                    tempDownLoadFullFile.State = DownLoadFullFileState.下载失败;
+                    tempDownLoadFullFile.State = DownLoadFullFileState.F_DownloadError;
                     tempDownLoadFullFile.UserDate = DataFormat.ConvertTime(tempDownLoadFullFile.CompleteDate, tempDownLoadFullFile.StartDate);
                     // On a save failure LocalFullFile receives the remote file name, since no
                     // local path was written.
@@ -1046,7 +1046,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         foreach (var temp in lstOfficialMetaAccessResult)
                         {
-                            if (temp.State == VisitResult.Success)
+                            if (temp.State == VisitResult.Available)
                             {
                                 tempDownLoadFullFile.Souce = temp.DatabaseUrl;
                                 break;

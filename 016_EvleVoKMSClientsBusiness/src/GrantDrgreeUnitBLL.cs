@@ -20,7 +20,7 @@ namespace EvleVo.KMS.Clients.Business
             // The sort uses the stored CountryName. The loop below then replaces CountryName with
             // the value looked up through the city, so the returned order may not match the
             // displayed names.
-            SortOrder so = new SortOrder(new SortField(typeof(GrantDrgreeUnit), "CountryName", SortDirection.Asc));
+            SortOrder so = new SortOrder(new SortField(typeof(GrantDrgreeUnit), "CountryName", SortDirection.Ascending));
             List<GrantDrgreeUnit> list = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(new QueryTerms(), so);
             for (int i = 0; i < list.Count; i++)
             {
@@ -82,8 +82,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms qt = new QueryTerms();
             Term t;
-            t = new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnitName, MatchMode.Exact);
-            Term t2 = new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnitName, MatchMode.Exact);
+            t = new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnitName, MatchMode.Equals);
+            Term t2 = new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnitName, MatchMode.Equals);
             qt.Add(t);
             qt.Add(t2, true);
             GrantDrgreeUnit grantDrgreeUnit = null;
@@ -133,16 +133,16 @@ namespace EvleVo.KMS.Clients.Business
                 // The two name terms are grouped so that the id exclusion below applies to both of
                 // them together.
                 QueryTerms qt2 = new QueryTerms();
-                qt2.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnit.GrantDrgreeUnitName, MatchMode.Exact), true);
-                qt2.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnit.GrantDrgreeUnitEnName, MatchMode.Exact), true);
+                qt2.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnit.GrantDrgreeUnitName, MatchMode.Equals), true);
+                qt2.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnit.GrantDrgreeUnitEnName, MatchMode.Equals), true);
                 qt.Add(qt2);
-                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitId", grantDrgreeUnit.GrantDrgreeUnitId, MatchMode.NotEqual));
+                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitId", grantDrgreeUnit.GrantDrgreeUnitId, MatchMode.Unequals));
             }
             else
             {
 
-                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnit.GrantDrgreeUnitName, MatchMode.Exact), true);
-                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnit.GrantDrgreeUnitEnName, MatchMode.Exact), true);
+                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", grantDrgreeUnit.GrantDrgreeUnitName, MatchMode.Equals), true);
+                qt.Add(new Term(typeof(GrantDrgreeUnit), "GrantDrgreeUnitEnName", grantDrgreeUnit.GrantDrgreeUnitEnName, MatchMode.Equals), true);
             }
             List<GrantDrgreeUnit> list = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
             if (list.Count > 0)

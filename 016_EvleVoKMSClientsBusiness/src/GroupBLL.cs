@@ -18,8 +18,8 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Group> GetLocalGroups()
         {
-            // Returns groups whose Deleted flag matches ItemDeleted.True, newest Timestamp first.
-            return GroupDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.True, MatchMode.ExactMatch)),
+            // Returns groups whose Deleted flag matches ItemDeleted.Deleted, newest Timestamp first.
+            return GroupDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.Deleted, MatchMode.Equals)),
                                 new SortOrder(new SortField(typeof(Group), "Timestamp", SortDirection.Descending)));
         }
         public static Group SelectGroupByGroupID(Guid groupID)
@@ -33,11 +33,11 @@ namespace EvleVo.KMS.Clients.Business
                 // A group marked deleted is not written to the group table. Its share folder, if
                 // found, is marked deleted and handed to DownDeleteShareFolder. A null group does
                 // nothing.
-                if (group.Deleted == ItemDeleted.True) { 
+                if (group.Deleted == ItemDeleted.Deleted) { 
                     ShareFolder shareFolder = shareFolderBLL.GetItemByItemId(group.ShareFolderId);
                     if (shareFolder != null) 
                     {
-                        shareFolder.Deleted = ItemDeleted.True;
+                        shareFolder.Deleted = ItemDeleted.Deleted;
                         shareFolderBLL.DownDeleteShareFolder(shareFolder);
                     }
                 }
@@ -95,7 +95,7 @@ namespace EvleVo.KMS.Clients.Business
             // Only DirectDelete is handled. Any other change type does nothing.
             switch (changeType)
             {
-                case ChangeType.DirectDelete:
+                case ChangeType.Delete:
                     //将指定的群组删除
                     GroupDAL.Delete(groupId);
                     break;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Dao;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 

@@ -42,7 +42,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<GroupInfo> getGroupListByGroupID(int GroupID)
         {
             List<GroupInfo> groupInfoList = new List<GroupInfo>();
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupInfo), "GroupIdInt", GroupID, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupInfo), "GroupIdInt", GroupID, MatchMode.Equals));
             groupInfoList = GroupInfoDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return groupInfoList;
         }

@@ -47,8 +47,8 @@ namespace EvleVo.KMS.Clients.Business
                 throw new ArgumentNullException("userId");
             }
 
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(GroupXUserRole), "UserId", userId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(GroupXUserRole), "UserId", userId, MatchMode.Equals));
             return GroupXUserRoleDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
         /// <summary>
@@ -62,7 +62,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 throw new ArgumentNullException("groupId");
             }
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
             return GroupXUserRoleDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
         #endregion
@@ -103,7 +103,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<ShareFolderXBibliography> GetShareFolderXBibliographyByGroupId(Guid groupId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Equals));
             return ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
            
         }
@@ -116,7 +116,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Counts every link for the reference, including the one being checked, so more than
             // one means another folder still holds it.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Equals));
             List<ShareFolderXBibliography> items= ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (items.Count > 1)
                 return true;
@@ -134,7 +134,7 @@ namespace EvleVo.KMS.Clients.Business
                 if (userId == UserContext.Current.UserId)
                 {
                     // Update old Groups.
-                    QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "GroupId", groupId, MatchMode.Exact));
+                    QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "GroupId", groupId, MatchMode.Equals));
 
                     List<ShareFolder> oldGroups = ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
                     foreach (ShareFolder group in oldGroups)
@@ -142,7 +142,7 @@ namespace EvleVo.KMS.Clients.Business
                         // Folders are flagged Deleted and sent back as download events so the
                         // caller can refresh views; the flag is set on these copies before the
                         // store update below.
-                        group.Deleted = ItemDeleted.Yes;
+                        group.Deleted = ItemDeleted.Deleted;
                         ItemSynchronizedEventArgs e = new ItemSynchronizedEventArgs(SynchronizeDirection.Download);
                         e.Item = group;
                         synchronizedGroups.Add(e);

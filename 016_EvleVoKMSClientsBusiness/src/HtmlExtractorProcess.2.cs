@@ -7,9 +7,7 @@ using System.Text.RegularExpressions;
 using System.Reflection;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.SearchOfficialData;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.DataProtector;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -152,7 +150,7 @@ namespace EvleVo.KMS.Clients.Business
                                     }
                                 }
                             }
-                            else if (field.Processing == Ixririo.EvleVo.Model.FieldProcessing.RemoveHtmlTag)
+                            else if (field.Processing == Ixririo.EvleVo.Model.FieldProcessing.RemoveHtml)
                             {
                                 value = Regex.Replace(value, "(<[a-zA-Z]+[^>]*>)|(</[a-zA-Z\\d]+>)|(<!--[a-zA-Z\\d]*[^>]*-->)|(<[^>]+>)", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
                                 value = System.Web.HttpUtility.HtmlDecode(value).Trim();

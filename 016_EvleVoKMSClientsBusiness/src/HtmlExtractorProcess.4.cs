@@ -12,6 +12,7 @@ namespace EvleVo.KMS.Clients.Business
     {
         private OnlineDatabaseBLL onlineDatabaseBLL = new OnlineDatabaseBLL();
         private Dictionary<string, string> ll = new Dictionary<string, string>();
+        private Dictionary<string, string> dic1 = new Dictionary<string, string>();
 
         #region 万方期刊获取规范数据
 

@@ -5,6 +5,9 @@ using System.Web;
 using System.Text.RegularExpressions;
 
 using Ixririo.EvleVo.Model;
+using UrlTemplatePattern = EvleVo.KMS.Clients.Model.UrlTemplatePattern;
+using MetadataPattern = EvleVo.KMS.Clients.Model.MetadataPattern;
+using UrlMatchMode = EvleVo.KMS.Clients.Model.UrlMatchMode;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -84,9 +87,9 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 if (bib.Type == BibliographyType.Image)
                 {
-                    bib.MediaType = MediaType.Image;
+                    bib.MediaType = MediaType.Online;
                 }
-                else if (bib.Type == BibliographyType.Web)
+                else if (bib.Type == BibliographyType.WebPage)
                 {
                     if (bib.Authors != null)
                         foreach (var item in bib.Authors)
@@ -126,9 +129,9 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // The first key that matches wins, so keys that overlap depend on dictionary
                 // enumeration order.
-                if ((key.Mode == UrlMatchMode.ContainsAnyPart &&
+                if ((key.Mode == UrlMatchMode.Normal &&
                     url.IndexOf(key.Pattern, StringComparison.InvariantCultureIgnoreCase) >= 0) ||
-                    (key.Mode == UrlMatchMode.RegularExpression &&
+                    (key.Mode == UrlMatchMode.Regex &&
                     Regex.IsMatch(url, key.Pattern, RegexOptions.IgnoreCase)))
                 {
                     return patterns[key];

@@ -7,6 +7,7 @@ using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using System.Collections.Generic;
 using OnlineDatabase = EvleVo.KMS.Clients.Model.OnlineDatabase;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {

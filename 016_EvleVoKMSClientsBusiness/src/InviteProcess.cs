@@ -193,7 +193,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // The read flag is stored as 1 or 0, so the bool is converted before querying; this
             // reads only the local cache.
-            QueryTerms qTerms = new QueryTerms(new Term(typeof(InviteInfos), "ReadState", readState ? 1 : 0, MatchMode.Exact));
+            QueryTerms qTerms = new QueryTerms(new Term(typeof(InviteInfos), "ReadState", readState ? 1 : 0, MatchMode.Equals));
             return inviteInfosDal.SelectItemSetByQueryTerms(qTerms, new SortOrder());
         }
         #region 私有对象

@@ -8,6 +8,7 @@ using EvleVo.KMS.Clients.Model;
 
 namespace EvleVo.KMS.Clients.Business
 {
+    using Resources = EvleVo.KMS.Clients.Resources.Resources;
     /// <summary>
     /// Lists, searches, removes and re-roles members of a shared group. The server is always
     /// changed first, and the local GroupXUserRole table only after the server returns 0.
@@ -40,7 +41,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 throw new ArgumentNullException("groupId");
             }
-            QueryTerms roleQueryTerm = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms roleQueryTerm = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
 
             List<GroupXUserRole> groupXUserRole_List = GroupXUserRoleDAL.SelectItemSetByQueryTerms(roleQueryTerm, new SortOrder());
             if (groupXUserRole_List.Count > 0)
@@ -215,9 +216,9 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public GroupXUserRole GetUserRoleByCurrentUserId(Guid groupId)
         {
-            QueryTerms roleQueryTerm = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms roleQueryTerm = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
 
-            roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", UserContext.Current.UserId, MatchMode.Exact)));
+            roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", UserContext.Current.UserId, MatchMode.Equals)));
             List<GroupXUserRole> result_item = GroupXUserRoleDAL.SelectItemSetByQueryTerms(roleQueryTerm, new SortOrder());
 
 

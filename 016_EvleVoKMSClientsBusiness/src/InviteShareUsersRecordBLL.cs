@@ -25,7 +25,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public List<InviteInfos> GetInviteInfos(Guid groupId)
         {
-            QueryTerms query = new QueryTerms(new Term(typeof(InviteInfos), "GroupId", groupId, MatchMode.Equal));
+            QueryTerms query = new QueryTerms(new Term(typeof(InviteInfos), "GroupId", groupId, MatchMode.Equals));
             List<InviteInfos> list = InviteInfosDAL.SelectItemSetByQueryTerms(query,new SortOrder());
             // Falls back to the server only when no local rows exist for the group. The server
             // result is returned as is and is not stored locally here.

@@ -5,9 +5,11 @@ using System.Transactions;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
+using ReadState = Ixririo.EvleVo.Model.ReadState;
 
 namespace EvleVo.KMS.Clients.Business
 {
+    using Resources = EvleVo.KMS.Clients.Resources.Resources;
     /// <summary>
     /// Business logic for group invitations: building the sent and received lists, searching them,
     /// accepting, rejecting, deleting and marking them read. Server calls go through the
@@ -26,7 +28,7 @@ namespace EvleVo.KMS.Clients.Business
         private static PhysicalData<Group> GroupDAL = PhysicalData<Group>.GetInstance(UserContext.Current.UserId);
         private static RelationshipData<GroupXUserRole> GroupXUserRoleDAL = RelationshipData<GroupXUserRole>.GetInstance(UserContext.Current.UserId);
         private static InviteProcess temp_InviteProcess = new InviteProcess();
-        private static PhysicalData<SystemMessage> systemMessageDAL = PhysicalData<SystemMessage>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<Ixririo.EvleVo.Model.SystemMessage> systemMessageDAL = PhysicalData<Ixririo.EvleVo.Model.SystemMessage>.GetInstance(UserContext.Current.UserId);
         private static EvleVo.KMS.Clients.SynchronizeProcess temp_SynchronizeProcess = new EvleVo.KMS.Clients.SynchronizeProcess();
         #endregion
 
@@ -50,10 +52,10 @@ namespace EvleVo.KMS.Clients.Business
             // The second argument joins the two message types with OR, so both type 0 and type 1
             // system messages are scanned. The list filters them further by who sent and who
             // received each invite.
-            queryterms.Add(new QueryTerms(new Term(typeof(SystemMessage), "MessageType", 0, MatchMode.Exact)), true);
-            queryterms.Add(new QueryTerms(new Term(typeof(SystemMessage), "MessageType", 1, MatchMode.Exact)), true);
+            queryterms.Add(new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "MessageType", 0, MatchMode.Equals)), true);
+            queryterms.Add(new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "MessageType", 1, MatchMode.Equals)), true);
 
-            List<SystemMessage> systemMessageItem = systemMessageDAL.SelectItemSetByQueryTerms(queryterms, new SortOrder());
+            List<Ixririo.EvleVo.Model.SystemMessage> systemMessageItem = systemMessageDAL.SelectItemSetByQueryTerms(queryterms, new SortOrder());
 
 
             if (systemMessageItem.Count == 0)
@@ -190,7 +192,7 @@ namespace EvleVo.KMS.Clients.Business
         /// version and RelateData from the system message onto the invite. It returns the same
         /// object it was given.
         /// </summary>
-        private InviteInfos GetInviteInfosItem(InviteInfos InviteInfosItem, SystemMessage systemMessageItem, string inviteType)
+        private InviteInfos GetInviteInfosItem(InviteInfos InviteInfosItem, Ixririo.EvleVo.Model.SystemMessage systemMessageItem, string inviteType)
         {
             InviteUserInfos userInforForShow = new InviteUserInfos();
 
@@ -241,10 +243,10 @@ namespace EvleVo.KMS.Clients.Business
             // ReadState values other than UnRead and Read leave the invite's ReadState unchanged.
             switch (systemMessageItem.ReadState)
             {
-                case ReadState.UnRead:
+                case ReadState.unRead:
                     InviteInfosItem.ReadState = false;
                     break;
-                case ReadState.Read:
+                case ReadState.Readed:
                     InviteInfosItem.ReadState = true;
                     break;
                 default:
@@ -343,8 +345,8 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     QueryTerms roleQueryTerm = new QueryTerms();
 
-                    roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", Temp_InviteInfos_Item.InviteeUserId, MatchMode.Exact)));
-                    roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", Temp_InviteInfos_Item.GroupId, MatchMode.Exact)));
+                    roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", Temp_InviteInfos_Item.InviteeUserId, MatchMode.Equals)));
+                    roleQueryTerm.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", Temp_InviteInfos_Item.GroupId, MatchMode.Equals)));
 
                     GroupXUserRole Temp_GroupXUserRole_Item = new GroupXUserRole();
                     Temp_GroupXUserRole_Item.UserId = Temp_InviteInfos_Item.InviteeUserId;
@@ -556,15 +558,15 @@ namespace EvleVo.KMS.Clients.Business
 
             // Only message type 0 is scanned here, unlike the listing, which also includes type 1.
             // Invites are read only from the local store.
-            queryterms.Add(new QueryTerms(new Term(typeof(SystemMessage), "MessageType", 0, MatchMode.Exact)), true);
+            queryterms.Add(new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "MessageType", 0, MatchMode.Equals)), true);
 
-            List<SystemMessage> systemMessageItem = systemMessageDAL.SelectItemSetByQueryTerms(queryterms, new SortOrder());
+            List<Ixririo.EvleVo.Model.SystemMessage> systemMessageItem = systemMessageDAL.SelectItemSetByQueryTerms(queryterms, new SortOrder());
 
 
             List<InviteInfos> inviteInfosList = new List<InviteInfos>();
             InviteInfos inviteInfoItem;
 
-            foreach (SystemMessage systemMessageItemTemp in systemMessageItem)
+            foreach (Ixririo.EvleVo.Model.SystemMessage systemMessageItemTemp in systemMessageItem)
             {
                 inviteInfoItem = InviteInfosDAL.SelectItemByItemId(new Guid(systemMessageItemTemp.RelateData));
                 if (inviteInfoItem != null && (inviteInfoItem.State == AcceptState.NoDispose))

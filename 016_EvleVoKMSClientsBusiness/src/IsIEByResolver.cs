@@ -50,7 +50,7 @@ namespace EvleVo.KMS.Clients.Business
                 string domainStr = GetDomainStr(url);
                 //根据当前页面的域名查询数据库中可以导出题录的解析器
                 QueryTerms query = new QueryTerms(
-                    new Term(typeof(Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix), "UrlMainProfix", domainStr, MatchMode.Equal));
+                    new Term(typeof(Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix), "UrlMainProfix", domainStr, MatchMode.Equals));
                 List<Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix> profixs = onlineDatabaseUrlProfixDAL.SelectItemSetByQueryTerms(query, new SortOrder());
                 if (profixs != null && profixs.Count > 0)
                 {
@@ -192,7 +192,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
                 }
             }
-            type = EvleVo.Proofread.Server.Common.Interface.ExportFileType.HTML;
+            type = EvleVo.Proofread.Server.Common.Interface.ExportFileType.Text;
             String bibString = String.Empty;
             if (resolverIDs != null && resolverIDs.Count > 0)
             {
@@ -208,7 +208,7 @@ namespace EvleVo.KMS.Clients.Business
                             try
                             {
                                 EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessIEEx processIEEx = cacheIEEX[resolverID];
-                                type = global::EvleVo.Proofread.Server.Common.Interface.ExportFileType.UrlStr;
+                                type = global::EvleVo.Proofread.Server.Common.Interface.ExportFileType.GetFilePath;
                                 bibString = processIEEx.GetExportFile(cookies, new Uri(rul), strHtml, out type);
                             }
                             catch (Exception)
@@ -224,7 +224,7 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 resolver = ResolversBLL.GetResolverByResolverId(resolverID);
                                 EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessIEEx processIEEx = LoadResolverAssembly(resolver).CreateInstance(resolver.ClassType.ToString()) as EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessIEEx;
-                                type = EvleVo.Proofread.Server.Common.Interface.ExportFileType.DataBase;
+                                type = EvleVo.Proofread.Server.Common.Interface.ExportFileType.Evlevo;
                                 bibString = processIEEx.GetExportFile(cookies, new Uri(rul), strHtml, out type);
                             }
                         }                      
@@ -239,7 +239,7 @@ namespace EvleVo.KMS.Clients.Business
                             EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessIEEx ieex = LoadResolverAssembly(resolver).CreateInstance(resolver.ClassType.ToString()) as EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessIEEx;
                             AddDicIeex(resolverID, ieex);
 
-                            type = global::EvleVo.Proofread.Server.Common.Interface.ExportFileType.HTML;
+                            type = global::EvleVo.Proofread.Server.Common.Interface.ExportFileType.Text;
                             bibString = ieex.GetExportFile(cookies, new Uri(rul), strHtml, out type);
                         }
 
@@ -281,11 +281,11 @@ namespace EvleVo.KMS.Clients.Business
             try
             {
                 QueryTerms query = new QueryTerms(
-                    new Term(typeof(Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix), "UrlMainProfix", profix, MatchMode.Equal));
+                    new Term(typeof(Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix), "UrlMainProfix", profix, MatchMode.Equals));
                 // The resolver condition is built against the Bibliography type, while the query
                 // runs on the prefix table. The matching relies only on the field name
                 // "ResolverID".
-                query.Add(new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "ResolverID", resolverID, MatchMode.Equal)));
+                query.Add(new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "ResolverID", resolverID, MatchMode.Equals)));
                 List<Ixririo.EvleVo.Model.OnlineDatabaseUrlProfix> profixs = onlineDatabaseUrlProfixDAL.SelectItemSetByQueryTerms(query, new SortOrder());
 
                 if (profixs != null && profixs.Count > 0)

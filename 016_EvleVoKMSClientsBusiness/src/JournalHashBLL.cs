@@ -2,8 +2,6 @@ using System;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.DataAccess;
-using EvleVo.KMS.Clients.Common.Internal;
 
 namespace EvleVo.KMS.Clients.Business
 {

@@ -32,7 +32,7 @@ namespace EvleVo.KMS.Clients.Business
             // Exact match on FullName only, so an abbreviated or foreign form passed here returns
             // null; when several rows match, the first in unsorted order wins.
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(EvleVo.KMS.Clients.Model.JournalName), "FullName", journalFullName, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(EvleVo.KMS.Clients.Model.JournalName), "FullName", journalFullName, MatchMode.Equals));
 
             List<JournalName> items = journalNameDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (items.Count > 0)
@@ -286,11 +286,11 @@ namespace EvleVo.KMS.Clients.Business
             name = nameProcess(name);
 
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(JournalName), "FullName", name, MatchMode.Like));
-            queryTerms.Add(new Term(typeof(JournalName), "ForeignName", name, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "APAName", name, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "ISO4Name", name, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "SCIName", name, MatchMode.Like), true);
+            queryTerms.Add(new Term(typeof(JournalName), "FullName", name, MatchMode.Contains));
+            queryTerms.Add(new Term(typeof(JournalName), "ForeignName", name, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "APAName", name, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "ISO4Name", name, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "SCIName", name, MatchMode.Contains), true);
             List<JournalName> items = journalNameDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             // Only the first match is returned and the sort order is empty, so with several hits
             // the choice depends on the store's natural order.
@@ -310,7 +310,7 @@ namespace EvleVo.KMS.Clients.Business
             JournalName journalName = null;
             QueryTerms queryTerms = new QueryTerms();
             // Matches on NFJournalId, not JournalId; Guid.Empty is passed through unchecked.
-            queryTerms.Add(new Term(typeof(JournalName), "NFJournalId", NFID, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(JournalName), "NFJournalId", NFID, MatchMode.Equals));
             List<JournalName> items = journalNameDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (items.Count > 0)
             {
@@ -357,11 +357,11 @@ namespace EvleVo.KMS.Clients.Business
             // Every term passes true so a hit on any of the five forms is returned; whether
             // keyWord needs its own wildcards depends on how Like is applied, since it skips
             // nameProcess.
-            queryTerms.Add(new Term(typeof(JournalName), "FullName", keyWord, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "ForeignName", keyWord, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "ISO4Name", keyWord, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "SCIName", keyWord, MatchMode.Like), true);
-            queryTerms.Add(new Term(typeof(JournalName), "APAName", keyWord, MatchMode.Like), true);
+            queryTerms.Add(new Term(typeof(JournalName), "FullName", keyWord, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "ForeignName", keyWord, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "ISO4Name", keyWord, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "SCIName", keyWord, MatchMode.Contains), true);
+            queryTerms.Add(new Term(typeof(JournalName), "APAName", keyWord, MatchMode.Contains), true);
 
             SortOrder sortOrder = new SortOrder();
             sortOrder.Add(new SortField(typeof(JournalName), "FullName", SortDirection.Ascending));
@@ -372,7 +372,7 @@ namespace EvleVo.KMS.Clients.Business
         public JournalName GetJournalNamesById(Guid journlaId)
         {
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(JournalName), "JournalId", journlaId, MatchMode.Exact), true);
+            queryTerms.Add(new Term(typeof(JournalName), "JournalId", journlaId, MatchMode.Equals), true);
 
             SortOrder sortOrder = new SortOrder();
             sortOrder.Add(new SortField(typeof(JournalName), "JournalId", SortDirection.Ascending));

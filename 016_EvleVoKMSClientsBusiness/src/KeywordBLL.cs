@@ -80,7 +80,7 @@ namespace EvleVo.KMS.Clients.Business
 
                 //删除当前关键词所关联的用户文献关系
                 var termss = new QueryTerms();
-                termss.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keywordID, MatchMode.Exact), MatchMode.FromChild));
+                termss.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXKeyword), "KeywordId", keywordID, MatchMode.Equals), MatchMode.In));
                 var sortOrder = new SortOrder();
                 var bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(termss, sortOrder);
 
@@ -123,7 +123,7 @@ namespace EvleVo.KMS.Clients.Business
             foreach (var item in bibliographyXKeyWords)
             {
                 var findBibliography = bibliographyDAL.SelectItemByItemId(item.BibliographyId);
-                if (findBibliography != null && findBibliography.Deleted == ItemDeleted.No)
+                if (findBibliography != null && findBibliography.Deleted == ItemDeleted.None)
                 {
                     // Bibliographies with an empty user id count as shared and are included for
                     // every user.
@@ -164,8 +164,8 @@ namespace EvleVo.KMS.Clients.Business
         [Obsolete]
         public static List<Keyword> GetKeywordsByBibliographyID(Guid bibliograpyID, Boolean isForeign)
         {
-            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliograpyID, MatchMode.Exact));
-            termss.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", isForeign, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliograpyID, MatchMode.Equals));
+            termss.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", isForeign, MatchMode.Equals));
             var sortOrder = new SortOrder(new SortField(typeof(BibliographyXKeyword), "Order", SortDirection.Ascending));
             var bibliographyXKeywords = bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss, sortOrder);
             List<Keyword> resultKeywords = new List<Keyword>();
@@ -186,7 +186,7 @@ namespace EvleVo.KMS.Clients.Business
         public Keyword GetKeywordByName(string name)
         {
             //查询数据库是否存在同名的关键词
-            var termss = new QueryTerms(new Term(typeof(Keyword), "Name", name, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(Keyword), "Name", name, MatchMode.Equals));
             var sortOrder = new SortOrder();
             var keywordResults = keywordDAL.SelectItemSetByQueryTerms(termss, sortOrder);
             if (keywordResults.Count > 0)
@@ -207,7 +207,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Keyword> GetKeywordByNameContains(string name)
         {
             //查询数据库是否存在同名的关键词
-            var termss = new QueryTerms(new Term(typeof(Keyword), "Name", name, MatchMode.Partial));
+            var termss = new QueryTerms(new Term(typeof(Keyword), "Name", name, MatchMode.Contains));
             var sortOrder = new SortOrder();
             var keywordResults = keywordDAL.SelectItemSetByQueryTerms(termss, sortOrder);
             return keywordResults;
@@ -220,8 +220,8 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="bibliographyId">文献ID</param>
         public Boolean Contains(Guid keywordId, Guid bibliographyId)
         {
-            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Exact));
-            termss.Add(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Equals));
+            termss.Add(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals));
             // True when at least one link row matches both ids.
             if (bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss, new SortOrder()).Count > 0)
             {
@@ -239,7 +239,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>文献和关键词的关系集合</returns>
         public List<BibliographyXKeyword> GetBibliographyXKeywordsByBibliographyId(Guid bibliographyId)
         {
-            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals));
             return bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss, new SortOrder());
         }
 
@@ -251,14 +251,14 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>文献和关键词的关系集合</returns>
         public List<BibliographyXKeyword> GetBibliographyXKeywordsByKeywordId(Guid keywordId)
         {
-            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Equals));
             return bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss, new SortOrder());
         }
 
         public BibliographyXKeyword GetBibliographyXkeyword(Guid bibliographyId, Guid keywordId)
         {
-            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Exact));
-            termss.Add(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact));
+            var termss = new QueryTerms(new Term(typeof(BibliographyXKeyword), "KeywordId", keywordId, MatchMode.Equals));
+            termss.Add(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals));
             var result = bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss, new SortOrder());
             if (result.Count > 0)
             {
@@ -273,8 +273,8 @@ namespace EvleVo.KMS.Clients.Business
             switch (langType)
             {
                 case KeywordLanguageType.Native:
-                    var termss1 = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact));
-                    termss1.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", false, MatchMode.Exact));
+                    var termss1 = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals));
+                    termss1.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", false, MatchMode.Equals));
                     var sortOrder1 = new SortOrder(new SortField(typeof(BibliographyXKeyword), "Order", SortDirection.Ascending));
                     var bibliographyXKeywords1 = bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss1, sortOrder1);
                     foreach (var bibliographyXKeyword in bibliographyXKeywords1)
@@ -285,8 +285,8 @@ namespace EvleVo.KMS.Clients.Business
                     }
                     break;
                 case KeywordLanguageType.Foreign:
-                    var termss2 = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact));
-                    termss2.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", true, MatchMode.Exact));
+                    var termss2 = new QueryTerms(new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals));
+                    termss2.Add(new Term(typeof(BibliographyXKeyword), "IsForeign", true, MatchMode.Equals));
                     var sortOrder2 = new SortOrder(new SortField(typeof(BibliographyXKeyword), "Order", SortDirection.Ascending));
                     var bibliographyXKeywords2 = bibliographyXKeywordDAL.SelectItemSetByQueryTerms(termss2, sortOrder2);
                     foreach (var bibliographyXKeyword in bibliographyXKeywords2)
@@ -297,7 +297,7 @@ namespace EvleVo.KMS.Clients.Business
                 default:
                     // Any other language type returns all linked keywords through a sub-query,
                     // with no ordering by Order and no IsForeign filter.
-                    var termss = new QueryTerms(new Term(typeof(Keyword), "KeywordId", new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Exact), MatchMode.FromChild));
+                    var termss = new QueryTerms(new Term(typeof(Keyword), "KeywordId", new Term(typeof(BibliographyXKeyword), "BibliographyId", bibliographyId, MatchMode.Equals), MatchMode.In));
                     list = keywordDAL.SelectItemSetByQueryTerms(termss, new SortOrder());
                     break;
             }

@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
 
                 knowledgeCardDAL.Insert(knowledgeCard);
                 // Records the add for server sync inside the same transaction as the insert.
-                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Add);
+                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Insert);
                 scope.Complete();
             }
 
@@ -88,7 +88,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
 
                 knowledgeCardDAL.Insert(knowledgeCard);
-                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Add);
+                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Insert);
                 scope.Complete();
             }
 
@@ -110,7 +110,7 @@ namespace EvleVo.KMS.Clients.Business
                 knowledgeCard.LastUpdateDate = DateTime.Now;
                 knowledgeCardDAL.Update(knowledgeCard);
 
-                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Modify);
+                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Update);
                 scope.Complete();
             }
         }
@@ -141,7 +141,7 @@ namespace EvleVo.KMS.Clients.Business
                 CheckData(ref knowledgeCard);
                 knowledgeCardDAL.Update(knowledgeCard);
 
-                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Modify);
+                Synchronization.Synchronize(Model.ItemType.KnowledgeCard, knowledgeCard.CardId, Model.OperationType.Update);
                 scope.Complete();
             }
         }
@@ -185,7 +185,7 @@ namespace EvleVo.KMS.Clients.Business
             #region 打查询条件
             // 创建查询条件。
             QueryTerms queryTerms = new
-                QueryTerms(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 0, MatchMode.Exact));
+                QueryTerms(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 0, MatchMode.Equals));
 
             SortOrder priorityOrder = new SortOrder();
             priorityOrder.Add(new SortField(typeof(Model.KnowledgeCard), "CreatedDate", SortDirection.Descending));
@@ -221,7 +221,7 @@ namespace EvleVo.KMS.Clients.Business
             #region 打查询条件
             // 创建查询条件。
             QueryTerms queryTerms = new
-                QueryTerms(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 1, MatchMode.Exact));
+                QueryTerms(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 1, MatchMode.Equals));
 
             SortOrder priorityOrder = new SortOrder();
             priorityOrder.Add(new SortField(typeof(Model.KnowledgeCard), "LastUpdateDate", SortDirection.Descending));
@@ -261,7 +261,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // Card type 2 is treated as shared, 3 as favourite and 1 as the full list, each
                 // only when not deleted.
-                case Model.KnowledgeCardFolderIndexEnum.分享:
+                case Model.KnowledgeCardFolderIndexEnum.Other:
                     //取分享的卡片
                     foreach(DictionaryEntry item in cacheKnowledgeCards)
                     {
@@ -271,7 +271,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
                     }
                     break;
-                case Model.KnowledgeCardFolderIndexEnum.收藏:
+                case Model.KnowledgeCardFolderIndexEnum.FastClassification:
                     //取收藏的卡片
                     foreach (DictionaryEntry item in cacheKnowledgeCards)
                     {
@@ -281,11 +281,11 @@ namespace EvleVo.KMS.Clients.Business
                         }
                     }
                     break;
-                case Model.KnowledgeCardFolderIndexEnum.最新:
+                case Model.KnowledgeCardFolderIndexEnum.RecentlyAdded:
                     return GetknowledgeCardsByNewlast();
-                case Model.KnowledgeCardFolderIndexEnum.最近:
+                case Model.KnowledgeCardFolderIndexEnum.RecentlyRead:
                     return GetKnowledgeCardsByReadLast();
-                case Model.KnowledgeCardFolderIndexEnum.全部:
+                case Model.KnowledgeCardFolderIndexEnum.KnowledgeCard:
                     foreach (DictionaryEntry item in cacheKnowledgeCards)
                     {
                         if (((Model.KnowledgeCard)item.Value).CardType == 1 && (item.Value as Model.KnowledgeCard).IsDeleted == 0)
@@ -322,12 +322,12 @@ namespace EvleVo.KMS.Clients.Business
         public bool IsExistRepeatName(Guid parentFolderGuid, string fileName, Guid fileId, bool isNeedName, out string newCardName)
         {
             newCardName = string.Empty;
-            QueryTerms qt = new QueryTerms(new Term(typeof(Model.KnowledgeCard), "FolderId", parentFolderGuid, MatchMode.Exact));
-            qt.Add(new Term(typeof(Model.KnowledgeCard), "CardName", fileName, MatchMode.Contain));
+            QueryTerms qt = new QueryTerms(new Term(typeof(Model.KnowledgeCard), "FolderId", parentFolderGuid, MatchMode.Equals));
+            qt.Add(new Term(typeof(Model.KnowledgeCard), "CardName", fileName, MatchMode.Contains));
             // An empty ID means a new card, so no card is excluded from the clash check.
             if (fileId != Guid.Empty)
             {
-                qt.Add(new Term(typeof(Model.KnowledgeCard), "CardId", fileId, MatchMode.NotEqual));
+                qt.Add(new Term(typeof(Model.KnowledgeCard), "CardId", fileId, MatchMode.Unequals));
             }
 
             List<Model.KnowledgeCard> fileList = knowledgeCardDAL.SelectItemSetByQueryTerms(qt, new SortOrder());
@@ -746,7 +746,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Card data files live in a KnowledgeCard subfolder of the user's data directory,
             // named by the card ID.
-            return Path.Combine(ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + @"\KnowledgeCard", fileId.ToString());
+            return Path.Combine(Configuration.ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + @"\KnowledgeCard", fileId.ToString());
         }
         /// <summary>
         /// 通过知识卡文件夹ID获取未删除的卡片
@@ -757,8 +757,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // 创建查询条件。
             QueryTerms queryTerms = new
-                QueryTerms(new Term(typeof(Model.KnowledgeCard), "FolderId", folderId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 0, MatchMode.Exact));
+                QueryTerms(new Term(typeof(Model.KnowledgeCard), "FolderId", folderId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Model.KnowledgeCard), "IsDeleted", 0, MatchMode.Equals));
             
             SortOrder priorityOrder = new SortOrder();
             return knowledgeCardDAL.SelectItemSetByQueryTerms(queryTerms, priorityOrder);

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
+using KnowledgeCardFolder = EvleVo.KMS.Clients.Model.KnowledgeCardFolder;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -54,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 child.FolderName = newname;
                 knowledgeCardFolderDAL.Insert(child);
-                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, child.FolderId, OperationType.Add);
+                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, child.FolderId, OperationType.Insert);
                 ts.Complete();
             }
         }
@@ -83,7 +84,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope ts = new TransactionScope())
             {
                 knowledgeCardFolderDAL.Insert(child);
-                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, child.FolderId, OperationType.Add);
+                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, child.FolderId, OperationType.Insert);
                 ts.Complete();
             }
         }
@@ -104,7 +105,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope ts = new TransactionScope())
             {
                 knowledgeCardFolderDAL.Update(folder);
-                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, folder.FolderId, OperationType.Edit);
+                Synchronization.Synchronize(ItemType.KnowledgeCardFolder, folder.FolderId, OperationType.Update);
                 ts.Complete();
             }
         }
@@ -129,7 +130,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             string newName = "";
             QueryTerms queryTerms = new QueryTerms(new Term(typeof(KnowledgeCardFolder), "ParentId", parentFolderGuid));
-            queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderName", oldfolderName, MatchMode.BeginWith));
+            queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderName", oldfolderName, MatchMode.StartsWith));
             List<KnowledgeCardFolder> list = knowledgeCardFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (list.Count <= 0)
             {
@@ -147,7 +148,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<KnowledgeCardFolder> GetKnowledgeCaredFolders()
         {
-            return knowledgeCardFolderDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder(new SortField(typeof(KnowledgeCardFolder), "CreatedDate", SortDirection.Desc)));
+            return knowledgeCardFolderDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder(new SortField(typeof(KnowledgeCardFolder), "CreatedDate", SortDirection.Descending)));
         }
 
         /// <summary>
@@ -181,10 +182,10 @@ namespace EvleVo.KMS.Clients.Business
             if (parentFolderGuid == Guid.Empty && folderName == "未分类")
                 return true;
             QueryTerms queryTerms = new QueryTerms(new Term(typeof(KnowledgeCardFolder), "ParentId", parentFolderGuid));
-            queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderName", folderName, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderName", folderName, MatchMode.Equals));
             if (folderId != System.Guid.Empty)
             {
-                queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderId", folderId, MatchMode.NotEqual));
+                queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderId", folderId, MatchMode.Unequals));
             }
             List<KnowledgeCardFolder> list = knowledgeCardFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (list.Count == 0)

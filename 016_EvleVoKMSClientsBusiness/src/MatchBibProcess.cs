@@ -25,7 +25,7 @@ namespace EvleVo.KMS.Clients.Business
             // passes.
             if(bibs==null)
             {
-                if (type!=Ixririo.EvleVo.Model.BibliographyType.Unknown&&bibliography.Type != type)
+                if (type!=Ixririo.EvleVo.Model.BibliographyType.None&&bibliography.Type != type)
                     return isMatch;
             }
             else if(bibs.Count>1)
@@ -42,7 +42,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 if(typeList.Count>1)
                 {
-                    if (type != Ixririo.EvleVo.Model.BibliographyType.Unknown && bibliography.Type != type)
+                    if (type != Ixririo.EvleVo.Model.BibliographyType.None && bibliography.Type != type)
                         return isMatch;
                 }
             }
@@ -63,8 +63,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         //期刊/论文/报告/词典
                         case Ixririo.EvleVo.Model.BibliographyType.Journal:
-                        case Ixririo.EvleVo.Model.BibliographyType.JournalArticle:
-                        case Ixririo.EvleVo.Model.BibliographyType.Thesis:
+                        case Ixririo.EvleVo.Model.BibliographyType.Degree:
                         case Ixririo.EvleVo.Model.BibliographyType.Report:
                         case Ixririo.EvleVo.Model.BibliographyType.Dictionary:
                             // A record with no authors cannot contradict the query, so it is
@@ -344,7 +343,7 @@ namespace EvleVo.KMS.Clients.Business
                                 break;
                             }
                             break;
-                        case Ixririo.EvleVo.Model.BibliographyType.CMLH://国标
+                        case Ixririo.EvleVo.Model.BibliographyType.GBT_7714_2005://国标
                             // For this type the query value is compared with the ISSN field,
                             // ignoring case and with no normalisation of hyphens or spaces.
                             if (!string.IsNullOrEmpty(bibliography.ISSN) && bibliography.ISSN.ToLower() == paramters[0].ToLower())
@@ -365,8 +364,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         //期刊/论文/报告/词典
                         case Ixririo.EvleVo.Model.BibliographyType.Journal:
-                        case Ixririo.EvleVo.Model.BibliographyType.JournalArticle:
-                        case Ixririo.EvleVo.Model.BibliographyType.Thesis:
+                        case Ixririo.EvleVo.Model.BibliographyType.Degree:
                         case Ixririo.EvleVo.Model.BibliographyType.Report:
                         case Ixririo.EvleVo.Model.BibliographyType.Dictionary:
                             if (bibliography.Authors != null && bibliography.Authors.Length > 0)
@@ -509,7 +507,7 @@ namespace EvleVo.KMS.Clients.Business
                                 break;
                             }
                             break;
-                        case Ixririo.EvleVo.Model.BibliographyType.CMLH://国标
+                        case Ixririo.EvleVo.Model.BibliographyType.GBT_7714_2005://国标
                             // For this type the ISSN must equal the query, ignoring case.
                             if (!string.IsNullOrEmpty(bibliography.ISSN) && bibliography.ISSN.ToLower() == paramters[0].ToLower())
                             {

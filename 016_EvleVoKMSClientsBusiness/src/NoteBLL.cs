@@ -7,7 +7,8 @@ using EvleVo.KMS.Clients;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Model;
 
-using ConfigurationTools = EvleVo.KMS.Clients.ConfigurationTools;
+using ConfigurationTools = EvleVo.KMS.Clients.Configuration.ConfigurationTools;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -59,7 +60,7 @@ namespace EvleVo.KMS.Clients.Business
                 // sync.
                 if (bibliography.IsSample == false)
                 {
-                    Synchronization.Synchronize(ItemType.Note, note.NoteId, OperationType.Create);
+                    Synchronization.Synchronize(ItemType.Note, note.NoteId, OperationType.Insert);
                 }
 
                 sqliteTransaction.Complete();
@@ -99,7 +100,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
 
                 // Queued as Create even when the row was updated in place.
-                Synchronization.Synchronize(ItemType.Note, note.NoteId, OperationType.Create);
+                Synchronization.Synchronize(ItemType.Note, note.NoteId, OperationType.Insert);
 
                 sqliteTransaction.Complete();
             }
@@ -216,7 +217,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // The count ignores the Deleted flag and the "pdf" title filter used by the list
             // methods.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "BibliographyId", bibliographyId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "BibliographyId", bibliographyId, MatchMode.Equals));
             List<Note> notes = noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder(), null);
 
             if (notes.Count > 0)
@@ -261,9 +262,9 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Note> GetNotesByBibliographyId(Guid bibliographyId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "BibliographyId", bibliographyId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Exact));
-            SortOrder sortOrder = new SortOrder(new SortField(typeof(Note), "LastUpdate", SortDirection.DESC));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "BibliographyId", bibliographyId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Equals));
+            SortOrder sortOrder = new SortOrder(new SortField(typeof(Note), "LastUpdate", SortDirection.Descending));
             List<Note> result = new List<Note>();
             List<Note> notes = noteDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
             foreach (Note note in notes)
@@ -279,16 +280,16 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Note> GetNotesByTitle(string title)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "Title", title, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "Title", title, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Equals));
             return noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 
         public List<Note> GetNoteByTitleAndBibliographyId(string title, Guid bibId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "Title", title, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "Title", title, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Equals));
             return noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 
@@ -298,8 +299,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Note> GetNotesByTitleAndBibliographyId(string title, Guid bibId)
         {
             QueryTerms queryTerms = new QueryTerms(new Term(typeof(Note), "Title", title, MatchMode.Contains));
-            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Equals));
             return noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
 
@@ -307,8 +308,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Note> notes = new List<Note>();
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", true, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", true, MatchMode.Equals));
             notes = noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return notes;
         }
@@ -317,8 +318,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Note> notes = new List<Note>();
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Note), "BibliographyId", bibId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Note), "IsPDFNote", false, MatchMode.Equals));
             notes = noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             // Annotations come from the parser, not stored rows, so these entries may have no
@@ -354,11 +355,11 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // A deletion for a note that is not stored locally is ignored rather than
                 // inserted.
-                if (note.Deleted != ItemDeleted.Delete) { noteDAL.Insert(note); }
+                if (note.Deleted != ItemDeleted.Deleted) { noteDAL.Insert(note); }
             }
             else
             {
-                if (note.Deleted == ItemDeleted.Delete) { noteDAL.Delete(note.NoteId); }
+                if (note.Deleted == ItemDeleted.Deleted) { noteDAL.Delete(note.NoteId); }
                 else { noteDAL.Update(note); }
             }
         }
@@ -388,7 +389,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Note> notelist = new List<Note>();
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(Note), "Deleted", "None", MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Note), "Deleted", "None", MatchMode.Equals));
             List<Note> notes = noteDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             foreach (Note n in notes)

@@ -136,7 +136,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Only templates stored with IsUsed equal to 1 are returned; the order is always
             // descending in this overload.
-            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 1, MatchMode.Exact));
+            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 1, MatchMode.Equals));
             // OrderName is passed through as a property name, so it must name an existing
             // NoteTemplate property.
             SortOrder so = new SortOrder(new SortField(typeof(NoteTemplate), OrderName, SortDirection.Descending));
@@ -151,7 +151,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>已使用的笔述模板集合</returns>
         public List<NoteTemplate> GetAllNoteTemplatesUsedOrder(string OrderName, bool ShunXu)
         {
-            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 1, MatchMode.Exact));
+            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 1, MatchMode.Equals));
             SortOrder so = null;
             if (ShunXu)
             {
@@ -174,7 +174,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<NoteTemplate> GetAllNoteTemplatesNotUsedOrder(string OrderName, bool ShunXu)
         {
             // Same as the used query but filters on IsUsed equal to 0.
-            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 0, MatchMode.Exact));
+            QueryTerms qTerms = new QueryTerms(new Term(typeof(NoteTemplate), "IsUsed", 0, MatchMode.Equals));
             SortOrder so = null;
             if (ShunXu)
             {

@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml;
 namespace EvleVo.KMS.Clients.Business
 {
+    using HttpClient = HtmlSearch.HttpClient;
     /// <summary>
     /// Pulls note templates changed since the newest local modify date, then inserts or updates
     /// them in one transaction.

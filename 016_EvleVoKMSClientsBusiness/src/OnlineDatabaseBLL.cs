@@ -8,6 +8,8 @@ using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.Model;
 using System.Text.RegularExpressions;
 using OnlineDatabase = EvleVo.KMS.Clients.Model.OnlineDatabase;
+using MetadataPattern = EvleVo.KMS.Clients.Model.MetadataPattern;
+using UrlTemplatePattern = EvleVo.KMS.Clients.Model.UrlTemplatePattern;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -34,7 +36,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<OnlineDatabase> GetOnlineDatabases()
         {
             SortOrder sortOrder = new SortOrder(
-               new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+               new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
         }
@@ -46,12 +48,12 @@ namespace EvleVo.KMS.Clients.Business
         public List<OnlineDatabase> GetUsedOnlineDatabases()
         {
             SortOrder sortOrder = new SortOrder(
-         new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.DESC));
+         new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.Descending));
 
             // Frequent here means IsAlert equal to 1 and searched at least once; the All variant
             // below drops the search count condition.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, 0, MatchMode.GREATER_THAN));
-            queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, 0, MatchMode.Greater));
+            queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.Equals));
             //取得常用的在线数据库
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder, null);
         }
@@ -63,9 +65,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<OnlineDatabase> GetUsedOnlineDatabasesAll()
         {
             SortOrder sortOrder = new SortOrder(
-         new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.DESC));
+         new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.Descending));
 
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.Equals));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder, null);
         }
@@ -78,9 +80,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<OnlineDatabase> GetUsedOnlineDatabasesTen(Guid onlineDatabaseId)
         {
             SortOrder sortOrder = new SortOrder(
-                new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.DESC));
+                new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.Descending));
 
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.Equals));
             //取得常用的在线数据库
             List<OnlineDatabase> resultSet = onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder,null);
 
@@ -134,9 +136,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<OnlineDatabase> GetUsedOnlineDatabasesTen(out int count)
         {
             SortOrder sortOrder = new SortOrder(
-                new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.DESC));
+                new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.Descending));
 
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.Equals));
             //取得常用的在线数据库
             List<OnlineDatabase> resultSet = onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder, null);
             // The count reports every frequent database found, even when the returned list is cut
@@ -167,7 +169,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // No sort order is passed, so favorites come back in whatever order the data layer
             // gives.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsFavorite, true, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsFavorite, true, MatchMode.Equals));
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, null, null);
         }
 
@@ -190,19 +192,19 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<OnlineDatabase> GetOnlineDatabasesByLanguage(string language, bool includeInvariantCulture)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, language, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, language, MatchMode.Equals));
 
             if (includeInvariantCulture)
             {
                 // The extra terms are passed with true, which joins them to the language term so
                 // entries with a null or empty Language also match; both forms are needed because
                 // an entry with no language may be stored either way.
-                queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, null, MatchMode.ISNULL), true);
-                queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, string.Empty, MatchMode.EXACT), true);
+                queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, null, MatchMode.IsNull), true);
+                queryTerms.Add(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Language, string.Empty, MatchMode.Equals), true);
             }
 
             SortOrder sortOrder = new SortOrder(
-               new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+               new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -218,7 +220,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // Returns the first match or null when nothing matches; the empty SortOrder leaves the
             // choice among duplicates to the data layer.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.NFOnlineDatabaseId, NFonlineDatabaseId, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.NFOnlineDatabaseId, NFonlineDatabaseId, MatchMode.Equals));
 
             List<OnlineDatabase> onlineDatabases = onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
@@ -234,7 +236,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             OnlineDatabase onlineDatabase = null;
 
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.NFOnlineDatabaseId, onlineDatabaseId, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.NFOnlineDatabaseId, onlineDatabaseId, MatchMode.Equals));
 
             List<OnlineDatabase> onlineDatabases = new List<OnlineDatabase>();
 
@@ -253,7 +255,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // Same as the lookup above but keyed on OnlineDatabaseId rather than
             // NFOnlineDatabaseId.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.OnlineDatabaseId, onlineDatabaseId, MatchMode.EXACT));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.OnlineDatabaseId, onlineDatabaseId, MatchMode.Equals));
 
             List<OnlineDatabase> onlineDatabases = onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (onlineDatabases.Count > 0)
@@ -354,8 +356,8 @@ namespace EvleVo.KMS.Clients.Business
                 fxo.FieldId = field.FieldId;
                 fxo.OnlineDatabaseId = example.OnlineDatabaseId;
                 //查询是否已存在关联记录
-                QueryTerms qts = new QueryTerms(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.FieldId, field.FieldId, MatchMode.EXACT));
-                qts.Add(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.OnlineDatabaseId, example.OnlineDatabaseId, MatchMode.EXACT));
+                QueryTerms qts = new QueryTerms(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.FieldId, field.FieldId, MatchMode.Equals));
+                qts.Add(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.OnlineDatabaseId, example.OnlineDatabaseId, MatchMode.Equals));
                 //存在则不插入
                 if (fieldXOnlineDatabaseDAL.SelectItemSetByQueryTerms(qts, new SortOrder()) == null)
                 {
@@ -394,8 +396,8 @@ namespace EvleVo.KMS.Clients.Business
                           typeof(FieldXOnlineDatabase),
                           FieldXOnlineDatabase.FieldName.OnlineDatabaseId,
                           example.OnlineDatabaseId,
-                          MatchMode.EXACT),
-                     MatchMode.IN_SUBQUERY));
+                          MatchMode.Equals),
+                     MatchMode.In));
 
             // Existing links are found through the linked fields and removed one by one before the
             // new set is added; the replacement is complete rather than a merge, so an empty
@@ -476,8 +478,8 @@ namespace EvleVo.KMS.Clients.Business
                            typeof(FieldXOnlineDatabase),
                            FieldXOnlineDatabase.FieldName.OnlineDatabaseId,
                            onlineDatabase.OnlineDatabaseId,
-                           MatchMode.EXACT),
-                      MatchMode.IN_SUBQUERY));
+                           MatchMode.Equals),
+                      MatchMode.In));
 
                     List<Field> fieldSet = fieldDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
@@ -529,8 +531,8 @@ namespace EvleVo.KMS.Clients.Business
                            typeof(FieldXOnlineDatabase),
                            FieldXOnlineDatabase.FieldName.OnlineDatabaseId,
                            example.OnlineDatabaseId,
-                           MatchMode.EXACT),
-                      MatchMode.IN_SUBQUERY));
+                           MatchMode.Equals),
+                      MatchMode.In));
 
                 List<Field> fieldSet = fieldDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
@@ -586,8 +588,8 @@ namespace EvleVo.KMS.Clients.Business
                                typeof(FieldXOnlineDatabase),
                                FieldXOnlineDatabase.FieldName.OnlineDatabaseId,
                                example.OnlineDatabaseId,
-                               MatchMode.EXACT),
-                          MatchMode.IN_SUBQUERY));
+                               MatchMode.Equals),
+                          MatchMode.In));
 
                     List<Field> fieldSet = fieldDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
@@ -671,8 +673,8 @@ namespace EvleVo.KMS.Clients.Business
                                    typeof(FieldXOnlineDatabase),
                                    FieldXOnlineDatabase.FieldName.FieldId,
                                    fieldId,
-                                   MatchMode.EXACT),
-                              MatchMode.IN_SUBQUERY);
+                                   MatchMode.Equals),
+                              MatchMode.In);
             queryTerms.Add(term);
 
             //更具子领域的FeildId取得OnlineDatabaseId
@@ -687,54 +689,54 @@ namespace EvleVo.KMS.Clients.Business
                                                typeof(FieldXOnlineDatabase),
                                                FieldXOnlineDatabase.FieldName.FieldId,
                                                field.FieldId,
-                                               MatchMode.EXACT),
-                                          MatchMode.IN_SUBQUERY);
+                                               MatchMode.Equals),
+                                          MatchMode.In);
 
                     queryTerms.Add(childTerm, true);
                 }
             }
 
             SortOrder sortOrder = new SortOrder();
-            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
 
         public List<OnlineDatabase> GetFavoriteClientsOnlineDatabases()
         {
-            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsFavorite, true, MatchMode.EXACT);
+            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsFavorite, true, MatchMode.Equals);
 
             QueryTerms queryTerms = new QueryTerms(term);
 
             SortOrder sortOrder = new SortOrder();
 
-            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
 
         public List<OnlineDatabase> GetSelfClientsOnlineDatabases()
         {
-            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsSelf, true, MatchMode.EXACT);
+            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsSelf, true, MatchMode.Equals);
 
             QueryTerms queryTerms = new QueryTerms(term);
 
             SortOrder sortOrder = new SortOrder();
 
-            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
 
         public List<OnlineDatabase> GetEnabledInSearchClientsOnlineDatabases()
         {
-            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.EnabledInSearch, true, MatchMode.EXACT);
+            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.EnabledInSearch, true, MatchMode.Equals);
 
             QueryTerms queryTerms = new QueryTerms(term);
 
             SortOrder sortOrder = new SortOrder();
 
-            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.DESC));
+            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.Rating, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -745,13 +747,13 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<OnlineDatabase> GetEnabledIsAlertClientsOnlineDatabases()
         {
-            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.EXACT);
+            Term term = new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.IsAlert, 1, MatchMode.Equals);
 
             QueryTerms queryTerms = new QueryTerms(term);
 
             SortOrder sortOrder = new SortOrder();
 
-            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.DESC));
+            sortOrder.Add(new SortField(typeof(OnlineDatabase), OnlineDatabase.FieldName.SearchTimes, SortDirection.Descending));
 
             return onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
         }
@@ -770,8 +772,8 @@ namespace EvleVo.KMS.Clients.Business
                                    typeof(FieldXOnlineDatabase),
                                    FieldXOnlineDatabase.FieldName.OnlineDatabaseId,
                                    OnlineDatabaseId,
-                                   MatchMode.EXACT),
-                              MatchMode.IN_SUBQUERY);
+                                   MatchMode.Equals),
+                              MatchMode.In);
 
             QueryTerms queryTerms = new QueryTerms(term);
 
@@ -799,7 +801,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // Only entries that have an Extractor are loaded; the null check below guards each one
             // again before its templates are read.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Extractor, null, MatchMode.ISNOTNULL));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(OnlineDatabase), OnlineDatabase.FieldName.Extractor, null, MatchMode.IsNotNull));
 
             List<OnlineDatabase> onlineDatabases = onlineDatabaseDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 

@@ -64,23 +64,23 @@ namespace EvleVo.KMS.Clients.Business
         }
         #endregion
         #region Abstract method
-        public abstract T SelectItemByItemId(Guid itemId);
-        public abstract T SelectItemByItemId(int itemId);
+        public virtual T SelectItemByItemId(Guid itemId) { throw new NotImplementedException(); }
+        public virtual T SelectItemByItemId(int itemId) { throw new NotImplementedException(); }
         public virtual List<Guide> SelectItemSetByQueryTerms(int userId) { return new List<Guide>(); }
 
-        public abstract void Insert(T item);
-        public abstract void Update(T item);
+        public virtual void Insert(T item) { throw new NotImplementedException(); }
+        public virtual void Update(T item) { throw new NotImplementedException(); }
 
-        public abstract void UpdateId(object item, object oldItem);
-        public abstract void UpdateByOldId(T item);
+        public virtual void UpdateId(object item, object oldItem) { throw new NotImplementedException(); }
+        public virtual void UpdateByOldId(T item) { throw new NotImplementedException(); }
 
-        public abstract void Delete(Guid itemId);
-        public abstract void Delete(int itemId);
-        public abstract void Delete(int itemId, int groupId);
+        public virtual void Delete(Guid itemId) { throw new NotImplementedException(); }
+        public virtual void Delete(int itemId) { throw new NotImplementedException(); }
+        public virtual void Delete(int itemId, int groupId) { throw new NotImplementedException(); }
 
 
-        public abstract List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder);
-        public abstract List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder, SearchedItemHandler OnSearchedItem);
+        public virtual List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder) { throw new NotImplementedException(); }
+        public virtual List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder, SearchedItemHandler OnSearchedItem) { throw new NotImplementedException(); }
 
         #endregion
     }

@@ -11,6 +11,7 @@ using Ixririo.EvleVo.Model.RefStyle;
 
 namespace EvleVo.KMS.Clients.Business
 {
+    using ProofRead = EvleVo.KMS.Clients.Model.ProofRead;
     /// <summary>
     /// Business logic for proofreading jobs, their bibliography-to-template links, and their
     /// reports. Each multi-step write runs inside a TransactionScope.
@@ -37,9 +38,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<ProofRead> GetNotReadProofRead()
         {
             // New jobs the user has not opened yet, oldest submission first.
-            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ReadState", ReadState.NOTREAD, MatchMode.EXACT));
-            terms.Add(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.NEWLY, MatchMode.EXACT));
-            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.ASCEND));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ReadState", ReadState.Notread, MatchMode.Equals));
+            terms.Add(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.NotStart, MatchMode.Equals));
+            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.Ascending));
             return proofReadDAL.SelectItemSetByQueryTerms(terms, order);
         }
 
@@ -49,7 +50,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<ProofRead> GetDoingProofRead()
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.DOING, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.Doing, MatchMode.Equals));
             
             return proofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
@@ -61,13 +62,13 @@ namespace EvleVo.KMS.Clients.Business
         public List<ProofRead> GetProofRead()
         {
             QueryTerms terms = new QueryTerms(new Term(typeof
-                (ProofRead), "ProofReadState", ProofReadState.NEWLY, MatchMode.EXACT));
+                (ProofRead), "ProofReadState", ProofReadState.NotStart, MatchMode.Equals));
             QueryTerms terms1 = new QueryTerms(new Term(typeof
-                (ProofRead), "ProofReadState", ProofReadState.CHECKFAILED, MatchMode.EXACT));
+                (ProofRead), "ProofReadState", ProofReadState.Error, MatchMode.Equals));
             QueryTerms terms2 = new QueryTerms(new Term(typeof
-                (ProofRead), "ProofReadState", ProofReadState.UPDATING, MatchMode.EXACT));
+                (ProofRead), "ProofReadState", ProofReadState.PassOffing, MatchMode.Equals));
             QueryTerms terms3 = new QueryTerms(new Term(typeof
-                (ProofRead), "ProofReadState", ProofReadState.CHECKEDFAILEW, MatchMode.EXACT));
+                (ProofRead), "ProofReadState", ProofReadState.Error, MatchMode.Equals));
             // Each added term set is passed true, which combines the four states into one query
             // that is sorted newest first.
             QueryTerms orTerms = new QueryTerms();
@@ -75,7 +76,7 @@ namespace EvleVo.KMS.Clients.Business
             orTerms.Add(terms1, true);
             orTerms.Add(terms2, true);
             orTerms.Add(terms3, true);
-            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.DESCEND));
+            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.Descending));
             return proofReadDAL.SelectItemSetByQueryTerms(orTerms, order);
 
         }
@@ -104,8 +105,8 @@ namespace EvleVo.KMS.Clients.Business
             {
                 filedName = "SubmitDate";
             }
-            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ReadState", ReadState.READ, MatchMode.EXACT));
-            terms.Add(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.NEWLY, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ReadState", ReadState.Already, MatchMode.Equals));
+            terms.Add(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.NotStart, MatchMode.Equals));
             SortOrder order = new SortOrder(new SortField(typeof(ProofRead), filedName, sortDirection));
             return proofReadDAL.SelectItemSetByQueryTerms(terms, order);
         }
@@ -117,18 +118,18 @@ namespace EvleVo.KMS.Clients.Business
         public ProofRead GetProofReadByProofReadState()
         {
             //读取一条正在校对的校对
-            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.DOING, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.Doing, MatchMode.Equals));
             // A job in the DOING state takes precedence. Only if there is none is the newest
             // DOINGERROR job returned, so an errored job can be resumed. The result is null if
             // neither exists.
-            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.DESCEND));
+            SortOrder order = new SortOrder(new SortField(typeof(ProofRead), "SubmitDate", SortDirection.Descending));
             List<ProofRead> list = proofReadDAL.SelectItemSetByQueryTerms(terms, order);
             if (list != null && list.Count > 0)
             {
                 return list[0];
             }
 //读取一条正在校对的校对时出现过错误
-            QueryTerms terms1 = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.DOINGERROR, MatchMode.EXACT));
+            QueryTerms terms1 = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.Error, MatchMode.Equals));
             list = proofReadDAL.SelectItemSetByQueryTerms(terms1, order);
             if (list != null && list.Count > 0)
             {
@@ -168,7 +169,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope ts = new TransactionScope())
             {
                 // 把以前同一文件名字的记录修改
-                QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "FilePath", proofRead.FilePath, MatchMode.EXACT));
+                QueryTerms terms = new QueryTerms(new Term(typeof(ProofRead), "FilePath", proofRead.FilePath, MatchMode.Equals));
                 List<ProofRead> list = proofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                 if (list != null && list.Count > 0)
                 {
@@ -178,7 +179,7 @@ namespace EvleVo.KMS.Clients.Business
                         // Every earlier job with the same file path that ended in DOINGERROR is
                         // overwritten using the new job's data. The new job takes over that job's
                         // id, so the links and reports below attach to the reused id.
-                        if (pr.ProofReadState == ProofReadState.DOINGERROR)
+                        if (pr.ProofReadState == ProofReadState.Error)
                         {
                             haschecked = true;
                             proofRead.ProofReadId = pr.ProofReadId;
@@ -252,8 +253,8 @@ namespace EvleVo.KMS.Clients.Business
         private void CreateBibliographyXProofRead(BibliographyXProofRead BxP)
         {
             //先判断是否有这条校对模板信息
-            QueryTerms terms = new QueryTerms(new Term(typeof(BibliographyXProofRead), "BiliographyId", BxP.BiliographyId, MatchMode.EXACT));
-            terms.Add(new Term(typeof(BibliographyXProofRead), "ProofReadId", BxP.ProofReadId, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(BibliographyXProofRead), "BiliographyId", BxP.BiliographyId, MatchMode.Equals));
+            terms.Add(new Term(typeof(BibliographyXProofRead), "ProofReadId", BxP.ProofReadId, MatchMode.Equals));
             List<BibliographyXProofRead> list = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             // A matching link is removed before it is added again, so there is at most one link
             // per bibliography and job pair, and the new EditorGroups replace the old ones.
@@ -280,7 +281,7 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope ts = new TransactionScope())
             {
                 //首先删除校对条目与校对模板关联的所有记录
-                List<BibliographyXProofRead> list1 = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofRead.ProofReadId, MatchMode.EXACT)), new SortOrder());
+                List<BibliographyXProofRead> list1 = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofRead.ProofReadId, MatchMode.Equals)), new SortOrder());
                 // Links are removed before the reports and the job itself, all in one transaction,
                 // so a failure leaves the job untouched.
                 foreach (BibliographyXProofRead BxP in list1)
@@ -303,7 +304,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<BibliographyXProofRead> GetBibliographyXProofReadBYProofReadId(Guid proofReadId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofReadId, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofReadId, MatchMode.Equals));
             List<BibliographyXProofRead> list = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             return list;
             

@@ -62,7 +62,7 @@ namespace EvleVo.KMS.Clients.Business
                 // Selects by report ID and deletes each match, so an ID with no rows commits an
                 // empty transaction instead of failing.
                 QueryTerms queryTerms = new
-                    QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadReportId", proofReadReportId, MatchMode.Exact));
+                    QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadReportId", proofReadReportId, MatchMode.Equals));
                 List<Model.ProofReadReport> proofreadList = proofReadReportDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
                 foreach (Model.ProofReadReport item in proofreadList)
                 {
@@ -80,9 +80,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<Model.ProofReadReport> GetProofReadReportsByBibliographyId(Guid bibliographyId, Guid proofReadId)
         {
             QueryTerms queryTerms = new
-                QueryTerms(new Term(typeof(Model.ProofReadReport), "BibliographyId", bibliographyId, MatchMode.Exact));
+                QueryTerms(new Term(typeof(Model.ProofReadReport), "BibliographyId", bibliographyId, MatchMode.Equals));
             QueryTerms queryTermsOne = new
-                QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadId", proofReadId, MatchMode.Exact));
+                QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadId", proofReadId, MatchMode.Equals));
             // Both the bibliography ID and the proofreading ID are combined into one query, so a
             // report must match both to be returned.
             queryTerms.Add(queryTermsOne, false);
@@ -101,10 +101,10 @@ namespace EvleVo.KMS.Clients.Business
                 // Deletes every report row of this proofreading except the one for the named
                 // field; the NotEqual term inverts the field filter.
                 QueryTerms queryTerms = new
-                    QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadId", proofReadReportId, MatchMode.Exact));
+                    QueryTerms(new Term(typeof(Model.ProofReadReport), "ProofReadId", proofReadReportId, MatchMode.Equals));
 
                 QueryTerms queryTermsOne = new
-                    QueryTerms(new Term(typeof(Model.ProofReadReport), "FieldName", fieldName, MatchMode.NotEqual));
+                    QueryTerms(new Term(typeof(Model.ProofReadReport), "FieldName", fieldName, MatchMode.Unequals));
                 // The second term is joined onto the proofreading filter, so both conditions apply
                 // to the same rows.
                 queryTerms.Add(queryTermsOne, false);

@@ -7,6 +7,7 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Newtonsoft.Json;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -145,7 +146,7 @@ namespace EvleVo.KMS.Clients.Business
             out Model.BibliographyAutoUpdateState bibAutoUpdateState, List<Model.Resolvers> resolverList)
         {
             Model.Bibliography result = null;
-            bibAutoUpdateState = Model.BibliographyAutoUpdateState.NoUpdated;
+            bibAutoUpdateState = Model.BibliographyAutoUpdateState.B_NotFound;
             foreach (var resolver in resolverList)
             {
                 simility = 0;
@@ -158,7 +159,7 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if (MatchBibProcess.Match(type, searchParm.Title, item.Data, paramters, language, initialSimility,out simility))
                             {
-                                bibAutoUpdateState = Model.BibliographyAutoUpdateState.Updated;
+                                bibAutoUpdateState = Model.BibliographyAutoUpdateState.B_Complete;
                                 result = item.Data;
                                 result.CustomString1 = item.Data.Url;
                                 break;
@@ -213,7 +214,7 @@ namespace EvleVo.KMS.Clients.Business
             // 获取所有解析器访问结果记录
             WriteLog("开始进行全文下载:" + title);
             bool result = false;
-            downLoadState = DownLoadFullFileState.Failed;
+            downLoadState = DownLoadFullFileState.F_DownloadError;
             fullFilePath = string.Empty;
             VisistedDatabases = new List<OfficalMetaProcessData>();
             url = string.Empty;
@@ -258,7 +259,7 @@ namespace EvleVo.KMS.Clients.Business
                                 {
                                     result = true;
                                     fileName = DownLoad.Filename;
-                                    downLoadState = DownLoadFullFileState.Success;
+                                    downLoadState = DownLoadFullFileState.F_Download;
                                     url = resolver.DatabaseAddress;
                                     VisistedDatabases.Add(new OfficalMetaProcessData()
                                     {
@@ -267,7 +268,7 @@ namespace EvleVo.KMS.Clients.Business
                                         DatabaseUrl = resolver.DatabaseAddress,
                                         DateCreated = DateTime.Now,
                                         ReultState = string.Empty,
-                                        State = VisitResult.Succeed
+                                        State = VisitResult.Available
                                     });
                                 }
                                 else
@@ -278,7 +279,7 @@ namespace EvleVo.KMS.Clients.Business
                                         DatabaseName = resolver.DatabaseName,
                                         DatabaseUrl = resolver.DatabaseAddress,
                                         DateCreated = DateTime.Now,
-                                        State = VisitResult.Succeed
+                                        State = VisitResult.Available
                                     };
                                     if (!string.IsNullOrEmpty(DownLoad.Message))
                                     {
@@ -288,19 +289,19 @@ namespace EvleVo.KMS.Clients.Business
                                             DownLoad.Message.Contains("下载文件失败") ||
                                             DownLoad.Message.Contains("验证码3次"))
                                         {
-                                            downLoadState = DownLoadFullFileState.FoundButNotDownLoad;
+                                            downLoadState = DownLoadFullFileState.DownLoadError;
                                             ofm.ReultState = "找到匹配题录，但没有权限下载全文";
                                             fullFilePath = resolver.DatabaseAddress;
                                         }
                                         else
                                         {
-                                            downLoadState = DownLoadFullFileState.Failed;
+                                            downLoadState = DownLoadFullFileState.F_DownloadError;
                                             ofm.ReultState = "未匹配到题录";
                                         }
                                     }
                                     else
                                     {
-                                        downLoadState = DownLoadFullFileState.Failed;
+                                        downLoadState = DownLoadFullFileState.F_DownloadError;
                                         ofm.ReultState = "未匹配到题录";
                                     }
                                     VisistedDatabases.Add(ofm);
@@ -339,7 +340,7 @@ namespace EvleVo.KMS.Clients.Business
         private static void CopyCommononnx()
         {
             var desPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), @"EvleVo\common.onnx");
-            var sourcePath = Path.Combine(Configuration.InstallPath, @"Data\common.onnx");
+            var sourcePath = Path.Combine(Configuration.Configuration.InstallPath, @"Data\common.onnx");
             if (File.Exists(sourcePath) && !File.Exists(desPath))
             {
                 File.Copy(sourcePath, desPath);

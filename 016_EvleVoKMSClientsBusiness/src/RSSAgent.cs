@@ -13,6 +13,8 @@ using System.Text.RegularExpressions;
 using System.Security.Cryptography;
 using Ixririo.EvleVo.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
+using Guid = System.Guid;
 
 
 namespace EvleVo.KMS.Clients.Business

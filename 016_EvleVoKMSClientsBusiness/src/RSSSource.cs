@@ -47,7 +47,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 if (dal.UpdateSouces(this))
                 {
-                    SynchronizationRssSource(OperationType.UpDate, this.ID);
+                    SynchronizationRssSource(OperationType.Update, this.ID);
                 }
                 if (ChangeNotify != null)
                 {
@@ -145,7 +145,7 @@ namespace EvleVo.KMS.Clients.Business
             item.Author = author;
             item.Title = title;
             item.Summary = summary;
-            item.Status = EnumItemStatus.NoRead;
+            item.Status = EnumItemStatus.None;
             item.SourceID = this.ID;
             item.DateCreate = Create;
             item.FileName = fileName;
@@ -265,7 +265,7 @@ namespace EvleVo.KMS.Clients.Business
          /// </summary>
          public List<RSSSourceItem> getAllCollectItem()
          {
-             List<Model.RSSSourceItem> itemList = itemDal.getAllCollectItem((int)EnumItemStatus.Collect);
+             List<Model.RSSSourceItem> itemList = itemDal.getAllCollectItem((int)EnumItemStatus.Favorite);
 
              List<RSSSourceItem> list = new List<RSSSourceItem>();
              foreach (Model.RSSSourceItem item in itemList)
@@ -305,7 +305,7 @@ namespace EvleVo.KMS.Clients.Business
 
                // Status is tested as flags, so an item that also has other flags still counts as
                // unread while the Read bit is clear.
-               if ((r.Status & EnumItemStatus.Read) == 0)
+               if ((r.Status & EnumItemStatus.Readed) == 0)
                {
                    list.Add(r);
                }
@@ -380,7 +380,7 @@ namespace EvleVo.KMS.Clients.Business
             SaveOnLocal();
             if (ChildChangeNotify != null)
             {
-                ChildChangeNotify(this, null, EnumChildChangeType.Delete);
+                ChildChangeNotify(this, null, EnumChildChangeType.Remove);
             }
         }
         /// <summary>
@@ -432,7 +432,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="rssSourceId"></param>
         public static void SynchronizationRssSource(OperationType operationType, Guid rssSourceId)
         {
-            Synchronization.Synchronize(ItemType.RSS, rssSourceId, operationType);
+            Synchronization.Synchronize(ItemType.RssSource, rssSourceId, operationType);
         }
         public static RSSSource GetRSSSourceById(Guid rssID) {
             if (dicRssSource.ContainsKey(rssID)) {
@@ -615,7 +615,7 @@ namespace EvleVo.KMS.Clients.Business
                 // they are collected.
                 if (!strlist.Contains(item.Title) )
                 {
-                    if ((item.Status & EnumItemStatus.Collect) == 0)
+                    if ((item.Status & EnumItemStatus.Favorite) == 0)
                     {
                         if (newDic.ContainsKey(this.ID))
                         {

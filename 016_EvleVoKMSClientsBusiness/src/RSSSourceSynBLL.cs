@@ -23,11 +23,11 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         private static IRSSSourceTypeDAL typeDal = PhysicalData<Model.RSSSourceType>.GetInstance(UserContext.Current.UserId) as IRSSSourceTypeDAL;
 
-        private static IRSSSourceDAL sourceDal = PhysicalData<RSSSource>.GetInstance(UserContext.Current.UserId) as IRSSSourceDAL;
+        private static IRSSSourceDAL sourceDal = PhysicalData<Model.RSSSource>.GetInstance(UserContext.Current.UserId) as IRSSSourceDAL;
 
         private static SynchronizeProcess synchronizeProcess = new SynchronizeProcess();
 
-        public static RSSSource GetRssSourceById(Guid id)
+        public static Model.RSSSource GetRssSourceById(Guid id)
         {
             return sourceDal.GetSourceByID(id);
         }
@@ -37,15 +37,15 @@ namespace EvleVo.KMS.Clients.Business
             return typeDal.GetSourceTypeByTypeID(id);
         }
 
-        public static RSSSource SynchronizeRSSSource(UserDataChangeLog userDataChangeLog)
+        public static Model.RSSSource SynchronizeRSSSource(UserDataChangeLog userDataChangeLog)
         {
             // Any operation other than delete is treated as create-or-update, decided by whether
             // the record already exists locally.
-            if (userDataChangeLog.Operation != ChangeOperationType.Delede)
+            if (userDataChangeLog.Operation != ChangeOperationType.Delete)
             {
-                RSSSource oldRssSouce = GetRssSourceById(userDataChangeLog.DataId1);
+                Model.RSSSource oldRssSouce = GetRssSourceById(userDataChangeLog.DataId1);
 
-                RSSSource rssSouce = null;
+                Model.RSSSource rssSouce = null;
 
                 // With no payload attached to the change record, the source is fetched from the
                 // server by its id.
@@ -59,11 +59,11 @@ namespace EvleVo.KMS.Clients.Business
                     // used instead, so a bad payload costs one round trip.
                     try
                     {
-                        XmlSerializer serializer = new XmlSerializer(typeof(RSSSource));
+                        XmlSerializer serializer = new XmlSerializer(typeof(Model.RSSSource));
                         using (MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(userDataChangeLog.AdditionalData)))
                         {
                             stream.Position = 0;
-                            rssSouce = serializer.Deserialize(stream) as RSSSource;
+                            rssSouce = serializer.Deserialize(stream) as Model.RSSSource;
                         }
                     }
                     catch
@@ -103,7 +103,7 @@ namespace EvleVo.KMS.Clients.Business
             else
             {
                 // A delete for a source that is not stored locally does nothing and returns null.
-                RSSSource rssSouce = GetRssSourceById(userDataChangeLog.DataId1);
+                Model.RSSSource rssSouce = GetRssSourceById(userDataChangeLog.DataId1);
                 if (rssSouce != null)
                     sourceDal.DeleteSouces(rssSouce);
                 return rssSouce;
@@ -116,7 +116,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public static Model.RSSSourceType SynchronizeRSSSourceType(UserDataChangeLog userDataChangeLog)
         {
-            if (userDataChangeLog.Operation != ChangeOperationType.Delede)
+            if (userDataChangeLog.Operation != ChangeOperationType.Delete)
             {
                 Model.RSSSourceType oldRssSouceType = GetRssSourceTypeById(userDataChangeLog.DataId1);
                 Model.RSSSourceType rssSouceType = null;

@@ -93,7 +93,7 @@ namespace EvleVo.KMS.Clients.Business
             type.ExtString =string.Empty;
             if (typeDal.CreateSouceType(type))
             {
-                SynchronizationRssSourceType(OperationType.INSERT, type.ID);
+                SynchronizationRssSourceType(OperationType.Insert, type.ID);
             }
             return type;
         }
@@ -121,7 +121,7 @@ namespace EvleVo.KMS.Clients.Business
             bool result = typeDal.DeleteSouceType(this);
             if(result)
             {
-                this.SynchronizationRssSourceType(OperationType.DELETE,this.ID);
+                SynchronizationRssSourceType(OperationType.Delete,this.ID);
             }
             return result;
         }
@@ -134,7 +134,7 @@ namespace EvleVo.KMS.Clients.Business
             result= typeDal.UpdateSouceType(this);
             if(result)
             {
-               this.SynchronizationRssSourceType(OperationType.UPDATE,this.ID);
+               SynchronizationRssSourceType(OperationType.Update,this.ID);
             }
             if (result)
             {
@@ -290,7 +290,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             if (sourceDal.CreateSouces(source))
             {
-                RSSSource.SynchronizationRssSource(OperationType.INSERT, source.ID);
+                RSSSource.SynchronizationRssSource(OperationType.Insert, source.ID);
             }
         }
 
@@ -304,7 +304,7 @@ namespace EvleVo.KMS.Clients.Business
             source.Save();
             if (ChildChangeNotify != null)
             {
-                ChildChangeNotify(this, source, EnumChildChangeType.AddChild);
+                ChildChangeNotify(this, source, EnumChildChangeType.Add);
             }
         }
 
@@ -316,7 +316,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             if (ChildChangeNotify != null)
             {
-                ChildChangeNotify(this, child, EnumChildChangeType.ChildChange);
+                ChildChangeNotify(this, child, EnumChildChangeType.Update);
             }
         }
         public static void SynchronizationRssSourceType(OperationType operationType, Guid rssSourceTypeId)

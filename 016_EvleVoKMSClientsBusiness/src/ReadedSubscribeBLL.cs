@@ -4,7 +4,6 @@ using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.IDataAccess;
 using System.Data.SQLite;
-using EvleVo.KMS.Clients.SearchOfficialData;
 
 namespace EvleVo.KMS.Clients.Business
 {

@@ -67,17 +67,17 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// Adds a relationship.
         /// </summary>
-        public abstract void Add(T relationship);
+        public virtual void Add(T relationship) { throw new NotImplementedException(); }
 
         /// <summary>
         /// Removes relationship.
         /// </summary>
-        public abstract void Remove(T relationship);
+        public virtual void Remove(T relationship) { throw new NotImplementedException(); }
 
         /// <summary>
         /// select relationship by terms
         /// </summary>
-        public abstract List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder);
+        public virtual List<T> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder) { throw new NotImplementedException(); }
 
         #endregion
 

@@ -19,7 +19,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>解析器的配置项集合</returns>
         public static List<ResolverConfigures> GetResolverConfiguresByResolverId(Guid resolverId)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(ResolverConfigures), "ResolverID", resolverId, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ResolverConfigures), "ResolverID", resolverId, MatchMode.Equals));
             return resolverConfiguresDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -40,8 +40,8 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>解析器的配置项对象</returns>
         public static ResolverConfigures GetResolverConfiguresByIdAndKey(Guid resolverId, string key)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(ResolverConfigures), "ResolverID", resolverId, MatchMode.Exact));
-            terms.Add(new Term(typeof(ResolverConfigures), "Key", key, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ResolverConfigures), "ResolverID", resolverId, MatchMode.Equals));
+            terms.Add(new Term(typeof(ResolverConfigures), "Key", key, MatchMode.Equals));
             List<ResolverConfigures> resolverConfiguresList = resolverConfiguresDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             // Resolver ID plus key is treated as a unique pair; if several rows match, only the
             // first returned one is used.

@@ -9,7 +9,6 @@ using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using System.IO.Compression;
-using RSSXMLModule;
 using System.IO;
 using System.Transactions;
 

@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.Business
             dal.CreateSoucesInstall(source);
             // Runs only after the create call returns, so a failing insert is never queued for
             // synchronisation.
-            Synchronization.Synchronize(ItemType.RssSourceInstall, source.ID, OperationType.Create);
+            Synchronization.Synchronize(ItemType.RssSource, source.ID, OperationType.Insert);
         }
     }
 }

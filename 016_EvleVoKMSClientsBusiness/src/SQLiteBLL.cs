@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
         static SQLiteBLL()
         {
             //获取数据库路径
-            string newDatabase = string.Format(@"{0}\Data\Database.nfdb", Configuration.InstallPath);
+            string newDatabase = string.Format(@"{0}\Data\Database.nfdb", Configuration.Configuration.InstallPath);
             // The user's database lives in the user directory. The shipped template under the
             // install path supplies the target schema.
             string oldDatabase = string.Format(@"{0}\Database.nfdb", UserContext.Current.Directory);
@@ -79,7 +79,7 @@ namespace EvleVo.KMS.Clients.Business
             //判断系统数据库是否是最新
             if (!IsNewDB(systemNewTable))
             {
-                string newSystemData = string.Format(@"{0}\Data\SystemData.nfdb", Configuration.InstallPath);
+                string newSystemData = string.Format(@"{0}\Data\SystemData.nfdb", Configuration.Configuration.InstallPath);
                 string ocSystemData = string.Format(@"{0}\SystemData.nfdb", ConfigurationTools.GetSystemData());
 
                 // File.Delete does not throw when the file is absent. The shipped copy then
@@ -97,7 +97,7 @@ namespace EvleVo.KMS.Clients.Business
             if (!IsNewDB(testTable, testField))
             {
                 //获取数据库文件
-                string localDatabase = string.Format(@"{0}\Data\Database.nfdb", Configuration.InstallPath);
+                string localDatabase = string.Format(@"{0}\Data\Database.nfdb", Configuration.Configuration.InstallPath);
                 // The template file is read fully into memory before it is deleted and written
                 // back with the same bytes.
                 byte[] sourceDatabase = File.ReadAllBytes(localDatabase);

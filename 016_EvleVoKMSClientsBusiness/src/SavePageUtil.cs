@@ -9,6 +9,7 @@ using System.Threading;
 using EvleVo.KMS.Clients.Model;
 using ADODB;
 using HtmlSearch;
+using Stream = System.IO.Stream;
 namespace EvleVo.KMS.Clients.Business
 {
     /// <summary>

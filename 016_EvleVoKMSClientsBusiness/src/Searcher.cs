@@ -12,6 +12,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
+using SearchResult = EvleVo.Proofread.Server.Common.Model.SearchResult;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -299,12 +300,12 @@ namespace EvleVo.KMS.Clients.Business
                     // Codes 2 and 7 both report BibPsw. The code is raised once and then reset to
                     // None.
                     this.isLogin = false;
-                    this.SearcherErrorCode = EnumSearcherErrorCode.BibPsw;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                     if (this.searcherNotifyEvent != null)
                     {
                         this.searcherNotifyEvent(this);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                 }
             }
         }
@@ -349,14 +350,14 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Only the entries of this page go to AppendItems, not the whole
                         // accumulated list.
-                        dataChangeEvent(this, EnumDataChangeType.AppendItems, tep);
+                        dataChangeEvent(this, EnumDataChangeType.Add, tep);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                     // NoResult here depends on this page's raw count. The batch branch below tests
                     // the whole accumulated Results instead.
                     if (sr.Count == 0)
                     {
-                        this.SearcherErrorCode = EnumSearcherErrorCode.NoResult;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.NoRecode;
                     }
                     this.SearcherStatus = EnumSearcherStatus.Done;
                     if (searcherNotifyEvent != null)
@@ -377,14 +378,14 @@ namespace EvleVo.KMS.Clients.Business
                     }
                     if (dataChangeEvent != null)
                     {
-                        dataChangeEvent(this, EnumDataChangeType.AppendItems, tep);
+                        dataChangeEvent(this, EnumDataChangeType.Add, tep);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                     // Tests every result gathered so far. A second page that is empty still counts
                     // as a success when earlier pages had entries.
                     if (this.Results.Count == 0)
                     {
-                        this.SearcherErrorCode = EnumSearcherErrorCode.NoResult;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.NoRecode;
                     }
                     this.SearcherStatus = EnumSearcherStatus.Done;
                     if (searcherNotifyEvent != null)
@@ -399,12 +400,12 @@ namespace EvleVo.KMS.Clients.Business
                 // Any failure while filling is reported as Auth with status Done. Entries already
                 // added to Results stay there.
                 this.SearcherStatus = EnumSearcherStatus.Done;
-                this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                 if (searcherNotifyEvent != null)
                 {
                     searcherNotifyEvent(this);
                 }
-                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                 return;
             }
             // Results holds every page since the last ReInit, so adding its count again counts
@@ -483,12 +484,12 @@ namespace EvleVo.KMS.Clients.Business
                 else if (ret == 2 || ret == 7)
                 {
                     this.isLogin = false;
-                    this.SearcherErrorCode = EnumSearcherErrorCode.BibPsw;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                     if (this.searcherNotifyEvent != null)
                     {
                         this.searcherNotifyEvent(this);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                 }
             }
         }
@@ -550,12 +551,12 @@ namespace EvleVo.KMS.Clients.Business
                 else if (ret == 2 || ret == 7)
                 {
                     this.isLogin = false;
-                    this.SearcherErrorCode = EnumSearcherErrorCode.BibPsw;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                     if (this.searcherNotifyEvent != null)
                     {
                         this.searcherNotifyEvent(this);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                 }
             }
         }
@@ -628,7 +629,7 @@ namespace EvleVo.KMS.Clients.Business
                                             // Stored accounts are looked up by resolver id. The
                                             // loop below checks the id again and accepts only
                                             // items whose HoldDataInt is 0.
-                                            QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Exact));
+                                            QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Equals));
                                             List<LoginInfo> loginInfos = loginDAL.SelectItemSetByQueryTerms(querTerm, null);
 
                                             if (loginInfos != null)
@@ -691,7 +692,7 @@ namespace EvleVo.KMS.Clients.Business
                                 if (process != null)
                                 {
                                     #region 支持用户自动登陆
-                                    QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Exact));
+                                    QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Equals));
                                     List<LoginInfo> loginInfos = loginDAL.SelectItemSetByQueryTerms(querTerm, null);
                                     // Unlike the IP branch, a null or empty account list asks for
                                     // login (1).
@@ -784,7 +785,7 @@ namespace EvleVo.KMS.Clients.Business
                                     if (resolver.IsSupportUserApprove)
                                     {
                                         #region 支持用户自动登录
-                                        QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Exact));
+                                        QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Equals));
                                         List<LoginInfo> loginInfos = loginDAL.SelectItemSetByQueryTerms(querTerm, null);
                                         if (loginInfos != null)
                                         {
@@ -837,7 +838,7 @@ namespace EvleVo.KMS.Clients.Business
                             if (process != null)
                             {
                                 #region 支持用户自动登录
-                                QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Exact));
+                                QueryTerms querTerm = new QueryTerms(new Term(typeof(LoginInfo), "ResolverID", resolver.ResolverID, MatchMode.Equals));
                                 List<LoginInfo> loginInfos = loginDAL.SelectItemSetByQueryTerms(querTerm, null);
                                 // An empty or null account list asks for login.
                                 if (loginInfos == null || loginInfos.Count == 0)
@@ -902,7 +903,7 @@ namespace EvleVo.KMS.Clients.Business
             // Cookies from the previous search are dropped.
             this.SearcherCookie = null;
             this.Results = new List<NFSearchResult>();
-            this.SearcherStatus = EnumSearcherStatus.Ready;
+            this.SearcherStatus = EnumSearcherStatus.None;
             this.SearcherOpertionType = EnumSearcherOpertionType.None;
             // Listeners are told the searcher is Ready. ErrorCode was left at None by Stop.
             if (this.searcherNotifyEvent != null)
@@ -1046,8 +1047,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Status becomes Cancel before the threads are aborted, so listeners polling the
             // status see the cancel first. No notification is raised here.
-            this.SearcherStatus = EnumSearcherStatus.Cancel;
-            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+            this.SearcherStatus = EnumSearcherStatus.UserStop;
+            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
             if (this.backgrounpFillThread != null)
             {
                 // Thread.Abort raises ThreadAbortException in the target thread. If Stop runs on
@@ -1113,7 +1114,7 @@ namespace EvleVo.KMS.Clients.Business
                     if (ids != null)
                     {
                         SearchResults results = null;
-                        this.SearcherStatus = EnumSearcherStatus.Searching;
+                        this.SearcherStatus = EnumSearcherStatus.Processing;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
@@ -1130,7 +1131,7 @@ namespace EvleVo.KMS.Clients.Business
                             // search, from the same plug-in.
                             this.MaxResult = ids.MaxResult;
                             // Simple makes a later MoreResult take the simple-paging branch.
-                            this.SearcherOpertionType = EnumSearcherOpertionType.Simple;
+                            this.SearcherOpertionType = EnumSearcherOpertionType.SimpleSearch;
                             IDatabaseProcess dp = this.DatabaseProcess;
                             results = dp.GetResult();
                             this.PageCount = dp.PageCount();
@@ -1142,18 +1143,18 @@ namespace EvleVo.KMS.Clients.Business
                             int i = httpEx.GetHttpCode();
                             if (i == 408)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             else if (i == 500)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1165,14 +1166,14 @@ namespace EvleVo.KMS.Clients.Business
                             // as Done with no error code.
                             if (webEx.Status == WebExceptionStatus.Timeout)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         catch (Exception ex)
@@ -1193,12 +1194,12 @@ namespace EvleVo.KMS.Clients.Business
                     else
                     {
                         // No searching plug-in could be loaded, so the library has no parser.
-                        this.SearcherErrorCode = EnumSearcherErrorCode.NoPaser;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.ResolverError;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
                         }
-                        this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                     }
                 }
             }
@@ -1227,7 +1228,7 @@ namespace EvleVo.KMS.Clients.Business
                 if (ids != null)
                 {
                     SearchResults results = null;
-                    this.SearcherStatus = EnumSearcherStatus.Searching;
+                    this.SearcherStatus = EnumSearcherStatus.Processing;
                     if (searcherNotifyEvent != null)
                     {
                         searcherNotifyEvent(this);
@@ -1238,7 +1239,7 @@ namespace EvleVo.KMS.Clients.Business
                         this.UpdateSearchTimes();
                         this.MaxResult = ids.MaxResult;
                         // Advance makes a later MoreResult take the advanced branch.
-                        this.SearcherOpertionType = EnumSearcherOpertionType.Advance;
+                        this.SearcherOpertionType = EnumSearcherOpertionType.AdvSearch;
                         IDatabaseProcess dp = this.DatabaseProcess;
                         results = dp.GetResult();
                         this.PageCount = dp.PageCount();
@@ -1248,18 +1249,18 @@ namespace EvleVo.KMS.Clients.Business
                         int i = httpEx.GetHttpCode();
                         if (i == 408)
                         {
-                            this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                         }
                         else if (i == 500)
                         {
-                            this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                         }
                         this.SearcherStatus = EnumSearcherStatus.Done;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
                         }
-                        this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                         return;
                     }
                     //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1268,14 +1269,14 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         if (webEx.Status == WebExceptionStatus.Timeout)
                         {
-                            this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                         }
                         this.SearcherStatus = EnumSearcherStatus.Done;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
                         }
-                        this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                        this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                         return;
                     }
                     ParameterizedThreadStart start = new ParameterizedThreadStart(this.FillBibThread);
@@ -1285,12 +1286,12 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 else
                 {
-                    this.SearcherErrorCode = EnumSearcherErrorCode.NoPaser;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.ResolverError;
                     if (searcherNotifyEvent != null)
                     {
                         searcherNotifyEvent(this);
                     }
-                    this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                    this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                     return;
                 }
             }
@@ -1302,11 +1303,11 @@ namespace EvleVo.KMS.Clients.Business
             // the default branch does nothing.
             switch (this.SearcherOpertionType)
             {
-                case EnumSearcherOpertionType.Simple:
+                case EnumSearcherOpertionType.SimpleSearch:
                     {
                         IDatabaseProcess dp = this.DatabaseProcess;
                         SearchResults results = null;
-                        this.SearcherStatus = EnumSearcherStatus.Searching;
+                        this.SearcherStatus = EnumSearcherStatus.Processing;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
@@ -1324,18 +1325,18 @@ namespace EvleVo.KMS.Clients.Business
                             int i = httpEx.GetHttpCode();
                             if (i == 408)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             else if (i == 500)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1345,14 +1346,14 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if (webEx.Status == WebExceptionStatus.Timeout)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         // A page was moved to, so its results are fetched and filled on a new fill
@@ -1368,18 +1369,18 @@ namespace EvleVo.KMS.Clients.Business
                                 int i = httpEx.GetHttpCode();
                                 if (i == 408)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 else if (i == 500)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
                             //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1388,18 +1389,18 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 if (webEx.Status == WebExceptionStatus.Timeout)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
                             // Later pages use the MoreSimple branch.
-                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreSimple;
+                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreResult;
                             ParameterizedThreadStart start = new ParameterizedThreadStart(this.FillBibThread);
                             this.backgrounpFillThread = new Thread(start);
                             this.backgrounpFillThread.IsBackground = true;
@@ -1412,22 +1413,22 @@ namespace EvleVo.KMS.Clients.Business
                             // at all.
                             if (this.Results.Count <= 0)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.NoResult;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NoRecode;
                             }
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                         }
                         break;
                     }
 
-                case EnumSearcherOpertionType.Advance:
+                case EnumSearcherOpertionType.AdvSearch:
                     {
                         IDatabaseProcess dp = this.DatabaseProcess;
                         SearchResults results = null;
-                        this.SearcherStatus = EnumSearcherStatus.Searching;
+                        this.SearcherStatus = EnumSearcherStatus.Processing;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
@@ -1443,18 +1444,18 @@ namespace EvleVo.KMS.Clients.Business
                             int i = httpEx.GetHttpCode();
                             if (i == 408)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             else if (i == 500)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1464,14 +1465,14 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if (webEx.Status == WebExceptionStatus.Timeout)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         if (ret)
@@ -1485,18 +1486,18 @@ namespace EvleVo.KMS.Clients.Business
                                 int i = httpEx.GetHttpCode();
                                 if (i == 408)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 else if (i == 500)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
                             //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1505,19 +1506,19 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 if (webEx.Status == WebExceptionStatus.Timeout)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
                             // The advanced branch also moves to MoreSimple, because later paging
                             // follows the same steps for both kinds of search.
-                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreSimple;
+                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreResult;
                             ParameterizedThreadStart start = new ParameterizedThreadStart(this.FillBibThread);
                             this.backgrounpFillThread = new Thread(start);
                             this.backgrounpFillThread.IsBackground = true;
@@ -1528,23 +1529,23 @@ namespace EvleVo.KMS.Clients.Business
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (this.Results.Count <= 0)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.NoResult;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NoRecode;
                             }
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                         }
                         break;
                     }
 
                 // Reached for the third and later pages of either kind of search.
-                case EnumSearcherOpertionType.MoreSimple:
+                case EnumSearcherOpertionType.MoreResult:
                     {
                         IDatabaseProcess dp = this.DatabaseProcess;
                         SearchResults results = null;
-                        this.SearcherStatus = EnumSearcherStatus.Searching;
+                        this.SearcherStatus = EnumSearcherStatus.Processing;
                         if (searcherNotifyEvent != null)
                         {
                             searcherNotifyEvent(this);
@@ -1560,18 +1561,18 @@ namespace EvleVo.KMS.Clients.Business
                             int i = httpEx.GetHttpCode();
                             if (i == 408)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             else if (i == 500)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1581,14 +1582,14 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             if (webEx.Status == WebExceptionStatus.Timeout)
                             {
-                                this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                             }
                             this.SearcherStatus = EnumSearcherStatus.Done;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
                         if (ret)
@@ -1602,18 +1603,18 @@ namespace EvleVo.KMS.Clients.Business
                                 int i = httpEx.GetHttpCode();
                                 if (i == 408)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 else if (i == 500)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.Auth;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.AccessDenied;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
                             //WebException message:远程服务器返回错误:(408)请求超时。下一次被搜索的服务器改进为请求超时
@@ -1622,17 +1623,17 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 if (webEx.Status == WebExceptionStatus.Timeout)
                                 {
-                                    this.SearcherErrorCode = EnumSearcherErrorCode.TimeOut;
+                                    this.SearcherErrorCode = EnumSearcherErrorCode.NetwordTimeout;
                                 }
                                 this.SearcherStatus = EnumSearcherStatus.Done;
                                 if (searcherNotifyEvent != null)
                                 {
                                     searcherNotifyEvent(this);
                                 }
-                                this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                                this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                                 return;
                             }
-                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreSimple;
+                            this.SearcherOpertionType = EnumSearcherOpertionType.MoreResult;
                             ParameterizedThreadStart start = new ParameterizedThreadStart(this.FillBibThread);
                             this.backgrounpFillThread = new Thread(start);
                             this.backgrounpFillThread.IsBackground = true;
@@ -1643,12 +1644,12 @@ namespace EvleVo.KMS.Clients.Business
                             // Unlike the first two branches, this one reports NoResult whenever
                             // there is no next page, even when earlier pages gave results.
                             this.SearcherStatus = EnumSearcherStatus.Done;
-                            this.SearcherErrorCode = EnumSearcherErrorCode.NoResult;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.NoRecode;
                             if (searcherNotifyEvent != null)
                             {
                                 searcherNotifyEvent(this);
                             }
-                            this.SearcherErrorCode = EnumSearcherErrorCode.None;
+                            this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                         }
                         break;
                     }

@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "ShareFolderId", folderID, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "ShareFolderId", folderID, MatchMode.Equals);
             queryTerms.Add(t);
             arrayList = ShareBibFolderFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return arrayList;
@@ -72,7 +72,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "ParentId", folderID, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "ParentId", folderID, MatchMode.Equals);
             queryTerms.Add(t);
             arrayList = ShareBibFolderFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return arrayList;
@@ -81,9 +81,9 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "ParentId", folderID, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "ParentId", folderID, MatchMode.Equals);
             queryTerms.Add(t);
-            Term t2 = new Term(typeof(ShareBibFolder), "GroupIdInt", groupID, MatchMode.Exact);
+            Term t2 = new Term(typeof(ShareBibFolder), "GroupIdInt", groupID, MatchMode.Equals);
             queryTerms.Add(t2);
             arrayList = ShareBibFolderFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return arrayList;
@@ -92,7 +92,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Equals);
             queryTerms.Add(t);
             arrayList = ShareBibFolderFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             return arrayList;
@@ -102,7 +102,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Equals);
             queryTerms.Add(t);
             SortField sf = new SortField(typeof(ShareBibFolder), "ShareFolderSet", SortDirection.Ascending);
             SortOrder sortOrder = new SortOrder(sf);
@@ -114,8 +114,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<ShareBibFolder> arrayList = new List<ShareBibFolder>();
             QueryTerms queryTerms = new QueryTerms();
-            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Exact);
-            Term t2 = new Term(typeof(ShareBibFolder), "ShareFolderId", folderId, MatchMode.Exact);
+            Term t = new Term(typeof(ShareBibFolder), "GroupIdInt", groupId, MatchMode.Equals);
+            Term t2 = new Term(typeof(ShareBibFolder), "ShareFolderId", folderId, MatchMode.Equals);
             queryTerms.Add(t);
             queryTerms.Add(t2);
             arrayList = ShareBibFolderFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());

@@ -176,7 +176,7 @@ namespace EvleVo.KMS.Clients.Business
             List<Bibliography> bibliographies = new List<Bibliography>();
             // Collects every entry linked to the folder. Entries that are reserved, deleted or
             // repeated are filtered out below.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Accurate));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Equals));
             
             List<ShareFolderXBibliography> shareFolderXBibliographies = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             for (int index = 0; index < shareFolderXBibliographies.Count; index++)
@@ -187,7 +187,7 @@ namespace EvleVo.KMS.Clients.Business
                     // Reserve must be 0 and the entry must be undeleted. Contains relies on
                     // Bibliography equality; if that is reference equality, a repeated link row
                     // may still add the same entry twice.
-                    if (temp_Bibliography.Reserve == 0 && temp_Bibliography.Deleted == ItemDeleted.Undeleted && !bibliographies.Contains(temp_Bibliography))
+                    if (temp_Bibliography.Reserve == 0 && temp_Bibliography.Deleted == ItemDeleted.None && !bibliographies.Contains(temp_Bibliography))
                     {
                        bibliographies.Add(temp_Bibliography);
                     }
@@ -233,7 +233,7 @@ namespace EvleVo.KMS.Clients.Business
 
                     // This runs after the removal, so a count of 0 means this was the entry's last
                     // shared folder anywhere.
-                    QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Accurate));
+                    QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals));
                     if (ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder()).Count == 0)
                     {
                         // Clearing Creator marks the entry as no longer shared. The share-list
@@ -267,8 +267,8 @@ namespace EvleVo.KMS.Clients.Business
             // depends on the DAL.
             if (temp_Bibliography.BibliographyId != Guid.Empty && shareFolder.ShareFolderId != Guid.Empty)
             {
-                queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolder.ShareFolderId, MatchMode.Accurate));
-                queryTerms.Add(new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", temp_Bibliography.BibliographyId, MatchMode.Accurate)));
+                queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolder.ShareFolderId, MatchMode.Equals));
+                queryTerms.Add(new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", temp_Bibliography.BibliographyId, MatchMode.Equals)));
             }
             List<ShareFolderXBibliography> temp_ShareFolderXBibliographyList = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms,
                         new SortOrder());
@@ -300,8 +300,8 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             GroupXUserRole groupXUserRole = new GroupXUserRole();
-            QueryTerms queryterms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", shareFolder.GroupId, MatchMode.Accurate));
-            queryterms.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", UserId, MatchMode.Accurate)));
+            QueryTerms queryterms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", shareFolder.GroupId, MatchMode.Equals));
+            queryterms.Add(new QueryTerms(new Term(typeof(GroupXUserRole), "UserId", UserId, MatchMode.Equals)));
             List<GroupXUserRole> grouprRoles = GroupXUserRoleDAL.SelectItemSetByQueryTerms(queryterms, new SortOrder());
             // Exactly one match is required. Duplicate membership rows are treated the same as no
             // membership.
@@ -330,10 +330,10 @@ namespace EvleVo.KMS.Clients.Business
                 // At the root, the search is limited to the current user's own entries. Their
                 // folder links are not checked.
                 QueryTerms terms = new QueryTerms();
-                terms = new QueryTerms(new Term(typeof(Bibliography), "Title", temp_Bibliography.Title, MatchMode.Accurate));
-                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "Media", temp_Bibliography.Media, MatchMode.Accurate)));
-                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "Type", temp_Bibliography.Type, MatchMode.Accurate)));
-                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Accurate)));
+                terms = new QueryTerms(new Term(typeof(Bibliography), "Title", temp_Bibliography.Title, MatchMode.Equals));
+                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "Media", temp_Bibliography.Media, MatchMode.Equals)));
+                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "Type", temp_Bibliography.Type, MatchMode.Equals)));
+                terms.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals)));
 
 
                 List<Bibliography> list_Bibliographies = BibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
@@ -353,9 +353,9 @@ namespace EvleVo.KMS.Clients.Business
             // count if they are linked to this folder.
             if (temp_Bibliography.BibliographyId != Guid.Empty)
             {
-                queryTerms = new QueryTerms(new Term(typeof(Bibliography), "Title", temp_Bibliography.Title, MatchMode.Accurate));
-                queryTerms.Add(new QueryTerms(new Term(typeof(Bibliography), "Media", temp_Bibliography.Media, MatchMode.Accurate)));
-                queryTerms.Add(new QueryTerms(new Term(typeof(Bibliography), "Type", temp_Bibliography.Type, MatchMode.Accurate)));
+                queryTerms = new QueryTerms(new Term(typeof(Bibliography), "Title", temp_Bibliography.Title, MatchMode.Equals));
+                queryTerms.Add(new QueryTerms(new Term(typeof(Bibliography), "Media", temp_Bibliography.Media, MatchMode.Equals)));
+                queryTerms.Add(new QueryTerms(new Term(typeof(Bibliography), "Type", temp_Bibliography.Type, MatchMode.Equals)));
 
             }
 
@@ -365,7 +365,7 @@ namespace EvleVo.KMS.Clients.Business
             foreach (Bibliography item in temp_Bibliographies)
             {
                 QueryTerms terms = new QueryTerms();
-                terms.Add(new QueryTerms(new Term(typeof(BibliographyXFolder), "BibliographyId", item.BibliographyId, MatchMode.Accurate)));
+                terms.Add(new QueryTerms(new Term(typeof(BibliographyXFolder), "BibliographyId", item.BibliographyId, MatchMode.Equals)));
                 List<BibliographyXFolder> temp_BibliographyXFolders = BibliographyXFolderDAL.SelectItemSetByQueryTerms(terms,
                         new SortOrder());
                 // Stops at the first link to the target folder. The outer break below ends the
@@ -394,8 +394,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Bibliography> bibliographies = new List<Bibliography>();
             // SourceType 1 is the marker used here for entries obtained through sharing.
-            QueryTerms terms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.Undeleted, MatchMode.Accurate));
-            terms.Add(new Term(typeof(Bibliography), "SourceType", 1, MatchMode.Accurate));
+            QueryTerms terms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
+            terms.Add(new Term(typeof(Bibliography), "SourceType", 1, MatchMode.Equals));
 
             return BibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
@@ -408,13 +408,13 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<Bibliography> bibliographies = new List<Bibliography>();
             //Undeleted
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.Undeleted, MatchMode.Accurate));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Ixririo.EvleVo.Model.Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
             // Reserve 0 excludes reserved entries from every tree node, just as the per-folder
             // listing does.
-            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Accurate));
+            queryTerms.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
 
             // Newest entries come first. The "latest" cases depend on this order.
-            SortOrder orders = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descend));
+            SortOrder orders = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
             switch (operationType)
             {
@@ -422,44 +422,44 @@ namespace EvleVo.KMS.Clients.Business
                     // The "hh" format gives a 12-hour clock, so the afternoon hour 15 is written
                     // as 03. The "ms" part is minutes followed by seconds, not milliseconds. For
                     // example, 15:07:42 is written as "03:07:0742".
-                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Large));
+                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Greater));
                     // In the share nodes, Creator != Guid.Empty means "currently shared", because
                     // unsharing resets Creator to empty.
-                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Not));
-                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
                 case "NodeShareByOwn":
-                    queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Accurate));
+                    queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
                     // Own shares are entries that the current user both owns and shared.
-                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", UserContext.Current.UserId, MatchMode.Accurate));
-                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", UserContext.Current.UserId, MatchMode.Equals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
                 case "NodeShareByOther":
                     // Others' shares are entries that neither belong to the current user nor were
                     // shared by them.
-                    queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Not));
-                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", UserContext.Current.UserId, MatchMode.Not));
-                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                    queryTerms.Add(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Unequals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", UserContext.Current.UserId, MatchMode.Unequals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
                 case "ShareLatestTen":
                     // DateTime.MinValue makes this date filter pass everything. No limit of ten
                     // rows is applied here, so callers must take the first rows themselves.
-                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated",DateTime.MinValue.ToString("yyyy-MM-dd"), MatchMode.Large));
-                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Not));
-                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated",DateTime.MinValue.ToString("yyyy-MM-dd"), MatchMode.Greater));
+                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
                 case "ShareLatestWeek":
                      // Uses local time with day precision, so the cutoff is midnight seven days
                      // ago.
-                     queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd"), MatchMode.Large));
-                     queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Not));
-                     queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                     queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DateTime.Now.AddDays(-7).ToString("yyyy-MM-dd"), MatchMode.Greater));
+                     queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
+                     queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
                 
                 case "ShareLatestMonth":
-                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd"), MatchMode.Large));
-                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Not));
-                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Not));
+                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd"), MatchMode.Greater));
+                    queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
+                    queryTerms.Add(new Term(typeof(Bibliography), "IsSample", true, MatchMode.Unequals));
                     break;
             }
 
@@ -483,7 +483,7 @@ namespace EvleVo.KMS.Clients.Business
 
             List<ShareFolderXBibliography> temp_ShareFolderXBibliographyList = new List<ShareFolderXBibliography>();
             List<Bibliography> bibliographyList = new List<Bibliography>();
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Accurate));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shareFolderId, MatchMode.Equals));
             temp_ShareFolderXBibliographyList = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryTerms,
                         new SortOrder());
             if (temp_ShareFolderXBibliographyList.Count > 0)
@@ -522,7 +522,7 @@ namespace EvleVo.KMS.Clients.Business
                 // deleted, there is nothing to create.
                 if (tempBibliography == null)
                 {
-                    if (bibliography.Deleted == ItemDeleted.Complete)
+                    if (bibliography.Deleted == ItemDeleted.Deleted)
                     {
                         // Returning without Complete rolls back the scope, but nothing had been
                         // written yet at this point.
@@ -562,7 +562,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
 
                     ModelConvertor.ConvertBibliography(bibliography, ref tempBibliography);
-                    if (bibliography.Deleted == ItemDeleted.Complete)
+                    if (bibliography.Deleted == ItemDeleted.Deleted)
                     {
                         // Full deletion removes links, notes, attachments, authors and keywords.
                         // The Delete that follows repeats the row delete inside the same
@@ -586,8 +586,8 @@ namespace EvleVo.KMS.Clients.Business
                     temp_AutoDownloadFile.DateCreated = DateTime.Now;
                     // The download is queued as pending at normal priority. Writing this row does
                     // not fetch the file.
-                    temp_AutoDownloadFile.OperationType = OperateType.Pending;
-                    temp_AutoDownloadFile.Priority = PriorityType.Normal;
+                    temp_AutoDownloadFile.OperationType = OperateType.DownLoad;
+                    temp_AutoDownloadFile.Priority = PriorityType.ManualDownLoad;
                     AutoDownloadFileDAL.Insert(temp_AutoDownloadFile);
                 }
 
@@ -634,7 +634,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Keywords are shared by name, so an existing Keyword row is reused rather
                         // than duplicated.
-                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)keyWord, MatchMode.Accurate));
+                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)keyWord, MatchMode.Equals));
                         Keyword keyWordModel = null;
                         List<Keyword> keyWords = KeywordDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                         if (keyWords.Count > 0)
@@ -666,7 +666,7 @@ namespace EvleVo.KMS.Clients.Business
                     //insert bibliograhy keywords
                     foreach (string foreignKeyWords in tempBibliography.ForeignKeywords)
                     {
-                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)foreignKeyWords, MatchMode.Accurate));
+                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)foreignKeyWords, MatchMode.Equals));
                         Keyword keyWordModel = null;
                         List<Keyword> keyWords = KeywordDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                         if (keyWords.Count > 0)
@@ -729,7 +729,7 @@ namespace EvleVo.KMS.Clients.Business
                
             using (TransactionScope scope = new TransactionScope())
             {
-                QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Accurate));
+                QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals));
                                 
                 List<ShareFolderXBibliography> shareFolderXBibliographies =  ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                 foreach (ShareFolderXBibliography item in shareFolderXBibliographies)
@@ -773,7 +773,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         bibliography.Creator = Guid.Empty;
                         bibliography.ShareCreator = string.Empty;
-                        terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Accurate));
+                        terms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals));
                         
                         List<ShareFolderXBibliography> sharefolders =  ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                         foreach (ShareFolderXBibliography item in sharefolders)
@@ -789,7 +789,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
                     // This is a soft delete. The row stays, marked Complete, and is written
                     // through BibliographyBLL.
-                    bibliography.Deleted = ItemDeleted.Complete;
+                    bibliography.Deleted = ItemDeleted.Deleted;
                     BibliographyBLL.Update(bibliography);
 
                 }

@@ -4,7 +4,6 @@ using System.Linq;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
-using Synchronization;
 using System.Text.RegularExpressions;
 
 namespace EvleVo.KMS.Clients.Business

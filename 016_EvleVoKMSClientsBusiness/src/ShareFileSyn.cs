@@ -4,7 +4,6 @@ using System.Net;
 using System.Text;
 
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.Utility;
 
 namespace EvleVo.KMS.Clients.Business
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.SearchOfficialData;
 using System.Transactions;
 using Ixririo.EvleVo.Model;
 using EvleVo.Proofread.Server.Common.Model;
@@ -12,7 +11,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using Ixririo.EvleVo.DataProtector;
+using Group = Ixririo.EvleVo.Model.Group;
 namespace EvleVo.KMS.Clients.Business
 {
     public class ShareFolderBLL
@@ -72,7 +71,7 @@ namespace EvleVo.KMS.Clients.Business
             child.UserId = UserContext.Current.UserId;
             child.LastUpdate = DateTime.Now;
             child.Order = index;
-            child.Deleted = ItemDeleted.Normal;
+            child.Deleted = ItemDeleted.None;
             child.Description = "";
             // This runs before the server call. It can throw RepeatFolderNameException for a name
             // already used under the same parent, and it cuts names longer than 100 characters to
@@ -81,16 +80,16 @@ namespace EvleVo.KMS.Clients.Business
             Group group = new Group();
             group.GroupId = child.GroupId;
             group.Name = child.ShareFolderName;
-            group.Type = GroupType.CustomShareFolder;
+            group.Type = GroupType.PrivateGroup;
             group.UserId = child.UserId;
             group.AuthRequired = false;
             group.ShareFolderId = child.ShareFolderId;
             group.DateCreated = child.DateCreated;
             group.LastUpdate = child.DateCreated;
-            group.Deleted = ItemDeleted.Normal;
+            group.Deleted = ItemDeleted.None;
             GroupXUserRole groupXUser = new GroupXUserRole();
             groupXUser.CreatorID = UserContext.Current.UserId;
-            groupXUser.Deleted = ItemDeleted.Normal;
+            groupXUser.Deleted = ItemDeleted.None;
             groupXUser.GroupId = child.GroupId;
             groupXUser.UserId = UserContext.Current.UserId;
             groupXUser.UserRole = UserRole.Creator;
@@ -162,14 +161,14 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         ShareFolderXBibliographyDAL.Remove(ssb);
                         shareFolderXBibliographyQueryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography),
-                        "BibliographyId", ssb.BibliographyId, MatchMode.Exact));
+                        "BibliographyId", ssb.BibliographyId, MatchMode.Equals));
                         shareFolderBibliographys = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(shareFolderXBibliographyQueryTerms, new SortOrder());
                         if (shareFolderBibliographys.Count == 0)
                         {
                             bibliography = bibliographyDAL.SelectItemByItemId(ssb.BibliographyId);
                             if (((BaseBibliography)bibliography).UserId != UserContext.Current.UserId)
                             {
-                                ((BaseBibliography)bibliography).Deleted = ItemDeleted.AllDeleted;
+                                ((BaseBibliography)bibliography).Deleted = ItemDeleted.Deleted;
                             }
                             bibliographyDAL.Update(bibliography);
                         }
@@ -218,7 +217,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<ShareFolder> GetShareFolderByParentId(Guid ParentId)
         {
             QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder),
-                    "ParentId", ParentId, MatchMode.Exact));
+                    "ParentId", ParentId, MatchMode.Equals));
             return ShareFolderDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -230,7 +229,7 @@ namespace EvleVo.KMS.Clients.Business
         private List<GroupXUserRole> GetGroupXUserRoleByGroupId(Guid groupId)
         {
             //获取用户组对应关系
-            QueryTerms terms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
             return GroupXUserRoleDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
 
@@ -242,7 +241,7 @@ namespace EvleVo.KMS.Clients.Business
         private List<InviteInfos> GetInviteInfosByGroupId(Guid groupId)
         {
             //获取邀请对应关系
-            QueryTerms terms = new QueryTerms(new Term(typeof(InviteInfos), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(InviteInfos), "GroupId", groupId, MatchMode.Equals));
             return InviteUserInfosDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
         }
         /// <summary>
@@ -252,7 +251,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>子文件夹集合</returns>
         public List<ShareFolder> GetChildren(Guid parentId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", parentId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", parentId, MatchMode.Equals));
             return ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
         /// <summary>
@@ -262,7 +261,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="folders">子文件夹集合</param>
         public void GetChildren(Guid parentId, List<ShareFolder> folders)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", parentId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", parentId, MatchMode.Equals));
             List<ShareFolder> parentFolders = ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (folders != null)
             {
@@ -321,7 +320,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<ShareFolder> GetSharefoldersByGroupId(Guid groupId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "GroupId", groupId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "GroupId", groupId, MatchMode.Equals));
             return ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
         }
         /// <summary>
@@ -331,7 +330,7 @@ namespace EvleVo.KMS.Clients.Business
         public int GetFolderCount()
         {
             // The count leaves out folders marked AllDeleted.
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "Deleted", ItemDeleted.AllDeleted, MatchMode.NotEqual));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(ShareFolder), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             return ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder()).Count;
         }
         /// <summary>
@@ -343,10 +342,10 @@ namespace EvleVo.KMS.Clients.Business
         {
             string result = "";
             QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder),
-                 "ParentId", parentFolderGuid, MatchMode.Exact));
+                 "ParentId", parentFolderGuid, MatchMode.Equals));
             // The Like match also collects names that merely contain the default name. GetMaxNum
             // then picks the next free number from their trailing digits.
-            terms.Add(new Term(typeof(ShareFolder), "ShareFolderName", "新建共享文件夹", MatchMode.Like));
+            terms.Add(new Term(typeof(ShareFolder), "ShareFolderName", "新建共享文件夹", MatchMode.Contains));
             List<ShareFolder> listFolder = ShareFolderDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             // If no sibling uses the default name, it is returned without a number. Otherwise a
             // number is appended.
@@ -465,13 +464,13 @@ namespace EvleVo.KMS.Clients.Business
         public bool IsExistRepeatName(Guid parentFolderGuid, string folderName, Guid folderId)
         {
             QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder),
-                  "ParentId", parentFolderGuid, MatchMode.Exact));
-            terms.Add(new Term(typeof(ShareFolder), "ShareFolderName", folderName, MatchMode.Exact));
+                  "ParentId", parentFolderGuid, MatchMode.Equals));
+            terms.Add(new Term(typeof(ShareFolder), "ShareFolderName", folderName, MatchMode.Equals));
             // When renaming, the folder being checked is left out so that it does not clash with
             // its own name. New folders pass Guid.Empty and are checked against every sibling.
             if (folderId != Guid.Empty)
             {
-                terms.Add(new Term(typeof(ShareFolder), "ShareFolderId", folderId, MatchMode.NotExact));
+                terms.Add(new Term(typeof(ShareFolder), "ShareFolderId", folderId, MatchMode.Unequals));
             }
             List<ShareFolder> listFolder = ShareFolderDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             if (listFolder.Count == 0)
@@ -498,7 +497,7 @@ namespace EvleVo.KMS.Clients.Business
                 ShareFolderDAL.Update(shareFolder);
                 // A reorder is written locally and queued as an Edit for synchronization, rather
                 // than being sent to the server straight away.
-                Synchronization.Synchronize(Model.ItemType.SharedFolder, shareFolder.ShareFolderId, Model.OperationType.Edit);//添加同步
+                Synchronization.Synchronize(Model.ItemType.ShareFolder, shareFolder.ShareFolderId, Model.OperationType.Update);//添加同步
                 tran.Complete();
             }
         }
@@ -508,7 +507,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>返回排序后的文件夹集合</returns>
         public List<ShareFolder> Display()
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder), "Deleted", ItemDeleted.AllDeleted, MatchMode.NotEqual));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(ShareFolder), "Order", SortDirection.Ascending));
             return ShareFolderDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
         }
@@ -520,7 +519,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<ShareFolder> SortByShareFolderName(Guid folderID, SortDirection sort)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", folderID, MatchMode.Exact));
+            QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder), "ParentId", folderID, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(ShareFolder), "ShareFolderName", sort));
             return ShareFolderDAL.SelectItemSetByQueryTerms(terms, sortOrder);
         }
@@ -556,12 +555,12 @@ namespace EvleVo.KMS.Clients.Business
             if (temp_SynchronizeProcess.DeleteGroupXUserRole(UserContext.SessionId,
                 groupId, userId) == 0)
             {
-                QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Exact));
+                QueryTerms queryTerms = new QueryTerms(new Term(typeof(GroupXUserRole), "GroupId", groupId, MatchMode.Equals));
                 List<GroupXUserRole> groupList = GroupXUserRoleDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
                 // The group must exist locally, because its folder ID is read here without a null
                 // check.
                 Guid sharedFolderId = GroupDAL.SelectItemByItemId(groupId).ShareFolderId;
-                QueryTerms shareFolderXBibliographyQueryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Exact));
+                QueryTerms shareFolderXBibliographyQueryTerms = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", groupId, MatchMode.Equals));
                 List<ShareFolderXBibliography> shareFolderXBibliographys = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(shareFolderXBibliographyQueryTerms, new SortOrder());
                 using (TransactionScope tran = new TransactionScope())
                 {
@@ -583,8 +582,8 @@ namespace EvleVo.KMS.Clients.Business
                             ShareFolderXBibliographyDAL.Remove(shareFolderXBibliographys[index]);
                             // A reference is deleted only when no link under another group still
                             // points to it, and only when it is owned by a different user.
-                            QueryTerms terms2 = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", shareFolderXBibliographys[index].BibliographyId, MatchMode.Exact));
-                            terms2.Add(new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", shareFolderXBibliographys[index].GroupId, MatchMode.NotExact)));
+                            QueryTerms terms2 = new QueryTerms(new Term(typeof(ShareFolderXBibliography), "BibliographyId", shareFolderXBibliographys[index].BibliographyId, MatchMode.Equals));
+                            terms2.Add(new QueryTerms(new Term(typeof(ShareFolderXBibliography), "GroupId", shareFolderXBibliographys[index].GroupId, MatchMode.Unequals)));
                             List<ShareFolderXBibliography> sss = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms2, new SortOrder());
                             if (sss.Count == 0)
                             {
@@ -613,7 +612,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms queryTerms = new QueryTerms(
                 new Term(typeof(ShareFolder), "ShareFolderId",
-                    new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Exact),
+                    new Term(typeof(ShareFolderXBibliography), "BibliographyId", bibliographyId, MatchMode.Equals),
                 MatchMode.In));
            // This returns the folders whose IDs appear in links to the given reference.
            return ShareFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
@@ -633,14 +632,14 @@ namespace EvleVo.KMS.Clients.Business
             // with its subtree, links, invitations and group.
             if (ShareFolderDAL.SelectItemByItemId(shareFolder.ShareFolderId) == null)
             {
-                if (shareFolder.Deleted != ItemDeleted.AllDeleted)
+                if (shareFolder.Deleted != ItemDeleted.Deleted)
                 {
                     ShareFolderDAL.Insert(shareFolder);
                 }
             }
             else
             {
-                if (shareFolder.Deleted == ItemDeleted.AllDeleted)
+                if (shareFolder.Deleted == ItemDeleted.Deleted)
                 {
                     DownDeleteShareFolder(shareFolder);
                 }
@@ -713,13 +712,13 @@ namespace EvleVo.KMS.Clients.Business
             ShareFolder snapshotShareFolder = null;
             // For a deletion, only this folder's row is removed locally. The stored copy is
             // returned marked AllDeleted, or null if it was not stored.
-            if (changeType == ChangeType.Deleted)//删除
+            if (changeType == ChangeType.Delete)//删除
             {
                 snapshotShareFolder = ShareFolderDAL.SelectItemByItemId(shareFolderId);
                 if (snapshotShareFolder != null)
                 {
                     ShareFolderDAL.Delete(shareFolderId);
-                    snapshotShareFolder.Deleted = ItemDeleted.AllDeleted;
+                    snapshotShareFolder.Deleted = ItemDeleted.Deleted;
                 }
                 return snapshotShareFolder;
             }
@@ -748,7 +747,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 shareFolder = temp_SynchronizeProcess.GetShareFolder(UserContext.SessionId, shareFolderId, groupId);
             }
-            if (shareFolder != null && shareFolder.Deleted != ItemDeleted.AllDeleted)
+            if (shareFolder != null && shareFolder.Deleted != ItemDeleted.Deleted)
             {
                 // A top-level folder needs its group locally. A missing group is fetched from the
                 // server and inserted, and an existing one is updated. In both cases the group is

@@ -6,6 +6,9 @@ using Ixririo.EvleVo.Model;
 using System.Collections.Generic;
 using EvleVo.KMS.Clients.Model;
 using Bibliography = Ixririo.EvleVo.Model.Bibliography;
+using OnlineDatabase = EvleVo.KMS.Clients.Model.OnlineDatabase;
+using UrlMatchMode = EvleVo.KMS.Clients.Model.UrlMatchMode;
+using UrlTemplatePattern = EvleVo.KMS.Clients.Model.UrlTemplatePattern;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -98,8 +101,8 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // Text templates match as a case-insensitive substring. Regex templates match
                 // anywhere in the URL.
-                if ((urlTempatePattern.Mode == UrlMatchMode.Text && uriString.IndexOf(urlTempatePattern.Pattern, StringComparison.InvariantCultureIgnoreCase) >= 0)
-                    || (urlTempatePattern.Mode == UrlMatchMode.RegularExpression && Regex.IsMatch(uriString, urlTempatePattern.Pattern, RegexOptions.IgnoreCase)))
+                if ((urlTempatePattern.Mode == UrlMatchMode.Normal && uriString.IndexOf(urlTempatePattern.Pattern, StringComparison.InvariantCultureIgnoreCase) >= 0)
+                    || (urlTempatePattern.Mode == UrlMatchMode.Regex && Regex.IsMatch(uriString, urlTempatePattern.Pattern, RegexOptions.IgnoreCase)))
                 {
                     return true;
                 }

@@ -11,6 +11,10 @@ using System.IO.Compression;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
+using Style = EvleVo.KMS.Clients.Model.Style;
+using File = System.IO.File;
+using Application = EvleVo.KMS.Clients.Configuration.Application;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 
 namespace EvleVo.KMS.Clients.Business
@@ -56,7 +60,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStylesByName(string styleName)
         {
             //创建查询主语句
-            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), "Name", styleName, MatchMode.Contain));
+            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), "Name", styleName, MatchMode.Contains));
             return CitationDatabaseNameFormat(StyleDAL.SelectItemSetByQueryTerms(queryMain, new SortOrder()));
         }
         /// <summary>
@@ -66,14 +70,14 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByName(string styleName)
         {
             //创建查询主语句
-            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), "Name", styleName, MatchMode.Exact));
+            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), "Name", styleName, MatchMode.Equals));
             return CitationDatabaseNameFormat(StyleDAL.SelectItemSetByQueryTerms(queryMain, new SortOrder()));
         }
 
         public List<Style> GetStyleByType(string type)
         {
             //创建查询主语句
-            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), Style.FieldsName.Type, type, MatchMode.Exact));
+            QueryTerms queryMain = new QueryTerms(new Term(typeof(Style), Style.FieldsName.Type, type, MatchMode.Equals));
             return CitationDatabaseNameFormat(StyleDAL.SelectItemSetByQueryTerms(queryMain, new SortOrder()));
         }
 
@@ -87,8 +91,8 @@ namespace EvleVo.KMS.Clients.Business
             List<Field> fields = fieldBll.GetChildrenFields(fieldId);
             QueryTerms queryMain = new QueryTerms();
             Term term1 = new Term(typeof(Style), Style.FieldsName.StyleId,
-                                 new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Exact),
-                                 MatchMode.InSet);
+                                 new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Equals),
+                                 MatchMode.In);
             queryMain.Add(term1);
             if (fields.Count > 0)
             {
@@ -96,8 +100,8 @@ namespace EvleVo.KMS.Clients.Business
                 foreach (Field field in fields)
                 {
                     term = new Term(typeof(Style), Style.FieldsName.StyleId,
-                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Exact),
-                    MatchMode.InSet);
+                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Equals),
+                    MatchMode.In);
                     queryMain.Add(term, true);
                 }
             }
@@ -121,13 +125,13 @@ namespace EvleVo.KMS.Clients.Business
                 foreach (Field field in fields)
                 {
                     term = new Term(typeof(Style), Style.FieldsName.StyleId,
-                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Exact),
-                    MatchMode.InSet);
+                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Equals),
+                    MatchMode.In);
                     queryTerms2.Add(term, true);
                 }
                 queryMain.Add(queryTerms2);
             }
-            queryMain.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contain));
+            queryMain.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contains));
             return CitationDatabaseNameFormat(StyleDAL.SelectItemSetByQueryTerms(queryMain, new SortOrder()));
         }
 
@@ -144,8 +148,8 @@ namespace EvleVo.KMS.Clients.Business
                 foreach (Field field in fields)
                 {
                     term = new Term(typeof(Style), Style.FieldsName.StyleId,
-                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Exact),
-                    MatchMode.InSet);
+                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Equals),
+                    MatchMode.In);
                     queryMain.Add(term, true);
                 }
                 // The query only runs when at least one field term was added.
@@ -160,7 +164,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByStow()
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.IsFavorite, 1, MatchMode.Exact));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.IsFavorite, 1, MatchMode.Equals));
             SortOrder so = new SortOrder();
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
             return CitationDatabaseNameFormat(list);
@@ -172,7 +176,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByIsSelf()
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.IsSelf, 1, MatchMode.Exact));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.IsSelf, 1, MatchMode.Equals));
             SortOrder so = new SortOrder();
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
             return CitationDatabaseNameFormat(list);
@@ -181,8 +185,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByCitationDatabase(Guid citationDatabaseId)
         {
             QueryTerms qt = new QueryTerms(new Term(typeof(Style), Style.FieldsName.StyleId,
-                            new Term(typeof(CitationDatabaseXStyle), CitationDatabaseXStyle.FieldsName.CitationDatabaseId, citationDatabaseId, MatchMode.Exact)
-                            , MatchMode.InSet));
+                            new Term(typeof(CitationDatabaseXStyle), CitationDatabaseXStyle.FieldsName.CitationDatabaseId, citationDatabaseId, MatchMode.Equals)
+                            , MatchMode.In));
             SortOrder so = new SortOrder();
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
             return CitationDatabaseNameFormat(list);
@@ -241,8 +245,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByNameAndStow(string styleName)
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.IsFavorite, 1, MatchMode.Exact));
-            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contain));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.IsFavorite, 1, MatchMode.Equals));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
@@ -257,8 +261,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByNameAndIsSelf(string styleName)
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.IsSelf, true, MatchMode.Exact));
-            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contain));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.IsSelf, true, MatchMode.Equals));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
@@ -274,8 +278,8 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByNameAndType(string name, string type)
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.Type, type, MatchMode.Exact));
-            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, name, MatchMode.Contain));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.Type, type, MatchMode.Equals));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, name, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
@@ -291,9 +295,9 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> GetStyleByCitationDatabaseIdAndName(Guid citationDatabaseId, string styleName)
         {
             QueryTerms qt = new QueryTerms(new Term(typeof(Style), Style.FieldsName.StyleId,
-                            new Term(typeof(CitationDatabaseXStyle), CitationDatabaseXStyle.FieldsName.CitationDatabaseId, citationDatabaseId, MatchMode.Exact)
-                            , MatchMode.InSet));
-            qt.Add(new Term(typeof(Model.Style), Model.Style.FieldsName.Name, styleName, MatchMode.Contain));
+                            new Term(typeof(CitationDatabaseXStyle), CitationDatabaseXStyle.FieldsName.CitationDatabaseId, citationDatabaseId, MatchMode.Equals)
+                            , MatchMode.In));
+            qt.Add(new Term(typeof(Model.Style), Model.Style.FieldsName.Name, styleName, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
@@ -313,8 +317,8 @@ namespace EvleVo.KMS.Clients.Business
             if (fields.Count > 0)
             {
                 Term term1 = new Term(typeof(Style), Style.FieldsName.StyleId,
-                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Exact),
-                    MatchMode.InSet);
+                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Equals),
+                    MatchMode.In);
                 QueryTerms queryTerms2 = new QueryTerms();
                 queryTerms2.Add(term1, true);
 
@@ -322,8 +326,8 @@ namespace EvleVo.KMS.Clients.Business
                 foreach (Field field in fields)
                 {
                     term = new Term(typeof(Style), Style.FieldsName.StyleId,
-                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Exact),
-                    MatchMode.InSet);
+                    new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, field.FieldId, MatchMode.Equals),
+                    MatchMode.In);
                     queryTerms2.Add(term, true);
 
                 }
@@ -332,11 +336,11 @@ namespace EvleVo.KMS.Clients.Business
             else
             {
                 Term term1 = new Term(typeof(Style), Style.FieldsName.StyleId,
-                   new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Exact),
-                   MatchMode.InSet);
+                   new Term(typeof(FieldXStyle), Model.FieldXStyle.FieldsName.FieldId, fieldId, MatchMode.Equals),
+                   MatchMode.In);
                 queryMain.Add(term1);
             }
-            queryMain.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contain));
+            queryMain.Add(new Term(typeof(Style), Style.FieldsName.Name, styleName, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(queryMain, so);
@@ -358,7 +362,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 term = new Term(typeof(Style), Style.FieldsName.StyleId,
                     new Term(typeof(CitationDatabaseXStyle), Model.CitationDatabaseXStyle.FieldsName.CitationDatabaseId,
-                             cita.CitationDatabaseId, MatchMode.Exact), MatchMode.InSet);
+                             cita.CitationDatabaseId, MatchMode.Equals), MatchMode.In);
                 qt.Add(term, true);
             }
             QueryTerms queryMain = new QueryTerms();
@@ -366,7 +370,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 queryMain.Add(qt);
             }
-            queryMain.Add(new Term(typeof(Model.Style), Model.Style.FieldsName.Name, styleName, MatchMode.Contain));
+            queryMain.Add(new Term(typeof(Model.Style), Model.Style.FieldsName.Name, styleName, MatchMode.Contains));
             SortOrder so = new SortOrder();
             so.Add(new SortField(typeof(Style), Style.FieldsName.Name, SortDirection.Ascending));
             return CitationDatabaseNameFormat(StyleDAL.SelectItemSetByQueryTerms(queryMain, so));
@@ -386,7 +390,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     term = new Term(typeof(Style), Style.FieldsName.StyleId,
                         new Term(typeof(CitationDatabaseXStyle), Model.CitationDatabaseXStyle.FieldsName.CitationDatabaseId,
-                                 cita.CitationDatabaseId, MatchMode.Exact), MatchMode.InSet);
+                                 cita.CitationDatabaseId, MatchMode.Equals), MatchMode.In);
                     query.Add(term, true);
                 }
                 SortOrder so = new SortOrder();
@@ -404,7 +408,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Style> CheckStyleName(string name)
         {
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, name, MatchMode.Exact));
+            qt.Add(new Term(typeof(Style), Style.FieldsName.Name, name, MatchMode.Equals));
             SortOrder so = new SortOrder();
             Style style = new Style();
             List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
@@ -418,7 +422,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public static void CopyStyleToData()
         {
-            string root = string.Format(@"{0}\Data", Application.StartupPath);
+            string root = string.Format(@"{0}\Data", System.Windows.Forms.Application.StartupPath);
             string[] files = Directory.GetFiles(root, "*.nfs");
             string styleFile = UserContext.Current.Directory + @"\Styles";
             if (!Directory.Exists(styleFile))
@@ -458,16 +462,16 @@ namespace EvleVo.KMS.Clients.Business
                                 // leaves style.Type unset.
                                 switch (journal.General.Type)
                                 {
-                                    case StyleType.PERIODICAL:
+                                    case StyleType.Journal:
                                         style.Type = "期刊";
                                         break;
-                                    case StyleType.DEGREE_THESIS:
+                                    case StyleType.Degree:
                                         style.Type = "学位论文";
                                         break;
-                                    case StyleType.CONFERENCE:
+                                    case StyleType.Conference:
                                         style.Type = "会议";
                                         break;
-                                    case StyleType.INSTITUTION:
+                                    case StyleType.Institute:
                                         style.Type = "学会/机构";
                                         break;
                                 }
@@ -537,16 +541,16 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 switch (JOURNAL.General.Type)
                                 {
-                                    case StyleType.PERIODICAL:
+                                    case StyleType.Journal:
                                         style.Type = "期刊";
                                         break;
-                                    case StyleType.DEGREE_THESIS:
+                                    case StyleType.Degree:
                                         style.Type = "学位论文";
                                         break;
-                                    case StyleType.CONFERENCE:
+                                    case StyleType.Conference:
                                         style.Type = "会议";
                                         break;
-                                    case StyleType.INSTITUTION:
+                                    case StyleType.Institute:
                                         style.Type = "学会/机构";
                                         break;
                                 }

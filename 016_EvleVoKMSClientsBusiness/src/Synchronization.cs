@@ -7,9 +7,12 @@ using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
 using System.IO;
-using EvleVo.KMS.Clients.Attachment;
 using System.Text.RegularExpressions;
-using EvleVo.KMS.Clients.Model.KnowledgeMap;
+using Group = Ixririo.EvleVo.Model.Group;
+using File = System.IO.File;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
+using KnowledgeCardFolder = EvleVo.KMS.Clients.Model.KnowledgeCardFolder;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -320,7 +323,7 @@ namespace EvleVo.KMS.Clients.Business
                                         {
                                             // Add and Update both go through the same server call.
                                             // Only Remove is handled separately.
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 Ixririo.EvleVo.Model.Folder folderSync = FolderBLL.GetFolder(si.ItemId);
                                                 if (folderSync != null)
@@ -340,7 +343,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case ItemType.KnowledgeCard:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 EvleVo.KMS.Clients.Model.KnowledgeCard cardSync = knowledgeCardBLL.GetKnowledgeCardModel(si.ItemId);
                                                 if (cardSync != null)
@@ -356,7 +359,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case ItemType.KnowledgeCardFolder:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 KnowledgeCardFolder folderSync = knowledgeCardFolderBLL.GetKnowledgeCardFolderModel(si.ItemId);
                                                 if (folderSync != null)
@@ -383,7 +386,7 @@ namespace EvleVo.KMS.Clients.Business
                                                 // uploaded, whatever their operation type.
                                                 continue;//如果是样本数据就跳过处理，将SI从队列中移除。
                                             }
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 if (bibliographySync != null)
                                                 {
@@ -406,7 +409,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case ItemType.BibliographyJson:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 SynchronizeUploadNote(si);
                                                 // A forced collection follows each note upload,
@@ -422,7 +425,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case ItemType.Attachment:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 Ixririo.EvleVo.Model.Attachment attachmentSync = AttachmentBLL.GetAttachment(si.ItemId);
                                                 if (attachmentSync != null)
@@ -436,9 +439,9 @@ namespace EvleVo.KMS.Clients.Business
                                             }
                                         }
                                         break;
-                                    case ItemType.Alert_Job:
+                                    case ItemType.Alert:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 Alert alerConfig = alertBll.getAlertByAlertID(si.ItemId);
                                                 if (alerConfig != null)
@@ -453,9 +456,9 @@ namespace EvleVo.KMS.Clients.Business
                                             }
                                         }
                                         break;
-                                    case ItemType.Alert_GroupJob:
+                                    case ItemType.AlertGroup:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 AlertGroup GroupModel = alertGroupBll.GetGroupByGroupID(si.ItemId);
                                                 if (GroupModel != null)
@@ -471,11 +474,11 @@ namespace EvleVo.KMS.Clients.Business
                                         }
                                         break;
                                     #region RSS定阅 导出
-                                    case ItemType.RSSSourceType:
+                                    case ItemType.RssSourceType:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
-                                                RSSSourceType rssSourceTypeSync = RSSSourceSynBLL.GetRssSourceTypeById(si.ItemId);
+                                                Model.RSSSourceType rssSourceTypeSync = RSSSourceSynBLL.GetRssSourceTypeById(si.ItemId);
                                                 if (rssSourceTypeSync != null)
                                                 {
                                                     SynchronizeProcess.InsertOrUpdateRSSSourceType(UserContext.SessionId, rssSourceTypeSync);
@@ -487,16 +490,16 @@ namespace EvleVo.KMS.Clients.Business
                                             }
                                         }
                                         break;
-                                    case ItemType.RSSSource:
+                                    case ItemType.RssSource:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
-                                                RSSSource rssSourceSync = RSSSourceSynBLL.GetRssSourceById(si.ItemId);
+                                                Model.RSSSource rssSourceSync = RSSSourceSynBLL.GetRssSourceById(si.ItemId);
                                                 if (rssSourceSync != null)
                                                 {
                                                     // A newly added feed is uploaded with its unread
                                                     // count set to zero. Updates keep the local count.
-                                                    if (si.OperationType == OperationType.Add)
+                                                    if (si.OperationType == OperationType.Insert)
                                                     {
                                                         rssSourceSync.Unread = 0;
                                                     }
@@ -512,7 +515,7 @@ namespace EvleVo.KMS.Clients.Business
                                     #endregion
                                     case ItemType.Template:
                                         {
-                                            if (si.OperationType != OperationType.Remove) // Sync Update or Add
+                                            if (si.OperationType != OperationType.Delete) // Sync Update or Add
                                             {
                                                 Template itemTemplate = TemplateBLL.GetTemplateByTemplateId(si.ItemId);
                                                 if (itemTemplate != null)
@@ -947,7 +950,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case DataType.Note:
                                         Ixririo.EvleVo.Model.Note noteItem = null;
-                                        if (userDataChangeLog.Operation != ChangeOperationType.Removed)
+                                        if (userDataChangeLog.Operation != ChangeOperationType.Delete)
                                         {
                                             if (!string.IsNullOrEmpty(userDataChangeLog.AdditionalData))
                                             {
@@ -992,7 +995,7 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     case DataType.Attachment:
                                         Ixririo.EvleVo.Model.Attachment attachmentItem = null;
-                                        if (userDataChangeLog.Operation != ChangeOperationType.Removed)
+                                        if (userDataChangeLog.Operation != ChangeOperationType.Delete)
                                         {
                                             if (!string.IsNullOrEmpty(userDataChangeLog.AdditionalData))
                                             {
@@ -1025,7 +1028,7 @@ namespace EvleVo.KMS.Clients.Business
                                             OnItemSynchronized(new ItemSynchronizedEventArgs(SynchronizeDirection.Download) { Item = folderItem });
                                         }
                                         break;
-                                    case DataType.BibliographyXFolder:
+                                    case DataType.BibXFolder:
                                         BibliographyBLL.SynchronizeFolderXBib_New(userDataChangeLog);
                                         break;
                                     case DataType.KnowledgeCardFolder:
@@ -1049,9 +1052,9 @@ namespace EvleVo.KMS.Clients.Business
                                         }
                                         break;
                                     #region 任务订阅
-                                    case DataType.Alert_Job:
+                                    case DataType.Alert:
                                         Alert alert = alertBll.SynchronizeAlter(userDataChangeLog);
-                                        if (userDataChangeLog.Operation == ChangeOperationType.Removed)
+                                        if (userDataChangeLog.Operation == ChangeOperationType.Delete)
                                         {
                                             // Alert deletions raise the event only when
                                             // Synchronize returned nothing, using a stub that
@@ -1081,9 +1084,9 @@ namespace EvleVo.KMS.Clients.Business
                                             }
                                         }
                                         break;
-                                    case DataType.Alert_GroupJob:
+                                    case DataType.AlertGroup:
                                         AlertGroup alterGroup = alertGroupBll.SynchronizeAlterGroup(userDataChangeLog);
-                                        if (userDataChangeLog.Operation == ChangeOperationType.Removed)
+                                        if (userDataChangeLog.Operation == ChangeOperationType.Delete)
                                         {
                                             if (alterGroup == null)
                                             {
@@ -1107,9 +1110,9 @@ namespace EvleVo.KMS.Clients.Business
                                         break;
                                     #endregion
                                     #region RSS定阅 导出
-                                    case DataType.RSSSource:
-                                        RSSSource rssSource = RSSSourceSynBLL.SynchronizeRSSSource(userDataChangeLog);
-                                        if (userDataChangeLog.Operation == ChangeOperationType.Removed)
+                                    case DataType.RssSource:
+                                        Model.RSSSource rssSource = RSSSourceSynBLL.SynchronizeRSSSource(userDataChangeLog);
+                                        if (userDataChangeLog.Operation == ChangeOperationType.Delete)
                                         {
 
                                             if (rssSource != null)
@@ -1129,9 +1132,9 @@ namespace EvleVo.KMS.Clients.Business
                                             }
                                         }
                                         break;
-                                    case DataType.RSSSourceType:
-                                        RSSSourceType rssSourceType = RSSSourceSynBLL.SynchronizeRSSSourceType(userDataChangeLog);
-                                        if (userDataChangeLog.Operation == ChangeOperationType.Removed)
+                                    case DataType.RssSourceType:
+                                        Model.RSSSourceType rssSourceType = RSSSourceSynBLL.SynchronizeRSSSourceType(userDataChangeLog);
+                                        if (userDataChangeLog.Operation == ChangeOperationType.Delete)
                                         {
 
                                             if (rssSourceType != null)
@@ -1299,7 +1302,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         UserId = EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId,
                         GroupId = group.GroupId,
-                        UserRole = UserRole.GroupOwner
+                        UserRole = UserRole.Creator
                     };
                     groupXUserRole.Add(temp);
                 }
@@ -1311,10 +1314,10 @@ namespace EvleVo.KMS.Clients.Business
             {
                 switch (gxuRole.UserRole)
                 {
-                    case UserRole.GroupOwner:
+                    case UserRole.Creator:
                         memberRole = "GroupOwer";
                         break;
-                    case UserRole.Administrator:
+                    case UserRole.Manager:
                         memberRole = "Administrator";
                         break;
                     default:
@@ -1335,7 +1338,7 @@ namespace EvleVo.KMS.Clients.Business
             RelationshipData<ShareFolderXBibliography> dao = RelationshipData<ShareFolderXBibliography>.GetInstance(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId);
             // 在服务器上重组共享文件夹与题录关系
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", group.GroupId, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(ShareFolderXBibliography), "GroupId", group.GroupId, MatchMode.Equals));
             List<ShareFolderXBibliography> shareBibRelationShip = dao.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             Dictionary<Guid, List<Guid>> dicBibsTemp = new Dictionary<Guid, List<Guid>>();
             // The links are grouped by share folder so that each folder's references are sent in
@@ -1430,13 +1433,13 @@ namespace EvleVo.KMS.Clients.Business
             if (synchronization != null)
             {
                 // A pending local update that is older than the server's change raises a conflict.
-                // Only the ByServer choice applies the server copy and drops the local entry. Any
+                // Only the DownloadData choice applies the server copy and drops the local entry. Any
                 // other choice leaves both untouched.
                 if (synchronization.OperationType == OperationType.Update && folder.LastUpdate > synchronization.DateCreated)
                 {
                     ItemConflictedEventArgs conflictArgs = new ItemConflictedEventArgs(SynchronizeDirection.Download, FolderBLL.GetFolder(synchronization.ItemId), folder, OperationType.Update);
                     OnItemConflicted(conflictArgs);
-                    if (conflictArgs.Process == ConflictProcessing.ByServer) // Download first then remove local
+                    if (conflictArgs.Process == ConflictProcessing.DownloadData) // Download first then remove local
                     {
                         FolderBLL.Synchronize(folder);
                         // The queue is keyed by SynchronizationId, but ItemId is passed here.
@@ -1444,11 +1447,11 @@ namespace EvleVo.KMS.Clients.Business
                         OnItemSynchronized(new ItemSynchronizedEventArgs(SynchronizeDirection.Download) { Item = folder });
                     }
                 }
-                else if (synchronization.OperationType == OperationType.Remove && folder.LastUpdate > synchronization.DateCreated)
+                else if (synchronization.OperationType == OperationType.Delete && folder.LastUpdate > synchronization.DateCreated)
                 {
-                    ItemConflictedEventArgs conflictArgs = new ItemConflictedEventArgs(SynchronizeDirection.Download, null, folder, OperationType.Remove);
+                    ItemConflictedEventArgs conflictArgs = new ItemConflictedEventArgs(SynchronizeDirection.Download, null, folder, OperationType.Delete);
                     OnItemConflicted(conflictArgs);
-                    if (conflictArgs.Process == ConflictProcessing.ByServer) // Download first then remove local
+                    if (conflictArgs.Process == ConflictProcessing.DownloadData) // Download first then remove local
                     {
                         FolderBLL.Synchronize(folder);
                         Remove(synchronization.ItemId);
@@ -1611,8 +1614,8 @@ namespace EvleVo.KMS.Clients.Business
 
         private static Model.Synchronization GetLastSynchronization(ItemType itemType, Guid itemId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemType", itemType, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemType", itemType, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Model.Synchronization), "DateCreated", SortDirection.Ascending));
             // Sorting is ascending, so sis[0] is the earliest pending entry for the item, not the
             // latest.
@@ -1626,8 +1629,8 @@ namespace EvleVo.KMS.Clients.Business
 
         public static Model.Synchronization GetSynchronization(ItemType itemType, Guid itemId)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemType", itemType, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemType", itemType, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Equals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Model.Synchronization), "DateCreated", SortDirection.Ascending));
             List<Model.Synchronization> sis = SynchronizationDAL.SelectItemSetByQueryTerms(queryTerms, sortOrder);
             if (sis.Count > 0)
@@ -1683,9 +1686,9 @@ namespace EvleVo.KMS.Clients.Business
                                 if (folderId != Guid.Empty)
                                     BibliographyBLL.SynchronizeShareFolderXBib(groupChangeLog.ObjectId, folderId, groupChangeLog.GroupId, groupChangeLog.ChangeType);
                                 break;
-                            case ObjectType.GroupXUserRole:
+                            case ObjectType.GroupXUser:
                                 //删除用户，但是在装填服务器在线的情况下，对用户进行信息同步
-                                if (groupChangeLog.ChangeType == ChangeType.Removed && groupChangeLog.ObjectId == UserContext.Current.UserId)
+                                if (groupChangeLog.ChangeType == ChangeType.Delete && groupChangeLog.ObjectId == UserContext.Current.UserId)
                                 {
                                     GroupXUserRoleProcess(groupChangeLog);
                                 }
@@ -1748,9 +1751,9 @@ namespace EvleVo.KMS.Clients.Business
         #endregion //Core Functions
         public static void Synchronize(ItemType itemType, Guid itemId, OperationType operationType)
         {
-            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Exact));
+            QueryTerms queryTerms = new QueryTerms(new Term(typeof(Model.Synchronization), "ItemId", itemId, MatchMode.Equals));
             // Here the type is matched as text, while the other queries match the enum value.
-            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemType", itemType.ToString(), MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(Model.Synchronization), "ItemType", itemType.ToString(), MatchMode.Equals));
             List<Model.Synchronization> sis = SynchronizationDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
             if (sis == null || sis.Count <= 0)
             {

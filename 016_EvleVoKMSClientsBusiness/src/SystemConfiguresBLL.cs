@@ -29,7 +29,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             QueryTerms queryTerms = new QueryTerms(
-                                   new Term(typeof(UserConfigures), "Key", key, MatchMode.Exact));
+                                   new Term(typeof(UserConfigures), "Key", key, MatchMode.Equals));
             List<SystemConfigures> list = systemConfiguresDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             // A missing key and a stored empty value both give an empty string, so callers cannot
@@ -54,7 +54,7 @@ namespace EvleVo.KMS.Clients.Business
             // Upsert: updates the first row with this key if one exists, otherwise inserts a new
             // row.
             QueryTerms queryTerms = new QueryTerms(
-                                   new Term(typeof(UserConfigures), "Key", key, MatchMode.Exact));
+                                   new Term(typeof(UserConfigures), "Key", key, MatchMode.Equals));
             List<SystemConfigures> list = systemConfiguresDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             SystemConfigures item = new SystemConfigures();

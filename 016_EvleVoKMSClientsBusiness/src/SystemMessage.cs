@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Datas;
 using EvleVo.KMS.Clients.Configuration;
 using System.Transactions;
 using EvleVo.KMS.Clients.Model;
+using ReadState = Ixririo.EvleVo.Model.ReadState;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -112,7 +112,7 @@ namespace EvleVo.KMS.Clients.Business
                     Ixririo.EvleVo.Model.SystemMessage systeMessage = systemMessageDAL.SelectItemByItemId(itemID);
                     if (systeMessage != null)
                     {
-                        systeMessage.ReadState = ReadState.Read;
+                        systeMessage.ReadState = ReadState.Readed;
                         systemMessageDAL.Update(systeMessage);
                     }
                 }
@@ -152,8 +152,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             int count = 0;
             QueryTerms terms = new QueryTerms();
-            Term termState = new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "ReadState", (int)ReadState.UnRead, MatchMode.Exact);
-            Term termType = new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "MessageType", (int)MessageType.InviteInfos, MatchMode.Exact);
+            Term termState = new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "ReadState", (int)ReadState.unRead, MatchMode.Equals);
+            Term termType = new Term(typeof(Ixririo.EvleVo.Model.SystemMessage), "MessageType", (int)MessageType.Invite, MatchMode.Equals);
             terms.Add(termState);
             terms.Add(termType);
             List<Ixririo.EvleVo.Model.SystemMessage> list = null;

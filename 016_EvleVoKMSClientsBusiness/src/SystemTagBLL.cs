@@ -19,7 +19,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<SystemTag> GetSystemTag()
         {
             QueryTerms terms = new QueryTerms();
-            SortOrder order = new SortOrder(new SortField(typeof(SystemTag), "TagId", SortDirection.Asc));
+            SortOrder order = new SortOrder(new SortField(typeof(SystemTag), "TagId", SortDirection.Ascending));
             return bibTagDAL.SelectItemSetByQueryTerms(terms, order);
         }
         private static PhysicalData<SystemTag> bibTagDAL = PhysicalData<SystemTag>.GetInstance(UserContext.Current.UserId);
@@ -100,7 +100,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public static List<SystemTag> GetSystagByGroupID(Guid groupID)
         {
-            return bibTagDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(SystemTag), "GroupId", groupID, MatchMode.Exact)), new SortOrder());
+            return bibTagDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(SystemTag), "GroupId", groupID, MatchMode.Equals)), new SortOrder());
         }
         /// <summary>
         /// 获取系统Tag
@@ -109,7 +109,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public static List<SystemTag> GetSystagByTagID(Guid tagID)
         {
-            return bibTagDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(SystemTag), "TagId", tagID, MatchMode.Exact)), new SortOrder());
+            return bibTagDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(SystemTag), "TagId", tagID, MatchMode.Equals)), new SortOrder());
         }
 
         private static BibTagBLL bibtagBll = new BibTagBLL();

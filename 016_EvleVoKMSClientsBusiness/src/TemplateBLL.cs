@@ -4,12 +4,12 @@ using Ixririo.EvleVo.Model;
 using System.IO;
 using EvleVo.KMS.Clients.HttpClient;
 using System.Windows.Forms;
-using Aliyun.OSS;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.IDataAccess;
 using System.Data;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -109,7 +109,7 @@ namespace EvleVo.KMS.Clients.Business
             //为了计算机和台式机同步
             if (isUserTemplate)
             {
-                var tem = new QueryTerms(new Term(typeof(Template), "Path", temp.Path, MatchMode.Equal));
+                var tem = new QueryTerms(new Term(typeof(Template), "Path", temp.Path, MatchMode.Equals));
                 List<Template> list2 = new List<Template>();
                 list2 = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
                 // If the insert added no row with this Path, list2 is empty and indexing throws,
@@ -168,7 +168,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 if (isUserTemplate)
                 {
-                    var tem = new QueryTerms(new Term(typeof(Template), "Path", FilePath, MatchMode.Equal));
+                    var tem = new QueryTerms(new Term(typeof(Template), "Path", FilePath, MatchMode.Equals));
                     List<Template> list2 = new List<Template>();
                     list2 = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
                     // The file is deleted before the record, and the record before the sync call.

@@ -13,6 +13,7 @@ using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.Business
 {
@@ -218,11 +219,11 @@ namespace EvleVo.KMS.Clients.Business
                 return;
             }
             BackMissionEventArgs e = new BackMissionEventArgs();
-            e.Type = BackMissionType.上传全文;
-            e.Status = BackMissionStatus.正在执行;
+            e.Type = BackMissionType.UploadFullText;
+            e.Status = BackMissionStatus.Running;
             e.Message = string.Format("题录名称:{0}\n\r全文地址:{1}", bibliography.Title, bibliography.LocalFulltext);
             StartBackMission(null, e);
-            Guid fileId = UpLoadFile(bibliography.BibliographyId, requestAddress, Source .Client .ToString (), bibliography.LocalFulltext);
+            Guid fileId = UpLoadFile(bibliography.BibliographyId, requestAddress, Source .Direct .ToString (), bibliography.LocalFulltext);
             
             if (fileId != Guid.Empty)
             {

@@ -7,9 +7,9 @@ using System.Threading;
 
 using EvleVo.KMS.Clients.Model;
 
-using Ixririo.EvleVo.DataProtector;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Configuration;
+using File = System.IO.File;
 namespace EvleVo.KMS.Clients.Business
 {
     public class UpLoadFile
@@ -253,7 +253,7 @@ namespace EvleVo.KMS.Clients.Business
                     //#内容
                     UpLoad.WriteItem(ms, "form-data; name=\"Account\"", Encoding.UTF8.GetBytes(Uri.EscapeDataString(UserContext.Current.Account)), boundarybytes);
                     UpLoad.WriteItem(ms, "form-data; name=\"Password\"", Encoding.UTF8.GetBytes(Uri.EscapeDataString(UserContext.Current.Password)), boundarybytes);
-                    UpLoad.WriteItem(ms, "form-data; name=\"Source\"", Encoding.UTF8.GetBytes(Source.FromKmsClients.ToString()), boundarybytes);
+                    UpLoad.WriteItem(ms, "form-data; name=\"Source\"", Encoding.UTF8.GetBytes(Source.Direct.ToString()), boundarybytes);
                     UpLoad.WriteItem(ms, "form-data; name=\"UploadFileId\"", Encoding.UTF8.GetBytes(fileId.ToString()), boundarybytes);
                     UpLoad.WriteItem(ms, "form-data; name=\"npos\"", Encoding.UTF8.GetBytes(npos.ToString()), boundarybytes);
                     UpLoad.WriteItem(ms, "form-data; name=\"isEnd\"", Encoding.UTF8.GetBytes(isEnd.ToString()), boundarybytes);
@@ -362,8 +362,8 @@ namespace EvleVo.KMS.Clients.Business
             }
             BackMissionEventArgs args = new BackMissionEventArgs()
             {
-                Type = BackMissionType.UploadToServer,
-                Status = BackMissionStatus.DoWorking,
+                Type = BackMissionType.UploadFullText,
+                Status = BackMissionStatus.Running,
 
             };
             args.Message = string.Format("题录名称:{0}\n\r全文地址:{1}", bibliography.Title, bibliography.LocalFulltext);

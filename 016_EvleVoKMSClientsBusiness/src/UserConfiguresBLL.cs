@@ -30,7 +30,7 @@ namespace EvleVo.KMS.Clients.Business
                 return string.Empty;
             }
 
-            QueryTerms terms = new QueryTerms(new Term(typeof(UserConfigures), "Key", key, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(UserConfigures), "Key", key, MatchMode.Equals));
             List<UserConfigures> list = userConfiguresDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             if (list != null && list.Count > 0)
             {
@@ -46,7 +46,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="value">值</param>
         public static void SetValueByKey(string key, string value)
         {
-            QueryTerms terms = new QueryTerms(new Term(typeof(UserConfigures), "Key", key, MatchMode.EXACT));
+            QueryTerms terms = new QueryTerms(new Term(typeof(UserConfigures), "Key", key, MatchMode.Equals));
             List<UserConfigures> list = userConfiguresDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             UserConfigures config = new UserConfigures();
             // This is an upsert by exact key. If several rows share a key, only the first is

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using Application = EvleVo.KMS.Clients.Configuration.Application;
 
 namespace EvleVo.KMS.Clients.AutoUpdateBibliography
 {
@@ -72,7 +73,7 @@ namespace EvleVo.KMS.Clients.AutoUpdateBibliography
                 // Rewinds after writing; ToArray copies the whole buffer regardless of position.
                 stream.Position = 0;
 
-                NFClientRequest request = NFClientRequest.CreateReqeust(Application.ServiceUris.AutoUpdateBibliography, ProtocolVersion.V1_0, OperationType.SubmitTaskUpdateBibliography);
+                NFClientRequest request = NFClientRequest.CreateReqeust(Application.ServiceUris.AutoUpdateBibliography, ProtocolVersion.V1, OperationType.AutoUpdateSubmitTask);
                 request.Parameters.Add(new NFParameter("username", userName, false));
                 request.Parameters.Add(new NFParameter("password", pass, false));
                 // The task list travels as gzip-compressed XML; the true flag marks this parameter
@@ -101,7 +102,7 @@ namespace EvleVo.KMS.Clients.AutoUpdateBibliography
         /// <returns>任务是否已经全部处理完成</returns>
         public bool GetResult(string userName, string pass, int jobNumber, out List<Ixririo.EvleVo.Model.Bibliography> bibliographies)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(Application.ServiceUris.AutoUpdateBibliography, ProtocolVersion.V1_0, OperationType.GetResultUpdateBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(Application.ServiceUris.AutoUpdateBibliography, ProtocolVersion.V1, OperationType.AutoUpdateGetResult);
             request.Parameters.Add(new NFParameter("username", userName, false));
             request.Parameters.Add(new NFParameter("password", pass, false));
             request.Parameters.Add(new NFParameter("jobNumber", jobNumber.ToString(), false));

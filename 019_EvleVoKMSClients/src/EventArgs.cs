@@ -37,6 +37,14 @@ namespace EvleVo.KMS.Clients
         public string Field { get; private set; }
         public SortDirection Direction { get; private set; }
 
+        /// <summary>
+        /// An ascending sort on the property.
+        /// </summary>
+        public SortField(Type type, string field)
+            : this(type, field, SortDirection.Ascending)
+        {
+        }
+
         public SortField(Type type, string field, SortDirection direction)
         {
             Type = type;

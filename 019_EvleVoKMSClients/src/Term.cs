@@ -11,8 +11,16 @@ namespace EvleVo.KMS.Clients
 	/// <summary>
 	/// 查询条件词组。
 	/// </summary>
-	public class QueryTerms
+	public class QueryTerms : IEnumerable
 	{
+		/// <summary>
+		/// Lets terms be listed in a collection initializer.
+		/// </summary>
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return this.terms.Keys.GetEnumerator();
+		}
+
 		private Dictionary<Term, bool> terms        = new Dictionary<Term, bool>();
 		private Dictionary<QueryTerms, bool> queryTerms = new Dictionary<QueryTerms, bool>();
 
@@ -151,6 +159,59 @@ namespace EvleVo.KMS.Clients
 		private string foreignKey;
 		private string columnName;
 		private DbType columnType;
+
+        /// <summary>
+        /// A condition on a property of a model class, named through its Table and Column
+        /// attributes. A Term as the value is a sub-query selecting this column (used with In).
+        /// </summary>
+        /// <summary>
+        /// A condition that the property equals the value.
+        /// </summary>
+        public Term(Type type, string field, object value)
+            : this(type, field, value, MatchMode.Equals)
+        {
+        }
+
+        public Term(Type type, string field, object value, MatchMode matchMode)
+        {
+            this.Type = type;
+            this.Field = field;
+            this.MatchMode = matchMode;
+            this.tableName = type.Name;
+            foreach (Ixririo.EvleVo.Model.Mapping.TableAttribute attribute in type.GetCustomAttributes(typeof(Ixririo.EvleVo.Model.Mapping.TableAttribute), true))
+            {
+                this.tableName = attribute.Name;
+            }
+            this.columnName = field;
+            this.columnType = value is bool ? DbType.Boolean : value is int || value is long || value is short || value is byte ? DbType.Int32 : DbType.String;
+            System.Reflection.PropertyInfo property = type.GetProperty(field);
+            if (property != null)
+            {
+                foreach (Ixririo.EvleVo.Model.Mapping.ColumnAttribute attribute in property.GetCustomAttributes(typeof(Ixririo.EvleVo.Model.Mapping.ColumnAttribute), true))
+                {
+                    this.columnName = attribute.Name ?? field;
+                    if (attribute.DbType != DbType.AnsiString)
+                    {
+                        this.columnType = attribute.DbType;
+                    }
+                }
+            }
+            if (value is Enum && this.columnType != DbType.String)
+            {
+                value = Convert.ToInt64(value);
+            }
+            else if (value is DateTime)
+            {
+                value = ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss");
+            }
+            Term child = value as Term;
+            if (child != null)
+            {
+                child.IsSubQuery = true;
+                child.foreignKey = this.columnName;
+            }
+            this.Value = value;
+        }
         
 
 		/// <summary>

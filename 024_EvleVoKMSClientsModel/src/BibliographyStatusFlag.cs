@@ -25,6 +25,10 @@ namespace EvleVo.KMS.Clients.Model
         /// <summary>
         /// 网站全文
         /// </summary>
-        Fulltext = 8
+        Fulltext = 8,
+        FullTextMay = 16,
+        LocalLink = 32,
+        NoFile = 64,
+        NotDownload = 128
     }
 }

@@ -12,6 +12,14 @@ namespace EvleVo.KMS.Clients.Model
     [TableAttribute("RelationShip-CitationDatabase^Style")]
   public class CitationDatabaseXStyle
     {
+        /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldsName
+        {
+            public const string CitationDatabaseId = "CitationDatabaseId";
+        }
+
         [ColumnAttribute("CitationDatabaseId", DbType.String, true)]
         public Guid CitationDatabaseId { get; set; }
 

@@ -14,6 +14,15 @@ namespace EvleVo.KMS.Clients.Model
     [TableAttribute("Relationship-Field^OnlineDatabase")]
     public class FieldXOnlineDatabase
     {
+        /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldName
+        {
+            public const string FieldId = "FieldId";
+            public const string OnlineDatabaseId = "OnlineDatabaseId";
+        }
+
         [ColumnAttribute("FieldId", DbType.String, true)]
         [XmlElement("fieldId")]
         public Guid FieldId { get; set; }

@@ -15,6 +15,14 @@ namespace EvleVo.KMS.Clients.Model
     public class FieldXStyle
     {
         /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldsName
+        {
+            public const string FieldId = "FieldId";
+        }
+
+        /// <summary>
         /// 字段ID
         /// </summary>
         [Column("FieldId", DbType.String, true)]

@@ -26,6 +26,7 @@ namespace EvleVo.KMS.Clients.Model
         RssSourceType = 17,
         RssSource = 18,
         Template = 19,
-        ScreeningKeywords = 20
+        ScreeningKeywords = 20,
+        BibliographyJson = 21
     }
 }

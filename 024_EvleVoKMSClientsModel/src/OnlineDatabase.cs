@@ -18,6 +18,23 @@ namespace EvleVo.KMS.Clients.Model
     public class OnlineDatabase : Ixririo.EvleVo.Model.OnlineDatabase
     {
         /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldName
+        {
+            public const string OnlineDatabaseId = "OnlineDatabaseId";
+            public const string NFOnlineDatabaseId = "NFOnlineDatabaseId";
+            public const string Language = "Language";
+            public const string IsAlert = "IsAlert";
+            public const string IsFavorite = "IsFavorite";
+            public const string IsSelf = "IsSelf";
+            public const string Rating = "Rating";
+            public const string SearchTimes = "SearchTimes";
+            public const string EnabledInSearch = "EnabledInSearch";
+            public const string Extractor = "Extractor";
+        }
+
+        /// <summary>
         /// 线上数据库ID
         /// </summary>
         [XmlElement("nfOnlineDatabaseId")]

@@ -10,6 +10,18 @@ namespace EvleVo.KMS.Clients.Model
     public class Style
     {
         /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldsName
+        {
+            public const string StyleId = "StyleId";
+            public const string Name = "Name";
+            public const string Type = "Type";
+            public const string IsFavorite = "IsFavorite";
+            public const string IsSelf = "IsSelf";
+        }
+
+        /// <summary>
         /// 标识文献索引
         /// </summary>
         [Ixririo.EvleVo.Model.Mapping.ColumnAttribute("StyleId", global::System.Data.DbType.Guid, true)]

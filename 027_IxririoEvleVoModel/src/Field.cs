@@ -12,6 +12,14 @@ namespace Ixririo.EvleVo.Model
     [Table("Field")]
     public class Field
     {
+        /// <summary>
+        /// Property names for query terms.
+        /// </summary>
+        public static class FieldName
+        {
+            public const string FieldId = "FieldId";
+        }
+
         [Column("FieldId", DbType.Guid, true)]
         [XmlElement("fieldId")]
         public Guid FieldId { get; set; }

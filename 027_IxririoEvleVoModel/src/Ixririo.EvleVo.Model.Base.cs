@@ -57,6 +57,10 @@ namespace Ixririo.EvleVo.Model
         /// 全文
         /// </summary>
         FullText = 0x000003,
+        PDF = 0x000010,
+        Word = 0x000020,
+        Picture = 0x000040,
+        KnowledgeCard = 0x000080,
     }
 
     /// <summary>
@@ -222,6 +226,8 @@ namespace Ixririo.EvleVo.Model
         Standards = 0x000022,
         Chapter = 0x000023,
         Other = 0x000024,
+        Image = 0x000025,
+        Bulletin = 0x000026,
     }
 
     /// <summary>
@@ -801,7 +807,8 @@ namespace Ixririo.EvleVo.Model
         /// <summary>
         /// User
         /// </summary>
-        User = 6
+        User = 6,
+        ShareFolderXBibliography = 7
     }
 
     /// <summary>

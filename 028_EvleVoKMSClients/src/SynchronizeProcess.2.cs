@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml.Serialization;
 using Ixririo.EvleVo.Model;
 using EvleVo.Proofread.Server.Common.Model;
+using ProtocolVersion = Ixririo.EvleVo.Model.Synchronization.ProtocolVersion;
 
 namespace EvleVo.KMS.Clients
 {
@@ -37,7 +38,7 @@ namespace EvleVo.KMS.Clients
                 note.AttachInfo = Encoding.ASCII.GetBytes(Convert.ToBase64String(note.AttachInfo));
             }
 
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.UpdateNote);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateNote);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -50,7 +51,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 // ThrowException only builds the exception from the response; the throw happens
                 // here, so any non-success status ends the call before a reply parameter is read.
@@ -63,13 +64,13 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void DeleteNote(string sessionId, Guid noteId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.DeleteNote);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteNote);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // Guid.ToString() uses the default hyphenated 36-character form, for example
             // 00000000-0000-0000-0000-000000000000 for Guid.Empty.
             clientRequest.Parameters.Add(new NFParameter("noteId", noteId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -82,11 +83,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Note[] GetNotes(string sessionId, Guid bibliographyId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetNotes);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetNotes);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -134,11 +135,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Attachment GetAttachment(string sessionId, Guid attachmentId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetAttachment);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetAttachment);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("attachmentId", attachmentId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -167,7 +168,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void UpdateAttachment(string sessionId, Ixririo.EvleVo.Model.Attachment attachment)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.UpdateAttachment);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateAttachment);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -178,7 +179,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -186,11 +187,11 @@ namespace EvleVo.KMS.Clients
 
         public void DeleteAttachment(string sessionId, Guid attachmentId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.DeleteAttachment);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteAttachment);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("attachmentId", attachmentId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -202,11 +203,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Attachment[] GetAttachments(string sessionId, Guid bibliographyId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetAttachments);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetAttachments);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -234,11 +235,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Folder GetFolder(string sessionId, Guid folderId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetFolder);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetFolder);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("folderId", folderId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -267,7 +268,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void UpdateFolder(string sessionId, Ixririo.EvleVo.Model.Folder folder)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.UpdateFolder);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateFolder);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -278,7 +279,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -286,11 +287,11 @@ namespace EvleVo.KMS.Clients
 
         public void DeleteFolder(string sessionId, Guid folderId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.DeleteFolder);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteFolder);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("folderId", folderId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -302,14 +303,14 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Folder[] GetFolders(string sessionId, DateTime lastSyncTime)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetFolders);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetFolders);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // The "o" format writes a round-trip ISO 8601 timestamp that is independent of the
             // current culture and keeps the DateTime's Kind, so a UTC and a local value with the
             // same clock time are sent differently.
             clientRequest.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -338,12 +339,12 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Folder[] GetFolders(string sessionId, DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetFolders);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetFolders);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             clientRequest.Parameters.Add(new NFParameter("impactLines", impactLines.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -372,11 +373,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Folder[] GetFolders(string sessionId, Guid bibliographyId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetFolders);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetFolders);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(), false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -406,10 +407,10 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public string GetStyleName(string sessionId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetStyleName);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetStyleName);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -433,7 +434,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void UpdateStyle(string sessionId, Ixririo.EvleVo.Model.Style style)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.UpdateStyle);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateStyle);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             XmlSerializer xs = GetXmlSerializer(typeof(Ixririo.EvleVo.Model.Style));
             using (MemoryStream memoryStream = new MemoryStream())
@@ -443,7 +444,7 @@ namespace EvleVo.KMS.Clients
                 clientRequest.Parameters.Add(new NFParameter("style", memoryStream.ToArray(), true));
             }
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -455,11 +456,11 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Ixririo.EvleVo.Model.Style[] GetStyles(string sessionId,string styleName)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetStyles);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetStyles);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             clientRequest.Parameters.Add(new NFParameter("styleName", styleName, false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -488,10 +489,10 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public string GetStyleNumber(string sessionId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.GetStyleNumber);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetStyleNumber);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -519,12 +520,12 @@ namespace EvleVo.KMS.Clients
         public string SignIn(string username, string password)
         {
             string retValue = string.Empty;
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.SignIn,5000);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.SignIn,5000);
             clientRequest.Parameters.Add(new NFParameter("username", username, false));
             clientRequest.Parameters.Add(new NFParameter("password", password, false));
             clientRequest.Parameters.Add(new NFParameter("Version", "2.1", false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -550,10 +551,10 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void SignOut(string sessionId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.NF九期, OperationType.SignOut);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.SignOut);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.success)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }

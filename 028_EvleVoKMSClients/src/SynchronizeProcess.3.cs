@@ -17,13 +17,13 @@ namespace EvleVo.KMS.Clients
         {
             // Every call in this class uses protocol V0. Changing the version for one operation
             // would make it differ from the rest.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.DeleteShareBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteShareBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(), false));
             // GetResponse performs the exchange. Its Status alone decides whether the method
             // returns a value or throws.
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Successed)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter stateCode = response.Parameters["CodeState"];
                 if (stateCode != null)
@@ -58,7 +58,7 @@ namespace EvleVo.KMS.Clients
 
         public Bibliography[] GetShareBibliographies(string sessionId, Guid groupId, DateTime lastSyncTime)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetShareBibliographies);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareBibliographies);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             // The round-trip "o" format is culture-independent and keeps all seven
@@ -67,7 +67,7 @@ namespace EvleVo.KMS.Clients
             // server receives.
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -101,13 +101,13 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Bibliography[] GetShareBibliographies(string sessionId, Guid groupId, DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetShareBibliographies);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareBibliographies);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             request.Parameters.Add(new NFParameter("impactLines", impactLines.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -133,12 +133,12 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public ShareFolder GetShareFolder(string sessionId, Guid shareFolderId, Guid groupId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetSharedFolder);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareFolder);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("shareFolderId", shareFolderId.ToString(), false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -165,7 +165,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public int UpdateShareFolder(string sessionId, ShareFolder folder, Guid groupId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.UpdateSharedFolder);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateShareFolder);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -183,7 +183,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             {
                 NFClientResponse response = request.GetResponse();
-                if (response.Status == ServerStatus.Successed)
+                if (response.Status == ServerStatus.Success)
                 {
                     NFParameter stateCode = response.Parameters["CodeState"];
                     if (stateCode != null)
@@ -209,12 +209,12 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public int DeleteShareFolder(string sessionId, Guid folderId, Guid groupId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.DeleteSharedFolder);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteShareFolder);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("shareFolderId", folderId.ToString(), false));
             request.Parameters.Add(new NFParameter("groupId",groupId.ToString(),false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Successed)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter stateCode = response.Parameters["CodeState"];
                 if (stateCode != null)
@@ -239,7 +239,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public int RemoveShareBibliographyFromShareFolders(string sessionId, Guid bibliographyId, ShareFolder[] shareFolders, Guid groupId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.RemoveShareBibliographyFromFolders);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.RemoveShareBibliographyFromShareFolders);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(), false));
@@ -254,7 +254,7 @@ namespace EvleVo.KMS.Clients
             }
             {
                 NFClientResponse response = request.GetResponse();
-                if (response.Status == ServerStatus.Successed)
+                if (response.Status == ServerStatus.Success)
                 {
                     NFParameter stateCode = response.Parameters["CodeState"];
                     if (stateCode != null)
@@ -280,12 +280,12 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public ShareFolder[] GetShareFolders(string sessionId, Guid groupId, DateTime lastSyncTime)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetSharedFolders);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareFolders);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -311,13 +311,13 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public ShareFolder[] GetShareFolders(string sessionId, Guid groupId, DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetSharedFolders);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareFolders);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             request.Parameters.Add(new NFParameter("impactLines", impactLines.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -344,14 +344,14 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public ShareFolder[] GetShareFolders(string sessionId, Guid groupId, Guid bibliographyId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetSharedFolders);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareFolders);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             // Guid.ToString() uses the default hyphenated 32-digit form, the same format as every
             // other id sent by this class.
             request.Parameters.Add(new NFParameter("bibliographyId",bibliographyId.ToString(),false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -380,11 +380,11 @@ namespace EvleVo.KMS.Clients
         public Group GetGroup(string sessionId, Guid groupId)
         {
             // Like GetShareFolder, this returns null when the reply has no group parameter.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -413,7 +413,7 @@ namespace EvleVo.KMS.Clients
         /// <returns></returns>
         public int UpdateGroup(string sessionId, Group group)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.UpdateGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // The group is sent whole as XML, so every serializable field of the Group object
             // reaches the server.
@@ -428,7 +428,7 @@ namespace EvleVo.KMS.Clients
             }
             {
                 NFClientResponse response = request.GetResponse();
-                if (response.Status == ServerStatus.Successed)
+                if (response.Status == ServerStatus.Success)
                 {
                     NFParameter stateCode = response.Parameters["CodeState"];
                     if (stateCode != null)
@@ -458,11 +458,11 @@ namespace EvleVo.KMS.Clients
         {
             // Closing a group uses only sessionId and groupId. The outcome is reported through the
             // same CodeState rule, with 10 as the fallback.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.DeleteGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Successed)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter stateCode = response.Parameters["CodeState"];
                 if (stateCode != null)
@@ -490,11 +490,11 @@ namespace EvleVo.KMS.Clients
         public Group[] GetGroups(string sessionId, DateTime lastSyncTime)
         {
             // Groups changed since lastSyncTime, formatted with "o" like the other sync calls.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetGroups);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroups);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -526,12 +526,12 @@ namespace EvleVo.KMS.Clients
         {
             // This adds impactLines to the changed-groups fetch. The rules are otherwise the same
             // as the two-argument overload.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetGroups);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroups);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"), false));
             request.Parameters.Add(new NFParameter("impactLines", impactLines.ToString(), false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -561,10 +561,10 @@ namespace EvleVo.KMS.Clients
             // With no lastSyncTime or impactLines, this request differs from the sync overloads
             // only by the missing parameters. That is what separates fetching all of the user's
             // groups from fetching only changed ones.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V0, OperationType.GetGroups);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroups);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Successed)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }

@@ -14,11 +14,11 @@ namespace EvleVo.KMS.Clients
     {
         public Ixririo.EvleVo.Model.User GetUserBaseMessage(string sessionId, Guid userId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetUserBaseMessage);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUserBaseMessage);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("userId", userId.ToString()));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 // ThrowException builds the exception from the failed response, and the throw
                 // happens here so that no parameters are read from a non-OK reply.
@@ -46,7 +46,7 @@ namespace EvleVo.KMS.Clients
 
         public Ixririo.EvleVo.Model.User[] GetUsersBaseMessage(string sessionId, Guid[] guidArray)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetUsersBaseMessage);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUsersBaseMessage);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
 
             using (MemoryStream ms = new MemoryStream())
@@ -63,7 +63,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -86,11 +86,11 @@ namespace EvleVo.KMS.Clients
 
         public Ixririo.EvleVo.Model.GroupXUserRole GetGroupXUserRole(string sessionId, Guid groupId)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupXUserRole);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRole);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -123,7 +123,7 @@ namespace EvleVo.KMS.Clients
             // The member-role object is sent as serialized XML bytes; the trailing true marks this
             // parameter as binary, so the server reads ParameterValueBinaryData rather than a
             // string.
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.UpdateGroupXUserRole);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateGroupXUserRole);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
 
             using (MemoryStream ms = new MemoryStream())
@@ -135,7 +135,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status == ServerStatus.OK)
+            if (clientResponse.Status == ServerStatus.Success)
             {
                 NFParameter result = clientResponse.Parameters["CodeState"];
                 if (result != null)
@@ -169,13 +169,13 @@ namespace EvleVo.KMS.Clients
             string sessionId, Guid groupId, Guid userId)
         {
             NFClientRequest clientRequest =
-                NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.DeleteGroupXUserRole);
+                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteGroupXUserRole);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             clientRequest.Parameters.Add(new NFParameter("userId", userId.ToString()));
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status == ServerStatus.OK)
+            if (clientResponse.Status == ServerStatus.Success)
             {
                 NFParameter result = clientResponse.Parameters["CodeState"];
                 if (result != null)
@@ -198,14 +198,14 @@ namespace EvleVo.KMS.Clients
                                                             string sessionId, Guid groupId,
                                                             DateTime lastSyncTime)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupXUserRoles);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRoles);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             // The round-trip "o" format keeps the DateTimeKind and all seven fractional-second
             // digits, so the server can compare the timestamp without losing precision.
             clientRequest.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o")));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -229,7 +229,7 @@ namespace EvleVo.KMS.Clients
             string sessionId, Guid groupId,
             DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupXUserRoles);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRoles);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             // Uses the same "o" round-trip format as the other overloads; changing the format here
@@ -239,7 +239,7 @@ namespace EvleVo.KMS.Clients
             // unchanged.
             clientRequest.Parameters.Add(new NFParameter("impactLines", impactLines.ToString()));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -261,12 +261,12 @@ namespace EvleVo.KMS.Clients
 
         public Ixririo.EvleVo.Model.GroupXUserRole[] GetGroupXUserRoles(string sessionId, DateTime lastSyncTime)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupXUserRoles);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRoles);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             // This overload sends no groupId, and the server decides the scope from the session.
             clientRequest.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o")));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -288,12 +288,12 @@ namespace EvleVo.KMS.Clients
 
         public Ixririo.EvleVo.Model.GroupXUserRole[] GetGroupXUserRoles(string sessionId, DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupXUserRoles);
+            NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRoles);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o")));
             clientRequest.Parameters.Add(new NFParameter("impactLines", impactLines.ToString()));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -324,7 +324,7 @@ namespace EvleVo.KMS.Clients
                                                                           int impactLines)
         {
             NFClientRequest clientRequest =
-                NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupChangeLogs);
+                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupChangeLog);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             // version and impactLines go to NFParameter as numbers rather than through ToString,
             // unlike the string-valued parameters in the other methods.
@@ -332,7 +332,7 @@ namespace EvleVo.KMS.Clients
             clientRequest.Parameters.Add(new NFParameter("impactLines", impactLines));
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -362,12 +362,12 @@ namespace EvleVo.KMS.Clients
         public Ixririo.EvleVo.Model.GroupXUserRole GetGroupXUserRole(string sessionId, Guid groupId, Guid userId)
         {
             NFClientRequest clientRequest =
-                NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupChangeLogs);
+                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupChangeLog);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId));
             clientRequest.Parameters.Add(new NFParameter("userId", userId));
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -402,7 +402,7 @@ namespace EvleVo.KMS.Clients
         public Ixririo.EvleVo.Model.GroupChangeLog[] GetGroupChangeLogsByGroupId(string sessionId, Guid groupId, long versionLow, long versionHigh)
         {
             NFClientRequest clientRequest =
-                NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetGroupChangeLogsByGroupId);
+                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupChangeLogsByGroupId);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             // Both bounds are sent as decimal strings. How the range is bounded, and what happens
@@ -411,7 +411,7 @@ namespace EvleVo.KMS.Clients
             clientRequest.Parameters.Add(new NFParameter("versionHigh", versionHigh.ToString()));
 
             NFClientResponse clientResponse = clientRequest.GetResponse();
-            if (clientResponse.Status != ServerStatus.OK)
+            if (clientResponse.Status != ServerStatus.Success)
             {
                 throw ThrowException(clientResponse);
             }
@@ -438,12 +438,12 @@ namespace EvleVo.KMS.Clients
        /// </summary>
        public Dictionary<string, object> GetUserInformation(string sessionId, string serialNumber)
        {
-           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetUserInformation);
+           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUserInformation);
            clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
            clientRequest.Parameters.Add(new NFParameter("serialNumber", serialNumber));
 
            NFClientResponse clientResponse = clientRequest.GetResponse();
-           if (clientResponse.Status != ServerStatus.OK)
+           if (clientResponse.Status != ServerStatus.Success)
            {
                throw ThrowException(clientResponse);
            }
@@ -552,11 +552,11 @@ namespace EvleVo.KMS.Clients
        //获取临时组织名称
        public string GetNotJoinOrganizationName(string sessionId)
        {
-           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.GetNotJoinOrganizationName);
+           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetNotJoinOrganizationName);
            clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
 
            NFClientResponse clientResponse = clientRequest.GetResponse();
-           if (clientResponse.Status != ServerStatus.OK)
+           if (clientResponse.Status != ServerStatus.Success)
            {
                throw ThrowException(clientResponse);
            }
@@ -571,11 +571,11 @@ namespace EvleVo.KMS.Clients
        /// </summary>
        public void JoinOrganization(string sessionId)
        {
-           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.JoinOrganization);
+           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.JoinOrganization);
            clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
 
            NFClientResponse clientResponse = clientRequest.GetResponse();
-           if (clientResponse.Status != ServerStatus.OK)
+           if (clientResponse.Status != ServerStatus.Success)
            {
                // Only failure is reported. A call that returns normally means the server answered
                // OK.
@@ -587,11 +587,11 @@ namespace EvleVo.KMS.Clients
        {
            // The operation is IsNotJoinOrganizationMember, while the reply key is
            // "isTempOrganizationMember". Both strings must match what the server uses.
-           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.SYNCV1, OperationType.IsNotJoinOrganizationMember);
+           NFClientRequest clientRequest = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.IsTempOrganizationMember);
            clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
 
            NFClientResponse clientResponse = clientRequest.GetResponse();
-           if (clientResponse.Status != ServerStatus.OK)
+           if (clientResponse.Status != ServerStatus.Success)
            {
                throw ThrowException(clientResponse);
            }

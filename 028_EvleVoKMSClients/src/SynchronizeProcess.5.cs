@@ -7,9 +7,10 @@ using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.Synchronization;
 using Ixririo.EvleVo.RemoteCallInterface;
 using EvleVo.KMS.Clients.HttpClient;
-using EvleVo.KMS.Clients.Log;
-using Configuration;
 using EvleVo.KMS.Clients.Model;
+using Style = Ixririo.EvleVo.Model.Style;
+using File = System.IO.File;
+using OperationType = Ixririo.EvleVo.Model.Synchronization.OperationType;
 
 namespace EvleVo.KMS.Clients
 {
@@ -23,14 +24,14 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Style[] GetStyleListByLastUpdateDate(string sessionId, DateTime lastUpdateDate)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.GetStyleListByLastUpdateDate);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetStyleListByLastUpdateDate);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // The "o" round-trip format keeps full precision and any offset, so the server can
             // parse the date whatever the client culture is.
             req.Parameters.Add(new NFParameter("lastUpdateDate", lastUpdateDate.ToString("o"), false));
 
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 return new Style[0];
             }
@@ -75,7 +76,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         private Style[] InnerGetStyleByNFStyleId(string sessionId, Guid[] nFStyleIds, ResponseReadNotificationHandle notification)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.GetStyleByNFStyleId);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetStyleByNFStyleId);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (var ms = new MemoryStream())
             {
@@ -95,7 +96,7 @@ namespace EvleVo.KMS.Clients
                 rsp = req.GetResponse();
             }
 
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -123,7 +124,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public UserDataChangeLog[] GetUserDataChangeLogs(string sessionId, int version, int impactLines, out int surplusNum)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.GetUserDataChangeLogs);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUserDataChangeLogs);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             req.Parameters.Add(new NFParameter("version", version, false));
             req.Parameters.Add(new NFParameter("impactLines", impactLines, false));
@@ -131,7 +132,7 @@ namespace EvleVo.KMS.Clients
             // Set before the request so the out parameter is assigned even when the method throws.
             surplusNum = 0;
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -161,13 +162,13 @@ namespace EvleVo.KMS.Clients
 
         public void DeleteKnowledgeCard(string sessionId,Guid cardId, bool isLogicDelete)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One,OperationType.DeleteKnowledgeCard);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1,OperationType.DeleteKnowledgeCard);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             req.Parameters.Add(new NFParameter("cardId", cardId.ToString(), false));
             req.Parameters.Add(new NFParameter("isLogicDelete", isLogicDelete.ToString(), false));
 
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -175,13 +176,13 @@ namespace EvleVo.KMS.Clients
         
         public void DeleteKnowledgeCardFolder(string sessionId,Guid folderId, bool isLogicDelete)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One,OperationType.DeleteKnowledgeCardFolder);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1,OperationType.DeleteKnowledgeCardFolder);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             req.Parameters.Add(new NFParameter("folderId", folderId.ToString(), false));
             req.Parameters.Add(new NFParameter("isLogicDelete", isLogicDelete.ToString(), false));
 
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -194,7 +195,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void UpdateKnowledgeCard(string sessionId, EvleVo.KMS.Clients.Model.KnowledgeCard model)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.UpdateKnowledgeCard);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateKnowledgeCard);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             string str = GetKnowledgeCardString(model);
@@ -202,7 +203,7 @@ namespace EvleVo.KMS.Clients
 
             // The file is stored as "<CardId>.<FileType>" in the user's KnowledgeCard folder.
             string fileType = model.CardId.ToString() + "." + model.FileType;
-            string cardFolder = ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + "\\KnowledgeCard";
+            string cardFolder = Configuration.ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + "\\KnowledgeCard";
             string path = Path.Combine(cardFolder, fileType);
             // The combined path is checked against the folder because FileType is part of the file
             // name, and a value with separators or ".." could point elsewhere.
@@ -222,7 +223,7 @@ namespace EvleVo.KMS.Clients
             req.Parameters.Add(new NFParameter("konwledgeCardFile", bytes, true));
 
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -230,14 +231,14 @@ namespace EvleVo.KMS.Clients
         
         public void UpdateKnowledgeCardFolder(string sessionId, EvleVo.KMS.Clients.Model.KnowledgeCardFolder model)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One,OperationType.UpdateKnowledgeCardFolder);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1,OperationType.UpdateKnowledgeCardFolder);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             string str = GetKnowledgeCardFolderString(model);
             req.Parameters.Add(new NFParameter("requestStr", str.ToString(), false));
          
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -250,12 +251,12 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public EvleVo.KMS.Clients.Model.KnowledgeCard GetKnowledgeCard(string sessionId, Guid cardId)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.GetKnowledgeCard);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetKnowledgeCard);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             req.Parameters.Add(new NFParameter("cardId", cardId.ToString(), false));
 
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -281,7 +282,7 @@ namespace EvleVo.KMS.Clients
                     // FileType comes from the server, so the resulting path is checked before
                     // anything is written.
                     string suffix = "." + result.FileType;
-                    string cardFolder = ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + "\\KnowledgeCard";
+                    string cardFolder = Configuration.ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId) + "\\KnowledgeCard";
                     string saveFilePath = Path.Combine(cardFolder, cardId.ToString() + suffix);
                     if (!IsInsideFolder(cardFolder, saveFilePath))
                     {
@@ -326,12 +327,12 @@ namespace EvleVo.KMS.Clients
 
         public EvleVo.KMS.Clients.Model.KnowledgeCardFolder GetKnowledgeCardFolder(string sessionId, Guid folderId)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.GetKnowledgeCardFolder);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetKnowledgeCardFolder);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             req.Parameters.Add(new NFParameter("folderId", folderId.ToString(), false));
      
             var rsp = req.GetResponse();
-            if (rsp.Status != ServerStatus.C_0)
+            if (rsp.Status != ServerStatus.Success)
             {
                 throw ThrowException(rsp);
             }
@@ -508,14 +509,14 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public bool CopyUserFile(string sessionId, Guid fileId, Guid creatorId)
         {
-            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.One, OperationType.CopyUserFile);
+            NFClientRequest req = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.CopyUserFile);
             req.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // The parameter names must match the server's spelling exactly.
             req.Parameters.Add(new NFParameter("SoucesUserID", creatorId, false));
             req.Parameters.Add(new NFParameter("SoucesFileID", fileId, false));
 
             var req2 = req.GetResponse();
-            if (req2.Status != ServerStatus.C_0)
+            if (req2.Status != ServerStatus.Success)
             {
                 return false;
             }

@@ -11,6 +11,9 @@ using Ixririo.EvleVo.RemoteCallInterface;
 using EvleVo.Proofread.Server.Common.Model;
 using EvleVo.KMS.Clients.Configuration; 
 using EvleVo.KMS.Clients.HttpClient;
+using File = System.IO.File;
+using ProtocolVersion = Ixririo.EvleVo.Model.Synchronization.ProtocolVersion;
+using OperationType = Ixririo.EvleVo.Model.Synchronization.OperationType;
 
 namespace EvleVo.KMS.Clients
 {
@@ -27,7 +30,7 @@ namespace EvleVo.KMS.Clients
             // return null rather than propagate.
             try
             {
-                var request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPConfigureResolvers3_2);
+                var request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetResolvers);
                 
                 // 增量更新
                 if (resolvers != null && resolvers.Count > 0)
@@ -304,13 +307,13 @@ namespace EvleVo.KMS.Clients
         {
             int result = 0;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPUnreadMessage3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUnreadMessageCount);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("userId", userId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
             // Only the status is checked before the MessageCount parameter is read.
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 // A non-OK status or a value that does not parse both leave the result at 0. A
                 // zero count therefore cannot be told apart from a failure.
@@ -325,14 +328,14 @@ namespace EvleVo.KMS.Clients
 
             Alert ResultAlert = null;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertGetById3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetAlertById);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("alertId", alertId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
             // Lookups throw on a non-OK status but return null when the entity parameter is
             // absent.
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw this.ThrowException(response);
             }
@@ -358,12 +361,12 @@ namespace EvleVo.KMS.Clients
 
             AlertGroup ResultAlertGroup = null;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertGroupGetById3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetAlertGroupById);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("alertGroupId", alertGroupId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw this.ThrowException(response);
             }
@@ -387,14 +390,14 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertDelete3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteAlert);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("alertId", alertId, false));
             NFClientResponse response = request.GetResponse();
 
             // Success requires both an OK status and a CodeState of "0". Any other code returns
             // false without throwing.
-            if (response.Status == ServerStatus.OK && response.Parameters["CodeState"].ParameterValueString == "0")
+            if (response.Status == ServerStatus.Success && response.Parameters["CodeState"].ParameterValueString == "0")
             {
                 bResult = true;
             }
@@ -406,12 +409,12 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertGroupDelete3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteAlertGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("alertGroupId", alertGroupId, false));
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK && response.Parameters["CodeState"].ParameterValueString == "0")
+            if (response.Status == ServerStatus.Success && response.Parameters["CodeState"].ParameterValueString == "0")
             {
                 bResult = true;
             }
@@ -423,7 +426,7 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertInerstOrUpdate3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.InsertOrUpdateAlert);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             // 实体压包及校验
@@ -439,7 +442,7 @@ namespace EvleVo.KMS.Clients
 
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 // A missing CodeState is treated as failure rather than as an error.
                 var state = response.Parameters["CodeState"];
@@ -456,7 +459,7 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertGroupInerstOrUpdate3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.InsertOrUpdateAlertGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             // 实体压包及校验
@@ -470,7 +473,7 @@ namespace EvleVo.KMS.Clients
 
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 // CodeState "0" is the only value taken as success.
                 var state = response.Parameters["CodeState"];
@@ -490,14 +493,14 @@ namespace EvleVo.KMS.Clients
 
             RSSSource ResultAlert = null;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPRSSSourceGetById3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetRssSourceById);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("rsssourceId", arertId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
             // Same contract as the alert lookups: a non-OK status throws, and a missing parameter
             // returns null.
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw this.ThrowException(response);
             }
@@ -521,12 +524,12 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPRSSSourceDelete3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteRssSource);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("rsssourceId", alertId, false));
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 // A missing CodeState counts as a failed delete.
                 var state = response.Parameters["CodeState"];
@@ -543,7 +546,7 @@ namespace EvleVo.KMS.Clients
         {
             bool bResult = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPRSSSourceInerstOrUpdate3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.InsertOrUpdateRssSource);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             // 实体压包及校验
@@ -557,7 +560,7 @@ namespace EvleVo.KMS.Clients
 
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 var state = response.Parameters["CodeState"];
                 if (state != null && state.ParameterValueString == "0")
@@ -579,12 +582,12 @@ namespace EvleVo.KMS.Clients
 
             // This request is sent under the alert lookup operation, with the id passed as seqId,
             // and the result is read from the RSSSourceItem parameter.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertGetById3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetAlertById);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("seqId", arertId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw this.ThrowException(response);
             }
@@ -610,12 +613,12 @@ namespace EvleVo.KMS.Clients
 
             // This delete is sent under the alert delete operation, keyed by seqId. It succeeds
             // only when CodeState is "0".
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertDelete3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteAlert);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("seqId", alertId, false));
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.OK && response.Parameters["CodeState"].ParameterValueString == "0")
+            if (response.Status == ServerStatus.Success && response.Parameters["CodeState"].ParameterValueString == "0")
             {
                 bResult = true;
             }
@@ -629,7 +632,7 @@ namespace EvleVo.KMS.Clients
 
             // This write is sent under the alert insert/update operation, carrying the item as
             // uncompressed XML in the RSSSourceItem parameter.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPAlertInerstOrUpdate3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.InsertOrUpdateAlert);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
 
             // 实体压包及校验
@@ -644,7 +647,7 @@ namespace EvleVo.KMS.Clients
             NFClientResponse response = request.GetResponse();
 
             // Success requires an OK status and CodeState "0".
-            if (response.Status == ServerStatus.OK && response.Parameters["CodeState"].ParameterValueString == "0")
+            if (response.Status == ServerStatus.Success && response.Parameters["CodeState"].ParameterValueString == "0")
             {
                 bResult = true;
             }
@@ -660,13 +663,13 @@ namespace EvleVo.KMS.Clients
 
             RSSSourceType ResultAlert = null;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NF3_0, OperationType.OPRSSSourceTypeGetById3_2);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetRssSourceTypeById);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("rsssourceTypeId", arertId.ToString(), false));
             NFClientResponse response = request.GetResponse();
 
             // A non-OK status throws. A missing RSSSourceType parameter yields null.
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw this.ThrowException(response);
             }

@@ -10,10 +10,9 @@ using System.Security.Principal;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.HttpClient;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.DataProvider.Online;
-using EvleVo.KMS.Clients.DataProvider;
 using Ixririo.EvleVo.Tool;
-using Configuration;
+using File = System.IO.File;
+using OperationType = Ixririo.EvleVo.Model.Synchronization.OperationType;
 
 namespace EvleVo.KMS.Clients
 {
@@ -30,14 +29,14 @@ namespace EvleVo.KMS.Clients
         public bool DeleteRSSSourceType(string sessionId, Guid alertId)
         {
             bool res = false;
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
-                OperationType.DeleteRSSSourceType);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1,
+                OperationType.DeleteRssSourceType);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             // The alert id is sent under the name "rsssourceTypeId"; the server reads this name,
             // so renaming the argument does not change the wire name.
             request.Parameters.Add(new NFParameter("rsssourceTypeId", alertId));
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Sucess)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter parameters = response.Parameters["CodeState"];
                 if (parameters != null && parameters.ParameterValueString == "0")
@@ -55,8 +54,8 @@ namespace EvleVo.KMS.Clients
         public bool InsertOrUpdateRSSSourceType(string sessionId, RSSSourceType alertItem)
         {
             bool res = false;
-            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
-                OperationType.InsertOrUpdateRSSSourceType);
+            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.V1,
+                OperationType.InsertOrUpdateRssSourceType);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -68,7 +67,7 @@ namespace EvleVo.KMS.Clients
                 request.Parameters.Add(new NFParameter("RSSSourceType", ms.ToArray(), true));
             }
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.Sucess)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter parameters = response.Parameters["CodeState"];
                 if (parameters != null && parameters.ParameterValueString == "0")
@@ -90,7 +89,7 @@ namespace EvleVo.KMS.Clients
             List<OnlineDatabaseUrlProfix> obj = new List<OnlineDatabaseUrlProfix>();
             try
             {
-                NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
+                NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.V1,
                      OperationType.GetResolvers);
                 // The server is asked for the "3.0" format of the resolver list.
                 request.Parameters.Add(new NFParameter("NewVersion", "3.0"));
@@ -145,8 +144,8 @@ namespace EvleVo.KMS.Clients
         public bool UpdateTempalte(string sessionID, Template template)
         {
             bool result = false;
-            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
-                            OperationType.UpdateTemplate);
+            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.V1,
+                            OperationType.UpdateTempalte);
             request.Parameters.Add(new NFParameter("sessionId", sessionID));
             string templateModelInfo = GetTemplateString(template);
             if (string.IsNullOrEmpty(templateModelInfo))
@@ -172,7 +171,7 @@ namespace EvleVo.KMS.Clients
 
             NFClientResponse response = request.GetResponse();
 
-            if (response.Status == ServerStatus.Sucess)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter parameters = response.Parameters["CodeState"];
                 if (parameters != null && parameters.ParameterValueString == "0")
@@ -186,14 +185,14 @@ namespace EvleVo.KMS.Clients
         public bool DelTemplate(string sessionID, Guid TemplateID)
         {
             bool result = false;
-            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
-                           OperationType.DeleteTemplates);
+            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.V1,
+                           OperationType.DelTemplate);
             request.Parameters.Add(new NFParameter("sessionId", sessionID));
             request.Parameters.Add(new NFParameter("TemplateID", TemplateID));
             NFClientResponse response = request.GetResponse();
             // The CodeState parameter is read without a null check, so a successful response that
             // lacks it throws a NullReferenceException.
-            if (response.Status == ServerStatus.Sucess && response.Parameters["CodeState"].ParameterValueString == "0")
+            if (response.Status == ServerStatus.Success && response.Parameters["CodeState"].ParameterValueString == "0")
             {
                 result = true;
             }
@@ -208,12 +207,12 @@ namespace EvleVo.KMS.Clients
         public Template GetTemplateByID(string sessionID, Guid templateID)
         {
             Template template = null;
-            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.NFProtocol_1,
+            NFHTTPClientRequest request = (NFHTTPClientRequest)NFClientRequest.CreateReqeust(ProtocolVersion.V1,
                                         OperationType.GetTemplateByID);
             request.Parameters.Add(new NFParameter("sessionId", sessionID));
             request.Parameters.Add(new NFParameter("templateID", templateID.ToString()));
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.Sucess)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -235,7 +234,7 @@ namespace EvleVo.KMS.Clients
                 // If responseStr was missing or could not be parsed, template is null here and
                 // this line throws.
                 string suffix = "." + template.Suffix;
-                string templateFolder = ConfigurationTools.GetTemplatePath();
+                string templateFolder = Configuration.ConfigurationTools.GetTemplatePath();
                 // The file name is built from server-supplied text. The containment check below
                 // stops names such as "..\x" from writing outside the template folder.
                 string path = Path.Combine(templateFolder,

@@ -22,7 +22,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public Dictionary<string, object> GetUserInfo(string sessionId, string serialNumber)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetUserInfo);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUserInfo);
 
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("serialNumber", serialNumber));
@@ -120,7 +120,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public string GetRegistrationCode(string sessionId, string serialNumber)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetRegistrationCode);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetRegistrationCode);
 
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("serialNumber", serialNumber));
@@ -137,7 +137,7 @@ namespace EvleVo.KMS.Clients
         //可邀请的用户列表
         public User[] GetInviteUsers(string sessionId, string keyWord, bool isEmail)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetInviteUsers);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetInviteUser);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("keyWord", keyWord));
             // bool.ToString sends "True" or "False", so the server has to accept that
@@ -167,7 +167,7 @@ namespace EvleVo.KMS.Clients
         //组内已共享用户
         public User[] GetUsersBaseGroup(string sessionId, Guid groupID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetUsersBaseGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetUsersBaseGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             // Guid.ToString uses the default hyphenated "D" format, for example
             // 00000000-0000-0000-0000-000000000000.
@@ -194,7 +194,7 @@ namespace EvleVo.KMS.Clients
         //获取组邀请信息
         public InviteInfos[] GetInviteInfos(string sessionId, Guid groupID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetInviteInfos);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetInviteInfoBaseGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("groupID", groupID.ToString()));
             NFClientResponse response = null;
@@ -222,7 +222,7 @@ namespace EvleVo.KMS.Clients
         {
             // This overload sends a different operation, GUGetInviteInfos, from the group-ID
             // overload, even though both read the same "InviteInfos" response parameter.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GUGetInviteInfos);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetInviteInfosBaseDate);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             // DateTime.ToString() formats with the current thread culture and drops the time zone.
             // The text the server receives therefore depends on the client machine's regional
@@ -251,7 +251,7 @@ namespace EvleVo.KMS.Clients
         //提交组邀请
         public InviteInfos[] Invite(string sessionId, InviteInfos[] inviteInfos)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.Invite);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.Invite);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             using (MemoryStream stream = new MemoryStream())
             {
@@ -285,7 +285,7 @@ namespace EvleVo.KMS.Clients
         //响应组共享(接受/拒绝)
         public int InviteOperate(string sessionId, Guid inviteID, AcceptState operate)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.InviteOperate);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.InviteOperate);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("inviteID", inviteID.ToString()));
             // The enum name is sent, not its numeric value, so renaming an AcceptState member
@@ -315,7 +315,7 @@ namespace EvleVo.KMS.Clients
         //删除邀请
         public int DeleteInviteInfo(string sessionId, Guid inviteID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.DeleteInviteInfo);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteInviteInfo);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("inviteID", inviteID.ToString()));
             NFClientResponse response = request.GetResponse();
@@ -340,7 +340,7 @@ namespace EvleVo.KMS.Clients
         //删除系统消息
         public int SystemMessageOperate(string sessionId, Guid inviteID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.SystemMessageOperate);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.SystemMessageOperate);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             // Despite the "删除系统消息" label, this sends SystemMessageOperate with the GUID under the
             // name "inviteID". The server-side parameter name must stay in step.
@@ -363,7 +363,7 @@ namespace EvleVo.KMS.Clients
         }
         public int DeleteSystemMessage(string sessionId, long version)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.DeleteSystemMessage);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteSystemMessage);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             // The parameter name is "Version" with a capital V, unlike the camel-case names used
             // elsewhere.
@@ -391,7 +391,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public int UpdateSystemMessageState(string sessionId, long version)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.UpdateSystemMessageState);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateSystemMessageState);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("Version", version.ToString()));
             NFClientResponse response = request.GetResponse();
@@ -413,7 +413,7 @@ namespace EvleVo.KMS.Clients
         //获取系统消息
         public SystemMessage[] GetSystemMessage(string sessionId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetSystemMessage);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetSystemMessage);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             NFClientResponse response = null;
             response = request.GetResponse();
@@ -439,7 +439,7 @@ namespace EvleVo.KMS.Clients
         //根据ID获取邀请信息
         public InviteInfos GetInviteInfosBaseID(string sessionId, Guid inviteID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetInviteInfosBaseID);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetInviteInfosBaseID);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("InviteInfoID", inviteID.ToString()));
             NFClientResponse response = null;
@@ -472,7 +472,7 @@ namespace EvleVo.KMS.Clients
         //获取分享书目
         public Bibliography GetShareBibliography(string sessionId, Guid bibliographyId, Guid groupId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.GetShareBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetShareBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString()));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
@@ -503,7 +503,7 @@ namespace EvleVo.KMS.Clients
         //更新保存分享书目
         public int UpdateShareBibliography(string sessionId, Bibliography bibliography, Guid groupId, ShareFolder[] shareFolders)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.UpdateShareBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateShareBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
 
@@ -551,7 +551,7 @@ namespace EvleVo.KMS.Clients
         {
             // Both bibliographyId and groupId are sent, so the delete applies to the bibliography
             // within that group.
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1_0, OperationType.DeleteShareBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteShareBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString()));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));

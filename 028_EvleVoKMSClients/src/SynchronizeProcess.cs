@@ -9,6 +9,7 @@ using System.IO;
 using EvleVo.KMS.Clients.HttpClient;
 using EvleVo.Proofread.Server.Common.Model;
 using Ixririo.EvleVo.Tool;
+using ProtocolVersion = Ixririo.EvleVo.Model.Synchronization.ProtocolVersion;
 
 namespace EvleVo.KMS.Clients
 {
@@ -37,7 +38,7 @@ namespace EvleVo.KMS.Clients
                     // Even for an invalid request the reason is read from the "InvalidUserType"
                     // parameter, the same key the InvalidUser branch reads. Renaming it here alone
                     // would break the mapping.
-                    InvalidRequestType invalidRequestType = InvalidRequestType.Other;
+                    InvalidRequestType invalidRequestType = InvalidRequestType.UnknownError;
                     try
                     {
                         if (response.Parameters["InvalidUserType"] != null && !string.IsNullOrEmpty(response.Parameters["InvalidUserType"].ParameterValueString))
@@ -47,11 +48,11 @@ namespace EvleVo.KMS.Clients
                     }
                     catch { }
                     return new InvalidRequestException(invalidRequestType);
-                case ServerStatus.InvalidUser:
+                case ServerStatus.AuthenticateFailure:
                     // If the reply does not name a reason, it defaults to LicenseExpired, not to a
                     // neutral value. Callers that react to LicenseExpired will also see replies
                     // that arrive without a reason.
-                    InvalidUserType invalidUserType = InvalidUserType.LicenseExpired;
+                    InvalidUserType invalidUserType = InvalidUserType.OverdueException;
                     Guid userId = Guid.Empty;
 
                     // Each parameter is parsed in its own try block, so a bad reason string does
@@ -78,7 +79,7 @@ namespace EvleVo.KMS.Clients
                     catch { }
 
                     return new InvalidUserException(invalidUserType) { UserId = userId };
-                case ServerStatus.ServerUpdatedError:
+                case ServerStatus.InternalError:
                     //升级失败异常
                     string message = string.Empty;
                     // A missing or empty message gives an exception with an empty message, never a
@@ -91,7 +92,7 @@ namespace EvleVo.KMS.Clients
                         }
                     }
                     catch { }
-                    return new ServerErrorException(ServerStatus.ServerUpdatedError, message);
+                    return new ServerErrorException(ServerStatus.InternalError, message);
                 // Every other status, including ones added later, becomes a ServerErrorException
                 // that carries only the status code.
                 default:
@@ -132,7 +133,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public string GetGroupSystag(string sessionId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetPlan);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupSystag);
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             NFClientResponse response = request.GetResponse();
             if (response.Status != ServerStatus.Success)
@@ -152,7 +153,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public systempTemplateModel[] GetSystemTemplateByApplicationType(string sessionId, int applicationType, int totalCount, out int state)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetSystemTemplate);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetSystemTemplateByApplicationType);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("applicationType", applicationType, false));
             request.Parameters.Add(new NFParameter("totalCount",totalCount,false));
@@ -197,7 +198,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public TeamTemplateModel[] GetGroupTemplate(string sessionId, int userIntId, int totalCount, out int state)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetGroupTemplate);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupTemplate);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("userIntId", userIntId, false));
             request.Parameters.Add(new NFParameter("totalCount", totalCount, false));
@@ -240,7 +241,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public byte[] downTemplate(string sessionID, string tableName, string dataFiled, int dataFiledValue, out string serverState,ResponseReadNotificationHandle notification)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.Sysdata_2_1_2_template);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.downTemplate);
             request.Parameters.Add(new NFParameter("sessionId", sessionID, false));
             request.Parameters.Add(new NFParameter("tableName", tableName, false));
             request.Parameters.Add(new NFParameter("dataFiled", dataFiled, false));
@@ -288,7 +289,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public systempTemplateModel GetSystemTemplateByID(string sessionID,int id)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.Sysdata_2_1_2_GetSystemTemplateByID);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetSystemTemplateByID);
             request.Parameters.Add(new NFParameter("sessionId", sessionID, false));
             request.Parameters.Add(new NFParameter("id", id, false));
             NFClientResponse response = null;
@@ -315,7 +316,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public TeamTemplateModel GetGroupTemplateByID(string sessionID,int id)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.Sysdata_2_1_2_GetGroupTemplateByID);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupTemplateByID);
             request.Parameters.Add(new NFParameter("sessionId", sessionID, false));
             request.Parameters.Add(new NFParameter("id", id, false));
             NFClientResponse response = null;
@@ -343,7 +344,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public int GetRssCountByUserID(string sessionId, Guid userID)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetRssCountByUserID);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetRssCountByUserID);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             request.Parameters.Add(new NFParameter("UserID", userID.ToString(), false));
             NFClientResponse response = request.GetResponse();
@@ -365,7 +366,7 @@ namespace EvleVo.KMS.Clients
 
         public RssInfo[] GetRssInfo(string sessionId, int installation)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetRssInfo);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetRssInfo);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             // The int is sent as its string form under the key "IsInstallation".
             request.Parameters.Add(new NFParameter("IsInstallation", installation.ToString(), false));
@@ -390,7 +391,7 @@ namespace EvleVo.KMS.Clients
 
         public Bibliography GetBibliography(string sessionId, Guid bibliographyId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetBibliography);
 
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(),false));
@@ -429,7 +430,7 @@ namespace EvleVo.KMS.Clients
 
                 #endregion
 
-                NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.UpdateBibliography);
+                NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateBibliography);
                 request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
                 // The serialized bibliography is sent as binary data (true), while the session id
                 // is sent as a plain value (false).
@@ -446,7 +447,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public void UpdateBibliography(string sessionId, Bibliography bibliography, Folder[] folders)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.UpdateBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.UpdateBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
             using (MemoryStream ms = new MemoryStream())
             {
@@ -473,7 +474,7 @@ namespace EvleVo.KMS.Clients
 
         public void DeleteBibliography(string sessionId, Guid bibliographyId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.DeleteBibliography);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             request.Parameters.Add(new NFParameter("bibliographyId", bibliographyId.ToString(),false));
 
@@ -484,7 +485,7 @@ namespace EvleVo.KMS.Clients
 
         public Bibliography[] GetBibliographies(string sessionId, DateTime lastSyncTime)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetBibliographies);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetBibliographies);
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             // The round-trip "o" format keeps fractional seconds and the DateTime kind or offset.
             // For example, 2020-01-02T03:04:05.0000000Z stays exact when the server parses it.
@@ -511,7 +512,7 @@ namespace EvleVo.KMS.Clients
 
         public Bibliography[] GetBibliographies(string sessionId, DateTime lastSyncTime, int impactLines)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetBibliographies);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetBibliographies);
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             request.Parameters.Add(new NFParameter("lastSyncTime", lastSyncTime.ToString("o"),false));
             request.Parameters.Add(new NFParameter("impactLines", impactLines.ToString(),false));
@@ -536,7 +537,7 @@ namespace EvleVo.KMS.Clients
 
         public Note GetNote(string sessionId, Guid noteId)
         {
-            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.IntruduceHashCrypto, OperationType.GetNote);
+            NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetNote);
             request.Parameters.Add(new NFParameter("sessionId", sessionId,false));
             request.Parameters.Add(new NFParameter("noteId", noteId.ToString(),false));
 

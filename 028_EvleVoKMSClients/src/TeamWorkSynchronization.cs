@@ -12,6 +12,8 @@ using EvleVo.KMS.Clients.HttpClient;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients;
+using OperationType = Ixririo.EvleVo.Model.Synchronization.OperationType;
+using Application = EvleVo.KMS.Clients.Configuration.Application;
 
 namespace EvleVo.KMS.Clients
 {
@@ -72,8 +74,8 @@ namespace EvleVo.KMS.Clients
             Exception ex = null;
             switch (response.Status)
             {
-                case ServerStatus.RequestError:
-                    InvalidRequestType invalidRequestType = InvalidRequestType.UnknowRequestType;
+                case ServerStatus.InvalidRequest:
+                    InvalidRequestType invalidRequestType = InvalidRequestType.UnknownError;
                     try
                     {
                         // An absent or empty InvalidRequestType leaves UnknowRequestType. A value
@@ -87,8 +89,8 @@ namespace EvleVo.KMS.Clients
                     catch { }
                     ex = new InvalidRequestException(invalidRequestType);
                     break;
-                case ServerStatus.UserError:
-                    InvalidUserType invalidUserType = InvalidUserType.Unknow;
+                case ServerStatus.AuthenticateFailure:
+                    InvalidUserType invalidUserType = InvalidUserType.UnknownError;
                     Guid userId = Guid.Empty;
                     try
                     {
@@ -114,7 +116,7 @@ namespace EvleVo.KMS.Clients
                     ue.UserId = userId;
                     ex = ue;
                     break;
-                case ServerStatus.ServerError:
+                case ServerStatus.InternalError:
                     String Message = String.Empty;
                     try
                     {
@@ -126,7 +128,7 @@ namespace EvleVo.KMS.Clients
                     catch { }
                     // Only ServerError carries the server's Message text. Every other status goes
                     // to the default branch and passes only the status.
-                    ex = new ServerErrorException(ServerStatus.ServerError, Message);
+                    ex = new ServerErrorException(ServerStatus.InternalError, Message);
                     break;
                 default:
                     ex = new ServerErrorException(response.Status);
@@ -172,7 +174,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -208,7 +210,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -242,7 +244,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -274,7 +276,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -321,7 +323,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -343,7 +345,7 @@ namespace EvleVo.KMS.Clients
         {
             int result = -1;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.UpdateSharedBibFolder);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.UpdateShareBibFolder);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             using (MemoryStream mStream = new MemoryStream())
             {
@@ -355,7 +357,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -389,7 +391,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -423,7 +425,7 @@ namespace EvleVo.KMS.Clients
             }
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -452,7 +454,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -478,13 +480,13 @@ namespace EvleVo.KMS.Clients
         {
             int result = -1;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.DeleteSharedBibFolder);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.DeleteShareBibFolder);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("folderId", folderId.ToString()));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -514,7 +516,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -546,7 +548,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("userId", UserContext.Current.UserId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)
@@ -576,14 +578,14 @@ namespace EvleVo.KMS.Clients
             // differs from GetChangeLogByVersion.
             List<GroupChangeLogModel> lstAddData = null;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetSynGroupChangeLogsByGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetChangeLogByGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("groupId", groupId));
             request.Parameters.Add(new NFParameter("lowVersion", lowVersion));
             request.Parameters.Add(new NFParameter("highVersion", highVersion));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -663,7 +665,7 @@ namespace EvleVo.KMS.Clients
         public List<GroupChangeLogModel> GetChangeLogByVersion(long version)
         {
             List<GroupChangeLogModel> rlt = new List<GroupChangeLogModel>();
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetSynGroupChangeLogsByVersion);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetChangeLogByVersion);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("version", version));
             // This sends the Guid UserId as text. ExitGroup sends UserIdInt, and DeleteGroupInfo
@@ -671,7 +673,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("userId", UserContext.Current.UserId.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status != ServerStatus.OK)
+            if (response.Status != ServerStatus.Success)
             {
                 throw ThrowException(response);
             }
@@ -696,13 +698,13 @@ namespace EvleVo.KMS.Clients
         {
             bool rlt = false;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.ExitGroup);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.IsExitGroup);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
             request.Parameters.Add(new NFParameter("userId", UserContext.Current.UserIdInt.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["ExitGroup"];
                 if (resultParam != null)
@@ -726,12 +728,12 @@ namespace EvleVo.KMS.Clients
         {
             String rlt = String.Empty;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetGroupManagersId);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetGroupManagers);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("groupId", groupId.ToString()));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["ManagersText"];
                 if (resultParam != null)
@@ -755,12 +757,12 @@ namespace EvleVo.KMS.Clients
         {
             int rlt = 0;
 
-            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetGroupCountByUserId);
+            NFClientRequest request = NFClientRequest.CreateReqeust(synUrl, ProtocolVersion.V1, OperationType.GetGroupCountBaseUserId);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
             request.Parameters.Add(new NFParameter("userId", userId));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["GroupCount"];
                 if (resultParam != null)
@@ -793,7 +795,7 @@ namespace EvleVo.KMS.Clients
             request.Parameters.Add(new NFParameter("MemberType", memberType));
 
             NFClientResponse response = request.GetResponse();
-            if (response.Status == ServerStatus.OK)
+            if (response.Status == ServerStatus.Success)
             {
                 NFParameter resultParam = response.Parameters["CodeState"];
                 if (resultParam != null)

@@ -120,6 +120,8 @@ namespace EvvaVan
         public virtual extern int SetReviewState(ReviewState state);
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall), DispId(0x21)]
         public virtual extern int SetStartingPoint(float PointX, float PointY);
+        public virtual extern string Subject { [return: MarshalAs(UnmanagedType.BStr)] [MethodImpl(MethodImplOptions.InternalCall)] get; }
+        public virtual extern string Author { [return: MarshalAs(UnmanagedType.BStr)] [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: MarshalAs(UnmanagedType.BStr)] set; }
     }
 
     /// <summary>

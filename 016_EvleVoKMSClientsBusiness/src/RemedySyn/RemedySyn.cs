@@ -49,7 +49,7 @@ namespace EvleVo.KMS.Clients.Business.RemedySyn
            var list= bibBLL.GetBibliographyByDate(new DateTime(2017,11,10), new DateTime(2017, 11, 22)); //目前bug书目有问题集合
             foreach (var item in list)
             {
-                var result = BibliographyBLL.SynchronizationBibliography(Model.OperationType.Add, item.BibliographyId);
+                BibliographyBLL.SynchronizationBibliography(Model.OperationType.Insert, item.BibliographyId);
             }
 
         }

@@ -312,13 +312,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             float result = 0;
             switch (paraUnit)
             {
-                case ParagraphUnit.Times:
+                case (ParagraphUnit)(-1): // Times: ParagraphUnit has no such unit
                     result = i_number * 100;
                     break;
                 case ParagraphUnit.Line:
                     result = i_number * 100;
                     break;
-                case ParagraphUnit.Point:
+                case ParagraphUnit.Points:
                     result = i_number * 20;
                     break;
                 case ParagraphUnit.Character:

@@ -50,6 +50,33 @@ namespace EvleVo.KMS.Clients.Resources
             }
         }
 
+        /// <summary>The title a reference gets when it is saved without one.</summary>
+        public static string Str_Temp_DefaultBibliographyTitle { get { return ResourceManager.GetString("Str_Temp_DefaultBibliographyTitle", Culture); } }
+
+        /// <summary>Proper nouns that proofreading keeps as written, one a line.</summary>
+        public static string ProperNoun { get { return ResourceManager.GetString("ProperNoun", Culture); } }
+
+        /// <summary>The field mappings of the import and export formats (012), one element a reference type.</summary>
+        public static string BibTex { get { return DataText("BibTex.xml"); } }
+        public static string NoteExpress { get { return DataText("NoteExpress.xml"); } }
+        public static string RefWorks { get { return DataText("RefWorks.xml"); } }
+        public static string EndNoteExport { get { return DataText("EndNoteExport.xml"); } }
+
+        private static string DataText(string name)
+        {
+            using (Stream stream = typeof(Resources).Assembly.GetManifestResourceStream("EvleVo.KMS.Clients.Resources." + name))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>The Excel interop assembly that ExcelFile puts beside the program.</summary>
+        public static byte[] Microsoft_Office_Interop_Excel
+        {
+            get { return File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Microsoft.Office.Interop.Excel.dll")); }
+        }
+
         public static Icon EvleVo { get { return SystemIcons.Application; } }
 
         private static Bitmap Blank()
@@ -105,6 +132,8 @@ namespace EvleVo.KMS.Clients.Resources
         public static Bitmap Database { get { return Blank(); } }
         public static Bitmap Degree { get { return Blank(); } }
         public static Bitmap DeleteAll { get { return Blank(); } }
+        public static Bitmap Complete { get { return Blank(); } }
+        public static Bitmap RecyleBin { get { return Blank(); } }
         public static Bitmap DeleteFromAll { get { return Blank(); } }
         public static Bitmap DeleteFromCurrent { get { return Blank(); } }
         public static Bitmap EBulletin { get { return Blank(); } }

@@ -79,6 +79,14 @@ namespace Ixririo.EvleVo.Model.Synchronization
             }
         }
 
+        /// <summary>
+        /// A parameter whose value is binary data when it is a byte array.
+        /// </summary>
+        public NFParameter(string Name, Object Value)
+            : this(Name, Value, Value is byte[])
+        {
+        }
+
         public NFParameter(string Name, Object Value, bool isBinaryData)
         {
             this._parameterName = Name;

@@ -75,6 +75,7 @@ namespace EvleVo.KMS.Clients.HttpClient
             {
                 this.Status = ServerStatus.UnknownError;
             }
+            response.Close();
         }
 
         public NFHTTPClientResponse(HttpWebResponse response, ResponseReadNotificationHandle notification)

@@ -51,7 +51,7 @@ namespace EvleVo.KMS.Clients
         /// Replaced on every GetSourceFile call. This initial instance only ensures the field is
         /// never null.
         /// </summary>
-        CDO.Message message = (CDO.Message)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CD000001-8B95-11D1-82DB-00C04FB1625D")));
+        CDO.Message message = new CDO.Message();
         private CDO.IBodyPart iBp;
 
         private int _count;
@@ -270,7 +270,7 @@ namespace EvleVo.KMS.Clients
                         }
                         // Runs on both success and failure so the modal dialog is always closed
                         // and ShowDialog always returns.
-                        frm.Cancle = true;
+                        frm.Cancle = false;
                         frm.CloseFrm();
                     });
                 }
@@ -1175,7 +1175,7 @@ namespace EvleVo.KMS.Clients
                 return string.Empty;
             // A fresh message for each call, so parts from an earlier page never carry over into
             // this archive.
-            message = (CDO.Message)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CD000001-8B95-11D1-82DB-00C04FB1625D")));
+            message = new CDO.Message();
             //设置邮件主体内容
             iBp = message as CDO.IBodyPart;//MessageClass也实现了BodyPart接口
             message.From = document.title;
@@ -1222,7 +1222,7 @@ namespace EvleVo.KMS.Clients
             WaitCallback threadPoolCallback = null;
             #region 如果是保护模式进程就使用保存网页的com组件来操作
             bool isProtected = false;
-            string workpath = Path.Combine(Configuration.InstallPath, "BrowerExt.exe");
+            string workpath = Path.Combine(Configuration.Configuration.InstallPath, "BrowerExt.exe");
             int ret = Win32Wrapper.IEIsProtectedModeProcess(out isProtected);
             // In a protected-mode browser process the page info is handed to the helper executable
             // through a file. If the mode check fails, the process is not protected, or the helper

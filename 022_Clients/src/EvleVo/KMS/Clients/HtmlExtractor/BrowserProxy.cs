@@ -45,7 +45,7 @@ namespace EvleVo.KMS.Clients.HtmlExtractor
             #region  获取高级信任模式进程状态
 
             bool isProtect = false;
-            var extentPath = Path.Combine(Configuration.InstallPath, "BrowerExt.exe");
+            var extentPath = Path.Combine(Configuration.Configuration.InstallPath, "BrowerExt.exe");
             int errRtn = Win32Wrapper.IEIsProtectedModeProcess(out isProtect);
             if (errRtn == 0 && isProtect != false && File.Exists(extentPath))
             {

@@ -182,7 +182,7 @@ namespace EvleVo.KMS.Clients.HtmlExtractor
         /// </summary>
         public static bool IsSetupied()
         {
-            var regKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\MenuExt\\NoteFirst保存题录",
+            var regKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Internet Explorer\\MenuExt\\" + STRING_INTERNET_EXPLORER_MENU_EXT_NAME,
                RegistryKeyPermissionCheck.ReadSubTree);
 
             return regKey != null;

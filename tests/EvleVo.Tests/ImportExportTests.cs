@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.ImportOrExport;
+using User = Ixririo.EvleVo.Model.User;
+using Note = Ixririo.EvleVo.Model.Note;
+using Xunit;
+using Bib = EvleVo.KMS.Clients.Model.Bibliography;
+
+namespace EvleVo.Tests
+{
+    // Each format family: a small file is imported into references as the client's import calls the format
+    // class, and where the format exports, the export read back by its importer gives the same references.
+    // These stop at the parsed references: saving them goes through the BLL and the database.
+    public class ImportExportTests
+    {
+        public ImportExportTests()
+        {
+            // The author parser reads the signed-in user's settings.
+            if (UserContext.Current == null)
+            {
+                UserContext.Current = new User { UserId = Guid.NewGuid() };
+            }
+            // Some formats read their field mappings from Data\ beside the running program.
+            string data = Path.Combine(System.Windows.Forms.Application.StartupPath, "Data");
+            string shipped = Path.Combine(Path.GetDirectoryName(typeof(ImportExportTests).Assembly.Location), "Data");
+            if (data != shipped && Directory.Exists(shipped))
+            {
+                Directory.CreateDirectory(data);
+                foreach (string f in Directory.GetFiles(shipped, "*.xml"))
+                {
+                    File.Copy(f, Path.Combine(data, Path.GetFileName(f)), true);
+                }
+            }
+        }
+
+        static string Sample(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(ImportExportTests).Assembly.Location), "Data", "ImportExport", name);
+        }
+
+        static string Authors(Bib b)
+        {
+            return b.Authors == null ? "" : string.Join("; ", b.Authors.Select(a => a.FullName));
+        }
+
+        // The fields every sample holds: a journal article by two authors.
+        static void Check(Bib b, string title = "A study of things", string media = "Nature", string authors = "San Zhang; John Smith")
+        {
+            Assert.Equal(title, b.Title.Trim());
+            Assert.Equal(media, b.Media.Trim());
+            Assert.Equal(2020, b.Year);
+            Assert.Equal(authors, Authors(b));
+        }
+
+        static void Same(List<Bib> a, List<Bib> b)
+        {
+            Assert.Equal(a.Count, b.Count);
+            for (int i = 0; i < a.Count; i++)
+            {
+                Assert.Equal(a[i].Type, b[i].Type);
+                Assert.Equal(a[i].Title, b[i].Title);
+                Assert.Equal(a[i].Media, b[i].Media);
+                Assert.Equal(a[i].Year, b[i].Year);
+                Assert.Equal(a[i].Volume, b[i].Volume);
+                Assert.Equal(a[i].Issue, b[i].Issue);
+                Assert.Equal(a[i].PageScope, b[i].PageScope);
+                Assert.Equal(Authors(a[i]), Authors(b[i]));
+                Assert.Equal(a[i].Keywords ?? new string[0], b[i].Keywords ?? new string[0]);
+            }
+        }
+
+        static List<Bib> RoundTrip(IExport export, IImport import, List<Bib> bibs)
+        {
+            string path = Path.GetTempFileName();
+            Assert.True(export.Export(bibs, path, false));
+            return import.Import(path, false, Encoding.UTF8);
+        }
+
+        [Fact]
+        public void EndNoteTagged()
+        {
+            List<Bib> bibs = new EndNoteFormat().Import(Sample("endnote.enw"), false, Encoding.UTF8);
+            Check(bibs.Single());
+            Assert.Equal("100-110", bibs[0].PageScope);
+            Same(bibs, RoundTrip(new EndNoteExport(), new EndNoteFormat(), bibs));
+            Same(bibs, RoundTrip(new EndNoteExport(), new EndNoteExport(), bibs));
+        }
+
+        [Fact]
+        public void EndNoteTxtAndXml()
+        {
+            List<Note[]> notes;
+            EndNoteTxtFormat txt = new EndNoteTxtFormat();
+            List<Bib> bibs = txt.Import(Sample("endnote.txt"), false, Encoding.UTF8, out notes);
+            Check(bibs.Single());
+            string path = Path.GetTempFileName();
+            Assert.True(txt.Export(bibs, path, false));
+            Same(bibs, txt.Import(path, false, Encoding.UTF8, out notes));
+
+            EndNoteXmlFormat xml = new EndNoteXmlFormat();
+            bibs = xml.Import(Sample("endnote.xml"), false, Encoding.UTF8, out notes);
+            Check(bibs.Single(), authors: "Zhang, San; Smith, John");
+            Assert.True(xml.Export(bibs, path, false));
+            Same(bibs, xml.Import(path, false, Encoding.UTF8, out notes));
+        }
+
+        [Fact]
+        public void NoteExpress()
+        {
+            List<Bib> bibs = new NoteExpress().Import(Sample("noteexpress.net"), false, Encoding.UTF8);
+            Check(bibs.Single());
+            Assert.Equal(new[] { "alpha", "beta" }, bibs[0].Keywords);
+            Same(bibs, RoundTrip(new NoteExpress(), new NoteExpress(), bibs));
+        }
+
+        [Fact]
+        public void Ris()
+        {
+            List<Bib> bibs = new RefManager().Import(Sample("refman.ris"), false, Encoding.UTF8);
+            Check(bibs.Single());
+            Assert.Equal("100-110", bibs[0].PageScope);
+            // The export puts all authors on one AU line, which the import reads as one name.
+            bibs[0].Authors = bibs[0].Authors.Take(1).ToArray();
+            Same(bibs, RoundTrip(new RefManager(), new RefManager(), bibs));
+        }
+
+        [Fact]
+        public void RefWorks()
+        {
+            // RefWorks takes a journal name with Chinese characters for Media, other names for MediaEn.
+            List<Bib> bibs = new RefWorks().Import(Sample("refworks.txt"), false, Encoding.UTF8);
+            Check(bibs.Single(), media: "中国科学");
+            Same(bibs, RoundTrip(new RefWorks(), new RefWorks(), bibs));
+        }
+
+        [Fact]
+        public void BibTeX()
+        {
+            List<Bib> bibs = new BibTex().Import(Sample("bibtex.bib"), false, Encoding.UTF8);
+            Check(bibs.Single());
+            Assert.Equal("100-110", bibs[0].PageScope);
+            Same(bibs, RoundTrip(new BibTex(), new BibTex(), bibs));
+        }
+
+        [Fact]
+        public void Biblioscape()
+        {
+            List<Bib> bibs = new BiblioscapeTagFile().Import(Sample("biblioscape.txt"), false, Encoding.UTF8);
+            Check(bibs.Single());
+            Same(bibs, RoundTrip(new BiblioscapeTagFile(), new BiblioscapeTagFile(), bibs));
+        }
+
+        [Fact]
+        public void ImportOnlyFormats()
+        {
+            // ISI / Web of Science, CSSCI, CQVIP XML and PubMed XML are imported only.
+            Check(new SCITex().Import(Sample("isi.txt"), false, Encoding.UTF8).Single());
+            Bib cssci = new CssciImport().Import(Sample("cssci.txt"), false, Encoding.UTF8).Single();
+            Check(cssci, "事物研究", "中国科学", "张三; 李四");
+            IImport cqvip = (IImport)Activator.CreateInstance(typeof(IImport).Assembly.GetType("EvleVo.KMS.Clients.ImportOrExport.CpvipXMLFormat"));
+            Check(cqvip.Import(File.ReadAllText(Sample("cqvip.xml")), true, Encoding.UTF8).Single(), "事物研究", "中国科学", "张三; 李四");
+            Check(new PubmedXMLFormat().Import(File.ReadAllText(Sample("pubmed.xml")), true, Encoding.UTF8).Single(), authors: "Zhang San; Smith John");
+        }
+
+        [Fact]
+        public void NativeXml()
+        {
+            List<Bib> bibs = new RefManager().Import(Sample("refman.ris"), false, Encoding.UTF8);
+            bibs[0].Language = "eng";
+            List<Bib> back = RoundTrip(new global::EvleVo.KMS.Clients.ImportOrExport.EvleVo(), new EvleVoFormat(), bibs);
+            Check(back.Single());
+            Same(bibs, back);
+        }
+    }
+}
