@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using EvleVo.KMS.Clients.IDataAccess;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.Model.Util;
 using System.Data.Common;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using System.Data;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Business.Util;
 
 namespace EvleVo.KMS.Clients.DataAccess
 {

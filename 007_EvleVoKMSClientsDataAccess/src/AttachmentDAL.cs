@@ -4,9 +4,7 @@ using System.Data;
 using System.Data.Common;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.DataAccess.Configuration;
 using EvleVo.KMS.Clients.IDataAccess;
-using EvleVo.KMS.Clients.Model.Util;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Business;
 

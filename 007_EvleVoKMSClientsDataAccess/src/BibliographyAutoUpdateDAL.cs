@@ -7,6 +7,7 @@ using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Model;
 namespace EvleVo.KMS.Clients.DataAccess
 {
+    using BibliographyAutoUpdate = EvleVo.KMS.Clients.Model.BibliographyAutoUpdate;
     public class BibliographyAutoUpdateDAL : PhysicalData<BibliographyAutoUpdate>
     {
         #region SQL语句

@@ -235,7 +235,7 @@ namespace EvleVo.KMS.Clients.DataAccess
 
         private static Clients.Bibliography CreateBibliographyDataReader(IDataReader reader)
         {            
-            Clients.Bibliography item = new Clients.Bibliography { ReadyState = Clients.BibliographyReadyState.Completed };
+            Clients.Bibliography item = new Clients.Bibliography { ReadyState = Clients.BibliographyReadyState.Complete };
             item.BibliographyId = new Guid(reader["BibliographyId"].ToString());
             try
             {
@@ -389,7 +389,7 @@ namespace EvleVo.KMS.Clients.DataAccess
 
         private static Clients.Bibliography CreateBibliographyDataReader(DataRow reader)
         {
-            Clients.Bibliography item = new Clients.Bibliography { ReadyState = Clients.BibliographyReadyState.Completed };
+            Clients.Bibliography item = new Clients.Bibliography { ReadyState = Clients.BibliographyReadyState.Complete };
             item.BibliographyId = new Guid(reader["BibliographyId"].ToString());
             try
             {

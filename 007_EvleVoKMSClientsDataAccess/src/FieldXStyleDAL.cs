@@ -17,7 +17,7 @@ namespace EvleVo.KMS.Clients.DataAccess
         public override void Add(FieldXStyle relationship)
         {
             Database database = DatabaseFactory.CreateDatabase(this.UserId);
-            using (DbCommand dbCommand = database.GetSqlStringCommand("INSERT INTO Relationship-Field^Style (FieldId, StyleId) VALUES (@FieldId, @StyleId)"))
+            using (DbCommand dbCommand = database.GetSqlStringCommand("INSERT INTO [Relationship-Field^Style] (FieldId, StyleId) VALUES (@FieldId, @StyleId)"))
             {
                 database.AddInParameter(dbCommand, "FieldId", DbType.String, relationship.FieldId);
                 database.AddInParameter(dbCommand, "StyleId", DbType.String, relationship.StyleId);
@@ -33,7 +33,7 @@ namespace EvleVo.KMS.Clients.DataAccess
         public override void Remove(FieldXStyle relationship)
         {
             Database database = DatabaseFactory.CreateDatabase(this.UserId);
-            using (DbCommand dbCommand = database.GetSqlStringCommand("DELETE FROM Relationship-Field^Style WHERE FieldId = @FieldId AND StyleId = @StyleId"))
+            using (DbCommand dbCommand = database.GetSqlStringCommand("DELETE FROM [Relationship-Field^Style] WHERE FieldId = @FieldId AND StyleId = @StyleId"))
             {
                 database.AddInParameter(dbCommand, "FieldId", DbType.String, relationship.FieldId);
                 database.AddInParameter(dbCommand, "StyleId", DbType.String, relationship.StyleId);

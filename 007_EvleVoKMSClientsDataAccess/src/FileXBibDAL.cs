@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Data;
 using System.Data.Common;
 
-using config = EvleVo.KMS.Clients.Configuration.ConfigurationManager;
 
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Business;

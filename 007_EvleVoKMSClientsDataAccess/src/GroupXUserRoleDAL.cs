@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Ralnonex.Business.DatabaseTool;
-using Ralnonex.Business.Utilities;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using Ixririo.EvleVo.Model;

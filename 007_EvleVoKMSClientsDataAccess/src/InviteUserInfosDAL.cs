@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using DbTool;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.DataAccess.Databases;

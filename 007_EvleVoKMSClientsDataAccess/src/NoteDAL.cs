@@ -372,9 +372,9 @@ namespace EvleVo.KMS.Clients.DataAccess
             try
             {
                 string fileName = GetNoteFilePath(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId, NoteId);
-                if (File.Exists(fileName))
+                if (System.IO.File.Exists(fileName))
                 {
-                    File.Delete(fileName);
+                    System.IO.File.Delete(fileName);
                 }
                 return true;
             }

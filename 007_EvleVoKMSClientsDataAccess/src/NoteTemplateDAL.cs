@@ -9,6 +9,7 @@ using System.Data.Common;
 using System.Data;
 using System.IO;
 using EvleVo.KMS.Clients.Resources;
+using EvleVo.KMS.Clients.Configuration;
 
 
 namespace EvleVo.KMS.Clients.DataAccess

@@ -419,7 +419,7 @@ namespace EvleVo.KMS.Clients.DataAccess
         /// </summary>
         /// <param name="extractor"></param>
         /// <returns></returns>
-        private string ExtractorSerializer(Ixririo.EvleVo.Model.WebsitePattern extractor)
+        private string ExtractorSerializer(Model.WebsitePattern extractor)
         {
             
             // The XML is produced into a MemoryStream and decoded as UTF-8, matching
@@ -433,7 +433,7 @@ namespace EvleVo.KMS.Clients.DataAccess
                 extractor.UrlTemplates.Length>0 &&
                 extractor.Metadatas.Length>0 )
             {
-                serializer = new XmlSerializer(typeof(Ixririo.EvleVo.Model.WebsitePattern));
+                serializer = new XmlSerializer(typeof(Model.WebsitePattern));
                 using (MemoryStream stream = new MemoryStream())
                 {
                     serializer.Serialize(stream, extractor);
@@ -452,18 +452,18 @@ namespace EvleVo.KMS.Clients.DataAccess
         /// </summary>
         /// <param name="extractor"></param>
         /// <returns></returns>
-        private static Ixririo.EvleVo.Model.WebsitePattern ExtractorDeSerializer(string extractor)
+        private static Model.WebsitePattern ExtractorDeSerializer(string extractor)
         {
             XmlSerializer serializer;
-            Ixririo.EvleVo.Model.WebsitePattern result;
+            Model.WebsitePattern result;
             // Null or empty text yields a null pattern; malformed XML makes Deserialize throw,
             // which aborts the whole row mapping.
             if (!string.IsNullOrEmpty(extractor))
             {
-                serializer = new XmlSerializer(typeof(Ixririo.EvleVo.Model.WebsitePattern));
+                serializer = new XmlSerializer(typeof(Model.WebsitePattern));
                 using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(extractor)))
                 {
-                    result = (Ixririo.EvleVo.Model.WebsitePattern)serializer.Deserialize(stream);
+                    result = (Model.WebsitePattern)serializer.Deserialize(stream);
                 }
             }
             else

@@ -5,7 +5,6 @@ using System.Data.Common;
 using EvleVo.KMS.Clients.Business;
 using System.Data;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.IBusiness;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using System.Data.SQLite;
 

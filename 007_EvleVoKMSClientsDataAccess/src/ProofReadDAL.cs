@@ -8,6 +8,7 @@ using System.Data.Common;
 
 namespace EvleVo.KMS.Clients.DataAccess
 {
+    using ProofRead = EvleVo.KMS.Clients.Model.ProofRead;
     /// <summary>
     /// ProofRead data transfer class(table: ProofRead)
     /// </summary>

@@ -194,8 +194,8 @@ namespace EvleVo.KMS.Clients.DataAccess
         {
             Database database = DatabaseFactory.CreateDatabase(this.UserId);
             QueryTerms queryTerms = new QueryTerms();
-            queryTerms.Add(new Term(typeof(ShareBibFolder), ModelDefinition.ShareBibFolder.ShareFolderId.Name, itemId, MatchMode.Exact));
-            queryTerms.Add(new Term(typeof(ShareBibFolder), ModelDefinition.ShareBibFolder.GroupIdInt.Name, groupId, MatchMode.Exact));
+            queryTerms.Add(new Term(typeof(ShareBibFolder), ModelDefinition.ShareBibFolder.ShareFolderId.Name, itemId, MatchMode.Equals));
+            queryTerms.Add(new Term(typeof(ShareBibFolder), ModelDefinition.ShareBibFolder.GroupIdInt.Name, groupId, MatchMode.Equals));
             // The existing row is read first so OnDelete can carry it; when the id and group match
             // nothing, no delete is run and no event is raised.
             List<ShareBibFolder> oldFolders = this.SelectItemSetByQueryTerms(queryTerms, new SortOrder());

@@ -280,8 +280,8 @@ namespace EvleVo.KMS.Clients.DataAccess
         {
             Database db = DatabaseFactory.CreateDatabase(UserId);
             QueryTerms qt = new QueryTerms();
-            qt.Add(new Term(typeof(ShareCardFolder), "ShareCardFolderID", itemId, MatchMode.Exact));
-            qt.Add(new Term(typeof(ShareCardFolder), "GroupIDInt", groupId, MatchMode.Exact));
+            qt.Add(new Term(typeof(ShareCardFolder), "ShareCardFolderID", itemId, MatchMode.Equals));
+            qt.Add(new Term(typeof(ShareCardFolder), "GroupIDInt", groupId, MatchMode.Equals));
             // ID plus group gives at most one row in practice, so the first match stands for the
             // deleted folder.
             List<ShareCardFolder> lstShareCardFolders = this.SelectItemSetByQueryTerms(qt, new SortOrder());

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Ralnonex.Business.DatabaseTool;
-using Ralnonex.Business.Utilities;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Model;
@@ -306,8 +304,8 @@ namespace EvleVo.KMS.Clients.DataAccess
           {
                Database db = DatabaseFactory.CreateDatabase(UserId);
                QueryTerms queryTerms = new QueryTerms();
-               queryTerms.Add(new Term(typeof(ShareFileFolder), "FolderId", itemId, MatchMode.Exact));
-               queryTerms.Add(new Term(typeof(ShareFileFolder), "GroupIdInt", groupId, MatchMode.Exact));
+               queryTerms.Add(new Term(typeof(ShareFileFolder), "FolderId", itemId, MatchMode.Equals));
+               queryTerms.Add(new Term(typeof(ShareFileFolder), "GroupIdInt", groupId, MatchMode.Equals));
                // The matching row is loaded first so OnDelete can receive the removed folder. Only
                // the first match is reported, even if the delete removed several rows.
                List<ShareFileFolder> item = SelectItemSetByQueryTerms(queryTerms, new SortOrder());

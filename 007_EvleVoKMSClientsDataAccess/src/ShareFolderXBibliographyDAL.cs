@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
-using EvleVo.KMS.Clients.Infrastructure;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.SQLite;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
-using EvleVo.KMS.Clients.Infrastructure;
 using EvleVo.KMS.Clients.Model;
 
 namespace EvleVo.KMS.Clients.DataAccess

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Transactions;
 using System.Data;
-using System.Xml;
 
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.DataAccess.Databases;
@@ -11,6 +10,7 @@ using Ixririo.EvleVo.Model;
 
 namespace EvleVo.KMS.Clients.DataAccess
 {
+    using SystemMessage = Ixririo.EvleVo.Model.SystemMessage;
     /// <summary>
     /// 数据操作类
     /// </summary>

@@ -7,7 +7,6 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.IDataAccess;
 using EvleVo.KMS.Clients.DataAccess.Databases;
-using EvleVo.KMS.Clients.Utilities;
 using EvleVo.KMS.Clients.Resources;
 
 namespace EvleVo.KMS.Clients.DataAccess

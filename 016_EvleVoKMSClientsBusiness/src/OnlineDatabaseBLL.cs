@@ -359,7 +359,7 @@ namespace EvleVo.KMS.Clients.Business
                 QueryTerms qts = new QueryTerms(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.FieldId, field.FieldId, MatchMode.Equals));
                 qts.Add(new Term(typeof(FieldXOnlineDatabase), FieldXOnlineDatabase.FieldName.OnlineDatabaseId, example.OnlineDatabaseId, MatchMode.Equals));
                 //存在则不插入
-                if (fieldXOnlineDatabaseDAL.SelectItemSetByQueryTerms(qts, new SortOrder()) == null)
+                if (fieldXOnlineDatabaseDAL.SelectItemSetByQueryTerms(qts, new SortOrder()).Count == 0)
                 {
                     fieldXOnlineDatabaseDAL.Add(fxo);
                 }

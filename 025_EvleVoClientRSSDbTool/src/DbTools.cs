@@ -10,7 +10,7 @@ namespace EvleVo.Client.RSS.DbTool
 		/// Picks a DbType from the runtime type of value, checking types in order. Unrecognised
 		/// types and null are stored as text.
 		/// </summary>
-		public static void AddParameter(DbCommand cmd, string parameterName, object value)
+		public static void AddParameter(this DbCommand cmd, string parameterName, object value)
 		{
 			DbParameter dbParameter = cmd.CreateParameter();
 			dbParameter.ParameterName = parameterName;

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Ralnonex.Business.Utilities;
-using Ralnonex.Business.DatabaseTool;
-using Ralnonex.Business;
 
 
 using Ixririo.EvleVo.Model;

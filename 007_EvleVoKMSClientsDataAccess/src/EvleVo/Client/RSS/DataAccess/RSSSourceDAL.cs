@@ -7,10 +7,12 @@ using EvleVo.KMS.Clients.DataAccess.Databases;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.IDataAccess;
 using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients;
 using EvleVo.Client.RSS.DbTool;
 
 namespace EvleVo.Client.RSS.DataAccess
 {
+    using RSSSource = EvleVo.KMS.Clients.Model.RSSSource;
     /// <summary>
     /// Data access for the feed-source table in the current user's local SQLite file. The table is
     /// checked and, if needed, created or upgraded once, before first use.

@@ -12,6 +12,7 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.Client.RSS.DbTool;
 namespace EvleVo.Client.RSS.DataAccess
 {
+    using RSSSourceItem = EvleVo.KMS.Clients.Model.RSSSourceItem;
     /// <summary>
     /// RSS源文章数据操作类
     /// </summary>
@@ -345,7 +346,7 @@ Commit Transaction;
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_GetAllCollect))
             {
                 DbTools.AddParameter(cmd, "Status", Status);
-                DbTools.AddParameter(cmd, "Status1", (int)EnumItemStatus.Collect);
+                DbTools.AddParameter(cmd, "Status1", (int)EnumItemStatus.Favorite);
                 using (IDataReader dr = db.ExecuteReader(cmd))
                 {
                     while (dr.Read())
@@ -369,13 +370,14 @@ Commit Transaction;
                 // argument gives Guid.Empty, and text that is not a Guid throws FormatException.
                 id = objs[0] != null ? new Guid(objs[0].ToString()) : Guid.Empty;
             }
-            // Only status 0 articles of that feed are returned. The id has passed through Guid
-            // formatting, so only hex digits and hyphens reach the SQL text.
-            String strWhere = "  where SourceID='" + id.ToString() + "' and Status=0 ";
+            // Only status 0 articles of that feed are returned. SourceID is stored as a Guid, so
+            // it is compared with a Guid parameter.
+            String strWhere = "  where SourceID=@SourceID and Status=0 ";
             List<RSSSourceItem> resolverConfigureGroupList = new List<RSSSourceItem>();
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_GetAllByWhere + strWhere))
             {
+                DbTools.AddParameter(cmd, "SourceID", id);
                 using (IDataReader reader = db.ExecuteReader(cmd))
                 {
                     while (reader.Read())

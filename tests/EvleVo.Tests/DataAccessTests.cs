@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.IO;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.RenewDatabase;
+using Ixririo.EvleVo.Model;
+using Xunit;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
+
+namespace EvleVo.Tests
+{
+    [CollectionDefinition("Database", DisableParallelization = true)]
+    public class DatabaseCollection { }
+
+    /// <summary>
+    /// Each test starts from a copy of the installed empty database (bin/Data/Database.nfdb, made
+    /// from the shipped schema) in the user's data folder. The business layer keeps its DALs per
+    /// user for the whole process, so the tests run as the process's user, alone.
+    /// </summary>
+    [Collection("Database")]
+    public class DataAccessTests : IDisposable
+    {
+        readonly string database;
+
+        public DataAccessTests()
+        {
+            if (UserContext.Current == null)
+            {
+                UserContext.Current = new User { UserId = Guid.NewGuid() };
+            }
+            database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DataAccessTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path.GetDirectoryName(database), true);
+        }
+
+        [Fact]
+        public void ReferenceSavedInFolderReadsBack()
+        {
+            Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+            new FolderBLL().CreatFolder(folder, 0, null);
+            new BibliographyBLL().Create(new Bibliography { BibliographyId = Guid.NewGuid(), Title = "SQLite on Mono", Year = 2015, Source = "Test" }, folder);
+
+            List<Bibliography> found = BibliographyBLL.SearchBibliographiesByFolderID(folder.FolderId);
+            Assert.Single(found);
+            Assert.Equal("SQLite on Mono", found[0].Title);
+            Assert.Equal(2015, found[0].Year);
+            Assert.Equal("Reading", new FolderBLL().GetFolder(folder.FolderId).Name);
+        }
+
+        [Fact]
+        public void RenewDatabaseUpgradesA2013UserDatabase()
+        {
+            Execute("DROP TABLE FileXBib; DROP TABLE Template; DROP TABLE SystemTag; DROP TABLE [Relationship-KnowledgeCard^Tag]; DROP TABLE BibTag;"
+                + " CREATE TABLE [BibTag] ([TagId] CHAR(36) NOT NULL, [Name] VARCHAR(50) NOT NULL, [UserId] CHAR(36) NOT NULL, PRIMARY KEY ([TagId], [UserId]));"
+                + " UPDATE Version SET Version = '3.1.3.2013.0110';");
+
+            RenewDatabaseProcess.UserDBRenew(Configuration.DBVersion, database);
+
+            Assert.Equal(Configuration.DBVersion, VersionBLL.GetCurrntVersion(database).Version);
+            Assert.Equal(4L, Execute("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name IN ('FileXBib', 'Template', 'SystemTag', 'Relationship-KnowledgeCard^Tag');"));
+            Assert.Equal(0L, Execute("SELECT count(Frequency) FROM BibTag;"));
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(database), "errorText.txt")));
+        }
+
+        object Execute(string sql)
+        {
+            using (DbConnection connection = new SQLiteConnection("Data Source=" + database))
+            {
+                connection.Open();
+                DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
