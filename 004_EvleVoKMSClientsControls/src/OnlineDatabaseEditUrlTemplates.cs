@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Ixririo.EvleVo.Model;
+using UrlTemplatePattern = EvleVo.KMS.Clients.Model.UrlTemplatePattern;
 
 namespace EvleVo.KMS.Clients.Controls
 {

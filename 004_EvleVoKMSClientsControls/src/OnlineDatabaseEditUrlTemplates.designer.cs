@@ -1,4 +1,5 @@
 using Ixririo.EvleVo.Model;
+using UrlTemplatePattern = EvleVo.KMS.Clients.Model.UrlTemplatePattern;
 
 namespace EvleVo.KMS.Clients.Controls
 {

@@ -38,7 +38,7 @@ namespace EvleVo.KMS.Clients.Controls
                 case NameCapAndAbbre.AllCapitalization:
                     rdoFamilyNameAllCapitalization.Checked = true;
                     break;
-                case NameCapAndAbbre.FirstLetterCapitalization:
+                case NameCapAndAbbre.NameCapitalization:
                     rdoFamilyNameFirstLetterCapitalization.Checked = true;
                     break;
                 case NameCapAndAbbre.AllLowerCase:
@@ -54,7 +54,7 @@ namespace EvleVo.KMS.Clients.Controls
                 case NameCapAndAbbre.AllCapitalization:
                     rdoMiddleNameAllCapitalization.Checked = true;
                     break;
-                case NameCapAndAbbre.FirstLetterCapitalization:
+                case NameCapAndAbbre.NameCapitalization:
                     rdoMiddleNameFirstLetterCapitalization.Checked = true;
                     break;
                 case NameCapAndAbbre.AllLowerCase:
@@ -70,7 +70,7 @@ namespace EvleVo.KMS.Clients.Controls
                 case NameCapAndAbbre.AllCapitalization:
                     rdoNameAllCapitalization.Checked = true;
                     break;
-                case NameCapAndAbbre.FirstLetterCapitalization:
+                case NameCapAndAbbre.NameCapitalization:
                     rdoNameFirstLetterCapitalization.Checked = true;
                     break;
                 case NameCapAndAbbre.AllLowerCase:
@@ -85,7 +85,7 @@ namespace EvleVo.KMS.Clients.Controls
             // separator button unchecked.
             switch (StyleGeneral.Journal.AuthorSpell.NameSeparator)
             {
-                case MiddleNameAndNameSeparator.NoSeparator:
+                case MiddleNameAndNameSeparator.NonSeparator:
                     rdoNonSeparator.Checked = true;
                     break;
                 case MiddleNameAndNameSeparator.SpacesSeparator:
@@ -126,7 +126,7 @@ namespace EvleVo.KMS.Clients.Controls
 
         private void rdoFamilyNameFirstLetterCapitalization_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.AuthorSpell.FamilyNameCase = NameCapAndAbbre.FirstLetterCapitalization;
+            StyleGeneral.Journal.AuthorSpell.FamilyNameCase = NameCapAndAbbre.NameCapitalization;
             StyleGeneral.IsChanged = true;
         }
 
@@ -144,7 +144,7 @@ namespace EvleVo.KMS.Clients.Controls
 
         private void rdoMiddleNameFirstLetterCapitalization_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.AuthorSpell.MiddleNameCase = NameCapAndAbbre.FirstLetterCapitalization;
+            StyleGeneral.Journal.AuthorSpell.MiddleNameCase = NameCapAndAbbre.NameCapitalization;
             StyleGeneral.IsChanged = true;
         }
 
@@ -162,7 +162,7 @@ namespace EvleVo.KMS.Clients.Controls
 
         private void rdoNameFirstLetterCapitalization_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.AuthorSpell.NameCase = NameCapAndAbbre.FirstLetterCapitalization;
+            StyleGeneral.Journal.AuthorSpell.NameCase = NameCapAndAbbre.NameCapitalization;
             StyleGeneral.IsChanged = true;
         }
 
@@ -178,7 +178,7 @@ namespace EvleVo.KMS.Clients.Controls
         /// </summary>
         private void rdoNonSeparator_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.AuthorSpell.NameSeparator = MiddleNameAndNameSeparator.NoSeparator;
+            StyleGeneral.Journal.AuthorSpell.NameSeparator = MiddleNameAndNameSeparator.NonSeparator;
             txtSeparator.Enabled = false;
             StyleGeneral.IsChanged = true;
         }

@@ -191,7 +191,7 @@ namespace EvleVo.KMS.Clients.Controls
 
 							break;
 
-						case MissingItem.MissingItemEnum.ReplaceUrl:
+						case MissingItem.MissingItemEnum.UrlExistOfOmitted:
 
 							rdoCityReplceUrl.Checked = true;
 
@@ -219,7 +219,7 @@ namespace EvleVo.KMS.Clients.Controls
 
 							break;
 
-						case MissingItem.MissingItemEnum.ReplaceUrl:
+						case MissingItem.MissingItemEnum.UrlExistOfOmitted:
 
 							rdordoPressReplaceUrl.Checked = true;
 
@@ -656,7 +656,7 @@ namespace EvleVo.KMS.Clients.Controls
 
 			StyleGeneral.IsChanged = true;
 
-			this.refList.MissingPlace.MissingItemE = MissingItem.MissingItemEnum.ReplaceUrl;
+			this.refList.MissingPlace.MissingItemE = MissingItem.MissingItemEnum.UrlExistOfOmitted;
 
 			StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
 
@@ -674,7 +674,7 @@ namespace EvleVo.KMS.Clients.Controls
 
 			StyleGeneral.IsChanged = true;
 
-			this.refList.MissingPublisher.MissingItemE = MissingItem.MissingItemEnum.ReplaceUrl;
+			this.refList.MissingPublisher.MissingItemE = MissingItem.MissingItemEnum.UrlExistOfOmitted;
 
 			StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
 

@@ -84,7 +84,7 @@ namespace EvleVo.KMS.Clients.Controls
                                 // other reference system loads the author-year standard. The
                                 // Chinese, Japanese, Mongolian, Tibetan and Korean codes above
                                 // take their templates from the standard's "zh-CHS" entry.
-                                if (StyleGeneral.Journal.General.RefSystem == ReferenceSystem.Sequence)
+                                if (StyleGeneral.Journal.General.RefSystem == ReferenceSystem.CodeOrder)
                                 {
                                     //国标顺序编码制
                                     Journal journal = blo.StyleDeserialization("国标7714-2005顺序编码制");
@@ -105,9 +105,9 @@ namespace EvleVo.KMS.Clients.Controls
                                             // the standard and is re-keyed to the new language
                                             // code. If it is absent, the reference list is still
                                             // added without that template.
-                                            if (journal.ReferenceList["zh-CHS"].CitationTempleate[ReferenceSystem.Sequence].TryGetValue("zh-CHS", out usedTemplate))
+                                            if (journal.ReferenceList["zh-CHS"].CitationTempleate[ReferenceSystem.CodeOrder].TryGetValue("zh-CHS", out usedTemplate))
                                             {
-                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.Sequence].Add(subList.ISOLanguageName, usedTemplate);
+                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.CodeOrder].Add(subList.ISOLanguageName, usedTemplate);
                                             }
                                             StyleGeneral.Journal.ReferenceListFormat = journal.ReferenceListFormat;
                                             StyleGeneral.Journal.ReferenceTitle = journal.ReferenceTitle;
@@ -122,9 +122,9 @@ namespace EvleVo.KMS.Clients.Controls
                                             // title are not touched.
                                             StyleGeneral.Journal.ReferenceList.Add(subList.ISOLanguageName, journal.ReferenceList["zh-CHS"]);
                                             NFList<EditorGroups> usedTemplate = null;
-                                            if (journal.ReferenceList["zh-CHS"].CitationTempleate[ReferenceSystem.Sequence].TryGetValue("zh-CHS", out usedTemplate))
+                                            if (journal.ReferenceList["zh-CHS"].CitationTempleate[ReferenceSystem.CodeOrder].TryGetValue("zh-CHS", out usedTemplate))
                                             {
-                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.Sequence].Add(subList.ISOLanguageName, usedTemplate);
+                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.CodeOrder].Add(subList.ISOLanguageName, usedTemplate);
                                             }
                                         }
                                     }
@@ -177,7 +177,7 @@ namespace EvleVo.KMS.Clients.Controls
                             {
                                 // Every language outside the list above takes the standard's "en"
                                 // entries, under the same split between sequence and author-year.
-                                if (StyleGeneral.Journal.General.RefSystem == ReferenceSystem.Sequence)
+                                if (StyleGeneral.Journal.General.RefSystem == ReferenceSystem.CodeOrder)
                                 {
                                     //国标顺序编码制
                                     Journal journal = blo.StyleDeserialization("国标7714-2005顺序编码制");
@@ -194,9 +194,9 @@ namespace EvleVo.KMS.Clients.Controls
                                             NFList<EditorGroups> usedTempleate = null;
                                             // The "en" citation template is re-keyed to the new
                                             // language code when present.
-                                            if (journal.ReferenceList["en"].CitationTempleate[ReferenceSystem.Sequence].TryGetValue("en", out usedTempleate))
+                                            if (journal.ReferenceList["en"].CitationTempleate[ReferenceSystem.CodeOrder].TryGetValue("en", out usedTempleate))
                                             {
-                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.Sequence].Add(subList.ISOLanguageName, usedTempleate);
+                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.CodeOrder].Add(subList.ISOLanguageName, usedTempleate);
                                             }
                                             
                                             StyleGeneral.Journal.ReferenceListFormat = journal.ReferenceListFormat;
@@ -210,9 +210,9 @@ namespace EvleVo.KMS.Clients.Controls
 
                                             StyleGeneral.Journal.ReferenceList.Add(subList.ISOLanguageName, journal.ReferenceList["en"]);
                                             NFList<EditorGroups> usedTempleate = null;
-                                            if (journal.ReferenceList["en"].CitationTempleate[ReferenceSystem.Sequence].TryGetValue("en", out usedTempleate))
+                                            if (journal.ReferenceList["en"].CitationTempleate[ReferenceSystem.CodeOrder].TryGetValue("en", out usedTempleate))
                                             {
-                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.Sequence].Add(subList.ISOLanguageName, usedTempleate);
+                                                StyleGeneral.Journal.ReferenceList[subList.ISOLanguageName].CitationTempleate[ReferenceSystem.CodeOrder].Add(subList.ISOLanguageName, usedTempleate);
                                             }
                                         }
                                     }

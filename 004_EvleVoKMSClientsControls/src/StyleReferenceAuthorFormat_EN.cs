@@ -67,7 +67,7 @@ namespace EvleVo.KMS.Clients.Controls
             if (StyleGeneral.Journal.ReferenceList.TryGetValue(lan.ISOLanguageName, out refList))
             {
                 // Any value other than List is shown as listing all authors.
-                if (refList.AuthorFormat.AuthorShowWayE == AuthorFormat.AuthorShowWay.List)
+                if (refList.AuthorFormat.AuthorShowWayE == AuthorFormat.AuthorShowWay.OnlyPart)
                 {
                     rdoShowAuthorT.Checked = true;
 
@@ -116,7 +116,7 @@ namespace EvleVo.KMS.Clients.Controls
                 //作者名缩写方式
                 switch (refList.AuthorNameAbbr)
                 {
-                    case AuthorNameAbbreviations.NameKeepOld:
+                    case AuthorNameAbbreviations.KeepOld:
                         this.rdoNameKeepOld.Checked = true;
                         break;
                     case AuthorNameAbbreviations.FirstLetterAndSpot:
@@ -132,13 +132,13 @@ namespace EvleVo.KMS.Clients.Controls
                 //作者姓大小写转化
                 switch (refList.NameHandle)
                 {
-                    case NameCapAndAbbre.NameNoChange:
+                    case NameCapAndAbbre.KeepOld:
                         this.rdoNameNoChange.Checked = true;
                         break;
-                    case NameCapAndAbbre.NameFirstLetter:
+                    case NameCapAndAbbre.NameCapitalization:
                         this.rdoNameFirstLetterToUpper.Checked = true;
                         break;
-                    case NameCapAndAbbre.NameAllUpper:
+                    case NameCapAndAbbre.AllCapitalization:
                         this.rdoNameToUpper.Checked = true;
                         break;
                 }
@@ -184,7 +184,7 @@ namespace EvleVo.KMS.Clients.Controls
         /// </summary>
         private void rdoShowAuthorT_CheckedChanged(object sender, EventArgs e)
         {
-            refList.AuthorFormat.AuthorShowWayE = AuthorFormat.AuthorShowWay.List;
+            refList.AuthorFormat.AuthorShowWayE = AuthorFormat.AuthorShowWay.OnlyPart;
             StyleGeneral.IsChanged = true;
             nupAuthorNumber.Enabled = true;
             txtAuthroReplaceSign.Enabled = true;
@@ -221,7 +221,7 @@ namespace EvleVo.KMS.Clients.Controls
 
         private void rdoShowAuthorF_CheckedChanged(object sender, EventArgs e)
         {
-            refList.AuthorFormat.AuthorShowWayE = AuthorFormat.AuthorShowWay.Ever;
+            refList.AuthorFormat.AuthorShowWayE = AuthorFormat.AuthorShowWay.ListAll;
             nupAuthorNumber.Enabled = false;
             StyleGeneral.IsChanged = true;
             txtAuthroReplaceSign.Enabled = false;
@@ -299,7 +299,7 @@ namespace EvleVo.KMS.Clients.Controls
         private void rdoNameKeepOld_CheckedChanged(object sender, EventArgs e)
         {
             StyleGeneral.IsChanged = true;
-            refList.AuthorNameAbbr = AuthorNameAbbreviations.NameKeepOld;
+            refList.AuthorNameAbbr = AuthorNameAbbreviations.KeepOld;
 
             StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
             StyleGeneral.Journal.ReferenceList.Add(language.ISOLanguageName, refList);
@@ -338,7 +338,7 @@ namespace EvleVo.KMS.Clients.Controls
         private void rdoNameNoChange_CheckedChanged(object sender, EventArgs e)
         {
             StyleGeneral.IsChanged = true;
-            refList.NameHandle = NameCapAndAbbre.NameNoChange;
+            refList.NameHandle = NameCapAndAbbre.KeepOld;
 
             StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
             StyleGeneral.Journal.ReferenceList.Add(language.ISOLanguageName, refList);
@@ -347,7 +347,7 @@ namespace EvleVo.KMS.Clients.Controls
         private void rdoNameFirstLetterToUpper_CheckedChanged(object sender, EventArgs e)
         {
             StyleGeneral.IsChanged = true;
-            refList.NameHandle = NameCapAndAbbre.NameFirstLetter;
+            refList.NameHandle = NameCapAndAbbre.NameCapitalization;
 
             StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
             StyleGeneral.Journal.ReferenceList.Add(language.ISOLanguageName, refList);
@@ -356,7 +356,7 @@ namespace EvleVo.KMS.Clients.Controls
         private void rdoNameToUpper_CheckedChanged(object sender, EventArgs e)
         {
             StyleGeneral.IsChanged = true;
-            refList.NameHandle = NameCapAndAbbre.NameAllUpper;
+            refList.NameHandle = NameCapAndAbbre.AllCapitalization;
 
 
             StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);

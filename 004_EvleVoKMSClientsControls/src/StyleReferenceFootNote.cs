@@ -46,10 +46,10 @@ namespace EvleVo.KMS.Clients.Controls
                 // numbering checked).
                 switch (StyleGeneral.Journal.FootNote.RefNumRule)
                 {
-                    case RefNumberRule.Sequence:
+                    case RefNumberRule.SerialNum:
                         rdoSerialNum.Checked = true;
                         break;
-                    case RefNumberRule.Order:
+                    case RefNumberRule.AgainNum:
                         rdoAgainNum.Checked = true;
                         break;
                 }
@@ -58,7 +58,7 @@ namespace EvleVo.KMS.Clients.Controls
             // above.
             switch (StyleGeneral.Journal.FootNote.RefRepeatRule)
             {
-                case FootNoteRepeatRule.Separate:
+                case FootNoteRepeatRule.Single:
                     rdoSingle.Checked = true;
                     break;
                 case FootNoteRepeatRule.Merge:
@@ -78,19 +78,19 @@ namespace EvleVo.KMS.Clients.Controls
         /// </summary>
         private void rdoSerialNum_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.FootNote.RefNumRule = RefNumberRule.Sequence;
+            StyleGeneral.Journal.FootNote.RefNumRule = RefNumberRule.SerialNum;
             StyleGeneral.IsChanged = true;
         }
 
         private void rdoAgainNum_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.FootNote.RefNumRule = RefNumberRule.Order;
+            StyleGeneral.Journal.FootNote.RefNumRule = RefNumberRule.AgainNum;
             StyleGeneral.IsChanged = true;
         }
 
         private void rdoSingle_CheckedChanged(object sender, EventArgs e)
         {
-            StyleGeneral.Journal.FootNote.RefRepeatRule = FootNoteRepeatRule.Separate;
+            StyleGeneral.Journal.FootNote.RefRepeatRule = FootNoteRepeatRule.Single;
             StyleGeneral.IsChanged = true;
         }
 
