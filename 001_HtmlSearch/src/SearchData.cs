@@ -12,7 +12,7 @@ namespace HtmlSearch
     {
         public Dictionary<string, string> SearchDataByTitle(string title)
         {
-            Uri url = new Uri("http://s.wanfangdata.com.cn/Paper.aspx?n=10&f=s.periodical.adv&q=%20title%3A%E7%94%B5%E5%AD%90%20dbid%3A%22WF_QK%22&o=sortby%20CitedCount%20CoreRank%20date%20relevance%2Fweight%3D5");
+            Uri url = new Uri(new Uri(System.Configuration.ConfigurationManager.AppSettings["HtmlSearchUrl"]), "Paper.aspx?n=10&f=s.periodical.adv&q=%20title%3A" + HttpUtility.UrlEncode(title) + "%20dbid%3A%22WF_QK%22&o=sortby%20CitedCount%20CoreRank%20date%20relevance%2Fweight%3D5");
             Dictionary<string, string> _searchData = new Dictionary<string, string>();
             using (HttpClient client = new HttpClient(url, 0))
             {

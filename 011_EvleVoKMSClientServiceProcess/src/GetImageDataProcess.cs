@@ -5,6 +5,7 @@ using System.Linq;
 
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Configuration;
 
 namespace EvleVo.KMS.Client.ServiceProcess
 {

@@ -11,6 +11,9 @@ using EvleVo.KMS.Clients.Business;
 
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.Configuration;
+using Configuration = EvleVo.KMS.Clients.Configuration;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Client.ServiceProcess
 {

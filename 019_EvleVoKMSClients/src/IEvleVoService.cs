@@ -16,7 +16,7 @@ namespace EvleVo.KMS.Clients
         /// <summary>EvleVoRunstate[] as XML.</summary>
         string GetStateList();
 
-        IntPtr GetMainWindowHandle();
+        WindowHandle GetMainWindowHandle();
 
         string GetVersion();
 
@@ -77,5 +77,25 @@ namespace EvleVo.KMS.Clients
 
         /// <summary>Takes List&lt;DocumentStyle&gt; as XML.</summary>
         void ActiveDocument(string documentStyles);
+    }
+
+    /// <summary>
+    /// A window handle as it travels over Remoting (Mono's SOAP formatter can't carry an IntPtr);
+    /// it converts to and from IntPtr.
+    /// </summary>
+    [Serializable]
+    public struct WindowHandle
+    {
+        public long Value;
+
+        public static implicit operator IntPtr(WindowHandle handle)
+        {
+            return new IntPtr(handle.Value);
+        }
+
+        public static implicit operator WindowHandle(IntPtr handle)
+        {
+            return new WindowHandle { Value = handle.ToInt64() };
+        }
     }
 }

@@ -246,10 +246,7 @@ namespace Ixririo.EvleVo.Model {
         /// <summary>
         /// 不登录服务器时使用的离线用户
         /// </summary>
-        public static User OfflineUser
-        {
-            get { return new User { UserId = Guid.Empty, Username = "OfflineUser", Account = "OfflineUser", Roles = new string[] { "Offline Users" } }; }
-        }
+        public static readonly User OfflineUser = new User { UserId = Guid.Empty, Username = "OfflineUser", Account = "OfflineUser", Roles = new string[] { "Offline Users" } };
 
         /// <summary>
         /// 是否属于某个角色

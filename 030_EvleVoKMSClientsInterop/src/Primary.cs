@@ -6,8 +6,6 @@ namespace EvleVo.KMS.Clients.Interop
     {
         public static void CreateLink(string installPath, string dllFullName)
         {
-            System.Diagnostics.Debugger.Launch();
-
             IWshRuntimeLibrary.WshShell ws = new IWshRuntimeLibrary.WshShellClass();
             // CreateShortcut opens the .lnk at this path if it exists, and Save overwrites it, so
             // a repeat run replaces the shortcut instead of adding another.

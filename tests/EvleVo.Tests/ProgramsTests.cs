@@ -1,0 +1,289 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Http;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using EvleVo.KMS.Clients;
+using EvleVo.Proofread.SubServer.PageSourceCodeDotNet4;
+using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Model.RefStyle;
+using Xunit;
+using File = System.IO.File;
+
+namespace EvleVo.Tests
+{
+    /// <summary>The small programs and hosted parts: 001 HtmlSearch, 008 BrowerExt, 006/011 the local server,
+    /// 009 the sign-in module, 023 the page fetcher, 030 the shortcut action.</summary>
+    public class ProgramsTests
+    {
+        static readonly string Bin = Path.GetDirectoryName(typeof(ProgramsTests).Assembly.Location);
+        const string Title = "缺电子联吡啶环蕃与富电子苯醚链的结合能";
+
+        static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
+        /// <summary>Answers each request on 127.0.0.1:port with answer's bytes, one thread a request.</summary>
+        static HttpListener Serve(int port, Func<HttpListenerRequest, byte[]> answer)
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    try
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        new Thread(() =>
+                        {
+                            byte[] body = answer(context.Request);
+                            context.Response.ContentType = "text/html; charset=utf-8";
+                            context.Response.OutputStream.Write(body, 0, body.Length);
+                            context.Response.Close();
+                        }) { IsBackground = true }.Start();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        /// <summary>An AppDomain of the test's folder whose .config holds configuration (the programs read their settings from it).</summary>
+        static AppDomain Domain(string configuration)
+        {
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration>" + configuration + "</configuration>");
+            return AppDomain.CreateDomain(Path.GetFileName(config), null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
+        }
+
+        [Fact]
+        public void HtmlSearchPicksTheClosestTitleOnTheResultPage()
+        {
+            int port = FreePort();
+            string[] titles = { Title + "研究进展", Title, Title + "及其理论计算" };
+            // The result page of the online database, one line a record, for a query naming the title.
+            HttpListener listener = Serve(port, request => Encoding.UTF8.GetBytes(!request.QueryString["q"].Contains(Title) ? "<html></html>"
+                : string.Concat(titles.Select((t, i) => "<li class=\"title_li\"><span>" + (i + 1) + "<a  href='/record/" + i + "' target='_blank'>" + t + "</a></span></li>\n"))));
+            try
+            {
+                AppDomain domain = Domain("<appSettings><add key=\"HtmlSearchUrl\" value=\"http://127.0.0.1:" + port + "/\" /></appSettings>");
+                domain.DoCallBack(SearchByTitle);
+                Assert.Equal("/record/1", domain.GetData("url"));
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
+        static void SearchByTitle()
+        {
+            HtmlSearch.SearchData data = new HtmlSearch.SearchData();
+            AppDomain.CurrentDomain.SetData("url", data.GetConformUrl(Title, data.SearchDataByTitle(Title)));
+        }
+
+        [Fact]
+        public void BrowserExtensionHandsThePageToTheRunningClient()
+        {
+            int port = FreePort();
+            int oldPort = ShareDataRW.ClientServicesPort;
+            System.Collections.Hashtable properties = new System.Collections.Hashtable { { "name", "ProgramsTests" }, { "port", port }, { "bindTo", "127.0.0.1" } };
+            HttpServerChannel channel = new HttpServerChannel(properties, null);
+            ChannelServices.RegisterChannel(channel, false);
+            RemotingServices.Marshal(new Client(), "EvleVoService.rem");
+            // The client runs: it holds its mutex and its service port is in the shared block.
+            using (new Mutex(true, "EvleVo"))
+            {
+                try
+                {
+                    ShareDataRW.ClientServicesPort = port;
+                    new EvleVo.KMS.Clients.BrowerExt.Extractor().CreateBibliography("Firefox 60", "sid=1", "http://127.0.0.1/paper", "<html>标题</html>");
+                    Assert.Equal("Firefox 60|sid=1|http://127.0.0.1/paper|<html>标题</html>", Client.Page);
+                }
+                finally
+                {
+                    ShareDataRW.ClientServicesPort = oldPort;
+                    ChannelServices.UnregisterChannel(channel);
+                }
+            }
+        }
+
+        /// <summary>The running client's service as BrowerExt sees it: running, and it keeps the page it is given.</summary>
+        public class Client : MarshalByRefObject, IEvleVoService
+        {
+            public static string Page;
+            public bool CreateBibliography(string browserNameXVersion, string cookieValue, string url, string htmlString)
+            {
+                Page = browserNameXVersion + "|" + cookieValue + "|" + url + "|" + htmlString;
+                return true;
+            }
+            public bool TestConnection() => true;
+            public string GetStateList() => EvleVoConvert.ConvertObject(new[] { EvleVoRunstate.Running }, typeof(EvleVoRunstate[]));
+            public WindowHandle GetMainWindowHandle() => IntPtr.Zero;
+            public string GetVersion() => null; public string GetProduct() => null;
+            public bool GetSourceFileBySaveType(string savePageInfo) => false;
+            public void ImportBibFile(string filePath) { }
+            public int ImportBibliographies(string bibliographies) => 0;
+            public string AutoImportBibliographies(string bibliographies, string wordName) => null;
+            public string GetBibliography(Guid bibliographyId) => null; public string EditBibliographyByBibliographyId(Guid bibliographyId) => null;
+            public string GetSelectedBibliographies() => null; public string GetProperNounList() => null;
+            public string GetJournalName(string journalName, JournalNameType type) => null; public bool IsFindAbbr(string journalName, JournalNameType type) => false;
+            public string GetCountryEnName(string countryName) => null; public string GetCityEnName(string cityName) => null;
+            public string GetPublisherEnName(string publisherName) => null; public string GetGrantDrgreeUnitEnName(string grantDrgreeUnitName) => null;
+            public string GetStyle(GetStyleMode mode) => null; public string GetStyleByName(string styleName) => null;
+            public string GetProofReadSetting() => null; public int ProofReadNumber() => 0; public int AddInNumber() => 0;
+            public bool IsProofRead() => false; public bool BackgroundProofRead() => false;
+            public void Proofread(string document, ProofreadMapping[] templetes, string[] argument, ProofreadMapping[] reports) { }
+            public void IsShowInformaion(bool isShowInformation) { }
+            public bool DownLoad() => false; public void ActiveDocument(string documentStyles) { }
+        }
+
+        [Fact]
+        public void LocalServerServesTheImagesOfTheInstallFolder()
+        {
+            int port = FreePort();
+            string install = Path.Combine(Path.GetTempPath(), "images" + port);
+            Directory.CreateDirectory(Path.Combine(install, "Data", "images"));
+            byte[] gif = Encoding.ASCII.GetBytes("GIF89a-test");
+            File.WriteAllBytes(Path.Combine(install, "Data", "images", "logo.gif"), gif);
+            // The client's section (020's App.config) with the images route, on a free port.
+            AppDomain domain = Domain("<configSections><section name=\"HTTPListenServiceConfiguration\" type=\"HttpListenServiceConfig.HTTPListenServiceConfigurationSection, HttpListenServiceConfig\" /></configSections>"
+                + "<HTTPListenServiceConfiguration><OperationProcess><Add AccessPath=\"/Images/\" Type=\"EvleVo.KMS.Client.ServiceProcess.GetImageDataProcess, EvleVo.KMS.Client.ServiceProcess\" /></OperationProcess></HTTPListenServiceConfiguration>"
+                + "<appSettings><add key=\"ListenerPath\" value=\"http://127.0.0.1:" + port + "/\" /><add key=\"MaxPool\" value=\"50\" /><add key=\"InstallPath\" value=\"" + install + "\" /></appSettings>");
+            domain.DoCallBack(HttpListenServiceConfig.ClientServices.Start);
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    Assert.Equal(gif, client.DownloadData("http://127.0.0.1:" + port + "/Images/logo.gif"));
+                    Assert.Equal("image/gif;charset=utf-8", client.ResponseHeaders[HttpResponseHeader.ContentType]);
+                }
+            }
+            finally
+            {
+                domain.DoCallBack(HttpListenServiceConfig.ClientServices.Stop);
+                Directory.Delete(install, true);
+            }
+        }
+
+        [Fact]
+        public void SignInModuleTurnsTheTokenIntoItsCookieAndTheUserIn()
+        {
+            int sitePort = FreePort(), authPort = FreePort();
+            // The web app of 009 (built into bin/Authentication), its sign-in server on a free port.
+            string site = Path.Combine(Path.GetTempPath(), "site" + sitePort);
+            Directory.CreateDirectory(Path.Combine(site, "bin"));
+            foreach (string file in Directory.GetFiles(Path.Combine(Bin, "Authentication"), "*", SearchOption.AllDirectories))
+                File.Copy(file, site + file.Substring(Path.Combine(Bin, "Authentication").Length));
+            File.WriteAllText(Path.Combine(site, "web.config"), File.ReadAllText(Path.Combine(site, "web.config")).Replace("127.0.0.1:8734", "127.0.0.1:" + authPort));
+            Process auth = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "EvleVo.AuthenticationServer.exe") + "\" --port " + authPort + " --user reader@example.org") { UseShellExecute = false });
+            Process web = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "xsp4.exe") + "\" --root \"" + site + "\" --address 127.0.0.1 --port " + sitePort) { UseShellExecute = false });
+            try
+            {
+                // The sign-in site's token: "UserId|UserIdInt" of the user, DES under the site's secret key.
+                Guid userId = new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user reader@example.org")));
+                string key = string.Concat(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVoSiteSecret")).Select(b => b.ToString("X2"))).Substring(0, 8);
+                DES des = DES.Create();
+                des.Key = des.IV = Encoding.ASCII.GetBytes(key);
+                byte[] plain = Encoding.UTF8.GetBytes(userId + "|1");
+                string token = string.Concat(des.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length).Select(b => b.ToString("X2")));
+                HttpWebResponse response = null;
+                for (int i = 0; response == null; i++)
+                {
+                    try
+                    {
+                        HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + sitePort + "/Default.aspx?.token=" + token);
+                        request.AllowAutoRedirect = false;
+                        request.Timeout = 30000;
+                        response = (HttpWebResponse)request.GetResponse();
+                    }
+                    catch (WebException e) when (e.Status == WebExceptionStatus.ConnectFailure && i < 60)
+                    {
+                        Thread.Sleep(500);
+                    }
+                }
+                using (response)
+                {
+                    Assert.Contains("EvleVoAuth=" + token, response.Headers[HttpResponseHeader.SetCookie]);
+                    Assert.Equal("reader@example.org", new StreamReader(response.GetResponseStream()).ReadToEnd().Trim());
+                }
+            }
+            finally
+            {
+                web.Kill();
+                auth.Kill();
+                Directory.Delete(site, true);
+            }
+        }
+
+        [Fact]
+        public void PageFetcherLetsAtMostFiveRequestsAtATimeToAHost()
+        {
+            int port = FreePort(), running = 0, most = 0;
+            object gate = new object();
+            HttpListener listener = Serve(port, request =>
+            {
+                int now = Interlocked.Increment(ref running);
+                lock (gate) most = Math.Max(most, now);
+                Thread.Sleep(500);
+                Interlocked.Decrement(ref running);
+                return Encoding.UTF8.GetBytes("第" + request.QueryString["n"] + "页");
+            });
+            try
+            {
+                string[] pages = new string[8];
+                Thread[] threads = Enumerable.Range(0, 8).Select(n => new Thread(() =>
+                    pages[n] = PageSourceCodeProcess.RequestWebServer("http://127.0.0.1:" + port + "/page?n=" + n))).ToArray();
+                foreach (Thread thread in threads) thread.Start();
+                foreach (Thread thread in threads) thread.Join();
+                Assert.Equal(Enumerable.Range(0, 8).Select(n => "第" + n + "页"), pages);
+                Assert.Equal(5, most);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
+        [Fact]
+        public void InstallerActionWritesTheDesktopShortcut()
+        {
+            string desktop = Path.Combine(Path.GetTempPath(), "desktop" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(desktop);
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+            // Mono has no start menu or startup folder: their shortcut and folder land at the root; removed below if new.
+            string startMenuLink = Path.GetFullPath(@"\EvleVo 文献管理软件.lnk"), startupFolder = Path.GetFullPath(@"\EvleVo");
+            bool hadLink = File.Exists(startMenuLink), hadFolder = Directory.Exists(startupFolder);
+            try
+            {
+                EvleVo.KMS.Clients.Interop.Primary.CreateLink("/opt/EvleVo", "/opt/EvleVo/EvleVo.exe");
+                string link = File.ReadAllText(Path.Combine(desktop, "EvleVo 文献管理软件.lnk"));
+                Assert.Contains("Exec=\"/opt/EvleVo/EvleVo.exe\"", link);
+                Assert.Contains("Path=/opt/EvleVo", link);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                Directory.Delete(desktop, true);
+                if (!hadLink && File.Exists(startMenuLink)) File.Delete(startMenuLink);
+                if (!hadFolder && Directory.Exists(startupFolder)) Directory.Delete(startupFolder);
+            }
+        }
+    }
+}
