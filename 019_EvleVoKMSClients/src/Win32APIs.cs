@@ -38,23 +38,55 @@ namespace EvleVo.KMS.Clients
             public string szTypeName;
         }
 
-        [DllImport("user32.dll")]
-        public static extern bool SetForegroundWindow(IntPtr hWnd);
+        // The window calls hand on to user32; where it doesn't exist (Mono on Linux) they do
+        // nothing and answer as for a window that isn't there.
+        [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
+        private static extern bool NativeSetForegroundWindow(IntPtr hWnd);
 
-        [DllImport("user32.dll")]
-        public static extern bool ShowWindow(IntPtr hWnd, WindowState nCmdShow);
+        [DllImport("user32.dll", EntryPoint = "ShowWindow")]
+        private static extern bool NativeShowWindow(IntPtr hWnd, WindowState nCmdShow);
 
-        [DllImport("user32.dll")]
-        public static extern IntPtr IsIconic(IntPtr hWnd);
+        [DllImport("user32.dll", EntryPoint = "IsIconic")]
+        private static extern IntPtr NativeIsIconic(IntPtr hWnd);
 
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+        [DllImport("user32.dll", CharSet = CharSet.Auto, EntryPoint = "FindWindow")]
+        private static extern IntPtr NativeFindWindow(string lpClassName, string lpWindowName);
 
-        [DllImport("user32.dll")]
-        public static extern bool BringWindowToTop(IntPtr hWnd);
+        [DllImport("user32.dll", EntryPoint = "BringWindowToTop")]
+        private static extern bool NativeBringWindowToTop(IntPtr hWnd);
 
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll", CharSet = CharSet.Auto, EntryPoint = "SendMessage")]
+        private static extern IntPtr NativeSendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        public static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            try { return NativeSetForegroundWindow(hWnd); } catch (TypeLoadException) { return false; }
+        }
+
+        public static bool ShowWindow(IntPtr hWnd, WindowState nCmdShow)
+        {
+            try { return NativeShowWindow(hWnd, nCmdShow); } catch (TypeLoadException) { return false; }
+        }
+
+        public static IntPtr IsIconic(IntPtr hWnd)
+        {
+            try { return NativeIsIconic(hWnd); } catch (TypeLoadException) { return IntPtr.Zero; }
+        }
+
+        public static IntPtr FindWindow(string lpClassName, string lpWindowName)
+        {
+            try { return NativeFindWindow(lpClassName, lpWindowName); } catch (TypeLoadException) { return IntPtr.Zero; }
+        }
+
+        public static bool BringWindowToTop(IntPtr hWnd)
+        {
+            try { return NativeBringWindowToTop(hWnd); } catch (TypeLoadException) { return false; }
+        }
+
+        public static IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
+        {
+            try { return NativeSendMessage(hWnd, msg, wParam, lParam); } catch (TypeLoadException) { return IntPtr.Zero; }
+        }
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags);

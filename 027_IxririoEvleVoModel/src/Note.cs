@@ -31,10 +31,10 @@ namespace Ixririo.EvleVo.Model
         [Column("Deleted", DbType.String)]
         public ItemDeleted Deleted { get; set; }
 
-        [Column("DateTime", DbType.DateTime)]
+        [Column("DateCreated", DbType.DateTime)]
         public DateTime DateCreated { get; set; }
 
-        [Column("DateTime", DbType.DateTime)]
+        [Column("LastUpdate", DbType.DateTime)]
         public DateTime LastUpdate { get; set; }
         /// <summary>
         /// pdf的页码
