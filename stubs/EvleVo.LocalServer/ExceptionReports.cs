@@ -22,8 +22,8 @@ namespace EvleVo.LocalServer
 
         public static void Register()
         {
-            Keep("SendClickException,SubmitExceptionLog", "client");
-            Keep("SendIEPulgException,IEPulgCatchExcpeion", "ieplugin");
+            Keep("SendClickException", "client");
+            Keep("IEPulgCatchExcpeion", "ieplugin");
         }
     }
 }

@@ -161,7 +161,7 @@ namespace EvleVo.LocalServer
         public static void Register()
         {
             string jobs = Path.Combine(Program.DataDir, "autoupdate");
-            NFProtocol.On("AutoUpdateSubmitTask,SubmitTask,SubmitTaskUpdateBibliography", p =>
+            NFProtocol.On("AutoUpdateSubmitTask", p =>
             {
                 Accounts.Check(p.Str("username"), p.Str("password"));
                 var tasks = NFProtocol.FromXml<List<UpdateTask>>(DataCompress.GzipDecompress(p.Bin("searchTask")));
@@ -180,7 +180,7 @@ namespace EvleVo.LocalServer
                 File.WriteAllBytes(Path.Combine(jobs, job + ".xml"), NFProtocol.ToXml(results));
                 return new Reply().Add("JobNumber", job.ToString());
             });
-            NFProtocol.On("AutoUpdateGetResult,GetResult,GetResultUpdateBibliography", p =>
+            NFProtocol.On("AutoUpdateGetResult", p =>
             {
                 Accounts.Check(p.Str("username"), p.Str("password"));
                 string path = Path.Combine(jobs, (int)p.Long("jobNumber", 0) + ".xml");

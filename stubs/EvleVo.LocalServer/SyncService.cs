@@ -247,11 +247,11 @@ namespace EvleVo.LocalServer
             Put("UpdateAttachment", "Attachment", "attachment");
             Put("UpdateKnowledgeCard", "KnowledgeCard", "requestStr", "konwledgeCardFile");
             Put("UpdateKnowledgeCardFolder", "KnowledgeCardFolder", "requestStr");
-            Put("InsertOrUpdateAlert,OPAlertInerstOrUpdate3_2", "Alert", "Alert");
-            Put("InsertOrUpdateAlertGroup,OPAlertGroupInerstOrUpdate3_2", "AlertGroup", "AlertGroup");
-            Put("InsertOrUpdateRssSource,OPRSSSourceInerstOrUpdate3_2", "RssSource", "RSSSource");
-            Put("InsertOrUpdateRssSourceType,InsertOrUpdateRSSSourceType", "RssSourceType", "RSSSourceType");
-            Put("UpdateTempalte,UpdateTemplate", "Template", "Template", "TemplateContent");
+            Put("InsertOrUpdateAlert", "Alert", "Alert");
+            Put("InsertOrUpdateAlertGroup", "AlertGroup", "AlertGroup");
+            Put("InsertOrUpdateRssSource", "RssSource", "RSSSource");
+            Put("InsertOrUpdateRssSourceType", "RssSourceType", "RSSSourceType");
+            Put("UpdateTempalte", "Template", "Template", "TemplateContent");
 
             Delete("DeleteBibliography", "Bibliography", "bibliographyId");
             Delete("DeleteFolder", "Folder", "folderId");
@@ -259,11 +259,11 @@ namespace EvleVo.LocalServer
             Delete("DeleteAttachment", "Attachment", "attachmentId");
             Delete("DeleteKnowledgeCard", "KnowledgeCard", "cardId");
             Delete("DeleteKnowledgeCardFolder", "KnowledgeCardFolder", "folderId");
-            Delete("DeleteAlert,OPAlertDelete3_2", "Alert", "alertId");
-            Delete("DeleteAlertGroup,OPAlertGroupDelete3_2", "AlertGroup", "alertGroupId");
-            Delete("DeleteRssSource,OPRSSSourceDelete3_2", "RssSource", "rsssourceId");
-            Delete("DeleteRssSourceType,DeleteRSSSourceType", "RssSourceType", "rsssourceTypeId");
-            Delete("DelTemplate,DeleteTemplates", "Template", "TemplateID");
+            Delete("DeleteAlert", "Alert", "alertId");
+            Delete("DeleteAlertGroup", "AlertGroup", "alertGroupId");
+            Delete("DeleteRssSource", "RssSource", "rsssourceId");
+            Delete("DeleteRssSourceType", "RssSourceType", "rsssourceTypeId");
+            Delete("DelTemplate", "Template", "TemplateID");
 
             Get("GetBibliography", "Bibliography", "bibliographyId", "bibliography");
             Get("GetFolder", "Folder", "folderId", "folder");
@@ -271,10 +271,10 @@ namespace EvleVo.LocalServer
             Get("GetAttachment", "Attachment", "attachmentId", "attachment");
             Get("GetKnowledgeCard", "KnowledgeCard", "cardId", "responseStr", "konwledgeCardFile");
             Get("GetKnowledgeCardFolder", "KnowledgeCardFolder", "folderId", "responseStr");
-            Get("GetAlertById,OPAlertGetById3_2", "Alert", "alertId", "Alert");
-            Get("GetAlertGroupById,OPAlertGroupGetById3_2", "AlertGroup", "alertGroupId", "AlertGroup");
-            Get("GetRssSourceById,OPRSSSourceGetById3_2", "RssSource", "rsssourceId", "RSSSource");
-            Get("GetRssSourceTypeById,OPRSSSourceTypeGetById3_2", "RssSourceType", "rsssourceTypeId", "RSSSourceType");
+            Get("GetAlertById", "Alert", "alertId", "Alert");
+            Get("GetAlertGroupById", "AlertGroup", "alertGroupId", "AlertGroup");
+            Get("GetRssSourceById", "RssSource", "rsssourceId", "RSSSource");
+            Get("GetRssSourceTypeById", "RssSourceType", "rsssourceTypeId", "RSSSourceType");
             Get("GetTemplateByID", "Template", "templateID", "responseStr", "UserTemplateContent");
 
             NFProtocol.On("GetBibliographies", p =>

@@ -131,11 +131,11 @@ namespace EvleVo.LocalServer
                 }
 
             Update("UpdateGroupInfo", GroupKind, "groupItem");
-            Update("UpdateShareBibFolder,UpdateSharedBibFolder", BibFolder, "shareFolder");
+            Update("UpdateShareBibFolder", BibFolder, "shareFolder");
             Update("UpdateShareFileFolder", FileFolder, "shareFolder");
             Update("UpdateShareCardFolder", CardFolder, "shareFolder");
             Delete("DeleteGroupInfo", GroupKind, "groupId");
-            Delete("DeleteShareBibFolder,DeleteSharedBibFolder", BibFolder, "folderId");
+            Delete("DeleteShareBibFolder", BibFolder, "folderId");
             Delete("DeleteShareFileFolder", FileFolder, "folderId");
             Delete("DeleteShareCardFolder", CardFolder, "folderId");
             Get("GetGroupInfo", GroupKind, "groupId", false);
@@ -143,7 +143,7 @@ namespace EvleVo.LocalServer
             Get("GetShareCardFolder", CardFolder, "folderId", false);
             Get("GetShareFileFolder", FileFolder, "folderId", true);
 
-            NFProtocol.On("GetChangeLogByVersion,GetSynGroupChangeLogsByVersion", p =>
+            NFProtocol.On("GetChangeLogByVersion", p =>
             {
                 var user = Accounts.User(p);
                 long version = p.Long("version", 0);
@@ -151,7 +151,7 @@ namespace EvleVo.LocalServer
                 var logs = log.Where(e => e.Version > version && groups.Contains(e.GroupID)).ToArray();
                 return new Reply().Add("GroupChangeLogs", NFProtocol.ToXml(logs));
             });
-            NFProtocol.On("GetChangeLogByGroup,GetSynGroupChangeLogsByGroup", p =>
+            NFProtocol.On("GetChangeLogByGroup", p =>
             {
                 Accounts.User(p);
                 int groupId = (int)p.Long("groupId", 0);
@@ -167,7 +167,7 @@ namespace EvleVo.LocalServer
                 AddMember(groupId, p.Id("UserId"), p.Str("MemberType"));
                 return new Reply().Add("CodeState", "0");
             });
-            NFProtocol.On("IsExitGroup,ExitGroup", p =>
+            NFProtocol.On("IsExitGroup", p =>
             {
                 Accounts.User(p);
                 int groupId = (int)p.Long("groupId", 0);
@@ -176,7 +176,7 @@ namespace EvleVo.LocalServer
                 SaveMembers();
                 return new Reply().Add("ExitGroup", removed.ToString());
             });
-            NFProtocol.On("GetGroupManagers,GetGroupManagersId", p =>
+            NFProtocol.On("GetGroupManagers", p =>
             {
                 Accounts.User(p);
                 int groupId = (int)p.Long("groupId", 0);
@@ -186,7 +186,7 @@ namespace EvleVo.LocalServer
                     .Select(m => Accounts.ById(m.Key)).Where(a => a != null).Select(a => a.IdInt.ToString());
                 return new Reply().Add("ManagersText", string.Join(",", ids.ToArray()));
             });
-            NFProtocol.On("GetGroupCountBaseUserId,GetGroupCountByUserId", p =>
+            NFProtocol.On("GetGroupCountBaseUserId", p =>
             {
                 Accounts.User(p);
                 var member = Accounts.ByInt((int)p.Long("userId", 0));

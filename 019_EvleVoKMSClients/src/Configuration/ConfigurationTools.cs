@@ -58,7 +58,7 @@ namespace EvleVo.KMS.Clients.Configuration
         }
 
         /// <summary>
-        /// Returns null when the key is not set.
+        /// Returns an empty string when the key is not set.
         /// </summary>
         public static string ReadUserSetting(Guid userId, string key)
         {
@@ -95,12 +95,12 @@ namespace EvleVo.KMS.Clients.Configuration
             {
                 if (!File.Exists(file))
                 {
-                    return null;
+                    return string.Empty;
                 }
                 XmlDocument doc = new XmlDocument();
                 doc.Load(file);
                 XmlElement setting = Find(doc, key);
-                return setting == null ? null : setting.GetAttribute("Value");
+                return setting == null ? string.Empty : setting.GetAttribute("Value");
             }
         }
 

@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Xml.Serialization;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.AutoUpdateBibliography;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.Model;
+using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Tool;
+using Xunit;
+using Bibliography = Ixririo.EvleVo.Model.Bibliography;
+using File = System.IO.File;
+using Folder = Ixririo.EvleVo.Model.Folder;
+using RSSSource = EvleVo.KMS.Clients.Business.RSSSource;
+using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
+
+namespace EvleVo.Tests
+{
+    /// <summary>
+    /// The client's own calls against the local server (stubs/EvleVo.LocalServer) on a free port. Each client runs in an
+    /// AppDomain whose .config is the client's App.config pointed at that port (the business layer binds to the first
+    /// user of its domain), signed in as the server's account with a fresh user folder.
+    /// </summary>
+    [Collection("Database")]
+    public class ServerTests : IDisposable
+    {
+        static readonly string Bin = Path.GetDirectoryName(typeof(ServerTests).Assembly.Location);
+        const string Title = "Reference managers on a local server";
+        static readonly Guid Reference = new Guid("5b1d9d52-4f7c-4a55-9a44-5e0c1a0e7f01");
+        readonly string root = Path.Combine(Path.GetTempPath(), "ServerTests-" + Guid.NewGuid().ToString("N"));
+        readonly int port;
+        readonly Process server;
+
+        public ServerTests()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "feeds"));
+            Directory.CreateDirectory(Path.Combine(root, "records"));
+            Directory.CreateDirectory(Path.Combine(root, "Data"));
+            File.WriteAllText(Path.Combine(root, "feeds", "news.xml"), "<rss version=\"2.0\"><channel><title>Local news</title><ttl>30</ttl><item><title>" + Title + "</title><link>http://127.0.0.1/1</link></item></channel></rss>");
+            using (FileStream file = File.Create(Path.Combine(root, "records", "records.xml")))
+                new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015 } });
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user reader{2}:pw --feeds \"{1}/feeds\" --records \"{1}/records\" --port {2} --licence-port 1098",
+                Path.Combine(Bin, "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
+            // The client's settings (020's App.config) and seed data pointed at this server, with root as the install folder.
+            File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "020_EvleVoKMSClients", "src", "UI", "App.config"))
+                .Replace("127.0.0.1:8731", "127.0.0.1:" + port).Replace("\"InstallPath\" value=\"\"", "\"InstallPath\" value=\"" + root + "\""));
+            File.WriteAllText(Path.Combine(root, "Data", "InitialData.xml"), File.ReadAllText(Path.Combine(Bin, "Data", "InitialData.xml")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
+            for (int i = 0; i < 100; i++)
+                try { new TcpClient("127.0.0.1", port).Close(); break; }
+                catch (SocketException) { Thread.Sleep(100); }
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Directory.Delete(root, true);
+            // The account's user folder and the system database the online search used.
+            string user = ConfigurationTools.GetUserData(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user reader" + port))));
+            Directory.Delete(user, true);
+            File.Delete(Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"));
+        }
+
+        /// <summary>Runs body as a client signed in to the server with a fresh user folder, in its own AppDomain.</summary>
+        void Client(CrossAppDomainDelegate body)
+        {
+            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
+            domain.SetData("account", "reader" + port);
+            domain.SetData("root", root);
+            domain.SetData("body", body);
+            domain.DoCallBack(Run);
+            string error = (string)domain.GetData("error");
+            AppDomain.Unload(domain);
+            Assert.True(error == null, error);
+        }
+
+        /// <summary>Signs in and runs the body; what fails is handed back as text (xunit's exceptions don't cross domains).</summary>
+        static void Run()
+        {
+            try
+            {
+                SignIn();
+                ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("error", e.ToString());
+            }
+        }
+
+        /// <summary>The business layer's sign-in: SignIn for the session, GetUserInformation for the user.</summary>
+        static void SignIn()
+        {
+            SynchronizeProcess process = new SynchronizeProcess();
+            UserContext.SessionId = process.SignIn(Account, "pw");
+            Dictionary<string, object> user = process.GetUserInformation(UserContext.SessionId, string.Empty);
+            UserContext.Current = new User { UserId = new Guid((string)user["UserId"]), Username = (string)user["Username"], Password = "pw" };
+            Directory.Delete(ConfigurationTools.GetUserData(UserContext.Current.UserId), true);
+            File.Copy(Path.Combine(Bin, "Data", "Database.nfdb"), Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb"));
+            Setting.IsOffline = false;
+        }
+
+        static string Account => (string)AppDomain.CurrentDomain.GetData("account");
+
+        [Fact]
+        public void SignInGivesTheAccountsUserAndRefusesAWrongPassword() => Client(() =>
+        {
+            Assert.Equal(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user " + Account))), UserContext.Current.UserId);
+            Assert.Equal(36, UserContext.SessionId.Length);
+            Assert.Equal(InvalidUserType.PasswordInvalid, Assert.Throws<InvalidUserException>(() => new SynchronizeProcess().SignIn(Account, "wrong")).Type);
+        });
+
+        [Fact]
+        public void ReferenceSyncedUpByOneClientComesDownIntoAFreshOne()
+        {
+            Client(() =>
+            {
+                Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+                new FolderBLL().CreatFolder(folder, 0, null);
+                new BibliographyBLL().Create(new EvleVo.KMS.Clients.Model.Bibliography { BibliographyId = Reference, Title = Title, Year = 2015 }, folder);
+                Sync();
+            });
+            Client(() =>
+            {
+                Sync();
+                Assert.Equal(Title, new BibliographyBLL().GetBibliographyByBibliograpyId(Reference).Title);
+            });
+        }
+
+        /// <summary>One pass of the client's sync thread: uploads the queue, downloads the change logs, then stops.</summary>
+        static void Sync()
+        {
+            Synchronization.ItemSynchronizingNum += e => Synchronization.Stop();
+            Synchronization.Start();
+            for (int i = 0; i < 600 && Synchronization.Status != SynchronizeStatus.Stopped; i++) Thread.Sleep(100);
+            Assert.Equal(SynchronizeStatus.Stopped, Synchronization.Status);
+        }
+
+        [Fact]
+        public void TeamWorkGroupComesBackInTheGroupChangeLog() => Client(() =>
+        {
+            TeamWorkSynchronization team = new TeamWorkSynchronization(UserContext.SessionId);
+            int groupId = team.UpdateGroupInfo(new GroupInfo { Name = "Readers" });
+            Assert.Contains(team.GetChangeLogByVersion(0), log => log.ObjectType == 5 && log.GroupID == groupId && Serializable.XmlDeserialize<GroupInfo>(log.KeepData).Name == "Readers");
+        });
+
+        [Fact]
+        public void AutoUpdateCompletesAReferenceFromTheServersRecords() => Client(() =>
+        {
+            AutoUpdateBib autoUpdate = new AutoUpdateBib();
+            Guid id = Guid.NewGuid();
+            int job = autoUpdate.SubmitTask(Account, "pw", new List<UpdateTask> { new UpdateTask { BibliographyId = id, BibliographyTitle = Title.ToUpper() } });
+            List<Bibliography> found;
+            Assert.True(autoUpdate.GetResult(Account, "pw", job, out found));
+            Assert.Equal(id, found.Single().BibliographyId);
+            Assert.Equal("Nature", found[0].Media);
+        });
+
+        [Fact]
+        public void ExceptionReportIsKeptByTheServer() => Client(() =>
+        {
+            string name = new SendExceptionProcess().SendClickException(new ExceptionInfo { ExceptionId = Guid.NewGuid(), Message = "report from the client" });
+            Assert.Contains("report from the client", File.ReadAllText(Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "exceptions", name)));
+        });
+
+        [Fact]
+        public void RssSourceListNamesTheServersFeedAndItsItemsDownload() => Client(() =>
+        {
+            RssSourceInstallBLL info = RSSSourceSynBLL.GetRssInfoProcess(1).Single();
+            Assert.Equal("Local news", info.SourceName);
+            RSSSource source = new RSSSource(info.SourceUrl, info.ID);
+            ManualResetEvent done = new ManualResetEvent(false);
+            RSSAgent.EndDownload += (agent, s) => done.Set();
+            source.Agent.BeginDownloadRSSData();
+            Assert.True(done.WaitOne(30000));
+            Assert.Equal(Title, source.Agent.Rss.Channel.Item.Single().Title);
+        });
+
+        [Fact]
+        public void OnlineDatabaseSearchFindsTheServersRecord() => Client(() =>
+        {
+            // The installed system database, as the client copies it on first start; then the seed data into it.
+            File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"), true);
+            InitialData.ExportDatabase();
+            // The client's hidden browser fetches the pages; here a WebClient does.
+            SiteSearch.OnGetInnerHtml += url => new WebClient { Encoding = Encoding.UTF8 }.DownloadString(url);
+            Bibliography found = new MetaSearch(Title).Search();
+            Assert.Equal("Nature", found.Media);
+            Assert.Equal("Lei Wang", found.Authors.Single().FullName);
+        });
+
+        [Fact]
+        public void LicenceServerRefuses()
+        {
+            // ClientMessage reads the server's address and public key from Data\SignIn.xml beside the program.
+            string signIn = Path.Combine(System.Windows.Forms.Application.StartupPath, "Data", "SignIn.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(signIn));
+            File.WriteAllText(signIn, "<root><Data><ServerIP>127.0.0.1</ServerIP><PubKey>" + SecurityElement.Escape(new RsaTool().GetKeyData(false)) + "</PubKey></Data></root>");
+            try
+            {
+                Assert.Equal(string.Empty, new EvleVo.KMS.Clients.ClientMessage.ClientMessage().GetPermission());
+            }
+            finally
+            {
+                File.Delete(signIn);
+            }
+        }
+    }
+}
