@@ -105,7 +105,15 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public static string GetUserSid(string userName)
         {
-            return new NTAccount(userName).Translate(typeof(SecurityIdentifier)).Value;
+            try
+            {
+                return new NTAccount(userName).Translate(typeof(SecurityIdentifier)).Value;
+            }
+            catch (IdentityNotMappedException)
+            {
+                // No Windows accounts (Mono on Linux): the user's hive is keyed by the name.
+                return userName;
+            }
         }
 
         public static int GetClientServicePort()

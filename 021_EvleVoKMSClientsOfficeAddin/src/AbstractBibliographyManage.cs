@@ -400,7 +400,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     if (canInsert)
                     {
                         NotifyIcon notifyIcon = new NotifyIcon();
-                        notifyIcon.Icon = EvleVo.KMS.Clients.Resources.EvleVo;
+                        notifyIcon.Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo;
                         notifyIcon.Visible = true;
                         //气泡提示显示
                         notifyIcon.ShowBalloonTip(5000, "引文插入", "您插入的一条或多条引文已在该处引用。", ToolTipIcon.Info);
@@ -504,7 +504,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             if (journal == null)
             {
-                journal = connection.GetStyle(GetStyleMode.RunModeFunc);
+                journal = connection.GetStyle(GetStyleMode.Default);
             }
             return journal;
         }
@@ -528,7 +528,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             fieldShowDataTreat = GetUpdateBibliographyInstance();
             switch (JournalStyle.General.RefSystem)
             {
-                case ReferenceSystem.NumberOrder:
+                case ReferenceSystem.CodeOrder:
                     // In numbered mode the numbers are computed into _dict_Computed first, then
                     // written into the fields, then the reference list is written in the same
                     // order.

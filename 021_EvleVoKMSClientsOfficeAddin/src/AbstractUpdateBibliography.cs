@@ -5,9 +5,12 @@ using System.Text;
 using Microsoft.Office.Interop.Word;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Model.RefStyle;
 using Word = Microsoft.Office.Interop.Word;
 
 using EvleVo.KMS.Clients;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Field = Microsoft.Office.Interop.Word.Field;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -65,7 +68,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // checks 0..50, one starting at 200 checks 120..200.
             if (!memData.IsShowAuthor)
             {
-                this._FieldProcessor.GetFieldByCode(memData.FieldCode, out field);
+                this._FieldProcessor.GetFieldByCode(memData.FieldCode, ref field);
                 Range range = field.Result;
                 if (range.Start > 80)
                 {
@@ -152,7 +155,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //添加括号
             sb = sb.Insert(0, "(").Insert(sb.Length, ")");
             //修改域内文字
-            this._FieldProcessor.UpdateForDispText(listMemoryData[0].FieldCode, sb.ToString());
+            this._FieldProcessor.UpdateForDispText(listMemoryData[0].FieldCode, sb.ToString(), false);
         }
 
         public virtual bool GenerateInTextAuthorDispText(string str_DocName, Ixririo.EvleVo.Model.RefStyle.Journal style, BibTableAccessor bibTableAccessor, bool isUseDoubleLanguage)

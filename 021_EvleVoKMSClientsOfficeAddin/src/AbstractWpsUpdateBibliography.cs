@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients;
-using EvleVo.KMS.Clients.GlobalHelper;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using Word = Microsoft.Office.Interop.Word;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

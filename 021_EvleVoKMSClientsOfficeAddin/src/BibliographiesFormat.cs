@@ -196,7 +196,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         // already had.
                                         if (index < LowerNumbers.Length)
                                         {
-                                            string value = journal.AuthorYearGeneral.SameAuthorYearAppendSuffix == SameAuthorYearAppedSuffix.Lower ? LowerNumbers[index] : UpperNumbers[index];
+                                            string value = journal.AuthorYearGeneral.SameAuthorYearAppendSuffix == SameAuthorYearAppedSuffix.AppedLower ? LowerNumbers[index] : UpperNumbers[index];
                                             cache.PublishYearDisplayText = cache.PublishYear + value;
                                         }
                                     }

@@ -8,14 +8,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
     /// <summary>
     /// 题录扩展类
     /// </summary>
-    public class BibliographyExtension
+    public static class BibliographyExtension
     {
         /// <summary>
         /// 得到不重复的题录
         /// </summary>
         /// <param name="bibliographies">题录列表</param>
         /// <returns>去除重复后的题录</returns>
-        public static List<Bibliography> GetUniqueBibliographies(List<Bibliography> bibliographies)
+        public static List<Bibliography> GetUniqueBibliographies(this List<Bibliography> bibliographies)
         {
             // Keeps the first reference for each id, in input order. For example, ids A, B, A, C
             // give A, B, C.

@@ -64,12 +64,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // round types. Any other BracketType leaves the text bare.
             if (intextCodeOrder.UseQuareBracket)
             {
-                if (intextCodeOrder.UserBracketType == BracketType.Quare_Shape)
+                if (intextCodeOrder.UserBracketType == BracketType.Middle)
                 {
                     sb.Insert(0, '[');
                     sb.Append(']');
                 }
-                if (intextCodeOrder.UserBracketType == BracketType.Circle_Parentheses)
+                if (intextCodeOrder.UserBracketType == BracketType.Round)
                 {
                     sb.Insert(0, '(');
                     sb.Append(')');

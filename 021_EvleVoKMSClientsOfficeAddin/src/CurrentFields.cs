@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
 using System;
 using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

@@ -6,7 +6,6 @@ using Microsoft.Office.Interop.Word;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using System.Net.Json;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

@@ -12,6 +12,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
     using System.Windows.Forms;
     using Microsoft.Office.Interop.Word;
     using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+    using Field = Microsoft.Office.Interop.Word.Field;
+    using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
     public partial class EditBibilography : Form
     {
@@ -322,7 +324,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         List<Bibliography> bibliographys = data.Bibliographys;
                         Predicate<Bibliography> match = delegate (Bibliography b) {
-                            return string.Compare(b.BibliographyId, data2.BibliographyID, StringComparison.Ordinal) == 0;
+                            return b.BibliographyId == data2.BibliographyID;
                         };
                         Bibliography item = bibliographys.Find(match);
                         // The old entry is removed and the new one appended, so in other fields
@@ -687,12 +689,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 this.cboxPage.Enabled = false;
                 this.txtPage.Enabled = false;
             }
-            if (journal.General.RefSystem == ReferenceSystem.ApaStyle)
+            if (journal.General.RefSystem == ReferenceSystem.AuthorYear)
             {
                 this.cboxAuthor.Enabled = this.listView.SelectedItems.Count > 0;
                 this.cboxYear.Enabled = this.listView.SelectedItems.Count > 0;
             }
-            else if (journal.General.RefSystem == ReferenceSystem.Full)
+            else if (journal.General.RefSystem == ReferenceSystem.CodeOrder)
             {
                 this.cboxAuthor.Enabled = false;
                 this.cboxYear.Enabled = false;

@@ -247,7 +247,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                         //按引文顺制格式时,对文献重新排序
                         Ixririo.EvleVo.Model.RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
-                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.Ordered)
+                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.CodeOrder)
                         {
                             // Under an ordered reference system the entries are re-sorted, so that
                             // the paragraph index lines up with the order shown in the footnote.
@@ -397,7 +397,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey] as List<Bibliography>;
                         Ixririo.EvleVo.Model.RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
-                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.Ordered)
+                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.CodeOrder)
                         {
                             biblis = PublicMethod.GetOrderlyBibList(biblis, Globals.DictMemoryData[Globals.MemoryDataKey], journal);
                         }
@@ -481,7 +481,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                         //按引文顺制格式时,对文献重新排序
                         Ixririo.EvleVo.Model.RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
-                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.Ordered)
+                        if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.CodeOrder)
                         {
                             biblis = PublicMethod.GetOrderlyBibList(biblis, Globals.DictMemoryData[Globals.MemoryDataKey], journal);
                         }

@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Field = Microsoft.Office.Interop.Word.Field;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -178,7 +179,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Thread thread = Thread.CurrentThread;
             // The clipboard needs an STA thread. Setting the apartment state on a thread that is
             // already running may fail.
-            thread.SetApartmentState(ApartmentState.STA);
+            if (thread.GetApartmentState() != ApartmentState.STA) thread.SetApartmentState(ApartmentState.STA);
             Clipboard.Clear();
             Clipboard.SetData(DataFormats.Rtf, str_Content);
             // The range is set to a single space before pasting, so the paste replaces existing
@@ -404,11 +405,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             MemoryDataProcessor processor = new MemoryDataProcessor();
             while (true)
             {
-                if (getFieldLogicIdWay == GetFieldLogicIdWay.ByPrevious)
+                if (getFieldLogicIdWay == GetFieldLogicIdWay.PreviousWay)
                 {
                     preOrNextField = preOrNextField.Previous;
                 }
-                else if (getFieldLogicIdWay == GetFieldLogicIdWay.ByNext)
+                else if (getFieldLogicIdWay == GetFieldLogicIdWay.NextWay)
                 {
                     preOrNextField = preOrNextField.Next;
                 }
@@ -450,11 +451,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             while (true)
             {
-                if (direction == GetFieldLogicIdWay.ByPrevious)
+                if (direction == GetFieldLogicIdWay.PreviousWay)
                 {
                     preOrNextField = preOrNextField.Previous;
                 }
-                else if (direction == GetFieldLogicIdWay.ByNext)
+                else if (direction == GetFieldLogicIdWay.NextWay)
                 {
                     preOrNextField = preOrNextField.Next;
                 }

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin

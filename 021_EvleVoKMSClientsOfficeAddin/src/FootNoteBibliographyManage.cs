@@ -2,11 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EvleVo.KMS.Clients.Model;
-using Ixririo.EvleVo.Common.Helper;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using Microsoft.Office.Interop.Word;
 using System;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
+using Field = Microsoft.Office.Interop.Word.Field;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -132,12 +134,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             ReferenceSystem style = journalStyle.General.RefSystem;
             InnerReferenceFootNoteFactory factory = new InnerReferenceFootNoteFactory();
-            if (style == ReferenceSystem.Code)
+            if (style == ReferenceSystem.CodeOrder)
             {
                 factory.GetInnerReferenceCodeInstance().CreateInnerReferenceCode(fieldData, bibliographies, journalStyle, _dict_Computed);
 
             }
-            if (style == ReferenceSystem.Harvard)
+            if (style == ReferenceSystem.AuthorYear)
             {
                 factory.GetInnerReferenceAuthorYearInstance().CreateInnerReferenceAuthorYear(fieldData, bibliographies, journalStyle);
             }
@@ -147,7 +149,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         public override bool ReadAllField(bool isSync = false)
         {
-            MemoryDataManage memoryManage = new FootNoteMemoryDataManage();
+            FootNoteMemoryDataManage memoryManage = new FootNoteMemoryDataManage();
             return memoryManage.ReadAllField(isSync);
         }
     }

@@ -4,7 +4,6 @@ using EvleVo.KMS.Clients.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvleVo.KMS.Clients.OfficeAddin.Components;
 using EvleVo.KMS.Clients.Resources;
 using System.Windows.Forms;
 

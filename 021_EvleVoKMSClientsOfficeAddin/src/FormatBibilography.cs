@@ -89,7 +89,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
                 Win32APIs.SetForegroundWindow(ipHandle);
 
-                Journal jrl = Connection.GetStyle(GetStyleMode.GetStyleClickButton); 
+                Journal jrl = Connection.GetStyle(GetStyleMode.Selected); 
                     
                 if (jrl != null)
                 {

@@ -1,5 +1,6 @@
 using Microsoft.Office.Interop.Word;
 using System;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

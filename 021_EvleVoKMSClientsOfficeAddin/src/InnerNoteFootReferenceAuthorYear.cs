@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
-using Ixririo.EvleVo.Model.BasicInfo;
 using EvleVo.KMS.Clients.Resources;
 
 namespace EvleVo.KMS.Clients.OfficeAddin

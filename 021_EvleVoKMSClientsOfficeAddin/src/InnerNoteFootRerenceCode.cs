@@ -114,7 +114,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     memoryData.BPhysicsID = int.Parse(bIDs[1]);
                     // Only under RepeatSame is no new footnote created for the repeat; under other
                     // rules a footnote is still made even though the numbers are reused.
-                    if (journalStyle.FootNote.RefRepeatRule == FootNoteRepeatRule.RepeatSame)
+                    if (journalStyle.FootNote.RefRepeatRule == FootNoteRepeatRule.Merge)
                     {
                         memoryData.IsCreateFootNote = false;
                         isRepeat = true;

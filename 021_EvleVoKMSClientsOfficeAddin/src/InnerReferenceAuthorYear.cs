@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
     /// <summary>

@@ -8,6 +8,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
     using System.Linq;
     using System.Threading;
     using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+    using Field = Microsoft.Office.Interop.Word.Field;
 
     /// <summary>
     /// Rebuilds the per-document list of MemoryData entries from the citation fields held in

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Json;
 using Microsoft.Office.Interop.Word;
 using System.Collections.Generic;
 using EvleVo.KMS.Clients.Model;
@@ -262,7 +261,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         switch (syas)
                         {
-                            case _Ixririo_.RefStyle.SameAuthorYearAppedSuffix.uppercase:
+                            case _Ixririo_.RefStyle.SameAuthorYearAppedSuffix.AppedUper:
                                 {
                                     switch (i + 1)
                                     {
@@ -354,7 +353,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                     }
                                 }
                                 break;
-                            case _Ixririo_.RefStyle.SameAuthorYearAppedSuffix.lowercase:
+                            case _Ixririo_.RefStyle.SameAuthorYearAppedSuffix.AppedLower:
                                 {
                                     switch (i + 1)
                                     {

@@ -5,8 +5,10 @@ using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients.Model;
-using Word;
+using Microsoft.Office.Interop.Word;
 using System.Linq;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
     public class Proofread

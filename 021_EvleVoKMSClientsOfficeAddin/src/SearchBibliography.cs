@@ -8,6 +8,8 @@ using Microsoft.Office.Interop.Word;
 using EvleVo.KMS.Clients.Model;
 using Word = Microsoft.Office.Interop.Word;
 using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Field = Microsoft.Office.Interop.Word.Field;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

@@ -33,7 +33,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static ManualResetEvent Manual = new ManualResetEvent(false);
         static NotifyIcon Notify = new NotifyIcon()
         {
-            Icon = EvleVo.KMS.Clients.Resources.EvleVo,
+            Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo,
         };
 
         public static System.Runtime.Remoting.Channels.Http.HttpServerChannel channel = null;
@@ -65,7 +65,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // lost.
                 Manual.WaitOne();
                 // 【线程安全】公共信号堵塞
-                Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
+                if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA) Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
                 try
                 {
                     Insert(EvleVo.KMS.Clients.EvleVoConvert.ConvertToObject(Service.Source, typeof(EvleVo.KMS.Clients.Model.Bibliography[])) as EvleVo.KMS.Clients.Model.Bibliography[]);

@@ -34,6 +34,19 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         }
 
         /// <summary>
+        /// 启动插件：订阅文档事件，启动供客户端调用的服务。
+        /// </summary>
+        /// <param name="application">被连接的应用程序。</param>
+        public void StartUp(object application)
+        {
+            ApplicationEvents4_Event events = (ApplicationEvents4_Event)application;
+            events.DocumentOpen += WordApplication_DocumentOpen;
+            events.DocumentBeforeClose += WordApplication_DocumentBeforeClose;
+            events.DocumentChange += WordApplication_DocumentChange;
+            Service.StartRemotingForWordServer();
+        }
+
+        /// <summary>
         /// 初始化插件。
         /// </summary>
         /// <param name="application">被连接的应用程序。</param>

@@ -175,7 +175,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private static void BubblePrompt(string message)
         {
             NotifyIcon notifyIcon = new NotifyIcon();
-            notifyIcon.Icon = Resources.EvleVo;
+            notifyIcon.Icon = Resources.Resources.EvleVo;
             notifyIcon.Visible = true;
             // The balloon is shown for 1.5 seconds, blocking this thread, before the icon is
             // hidden.

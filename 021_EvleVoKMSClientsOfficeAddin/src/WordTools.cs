@@ -101,7 +101,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         public static bool IsCursorInFootnotePanel()
         {
-            return GetSelection().get_Information(Microsoft.Office.Interop.Word.WdInformation.wdInFootnoteEndnotePane);
+            return GetSelection().Information[Microsoft.Office.Interop.Word.WdInformation.wdInFootnoteEndnotePane];
         }
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             string strCode = Globals.CurrentField[Globals.MemoryDataKey];
             Microsoft.Office.Interop.Word.Field currField = null;
             FieldProcessor processor = new FieldProcessor();
-            if (processor.GetFieldByCode(strCode, out currField))
+            if (processor.GetFieldByCode(strCode, ref currField))
             {
                 results.Add(currField);
             }
@@ -374,13 +374,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             Microsoft.Office.Interop.Word.Field bibListTitle = null;
             // Codes must match exactly, and only the first field found for each code is deleted.
-            if (processor.GetFieldByCode("ADDIN EvleVo.Bib", out bibListTitle))
+            if (processor.GetFieldByCode("ADDIN EvleVo.Bib", ref bibListTitle))
             {
                 bibListTitle.Delete();
             }
 
             Microsoft.Office.Interop.Word.Field proofreadTitle = null;
-            if (processor.GetFieldByCode("ADDIN EvleVo.Proofread", out proofreadTitle))
+            if (processor.GetFieldByCode("ADDIN EvleVo.Proofread", ref proofreadTitle))
             {
                 proofreadTitle.Delete();
             }
@@ -392,7 +392,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// <returns></returns>
         public static Ixririo.EvleVo.Model.RefStyle.Journal GetJournal()
         {
-            EvleVo.KMS.Clients.RemotingClient remotingClient = new RemotingClient();
+            EvleVo.KMS.Clients.OfficeAddin.RemotingClient remotingClient = new RemotingClient();
 
             // 获取用户的样式
             Ixririo.EvleVo.Model.RefStyle.Journal journalStyle = remotingClient.GetStyleByName(new WordStyle().UsingStyleName);
@@ -431,10 +431,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             flag = journal.General.IsFootNote;
                             break;
                         case "IsHandleRepeatBib":
-                            flag = (journal.FootNote.RefRepeatRule == Ixririo.EvleVo.Model.RefStyle.FootNoteRepeatRule.OmitRepeatBib);
+                            flag = (journal.FootNote.RefRepeatRule == Ixririo.EvleVo.Model.RefStyle.FootNoteRepeatRule.Merge);
                             break;
                         case "IsCrossPageNum":
-                            flag = (journal.FootNote.RefNumRule == Ixririo.EvleVo.Model.RefStyle.RefNumberRule.Continuous);
+                            flag = (journal.FootNote.RefNumRule == Ixririo.EvleVo.Model.RefStyle.RefNumberRule.SerialNum);
                             break;
 
                         default:

@@ -3,19 +3,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 using Word = Microsoft.Office.Interop.Word;
-using EvleVo.Plugin.Word;
 
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.Data;
 using EvleVo.KMS.Clients;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Remoting;
 using Microsoft.Win32;
-using EvleVo.KMS.Clients.XMLTemplateDatas;
-using Ixririo.EvleVo.Datas.RefStyleSetting.Models;
-using Ixririo.EvleVo.Datas.RefStyleSetting;
 using Ixririo.EvleVo.Model.RefStyle;
-using Ixririo.EvleVo.Accessors.RefStyleSetting;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -79,6 +73,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public void Connection(object application)
         {
             this.Init(application);
+        }
+
+        public void StartUp(object application)
+        {
+            Word.ApplicationEvents4_Event events = (Word.ApplicationEvents4_Event)application;
+            events.DocumentOpen += WordApplication_DocumentOpen;
+            events.DocumentBeforeClose += WordApplication_DocumentBeforeClose;
+            events.DocumentChange += WordApplication_DocumentChange;
+            WpsService.StartRemotingForWordServer();
         }
 
         /// <summary>

@@ -5,6 +5,8 @@ using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients;
 using Ixririo.EvleVo.Model.RefStyle;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin
@@ -163,7 +165,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                // before this call.
                                if (sortNum < LowerNumbers.Length)
                                {
-                                   String value = (journal.AuthorYearGeneral.SameAuthorYearAppendSuffix == SameAuthorYearAppedSuffix.LowerCase ? LowerNumbers[sortNum] : UpperNumbers[sortNum]);
+                                   String value = (journal.AuthorYearGeneral.SameAuthorYearAppendSuffix == SameAuthorYearAppedSuffix.AppedLower ? LowerNumbers[sortNum] : UpperNumbers[sortNum]);
 
                                    cache.PublishYearDisplayText = cache.PublishYear + value;
                                }

@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
 using System.Collections.Generic;
-using EvleVo.KMS.Clients.Controller;
-using EvleVo.KMS.Clients.DataAccess;
-using EvleVo.KMS.Clients.BLL;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using Word = Microsoft.Office.Interop.Word;
@@ -13,6 +10,8 @@ using EvleVo.KMS.Clients.Resources;
 using MSApp = Microsoft.Office.Interop.Word.Application;
 using System.Collections;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
+using Field = Microsoft.Office.Interop.Word.Field;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -104,12 +103,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             ReferenceSystem refSystem = journalStyle.General.RefSystem;
             var wpsFactory = new WpsInnerReferenceEndNoteFactory();
             //编码制
-            if (refSystem == ReferenceSystem.rsGB7714_1987_CODE)
+            if (refSystem == ReferenceSystem.CodeOrder)
             {
                 //编码制内部域
                 wpsFactory.GetInnerReferenceCodeInstance().CreateInnerReferenceCode(fieldData, bibliographies, journalStyle, _dict_Computed);
             }
-            if (refSystem == ReferenceSystem.rsGB7714_1987_ORDER)
+            if (refSystem == ReferenceSystem.AuthorYear)
             {
                 //著者出版年系统
                 wpsFactory.GetInnerReferenceAuthorYearInstance().CreateInnerReferenceAuthorYear(fieldData, bibliographies, journalStyle);

@@ -3,6 +3,7 @@ using Ixririo.EvleVo.Model.RefStyle;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -65,7 +66,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 return 0;
             }
             string spllWordMsg = string.Empty;
-            if (WpsBibliographyExtension.IsSpillReferencesCount(Connection, bibliographies.ToArray(), out spllWordMsg))
+            if (WpsBibliographyExtension.IsSpillReferencesCount(Connection, bibliographies.ToArray(), ref spllWordMsg))
             {
                 System.Windows.Forms.MessageBox.Show(WpsGlobals.ActiveWindow, spllWordMsg, "EvleVo", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 return 0;
@@ -152,7 +153,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // record and the document.
                         var fieldProcessor = new WpsFieldProcessor();
                         Word.Field field = null;
-                        fieldProcessor.GetFieldByCode(f.Code.Text, out field);
+                        fieldProcessor.GetFieldByCode(f.Code.Text, ref field);
                         fieldProcessor.Delete(f.Code.Text);
                         if (field != null)
                         {
@@ -268,7 +269,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         else
                         {
                             Word.Field field = null;
-                            OfficeRegionProcess.GetFieldByCode(memData.FieldCode, out field);
+                            OfficeRegionProcess.GetFieldByCode(memData.FieldCode, ref field);
                             if (field == null)
                             {
                                 // A field whose code no longer resolves is skipped for this
@@ -303,10 +304,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             bool isInDomain = false;
             // When the cursor is inside an existing citation field, the new references are merged
             // into that field instead of creating a new one.
-            if (WpsFieldProcess.JudgeCursorIsInNFDomain(WpsGlobals.WordApplication.Selection.Start, WpsGlobals.WordApplication.Selection.End, out fieldCodeText))
+            if (WpsFieldProcess.JudgeCursorIsInNFDomain(WpsGlobals.WordApplication.Selection.Start, WpsGlobals.WordApplication.Selection.End, ref fieldCodeText))
             {
                 Word.Field field = null;
-                if (OfficeRegionProcess.GetFieldByCode(fieldCodeText, out field))
+                if (OfficeRegionProcess.GetFieldByCode(fieldCodeText, ref field))
                 {
                     try
                     {
@@ -342,7 +343,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     if(tempRepeated)
                     {
                         var notifyIcon = new System.Windows.Forms.NotifyIcon();
-                        notifyIcon.Icon = EvleVo.KMS.Clients.Resources.EvleVo;
+                        notifyIcon.Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo;
                         notifyIcon.Visible = true;
                         notifyIcon.ShowBalloonTip(5000, "引文插入", "您插入的一条或多条引文已在该处引用。", System.Windows.Forms.ToolTipIcon.Info);
                         // The balloon is shown for a fixed time and the calling thread blocks for
@@ -449,7 +450,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //如果还是没有获得期刊格式，就使用通用格式
             if (journalStyle == null)
             {
-                journalStyle = remoting_client.GetStyle(GetStyleMode.General);
+                journalStyle = remoting_client.GetStyle(GetStyleMode.Default);
             }
             return journalStyle;
         }
@@ -468,12 +469,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // not used. Any system other than Order or Author writes nothing.
             switch (JournalStyle.General.RefSystem)
             {
-                case Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.Order: //顺序引用
-                    FormatProcess.ComputeReferenceOrder(JournalStyle.CodedOrder, JournalStyle.PageFormat, out _dict_Computed, bibTableAccessor);
+                case Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.CodeOrder: //顺序引用
+                    FormatProcess.ComputeReferenceOrder(JournalStyle.CodedOrder, JournalStyle.PageFormat, ref _dict_Computed, bibTableAccessor);
                     fieldShowDataTreat.WriteDataToNFField(JournalStyle.CodedOrder.UseSuperScript, WpsGlobals.MemoryDataKey);
                     fieldShowDataTreat.WriteRefListTo(true, JournalStyle, bibTableAccessor, WpsGlobals.MemoryDataKey, WpsGlobals.MemoryDataProcessor,isAlarm);
                     break;
-                case Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.Author: //著者引用
+                case Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.AuthorYear: //著者引用
                     fieldShowDataTreat.GenerateInTextAuthorDispText(str_DocName, JournalStyle, bibTableAccessor, isUseDoubleLanguage);
                     fieldShowDataTreat.WriteRefListTo(true, JournalStyle, bibTableAccessor, WpsGlobals.MemoryDataKey, WpsGlobals.MemoryDataProcessor, isAlarm);
                     break;

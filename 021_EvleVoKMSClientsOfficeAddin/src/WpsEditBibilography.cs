@@ -11,6 +11,8 @@ using EvleVo.KMS.Clients.Model;
 using Word = Microsoft.Office.Interop.Word;
 using System.Diagnostics;
 using Ixririo.EvleVo.Model.RefStyle;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -741,7 +743,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
 
             //根据引文体系分类设置作者、年份的checkbox；
-            if (journal.General.RefSystem == ReferenceSystem.Numeral)
+            if (journal.General.RefSystem == ReferenceSystem.CodeOrder)
             {
                 //原则是题录的作者和年份均可由用户控制显示或隐藏，编辑对话框中的作者年份CheckBox 代表了选中项的开关状态
                 if (this.listView.SelectedItems.Count > 0)

@@ -3,19 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Word = Microsoft.Office.Interop.Word;
-using EvleVo.KMS.Clients.DataAccess;
 using EvleVo.KMS.Clients.Model;
 using System.Xml.Serialization;
 using Ixririo.EvleVo.Model.RefStyle;
-using System.Net.Json;
-using EvleVo.KMS.Clients.Model.Exceptions;
 using EvleVo.KMS.Clients.Resources;
 using Microsoft.Office.Interop.Word;
 using MSApp = Microsoft.Office.Interop.Word.Application;
-using EvleVo.KMS.Clients.BLL;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.Controller;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Field = Microsoft.Office.Interop.Word.Field;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -234,7 +231,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                         //处理字体风格不为引用次序的情况
                         var journal = WpsGlobals.Journals[WpsGlobals.MemoryDataKey];
-                        if (journal.General.RefSystem == ReferenceSystem.rsGB7714_1987_ORDER)
+                        if (journal.General.RefSystem == ReferenceSystem.CodeOrder)
                         {
                             // Under the order-based system the list is re-sorted, so the paragraph
                             // index refers to the sorted order.
@@ -368,7 +365,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         {
                             List<Bibliography> orgBibList = WpsGlobals.BibTableAccessor._dictBibs[WpsGlobals.MemoryDataKey];
                             Journal refStyle = WpsGlobals.Journals[WpsGlobals.MemoryDataKey];
-                            if (refStyle.General.RefSystem == ReferenceSystem.rsGB7714_1987_ORDER)
+                            if (refStyle.General.RefSystem == ReferenceSystem.CodeOrder)
                             {
                                 orgBibList = PublicMethod.GetOrderlyBibList(orgBibList, WpsGlobals.DictMemoryData[WpsGlobals.MemoryDataKey], refStyle);
                             }
@@ -433,7 +430,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             List<Bibliography> orgBibList = WpsGlobals.BibTableAccessor._dictBibs[WpsGlobals.MemoryDataKey];
 
                             Journal refStyle = WpsGlobals.Journals[WpsGlobals.MemoryDataKey];
-                            if (refStyle.General.RefSystem == ReferenceSystem.rsGB7714_1987_ORDER)
+                            if (refStyle.General.RefSystem == ReferenceSystem.CodeOrder)
                             {
                                 orgBibList = PublicMethod.GetOrderlyBibList(orgBibList, WpsGlobals.DictMemoryData[WpsGlobals.MemoryDataKey], refStyle);
                             }

@@ -2,12 +2,14 @@ using EvleVo.KMS.Clients.Exceptions;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using System;
+using Word = Microsoft.Office.Interop.Word;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Linq;
 using System.Threading;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin
@@ -132,7 +134,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         private void PasteByClipboard(Word.Range range, string str_Content)
         {
-            Thread.CurrentThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            if (Thread.CurrentThread.GetApartmentState() != System.Threading.ApartmentState.STA) Thread.CurrentThread.SetApartmentState(System.Threading.ApartmentState.STA);
             //复制前先清空剪切板
 
             Clipboard.Clear();
@@ -311,11 +313,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 WpsMemoryDataProcessor mmDataProcessor = new WpsMemoryDataProcessor();
                 do
                 {
-                    if (getFieldLogicIdWay == GetFieldLogicIdWay.Previous)
+                    if (getFieldLogicIdWay == GetFieldLogicIdWay.PreviousWay)
                     {
                         activeField = activeField.Previous;
                     }
-                    else if (getFieldLogicIdWay == GetFieldLogicIdWay.Next)
+                    else if (getFieldLogicIdWay == GetFieldLogicIdWay.NextWay)
                     {
                         activeField = activeField.Next;
                     }
@@ -349,11 +351,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 do
                 {
-                    if (direction == GetFieldLogicIdWay.Previous)
+                    if (direction == GetFieldLogicIdWay.PreviousWay)
                     {
                         activeField = activeField.Previous;
                     }
-                    else if (direction == GetFieldLogicIdWay.Next)
+                    else if (direction == GetFieldLogicIdWay.NextWay)
                     {
                         activeField = activeField.Next;
                     }

@@ -4,12 +4,8 @@ using System.Linq;
 using Word = Microsoft.Office.Interop.Word;
 using Ixririo.EvleVo.Model.RefStyle;
 using Ixririo.EvleVo.Model;
-using EvleVo.Plugin.Word;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.XMLTemplateDatas;
-using Ixririo.EvleVo.Model.RefStyle.SplittedModel;
-using EvleVo.KMS.Clients.Data;
-using Ixririo.EvleVo.Model.RefStyle.PlacementCharacters;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvleVo.KMS.Clients.GlobalHelper;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using Word = Microsoft.Office.Interop.Word;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

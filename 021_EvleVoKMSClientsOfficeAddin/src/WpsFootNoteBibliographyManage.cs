@@ -3,14 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.OfficeAddin.Forms;
 using Word = Microsoft.Office.Interop.Word;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
-using EvleVo.KMS.Clients.OfficeAddin.WpsEquationSupport;
 using System.Collections.Concurrent;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.OfficeAddin.NFVersion_v4;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -180,12 +179,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             // Only these two reference systems produce an in-text citation. Any other leaves
             // fieldData unchanged.
-            if (referenceSystem == ReferenceSystem.AuthorNumberMarker)
+            if (referenceSystem == ReferenceSystem.CodeOrder)
             {
                 innerReferenceFactory.GetInnerReferenceCodeInstance().CreateInnerReferenceCode(fieldData, bibliographies, journalStyle, _dict_Computed);
             }
 
-            if (referenceSystem == ReferenceSystem.NameYearReferenceSystem)
+            if (referenceSystem == ReferenceSystem.AuthorYear)
             {
                 innerReferenceFactory.GetInnerReferenceAuthorYearInstance().CreateInnerReferenceAuthorYear(fieldData, bibliographies, journalStyle);
             }

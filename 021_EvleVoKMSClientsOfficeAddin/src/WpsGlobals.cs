@@ -44,7 +44,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         internal static WpsJournalStyle Journals = new WpsJournalStyle();
 
         // 题录插入列表序列
-        internal static Dictionary<string, List<Word.Field>> Fields;
+        internal static Dictionary<string, List<Word.Field>> Fields = new Dictionary<string, List<Word.Field>>();
 
         // 记录切换文档的时间（用于查找上一个/下一个）
         internal static Dictionary<string, DateTime> DocumentActivedTime = new Dictionary<string, DateTime>();
@@ -84,12 +84,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         }
 
         //判断是否是脚注部分局部更新
-        internal static Dictionary<string, bool> IsFootNoteStartPartialUpdate;
+        internal static Dictionary<string, bool> IsFootNoteStartPartialUpdate = new Dictionary<string, bool>();
 
         //当前所定位的引文
-        internal static Dictionary<string, string> CurrentField;
+        internal static Dictionary<string, string> CurrentField = new Dictionary<string, string>();
         //当前指针位置
-        internal static Dictionary<string, int[]> CurrentCursor;
+        internal static Dictionary<string, int[]> CurrentCursor = new Dictionary<string, int[]>();
 
 
         /// <summary>

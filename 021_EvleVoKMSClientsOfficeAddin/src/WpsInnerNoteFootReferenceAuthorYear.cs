@@ -4,6 +4,8 @@ using Ixririo.EvleVo.Model.RefStyle;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

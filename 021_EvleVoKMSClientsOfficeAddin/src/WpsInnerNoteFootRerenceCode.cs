@@ -145,7 +145,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // two numbers.
                         _curFieldMemoryData.BLogicID = int.Parse(strs[0]);
                         _curFieldMemoryData.BPhysicsID = int.Parse(strs[1]);
-                        if (journalStyle.FootNote.RefRepeatRule == FootNoteRepeatRule.FullRef)
+                        if (journalStyle.FootNote.RefRepeatRule == FootNoteRepeatRule.Merge)
                         {
                             _curFieldMemoryData.IsCreateFootNote = false;
                             doNotAddToMemory = true;

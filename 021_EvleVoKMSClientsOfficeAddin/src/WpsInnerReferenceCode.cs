@@ -4,6 +4,8 @@ using Ixririo.EvleVo.Model.RefStyle;
 using Ixririo.EvleVo.Model;
 using System.Linq;
 using System;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvleVo.KMS.Clients.Model;
-using Word=NetOffice.WordApi;
+using Word = Microsoft.Office.Interop.Word;
 using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

@@ -315,7 +315,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         switch (syas)
                         {
-                            case SameAuthorYearAppedSuffix.CapitalLetter://大写字母
+                            case SameAuthorYearAppedSuffix.AppedUper://大写字母
                                 // index + 1 starts at 1, so case 0 is never reached.
                                 switch (index + 1)
                                 {
@@ -407,7 +407,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         break;
                                 }
                                 break;
-                            case SameAuthorYearAppedSuffix.MinusculeLetter://小写字母
+                            case SameAuthorYearAppedSuffix.AppedLower://小写字母
                                 switch (index + 1)
                                 {
                                     case 0:

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.GlobalHelper;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Word = Microsoft.Office.Interop.Word;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {

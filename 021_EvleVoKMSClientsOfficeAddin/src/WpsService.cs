@@ -32,7 +32,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static ManualResetEvent Manual = new ManualResetEvent(false);
         static NotifyIcon Notify = new NotifyIcon()
         {
-            Icon = global::EvleVo.KMS.Clients.Resources.EvleVo
+            Icon = global::EvleVo.KMS.Clients.Resources.Resources.EvleVo
         };
         public static HttpServerChannel channel = null;
 
@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             while (true)
             {
                 Manual.WaitOne();
-                Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
+                if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA) Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
                 try
                 {
                     Insert(EvleVoConvert.ConvertToObject(Source, typeof(Bibliography[])) as Bibliography[]);

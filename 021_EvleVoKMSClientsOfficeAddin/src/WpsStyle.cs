@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using Word;
+using Microsoft.Office.Interop.Word;
 using EvleVo.KMS.Clients.Model;
 
 using BubblePrompt = System.Windows.Forms.NotifyIcon;
 using EvleVo.KMS.Clients;
 using System.Threading;
 using System.Diagnostics;
+using Word = Microsoft.Office.Interop.Word;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin
@@ -182,7 +183,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private static void BubblePrompt(string message)
         {
             BubblePrompt bp = new BubblePrompt();
-            bp.Icon = Resources.EvleVo;
+            bp.Icon = Resources.Resources.EvleVo;
             bp.Visible = true;
             bp.ShowBalloonTip(5000, "引文样式", message, ToolTipIcon.Info);
             Thread.Sleep(1500);

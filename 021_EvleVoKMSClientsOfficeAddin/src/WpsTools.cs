@@ -2,6 +2,7 @@ using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.OfficeAddin;
 using Ixririo.EvleVo.Model.RefStyle;
 using System;
+using Word = Microsoft.Office.Interop.Word;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -312,7 +313,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // style is used instead.
             if (journal == null)
             {
-                journal = remotingClient.GetStyle(GetStyleMode.NewOrDefault);
+                journal = remotingClient.GetStyle(GetStyleMode.Default);
             }
 
             // The cached journal for this document key is replaced on every call, so
@@ -341,11 +342,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             break; 
                         // True only when repeated references use the Continue rule.
                         case "IsHandleRepeatBib":    //尾注情况：引文重复文献处理方法，选择连续重复 ：从下一页尾注提取查找上一页出现引文最近部分
-                            isFootNote = journal.FootNote.RefRepeatRule == FootNoteRepeatRule.Continue; 
+                            isFootNote = journal.FootNote.RefRepeatRule == FootNoteRepeatRule.Merge; 
                             break;
                         case "IsCrossPageNum":
                             // True only when numbering restarts on every page.
-                            isFootNote = journal.FootNote.RefNumRule == RefNumberRule.EveryPageRepeatedly; 
+                            isFootNote = journal.FootNote.RefNumRule == RefNumberRule.AgainNum; 
                             break;                        
                     }
                 }

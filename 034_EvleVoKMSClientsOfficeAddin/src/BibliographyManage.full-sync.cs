@@ -6,10 +6,11 @@ using System.Xml;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
-    public partial class BibliographyManage
+    public partial class BibliographyManage : AbstractBibliographyManage
     {
         /// <summary>
         /// 读取所有域
@@ -21,7 +22,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// <summary>
         /// 读取所有域
         /// </summary>
-        public bool ReadAllField(bool isSync)
+        public override bool ReadAllField(bool isSync)
         {
             return ReadAllField(isSync, false);
         }
@@ -573,7 +574,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             if (journal == null)
             {
-                journal = Connection.GetStyle(GetStyleMode.IncludeUse);
+                journal = Connection.GetStyle(GetStyleMode.Default);
             }
             return journal;
         }
@@ -609,14 +610,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // before the call.
             switch (this.JournalStyle.General.RefSystem)
             {
-                case ReferenceSystem.CodedOrder:
+                case ReferenceSystem.CodeOrder:
                     FormatProcess.ComputeReferenceOrder(this.JournalStyle.CodedOrder, this.JournalStyle.PageFormat, ref _dict_Computed, bibTableAccessor) ;
                     fieldShowDataTreat.WriteDataToNFField(this.JournalStyle.CodedOrder.UseSuperScript, Globals.MemoryDataKey);
-                    fieldShowDataTreat.WriteRefListToField(true, this.JournalStyle, bibTableAccessor, Globals.MemoryDataKey, Globals.MemoryDataProcessor, isAlarm);
+                    fieldShowDataTreat.WriteRefListTo(true, this.JournalStyle, bibTableAccessor, Globals.MemoryDataKey, Globals.MemoryDataProcessor, isAlarm);
                     break;
-                case ReferenceSystem.AuthorDateSys:
+                case ReferenceSystem.AuthorYear:
                     FormatProcess.GenerateInTextAuthorDispText(str_DocName, this.JournalStyle, bibTableAccessor, isUseDoubleLanguage);
-                    fieldShowDataTreat.WriteRefListToField(true, this.JournalStyle, bibTableAccessor, Globals.MemoryDataKey, Globals.MemoryDataProcessor, isAlarm);
+                    fieldShowDataTreat.WriteRefListTo(true, this.JournalStyle, bibTableAccessor, Globals.MemoryDataKey, Globals.MemoryDataProcessor, isAlarm);
                     break;
                 default:
                     break;

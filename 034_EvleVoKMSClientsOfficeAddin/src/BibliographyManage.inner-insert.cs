@@ -5,6 +5,7 @@ using System.Collections;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model.RefStyle;
 using EvleVo.KMS.Clients;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -20,6 +21,29 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         private Dictionary<Guid, string> _dict_Computed = new Dictionary<Guid, string>();
         public Journal JournalStyle;
+
+        // The members AbstractBibliographyManage leaves open (BibliographyFactory hands this class out as one).
+        public override AbstractUpdateBibliography GetUpdateBibliographyInstance()
+        {
+            return fieldShowDataTreat;
+        }
+
+        public override void DeleteField()
+        {
+            DeleteReferenceField();
+        }
+
+        public override void CreateInnerReference(FieldData fieldData, List<Bibliography> bibliographies, Journal journalStyle, Dictionary<Guid, string> _dict_Computed = null)
+        {
+            if (journalStyle.General.RefSystem == ReferenceSystem.CodeOrder)
+            {
+                CreateInnerReferenceCode(fieldData, bibliographies, journalStyle);
+            }
+            else
+            {
+                CreateInnerReferenceAuthorYear(fieldData, bibliographies, journalStyle);
+            }
+        }
 
         /// <summary>
         /// 校对指定格式下，参考文献表数据
@@ -41,7 +65,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 useStyle = Connection.GetStyleByName(setting.UseStyle);//读入样式设置
                 if (useStyle == null)
                 {
-                    useStyle = Connection.GetStyle(GetStyleMode.IncludeUse);
+                    useStyle = Connection.GetStyle(GetStyleMode.Default);
                 }
             }
             catch (Exception ex)
@@ -305,10 +329,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // show no in-text text.
             switch (refSystem)
             {
-                case ReferenceSystem.CodedOrder:
+                case ReferenceSystem.CodeOrder:
                     CreateInnerReferenceCode(fieldData, bibliographies, journalStyle);
                     break;
-                case ReferenceSystem.AuthorDateSys:
+                case ReferenceSystem.AuthorYear:
                     CreateInnerReferenceAuthorYear(fieldData, bibliographies, journalStyle);
                     break;
                 default:
@@ -316,7 +340,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
         }
 
-        public void CreateaReferencesList(List<MemoryData> cache, List<Bibliography> bibliographies, Journal journalStyle, WordStyle wordStyle)
+        public override void CreateaReferencesList(List<MemoryData> cache, List<Bibliography> bibliographies, Journal journalStyle, WordStyle wordStyle)
         {
             //重新生成参考文献列表
             ProofReadStyleSetting pSetting = Connection.GetProofReadSetting();//读入校对设置
@@ -425,7 +449,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Journal journalStyle = Connection.GetStyleByName(wStyle.UsingStyleName);//读入样式设置
             if (journalStyle == null)
             {
-                journalStyle = Connection.GetStyle(GetStyleMode.IncludeUse);
+                journalStyle = Connection.GetStyle(GetStyleMode.Default);
             }
             // JournalStyle has to be set before fieldTreatWith, which switches on this field
             // rather than on its parameter.
@@ -712,7 +736,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // appear before the icon is hidden, and it blocks the calling thread for
                         // 1.5 seconds.
                         System.Windows.Forms.NotifyIcon MyIcon = new System.Windows.Forms.NotifyIcon();
-                        MyIcon.Icon = Resources.EvleVo;
+                        MyIcon.Icon = Resources.Resources.EvleVo;
                         MyIcon.Visible = true;
                         MyIcon.ShowBalloonTip(5000, "引文插入", "您插入的一条或多条引文已在该处引用。", ToolTipIcon.Info);
                         System.Threading.Thread.Sleep(1500);

@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Exceptions;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.InsertCitation;
 using Ixririo.EvleVo.Model.RefStyle;
 using Word = Microsoft.Office.Interop.Word;
-using System.Net.Json;
 using System.Net;
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
@@ -256,9 +254,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             try
             {
                 //判断点击文档区域的域分类
+                Word.Field fieldInList = null;
                 Bibliography bibInList = FieldProcess.GetBibliographyInReferenceList(
                                                     Globals.WordApplication.Selection.Start,
-                                                    Globals.WordApplication.Selection.End);
+                                                    Globals.WordApplication.Selection.End, ref fieldInList);
 
                 if (bibInList != null)
                 {
@@ -794,7 +793,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     // In an author-based style, an empty AuthorDisplayText on the first memory
                     // entry is taken to mean the document has not been formatted yet. Only entry 0
                     // is checked, and an empty list skips the test.
-                    if ((JourStyle.General.RefSystem == ReferenceSystem.Author) &&
+                    if ((JourStyle.General.RefSystem == ReferenceSystem.AuthorYear) &&
                         (Globals.DictMemoryData[Globals.MemoryDataKey].Count > 0) && string.IsNullOrEmpty(Globals.DictMemoryData[Globals.MemoryDataKey][0].AuthorDisplayText))
                     {
                         MessageBox.Show(Globals.ActiveWindow,"检测到文档数据和元数据不一致，请先进行格式化再定位","EvleVo",MessageBoxButtons.OK);
@@ -950,7 +949,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             Journal style2 = Connection.GetStyleByName(style.UsingStyleName);
                             if (style2 == null)
                             {
-                                 style2 = Connection.GetStyle(GetStyleMode.UsingStyleId);
+                                 style2 = Connection.GetStyle(GetStyleMode.Default);
                             }
                             // The full path of the document is what identifies it to the client.
                             string filename = ((Word._Document)Globals.WordApplication.ActiveDocument).FullName;
@@ -984,7 +983,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             string title = ProofreadSetting.ProofreadTitleInfo;//校对报告标题
                             string[] pData = new string[] { title };//校对报告参数
                             System.Windows.Forms.NotifyIcon notifyIcon = new System.Windows.Forms.NotifyIcon();
-                            notifyIcon.Icon = KMS.Clients.Resources.EvleVo;
+                            notifyIcon.Icon = KMS.Clients.Resources.Resources.EvleVo;
                             notifyIcon.Visible = true;
                             // The balloon asks for 5000 ms, but the icon is hidden after a 3000 ms
                             // Sleep. That sleep blocks the Word UI thread, and the proofread

@@ -1,7 +1,5 @@
 using System;
-using Ixririo.EvleVo.Common;
 using Word = Microsoft.Office.Interop.Word;
-using EvleVo.KMS.Clients.Bibilography;
 using EvleVo.KMS.Clients.Model;
 
 namespace EvleVo.KMS.Clients.OfficeAddin

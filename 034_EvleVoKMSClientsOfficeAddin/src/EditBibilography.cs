@@ -10,7 +10,6 @@ using Ixririo.WordFormatSample;
 using EvleVo.KMS.Clients.Win32Help;
 using System.Media;
 using EvleVo.KMS.Clients.Model;
-using System.Net.Json;
 using EvleVo.KMS.Clients.Service;
 
 namespace EvleVo.KMS.Clients.OfficeAddin

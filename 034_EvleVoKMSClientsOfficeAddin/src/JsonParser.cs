@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using System.Net.Json;
+using JsonObjectCollection = Newtonsoft.Json.Linq.JObject;
+using JsonArrayCollection = Newtonsoft.Json.Linq.JArray;
+using JsonObject = Newtonsoft.Json.Linq.JProperty;
+using JsonStringValue = Newtonsoft.Json.Linq.JProperty;
+using JsonBooleanValue = Newtonsoft.Json.Linq.JProperty;
+using JsonNumericValue = Newtonsoft.Json.Linq.JProperty;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
@@ -30,7 +35,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             jsonCollection1.Add(new JsonStringValue("FieldCode", fData.FieldCode)); //fieldcode
             
             JsonArrayCollection jsonArrayShow = new JsonArrayCollection();
-            jsonArrayShow.Name = "showModels";
             // The order of the showModels entries is kept in the array and rebuilt in the same
             // order on reading.
             for (int i = 0; i < fData.ShowModels.Count; i++)
@@ -49,10 +53,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 jsonArrayShow.Add(jsonCollection2);
             }
-            jsonCollection1.Add(jsonArrayShow);
+            jsonCollection1.Add("showModels", jsonArrayShow);
 
             JsonArrayCollection jsonArray1 = new JsonArrayCollection();
-            jsonArray1.Name = "Bibliographys";
             for (int i = 0; i < fData.Bibliographys.Count; i++)
             {
                 JsonObjectCollection jsonCollection2 = new JsonObjectCollection();
@@ -211,7 +214,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 if (model.Authors != null && model.Authors.Length > 0)
                 {
                     JsonArrayCollection jsonArray2 = new JsonArrayCollection();
-                    jsonArray2.Name = "Authors";
                     for (int j = 0; j < model.Authors.Length; j++)
                     {
                         Author author = model.Authors[j];
@@ -257,7 +259,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         jsonCollection3.Add(new JsonStringValue("Spell_MiddleName",author.Spell_MiddleName));
                         jsonArray2.Add(jsonCollection3);
                     }
-                    jsonCollection2.Add(jsonArray2);
+                    jsonCollection2.Add("Authors", jsonArray2);
                 }
                 if (model.Year != null)
                 {
@@ -281,7 +283,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
                 jsonArray1.Add(jsonCollection2);
             }
-            jsonCollection1.Add(jsonArray1);
+            jsonCollection1.Add("Bibliographys", jsonArray1);
 
             // The JsonObjectCollection's ToString supplies the serialised text. The marker keeps
             // raw quotes out of the fields it covers.
@@ -299,28 +301,27 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             FieldData fd = new FieldData();
             try
             {
-                JsonTextParser jsonParser = new JsonTextParser();
 
                 // The "as" cast gives null when the root is not an object. The Count access below
                 // then throws, and the catch turns that into a null result.
-                JsonObjectCollection jsonCalcolations = jsonParser.Parse(str_Content) as JsonObjectCollection;
+                JsonObjectCollection jsonCalcolations = JsonObjectCollection.Parse(str_Content);
 
                 for (int i = 0; i < jsonCalcolations.Count; i++)
                 {
-                    JsonObject json = jsonCalcolations[i];
+                    JsonObject json = jsonCalcolations.Properties().ElementAt(i);
                     switch (json.Name)
                     {
                         case "FieldID":
                             // The Guid(string) constructor accepts the default "D" format that
                             // Guid.ToString writes, for example
                             // 3f2504e0-4f89-11d3-9a0c-0305e82c3301.
-                            fd.FieldID =new Guid( json.GetValue().ToString());
+                            fd.FieldID =new Guid( json.Value.ToString());
                             break;
                         case "FieldCode":
-                            fd.FieldCode = json.GetValue().ToString();
+                            fd.FieldCode = json.Value.ToString();
                             break;
                         case "showModels":
-                            JsonArrayCollection jsonArrayfvalue = json as JsonArrayCollection;
+                            JsonArrayCollection jsonArrayfvalue = json.Value as JsonArrayCollection;
 
                             // A fresh list replaces anything already in fd, so a repeated key
                             // keeps only the last array.
@@ -333,16 +334,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                                 for (int k = 0; k < jsonCollections.Count; k++)
                                 {
-                                    JsonObject json2 = jsonCollections[k];
+                                    JsonObject json2 = jsonCollections.Properties().ElementAt(k);
 
                                     switch (json2.Name)
                                     {
                                         case "BibId":
-                                            model.BibId =new Guid( json2.GetValue().ToString());
+                                            model.BibId =new Guid( json2.Value.ToString());
                                             break;
                                         case "PageText":
-                                            if ((json2.GetValue()) != null) {
-                                                model.PageText = json2.GetValue().ToString();
+                                            if ((json2.Value) != null) {
+                                                model.PageText = json2.Value.ToString();
                                             }
                                             break;
                                         case "IsShowAuthor":
@@ -350,13 +351,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                             // which is how ParseToString writes it. A quoted
                                             // "true" makes the cast yield null and throws, and the
                                             // whole parse then returns null.
-                                            model.IsShowAuthor = (json2 as JsonBooleanValue).Value.Value;
+                                            model.IsShowAuthor = (bool)json2.Value;
                                             break;
                                         case "IsShowYear":
-                                            model.IsShowYear = (json2 as JsonBooleanValue).Value.Value;
+                                            model.IsShowYear = (bool)json2.Value;
                                             break;
                                         case "IsShowPageScope":
-                                            model.IsShowPageScope = (json2 as JsonBooleanValue).Value.Value;
+                                            model.IsShowPageScope = (bool)json2.Value;
                                             break;
                                     }
                                 }
@@ -364,7 +365,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             }
                             break;
                         case "Bibliographys":
-                            JsonArrayCollection jsonArrayfvalue1 = json as JsonArrayCollection;
+                            JsonArrayCollection jsonArrayfvalue1 = json.Value as JsonArrayCollection;
 
                             // A fresh list is built here too, for the same reason as showModels.
                             fd.Bibliographys = new List<Bibliography>();
@@ -376,40 +377,40 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                                 for (int k = 0; k < jsonCollections.Count; k++)
                                 {
-                                    JsonObject json2 = jsonCollections[k];
+                                    JsonObject json2 = jsonCollections.Properties().ElementAt(k);
 
                                     switch (json2.Name)
                                    {
                                     case "Title":
-                                        model.Title = json2.GetValue().ToString();
+                                        model.Title = json2.Value.ToString();
                                         if (model.Title.Contains(QuotationMark))
                                         {
                                             model.Title=model.Title.Replace(QuotationMark, "\"");
                                         }
                                         break;
                                     case "ForeignTitle":
-                                        model.ForeignTitle = json2.GetValue().ToString();
+                                        model.ForeignTitle = json2.Value.ToString();
                                         if (model.ForeignTitle.Contains(QuotationMark))
                                         {
                                             model.ForeignTitle = model.ForeignTitle.Replace(QuotationMark, "\"");
                                         }
                                             break;
                                         case "DutyPerson":
-                                        model.DutyPerson = json2.GetValue().ToString();
+                                        model.DutyPerson = json2.Value.ToString();
                                         if (model.DutyPerson.Contains(QuotationMark))
                                         {
                                             model.DutyPerson = model.DutyPerson.Replace(QuotationMark, "\"");
                                         }
                                             break;
                                         case "Media":
-                                            model.Media = json2.GetValue().ToString();
+                                            model.Media = json2.Value.ToString();
                                             if (model.Media.Contains(QuotationMark))
                                             {
                                                 model.Media = model.Media.Replace(QuotationMark, "\"");
                                             }
                                             break;
                                         case "MediaType":
-                                        string mediaTypeStr = json2.GetValue().ToString();
+                                        string mediaTypeStr = json2.Value.ToString();
                                         // Only these four strings are recognised. Any other value
                                         // leaves MediaType as a new Bibliography sets it, with no
                                         // error. The writer emits model.MediaType.ToString(), so
@@ -421,10 +422,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                                 model.MediaType = Ixririo.EvleVo.Model.MediaType.Print;
                                                 break;
                                             case "Online":
-                                                model.MediaType = Ixririo.EvleVo.Model.MediaType.WWW;
+                                                model.MediaType = Ixririo.EvleVo.Model.MediaType.Online;
                                                 break;
                                             case "MK":
-                                                model.MediaType = Ixririo.EvleVo.Model.MediaType.Disk;
+                                                model.MediaType = Ixririo.EvleVo.Model.MediaType.MK;
                                                 break;
                                             case "CD":
                                                 model.MediaType = Ixririo.EvleVo.Model.MediaType.CD;
@@ -432,26 +433,26 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         }
                                             break;
                                         case "Volume":
-                                        model.Volume = json2.GetValue().ToString();
+                                        model.Volume = json2.Value.ToString();
                                             break;
                                         case "Issue":
-                                        model.Issue = json2.GetValue().ToString();
+                                        model.Issue = json2.Value.ToString();
                                             break;
                                         case "PageScope":
-                                        model.PageScope = json2.GetValue().ToString();
+                                        model.PageScope = json2.Value.ToString();
                                             break;
                                         case "Country":
-                                        model.Country = json2.GetValue().ToString();
+                                        model.Country = json2.Value.ToString();
                                             break;
                                         case "Place":
-                                        model.Place = json2.GetValue().ToString();
+                                        model.Place = json2.Value.ToString();
                                         if (model.Place.Contains(QuotationMark))
                                         {
                                             model.Place = model.Place.Replace(QuotationMark, "\"");
                                         }
                                             break;
                                         case "Press":
-                                        model.Press = json2.GetValue().ToString();
+                                        model.Press = json2.Value.ToString();
                                         if (model.Press.Contains(QuotationMark))
                                         {
                                             model.Press = model.Press.Replace(QuotationMark, "\"");
@@ -461,39 +462,39 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         // This expects the integer text made by JsonNumericValue.
                                         // A fractional or out-of-range number makes int.Parse
                                         // throw, and the whole result becomes null.
-                                        model.Version =int.Parse(json2.GetValue().ToString());
+                                        model.Version =int.Parse(json2.Value.ToString());
                                             break;
                                         case "Prints":
-                                        model.Prints = int.Parse(json2.GetValue().ToString());
+                                        model.Prints = int.Parse(json2.Value.ToString());
                                             break;
                                         case "ISSN":
-                                        model.ISSN = json2.GetValue().ToString();
+                                        model.ISSN = json2.Value.ToString();
                                         if (model.ISSN.Contains(QuotationMark))
                                         {
                                             model.ISSN = model.ISSN.Replace(QuotationMark, "\"");
                                         }
                                             break;
                                         case "DOI":
-                                        model.DOI = json2.GetValue().ToString();
+                                        model.DOI = json2.Value.ToString();
                                         if (model.DOI.Contains(QuotationMark))
                                         {
                                             model.DOI = model.DOI.Replace(QuotationMark, "\"");
                                         }
                                             break;
                                         case "AccessedDate":
-                                        model.AccessedDate =DateTime.Parse(json2.GetValue().ToString());
+                                        model.AccessedDate =DateTime.Parse(json2.Value.ToString());
                                             break;
                                         case "PrintDate":
-                                        model.PrintDate = DateTime.Parse(json2.GetValue().ToString());
+                                        model.PrintDate = DateTime.Parse(json2.Value.ToString());
                                         break;
                                         case "PublishDate":
-                                        model.PublishDate = DateTime.Parse(json2.GetValue().ToString());
+                                        model.PublishDate = DateTime.Parse(json2.Value.ToString());
                                         break;
                                         case "ModifiedDate":
-                                        model.ModifiedDate = DateTime.Parse(json2.GetValue().ToString());
+                                        model.ModifiedDate = DateTime.Parse(json2.Value.ToString());
                                             break;
                                         case "Url":
-                                        model.Url = json2.GetValue().ToString();
+                                        model.Url = json2.Value.ToString();
                                         if (model.Url.Contains(QuotationMark))
                                         {
                                             model.Url = model.Url.Replace(QuotationMark, "\"");
@@ -503,16 +504,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         // Enum.Parse matches the member name that
                                         // model.Type.ToString() produced, and is case-sensitive.
                                         // It also accepts a numeric string.
-                                        model.Type = (BibliographyType)Enum.Parse(typeof(BibliographyType), json2.GetValue().ToString());
+                                        model.Type = (BibliographyType)Enum.Parse(typeof(BibliographyType), json2.Value.ToString());
                                             break;
                                         case "BibliographyId":
-                                        model.BibliographyId =new Guid( json2.GetValue().ToString());
+                                        model.BibliographyId =new Guid( json2.Value.ToString());
                                             break;
                                         case "Language":
-                                        model.Language = json2.GetValue().ToString();
+                                        model.Language = json2.Value.ToString();
                                     break;
                                         case "Authors":
-                                            JsonArrayCollection jsonAuthors = json2 as JsonArrayCollection;
+                                            JsonArrayCollection jsonAuthors = json2.Value as JsonArrayCollection;
                                             // Author order follows the array order. An Authors key
                                             // holding an empty array gives an empty array here,
                                             // not null.
@@ -524,39 +525,39 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                                 JsonObjectCollection jsonCollections3 = jsonAuthors[jj] as JsonObjectCollection;
                                                 for (int kk = 0; kk < jsonCollections3.Count; kk++)
                                                 {
-                                                    JsonObject json3 = jsonCollections3[kk];
+                                                    JsonObject json3 = jsonCollections3.Properties().ElementAt(kk);
                                                     switch (json3.Name)
                                                     {
                                                         case "FirstName":
-                                                            author.FirstName = json3.GetValue().ToString();
+                                                            author.FirstName = json3.Value.ToString();
                                                             if (author.FirstName.Contains(QuotationMark))
                                                             {
                                                                 author.FirstName = author.FirstName.Replace(QuotationMark, "\"");
                                                             }
                                                             break;
                                                         case "LastName":
-                                                            author.LastName = json3.GetValue().ToString();
+                                                            author.LastName = json3.Value.ToString();
                                                             if (author.LastName.Contains(QuotationMark))
                                                             {
                                                                 author.LastName = author.LastName.Replace(QuotationMark, "\"");
                                                             }
                                                             break;
                                                         case "MiddleName":
-                                                            author.MiddleName = json3.GetValue().ToString();
+                                                            author.MiddleName = json3.Value.ToString();
                                                             if (author.MiddleName.Contains(QuotationMark))
                                                             {
                                                                 author.MiddleName = author.MiddleName.Replace(QuotationMark, "\"");
                                                             }
                                                             break;
                                                         case "FullName":
-                                                            author.FullName = json3.GetValue().ToString();
+                                                            author.FullName = json3.Value.ToString();
                                                             if (author.FullName.Contains(QuotationMark))
                                                             {
                                                                 author.FullName = author.FullName.Replace(QuotationMark, "\"");
                                                             }
                                                             break;
                                                         case "FullNameEn":
-                                                            author.FullNameEn = json3.GetValue().ToString();
+                                                            author.FullNameEn = json3.Value.ToString();
                                                             if (author.FullNameEn.Contains(QuotationMark))
                                                             {
                                                                 author.FullNameEn = author.FullNameEn.Replace(QuotationMark, "\"");
@@ -567,20 +568,20 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                                             // than by a cast. Boolean.Parse accepts "True" or
                                                             // "true" in any letter case and throws on anything
                                                             // else.
-                                                            author.IsOrganization = Boolean.Parse(json3.GetValue().ToString());
+                                                            author.IsOrganization = Boolean.Parse(json3.Value.ToString());
                                                             break;
                                                         case "IsSpell":
-                                                            author.IsSpell = Boolean.Parse(json3.GetValue().ToString());
+                                                            author.IsSpell = Boolean.Parse(json3.Value.ToString());
                                                             break;
 
                                                         case "Spell_FirstName":
-                                                            author.Spell_FirstName = json3.GetValue().ToString();
+                                                            author.Spell_FirstName = json3.Value.ToString();
                                                             break;
                                                         case "Spell_LastName":
-                                                            author.Spell_LastName = json3.GetValue().ToString();
+                                                            author.Spell_LastName = json3.Value.ToString();
                                                             break;
                                                         case "Spell_MiddleName":
-                                                            author.Spell_MiddleName = json3.GetValue().ToString();
+                                                            author.Spell_MiddleName = json3.Value.ToString();
                                                             break;
                                                     }
                                                 }
@@ -592,19 +593,19 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                             // The writer uses Year.ToString(), so this reads back
                                             // the same integer. No Year key leaves the property
                                             // unset.
-                                            model.Year = int.Parse(json2.GetValue().ToString());
+                                            model.Year = int.Parse(json2.Value.ToString());
                                             break;
                                         case "MediaEn":
-                                            model.MediaEn = json2.GetValue().ToString();
+                                            model.MediaEn = json2.Value.ToString();
                                             break;
                                         case "PublisherEn":
-                                            model.PublisherEn = json2.GetValue().ToString();
+                                            model.PublisherEn = json2.Value.ToString();
                                             break;
                                         case "PublisherAddressEn":
-                                            model.PublisherAddressEn = json2.GetValue().ToString();
+                                            model.PublisherAddressEn = json2.Value.ToString();
                                             break;
                                         case "MediaAddressEn":
-                                            model.MediaAddressEn = json2.GetValue().ToString();
+                                            model.MediaAddressEn = json2.Value.ToString();
                                             break;
                                     }
                                 }

@@ -31,7 +31,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin {
         public static System.Threading.ManualResetEvent Manual = new System.Threading.ManualResetEvent(false);
 
         private static NotifyIcon Notify = new NotifyIcon() {
-            Icon = EvleVo.KMS.Clients.Resources.EvleVo
+            Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo
         };
 
         /// <summary>

@@ -1,10 +1,6 @@
 using System.Reflection;
 using System.Windows.Forms;
-using Ixririo.EvleVo.Common;
-using Ixririo.EvleVo.Common.EventArgs.CompleteEvent;
-using Ixririo.EvleVo.Common.EventArgs.UIEvent;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.WordAddin.Properties;
 using EvleVo.KMS.Clients.Resources;
 using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;

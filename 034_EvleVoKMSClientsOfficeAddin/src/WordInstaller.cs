@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Configuration.Install;
 using System.Diagnostics;
 using Microsoft.Win32;
-using Word;
+using Microsoft.Office.Interop.Word;
 using System.IO;
 using System.Text;
 using System.ComponentModel;

@@ -172,7 +172,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private static void BubblePrompt(string message)
         {
             NotifyIcon notify = new NotifyIcon();
-            notify.Icon = global::EvleVo.KMS.Clients.Resources.EvleVo;
+            notify.Icon = global::EvleVo.KMS.Clients.Resources.Resources.EvleVo;
             notify.Visible = true;
             notify.ShowBalloonTip(5000, "引文样式", message, ToolTipIcon.Info);
             // Blocks the calling thread for 1.5 s so the balloon can be seen before the icon is

@@ -18,7 +18,7 @@ namespace EvleVo {
 		public int OnConnection(
             object Application, int ConnectMode, object AddInInst, IntPtr custom) {
             try {
-                this.WordInstance.OnConnection(Application, ConnectMode, AddInInst, ref Custom);
+                this.WordInstance.OnConnection(Application, (Extensibility.ext_ConnectMode)ConnectMode, AddInInst, ref Custom);
             }
             catch (Exception) {
             }
@@ -33,7 +33,7 @@ namespace EvleVo {
         /// <returns></returns>
         public int OnDisconnection(int RemoveMode, IntPtr custom) {
             try {
-                this.WordInstance.OnDisconnection(RemoveMode, ref Custom);
+                this.WordInstance.OnDisconnection((Extensibility.ext_DisconnectMode)RemoveMode, ref Custom);
             }
             catch (Exception) {
             }
@@ -185,7 +185,7 @@ namespace EvleVo {
         public object GetImage(string name) {
             try {
                
-                     return IPictureDispHost.GetIPictureDispFromPicture((Image)EvleVo.KMS.Clients.Resources.ResourceManager.GetObject(name, System.Threading.Thread.CurrentThread.CurrentCulture));
+                     return IPictureDispHost.GetIPictureDispFromPicture((Image)EvleVo.KMS.Clients.Resources.Resources.ResourceManager.GetObject(name, System.Threading.Thread.CurrentThread.CurrentCulture));
             }
             catch (Exception) {
                 return null;

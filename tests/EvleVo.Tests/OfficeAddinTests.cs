@@ -1,0 +1,219 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Http;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.OfficeAddin;
+using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Model.RefStyle;
+using Microsoft.Office.Core;
+using Xunit;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using Journal = Ixririo.EvleVo.Model.RefStyle.Journal;
+using ItemType = Ixririo.EvleVo.Model.RefStyle.ItemType;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace EvleVo.Tests
+{
+    /// <summary>The Word add-in on a stand-in Word, talking to a small client service over loopback Remoting.</summary>
+    public class OfficeAddinTests
+    {
+        class Control : IRibbonControl
+        {
+            public Control(string id) { Id = id; }
+            public string Id { get; private set; }
+        }
+
+        /// <summary>The client's part: the references selected in it, its styles and name lists.</summary>
+        class FakeClient : MarshalByRefObject, IEvleVoService
+        {
+            internal static Bibliography[] Selected;
+            internal static Journal Style;
+            public bool TestConnection() { return true; }
+            public string GetSelectedBibliographies() { return EvleVoConvert.ConvertObject(Selected, typeof(Bibliography[])); }
+            public string GetStyleByName(string styleName) { return EvleVoConvert.ConvertObject(Style, typeof(Journal)); }
+            public string GetStyle(GetStyleMode mode) { return GetStyleByName(null); }
+            public string GetProofReadSetting() { return EvleVoConvert.ConvertObject(new ProofReadStyleSetting(), typeof(ProofReadStyleSetting)); }
+            public string GetProperNounList() { return EvleVoConvert.ConvertObject(new ProperNoun[0], typeof(ProperNoun[])); }
+            public string GetJournalName(string journalName, JournalNameType type) { return journalName; }
+            public bool IsFindAbbr(string journalName, JournalNameType type) { return false; }
+            public WindowHandle GetMainWindowHandle() { return IntPtr.Zero; }
+            public string GetProduct() { return "client"; }
+            public int AddInNumber() { return -1; }
+            public void ActiveDocument(string documentStyles) { }
+            public string GetStateList() { return EvleVoConvert.ConvertObject(new[] { EvleVoRunstate.Running }, typeof(EvleVoRunstate[])); }
+            public string GetVersion() { return "1.0"; }
+            public bool CreateBibliography(string browserNameXVersion, string cookieValue, string url, string htmlString) { return false; }
+            public bool GetSourceFileBySaveType(string savePageInfo) { return false; }
+            public void ImportBibFile(string filePath) { }
+            public int ImportBibliographies(string bibliographies) { return 0; }
+            public string AutoImportBibliographies(string bibliographies, string wordName) { return bibliographies; }
+            public string GetBibliography(Guid bibliographyId) { return null; }
+            public string EditBibliographyByBibliographyId(Guid bibliographyId) { return null; }
+            public string GetCountryEnName(string countryName) { return null; }
+            public string GetCityEnName(string cityName) { return null; }
+            public string GetPublisherEnName(string publisherName) { return null; }
+            public string GetGrantDrgreeUnitEnName(string grantDrgreeUnitName) { return null; }
+            public int ProofReadNumber() { return 0; }
+            public bool IsProofRead() { return false; }
+            public bool BackgroundProofRead() { return false; }
+            public void Proofread(string document, ProofreadMapping[] templetes, string[] argument, ProofreadMapping[] reports) { }
+            public void IsShowInformaion(bool isShowInformation) { }
+            public bool DownLoad() { return false; }
+            public override object InitializeLifetimeService() { return null; }
+        }
+
+        static readonly object started = StartClient();
+        static System.Threading.Mutex running;
+
+        static object StartClient()
+        {
+            // A running client holds the "EvleVo" mutex.
+            running = new System.Threading.Mutex(true, "EvleVo");
+            IDictionary properties = new Hashtable();
+            properties["name"] = "TestClientService";
+            properties["port"] = 5197;
+            properties["bindTo"] = IPAddress.Loopback.ToString();
+            ChannelServices.RegisterChannel(new HttpServerChannel(properties, new SoapServerFormatterSinkProvider()), false);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(FakeClient), "EvleVoService.rem", WellKnownObjectMode.Singleton);
+            ShareDataRW.ClientServicesPort = 5197;
+            return new object();
+        }
+
+        /// <summary>A numbered style: [n] Authors. Title. Media, Year.</summary>
+        static Journal NumberedStyle()
+        {
+            var template = new EditorGroups();
+            foreach (var item in new[] { "Authors", ". ", "Title", ". ", "Media", ", ", "Year", "." })
+            {
+                bool field = char.IsLetter(item[0]);
+                template.Add(new EditorGroup { Context = item, Type = field ? ItemType.Field : ItemType.Fixed_Char });
+            }
+            var byType = new NFList<EditorGroups>();
+            byType.Add(BibliographyType.General, template);
+            var byLanguage = new NFList<NFList<EditorGroups>>();
+            byLanguage.Add("en", byType);
+            var list = new ReferenceList();
+            list.CitationTempleate.Add(ReferenceSystem.CodeOrder, byLanguage);
+            list.AuthorFormat.Separater = ", ";
+            var journal = new Journal();
+            journal.General.StyleName = "Numbered";
+            journal.General.RefSystem = ReferenceSystem.CodeOrder;
+            journal.ReferenceList.Add("en", list);
+            journal.ReferenceListFormat.FontSize = 10.5f;
+            return journal;
+        }
+
+        static Bibliography Reference(string author, string title, string media, int year)
+        {
+            return new Bibliography
+            {
+                BibliographyId = Guid.NewGuid(),
+                Type = BibliographyType.General,
+                Language = "en",
+                Title = title,
+                Media = media,
+                Year = year,
+                Authors = new[] { new Author { FullName = author, LastName = author.Split(' ')[0] } }
+            };
+        }
+
+        [Fact]
+        public void FieldDataSurvivesTheFieldCodeRoundTrip()
+        {
+            var bib = Reference("Smith J", "A \"quoted\" title", "Nature", 2001);
+            var data = new FieldData
+            {
+                FieldID = Guid.NewGuid(),
+                Bibliographys = new List<Bibliography> { bib },
+                ShowModels = new List<ShowModel> { new ShowModel { BibId = bib.BibliographyId, IsShowAuthor = true, IsShowYear = true } }
+            };
+            data.FieldCode = "ADDIN EvleVo.Ref." + data.FieldID.ToString("N");
+            var parser = new JsonParser();
+            FieldData back = parser.ParseToFieldData(parser.ParseToString(data));
+            Assert.Equal(data.FieldCode, back.FieldCode);
+            Assert.Equal("A \"quoted\" title", back.Bibliographys[0].Title);
+            Assert.Equal("Smith J", back.Bibliographys[0].Authors[0].FullName);
+            Assert.Equal(2001, back.Bibliographys[0].Year);
+            Assert.True(back.ShowModels[0].IsShowYear);
+            Assert.Null(parser.ParseToFieldData("not json"));
+        }
+
+        [Fact]
+        public void ReferenceListFollowsTheStyleTemplate()
+        {
+            string missing = null;
+            string rtf = new ReferenceListGenerator().RTFBuilder(new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) },
+                NumberedStyle(), null, true, true, ref missing, "Numbered");
+            var doc = new Word.Application().Documents.Add();
+            System.Windows.Forms.Clipboard.SetData(System.Windows.Forms.DataFormats.Rtf, rtf);
+            doc.Content.Paste();
+            Assert.Equal("[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r", doc.Content.Text);
+        }
+
+        /// <summary>Word calls its add-ins on its STA thread (the add-in's clipboard paste needs one).</summary>
+        static void OnWordThread(Action action)
+        {
+            Exception error = null;
+            var thread = new System.Threading.Thread(() => { try { action(); } catch (Exception e) { error = e; } });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) throw new Exception("On Word's thread", error);
+        }
+
+        /// <summary>The user's part: answers the next message box shown on this thread.</summary>
+        static void AnswerDialogs(System.Windows.Forms.DialogResult answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.Modal) { timer.Stop(); form.DialogResult = answer; return; }
+                }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void InsertsTheClientsSelectionAndTurnsFieldsIntoText()
+        {
+            OnWordThread(InsertAndUnlink);
+        }
+
+        void InsertAndUnlink()
+        {
+            FakeClient.Style = NumberedStyle();
+            FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+            var word = new Word.Application();
+            Array custom = null;
+            var addIn = new WordAddIn();
+            addIn.OnConnection(word, Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
+            addIn.OnStartupComplete(ref custom);
+            Word.Document doc = word.Documents.Add();
+            doc.Content.Text = "Known results";
+            word.Selection.Start = word.Selection.End = doc.Content.End - 1;
+
+            addIn.OnAction(new Control("btn_InsertRef"));
+
+            Assert.Equal("Known results[1-2]\r[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r\r", doc.Content.Text);
+            Assert.Equal(3, doc.Fields.Count);
+            Assert.Equal("ADDIN EvleVo.PublicStore", doc.Fields[1].Code.Text);
+            Assert.StartsWith("ADDIN EvleVo.Ref.", doc.Fields[2].Code.Text);
+            Assert.Equal("ADDIN EvleVo.Bib", doc.Fields[3].Code.Text);
+
+            // Clearing the marks asks first (answered OK), then leaves the citations as plain text.
+            AnswerDialogs(System.Windows.Forms.DialogResult.OK);
+            addIn.OnAction(new Control("btn_ClearFieldCode"));
+            Assert.Equal("Known results[1-2]\r[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r\r", doc.Content.Text);
+            Assert.Equal(1, doc.Fields.Count);
+
+            addIn.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+        }
+    }
+}
