@@ -7,4 +7,4 @@ dotnet build EvleVo.slnx -nologo -v:q
 python3 020_EvleVoKMSClients/Data/make_databases.py 020_EvleVoKMSClients/Data bin/Data
 cp 020_EvleVoKMSClients/Data/InitialData.xml bin/Data/
 packages="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"
-MONO_IOMAP=all xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" bin/EvleVo.Tests.dll -noappdomain
+MONO_IOMAP=all xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" bin/EvleVo.Tests.dll -noappdomain -parallel none

@@ -20,7 +20,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace EvleVo.Tests
 {
     /// <summary>The Word add-in on a stand-in Word, talking to a small client service over loopback Remoting.</summary>
-    public class OfficeAddinTests
+    public class OfficeAddinTests : IDisposable
     {
         class Control : IRibbonControl
         {
@@ -68,6 +68,17 @@ namespace EvleVo.Tests
         }
 
         static readonly object started = StartClient();
+        readonly FakeClient client = new FakeClient();
+
+        public OfficeAddinTests()
+        {
+            RemotingServices.Marshal(client, "EvleVoService.rem");
+        }
+
+        public void Dispose()
+        {
+            RemotingServices.Disconnect(client);
+        }
         static System.Threading.Mutex running;
 
         static object StartClient()
@@ -79,8 +90,10 @@ namespace EvleVo.Tests
             properties["port"] = 5197;
             properties["bindTo"] = IPAddress.Loopback.ToString();
             ChannelServices.RegisterChannel(new HttpServerChannel(properties, new SoapServerFormatterSinkProvider()), false);
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(FakeClient), "EvleVoService.rem", WellKnownObjectMode.Singleton);
             ShareDataRW.ClientServicesPort = 5197;
+            // The add-in's insert threads live as long as Word; here they must not keep the test process alive.
+            Service.ProcessorDelegate.IsBackground = true;
+            WpsService.ProcessorDelegate.IsBackground = true;
             return new object();
         }
 

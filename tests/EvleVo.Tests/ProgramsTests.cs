@@ -106,7 +106,8 @@ namespace EvleVo.Tests
             System.Collections.Hashtable properties = new System.Collections.Hashtable { { "name", "ProgramsTests" }, { "port", port }, { "bindTo", "127.0.0.1" } };
             HttpServerChannel channel = new HttpServerChannel(properties, null);
             ChannelServices.RegisterChannel(channel, false);
-            RemotingServices.Marshal(new Client(), "EvleVoService.rem");
+            Client client = new Client();
+            RemotingServices.Marshal(client, "EvleVoService.rem");
             // The client runs: it holds its mutex and its service port is in the shared block.
             using (new Mutex(true, "EvleVo"))
             {
@@ -120,6 +121,7 @@ namespace EvleVo.Tests
                 {
                     ShareDataRW.ClientServicesPort = oldPort;
                     ChannelServices.UnregisterChannel(channel);
+                    RemotingServices.Disconnect(client);
                 }
             }
         }
