@@ -286,9 +286,9 @@ namespace EvleVo.KMS.Clients.DataAccess
                 ms.Position = 0;
                 ms.Read(buffer, 0, buffer.Length);
                 string xmlString = Encoding.UTF8.GetString(buffer);
-                // The serializer's own declaration is stripped so the fragment can be embedded
-                // inside the existing root element.
-                xmlString = xmlString.Replace("<?xml version=\"1.0\"?>\r\n", "");
+                // The serializer's own declaration (and byte order mark) is stripped so the fragment
+                // can be embedded inside the existing root element; its form differs by runtime.
+                xmlString = System.Text.RegularExpressions.Regex.Replace(xmlString, "^\uFEFF?<\\?xml[^>]*\\?>\\s*", "");
                 string oldXml = _xmlDoc.InnerXml;
                 // The offset is the position just before the closing tag of the root in the
                 // concatenated node text. For example, "</ArrayOfBibliographyHead>" is 26

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace EvleVo.KMS.Clients.HTMLEdit
 {
+    using Resources = EvleVo.KMS.Clients.UI.Resources;
     /// <summary>
     /// Every handler uses HTMLEditorCore.FunctionExtender with no null check. HTMLEditorCore must
     /// therefore be set before the menu is shown, or a click throws.

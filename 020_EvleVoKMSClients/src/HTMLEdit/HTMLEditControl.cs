@@ -12,9 +12,9 @@ using EvleVo.KMS.Clients.HTMLEdit.HTMLEditorInterface;
 using EvleVo.KMS.Clients.UI;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
-using EvleVo.KMS.Clients.HTMLEdit.DataBaseInterfaceDefine;
 namespace EvleVo.KMS.Clients.HTMLEdit
 {
+    using Resources = EvleVo.KMS.Clients.UI.Resources;
 	/// <summary>
 	/// Summary description for HTMLEditControl.
 	/// </summary>
@@ -129,7 +129,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                     //这些值是 用SQL插入的时候 必须的填充的
                     CurrentNote.BibliographyId = bib.BibliographyId; ;
                     CurrentNote.DateCreated = DateTime.Now;
-                    CurrentNote.Deleted = ItemDeleted.DeleteNone;
+                    CurrentNote.Deleted = ItemDeleted.None;
                     CurrentNote.IsPDFNote = false;
                     CurrentNote.LastUpdate = DateTime.Now;
                     BuinessSpace.BLLNote.Create(CurrentNote, bib);
@@ -667,7 +667,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit
             if (this.HTMLEditorCore.FunctionExtender.SaveTo(saveTemppath) == true)
             {
                 //已有笔记文件 先删除
-                string noteDataPath = System.IO.Path.Combine(ConfigurationTools.GetUserNoteData(Configuration.UserContext.Current.UserId),
+                string noteDataPath = System.IO.Path.Combine(Configuration.ConfigurationTools.GetUserNoteData(Configuration.UserContext.Current.UserId),
                                         note.NoteId + ".nf");
 
                 // Any existing .nf file is removed before packing. If packing then fails, that

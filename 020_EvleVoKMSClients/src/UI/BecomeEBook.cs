@@ -6,10 +6,9 @@ using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
 using System.IO;
 using EvleVo.KMS.Clients.Resources;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using System.Diagnostics;
 using EvleVo.KMS.Clients.Configuration;
-using Common;
 using EvleVo.KMS.Clients.UI.Controls;
 
 namespace EvleVo.KMS.Clients.UI

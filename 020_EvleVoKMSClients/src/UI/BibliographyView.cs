@@ -1,6 +1,5 @@
 using System;
 using EvleVo;
-using Model;
 namespace EvleVo.KMS.Clients.UI  
 {
     /// <summary>

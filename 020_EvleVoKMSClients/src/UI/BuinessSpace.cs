@@ -1,12 +1,6 @@
 using EvleVo.KMS.Clients.Business;
-using EvleVo.Com.Select;
-using Core.Common;
-using Core.DAL;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.ClientCommon;
-using EvleVo.KMS.Clients.NFDataFormat;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.UIDictionary;
 using EvleVo.KMS.Clients.Resources;
 
 namespace EvleVo.KMS.Clients.UI
@@ -54,9 +48,6 @@ namespace EvleVo.KMS.Clients.UI
 
         //附件
         public static AttachmentBLL BLLAttachment = new AttachmentBLL();
-
-        //数据转化
-        public static DataFormat Format = new DataFormat();
 
         //样式
         public static StyleSerializationBLL Stylebll = new StyleSerializationBLL();

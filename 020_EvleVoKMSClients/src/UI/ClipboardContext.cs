@@ -4,10 +4,8 @@ using System.Windows.Forms;
 
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.KMS.Clients.UILibs;
 using Ixririo.EvleVo.Tool;
 using EvleVo.KMS.Clients.Configuration;
-using Ixririo.Techsoft.UIMini;
 namespace EvleVo.KMS.Clients.UI
 {
     /// <summary>
@@ -22,7 +20,7 @@ namespace EvleVo.KMS.Clients.UI
         public ClipboardContext(string text)
         {
             InitializeComponent();
-            this.Icon = Resources.Resources.EvleVo;
+            this.Icon = Resources.EvleVo;
             // Must follow InitializeComponent, which creates the text box; null shows as empty.
             this.textBoxContext.Text = text;
         }

@@ -1,4 +1,4 @@
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using EvleVo.KMS.Clients.Model;
 using System;
 using System.Collections.Generic;

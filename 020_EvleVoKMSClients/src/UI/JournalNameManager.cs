@@ -104,14 +104,14 @@ namespace EvleVo.KMS.Clients.UI
             InitializeComponent();
 
             //设置窗体的图标
-            this.Icon = EvleVo.KMS.Clients.Resources.EvleVo;
+            this.Icon = EvleVo.KMS.Clients.UI.Resources.EvleVo;
             // These images replace the ones set in the designer. The search button starts as plain
             // search.
-            this.tsbtnSearch.Image = EvleVo.KMS.Clients.Resources.StyleSearch;
+            this.tsbtnSearch.Image = EvleVo.KMS.Clients.UI.Resources.StyleSearch;
             this.tsbtnSearch.ToolTipText = "搜索";
-            this.tsbtnAdd.Image = EvleVo.KMS.Clients.Resources.StyleCreate;
-            this.tsbtnDel.Image = EvleVo.KMS.Clients.Resources.StyleDel;
-            this.tsbtnUpdate.Image = EvleVo.KMS.Clients.Resources.StyleUpdate;
+            this.tsbtnAdd.Image = EvleVo.KMS.Clients.UI.Resources.StyleCreate;
+            this.tsbtnDel.Image = EvleVo.KMS.Clients.UI.Resources.StyleDel;
+            this.tsbtnUpdate.Image = EvleVo.KMS.Clients.UI.Resources.StyleUpdate;
             
         }
         #endregion
@@ -191,7 +191,7 @@ namespace EvleVo.KMS.Clients.UI
             // keyword query.
             this.tstxtJournalName.Text = null;
             this.tsbtnSearch.ToolTipText = "搜索";
-            this.tsbtnSearch.Image = EvleVo.KMS.Clients.Resources.Search;
+            this.tsbtnSearch.Image = EvleVo.KMS.Clients.UI.Resources.Search;
         }
         #endregion
 
@@ -1378,12 +1378,12 @@ namespace EvleVo.KMS.Clients.UI
         {
             if (string.IsNullOrEmpty(this.tstxtJournalName.Text))
             {
-                this.tsbtnSearch.Image = EvleVo.KMS.Clients.Resources.Search;
+                this.tsbtnSearch.Image = EvleVo.KMS.Clients.UI.Resources.Search;
                 this.tsbtnSearch.ToolTipText = "搜索";
             }
             else
             {
-                this.tsbtnSearch.Image = EvleVo.KMS.Clients.Resources.DeleteAll;
+                this.tsbtnSearch.Image = EvleVo.KMS.Clients.UI.Resources.DeleteAll;
                 this.tsbtnSearch.ToolTipText = "删除搜索条件";
                 if (!string.IsNullOrEmpty(this.tstxtJournalName.Text))
                 {

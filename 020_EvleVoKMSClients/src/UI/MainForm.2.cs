@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Web;
 
-using EvleVo.KMS.Clients.NFHookBase;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.UI.Controls;

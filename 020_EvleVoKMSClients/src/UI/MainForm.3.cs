@@ -10,7 +10,6 @@ using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Business;
 using BuinessSpace = EvleVo.KMS.Clients.Business;
 using System.Text.RegularExpressions;
-using EvleVo.KMS.Clients.Model.Exceptions;
 using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Tool;
 using System.Web;

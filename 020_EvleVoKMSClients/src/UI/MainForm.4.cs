@@ -2,7 +2,6 @@ using System;
 using System.IO.Pipes;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using System.DirectoryServices;
 using Microsoft.Win32;
 using EvleVo.Proofread.Server.Common.Model;
 using EvleVo.KMS.Clients.Model;

@@ -13,7 +13,6 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.UI.Controls;
-using EvleVo.KMS.Clients.UI.Sharing;
 using BuinessSpace = EvleVo.KMS.Clients.Business;
 using AddinUpdate = EvleVo.KMS.Clients.Business.AddinUpdate;
 using Attachment = Ixririo.EvleVo.Model.Attachment;

@@ -9,10 +9,14 @@ namespace EvleVo.KMS.Clients.UI
     using EvleVo.KMS.Clients.Business;
     using EvleVo.KMS.Clients.Model;
     using EvleVo.KMS.Clients.UI.Controls;
-    using EvleVo.KMS.Clients.UI.Resources;
     using Ixririo.EvleVo.Model;
     using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
     using Folder = Ixririo.EvleVo.Model.Folder;
+    using File = System.IO.File;
+    using KnowledgeCardFolder = EvleVo.KMS.Clients.Model.KnowledgeCardFolder;
+    using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
+    using RSSSource = EvleVo.KMS.Clients.Model.RSSSource;
+    using RSSSourceType = EvleVo.KMS.Clients.Model.RSSSourceType;
 
     public partial class MainForm_New : Form
     {
@@ -119,7 +123,7 @@ namespace EvleVo.KMS.Clients.UI
 
                     // Only the first full-text attachment that matches the path and record gets
                     // its access time updated. A null or empty result is skipped.
-                    var attachments = BuinessSpace.BLLAttachment.GetAttachmentsByAddressandType(AttachmentType.GuidAttachment, bib.LocalFulltext, bib.BibliographyId);
+                    var attachments = BuinessSpace.BLLAttachment.GetAttachmentsByAddressandType(AttachmentType.FullText, bib.LocalFulltext, bib.BibliographyId);
                     if (attachments != null && attachments.Count > 0 && attachments[0] != null)
                     {
                         attachments[0].LastAccessTime = DateTime.Now;
@@ -377,14 +381,14 @@ namespace EvleVo.KMS.Clients.UI
                         {
                             MethodInvoker invokerOut = new MethodInvoker(delegate
                             {
-                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncReady;
+                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncReady;
                                 btnSyncStatus.ToolTipText = "同步已完成";
                             });
                             this.Invoke(invokerOut);
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncReady;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncReady;
                             btnSyncStatus.ToolTipText = "同步已完成";
                         }
                     }
@@ -392,12 +396,12 @@ namespace EvleVo.KMS.Clients.UI
                     {
                         if (this.InvokeRequired)
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncReady;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncReady;
                             btnSyncStatus.ToolTipText = "同步已完成";
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncReady;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncReady;
                             btnSyncStatus.ToolTipText = "同步已完成";
                         }
                     }
@@ -490,14 +494,14 @@ namespace EvleVo.KMS.Clients.UI
                         {
                             MethodInvoker invokerIn = new MethodInvoker(delegate
                             {
-                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncUpload;
+                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncUpload;
                                 btnSyncStatus.ToolTipText = "正在进行文献同步…";
                             });
                             this.Invoke(invokerIn);
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncUpload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncUpload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
                     }
@@ -505,12 +509,12 @@ namespace EvleVo.KMS.Clients.UI
                     {
                         if (this.InvokeRequired)
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncUpload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncUpload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncUpload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncUpload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
 
@@ -533,14 +537,14 @@ namespace EvleVo.KMS.Clients.UI
                         {
                             MethodInvoker invokerIn = new MethodInvoker(delegate
                             {
-                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncDownload;
+                                btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncDownload;
                                 btnSyncStatus.ToolTipText = "正在进行文献同步…";
                             });
                             this.Invoke(invokerIn);
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncDownload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncDownload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
 
@@ -549,12 +553,12 @@ namespace EvleVo.KMS.Clients.UI
                     {
                         if (this.InvokeRequired)
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncDownload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncDownload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
                         else
                         {
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncDownload;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncDownload;
                             btnSyncStatus.ToolTipText = "正在进行文献同步…";
                         }
                     }
@@ -658,24 +662,24 @@ namespace EvleVo.KMS.Clients.UI
                         {
                             // Only the image changes on error; the tooltip keeps whatever text the
                             // last progress event set.
-                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncError;
+                            btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncError;
                         });
                         this.Invoke(invokerOut);
                     }
                     else
                     {
-                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncError;
+                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncError;
                     }
                 }
                 else
                 {
                     if (this.InvokeRequired)
                     {
-                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncError;
+                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncError;
                     }
                     else
                     {
-                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.Resources.SyncError;
+                        btnSyncStatus.Image = EvleVo.KMS.Clients.UI.Resources.SyncError;
                     }
                 }
             }

@@ -9,8 +9,6 @@ using Ixririo.EvleVo.Model;
 using Timer = System.Timers.Timer;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.UIViewTable;
-using EvleVo.KMS.Clients.UILibs.Controls;
 using EvleVo.KMS.Clients.UI.Controls;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Delegates;
@@ -20,21 +18,20 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Net.Sockets;
 using Microsoft.Win32;
-using EvleVo.KMS.Clients.UI.Composing;
-using EvleVo.KMS.Clients.UI.OfimateWindow.OfimateManager;
 using System.Security.Policy;
-using EvleVo.KMS.Clients.UI.NoteEx;
-using HttpListenService;
-using EvleVo.KMS.Clients.UI.NoteEx.Common;
-using EvleVo.KMS.Clients.UI.NoteEx.Model;
-using EvleVo.KMS.Clients.UI.HighlightAnnotation;
-using OfficeAddin;
 using System.Data.SqlClient;
 using HttpListenServiceConfig;
 using System.ServiceProcess;
 using System.IO;
-using HttpListenServiceConfig.Model;
 using System.IO.Compression;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
+using SystemMessage = Ixririo.EvleVo.Model.SystemMessage;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
+using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
+using KnowledgeCardFolder = EvleVo.KMS.Clients.Model.KnowledgeCardFolder;
+using Application = System.Windows.Forms.Application;
+using License = EvleVo.KMS.Clients.Configuration.License;
 
 namespace EvleVo.KMS.Clients.UI
 {
@@ -157,18 +154,18 @@ namespace EvleVo.KMS.Clients.UI
         private void LoadSystem()
         {
             //自动更新，加载时判断
-            if (Configuration.GetUpgrade(Productes.EvleVo).UpdateOn == "Application" && Configuration.GetUpgrade(Productes.EvleVo).UpdateType == "Autorun")
+            if (Configuration.Configuration.GetUpgrade(Productes.EvleVo).UpdateOn == "Application" && Configuration.Configuration.GetUpgrade(Productes.EvleVo).UpdateType == "Autorun")
             {
-                DateTime lastUpdate = Configuration.GetUpgrade(Productes.EvleVo).LastUpdate;
+                DateTime lastUpdate = Configuration.Configuration.GetUpgrade(Productes.EvleVo).LastUpdate;
                 // The next due date is the last update date plus FrequencyOfUpdate days, compared
                 // by date only. For example, a last update on day 1 with frequency "7" runs on day
                 // 8 or later. The setting must parse as a number, or this throws.
-                DateTime nextUpdate = lastUpdate.AddDays(double.Parse(Configuration.GetUpgrade(Productes.EvleVo).FrequencyOfUpdate));
+                DateTime nextUpdate = lastUpdate.AddDays(double.Parse(Configuration.Configuration.GetUpgrade(Productes.EvleVo).FrequencyOfUpdate));
                 if (nextUpdate.Date <= DateTime.Now.Date)
                 {
                     // The timestamp is written before Updating.exe is started, so a failed start
                     // still counts as today's update.
-                    Configuration.GetUpgrade(Productes.EvleVo).LastUpdate = DateTime.Now;
+                    Configuration.Configuration.GetUpgrade(Productes.EvleVo).LastUpdate = DateTime.Now;
 
                     ProcessStartInfo info = new ProcessStartInfo(Path.Combine(Application.StartupPath, "Updating.exe"));
                     info.Arguments = "/q";
@@ -288,8 +285,8 @@ namespace EvleVo.KMS.Clients.UI
             if(!Setting.IsNoteLoad)
             {
                 string UserNoteData=ConfigurationTools.GetUserNoteData(Configuration.UserContext.Current.UserId);
-                string StyleNote = Path.Combine(Configuration.InstallPath, "Data\\7e1d9cd2-a4e1-48f3-9e7e-615a29c70fc0.nf");
-                string myTask = Path.Combine(Configuration.InstallPath, "Data\\9f55ee13-06da-49ac-92a2-0a9b3557f863.nf");
+                string StyleNote = Path.Combine(Configuration.Configuration.InstallPath, "Data\\7e1d9cd2-a4e1-48f3-9e7e-615a29c70fc0.nf");
+                string myTask = Path.Combine(Configuration.Configuration.InstallPath, "Data\\9f55ee13-06da-49ac-92a2-0a9b3557f863.nf");
 
                 string styleNotePath = Path.Combine(UserNoteData, "7e1d9cd2-a4e1-48f3-9e7e-615a29c70fc0.nf");
                 string taskNotePath = Path.Combine(UserNoteData, "9f55ee13-06da-49ac-92a2-0a9b3557f863.nf");
@@ -396,7 +393,7 @@ namespace EvleVo.KMS.Clients.UI
                                 if (counter < 4)
                                     continue;
                                 //显示提示信息
-                                if (exception.Type == InvalidRequestType.ReachedMaximumActivations)
+                                if (exception.Type == InvalidRequestType.AuthorizedOverrun)
                                     MessageBox.Show("无法完成对本地 EvleVo 客户端软件的授权，由于您的 EvleVo 客户端软件的授权已经超过限制，但是您尚可以使用 EvleVo 客户端软件的基本功能，请访问 EvleVo 网站获取更多信息。", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 else
                                     MessageBox.Show(string.Format("暂时无法完成对本地 EvleVo 客户端软件的授权，服务器返回以下错误代码: {0}，请访问 EvleVo 网站获取或者联系技术支持人员寻求帮助。", exception.Type), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -506,7 +503,7 @@ namespace EvleVo.KMS.Clients.UI
 
         private string GetAssemblyVersion()
         {
-            string version = EvleVo.KMS.Clients.Configuration.Version;
+            string version = EvleVo.KMS.Clients.Configuration.Application.Version;
             if (!string.IsNullOrEmpty(version)&&version.Contains("."))
             {
                 string[] versions = version.Split(new char[] { '.' });
@@ -590,7 +587,7 @@ namespace EvleVo.KMS.Clients.UI
             if (infos.Length > 1)
             {
                 
-                updateTip = infos[1].Replace("#CurrentVersion#", Configuration.Version);
+                updateTip = infos[1].Replace("#CurrentVersion#", Configuration.Application.Version);
                 url = string.Format(EvleVo.KMS.Clients.Updating.Configuration.DownloadUrl, infos[0], "EvleVo");
             }
             // Only URLs pointing into the EvleVo package folder count as an update; anything

@@ -1,26 +1,15 @@
 using System;
 using System.Windows.Forms;
-using S = DraviLor.Core.Synchronization;
 using System.Collections.Generic;
 using HtmlSearch;
 using EvleVo;
-using EvleVo.DC;
 using EvleVo.KMS.Clients.Configuration;
 using Ixririo.EvleVo;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.UI.Controls;
 using EvleVo.KMS.Client.ServiceProcess;
-using EvleVo.KMS.Clients.NFHookBase;
-using EvleVo.KMS.Clients.UI.Wizard;
-using EvleVo.KMS.Clients.UI.SpecialDialog;
-using org.pdfbox.pdmodel;
-using org.pdfbox.pdmodel.interactive.form;
-using org.pdfbox.util;
-using LummyWaveWrapper;
 using Ixririo.EvleVo.Tool;
-using EvleVo.KMS.Clients.UIViewTable;
 using EvleVo.KMS.Clients;
-using EvleVo.KMS.Clients.UI.Options;
 
 namespace EvleVo.KMS.Clients.UI
 {
@@ -110,7 +99,7 @@ namespace EvleVo.KMS.Clients.UI
             this.SynStatus = new System.Windows.Forms.ToolStripStatusLabel();
             this.leftRightPanel = new EvleVo.KMS.Clients.UI.MySplitter();
             this.bibliographyInfoEdit1 = new EvleVo.KMS.Clients.UI.Controls.BibliographyInfoEdit();
-            this.bibliographiesList1 = new EvleVo.KMS.Clients.UI.Controls.BibliographyList();
+            this.bibliographiesList1 = new EvleVo.KMS.Clients.UI.Controls.ListBibliographies();
             this.groupContentArea = new EvleVo.KMS.Clients.UI.Controls.GroupContentControl();
             this.treeTabViewControl = new EvleVo.KMS.Clients.UI.Controls.TreeTabViewControl();
             this.bibAndMetadataPanel = new EvleVo.KMS.Clients.UI.MySplitter();

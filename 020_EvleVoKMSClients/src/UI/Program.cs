@@ -11,24 +11,12 @@ namespace EvleVo.KMS.Clients.UI
     using System.Threading;
     using System.Windows.Forms;
     using EvleVo.KMS.Clients.Business;
-    using EvleVo.KMS.Clients.Business.BInterface;
-    using EvleVo.KMS.Clients.ComAddInBaseInterface.InterFace;
-    using EvleVo.KMS.Clients.DBVersion;
     using EvleVo.KMS.Clients.Model;
-    using EvleVo.KMS.Clients.StyleLib.BInterface;
     using EvleVo.KMS.Clients.Updating;
-    using EvleVo.KMS.Clients.UtilityLibs;
-    using EvleVo.KMS.Clients.Win32.Win32API;
-    using EvleVo.KMS.Clients.WordTool;
-    using EvleVo.KMS.Common;
-    using EvleVo.KMS.Foundation.File;
-    using EvleVo.KMS.Foundation.Model;
-    using EvleVo.KMS.Clients.Win32;
-    using EvleVo.KMS.Common.UserProfile;
-    using EvleVo.KMS.Common.Constant;
     using Ixririo.EvleVo.Tool;
-	using EvleVo.KMS.Clients.NFHookBase;
 	using System.Security.Principal;
+	using Application = System.Windows.Forms.Application;
+	using User = Ixririo.EvleVo.Model.User;
     internal static class Program
     {
         private const string ARG_AGREEMENT = "evlevo://";
@@ -131,9 +119,9 @@ namespace EvleVo.KMS.Clients.UI
                                 // The automatic updater starts quietly in parallel with sign-in.
                                 // The last update time is set when it is launched, not when it
                                 // finishes.
-                                if (Configuration.GetUpgrade(Productes.NF).UpdateType == "Autorun" && Configuration.GetUpgrade(Productes.NF).UpdateOn == "Login")
+                                if (global::EvleVo.KMS.Clients.Configuration.Configuration.GetUpgrade(Productes.NF).UpdateType == "Autorun" && global::EvleVo.KMS.Clients.Configuration.Configuration.GetUpgrade(Productes.NF).UpdateOn == "Login")
                                 {
-                                    Configuration.GetUpgrade(Productes.NF).LastUpdate = System.DateTime.Now;
+                                    global::EvleVo.KMS.Clients.Configuration.Configuration.GetUpgrade(Productes.NF).LastUpdate = System.DateTime.Now;
                                     var process = new ProcessStartInfo(Path.Combine(Application.StartupPath, "Updating.exe"))
                                     {
                                         Arguments = "/q"
@@ -143,14 +131,14 @@ namespace EvleVo.KMS.Clients.UI
                                 {
                                     // With IsArmy the sign-in dialog is skipped. Otherwise a
                                     // cancelled sign-in ends startup without opening anything.
-                                    if (Configuration.IsArmy || new SignIn().ShowDialog() == DialogResult.OK)
+                                    if (global::EvleVo.KMS.Clients.Configuration.Configuration.IsArmy || new SignIn().ShowDialog() == DialogResult.OK)
                                     {
 
                                         // The system data file must be in place before the user
                                         // data below is created or upgraded.
                                         IsExistsSystemData();
 
-                                        if (Configuration.IsArmy)
+                                        if (global::EvleVo.KMS.Clients.Configuration.Configuration.IsArmy)
                                         {
                                             SignIn.OpenServicesOnStart();
 
@@ -158,7 +146,7 @@ namespace EvleVo.KMS.Clients.UI
                                             // permission service fails, or SignIn.xml fails
                                             // validation, only the basic permission level is
                                             // granted.
-                                            Configuration.UserContext.Current = User.OfflineUser;
+                                            UserContext.Current = User.OfflineUser;
                                             Setting.IsOffline = false;
 
                                             Loading.SendMessage("正在验证客户端配置信息...");
@@ -170,7 +158,7 @@ namespace EvleVo.KMS.Clients.UI
                                                 try
                                                 {
                                                     Business.GetPopedomFromService.GetPopedomServer();
-                                                    Configuration.UserContext.IsAramy = true;
+                                                    UserContext.IsAramy = true;
                                                 }
                                                 catch
                                                 {
@@ -190,11 +178,11 @@ namespace EvleVo.KMS.Clients.UI
                                         // The first use of a user creates that user's data files
                                         // and exports the database user before the version read
                                         // below, which expects Database.nfdb to exist.
-                                        if (!Configuration.UserContext.Current.Exists())
+                                        if (!UserContext.Current.Exists())
                                         {
                                             Loading.SendMessage("请稍候,正在为首次使用 EvleVo 初始化数据文件...");
 
-                                            Configuration.UserContext.Current.Create();//初始化
+                                            UserContext.Current.Create();//初始化
 
                                             Business.InitialData.ExportDatabaseUser();
                                         }
@@ -203,7 +191,7 @@ namespace EvleVo.KMS.Clients.UI
                                         // The version is read before RenewDatabaseProcess runs, so
                                         // the check further down sees the database's version from
                                         // before this start's upgrade.
-                                        VersionModel version = VersionBLL.GetCurrntVersion(Path.Combine(ConfigurationTools.GetUserData(Configuration.UserContext.Current.UserId), "Database.nfdb"));
+                                        VersionModel version = VersionBLL.GetCurrntVersion(Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb"));
                                         try
                                         {
                                             // If the upgrade throws, the error is shown and logged
@@ -226,7 +214,7 @@ namespace EvleVo.KMS.Clients.UI
                                         {
                                             try
                                             {
-                                                var style = Path.Combine(Configuration.InstallPath, @"BrowserExt\IEExtractor.htm");
+                                                var style = Path.Combine(global::EvleVo.KMS.Clients.Configuration.Configuration.InstallPath, @"BrowserExt\IEExtractor.htm");
                                                 if (File.Exists(style))
                                                 {
                                                     File.Delete(style);
@@ -242,7 +230,7 @@ namespace EvleVo.KMS.Clients.UI
                                         {
                                             try
                                             {
-                                                int rssCnt = RSSSourceSynBLL.GetRssCountByUserID(Configuration.UserContext.Current.UserId);
+                                                int rssCnt = RSSSourceSynBLL.GetRssCountByUserID(UserContext.Current.UserId);
                                                 if (rssCnt <= 0)
                                                 {
                                                     List<RssSourceInstallBLL> rssInfos = RSSSourceSynBLL.GetRssInfoProcess(1);
@@ -270,7 +258,7 @@ namespace EvleVo.KMS.Clients.UI
                                             var main = new MainForm_New();
                                             // The main form is stored globally before Run, so code
                                             // running inside the message loop can reach it.
-                                            EvleVo.KMS.Clients.Configuration.EvleVoApplication.Application.EvleVoMainForm = main;
+                                            EvleVoApplication.Application.EvleVoMainForm = main;
                                             Application.Run(main);
                                         }
                                         catch (Exception ex)
@@ -349,7 +337,7 @@ namespace EvleVo.KMS.Clients.UI
 
         private static void IsExistsSystemData()
         {
-            string install = string.Format(@"{0}\Data\SystemData.nfdb", Configuration.InstallPath);
+            string install = string.Format(@"{0}\Data\SystemData.nfdb", global::EvleVo.KMS.Clients.Configuration.Configuration.InstallPath);
             string system = string.Format(@"{0}\SystemData.nfdb", ConfigurationTools.GetSystemData());
             // On first run there is no system copy yet, so the installed file is copied in and no
             // version check is needed.

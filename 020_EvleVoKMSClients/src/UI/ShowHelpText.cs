@@ -21,7 +21,7 @@ namespace EvleVo.KMS.Clients.UI
         public ShowHelpText()
         {
             InitializeComponent();
-            this.Icon = global::EvleVo.KMS.Clients.Resources.Properties.Resources.EvleVo;
+            this.Icon = global::EvleVo.KMS.Clients.UI.Resources.EvleVo;
             string pathtemp = Configuration.Configuration.InstallPath + "\\Data\\ShowHelpIndex.html";
             // This collapses doubled separators, so an InstallPath ending in "\" still yields a
             // single "\Data".
@@ -37,7 +37,7 @@ namespace EvleVo.KMS.Clients.UI
         private bool isLoad = false;
         private void ShowHelpText_Load(object sender, EventArgs e)
         {
-            pictureBox1.Image = global::EvleVo.KMS.Clients.Resources.Properties.Resources.help;
+            pictureBox1.Image = global::EvleVo.KMS.Clients.UI.Resources.help;
             // Assigning Checked raises CheckedChanged, which writes the same value back to
             // Setting.IsShowHelp.
             checkBoxIsShow.Checked = Setting.IsShowHelp;
@@ -159,12 +159,12 @@ namespace EvleVo.KMS.Clients.UI
 
         private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            pictureBox1.Image = global::EvleVo.KMS.Clients.Resources.Properties.Resources.help2;
+            pictureBox1.Image = global::EvleVo.KMS.Clients.UI.Resources.help2;
         }
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            pictureBox1.Image = global::EvleVo.KMS.Clients.Resources.Properties.Resources.help;
+            pictureBox1.Image = global::EvleVo.KMS.Clients.UI.Resources.help;
         }
 
         private void btnSure_Click(object sender, EventArgs e)

@@ -2,22 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
-using System.DirectoryServices;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using ComInterface;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Services.Client;
 using Ixririo.EvleVo.Model;
-using Model.Service;
-using Service.BaseSystem;
-using Service.Client;
-using Service.Common;
-using Model.BaseSystem;
 using EvleVo.KMS.Clients.Resources;
 using EvleVo.KMS.Clients.Configuration;
+using Application = System.Windows.Forms.Application;
+using File = System.IO.File;
 
 
 

@@ -9,6 +9,7 @@ using Ixririo.EvleVo.Tool;
 using System.Threading;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Resources;
+using RSSSourceItem = EvleVo.KMS.Clients.Business.RSSSourceItem;
 
 
 namespace EvleVo.KMS.Clients.UI

@@ -1,5 +1,3 @@
-using org.apache.pdfbox.cos;
-using org.apache.pdfbox.pdfparser;
 using org.apache.pdfbox.pdmodel;
 using org.apache.pdfbox.util;
 using System;

@@ -3,8 +3,6 @@ using EvleVo.KMS.Clients.HTMLEdit.HTMLEditorInterface;
 using System.Windows.Forms;
 
 using EvleVo.KMS.Clients.HTMLEdit.HTMLEditorCommon;
-using EvleVo.KMS.Clients.CommonLib.Common;
-using EvleVo.KMS.Clients.BuinessSpace;
 using EvleVo.KMS.Clients.HTMLEdit.HTMLEditor;
 using EvleVo.KMS.Clients.Resources;
 using System.Runtime.InteropServices;

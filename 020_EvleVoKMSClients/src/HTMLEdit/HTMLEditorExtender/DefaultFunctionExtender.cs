@@ -12,6 +12,7 @@ using EvleVo.KMS.Clients.HTMLEdit.HTMLEditorInterface;
 
 namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
 {
+    using Resources = EvleVo.KMS.Clients.UI.Resources;
     public partial class DefaultFunctionExtender : IHTMLEditorCoreFunctionExtender
     {
         /// <summary>

@@ -8,13 +8,14 @@ using System.Windows.Forms;
 using EvleVo.KMS.Clients.Controls;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.UI.Controls;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using Ixririo.EvleVo.Model;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Ixririo.EvleVo.Tool;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using Attachment = Ixririo.EvleVo.Model.Attachment;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
@@ -110,10 +111,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     listview.Tag = item;
                     switch (item.Type)
                     {
-                        case AttachmentType.Url:
+                        case AttachmentType.URL:
                             listview.ImageKey = "Url";
                             break;
-                        case AttachmentType.NotSet:
+                        case AttachmentType.NoSet:
                             listview.ImageKey = "NotSet";
                             break;
                     }
@@ -278,11 +279,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // ".HTML" file is therefore stored as a local file.
                 if (fileInfo.Extension == ".html")
                 {
-                    attachment.Type = AttachmentType.Url;
+                    attachment.Type = AttachmentType.URL;
                 }
                 else
                 {
-                    attachment.Type = AttachmentType.LocalFile;
+                    attachment.Type = AttachmentType.File;
                 }
                 attachment.Title = GetFileName(fileInfo);
                 ListViewItem listview = new ListViewItem(attachment.Title, GetImageKey(attachment));
@@ -290,7 +291,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 listview.SubItems.Add(fileInfo.FullName);
                 ListviewSlave.Items.Add(listview);
                 #region 附件文件本地连接复制
-                string attachmentPathDafult = EvleVo.KMS.Clients.UI.Controls.Setting.AttachmentPath;
+                string attachmentPathDafult = EvleVo.KMS.Clients.Setting.AttachmentPath;
                 if (!Directory.Exists(attachmentPathDafult))
                 {
                     //创建文件夹
@@ -308,7 +309,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // The first local file added to a bibliography that has no full text becomes its
                 // full text. This makes bibliographySource non-null a precondition; the context
                 // menu disables Add when it is null.
-                if (attachment.Type == AttachmentType.LocalFile && string.IsNullOrEmpty(this.bibliographySource.LocalFulltext))
+                if (attachment.Type == AttachmentType.File && string.IsNullOrEmpty(this.bibliographySource.LocalFulltext))
                 {
                     attachment.Type = AttachmentType.FullText;
                     bibliographySource.LocalFulltext = newFileName;
@@ -340,7 +341,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             foreach (ListViewItem item in slave)
             {
                 Attachment attachment = item.Tag as Attachment;
-                if (attachment.Type == AttachmentType.LocalFile)
+                if (attachment.Type == AttachmentType.File)
                 {
                     OpenFileDialog fileDialog = new OpenFileDialog();
                     fileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -369,7 +370,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         BLLAttachment.Update(attachment, bibliographySource);
                     }
                 }
-                if (attachment.Type == AttachmentType.Url)
+                if (attachment.Type == AttachmentType.URL)
                 {
                     // The pattern is passed to TypeBox to check the entered address; only http or
                     // https addresses with a host fit it.
@@ -409,12 +410,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     // Only one selected item can be promoted. A LocalFile can become full text and
                     // a Url can become the default URL. An item already FullText, or NotSet,
                     // enables neither.
-                    if (attachment.Type == AttachmentType.LocalFile)
+                    if (attachment.Type == AttachmentType.File)
                     {
                         this.toolStripFullText.Enabled = true;
                         this.toolStripURL.Enabled = false;
                     }
-                    else if (attachment.Type == AttachmentType.Url)
+                    else if (attachment.Type == AttachmentType.URL)
                     {
                         this.toolStripURL.Enabled = true;
                         this.toolStripFullText.Enabled = false;
@@ -494,7 +495,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             if (!File.Exists(slaveHtml))
                 File.Create(slaveHtml);
             #endregion
-            attachment.Type = AttachmentType.Url;
+            attachment.Type = AttachmentType.URL;
             attachment.AttachmentId = Guid.NewGuid();
             attachment.Title = "网页";
             // A new link becomes the bibliography's default URL straight away, replacing any
@@ -564,7 +565,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             bibliographySource.FileId = Guid.Empty;
                             UpdateAndRefurbishBib(true, true);
                         }
-                        else if (attachment.Type == AttachmentType.Url && attachment.Address == bibliographySource.Url)
+                        else if (attachment.Type == AttachmentType.URL && attachment.Address == bibliographySource.Url)
                         {
                             bibliographySource.Url = "";
                             UpdateAndRefurbishBib(true, true);
@@ -605,7 +606,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     if (attachments != null && attachments.Count > 0)
                     {
                         Attachment attachment_formar = attachments[0];
-                        attachment_formar.Type = AttachmentType.LocalFile;
+                        attachment_formar.Type = AttachmentType.File;
                         BLLAttachment.Update(attachment_formar, bibliographySource);
                     }
                     #endregion
@@ -668,7 +669,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     Attachment attachment = item.Tag as Attachment;
                     try
                     {
-                        if (attachment.Type == AttachmentType.LocalFile || attachment.Type == AttachmentType.NotSet || attachment.Type == AttachmentType.FullText)
+                        if (attachment.Type == AttachmentType.File || attachment.Type == AttachmentType.NoSet || attachment.Type == AttachmentType.FullText)
                         {
                             if (!File.Exists(attachment.Address))
                             {
@@ -705,7 +706,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                 }
                             }
                         }
-                        else if (attachment.Type == AttachmentType.Url && System.Diagnostics.Process.GetProcessesByName(attachment.Address) != null)
+                        else if (attachment.Type == AttachmentType.URL && System.Diagnostics.Process.GetProcessesByName(attachment.Address) != null)
                         {
                             System.Diagnostics.Process.Start(attachment.Address);
                         }

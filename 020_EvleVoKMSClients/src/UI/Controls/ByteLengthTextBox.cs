@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.NFHookBase;
-using EvleVo.KMS.Clients.UI.controls;
 
 namespace EvleVo.KMS.Clients.UI.Controls {
     public class ByteLengthTextBox : TextBox {

@@ -276,7 +276,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             s.Append("</head>");
             s.Append("<body>");
             // The warning image is loaded from the install folder by local file path.
-            s.Append("<img src=\"" + string.Format(@"{0}\Data\images\Waring.gif", Configuration.InstallPath) + "\" />" + "万方数据没有发现可推荐的相关文献。");
+            s.Append("<img src=\"" + string.Format(@"{0}\Data\images\Waring.gif", Configuration.Configuration.InstallPath) + "\" />" + "万方数据没有发现可推荐的相关文献。");
             s.Append("</body>");
             s.Append("</html>");
 
@@ -315,7 +315,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
             s.Append("<body>");
             s.Append("<div id=\"addcontent\" style=\"width:96%; font-size:12px; font-family:'宋体'; padding:0px 4px 0px 4px; margin:0px;\">");
-            s.Append("<div class=\"addtitle\" style=\"line-height:28px; background:url(" + string.Format(@"{0}\Data\images\wanfang.jpg", Configuration.InstallPath) + ") 0px 6px no-repeat; padding-left:20px; border-bottom:1px #a7a7a5 solid; margin-bottom:4px;\">万方数据推荐的相关文献</div>");
+            s.Append("<div class=\"addtitle\" style=\"line-height:28px; background:url(" + string.Format(@"{0}\Data\images\wanfang.jpg", Configuration.Configuration.InstallPath) + ") 0px 6px no-repeat; padding-left:20px; border-bottom:1px #a7a7a5 solid; margin-bottom:4px;\">万方数据推荐的相关文献</div>");
             int i = 1;
             foreach (Bibliography b in bibList)
             {

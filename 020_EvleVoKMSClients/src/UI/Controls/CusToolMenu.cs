@@ -12,13 +12,12 @@ using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.ImExport.Export;
-using EvleVo.KMS.Clients.ImExport;
 using EvleVo.KMS.Clients.Controls;
 using System.Drawing.Drawing2D;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using Folder = Ixririo.EvleVo.Model.Folder;
 using ProgressBar = EvleVo.KMS.Clients.Controls.ProgressBar;
+using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
 
 
 
@@ -362,7 +361,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             // Only the bibliography tab changes buttons here. On other tabs every button keeps its
             // current state.
-            if (EvleVoApplication.Application.CurrentTreeTab == CurrentTreeTab.Bibliography)
+            if (EvleVoApplication.Application.CurrentTreeTab == TreeTab.DocumentManagement)
             {
 
                 List<Bibliography> bibs = EvleVoApplication.Application.SelectedBibliographies;

@@ -3,25 +3,16 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using EvleVo.Business.ShareBibliography;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
-using EvleVo.KMS.Clients.Configuration.Application;
-using EvleVo.KMS.Clients.Configuration.SoftVersion;
+using static EvleVo.KMS.Clients.Configuration.Application;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.KMS.Clients.UI.ViewTables.TableColumns;
-using EvleVo.Tool.RegularExpression;
 using System.Web;
 using System.Diagnostics;
 using System.Threading;
 using System.Resources;
 using EvleVo;
-using EvleVo.KMS.Client.Method.Server;
-using EvleVo.KMS.Clients.UI.MyTeamWorkPprofessPhotolan.MyTeamWorkMenu;
-using EvleVo.KMS.Client.Method.Controller.TransferringLoam.TransferLoamMethod;
-using EvleVo.KMS.Client.Method;
-using EvleVo.KMS.Clients.UI.Implement.SynchronousData;
 namespace EvleVo.KMS.Clients.UI.Controls
 {
     /// <summary>
@@ -1038,7 +1029,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 {
                     // The help file path is fixed relative to the install path. Any failure to
                     // open it ends in the same message box.
-                    Helper.HelpNamespace = System.IO.Path.Combine(FileRoot.InstallPath, @"Data\Help.chm");
+                    Helper.HelpNamespace = System.IO.Path.Combine(Configuration.Configuration.InstallPath, @"Data\Help.chm");
                     Help.ShowHelp(this, Helper.HelpNamespace);
                 }
                 catch (Exception)
@@ -1155,7 +1146,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             ShareCardFolderBLL bll = new ShareCardFolderBLL();
                             // The lookup result is indexed at [0], so the folder must exist on the
                             // server. An empty list throws here, before the dialog result is used.
-                            EvleVo.KMS.Clients.Model.ShareCardFolder folder1 = bll.getFolderByFolderId(cardFolder.ShareCardFolderID)[0];
+                            EvleVo.KMS.Clients.Model.ShareCardFolder folder1 = bll.GetFolderByGroupIDAndFolderId(cardFolder.GroupIDInt, cardFolder.ShareCardFolderID);
                             int cardCount1 = 0;
                             List<string> combineCount = new List<string>();
                             List<string> faildCount = new List<string>();
@@ -1317,7 +1308,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                             // example, "<guid>.37" gives folder 37. A non-numeric
                                             // tail makes Convert.ToInt32 throw.
                                             int copyId = Convert.ToInt32(sharedCards[i].Substring(sharedCards[i].LastIndexOf('.') + 1));
-                                            EvleVo.KMS.Clients.Model.ShareCardFolder copyfolder = bll.getFolderByFolderId(copyId)[0];
+                                            EvleVo.KMS.Clients.Model.ShareCardFolder copyfolder = bll.GetFolderByGroupIDAndFolderId(cardFolder.GroupIDInt, copyId);
                                             Missinglog.AppendFormat("知识卡片“{0}”由于您已在“{1}”群组的共享文件夹“{2}”分享过，无法重复分享。\r\n", card.CardName, group1.Name,copyfolder.ShareCardFolderName);
                                         }
                                     }

@@ -95,7 +95,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // 
             // imageGroup
             // 
-            this.imageGroup.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageGroup.ImageStream")));
+            // The image list's pictures are not in the source (no resources): blank pictures stand in for them,
+            // one for each key named below.
+            for (int i = 0; i < 22; i++) this.imageGroup.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageGroup.TransparentColor = System.Drawing.Color.Transparent;
             this.imageGroup.Images.SetKeyName(0, "Folder");
             this.imageGroup.Images.SetKeyName(1, "ShareCard");

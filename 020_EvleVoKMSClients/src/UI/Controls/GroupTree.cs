@@ -1051,7 +1051,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                         // the detail line can show its name instead of the target
                                         // folder's name.
                                         int folderId = Convert.ToInt32(sharedCards[i].Substring(sharedCards[i].LastIndexOf('.') + 1));
-                                        ShareCardFolder folder1 = scf.getFolderByFolderId(folderId, cardFolder.GroupIDInt);
+                                        ShareCardFolder folder1 = scf.GetFolderByGroupIDAndFolderId(cardFolder.GroupIDInt, folderId);
                                         details.AppendFormat("知识卡片“{0}”由于您已在“{1}”群组的共享文件夹“{2}”分享过，无法重复分享。\r\n", Cards[j].CardName, group.Name, folder1.ShareCardFolderName);
 
                                     }
@@ -1747,7 +1747,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
          
                  // This check sets CancelEdit to false in every case, so no edit is blocked here.
-                 if (!(e.Node.Tag is ShareBibFolder&&e.Node.Name!="ShareBibFolderNode") && !(e.Node.Tag is ShareBibliography && e.Node.Name != "ShareBibFolderNode") && !(e.Node.Tag is ShareFileFolder && e.Node.Name != "ShareFileFolderNode"))
+                 if (!(e.Node.Tag is ShareBibFolder&&e.Node.Name!="ShareBibFolderNode") && !(e.Node.Tag is ShareCardFolder && e.Node.Name != "ShareBibFolderNode") && !(e.Node.Tag is ShareFileFolder && e.Node.Name != "ShareFileFolderNode"))
                     e.CancelEdit = false;
          
            

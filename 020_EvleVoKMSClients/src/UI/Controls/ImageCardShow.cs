@@ -1,4 +1,3 @@
-using ExService.Common.BLL.BusinessModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,8 +1,7 @@
 using System;
 using System.Windows.Forms;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.CommonLib.Common;
 namespace EvleVo.KMS.Clients.UI.Controls
 {
     // 这是针对非PDF和图片的属性窗口控件

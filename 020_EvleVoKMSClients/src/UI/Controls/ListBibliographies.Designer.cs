@@ -4,10 +4,9 @@ using BrightIdeasSoftware;
 
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using System.Threading;
 using System.Drawing;
-using EvleVo.KMS.Clients.UI.CustomEventArgs;
 using System.Reflection;
 namespace EvleVo.KMS.Clients.UI.Controls
 {
@@ -119,7 +118,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             };
             virtualObjectListView1.RowGetter = delegate(int x)
             {
-                if (BibliographiesSouce[x].ReadyState == BibliographyReadyState.HALFREADY)
+                if (BibliographiesSouce[x].ReadyState == BibliographyReadyState.Partial)
                 {
                     Bibliography b = BibliographiesSouce[x];
                     BLLBibliography.LoadExtraData(ref b);
@@ -134,7 +133,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             for (int i = 0; i < BibliographiesSouce.Count; i++)
             {
                 Bibliography b = BibliographiesSouce[i];
-                if (b.ReadyState == BibliographyReadyState.HALFREADY)
+                if (b.ReadyState == BibliographyReadyState.Partial)
                 {
                     
                     BLLBibliography.LoadExtraData(ref b);

@@ -2623,9 +2623,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     bar.SendMessage(((float)index) / items.Count, string.Format("已经删除{0}源，剩余{1}源", index, items.Count - index));
                     // An unread item is first marked read, and its source's Unread count is
                     // lowered and saved, so the counter stays in step after the item is removed.
-                    if ((item.Status & EnumItemStatus.IsRead) != EnumItemStatus.IsRead)
+                    if ((item.Status & EnumItemStatus.Readed) != EnumItemStatus.Readed)
                     {
-                        item.Status = item.Status | EnumItemStatus.IsRead;
+                        item.Status = item.Status | EnumItemStatus.Readed;
                         // A source missing from dicRssSource throws here. The item is then counted
                         // in failCount and not removed.
                         RSSSource s = RSSSource.dicRssSource[item.SourceID];

@@ -16,9 +16,9 @@ using EvleVo.KMS.Clients.Business;
 using System.IO;
 using System.Text.RegularExpressions;
 using EvleVo.KMS.Clients.UI.Controls;
-using EvleVo.KMS.Clients.UI.Forms;
 using EvleVo.KMS.Client.ServiceProcess;
 using EvleVo.KMS.Clients.Configuration;
+using File = System.IO.File;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -7,7 +7,7 @@ using EvleVo.KMS.Clients.Controls;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Model;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using System.IO;
 using System.Drawing;
 

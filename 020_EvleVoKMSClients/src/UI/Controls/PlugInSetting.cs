@@ -143,12 +143,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
             if (buttonIE.Text == SETUPIE_BUTTON_CONTEXT)
             {
                 // Install and UnInstall both take the application install path.
-                HtmlExtractor.HtmlExtractor.Install(Configuration.InstallPath);
+                HtmlExtractor.HtmlExtractor.Install(Configuration.Configuration.InstallPath);
                 buttonIE.Text = SETUPIIED_BUTTON_CONTEXT;
             }
             else if (buttonIE.Text == SETUPIIED_BUTTON_CONTEXT)
             {
-                HtmlExtractor.HtmlExtractor.UnInstall(Configuration.InstallPath);
+                HtmlExtractor.HtmlExtractor.UnInstall(Configuration.Configuration.InstallPath);
                 buttonIE.Text = SETUPIE_BUTTON_CONTEXT;
             }
         }

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Business;
-using EvleVo.KMS.Clients.UI.Win_Form;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -1,12 +1,11 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using EvleVo.KMS.Clients.UI.LiteratureManager;
-using EvleVo.KMS.Clients.UI.DraftManager;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Model;
-using EvleVo.KMS.Clients.UI.SpaceExplorer;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 using EvleVo.KMS.Clients.Model;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.UI.Events;
 using System.IO;
 using EvleVo.KMS.Clients.Model;
 namespace EvleVo.KMS.Clients.UI.Controls

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Resources;
 using Ixririo.EvleVo.Model;
-using BuinessSpace;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 namespace EvleVo.KMS.Clients.UI.Controls
 {
     /// <summary>
@@ -497,7 +499,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     // Navigate.Nodes.Remove is called on the root collection,
                                     // while the new node usually sits under a parent node.
                                     Navigate.Nodes.Remove(e.Node);
-                                    new ServerErrorInformation().ShowDialog(MainForm._MainForm);
+                                    new ServerErrorInformation().ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
                                     return;
                                 }
                                 FolderOperation = FolderOperation.Empty;
@@ -539,7 +541,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             if (!createSuccessful)
                             {
                                 Navigate.Nodes.Remove(e.Node);
-                                new ServerErrorInformation().ShowDialog(MainForm._MainForm);
+                                new ServerErrorInformation().ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
                                 return;
                             }
                             FolderOperation = FolderOperation.Empty;
@@ -563,7 +565,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             if (!createSuccessful)
                             {
                                 Navigate.Nodes.Remove(e.Node);
-                                new ServerErrorInformation().ShowDialog(MainForm._MainForm);
+                                new ServerErrorInformation().ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
                                 return;
                             }
                             FolderOperation = FolderOperation.Empty;
@@ -597,7 +599,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             if (!updateSuccessful)
                             {
                                 e.CancelEdit = true;
-                                new ServerErrorInformation().ShowDialog(MainForm._MainForm);
+                                new ServerErrorInformation().ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
                                 return;
                             }
                         }

@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Ixririo.EvleVo.Business;
 using Ixririo.EvleVo.Model;
-using Ixririo.EvleVo.Resource;
+using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
@@ -724,13 +723,13 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 List<Folder> listSortFolder = null;
                 if (parentFolder != null)
                 {
-                    listSortFolder = BuinessSpace.BLLFolder.SortByFolderName(parentFolder.FolderId, SortDirection.Asc);
+                    listSortFolder = BuinessSpace.BLLFolder.SortByFolderName(parentFolder.FolderId, SortDirection.Ascending);
                 }
                 else
                 {
                     // Without a Folder tag the selected node is treated as the root, sorted under
                     // the empty id.
-                    listSortFolder = BuinessSpace.BLLFolder.SortByFolderName(Guid.Empty, SortDirection.Asc);
+                    listSortFolder = BuinessSpace.BLLFolder.SortByFolderName(Guid.Empty, SortDirection.Ascending);
                 }
                 node.Nodes.Clear();
                 List<Folder> listUpdateFolder = new List<Folder>();

@@ -4,9 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
-using BuinessSpace;
-using EvleVo.KMS.Clients.Foundation;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using EvleVo.KMS.Clients.Configuration;
+using DatabaseSupportType = EvleVo.KMS.Clients.Model.DatabaseSupportType;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
@@ -40,11 +40,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // as the parent id.
                 if (parentFolder != null)
                 {
-                    childFolders = BLLFolder.SortByFolderName(parentFolder.FolderId, SortDirection.DESC);
+                    childFolders = BLLFolder.SortByFolderName(parentFolder.FolderId, SortDirection.Descending);
                 }
                 else
                 {
-                    childFolders = BLLFolder.SortByFolderName(Guid.Empty, SortDirection.DESC);
+                    childFolders = BLLFolder.SortByFolderName(Guid.Empty, SortDirection.Descending);
                 }
 
                 // Clearing removes every child, including non-folder nodes; only nodes matched to
@@ -684,11 +684,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // as the parent id.
                 if (parentFolder != null)
                 {
-                    childFolders = BLLShareFolder.SortByShareFolderName(parentFolder.ShareFolderId, SortDirection.ASC);
+                    childFolders = BLLShareFolder.SortByShareFolderName(parentFolder.ShareFolderId, SortDirection.Ascending);
                 }
                 else
                 {
-                    childFolders = BLLShareFolder.SortByShareFolderName(Guid.Empty, SortDirection.ASC);
+                    childFolders = BLLShareFolder.SortByShareFolderName(Guid.Empty, SortDirection.Ascending);
                 }
 
                 parentNode.Nodes.Clear();
@@ -754,11 +754,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 List<ShareFolder> childFolders = null;
                 if (parentFolder != null)
                 {
-                    childFolders = BLLShareFolder.SortByShareFolderName(parentFolder.ShareFolderId, SortDirection.DESC);
+                    childFolders = BLLShareFolder.SortByShareFolderName(parentFolder.ShareFolderId, SortDirection.Descending);
                 }
                 else
                 {
-                    childFolders = BLLShareFolder.SortByShareFolderName(Guid.Empty, SortDirection.DESC);
+                    childFolders = BLLShareFolder.SortByShareFolderName(Guid.Empty, SortDirection.Descending);
                 }
 
                 parentNode.Nodes.Clear();

@@ -799,7 +799,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // 
             // Image
             // 
-            this.Image.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("Image.ImageStream")));
+            // The image list's pictures are not in the source (no resources): blank pictures stand in for them,
+            // one for each key named below.
+            for (int i = 0; i < 8; i++) this.Image.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.Image.TransparentColor = System.Drawing.Color.Transparent;
             this.Image.Images.SetKeyName(0, "Build1.png");
             this.Image.Images.SetKeyName(1, "PrivateFolder");

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.Attachment;
 using Ixririo.EvleVo.Model;
 using EvleVo.KMS.Clients.UI.Controls;
-using BuinessSpace;
-using EvleVo.KMS.Clients.UI.Forms;
 using System.Runtime.InteropServices;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
 using Ixririo.EvleVo.Tool;
-using Ixririo.EvleVo.Document;
 using EvleVo.KMS.Clients.Model;
 
 namespace EvleVo.KMS.Clients.UI.Controls
@@ -44,7 +41,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     // finds only the first one. The Tag holds the BibliographyType value that
                     // tells the nodes apart.
                     nodejournalandmagazines.Text = "期刊文章";
-                    nodejournalandmagazines.Tag = BibliographyType.JournalsAndMagazines;
+                    nodejournalandmagazines.Tag = BibliographyType.Journal;
                     nodejournalandmagazines.ImageKey = "Build";
                     nodejournalandmagazines.SelectedImageKey = "Build";
                     nodejournalandmagazines.Name = "NodeBibliographyType";
@@ -64,7 +61,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodeconferenceporceedings = new TreeNode();
                     nodeconferenceporceedings.Text = "会议文章";
-                    nodeconferenceporceedings.Tag = BibliographyType.ConferenceProceedings;
+                    nodeconferenceporceedings.Tag = BibliographyType.Conference;
                     nodeconferenceporceedings.ImageKey = "Build";
                     nodeconferenceporceedings.SelectedImageKey = "Build";
                     nodeconferenceporceedings.Name = "NodeBibliographyType";
@@ -73,7 +70,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodeznancientbook = new TreeNode();
                     nodeznancientbook.Text = "古籍";
-                    nodeznancientbook.Tag = BibliographyType.Znancientbook;
+                    nodeznancientbook.Tag = BibliographyType.Ancient;
                     nodeznancientbook.ImageKey = "Build";
                     nodeznancientbook.SelectedImageKey = "Build";
                     nodeznancientbook.Name = "NodeBibliographyType";
@@ -82,7 +79,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodenzfile = new TreeNode();
                     nodenzfile.Text = "档案";
-                    nodenzfile.Tag = BibliographyType.FileRecord;
+                    nodenzfile.Tag = BibliographyType.Archive;
                     nodenzfile.ImageKey = "Build";
                     nodenzfile.SelectedImageKey = "Build";
                     nodenzfile.Name = "NodeBibliographyType";
@@ -91,7 +88,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodenzcompile = new TreeNode();
                     nodenzcompile.Text = "汇编";
-                    nodenzcompile.Tag = BibliographyType.Compilation;
+                    nodenzcompile.Tag = BibliographyType.Collection;
                     nodenzcompile.ImageKey = "Build";
                     nodenzcompile.SelectedImageKey = "Build";
                     nodenzcompile.Name = "NodeBibliographyType";
@@ -109,7 +106,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodenzThesis = new TreeNode();
                     nodenzThesis.Text = "学位论文";
-                    nodenzThesis.Tag = BibliographyType.DissertationPaper;
+                    nodenzThesis.Tag = BibliographyType.Degree;
                     nodenzThesis.ImageKey = "Build";
                     nodenzThesis.SelectedImageKey = "Build";
                     nodenzThesis.ContextMenuStrip = this.ContextMenuFolder;
@@ -118,7 +115,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodencelectroniBulletin = new TreeNode();
                     nodencelectroniBulletin.Text = "电子公告";
-                    nodencelectroniBulletin.Tag = BibliographyType.ElectroniBulletin;
+                    nodencelectroniBulletin.Tag = BibliographyType.EBulletin;
                     nodencelectroniBulletin.ImageKey = "Build";
                     nodencelectroniBulletin.SelectedImageKey = "Build";
                     nodencelectroniBulletin.ContextMenuStrip = this.ContextMenuFolder;
@@ -127,7 +124,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodenznewspapers = new TreeNode();
                     nodenznewspapers.Text = "报纸文章";
-                    nodenznewspapers.Tag = BibliographyType.NewspaperArticle;
+                    nodenznewspapers.Tag = BibliographyType.Newspaper;
                     nodenznewspapers.ImageKey = "Build";
                     nodenznewspapers.SelectedImageKey = "Build";
                     nodenznewspapers.ContextMenuStrip = this.ContextMenuFolder;
@@ -145,7 +142,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     TreeNode nodenzReferenceTools = new TreeNode();
                     nodenzReferenceTools.Text = "参考工具";
-                    nodenzReferenceTools.Tag = BibliographyType.ReferenceTools;
+                    nodenzReferenceTools.Tag = BibliographyType.Reference;
                     nodenzReferenceTools.ImageKey = "Build";
                     nodenzReferenceTools.SelectedImageKey = "Build";
                     nodenzReferenceTools.Name = "NodeBibliographyType";
@@ -201,7 +198,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 //定义节点
                 TreeNode nodejournalandmagazines = new TreeNode();
                 nodejournalandmagazines.Text = "期刊文章";
-                nodejournalandmagazines.Tag = BibliographyType.JournalsAndMagazines;
+                nodejournalandmagazines.Tag = BibliographyType.Journal;
                 nodejournalandmagazines.ImageKey = "Build";
                 nodejournalandmagazines.SelectedImageKey = "Build";
                 nodejournalandmagazines.Name = "NodeBibliographyType";
@@ -219,7 +216,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodeconferenceporceedings = new TreeNode();
                 nodeconferenceporceedings.Text = "会议文章";
-                nodeconferenceporceedings.Tag = BibliographyType.ConferenceProceedings;
+                nodeconferenceporceedings.Tag = BibliographyType.Conference;
                 nodeconferenceporceedings.ImageKey = "Build";
                 nodeconferenceporceedings.SelectedImageKey = "Build";
                 nodeconferenceporceedings.Name = "NodeBibliographyType";
@@ -228,7 +225,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodeznancientbook = new TreeNode();
                 nodeznancientbook.Text = "古籍";
-                nodeznancientbook.Tag = BibliographyType.Znancientbook;
+                nodeznancientbook.Tag = BibliographyType.Ancient;
                 nodeznancientbook.ImageKey = "Build";
                 nodeznancientbook.SelectedImageKey = "Build";
                 nodeznancientbook.Name = "NodeBibliographyType";
@@ -237,7 +234,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodenzfile = new TreeNode();
                 nodenzfile.Text = "档案";
-                nodenzfile.Tag = BibliographyType.FileRecord;
+                nodenzfile.Tag = BibliographyType.Archive;
                 nodenzfile.ImageKey = "Build";
                 nodenzfile.SelectedImageKey = "Build";
                 nodenzfile.Name = "NodeBibliographyType";
@@ -246,7 +243,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodenzcompile = new TreeNode();
                 nodenzcompile.Text = "汇编";
-                nodenzcompile.Tag = BibliographyType.Compilation;
+                nodenzcompile.Tag = BibliographyType.Collection;
                 nodenzcompile.ImageKey = "Build";
                 nodenzcompile.SelectedImageKey = "Build";
                 nodenzcompile.Name = "NodeBibliographyType";
@@ -264,7 +261,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodenzThesis = new TreeNode();
                 nodenzThesis.Text = "学位论文";
-                nodenzThesis.Tag = BibliographyType.DissertationPaper;
+                nodenzThesis.Tag = BibliographyType.Degree;
                 nodenzThesis.ImageKey = "Build";
                 nodenzThesis.SelectedImageKey = "Build";
                 nodenzThesis.ContextMenuStrip = this.ContextMenuFolder;
@@ -273,7 +270,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodencelectroniBulletin = new TreeNode();
                 nodencelectroniBulletin.Text = "电子公告";
-                nodencelectroniBulletin.Tag = BibliographyType.ElectroniBulletin;
+                nodencelectroniBulletin.Tag = BibliographyType.EBulletin;
                 nodencelectroniBulletin.ImageKey = "Build";
                 nodencelectroniBulletin.SelectedImageKey = "Build";
                 nodencelectroniBulletin.ContextMenuStrip = this.ContextMenuFolder;
@@ -282,7 +279,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodenznewspapers = new TreeNode();
                 nodenznewspapers.Text = "报纸文章";
-                nodenznewspapers.Tag = BibliographyType.NewspaperArticle;
+                nodenznewspapers.Tag = BibliographyType.Newspaper;
                 nodenznewspapers.ImageKey = "Build";
                 nodenznewspapers.SelectedImageKey = "Build";
                 nodenznewspapers.ContextMenuStrip = this.ContextMenuFolder;
@@ -300,7 +297,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                 TreeNode nodenzReferenceTools = new TreeNode();
                 nodenzReferenceTools.Text = "参考工具";
-                nodenzReferenceTools.Tag = BibliographyType.ReferenceTools;
+                nodenzReferenceTools.Tag = BibliographyType.Reference;
                 nodenzReferenceTools.ImageKey = "Build";
                 nodenzReferenceTools.SelectedImageKey = "Build";
                 nodenzReferenceTools.Name = "NodeBibliographyType";

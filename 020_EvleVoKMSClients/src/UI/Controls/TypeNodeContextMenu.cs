@@ -7,12 +7,9 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Resources;
-using EvleVo.Proofread.Server.Common.Tools;
 using System.Windows.Forms.VisualStyles;
 using System.Xml;
-using EvleVo.KMS.Models.RSS;
 using System.Windows.Forms.Design;
-using RssDownLaod;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Model;
+
+namespace EvleVo.KMS.Clients.UI
+{
+    /// <summary>
+    /// Edits one entry of the dictionaries (journal, publisher, degree-granting unit, city,
+    /// country): one row per text field; "Create" makes a new entry, "Update" changes the one given.
+    /// </summary>
+    public abstract class DictionaryEditor<T> : Form where T : class, new()
+    {
+        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        protected readonly bool isCreate;
+        protected readonly T item;
+
+        protected DictionaryEditor(string title, string mode, T item, string idProperty)
+        {
+            isCreate = mode == "Create" || item == null;
+            this.item = item ?? new T();
+            if (isCreate)
+                typeof(T).GetProperty(idProperty).SetValue(this.item, Guid.NewGuid(), null);
+            Text = (isCreate ? "新建" : "编辑") + title;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(420, 300);
+            MinimizeBox = false;
+            grid.Columns.Add("Field", "字段");
+            grid.Columns.Add("Value", "内容");
+            grid.Columns[0].ReadOnly = true;
+            foreach (PropertyInfo property in typeof(T).GetProperties())
+            {
+                if (property.PropertyType == typeof(string) && property.CanWrite && property.GetIndexParameters().Length == 0)
+                {
+                    int index = grid.Rows.Add(property.Name, property.GetValue(this.item, null));
+                    grid.Rows[index].Tag = property;
+                }
+            }
+            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            Button ok = new Button { Text = "确定" };
+            ok.SetBounds(252, 7, 75, 26);
+            ok.Click += ok_Click;
+            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
+            cancel.SetBounds(335, 7, 75, 26);
+            buttons.Controls.AddRange(new Control[] { ok, cancel });
+            Controls.Add(grid);
+            Controls.Add(buttons);
+            CancelButton = cancel;
+        }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            grid.EndEdit();
+            foreach (DataGridViewRow row in grid.Rows)
+                ((PropertyInfo)row.Tag).SetValue(item, row.Cells[1].Value == null ? string.Empty : row.Cells[1].Value.ToString(), null);
+            Save(isCreate);
+            SetOk();
+            DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>Stores the entry.</summary>
+        protected abstract void Save(bool create);
+
+        /// <summary>Tells the manager (through the editor's static ok) that the entry was saved.</summary>
+        protected abstract void SetOk();
+    }
+
+    public class EditorJournalName : DictionaryEditor<JournalName>
+    {
+        public static bool ok;
+        public JournalName journal { get { return item; } }
+        public EditorJournalName(string mode, JournalName journal) : base("期刊", mode, journal, "JournalId") { }
+        protected override void Save(bool create) { if (create) new JournalNameBLL().AddJournalName(item); else new JournalNameBLL().UpdateJournalName(item); }
+        protected override void SetOk() { ok = true; }
+    }
+
+    public class EditorPublisher : DictionaryEditor<Publisher>
+    {
+        public static bool ok;
+        public Publisher publisher { get { return item; } }
+        public EditorPublisher(string mode, Publisher publisher) : base("出版社", mode, publisher, "PublisherId") { }
+        protected override void Save(bool create) { if (create) new PublisherBLL().AddPublisher(item); else new PublisherBLL().UpdatePublisher(item); }
+        protected override void SetOk() { ok = true; }
+    }
+
+    public class EditorGrantDrgreeUnit : DictionaryEditor<GrantDrgreeUnit>
+    {
+        public static bool ok;
+        public GrantDrgreeUnit grantDrgreeUnit { get { return item; } }
+        public EditorGrantDrgreeUnit(string mode, GrantDrgreeUnit unit) : base("学位授予单位", mode, unit, "GrantDrgreeUnitId") { }
+        protected override void Save(bool create) { if (create) new GrantDrgreeUnitBLL().AddGrantDrgreeUnit(item); else new GrantDrgreeUnitBLL().UpdateGrantDrgreeUnit(item); }
+        protected override void SetOk() { ok = true; }
+    }
+
+    public class EditorCity : DictionaryEditor<City>
+    {
+        public static bool ok;
+        public City city { get { return item; } }
+        public EditorCity(string mode, City city) : base("城市", mode, city, "CityId") { }
+        protected override void Save(bool create) { if (create) new CityBLL().AddCity(item); else new CityBLL().UpdateCity(item); }
+        protected override void SetOk() { ok = true; }
+    }
+
+    public class EditorCountry : DictionaryEditor<Country>
+    {
+        public static bool ok;
+        public Country country { get { return item; } }
+        public EditorCountry(string mode, Country country) : base("国家", mode, country, "CountryId") { }
+        protected override void Save(bool create) { if (create) new CountryBLL().AddCountry(item); else new CountryBLL().UpdateCountry(item); }
+        protected override void SetOk() { ok = true; }
+    }
+}

@@ -1,0 +1,421 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.ImportOrExport;
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.UI.Controls;
+using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
+using OnlineDatabase = EvleVo.KMS.Clients.Model.OnlineDatabase;
+using BibliographyAutoUpdate = EvleVo.KMS.Clients.Model.BibliographyAutoUpdate;
+using Folder = Ixririo.EvleVo.Model.Folder;
+using Attachment = Ixririo.EvleVo.Model.Attachment;
+using File = System.IO.File;
+
+namespace EvleVo.KMS.Clients.UI
+{
+    /// <summary>System messages and group invitations not yet answered.</summary>
+    public class InviteSystemInformation : ListDialog
+    {
+        private static InviteSystemInformation instance;
+
+        public static InviteSystemInformation CurrentInstance
+        {
+            get
+            {
+                if (instance == null || instance.IsDisposed)
+                    instance = new InviteSystemInformation();
+                return instance;
+            }
+        }
+
+        /// <summary>Opens on the invitations rather than the messages.</summary>
+        public bool IsOpenInvitePage { get; set; }
+
+        private InviteSystemInformation()
+            : base("系统消息", false)
+        {
+            SetColumns("邀请人邮箱", "Email", "邀请时间", "InviteTime", "类型", "InviteType");
+            btnOK.Visible = false;
+            Load += delegate
+            {
+                try { Fill(new InviteSystemInformationBLL().GetNotDisposeInvite()); }
+                catch (Exception ex) { EventLogProcess.Write(ex); }
+            };
+        }
+    }
+
+    /// <summary>The records of the automatic reference updates and full-text downloads.</summary>
+    public class UpdateAndDownloadRecord : ListDialog
+    {
+        private static UpdateAndDownloadRecord instance;
+
+        public static UpdateAndDownloadRecord Instance
+        {
+            get
+            {
+                if (instance == null || instance.IsDisposed)
+                    instance = new UpdateAndDownloadRecord();
+                return instance;
+            }
+        }
+
+        private UpdateAndDownloadRecord()
+            : base("题录更新及全文下载记录", false)
+        {
+            SetColumns("题录", "BibliographyID", "状态", "State", "开始", "StartDate", "完成", "CompleteDate", "来源库", "AccessDatabase");
+            btnOK.Visible = false;
+            Load += delegate { Fill(BibliographyAutoUpdateProcess.GetAutoUpdateLog()); };
+        }
+    }
+
+    /// <summary>The background jobs of the reference updates and full-text downloads.</summary>
+    public class ViewBackMission : ListDialog
+    {
+        private static ViewBackMission instance;
+
+        public static ViewBackMission GetInstance()
+        {
+            if (instance == null || instance.IsDisposed)
+                instance = new ViewBackMission();
+            return instance;
+        }
+
+        private ViewBackMission()
+            : base("全文同步任务", false)
+        {
+            SetColumns("题录", "BibliographyID", "状态", "State", "开始", "StartDate", "来源库", "AccessDatabase");
+            btnOK.Visible = false;
+            Load += delegate { Fill(BibliographyAutoUpdateProcess.GetAllBibliographyAuto()); };
+        }
+    }
+
+    /// <summary>Asks for the account of an online database that needs one, and signs in with it.</summary>
+    public class OnlineDatabaseLogin : Form
+    {
+        private readonly TextBox txtUser = new TextBox();
+        private readonly TextBox txtPassword = new TextBox { UseSystemPasswordChar = true };
+        private readonly Label lblMessage = new Label { ForeColor = Color.Firebrick };
+
+        public OnlineDatabaseLogin()
+        {
+            Text = "登录在线数据库";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(320, 150);
+            Label l1 = new Label { Text = "用户名：", TextAlign = ContentAlignment.MiddleRight };
+            l1.SetBounds(10, 15, 70, 23);
+            txtUser.SetBounds(85, 15, 220, 23);
+            Label l2 = new Label { Text = "密码：", TextAlign = ContentAlignment.MiddleRight };
+            l2.SetBounds(10, 45, 70, 23);
+            txtPassword.SetBounds(85, 45, 220, 23);
+            lblMessage.SetBounds(15, 75, 290, 23);
+            Button ok = new Button { Text = "登录" };
+            ok.SetBounds(150, 110, 75, 26);
+            ok.Click += ok_Click;
+            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
+            cancel.SetBounds(232, 110, 75, 26);
+            Controls.AddRange(new Control[] { l1, txtUser, l2, txtPassword, lblMessage, ok, cancel });
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        public EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessLoginEx LoginEx { get; set; }
+
+        public Resolvers CurrentResolver { get; set; }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            if (LoginEx == null || LoginEx.Login(txtUser.Text, txtPassword.Text) <= 0)
+            {
+                lblMessage.Text = "登录失败，请检查用户名和密码。";
+                return;
+            }
+            DialogResult = DialogResult.OK;
+        }
+
+        public void onLoginFailure(object sender, LoginEventArgs e)
+        {
+            MessageBox.Show("在线数据库登录失败。", Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        public void onLoginValidate(object sender, LoginEventArgs e)
+        {
+        }
+
+        public void onLoginValidateError(object sender, LoginEventArgs e)
+        {
+            MessageBox.Show("已取消登录在线数据库。", Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+    }
+
+    /// <summary>Chooses the online database the references are updated from (or their full texts downloaded from).</summary>
+    public class OnlineDatabaseSelect : ListDialog
+    {
+        private readonly DatabaseSupportType supportType;
+
+        public OnlineDatabaseSelect(DatabaseSupportType supportType)
+            : base(supportType == DatabaseSupportType.FullTextDownload ? "选择全文下载数据库" : "选择题录更新数据库", false)
+        {
+            this.supportType = supportType;
+            list.MultiSelect = false;
+            SetColumns("数据库", "Name", "语言", "Language");
+            Load += delegate { Fill(new OnlineDatabaseBLL().GetOnlineDatabases()); };
+        }
+
+        public List<BibliographyAutoUpdate> BibliographyAutoUpdateList { get; set; }
+
+        protected override bool Accept()
+        {
+            List<OnlineDatabase> chosen = Chosen<OnlineDatabase>();
+            if (chosen.Count == 0 || BibliographyAutoUpdateList == null)
+                return false;
+            foreach (BibliographyAutoUpdate item in BibliographyAutoUpdateList)
+                item.AccessDatabase = chosen[0].Name;
+            BibliographyAutoUpdateProcess.AutoUpdateBibliography(BibliographyAutoUpdateList, BibliographyAutoUpdateRule.OfficialMetadate,
+                supportType == DatabaseSupportType.FullTextDownload ? 1 : 0);
+            return true;
+        }
+    }
+
+    /// <summary>Updates references from an online database: the references are queued on the database chosen.</summary>
+    public static class BibliographiesAutoUpdate
+    {
+        public static void OnBibliographiesAutoUpdate(Bibliography[] bibliographies)
+        {
+            List<BibliographyAutoUpdate> list = new List<BibliographyAutoUpdate>();
+            foreach (Bibliography bibliography in bibliographies)
+                list.Add(new BibliographyAutoUpdate { BibliographyAutoUpdateID = Guid.NewGuid(), BibliographyID = bibliography.BibliographyId });
+            OnlineDatabaseSelect select = new OnlineDatabaseSelect(DatabaseSupportType.AutoUpdate);
+            select.BibliographyAutoUpdateList = list;
+            select.ShowDialog();
+        }
+    }
+
+    /// <summary>The online databases: those used for the online search.</summary>
+    public class OnlineDatabaseManager : ListDialog
+    {
+        public OnlineDatabaseManager()
+            : this(false)
+        {
+        }
+
+        /// <param name="choose">True to list every database and choose one of them (OnLineDataBase).</param>
+        public OnlineDatabaseManager(bool choose)
+            : base("在线数据库", false)
+        {
+            bool all = choose;
+            SetColumns("数据库", "Name", "语言", "Language", "检索地址", "SearchUrlTemplate");
+            btnOK.Visible = choose;
+            Load += delegate
+            {
+                OnlineDatabaseBLL bll = new OnlineDatabaseBLL();
+                Fill(all ? bll.GetOnlineDatabases() : bll.GetUsedOnlineDatabasesAll());
+            };
+        }
+
+        /// <summary>The database chosen.</summary>
+        public OnlineDatabase OnLineDataBase
+        {
+            get { List<OnlineDatabase> chosen = Chosen<OnlineDatabase>(); return chosen.Count > 0 ? chosen[0] : null; }
+        }
+    }
+
+    /// <summary>The citation styles.</summary>
+    public class StyleManager : ListDialog
+    {
+        public StyleManager()
+            : base("参考文献样式管理器", false)
+        {
+            SetColumns("样式", "Name", "类型", "Type");
+            btnOK.Visible = false;
+            Load += delegate { Fill(new StyleBLL().GetStyles()); };
+        }
+    }
+
+    /// <summary>The proper nouns that proofreading keeps as written.</summary>
+    public class ProperNounManager : ListDialog
+    {
+        public ProperNounManager()
+            : base("专有名词管理器", false)
+        {
+            SetColumns("专有名词", "Name");
+            btnOK.Visible = false;
+            Load += delegate { Fill(new ProperNounBLL().GetAllProperNounItems()); };
+        }
+    }
+
+    /// <summary>Finds the references of the library that stand more than once (the same title).</summary>
+    public class DuplicateBibliography : ListDialog
+    {
+        public DuplicateBibliography()
+            : base("重复题录处理", false)
+        {
+            SetColumns("标题", "Title", "年份", "Year", "创建时间", "DateCreated");
+            btnOK.Visible = false;
+            Load += delegate
+            {
+                List<Bibliography> duplicates = new List<Bibliography>();
+                foreach (List<Bibliography> group in new DuplicateBibliographyProcessor().Search(Guid.Empty))
+                    duplicates.AddRange(group);
+                Fill(duplicates);
+            };
+        }
+    }
+
+    /// <summary>The full texts and attachments of all references.</summary>
+    public class AttachmentManager : ListDialog
+    {
+        public static CurrentBibliography CurrentBibliography;
+        public static CurrentTabPage CurrentPage;
+        public static ViewBibliography ViewBibliography;
+        public static SelectedFolderFullPath SelectedPath;
+
+        public AttachmentManager()
+            : base("全文与附件管理", false)
+        {
+            SetColumns("标题", "Title", "地址", "Address", "类型", "Type", "最后访问", "LastAccessTime");
+            btnOK.Text = "删除失效";
+            Load += delegate { Fill(BuinessSpace.BLLAttachment.GetAttachments()); };
+        }
+
+        /// <summary>Deletes the file attachments whose file no longer exists.</summary>
+        protected override bool Accept()
+        {
+            int deleted = 0;
+            foreach (Attachment attachment in BuinessSpace.BLLAttachment.GetAttachments())
+            {
+                if (attachment.Type != AttachmentType.URL && !string.IsNullOrEmpty(attachment.Address) && !File.Exists(attachment.Address))
+                {
+                    BuinessSpace.BLLAttachment.Delete(attachment, BuinessSpace.BLLBibliography.GetBibliographyByBibliograpyId(attachment.BibliographyId));
+                    deleted++;
+                }
+            }
+            MessageBox.Show(string.Format("已删除{0}个失效链接。", deleted), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            Fill(BuinessSpace.BLLAttachment.GetAttachments());
+            return false;
+        }
+    }
+
+    /// <summary>The user's own publications (the references marked as written by the user).</summary>
+    public class OwnerResultChangeToTable : ListDialog
+    {
+        public OwnerResultChangeToTable()
+            : base("个人成果报表", false)
+        {
+            SetColumns("标题", "Title", "年份", "Year", "来源", "Media");
+            btnOK.Visible = false;
+            Load += delegate { Fill(BuinessSpace.BLLBibliography.GetBibliographiesByGreenOA()); };
+        }
+    }
+
+    /// <summary>The counts of the references of a folder (or type) by reference type.</summary>
+    public class FolderStatistics : ListDialog
+    {
+        public FolderStatistics()
+            : base("文件夹统计", false)
+        {
+            SetColumns("类型", "Name", "数量", "Count", "比例", "Percent");
+            btnOK.Visible = false;
+            Load += delegate { Fill(BuinessSpace.BLLBibliography.Stat(EvleVoApplication.Application.GetdisplayAllBibliographies, "Type")); };
+        }
+
+        /// <summary>The folder, type or view whose references are counted.</summary>
+        public object StatObject { get; set; }
+    }
+
+    /// <summary>Chooses the columns of the reference list and keeps them as the list head.</summary>
+    public class CustomHeader : ListDialog
+    {
+        private readonly BibliographyHead head;
+
+        public CustomHeader(BibliographyHead head)
+            : base("自定义表头", true)
+        {
+            this.head = head ?? new BibliographyHead(Guid.NewGuid()) { Name = "自定义", Columnes = new List<string>() };
+            SetColumns("字段", "Name");
+            List<PropertyItem> fields = new List<PropertyItem>();
+            foreach (PropertyInfo property in typeof(Bibliography).GetProperties())
+                fields.Add(new PropertyItem { Name = property.Name });
+            Fill(fields);
+            foreach (ListViewItem row in list.Items)
+                row.Checked = this.head.Columnes != null && this.head.Columnes.Contains(((PropertyItem)row.Tag).Name);
+        }
+
+        protected override bool Accept()
+        {
+            List<string> columns = new List<string>();
+            foreach (PropertyItem item in Chosen<PropertyItem>())
+                columns.Add(item.Name);
+            head.Columnes = columns;
+            head.Current = true;
+            BuinessSpace.BLLHead.Edit(head);
+            return true;
+        }
+
+        private class PropertyItem
+        {
+            public string Name { get; set; }
+        }
+    }
+
+    /// <summary>Adds a tag to the references chosen.</summary>
+    public class BibliographyAddTags : Form
+    {
+        private readonly TextBox txtTag = new TextBox();
+        private List<object> items = new List<object>();
+
+        public BibliographyAddTags()
+        {
+            Text = "添加标签";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(320, 100);
+            Label l = new Label { Text = "标签：", TextAlign = ContentAlignment.MiddleRight };
+            l.SetBounds(10, 15, 60, 23);
+            txtTag.SetBounds(75, 15, 230, 23);
+            Button ok = new Button { Text = "确定" };
+            ok.SetBounds(150, 60, 75, 26);
+            ok.Click += ok_Click;
+            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
+            cancel.SetBounds(232, 60, 75, 26);
+            Controls.AddRange(new Control[] { l, txtTag, ok, cancel });
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        /// <summary>Opens the tags section at the start (a user setting).</summary>
+        public bool IsStart { get; set; }
+
+        /// <summary>The references (or cards) the tag goes to.</summary>
+        public void RefreshTagsInfo(List<object> selected)
+        {
+            items = selected ?? new List<object>();
+        }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            string tag = txtTag.Text.Trim();
+            if (tag.Length == 0)
+                return;
+            foreach (object item in items)
+            {
+                if (item is Bibliography)
+                    BuinessSpace.BLLBibTag.CreateTag(tag, (Bibliography)item);
+                else if (item is KnowledgeCard)
+                    BuinessSpace.BLLBibTag.CreateTag(tag, (KnowledgeCard)item);
+            }
+            DialogResult = DialogResult.OK;
+        }
+    }
+}

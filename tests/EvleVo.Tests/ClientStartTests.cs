@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.UI;
+using Ixririo.EvleVo.Model;
+using Xunit;
+using File = System.IO.File;
+
+namespace EvleVo.Tests
+{
+    /// <summary>The client's start (020): signing in at the server, then the first use making the user's data.</summary>
+    [Collection("Database")]
+    public class ClientStartTests : IDisposable
+    {
+        static readonly string Bin = Path.GetDirectoryName(typeof(ClientStartTests).Assembly.Location);
+        readonly string root = Path.Combine(Path.GetTempPath(), "ClientStartTests-" + Guid.NewGuid().ToString("N"));
+        readonly int port;
+        readonly Process server;
+
+        public ClientStartTests()
+        {
+            Directory.CreateDirectory(root);
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user starter{2}:pw --port {2} --licence-port {2}",
+                Path.Combine(Bin, "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
+            File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "EvleVo.exe.config")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
+            for (int i = 0; i < 100; i++)
+                try { new TcpClient("127.0.0.1", port).Close(); break; }
+                catch (SocketException) { Thread.Sleep(100); }
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Directory.Delete(root, true);
+            string user = ConfigurationTools.GetUserData(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user starter" + port))));
+            Directory.Delete(user, true);
+            File.Delete(Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"));
+        }
+
+        [Fact]
+        public void SignInRefusesAWrongPasswordAndTheFirstUseMakesAWorkingDatabase()
+        {
+            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
+            domain.SetData("account", "starter" + port);
+            domain.DoCallBack(Run);
+            string error = (string)domain.GetData("error");
+            AppDomain.Unload(domain);
+            Assert.True(error == null, error);
+        }
+
+        static void Run()
+        {
+            try
+            {
+                string account = (string)AppDomain.CurrentDomain.GetData("account");
+                Assert.Throws<InvalidUserException>(() => SignIn.SignInAccount(account, "wrong"));
+
+                User user = SignIn.SignInAccount(account, "pw");
+                Assert.Equal(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user " + account))), user.UserId);
+                Assert.Equal(36, UserContext.SessionId.Length);
+
+                // The first use, as Program.Main runs it: the system data is put in place, then the
+                // user's database is made and brought to the current version.
+                File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"), true);
+                UserContext.Current = user;
+                Directory.Delete(ConfigurationTools.GetUserData(user.UserId), true);
+                Assert.False(user.Exists());
+                user.Create();
+                EvleVo.KMS.Clients.Business.InitialData.ExportDatabaseUser();
+                EvleVo.KMS.Clients.RenewDatabase.RenewDatabaseProcess.Process();
+                Assert.True(user.Exists());
+                Assert.Empty(new EvleVo.KMS.Clients.Business.FolderBLL().Display());
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("error", e.ToString());
+            }
+        }
+    }
+}
