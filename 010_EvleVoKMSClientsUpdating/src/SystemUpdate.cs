@@ -53,8 +53,8 @@ namespace EvleVo.KMS.Clients.Updating {
         }
 
         private void SystemUpdate_Load(object sender, EventArgs e) {
-            this.Icon = Resources.App;
-            pictureBox.Image = Resources.Updating;
+            this.Icon = Properties.Resources.App;
+            pictureBox.Image = Properties.Resources.Updating;
 
             information.Title = "欢迎使用 EvleVo 更新程序";
             information.Message = "本向导程序将引导您完成 EvleVo 客户端软件的更新过程，要完成更新可能需要暂时关闭 EvleVo 客户端软件，准备好后请点击“开始”按钮进行更新。";
@@ -229,7 +229,7 @@ namespace EvleVo.KMS.Clients.Updating {
         private bool InstallPackages() {
             bool exitingOrNew;
             while (true) {
-                using (Mutex mutex = new Mutex(true, "EvleVo", out exitingOrNew)) {
+                using (FileMutex mutex = new FileMutex(true, "EvleVo", out exitingOrNew)) {
                     if (exitingOrNew)
                         break;
 

@@ -739,7 +739,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             string mStart = "@Misc{".ToLower();
             string mStart1 = "@article{".ToLower();
             string mStart2 = "@inproceedings{".ToLower();
-            string mStart3 = "@bookNewspaperBibliography{".ToLower();
+            string mStart3 = "@book{".ToLower();
             string mStart4 = "@techreport{".ToLower();
             string mStart5 = "@Incollection{".ToLower();
             string mStart6 = "@Phdthesis{".ToLower();

@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The out flag is true only when this call created the named mutex, so
                         // true means no other instance holds it; the mutex is closed at once
                         // because it serves only as this check.
-                        Mutex aMutex = new Mutex(true, "EvleVo", out multipleProgramLaunch);
+                        FileMutex aMutex = new FileMutex(true, "EvleVo", out multipleProgramLaunch);
                         aMutex.Close();
                         if (multipleProgramLaunch)
                         {
@@ -72,6 +72,6 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             }
         }
 
-        static String tempFilePath = String.Format(@"{0}\{1}\Todolist.txt", Environment.GetFolderPath(Environment.SpecialFolder.Personal), Win32APIs.Productes.EvleVoProduct.ToString());
+        static String tempFilePath = String.Format(@"{0}\{1}\Todolist.txt", Environment.GetFolderPath(Environment.SpecialFolder.Personal), Configuration.Productes.EvleVo.ToString());
     }
 }

@@ -437,7 +437,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // The name keeps its leading backslash, so it can be appended straight to the
                     // folder path.
-                    string name = f.Substring(f.LastIndexOf(@"\"));
+                    string name = @"\" + Path.GetFileName(f);
                     if (!File.Exists(styleFile + name))
                     {
                         XmlSerializer serializer = new XmlSerializer(typeof(Journal));
@@ -503,8 +503,8 @@ namespace EvleVo.KMS.Clients.Business
                                     journal.General.CreateDateTime = DateTime.Now;
                                     journal.General.UpdatedDateTime = DateTime.Now;
                                     XmlSerializer serializer_ = new XmlSerializer(journal.GetType());
-                                    styleFile = UserContext.Current.Directory + @"\Styles\" + journal.General.StyleName + ".nfs";
-                                    using (FileStream stream = File.Create(styleFile))
+                                    string target = UserContext.Current.Directory + @"\Styles\" + journal.General.StyleName + ".nfs";
+                                    using (FileStream stream = File.Create(target))
                                     {
                                         serializer_.Serialize(stream, journal);
                                     }

@@ -35,7 +35,7 @@ namespace EvleVo.KMS.Clients
             bool createNew;
             // The mutex is released as soon as it is created. createNew is true only if no other
             // process held "EvleVo", which is taken to mean the program is not already running.
-            using (Mutex mutex = new Mutex(true, "EvleVo", out createNew))
+            using (FileMutex mutex = new FileMutex(true, "EvleVo", out createNew))
             {
             }
             if (createNew)
@@ -50,7 +50,7 @@ namespace EvleVo.KMS.Clients
         public void Start(int timeout)
         {
             bool createNew;
-            using (Mutex mutex = new Mutex(true, "EvleVo", out createNew))
+            using (FileMutex mutex = new FileMutex(true, "EvleVo", out createNew))
             {
             }
             if (createNew)

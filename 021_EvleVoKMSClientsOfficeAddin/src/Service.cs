@@ -97,6 +97,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // Binding to loopback keeps the listener reachable only from this machine.
                 channelProperties["bindTo"] = IPAddress.Loopback.ToString();
                 Service.channel = new HttpServerChannel(channelProperties, Provider);
+                ChannelServices.RegisterChannel(Service.channel, false);
 
                 //服务类型注册
                 System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType(typeof(OfficeServiceImplement),

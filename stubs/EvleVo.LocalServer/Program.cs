@@ -100,6 +100,8 @@ namespace EvleVo.LocalServer
                     body = UpdateService.GetPackage(request.QueryString["Uri"]);
                     contentType = "application/octet-stream";
                 }
+                else
+                    body = TeamWorkService.Web(request, out contentType);
                 if (body == null)
                 {
                     status = 404;

@@ -3,11 +3,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Web;
+using System.Xml.Linq;
 using EvleVo.KMS.Clients.Model;
+using Ixririo.EvleVo.Model;
+using GroupInfo = EvleVo.KMS.Clients.Model.GroupInfo;
+using SystemMessage = Ixririo.EvleVo.Model.SystemMessage;
+using File = System.IO.File;
+using ReadState = Ixririo.EvleVo.Model.ReadState;
 
 namespace EvleVo.LocalServer
 {
-    public static class TeamWorkService
+    public static partial class TeamWorkService
     {
         /// <summary>A shared object kind: its model type, the object type number the client switches on, its id and group properties.</summary>
         class TeamKind
@@ -55,9 +64,23 @@ namespace EvleVo.LocalServer
 
         static void AddMember(int groupId, Guid userId, string memberType)
         {
+            bool isNew = !Members.ContainsKey(groupId) || !Members[groupId].ContainsKey(userId);
             if (!Members.ContainsKey(groupId)) Members[groupId] = new Dictionary<Guid, string>();
             Members[groupId][userId] = memberType;
             SaveMembers();
+            // A new member's sync starts after the versions the group already has: the group and its folders are logged again.
+            object group = Load(GroupKind, groupId);
+            if (!isNew || group == null) return;
+            Log(GroupKind, groupId, groupId, 2, group);
+            foreach (TeamKind kind in new[] { BibFolder, FileFolder, CardFolder })
+                foreach (object folder in All(kind).Where(f => kind.Get(f, kind.GroupProperty) == groupId))
+                    Log(kind, groupId, kind.Get(folder, kind.IdProperty), 2, folder);
+        }
+
+        static IEnumerable<object> All(TeamKind kind)
+        {
+            string folder = Path.Combine(dir, kind.Model.Name);
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml").Select(f => NFProtocol.FromXml(File.ReadAllBytes(f), kind.Model)).ToList() : new List<object>();
         }
 
         /// <summary>Stores a new (id 0) or changed object; answers its id in CodeState, as RecoverGroup reads it.</summary>
@@ -118,6 +141,7 @@ namespace EvleVo.LocalServer
 
         public static void Register()
         {
+            RegisterInvites();
             dir = Path.Combine(Program.DataDir, "teamwork");
             Directory.CreateDirectory(dir);
             logFile = Path.Combine(dir, "changelog.xml");
@@ -193,5 +217,389 @@ namespace EvleVo.LocalServer
                 return new Reply().Add("GroupCount", (member == null ? 0 : GroupsOf(member.Id).Count(g => Load(GroupKind, g) != null)).ToString());
             });
         }
+    }
+
+    /// <summary>A message waiting for its owner: the client takes each one once (GetSystemMessage).</summary>
+    public class Message
+    {
+        public SystemMessage Item;
+        public bool Delivered;
+    }
+
+    /// <summary>A reference or card shared into a group folder.</summary>
+    public class Share
+    {
+        public string Kind, Title, UserName;
+        public Guid ItemId;
+        public int GroupIdInt, FolderId;
+        public DateTime Time;
+    }
+
+    // The group site's part of the team work: invitations and system messages, the system tags, references and cards
+    // shared into group folders (ShareBibliographySyn.ashx, ShareknowledgeCardSyn.ashx), and the group pages under /Group/.
+    public static partial class TeamWorkService
+    {
+        static List<InviteInfos> invites;
+        static List<Message> messages;
+        static List<Share> shares;
+
+        static string TeamFile(string name) { return Path.Combine(Program.DataDir, "teamwork", name); }
+
+        static void Save()
+        {
+            File.WriteAllBytes(TeamFile("invites.xml"), NFProtocol.ToXml(invites));
+            File.WriteAllBytes(TeamFile("messages.xml"), NFProtocol.ToXml(messages));
+            File.WriteAllBytes(TeamFile("shares.xml"), NFProtocol.ToXml(shares));
+        }
+
+        static List<T> LoadList<T>(string name)
+        {
+            return File.Exists(TeamFile(name)) ? NFProtocol.FromXml<List<T>>(File.ReadAllBytes(TeamFile(name))) : new List<T>();
+        }
+
+        static GroupInfo GroupByGuid(Guid id)
+        {
+            return All(GroupKind).Cast<GroupInfo>().FirstOrDefault(g => g.GroupId == id && id != Guid.Empty);
+        }
+
+        static void Post(Guid owner, Guid sender, MessageType type, string content, Guid relate)
+        {
+            messages.Add(new Message { Item = new SystemMessage { Version = messages.Count + 1, MessageType = type, Owner = owner, Sender = sender,
+                MessageContent = content, RelateData = relate.ToString(), ReadState = ReadState.unRead, SystemMessageID = Guid.NewGuid() } });
+        }
+
+        /// <summary>Creates a group the account owns (the group site's create page).</summary>
+        public static GroupInfo CreateGroup(Account owner, string name)
+        {
+            var group = new GroupInfo { GroupId = Guid.NewGuid(), Name = name, UserId = owner.IdInt, DateCreate = DateTime.Now, LastUpdate = DateTime.Now, GroupState = 1, Type = 1, Language = "zh-cn" };
+            Directory.CreateDirectory(Path.Combine(dir, GroupKind.Model.Name));
+            group.GroupIdInt = All(GroupKind).Cast<GroupInfo>().Select(g => g.GroupIdInt).DefaultIfEmpty(0).Max() + 1;
+            File.WriteAllBytes(ItemFile(GroupKind, group.GroupIdInt), NFProtocol.ToXml(group, GroupKind.Model));
+            Log(GroupKind, group.GroupIdInt, group.GroupIdInt, 1, group);
+            AddMember(group.GroupIdInt, owner.Id, "Owner");
+            return group;
+        }
+
+        /// <summary>Invites the account of the e-mail into the group; the error text, or null.</summary>
+        public static string Invite(Account inviter, GroupInfo group, string email)
+        {
+            Account invitee = Accounts.All.FirstOrDefault(a => string.Equals(a.ToUser().Email, email, StringComparison.OrdinalIgnoreCase));
+            if (invitee == null) return "该邮箱的用户尚未注册。";
+            if (Members.ContainsKey(group.GroupIdInt) && Members[group.GroupIdInt].ContainsKey(invitee.Id)) return "该用户已是群成员。";
+            if (group.GroupId == Guid.Empty)
+            {
+                group.GroupId = Guid.NewGuid();
+                File.WriteAllBytes(ItemFile(GroupKind, group.GroupIdInt), NFProtocol.ToXml(group, GroupKind.Model));
+            }
+            var invite = new InviteInfos { InviteID = Guid.NewGuid(), InviteUserId = inviter.Id, InviteeUserId = invitee.Id, GroupId = group.GroupId,
+                InviteType = InviteType.RegisterInvite, Email = email, InviteTime = DateTime.Now, Timestamp = DateTime.Now, State = AcceptState.NoDispose,
+                Title = "群组邀请", Content = inviter.Name + " 邀请您加入群组“" + group.Name + "”" };
+            invite.RelateData = invite.InviteID;
+            invites.Add(invite);
+            Post(invitee.Id, inviter.Id, MessageType.Invite, invite.Content, invite.InviteID);
+            Save();
+            return null;
+        }
+
+        static Reply Code(bool ok) { return new Reply().Add("CodeState", ok ? "0" : "1"); }
+
+        static void RegisterInvites()
+        {
+            invites = LoadList<InviteInfos>("invites.xml");
+            messages = LoadList<Message>("messages.xml");
+            shares = LoadList<Share>("shares.xml");
+
+            NFProtocol.On("GetSystemMessage", p =>
+            {
+                var user = Accounts.User(p);
+                var mine = messages.Where(m => m.Item.Owner == user.Id && !m.Delivered).ToList();
+                mine.ForEach(m => m.Delivered = true);
+                Save();
+                return new Reply().Add("SystemMessageList", NFProtocol.ToXml(mine.Select(m => m.Item).ToArray()));
+            });
+            NFProtocol.On("GetInviteInfosBaseID", p =>
+            {
+                Accounts.User(p);
+                var invite = invites.FirstOrDefault(i => i.InviteID == p.Id("InviteInfoID"));
+                return new Reply().Add("InviteInfo", invite == null ? null : NFProtocol.ToXml(invite));
+            });
+            NFProtocol.On("GetInviteInfosBaseDate", p =>
+            {
+                var user = Accounts.User(p);
+                DateTime since;
+                if (!DateTime.TryParse(p.Str("lastCheck"), out since)) since = DateTime.MinValue;
+                return new Reply().Add("InviteInfos", NFProtocol.ToXml(invites.Where(i => (i.InviteeUserId == user.Id || i.InviteUserId == user.Id) && i.Timestamp > since).ToArray()));
+            });
+            NFProtocol.On("GetInviteInfoBaseGroup", p =>
+            {
+                Accounts.User(p);
+                return new Reply().Add("InviteInfos", NFProtocol.ToXml(invites.Where(i => i.GroupId == p.Id("groupID")).ToArray()));
+            });
+            NFProtocol.On("Invite", p =>
+            {
+                var user = Accounts.User(p);
+                var failed = new List<InviteInfos>();
+                foreach (InviteInfos invite in NFProtocol.FromXml<InviteInfos[]>(p.Bin("inviteInfo")))
+                {
+                    GroupInfo group = GroupByGuid(invite.GroupId);
+                    if (group == null || Invite(user, group, invite.Email) != null) failed.Add(invite);
+                }
+                return new Reply().Add("InviteInfos", NFProtocol.ToXml(failed.ToArray()));
+            });
+            // Joining: the invitee of an open invitation, or the group's owner, adds the member.
+            NFProtocol.On("UpdateGroupXUserRole", p =>
+            {
+                var user = Accounts.User(p);
+                var role = NFProtocol.FromXml<GroupXUserRole>(p.Bin("groupXUserRole"));
+                GroupInfo group = GroupByGuid(role.GroupId);
+                bool invited = invites.Any(i => i.GroupId == role.GroupId && i.InviteeUserId == role.UserId && i.State == AcceptState.NoDispose && role.UserId == user.Id);
+                if (group == null || Accounts.ById(role.UserId) == null || !(invited || group.UserId == user.IdInt)) return Code(false);
+                AddMember(group.GroupIdInt, role.UserId, role.UserRole == UserRole.Manager ? "Manager" : "GroupMember");
+                return Code(true);
+            });
+            NFProtocol.On("InviteOperate", p =>
+            {
+                var user = Accounts.User(p);
+                var invite = invites.FirstOrDefault(i => i.InviteID == p.Id("inviteID") && i.InviteeUserId == user.Id);
+                AcceptState state;
+                if (invite == null || invite.State != AcceptState.NoDispose || !Enum.TryParse(p.Str("operate"), out state)) return Code(false);
+                GroupInfo group = GroupByGuid(invite.GroupId);
+                if (state == AcceptState.AcceptInvite && group != null) AddMember(group.GroupIdInt, user.Id, "GroupMember");
+                invite.State = state;
+                invite.Timestamp = DateTime.Now;
+                Post(invite.InviteUserId, user.Id, MessageType.InviteFeedback, user.Name + (state == AcceptState.AcceptInvite ? " 接受了" : " 拒绝了") + "您的邀请：" + (group == null ? string.Empty : group.Name), invite.InviteID);
+                Save();
+                return Code(true);
+            });
+            NFProtocol.On("SystemMessageOperate", p =>
+            {
+                var user = Accounts.User(p);
+                var invite = invites.FirstOrDefault(i => i.InviteID == p.Id("inviteID") && (i.InviteeUserId == user.Id || i.InviteUserId == user.Id));
+                if (invite == null) return Code(false);
+                invite.ReadState = true;
+                Save();
+                return Code(true);
+            });
+            foreach (bool delete in new[] { false, true })
+            {
+                bool remove = delete;
+                NFProtocol.On(remove ? "DeleteSystemMessage" : "UpdateSystemMessageState", p =>
+                {
+                    var user = Accounts.User(p);
+                    var message = messages.FirstOrDefault(m => m.Item.Version == p.Long("Version", -1) && m.Item.Owner == user.Id);
+                    if (message == null) return Code(false);
+                    if (remove) messages.Remove(message); else message.Item.ReadState = ReadState.Readed;
+                    Save();
+                    return Code(true);
+                });
+            }
+            NFProtocol.On("DeleteInviteInfo", p =>
+            {
+                var user = Accounts.User(p);
+                bool removed = invites.RemoveAll(i => i.InviteID == p.Id("inviteID") && (i.InviteeUserId == user.Id || i.InviteUserId == user.Id)) > 0;
+                Save();
+                return Code(removed);
+            });
+            // The system tags the group site keeps: one tag a line in DATA/teamwork/systags.txt.
+            NFProtocol.On("GetGroupSystag", p =>
+            {
+                Accounts.User(p);
+                string file = TeamFile("systags.txt");
+                return new Reply().Add("groupSystag", File.Exists(file) ? string.Join(";", File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray()) : string.Empty);
+            });
+        }
+
+        /// <summary>The fields of a multipart/form-data or urlencoded body; the bytes of the file fields go into files.</summary>
+        static Dictionary<string, string> Form(HttpListenerRequest request, Dictionary<string, byte[]> files = null)
+        {
+            var form = new Dictionary<string, string>();
+            Encoding latin1 = Encoding.GetEncoding(28591);
+            string body;
+            using (var reader = new StreamReader(request.InputStream, latin1)) body = reader.ReadToEnd();
+            string type = request.ContentType ?? string.Empty;
+            int b = type.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
+            if (b < 0)
+            {
+                var fields = HttpUtility.ParseQueryString(body);
+                foreach (string key in fields.AllKeys.Where(k => k != null)) form[key] = fields[key];
+                return form;
+            }
+            foreach (string part in body.Split(new[] { "--" + type.Substring(b + 9).Trim() }, StringSplitOptions.None))
+            {
+                int name = part.IndexOf("name=\""), start = part.IndexOf("\r\n\r\n");
+                if (name < 0 || start < 0) continue;
+                string value = part.Substring(start + 4), key = part.Substring(name + 6, part.IndexOf('"', name + 6) - name - 6);
+                byte[] bytes = latin1.GetBytes(value.EndsWith("\r\n") ? value.Substring(0, value.Length - 2) : value);
+                form[key] = Encoding.UTF8.GetString(bytes);
+                if (files != null && part.Substring(0, start).Contains("filename=")) files[key] = bytes;
+            }
+            return form;
+        }
+
+        /// <summary>The account of the session the form's cookieValue names, or null.</summary>
+        static Account CookieUser(Dictionary<string, string> form)
+        {
+            var session = new Params();
+            session["sessionId"] = form.ContainsKey("cookieValue") ? form["cookieValue"] : null;
+            try { return Accounts.User(session); }
+            catch (NFError) { return null; }
+        }
+
+        /// <summary>Keeps a file shared into the group's file folder (under DATA/teamwork/files/GROUP/FOLDER/); "0" when done.</summary>
+        static string ShareFileItem(HttpListenerRequest request)
+        {
+            var files = new Dictionary<string, byte[]>();
+            var form = Form(request, files);
+            Account user = CookieUser(form);
+            int groupId, folderId;
+            int.TryParse(form.ContainsKey("groupId") ? form["groupId"] : null, out groupId);
+            int.TryParse(form.ContainsKey("folderId") ? form["folderId"] : null, out folderId);
+            ShareFileFolder folder = Load(FileFolder, folderId) as ShareFileFolder;
+            string name = form.ContainsKey("fileName") ? Path.GetFileName(form["fileName"]) : string.Empty;
+            if (user == null || folder == null || folder.GroupIdInt != groupId || !files.ContainsKey("File") || name.Length == 0
+                || !Members.ContainsKey(groupId) || !Members[groupId].ContainsKey(user.Id)) return "1";
+            string target = Path.Combine(dir, "files", groupId.ToString(), folderId.ToString());
+            Directory.CreateDirectory(target);
+            File.WriteAllBytes(Path.Combine(target, name), files["File"]);
+            shares.Add(new Share { Kind = "File", ItemId = Guid.NewGuid(), Title = name, UserName = user.Name, GroupIdInt = groupId, FolderId = folderId, Time = DateTime.Now });
+            Save();
+            return "0";
+        }
+
+        /// <summary>The account whose uploads hold the item, and the item's title.</summary>
+        static Account Owner(DataType type, Guid id, out string title)
+        {
+            title = id.ToString();
+            Kind kind = SyncService.KindOf(type);
+            foreach (Account account in Accounts.All)
+            {
+                byte[] data = UserStore.Of(account).Get(kind, id, ".xml");
+                if (data == null) continue;
+                string text = NFProtocol.Text(data);
+                if (kind.IsText)
+                    title = text.Split('\uE666').Skip(1).FirstOrDefault(f => f.Length > 0 && !Guid.TryParse(f, out id)) ?? title;
+                else
+                    title = XDocument.Parse(text).Root.Elements().Where(e => e.Name.LocalName == "Title").Select(e => e.Value).FirstOrDefault() ?? title;
+                return account;
+            }
+            return null;
+        }
+
+        /// <summary>Shares the references (or cards) into the group's folder: "name=ids;" lists of those shared now, merged with
+        /// another member's share (id and folder), shared before by the same member (id and folder), and over the group's space.</summary>
+        static string ShareItems(Dictionary<string, string> form, bool cards)
+        {
+            int groupId, folderId;
+            int.TryParse(form.ContainsKey("GroupId") ? form["GroupId"] : null, out groupId);
+            int.TryParse(form.ContainsKey("FolderId") ? form["FolderId"] : null, out folderId);
+            TeamKind kind = cards ? CardFolder : BibFolder;
+            object folder = Load(kind, folderId);
+            if (folder == null || kind.Get(folder, kind.GroupProperty) != groupId) return "0";
+            var done = new List<string>();
+            var merged = new List<string>();
+            var before = new List<string>();
+            char pair = cards ? '.' : ':';
+            string ids = form.ContainsKey(cards ? "CardId" : "BibId") ? form[cards ? "CardId" : "BibId"] : string.Empty;
+            foreach (string text in ids.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Guid id;
+                string title = text;
+                Account owner = Guid.TryParse(text, out id) ? Owner(cards ? DataType.KnowledgeCard : DataType.Bibliography, id, out title) : null;
+                if (owner == null || !Members.ContainsKey(groupId) || !Members[groupId].ContainsKey(owner.Id)) continue;
+                Share shared = shares.FirstOrDefault(x => x.ItemId == id && x.GroupIdInt == groupId);
+                if (shared != null)
+                    (shared.UserName == owner.Name ? before : merged).Add(id + pair.ToString() + shared.FolderId);
+                else
+                {
+                    shares.Add(new Share { Kind = cards ? "KnowledgeCard" : "Bibliography", ItemId = id, Title = title, UserName = owner.Name, GroupIdInt = groupId, FolderId = folderId, Time = DateTime.Now });
+                    done.Add(id.ToString());
+                }
+            }
+            Save();
+            return string.Format(cards ? "successShareCount={0};combCount={1};fullSize=;sharedCards={2};" : "successShareCount={0};combCount={1};fullSize=;bigFile=;sharedBibs={2};",
+                string.Join(",", done.ToArray()), string.Join(",", merged.ToArray()), string.Join(",", before.ToArray()));
+        }
+
+        static string Html(string s) { return HttpUtility.HtmlEncode(s ?? string.Empty); }
+
+        /// <summary>The group site's pages (the client shows them in its group content area): creating a group, inviting
+        /// into one, the system messages, and a group's page with its members, folders and what is shared in them.</summary>
+        static string Page(HttpListenerRequest request)
+        {
+            Cookie cookie = request.Cookies["EvleVo.Session"];
+            var session = new Params();
+            session["sessionId"] = cookie == null ? request.QueryString[".token"] : cookie.Value;
+            Account user;
+            try { user = Accounts.User(session); }
+            catch (NFError) { return "<html><body><h2>请先登录</h2></body></html>"; }
+            string path = request.Url.AbsolutePath.ToLowerInvariant(), message = string.Empty;
+            var form = request.HttpMethod == "POST" ? Form(request) : new Dictionary<string, string>();
+            int groupId;
+            string gid = request.QueryString["GroupId"] ?? request.QueryString["groupid"] ?? request.QueryString["GroupIdInt"];
+            GroupInfo group = int.TryParse(gid, out groupId) ? Load(GroupKind, groupId) as GroupInfo : null;
+            var html = new StringBuilder("<html><body>");
+            if (path.EndsWith("/creategroup1.aspx"))
+            {
+                if (form.ContainsKey("name"))
+                {
+                    string name = form["name"].Trim();
+                    message = name.Length == 0 ? "请输入群名称。" : "群组“" + Html(CreateGroup(user, name).Name) + "”已创建。";
+                }
+                return html.AppendFormat("<h2>创建群组</h2><p>{0}</p><form method=\"post\"><input name=\"name\" title=\"群名称\"/><input type=\"submit\" value=\"创建\"/></form></body></html>", message).ToString();
+            }
+            if (path.EndsWith("/invitefriend.aspx") && group != null)
+            {
+                if (form.ContainsKey("email"))
+                {
+                    string email = form["email"].Trim();
+                    message = email.Length == 0 ? "请输入被邀请人的邮箱。" : Invite(user, group, email) ?? "邀请已发给 " + Html(email) + "。";
+                }
+                return html.AppendFormat("<h2>邀请成员加入“{0}”</h2><p>{1}</p><form method=\"post\"><input name=\"email\" title=\"邮箱\"/><input type=\"submit\" value=\"邀请\"/></form></body></html>", Html(group.Name), message).ToString();
+            }
+            if (group == null || !Members.ContainsKey(groupId) || !Members[groupId].ContainsKey(user.Id))
+            {
+                html.Append("<h2>我的群组</h2>");
+                foreach (GroupInfo mine in GroupsOf(user.Id).Select(g => Load(GroupKind, g)).OfType<GroupInfo>())
+                    html.AppendFormat("<p>{0}（{1}位成员）</p>", Html(mine.Name), Members[mine.GroupIdInt].Count);
+                html.Append("<h2>系统消息</h2>");
+                foreach (Message m in messages.Where(m => m.Item.Owner == user.Id))
+                    html.AppendFormat("<p>{0}</p>", Html(m.Item.MessageContent));
+                return html.Append("</body></html>").ToString();
+            }
+            html.AppendFormat("<h2>{0}</h2><p>成员：{1}</p>", Html(group.Name), Html(string.Join("，", Members[groupId].Keys.Select(Accounts.ById).Where(a => a != null).Select(a => a.Name).ToArray())));
+            int folderId;
+            bool oneFolder = int.TryParse(request.QueryString["sid"] ?? request.QueryString["ShareId"] ?? request.QueryString["FolderId"], out folderId) && folderId > 0;
+            foreach (var folder in All(BibFolder).Cast<ShareBibFolder>().Where(f => f.GroupIdInt == groupId && (!oneFolder || f.ShareFolderId == folderId)).Select(f => new { Id = f.ShareFolderId, Name = f.ShareFolderName, Kind = "Bibliography" })
+                .Concat(All(CardFolder).Cast<ShareCardFolder>().Where(f => f.GroupIDInt == groupId && (!oneFolder || f.ShareCardFolderID == folderId)).Select(f => new { Id = f.ShareCardFolderID, Name = f.ShareCardFolderName, Kind = "KnowledgeCard" }))
+                .Concat(All(FileFolder).Cast<ShareFileFolder>().Where(f => f.GroupIdInt == groupId && (!oneFolder || f.FolderId == folderId)).Select(f => new { Id = f.FolderId, Name = f.FolderName, Kind = "File" })))
+            {
+                html.AppendFormat("<h3>{0}（{1}）</h3>", Html(folder.Name), folder.Kind == "Bibliography" ? "题录" : folder.Kind == "File" ? "文件" : "卡片");
+                foreach (Share share in shares.Where(x => x.GroupIdInt == groupId && x.FolderId == folder.Id && x.Kind == folder.Kind))
+                    html.AppendFormat("<p>{0}　{1} 分享于 {2:yyyy-MM-dd HH:mm}</p>", Html(share.Title), Html(share.UserName), share.Time);
+            }
+            return html.Append("</body></html>").ToString();
+        }
+
+        /// <summary>The group site's addresses: the share posts and the pages under /Group/; null for any other.</summary>
+        public static byte[] Web(HttpListenerRequest request, out string contentType)
+        {
+            contentType = "text/html; charset=utf-8";
+            string path = request.Url.AbsolutePath;
+            string text;
+            lock (Gate)
+            {
+                if (path.Equals("/ShareBibliographySyn.ashx", StringComparison.OrdinalIgnoreCase) || path.Equals("/ShareknowledgeCardSyn.ashx", StringComparison.OrdinalIgnoreCase))
+                    text = ShareItems(Form(request), path.IndexOf("Card", StringComparison.OrdinalIgnoreCase) >= 0);
+                else if (path.Equals("/ShareFileSyn.ashx", StringComparison.OrdinalIgnoreCase))
+                    text = ShareFileItem(request);
+                else if (path.StartsWith("/Group/", StringComparison.OrdinalIgnoreCase))
+                    text = Page(request);
+                else
+                    return null;
+            }
+            return Encoding.UTF8.GetBytes(text);
+        }
+
+        static readonly object Gate = new object();
     }
 }

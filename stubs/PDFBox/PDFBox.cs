@@ -99,12 +99,27 @@ namespace org.apache.pdfbox.util
     public class PDFTextStripper
     {
         private StringBuilder output = new StringBuilder();
+        private int startPage = 1;
+        private int endPage = int.MaxValue;
+
+        /// <summary>The first page read (from 1).</summary>
+        public void setStartPage(int page)
+        {
+            startPage = page;
+        }
+
+        /// <summary>The last page read.</summary>
+        public void setEndPage(int page)
+        {
+            endPage = page;
+        }
 
         public virtual string getText(PDDocument doc)
         {
             output = new StringBuilder();
             Dictionary<string, PDFont> fonts = new Dictionary<string, PDFont>();
-            foreach (Page page in doc.Document.GetPages())
+            int last = Math.Min(endPage, doc.Document.NumberOfPages);
+            foreach (Page page in Enumerable.Range(startPage, Math.Max(0, last - startPage + 1)).Select(doc.Document.GetPage))
             {
                 // The width of a space is taken from a space the page draws in the same font.
                 Dictionary<string, double> spaces = new Dictionary<string, double>();

@@ -57,14 +57,14 @@ namespace EvleVo.KMS.Clients.UI
             if (EvleVoApplication.Application.SelectedCardNode is KnowledgeCardFolder)
             {
                 // If the node is none of these types, currentFolderID stays Guid.Empty, the same
-                // value used for MyCardsFolder.
+                // value used for the root (KnowledgeCard).
                 currentFolderID = (EvleVoApplication.Application.SelectedCardNode as KnowledgeCardFolder).FolderId;
             }
             else if (EvleVoApplication.Application.SelectedCardNode is KnowledgeCardFolderIndexEnum)
             {
                 KnowledgeCardFolderIndexEnum folderEnum = (KnowledgeCardFolderIndexEnum)EvleVoApplication.Application.SelectedCardNode;
-                // MyCardsFolder is the only index node accepted and maps to Guid.Empty.
-                if (folderEnum == KnowledgeCardFolderIndexEnum.MyCardsFolder)                
+                // The root (KnowledgeCard) is the only index node accepted and maps to Guid.Empty.
+                if (folderEnum == KnowledgeCardFolderIndexEnum.KnowledgeCard)                
                     currentFolderID = Guid.Empty;
                 else
                 {

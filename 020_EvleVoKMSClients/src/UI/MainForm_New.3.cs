@@ -808,6 +808,7 @@ namespace EvleVo.KMS.Clients.UI
             // Only the first selected bibliography is changed, and an empty selection throws here.
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 0;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
             EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { selectbib }, RefreshBibOperation.Update);
 
         }
@@ -817,6 +818,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 5;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
             List<Bibliography> list = new List<Bibliography>();
             list.Add(selectbib);
             EvleVoApplication.Application.OnRefreshBibliographyChange(list, RefreshBibOperation.Update);
@@ -826,6 +828,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 4;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
             EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { selectbib }, RefreshBibOperation.Update);
         }
 
@@ -833,6 +836,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 3;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
 
             EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { selectbib }, RefreshBibOperation.Update);
         }
@@ -841,6 +845,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 2;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
 
             EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { selectbib }, RefreshBibOperation.Update);
         }
@@ -849,6 +854,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             Bibliography selectbib = EvleVoApplication.Application.SelectedBibliographies[0];
             selectbib.Star = 1;
+            BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
 
             EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { selectbib }, RefreshBibOperation.Update);
         }
@@ -879,6 +885,7 @@ namespace EvleVo.KMS.Clients.UI
                     {
                         selectbib.IsRead = false;
                     }
+                    BuinessSpace.BLLBibliography.UpdateBibliography(selectbib);
                     bibList.Add(selectbib);
                     EvleVoApplication.Application.OnRefreshBibliographyChange(bibList, RefreshBibOperation.Update);
                     break;

@@ -47,6 +47,8 @@ namespace EvleVo.KMS.Clients.UI
             EvleVoApplication.Application.HomePDFReaderControl = pdfReaderControl;
             EvleVoApplication.Application.LiteratureGainTabBar = LiteratureGainBar;
             EvleVoApplication.Application.HomeGroupContentArea = groupContentArea;
+            RegisterViews();
+            RegisterTeamwork();
 
             Load += MainForm_New_Load;
             FormClosing += MainForm_New_FormClosing;
@@ -106,6 +108,13 @@ namespace EvleVo.KMS.Clients.UI
                 notifyIcon.ShowBalloonTip(3000, title, text, ToolTipIcon.Info);
             };
             GetPopedomFromService.setMainText = delegate { Text = "EvleVo" + GetAssemblyVersion(); };
+            ServiceDelegateRegister();
+            ImportFile.SelectedPath = delegate { return EvleVoApplication.Application.HomeTree.Navigate.SelectedNode == null ? string.Empty : EvleVoApplication.Application.HomeTree.Navigate.SelectedNode.FullPath; };
+            ImportBibliography.folderPath = ImportFile.SelectedPath;
+            // Brings the window to the front after an import has been started from elsewhere.
+            ImportBibliography.Methodinvoker = delegate { Show(); Activate(); };
+            EvleVoService.OnImportBibFile = ImportBibliography.ImportBibFile;
+            ImportBibliography.ImportTodoList();
         }
 
         /// <summary>Each minute: fetches new system messages for the tray balloon and runs the full-text search.</summary>

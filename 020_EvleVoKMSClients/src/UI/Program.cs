@@ -102,10 +102,13 @@ namespace EvleVo.KMS.Clients.UI
                         // when this process created it, and the using block holds it until the
                         // main window closes. Launches with "hidden" skip this whole block, so
                         // they neither sign in nor open a window.
-                        using (var m = new Mutex(true, "EvleVo", out bret))
+                        using (var m = new FileMutex(true, "EvleVo", out bret))
                         {
                             if (bret)
                             {
+                                // A downloaded update packet is offered for setup before anything else starts.
+                                if (!SetupPackage())
+                                    return;
                                 // Turning off cross-thread checks lets the background sort-model
                                 // load and other threads touch controls without an exception being
                                 // raised.

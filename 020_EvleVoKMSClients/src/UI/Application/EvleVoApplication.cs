@@ -37,8 +37,36 @@ namespace EvleVo.KMS.Clients.UI
         public LiteratureFetchTabBar LiteratureGainTabBar { get; set; }
 
         public ViewType CurrentView { get; set; }
-        public object CurrentSelectedOption { get; set; }
-        public TreeTab CurrentTreeTab { get; set; }
+        private object currentSelectedOption;
+        private TreeTab currentTreeTab;
+
+        /// <summary>The tab of the home tab bar that is shown; setting another one raises CurrentSelectedOptionChange.</summary>
+        public object CurrentSelectedOption
+        {
+            get { return currentSelectedOption; }
+            set
+            {
+                object old = currentSelectedOption;
+                currentSelectedOption = value;
+                if (old != value && CurrentSelectedOptionChange != null)
+                    CurrentSelectedOptionChange(old, value);
+            }
+        }
+
+        /// <summary>The navigation tab on the left; setting another one raises CurrentTreeTabChange.</summary>
+        public TreeTab CurrentTreeTab
+        {
+            get { return currentTreeTab; }
+            set
+            {
+                TreeTab old = currentTreeTab;
+                currentTreeTab = value;
+                if (old != value && CurrentTreeTabChange != null)
+                    CurrentTreeTabChange(old, value);
+            }
+        }
+
+        public event CurrentTreeTabChangeHandle CurrentTreeTabChange;
         public object SelectedCurrentNode { get; set; }
         public object SelectedCardNode { get; set; }
         public object TeamWordCurrentNode { get; set; }
@@ -91,7 +119,7 @@ namespace EvleVo.KMS.Clients.UI
 
         public void OnCurrentSelectedOptionChange(object oldObj, object newObj)
         {
-            CurrentSelectedOption = newObj;
+            currentSelectedOption = newObj;
             if (CurrentSelectedOptionChange != null)
                 CurrentSelectedOptionChange(oldObj, newObj);
         }

@@ -1,20 +1,25 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
+using Ixririo.EvleVo.Model;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
     /// <summary>
-    /// The details page of the reference details: one row per text field of the reference; an
-    /// edited value is saved to the reference at once.
+    /// The details page of the reference details: one row per field of the reference's type (its
+    /// FieldInfo attributes, in their order), shown and checked by BibliographyBLL (GetDisplay,
+    /// ValidatorAndDisplay). On the details page an edited value is saved at once.
     /// </summary>
     public class BibliographyEditor_New : UserControl
     {
         private Bibliography bibliographySource;
         private readonly DataGridView grid = new DataGridView();
+        private string oldValue;
 
         public BibliographyEditor_New()
         {
@@ -29,9 +34,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
             grid.Columns.Add("Value", "内容");
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].FillWeight = 30;
+            grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e) { oldValue = Convert.ToString(grid.Rows[e.RowIndex].Cells[1].Value); };
             grid.CellEndEdit += grid_CellEndEdit;
             Controls.Add(grid);
             ReadOnly = true;
+            AutoSave = true;
         }
 
         public bool ReadOnly
@@ -40,6 +47,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             set { grid.ReadOnly = value; if (grid.Columns.Count > 0) grid.Columns[0].ReadOnly = true; }
         }
 
+        /// <summary>Saves each edit at once; the new-reference dialog saves the reference itself.</summary>
+        public bool AutoSave { get; set; }
+
         /// <summary>The reference shown; null empties the page.</summary>
         public Bibliography BibliographySource
         {
@@ -47,17 +57,25 @@ namespace EvleVo.KMS.Clients.UI.Controls
             set
             {
                 bibliographySource = value;
-                grid.Rows.Clear();
-                if (value == null)
-                    return;
-                foreach (PropertyInfo property in value.GetType().GetProperties())
-                {
-                    if (property.PropertyType == typeof(string) && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
-                    {
-                        int index = grid.Rows.Add(property.Name, property.GetValue(value, null));
-                        grid.Rows[index].Tag = property;
-                    }
-                }
+                Fill();
+            }
+        }
+
+        private void Fill()
+        {
+            grid.Rows.Clear();
+            if (bibliographySource == null)
+                return;
+            foreach (KeyValuePair<string, FieldInfoAttribute> field in BibliographyFieldTools.GetFieldInfoAttributes(bibliographySource.Type).OrderBy(f => f.Value.Layout).ThenBy(f => f.Value.Order))
+            {
+                PropertyInfo property = BibliographyFieldTools.GetProperty(field.Key);
+                ControlAttribute control = (ControlAttribute)Attribute.GetCustomAttribute(property, typeof(ControlAttribute));
+                if (control != null && !control.Visiable)
+                    continue;
+                int index = grid.Rows.Add(field.Value.DisplayName, BuinessSpace.BLLBibliography.GetDisplay(property, bibliographySource, true));
+                grid.Rows[index].Tag = property;
+                // The attribute's second argument (kept in ReadOnly) tells whether the field is edited.
+                grid.Rows[index].Cells[1].ReadOnly = control != null && !control.ReadOnly;
             }
         }
 
@@ -65,14 +83,48 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             if (bibliographySource == null || e.RowIndex < 0)
                 return;
-            PropertyInfo property = grid.Rows[e.RowIndex].Tag as PropertyInfo;
-            object value = grid.Rows[e.RowIndex].Cells[1].Value;
-            string text = value == null ? string.Empty : value.ToString();
-            if (property == null || text == (string)property.GetValue(bibliographySource, null))
+            DataGridViewRow row = grid.Rows[e.RowIndex];
+            PropertyInfo property = row.Tag as PropertyInfo;
+            string text = Convert.ToString(row.Cells[1].Value);
+            if (property == null || text == oldValue)
                 return;
-            property.SetValue(bibliographySource, text, null);
-            BuinessSpace.BLLBibliography.UpdateBibliography(bibliographySource);
-            EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { bibliographySource }, RefreshBibOperation.Update);
+            BibliographyType type = bibliographySource.Type;
+            bool changed;
+            try
+            {
+                row.Cells[1].Value = BuinessSpace.BLLBibliography.ValidatorAndDisplay(property, text, bibliographySource, out changed);
+            }
+            catch (Exception ex)
+            {
+                // A value the field refuses (a link that is no URL, a tag with punctuation).
+                MessageBox.Show(ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                row.Cells[1].Value = oldValue;
+                return;
+            }
+            if (changed && AutoSave)
+                Save(bibliographySource, property.Name);
+            // Another type has other fields.
+            if (bibliographySource.Type != type)
+                BeginInvoke((MethodInvoker)Fill);
+        }
+
+        /// <summary>Saves the reference after a change of the field; authors, keywords and tags are kept in their own tables.</summary>
+        public static void Save(Bibliography bibliography, string field)
+        {
+            BuinessSpace.BLLBibliography.UpdateBibliography(bibliography);
+            if (field == "Authors")
+                BuinessSpace.BLLBibliography.UpdateBibliographyAndAuthor(bibliography);
+            else if (field == "Keywords")
+                BuinessSpace.BLLBibliography.UpdateBibliographyAndKeyword(bibliography);
+            else if (field == "ForeignKeywords")
+                BuinessSpace.BLLBibliography.UpdateBibliographyAndForeignKeyword(bibliography);
+            else if (field == "Tags")
+            {
+                BuinessSpace.BLLBibTag.DeleteTagXBibBibliography(bibliography);
+                foreach (string tag in bibliography.Tags ?? new string[0])
+                    BuinessSpace.BLLBibTag.CreateTag(tag, bibliography);
+            }
+            EvleVoApplication.Application.OnRefreshBibliographyChange(new List<Bibliography> { bibliography }, RefreshBibOperation.Update);
         }
     }
 }

@@ -24,6 +24,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             ResetHeader(false);
             EvleVoApplication.Application.DisplayAllBibliographies = delegate { return BibliographiesSouce; };
             EvleVoApplication.Application.CurrentNodeChange += Application_CurrentNodeChange;
+            EvleVoApplication.Application.CurrentNodeChange += Application_MarkNodeChange;
             EvleVoApplication.Application.RefreshBibliographyChange += Application_RefreshBibliographyChange;
             virtualObjectListView1.SelectedIndexChanged += virtualObjectListView1_SelectedIndexChanged;
         }
@@ -32,6 +33,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
         private void Application_CurrentNodeChange(object sender, params object[] objs)
         {
             Folder folder = sender as Folder;
+            // The references of the personal library (a folder or its root) may be edited.
+            EvleVoApplication.Application.IsEditBibliography = folder != null;
             if (folder == null)
                 return;
             Dictionary<PropertyInfo, System.Windows.Forms.SortOrder> order = new Dictionary<PropertyInfo, System.Windows.Forms.SortOrder>

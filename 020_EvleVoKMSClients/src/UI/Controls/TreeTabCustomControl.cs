@@ -95,11 +95,17 @@ namespace EvleVo.KMS.Clients.UI.Controls
             return -1;
         }
 
+        /// <summary>The buttons keep the Graphics they are given and draw on it when hovered or selected, so it must outlive the paint.</summary>
+        private Graphics buttonGraphics;
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            if (buttonGraphics != null)
+                buttonGraphics.Dispose();
+            buttonGraphics = CreateGraphics();
             for (int i = 0; i < Buttons.Count; i++)
-                Buttons[i].ReInit(this, ButtonRectangle(i), e.Graphics);
+                Buttons[i].ReInit(this, ButtonRectangle(i), buttonGraphics);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)

@@ -96,67 +96,6 @@ namespace EvleVo.KMS.Clients.UI
         }
     }
 
-    /// <summary>Asks for the account of an online database that needs one, and signs in with it.</summary>
-    public class OnlineDatabaseLogin : Form
-    {
-        private readonly TextBox txtUser = new TextBox();
-        private readonly TextBox txtPassword = new TextBox { UseSystemPasswordChar = true };
-        private readonly Label lblMessage = new Label { ForeColor = Color.Firebrick };
-
-        public OnlineDatabaseLogin()
-        {
-            Text = "登录在线数据库";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(320, 150);
-            Label l1 = new Label { Text = "用户名：", TextAlign = ContentAlignment.MiddleRight };
-            l1.SetBounds(10, 15, 70, 23);
-            txtUser.SetBounds(85, 15, 220, 23);
-            Label l2 = new Label { Text = "密码：", TextAlign = ContentAlignment.MiddleRight };
-            l2.SetBounds(10, 45, 70, 23);
-            txtPassword.SetBounds(85, 45, 220, 23);
-            lblMessage.SetBounds(15, 75, 290, 23);
-            Button ok = new Button { Text = "登录" };
-            ok.SetBounds(150, 110, 75, 26);
-            ok.Click += ok_Click;
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            cancel.SetBounds(232, 110, 75, 26);
-            Controls.AddRange(new Control[] { l1, txtUser, l2, txtPassword, lblMessage, ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
-        }
-
-        public EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessLoginEx LoginEx { get; set; }
-
-        public Resolvers CurrentResolver { get; set; }
-
-        private void ok_Click(object sender, EventArgs e)
-        {
-            if (LoginEx == null || LoginEx.Login(txtUser.Text, txtPassword.Text) <= 0)
-            {
-                lblMessage.Text = "登录失败，请检查用户名和密码。";
-                return;
-            }
-            DialogResult = DialogResult.OK;
-        }
-
-        public void onLoginFailure(object sender, LoginEventArgs e)
-        {
-            MessageBox.Show("在线数据库登录失败。", Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-        }
-
-        public void onLoginValidate(object sender, LoginEventArgs e)
-        {
-        }
-
-        public void onLoginValidateError(object sender, LoginEventArgs e)
-        {
-            MessageBox.Show("已取消登录在线数据库。", Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-        }
-    }
-
     /// <summary>Chooses the online database the references are updated from (or their full texts downloaded from).</summary>
     public class OnlineDatabaseSelect : ListDialog
     {
@@ -197,47 +136,6 @@ namespace EvleVo.KMS.Clients.UI
             OnlineDatabaseSelect select = new OnlineDatabaseSelect(DatabaseSupportType.AutoUpdate);
             select.BibliographyAutoUpdateList = list;
             select.ShowDialog();
-        }
-    }
-
-    /// <summary>The online databases: those used for the online search.</summary>
-    public class OnlineDatabaseManager : ListDialog
-    {
-        public OnlineDatabaseManager()
-            : this(false)
-        {
-        }
-
-        /// <param name="choose">True to list every database and choose one of them (OnLineDataBase).</param>
-        public OnlineDatabaseManager(bool choose)
-            : base("在线数据库", false)
-        {
-            bool all = choose;
-            SetColumns("数据库", "Name", "语言", "Language", "检索地址", "SearchUrlTemplate");
-            btnOK.Visible = choose;
-            Load += delegate
-            {
-                OnlineDatabaseBLL bll = new OnlineDatabaseBLL();
-                Fill(all ? bll.GetOnlineDatabases() : bll.GetUsedOnlineDatabasesAll());
-            };
-        }
-
-        /// <summary>The database chosen.</summary>
-        public OnlineDatabase OnLineDataBase
-        {
-            get { List<OnlineDatabase> chosen = Chosen<OnlineDatabase>(); return chosen.Count > 0 ? chosen[0] : null; }
-        }
-    }
-
-    /// <summary>The citation styles.</summary>
-    public class StyleManager : ListDialog
-    {
-        public StyleManager()
-            : base("参考文献样式管理器", false)
-        {
-            SetColumns("样式", "Name", "类型", "Type");
-            btnOK.Visible = false;
-            Load += delegate { Fill(new StyleBLL().GetStyles()); };
         }
     }
 
@@ -364,58 +262,6 @@ namespace EvleVo.KMS.Clients.UI
         private class PropertyItem
         {
             public string Name { get; set; }
-        }
-    }
-
-    /// <summary>Adds a tag to the references chosen.</summary>
-    public class BibliographyAddTags : Form
-    {
-        private readonly TextBox txtTag = new TextBox();
-        private List<object> items = new List<object>();
-
-        public BibliographyAddTags()
-        {
-            Text = "添加标签";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(320, 100);
-            Label l = new Label { Text = "标签：", TextAlign = ContentAlignment.MiddleRight };
-            l.SetBounds(10, 15, 60, 23);
-            txtTag.SetBounds(75, 15, 230, 23);
-            Button ok = new Button { Text = "确定" };
-            ok.SetBounds(150, 60, 75, 26);
-            ok.Click += ok_Click;
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            cancel.SetBounds(232, 60, 75, 26);
-            Controls.AddRange(new Control[] { l, txtTag, ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
-        }
-
-        /// <summary>Opens the tags section at the start (a user setting).</summary>
-        public bool IsStart { get; set; }
-
-        /// <summary>The references (or cards) the tag goes to.</summary>
-        public void RefreshTagsInfo(List<object> selected)
-        {
-            items = selected ?? new List<object>();
-        }
-
-        private void ok_Click(object sender, EventArgs e)
-        {
-            string tag = txtTag.Text.Trim();
-            if (tag.Length == 0)
-                return;
-            foreach (object item in items)
-            {
-                if (item is Bibliography)
-                    BuinessSpace.BLLBibTag.CreateTag(tag, (Bibliography)item);
-                else if (item is KnowledgeCard)
-                    BuinessSpace.BLLBibTag.CreateTag(tag, (KnowledgeCard)item);
-            }
-            DialogResult = DialogResult.OK;
         }
     }
 }

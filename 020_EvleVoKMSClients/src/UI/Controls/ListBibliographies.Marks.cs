@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.Model;
+using BibTag = Ixririo.EvleVo.Model.BibTag;
+using static EvleVo.KMS.Clients.UI.BuinessSpace;
+
+namespace EvleVo.KMS.Clients.UI.Controls
+{
+    /// <summary>The reference list's views of the marks: a tag, the unread, the starred and the user's own references.</summary>
+    public partial class ListBibliographies
+    {
+        private void Application_MarkNodeChange(object sender, params object[] objs)
+        {
+            List<Bibliography> list = null;
+            if (sender is BibTag)
+                list = BLLBibTag.GetBibModelByTagId(((BibTag)sender).TagId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoReadLiterature)
+                list = BLLBibliography.SearchBibliographiesByNoRead(UserContext.Current.UserId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.GreatWorthBib)
+                list = BLLBibliography.SearchBibliographiesByStar(UserContext.Current.UserId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.OwnerLiterature)
+                list = BLLBibliography.GetBibliographiesByGreenOA();
+            if (list == null)
+                return;
+            SetDataSource(list);
+            EvleVoApplication.Application.OnSelectedBibliographyChange(new List<Bibliography>());
+        }
+    }
+}
