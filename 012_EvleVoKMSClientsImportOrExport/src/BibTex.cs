@@ -747,8 +747,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             string mStr = string.Empty;
             for (int j = 0; j < mStringResult.Length; j++)
             {
-                // The last piece is never added to the result, whatever it holds.
-                if ((j + 1) < mStringResult.Length)
+                // The line breaks between two entries (a blank line) are no part of the next one.
+                mStringResult[j] = System.Text.RegularExpressions.Regex.Replace(mStringResult[j], @"^(\s|&nbsp;)+", "");
+                // What follows the last entry starts with no entry type and is left out below.
                 {
                     // Only pieces that start with one of these prefixes are kept, with case
                     // ignored.

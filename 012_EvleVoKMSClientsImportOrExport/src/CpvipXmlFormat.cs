@@ -59,6 +59,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 foreach (XmlNode node in nodes)
                 {
                     BibliographyClient bnxb = new BibliographyClient();
+                    bnxb.BibliographyId = Guid.NewGuid();
                     bnxb.Type = BibliographyType.Journal;
 
                     // Year is the first run of four digits anywhere in PublishDate, so

@@ -199,7 +199,8 @@ namespace EvleVo.KMS.Clients
                 if (_InstallPath.EndsWith("\\"))
                     path = _InstallPath + "EvleVo.exe";
                 else
-                    path = _InstallPath + "\\EvleVo.exe";
+                    // The separator of the platform: Mono takes the folder of the program it starts from its path.
+                    path = Path.Combine(_InstallPath, "EvleVo.exe");
                 if (File.Exists(path))
                     return path;
             }

@@ -130,7 +130,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             Globals.Journals[Globals.MemoryDataKey] = jouranlStyle;
             CurrentStyle.ChangeStyle(jouranlStyle.General.StyleName);
+            // A new data source raises SelectedIndexChanged under Mono even when the selection stays,
+            // which would come back here without end.
+            cmbUsedStyle.SelectedIndexChanged -= cmbUsedStyle_SelectedIndexChanged;
             cmbUsedStyle.DataSource = CurrentStyle.UsedStyles;
+            cmbUsedStyle.SelectedIndexChanged += cmbUsedStyle_SelectedIndexChanged;
             return true;
         }
 

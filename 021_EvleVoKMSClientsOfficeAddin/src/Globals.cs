@@ -129,9 +129,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             get
             {
+                IntPtr handle = ActiveWindowHandle;
+                // No window found: dialogs get no owner (Mono's dialogs fail on an owner that is no window).
+                if (handle == IntPtr.Zero)
+                {
+                    return null;
+                }
                 NativeWindow window = new NativeWindow();
                 // Each read creates a new NativeWindow attached to the current handle.
-                window.AssignHandle(ActiveWindowHandle);
+                window.AssignHandle(handle);
 
                 return window;
             }

@@ -85,6 +85,12 @@ namespace BrightIdeasSoftware
         {
             object row = RowGetter == null ? null : RowGetter(e.ItemIndex);
             OLVListItem item = new OLVListItem(row);
+            // Mono asks for rows as soon as VirtualListSize is set, before the list sets its RowGetter: a blank row then.
+            if (RowGetter == null)
+            {
+                e.Item = item;
+                return;
+            }
             OLVColumn[] columns = Columns.OfType<OLVColumn>().ToArray();
             for (int i = 0; i < columns.Length; i++)
             {

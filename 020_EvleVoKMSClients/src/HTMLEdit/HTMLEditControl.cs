@@ -64,6 +64,8 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                     this.eventHandler = new WebBrowserDocumentCompletedEventHandler(this.editWebBrowser1_Navigated);
                 }
                 this.editWebBrowser1.DocumentCompleted += this.eventHandler;
+                // Where the browser has no engine the core loads the page into IE's stand-in.
+                this.htmlEditorCore1.Navigate(_editDocumentPath);
 			}
 		}
 

@@ -90,7 +90,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 // For example, "C:\docs\report.v2.pdf" gives "report.v2.pdf", then the type "pdf",
                 // then the name "report.v2"; only the last extension is removed.
-                filename = s.Substring(s.LastIndexOf('\\') + 1, s.Length - 1 - s.LastIndexOf('\\'));
+                filename = s.Substring(s.LastIndexOf(Path.DirectorySeparatorChar) + 1, s.Length - 1 - s.LastIndexOf(Path.DirectorySeparatorChar));
                 fileType = filename.Substring(filename.LastIndexOf('.') + 1, filename.Length - 1 - filename.LastIndexOf('.'));
                 // This keeps the text before the last '.', the same as Substring(0,
                 // LastIndexOf('.')).
@@ -231,7 +231,7 @@ namespace EvleVo.KMS.Clients.UI
         /// </summary>
         private void getCard(string item, Guid folderID)
         {
-            string filename = item.Substring(item.LastIndexOf('\\') + 1, item.Length - 1 - item.LastIndexOf('\\'));
+            string filename = item.Substring(item.LastIndexOf(Path.DirectorySeparatorChar) + 1, item.Length - 1 - item.LastIndexOf(Path.DirectorySeparatorChar));
             string fileType = filename.Substring(filename.LastIndexOf('.') + 1, filename.Length - 1 - filename.LastIndexOf('.'));
             filename = filename.Substring(0, filename.Length - (filename.Length - filename.LastIndexOf('.')));
             KnowledgeCard knowledgeCard = new KnowledgeCard();

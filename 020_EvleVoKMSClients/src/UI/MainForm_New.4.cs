@@ -73,6 +73,10 @@ namespace EvleVo.KMS.Clients.UI
             Status.Text = "就绪";
             Loading.Complete();
 
+            // The start wizard, until the user ticks not to show it again.
+            if (!Setting.IsShowHelp)
+                new ShowHelpText().ShowDialog();
+
             if (EvleVo.KMS.Clients.Updating.Configuration.AutoUpdate)
             {
                 ThreadPool.QueueUserWorkItem(a => StartUpdate());
@@ -86,7 +90,7 @@ namespace EvleVo.KMS.Clients.UI
         /// <summary>Closing by the user hides the window into the tray unless the exit was chosen.</summary>
         private void MainForm_New_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing && !_Exists)
+            if (e.CloseReason == CloseReason.UserClosing && !_Exists && !(Setting.OnFormCloseClew && Setting.OnFormClose))
             {
                 Hide();
                 e.Cancel = true;
@@ -275,12 +279,15 @@ namespace EvleVo.KMS.Clients.UI
         private void 题录更新纪录ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var dlg = UpdateAndDownloadRecord.Instance;
+            if (sender == 题录更新纪录ToolStripMenuItem)
+                dlg.Page = 0;
             if (!dlg.Visible)
                 dlg.ShowDialog();
         }
 
         private void 全文下载纪录ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            UpdateAndDownloadRecord.Instance.Page = 1;
             题录更新纪录ToolStripMenuItem_Click(sender, e);
         }
 
@@ -325,9 +332,14 @@ namespace EvleVo.KMS.Clients.UI
 
         private void 数据备份ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show("将从服务器恢复您的个人数据，是否继续？", "数据备份", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            // RecoverProcess copies each user's database under EvleVo_backup and queues all personal data for upload again.
+            if (MessageBox.Show("将备份本地数据库，并把全部个人数据重新上传到服务器备份，是否继续？", "数据备份", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                ThreadPool.QueueUserWorkItem(a => new DataRecover().RecoverProcess());
+                ThreadPool.QueueUserWorkItem(a =>
+                {
+                    new DataRecover().RecoverProcess();
+                    Invoke(new MethodInvoker(delegate { Status.Text = "数据备份已开始，正在上传到服务器…"; }));
+                });
             }
         }
 

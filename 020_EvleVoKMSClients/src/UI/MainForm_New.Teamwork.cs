@@ -14,6 +14,8 @@ namespace EvleVo.KMS.Clients.UI
     {
         private void RegisterTeamwork()
         {
+            // The groups kept here are in the tree from the start; the sync adds those that come later.
+            EvleVoApplication.Application.HomeGroupTree.LoadAllGroup(GroupTreeState.AllNode);
             EvleVoApplication.Application.CrrentGroupNodeChange += Application_CrrentGroupNodeChange;
             EvleVoApplication.Application.ExecCommand += delegate(ExecCommandEnum command, bool show, object[] objs)
             {

@@ -175,6 +175,13 @@ namespace EvleVo.KMS.Clients.UI
                 RefreshRssSoruce(source);
         }
 
+        /// <summary>Builds the RSS part of the literature tree again (after feeds were subscribed elsewhere).</summary>
+        public void OnReLoadRssTree()
+        {
+            if (ReLoadRssTree != null)
+                ReLoadRssTree();
+        }
+
         public void OnFullTextViewTypeChange(ViewType viewType)
         {
             ViewType old = CurrentView;

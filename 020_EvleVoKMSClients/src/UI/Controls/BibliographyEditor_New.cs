@@ -34,8 +34,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
             grid.Columns.Add("Value", "内容");
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].FillWeight = 30;
+            // Keywords and other lists are shown one item a line.
+            grid.Columns[1].DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            grid.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
+            foreach (DataGridViewColumn column in grid.Columns)
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
             grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e) { oldValue = Convert.ToString(grid.Rows[e.RowIndex].Cells[1].Value); };
             grid.CellEndEdit += grid_CellEndEdit;
+            grid.CellClick += grid_CellClick;
             Controls.Add(grid);
             ReadOnly = true;
             AutoSave = true;
@@ -72,18 +78,46 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 ControlAttribute control = (ControlAttribute)Attribute.GetCustomAttribute(property, typeof(ControlAttribute));
                 if (control != null && !control.Visiable)
                     continue;
-                int index = grid.Rows.Add(field.Value.DisplayName, BuinessSpace.BLLBibliography.GetDisplay(property, bibliographySource, true));
+                string display = BuinessSpace.BLLBibliography.GetDisplay(property, bibliographySource, true);
+                int index = grid.Rows.Add(field.Value.DisplayName, display);
                 grid.Rows[index].Tag = property;
                 // The attribute's second argument (kept in ReadOnly) tells whether the field is edited.
                 grid.Rows[index].Cells[1].ReadOnly = control != null && !control.ReadOnly;
+                // A field with a list of values (type, rating, yes/no) is chosen from the list.
+                if (BuinessSpace.BLLBibliography.GetDatasource(property).Count > 0)
+                    grid.Rows[index].Cells[1].ReadOnly = true;
+            }
+        }
+
+        /// <summary>A click on a field with a list of values opens the list under the cell.</summary>
+        private void grid_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (ReadOnly || bibliographySource == null || e.RowIndex < 0 || e.ColumnIndex != 1)
+                return;
+            DataGridViewRow row = grid.Rows[e.RowIndex];
+            PropertyInfo property = (PropertyInfo)row.Tag;
+            ContextMenuStrip menu = new ContextMenuStrip();
+            foreach (string item in BuinessSpace.BLLBibliography.GetDatasource(property))
+            {
+                string value = item;
+                menu.Items.Add(value, null, delegate { oldValue = Convert.ToString(row.Cells[1].Value); row.Cells[1].Value = value; Apply(row); });
+            }
+            if (menu.Items.Count > 0)
+            {
+                Rectangle cell = grid.GetCellDisplayRectangle(1, e.RowIndex, false);
+                menu.Show(grid, cell.Left, cell.Bottom);
             }
         }
 
         private void grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            if (bibliographySource == null || e.RowIndex < 0)
-                return;
-            DataGridViewRow row = grid.Rows[e.RowIndex];
+            if (bibliographySource != null && e.RowIndex >= 0)
+                Apply(grid.Rows[e.RowIndex]);
+        }
+
+        /// <summary>Checks the value of the row's field and puts it into the reference.</summary>
+        private void Apply(DataGridViewRow row)
+        {
             PropertyInfo property = row.Tag as PropertyInfo;
             string text = Convert.ToString(row.Cells[1].Value);
             if (property == null || text == oldValue)

@@ -53,7 +53,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 Panel panel = new Panel();
                 ImageCardShow image = new ImageCardShow { Dock = DockStyle.Fill };
-                using (Image file = Image.FromFile(filePath))
+                using (MemoryStream file = new MemoryStream(File.ReadAllBytes(filePath)))
                     image.SourceImage = new Bitmap(file);
                 KnowledgeCardDetail detail = new KnowledgeCardDetail { Dock = DockStyle.Bottom, Height = 155, KnowledgeCardSouce = card, CardFileNode = node };
                 panel.Controls.Add(image);

@@ -41,7 +41,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 { typeof(Bibliography).GetProperty("DateCreated"), System.Windows.Forms.SortOrder.Descending }
             };
-            SetDataSource(BLLBibliography.SearchBySortField(order, folder.FolderId) ?? new List<Bibliography>());
+            List<Bibliography> bibliographies = BLLBibliography.SearchBySortField(order, folder.FolderId) ?? new List<Bibliography>();
+            // The rows come without their authors, keywords, tags, notes and attachments.
+            BLLBibliography.LoadExtraDatas(bibliographies);
+            SetDataSource(bibliographies);
             EvleVoApplication.Application.OnSelectedBibliographyChange(new List<Bibliography>());
         }
 

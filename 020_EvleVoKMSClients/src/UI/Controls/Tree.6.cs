@@ -39,6 +39,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public void Load_Folder(TreeStatus treeStatus)
         {
             TreeNode root = Navigate.Nodes["NodeBibliography"];
+            // The root stands for the folder with the empty id, the parent of the top folders
+            // (a folder moved left to the top goes under it).
+            root.Tag = new Folder();
             root.Nodes.Clear();
             List<Folder> folders = BuinessSpace.BLLFolder.Display();
             Dictionary<Guid, TreeNode> nodes = new Dictionary<Guid, TreeNode>();

@@ -14,7 +14,7 @@ namespace EvleVo.KMS.Clients.UI
     public class ListDialog : Form
     {
         protected readonly ListView list = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
-        protected readonly Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+        protected readonly Panel buttons = new Panel { Dock = DockStyle.Bottom, Size = new Size(640, 40) };
         protected readonly Button btnOK = new Button { Text = "确定" };
         protected readonly Button btnCancel = new Button { Text = "关闭", DialogResult = DialogResult.Cancel };
         private string[] properties = new string[0];

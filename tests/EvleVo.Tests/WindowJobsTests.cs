@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.UI;
+using Ixririo.EvleVo.Model;
+using Xunit;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
+using Folder = Ixririo.EvleVo.Model.Folder;
+using BibliographyAutoUpdate = EvleVo.KMS.Clients.Model.BibliographyAutoUpdate;
+using SystemMessage = Ixririo.EvleVo.Model.SystemMessage;
+using ShareBibFolder = EvleVo.KMS.Clients.Model.ShareBibFolder;
+
+namespace EvleVo.Tests
+{
+    /// <summary>The window jobs of marks, options, registration, achievements and update records, through the dialogs and calls the window makes.</summary>
+    [Collection("Database")]
+    public class WindowJobsTests : IDisposable
+    {
+        readonly string database;
+
+        public WindowJobsTests()
+        {
+            if (UserContext.Current == null)
+                UserContext.Current = new User { UserId = Guid.NewGuid(), Username = "jobs" };
+            database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(WindowJobsTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path.GetDirectoryName(database), true);
+        }
+
+        static Bibliography Reference(string title, int year, bool own)
+        {
+            Bibliography bibliography = new Bibliography(Guid.NewGuid()) { Title = title, Year = year, IsAuthor = own, DateCreated = DateTime.Now, Version = 1 };
+            new BibliographyBLL().Create(bibliography, new Folder());
+            return bibliography;
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static void Call(object owner, string name)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { null, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void TagsTypedForTwoReferencesListThemAndStarAndReadMarksAreKept()
+        {
+            BibliographyBLL references = new BibliographyBLL();
+            Bibliography a = Reference("Tagging practice", 2020, false), b = Reference("Team reading", 2019, false);
+            BibliographyAddTags dialog = new BibliographyAddTags();
+            dialog.RefreshTagsInfo(new List<object> { a, b });
+            Field<TextBox>(dialog, "txtTag").Text = "review；team ; review";
+            Call(dialog, "ok_Click");
+
+            BibTagBLL tags = new BibTagBLL();
+            Assert.Equal(2, tags.GetBibModelByTagId(tags.GetBibTagByName("review").TagId).Count);
+            Assert.Equal(new[] { "review", "team" }, tags.GetTagsByBibliographyId(a.BibliographyId).OrderBy(t => t).ToArray());
+
+            // The mark menu's star and read items: the reference is saved with them.
+            a.Star = 4;
+            a.IsRead = true;
+            references.UpdateBibliography(a);
+            Assert.Equal(new[] { a.BibliographyId }, references.SearchBibliographiesByStar(UserContext.Current.UserId).Select(x => x.BibliographyId).ToArray());
+            Assert.DoesNotContain(references.SearchBibliographiesByNoRead(UserContext.Current.UserId), x => x.BibliographyId == a.BibliographyId);
+        }
+
+        [Fact]
+        public void OptionsSaveTheAttachmentFolderAndTheCloseAndDownloadChoices()
+        {
+            string folder = Path.Combine(Path.GetDirectoryName(database), "attachments");
+            SystemSetting options = new SystemSetting();
+            Field<CheckBox>(options, "chkAutoUpdate").Checked = EvleVo.KMS.Clients.Updating.Configuration.AutoUpdate;
+            Field<CheckBox>(options, "chkClose").Checked = true;
+            Field<CheckBox>(options, "chkDownload").Checked = true;
+            Field<TextBox>(options, "txtAttachment").Text = folder;
+            Call(options, "ok_Click");
+
+            Assert.Equal(DialogResult.OK, options.DialogResult);
+            Assert.Equal(folder, Setting.AttachmentPath);
+            Assert.True(Directory.Exists(folder));
+            Assert.True(Setting.OnFormCloseClew && Setting.OnFormClose);
+            Assert.True(Setting.IsAutoDownloadFullFile);
+        }
+
+        [Fact]
+        public void RegistrationStaysRefusedForACodeTheLicenceServerDidNotGive()
+        {
+            RegisterSoftware register = new RegisterSoftware();
+            Field<TextBox>(register, "txtRegistrationCode").Text = "ABCD-1234-EFGH";
+            Assert.False(Field<Button>(register, "btnRegister").Enabled);
+            EvleVo.KMS.Clients.Configuration.License.Register("ABCD-1234-EFGH", true);
+            Assert.False(EvleVo.KMS.Clients.Configuration.License.IsAuthorized);
+        }
+
+        [Fact]
+        public void AchievementsReportTakesTheUsersOwnWorksOfTheYears()
+        {
+            Reference("Own 2018", 2018, true);
+            Reference("Own 2020", 2020, true);
+            Reference("Read 2020", 2020, false);
+            List<Bibliography> works = new BibliographyBLL().GetBibliographiesByGreenOA("全部类型", 2019, 2021, "Year");
+            Assert.Equal(new[] { "Own 2020" }, works.Select(w => w.Title).ToArray());
+            Assert.Equal(2, new BibliographyBLL().GetBibliographiesByGreenOA("全部类型", 1, 9999, "Year").Count);
+        }
+
+        [Fact]
+        public void QueuedUpdatesAreBackgroundTasksUntilTheyEndInTheRecords()
+        {
+            Bibliography a = Reference("Update one", 2015, false), b = Reference("Update two", 2016, false);
+            List<BibliographyAutoUpdate> tasks = new[] { a, b }.Select(x => new BibliographyAutoUpdate { BibliographyAutoUpdateID = Guid.NewGuid(), BibliographyID = x.BibliographyId, AccessDatabase = Guid.NewGuid().ToString() }).ToList();
+            BibliographyAutoUpdateProcess.AutoUpdateBibliography(tasks, BibliographyAutoUpdateRule.OfficialMetadate, 0);
+            Assert.Equal(2, BibliographyAutoUpdateProcess.GetRenewalsPending().Count);
+
+            BibliographyAutoUpdateProcess.ChangeBibliographyAutoUpdateState(tasks[0].BibliographyAutoUpdateID, BibliographyAutoUpdateState.B_NotFound);
+            List<BibliographyAutoUpdate> records = BibliographyAutoUpdateProcess.GetBibliographyAutoUpdateByState(new[] { BibliographyAutoUpdateState.B_NotFound, BibliographyAutoUpdateState.B_Complete });
+            Assert.Equal(new[] { a.BibliographyId }, records.Select(r => r.BibliographyID).ToArray());
+        }
+    }
+
+    /// <summary>
+    /// The local server's group site and team work (stubs/EvleVo.LocalServer, on a free port), called as the client does:
+    /// its pages with the session cookie, the shares' form posts and the OPTYPE protocol (base64 "binary:name:value" lines).
+    /// </summary>
+    public class WindowJobsServerTests : IDisposable
+    {
+        readonly string root = Path.Combine(Path.GetTempPath(), "WindowJobsServerTests-" + Guid.NewGuid().ToString("N"));
+        readonly int port;
+        readonly Process server;
+
+        public WindowJobsServerTests()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "updates", "2.0"));
+            File.WriteAllText(Path.Combine(root, "updates", "2.0", "Function.txt"), "#CurrentVersion# -> 2.0 new team pages");
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user owner:pw --user bob@example.org:pw --updates \"{1}/updates\" --port {2} --licence-port {2}",
+                Path.Combine(Path.GetDirectoryName(typeof(WindowJobsServerTests).Assembly.Location), "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
+            for (int i = 0; i < 100; i++)
+                try { new TcpClient("127.0.0.1", port).Close(); break; }
+                catch (SocketException) { Thread.Sleep(100); }
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>One OPTYPE call: text values, or byte[] for binary ones; the reply's values as text (binary ones decoded as UTF-8).</summary>
+        Dictionary<string, string> Call(string operation, params object[] nameValues)
+        {
+            StringBuilder body = new StringBuilder();
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                byte[] value = nameValues[i + 1] as byte[] ?? Encoding.UTF8.GetBytes(nameValues[i + 1].ToString());
+                body.AppendFormat("{0}:{1}:{2}\r\n", nameValues[i + 1] is byte[], Convert.ToBase64String(Encoding.ASCII.GetBytes((string)nameValues[i])), Convert.ToBase64String(value));
+            }
+            using (WebClient client = new WebClient())
+            {
+                client.Headers.Add("OPTYPE", operation);
+                client.Headers.Add("PROVER", "V1");
+                string reply = Encoding.UTF8.GetString(client.UploadData("http://127.0.0.1:" + port + "/", Encoding.UTF8.GetBytes(body.ToString())));
+                return reply.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(':'))
+                    .ToDictionary(p => Encoding.ASCII.GetString(Convert.FromBase64String(p[1])), p => Encoding.UTF8.GetString(Convert.FromBase64String(p[2])).TrimStart('\uFEFF'));
+            }
+        }
+
+        /// <summary>A group site page as the signed-in user sees it; with fields, the page's form posted.</summary>
+        string Page(string session, string path, NameValueCollection form = null)
+        {
+            using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+            {
+                client.Headers.Add(HttpRequestHeader.Cookie, "EvleVo.Session=" + session);
+                string url = "http://127.0.0.1:" + port + "/Group/" + path;
+                return form == null ? client.DownloadString(url) : Encoding.UTF8.GetString(client.UploadValues(url, form));
+            }
+        }
+
+        static byte[] Xml<T>(T value)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new XmlSerializer(typeof(T)).Serialize(stream, value);
+                return stream.ToArray();
+            }
+        }
+
+        [Fact]
+        public void GroupMadeOnTheSiteInvitesAMemberWhoSeesTheReferencesSharedIntoItsFolder()
+        {
+            string owner = Call("SignIn", "username", "owner", "password", "pw")["sessionId"];
+            string bob = Call("SignIn", "username", "bob@example.org", "password", "pw")["sessionId"];
+            Assert.Contains("请输入群名称", Page(owner, "CreateGroup1.aspx", new NameValueCollection { { "name", " " } }));
+            Assert.Contains("“Readers”已创建", Page(owner, "CreateGroup1.aspx", new NameValueCollection { { "name", "Readers" } }));
+
+            // Invitations: an unknown address is refused; the member's system message carries the invitation, which he accepts.
+            Assert.Contains("尚未注册", Page(owner, "Groups/Invitefriend.aspx?GroupId=1", new NameValueCollection { { "email", "nobody@example.org" } }));
+            Assert.Contains("邀请已发给", Page(owner, "Groups/Invitefriend.aspx?GroupId=1", new NameValueCollection { { "email", "bob@example.org" } }));
+            SystemMessage message = ((SystemMessage[])new XmlSerializer(typeof(SystemMessage[])).Deserialize(new StringReader(Call("GetSystemMessage", "sessionId", bob)["SystemMessageList"]))).Single();
+            Assert.Equal("0", Call("InviteOperate", "sessionId", bob, "inviteID", message.RelateData, "operate", "AcceptInvite")["CodeState"]);
+            Assert.Empty((SystemMessage[])new XmlSerializer(typeof(SystemMessage[])).Deserialize(new StringReader(Call("GetSystemMessage", "sessionId", bob)["SystemMessageList"])));
+            Assert.Contains("接受了", Call("GetSystemMessage", "sessionId", owner)["SystemMessageList"]);
+            Assert.Contains("<ObjectType>5</ObjectType>", Call("GetChangeLogByVersion", "sessionId", bob, "version", "0")["GroupChangeLogs"]);
+
+            // A folder of the group, a reference the owner synced, shared into it as the share command posts it.
+            int folder = int.Parse(Call("UpdateShareBibFolder", "sessionId", owner, "shareFolder", Xml(new ShareBibFolder { GroupIdInt = 1, ShareFolderName = "Methods" }))["CodeState"]);
+            Guid reference = Guid.NewGuid();
+            Call("UpdateBibliography", "sessionId", owner, "bibliography", Xml(new Ixririo.EvleVo.Model.Bibliography { BibliographyId = reference, Title = "Shared methods" }));
+            using (WebClient client = new WebClient())
+            {
+                string shared = client.Encoding.GetString(client.UploadValues("http://127.0.0.1:" + port + "/ShareBibliographySyn.ashx",
+                    new NameValueCollection { { "FolderId", folder.ToString() }, { "BibId", reference + "," + Guid.NewGuid() }, { "GroupId", "1" }, { "cookieValue", owner } }));
+                Assert.Contains("successShareCount=" + reference + ";", shared);
+                Assert.Contains("sharedBibs=" + reference + ":" + folder + ";", client.Encoding.GetString(client.UploadValues("http://127.0.0.1:" + port + "/ShareBibliographySyn.ashx",
+                    new NameValueCollection { { "FolderId", folder.ToString() }, { "BibId", reference.ToString() }, { "GroupId", "1" } })));
+            }
+            string page = Page(bob, "Groups/GroupIndex.aspx?GroupId=1&sid=" + folder);
+            Assert.Contains("Methods", page);
+            Assert.Contains("Shared methods", page);
+            // The personal space (UrlTool's address) lists the member's groups.
+            Assert.Contains("Readers", Page(bob, "Groups/UserIndex.aspx?GroupId=0&uid=2"));
+        }
+
+        [Fact]
+        public void UpdateCheckFindsTheNewerVersionAndItsTip()
+        {
+            string reply = new WebClient { Encoding = Encoding.UTF8 }.DownloadString("http://127.0.0.1:" + port + "/GetVersion.ashx?Version=1.0&Product=EvleVo&sysVersion=6.1");
+            string[] infos = reply.Split(new[] { "\uE666\uE666" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Contains("\\EvleVo\\Package", infos[0]);
+            Assert.Equal("#CurrentVersion# -> 2.0 new team pages", infos[1]);
+            Assert.Equal(string.Empty, new WebClient().DownloadString("http://127.0.0.1:" + port + "/GetVersion.ashx?Version=2.0&Product=EvleVo&sysVersion=6.1"));
+        }
+    }
+}
