@@ -34,9 +34,6 @@ namespace EvleVo.KMS.Clients.UI.Controls
             grid.Columns.Add("Value", "内容");
             grid.Columns[0].ReadOnly = true;
             grid.Columns[0].FillWeight = 30;
-            // Keywords and other lists are shown one item a line.
-            grid.Columns[1].DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-            grid.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
             foreach (DataGridViewColumn column in grid.Columns)
                 column.SortMode = DataGridViewColumnSortMode.NotSortable;
             grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e) { oldValue = Convert.ToString(grid.Rows[e.RowIndex].Cells[1].Value); };
@@ -78,7 +75,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 ControlAttribute control = (ControlAttribute)Attribute.GetCustomAttribute(property, typeof(ControlAttribute));
                 if (control != null && !control.Visiable)
                     continue;
-                string display = BuinessSpace.BLLBibliography.GetDisplay(property, bibliographySource, true);
+                // A list given one item a line (keywords) stands on one line of the grid.
+                string display = BuinessSpace.BLLBibliography.GetDisplay(property, bibliographySource, true).Replace("\r\n", "; ");
                 int index = grid.Rows.Add(field.Value.DisplayName, display);
                 grid.Rows[index].Tag = property;
                 // The attribute's second argument (kept in ReadOnly) tells whether the field is edited.

@@ -10,6 +10,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             RssSource = rssSource;
             Tag = rssSource;
+            Name = "RSSSource";
             Bind();
         }
 
