@@ -99,7 +99,8 @@ namespace EvleVo.KMS.Clients.Updating
                     }
                 };
             }
-            Application.Exit();
+            // Close (not Application.Exit, which under Mono skips FormClosed) so that the start above runs.
+            Close();
         }
 
         private void ButtonNewFunction_Click(object sender, EventArgs e)

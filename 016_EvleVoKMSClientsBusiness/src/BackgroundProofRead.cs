@@ -221,10 +221,10 @@ namespace EvleVo.KMS.Clients.Business
 
         public CheckUrlMode CheckURL(string url)
         {
-            // A fixed, well-known host is probed first. If it cannot be reached, the target URL is
+            // The host of the CheckHost setting is probed first. If it cannot be reached, the target URL is
             // reported as Error without being probed, which separates a local network outage from
             // a dead link. OnCheckHost must be assigned before URL checks run.
-            if (OnCheckHost("http://www.baidu.com", 3, 10000, 3000) == CheckUrlMode.Success)
+            if (OnCheckHost(System.Configuration.ConfigurationManager.AppSettings["CheckHost"], 3, 10000, 3000) == CheckUrlMode.Success)
             {
                 var result = OnCheckHost(url, 3, 110000, 5000);
                 return result;

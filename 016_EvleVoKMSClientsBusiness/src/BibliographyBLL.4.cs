@@ -87,7 +87,7 @@ namespace EvleVo.KMS.Clients.Business
             List<Bibliography> bibliographyList = new List<Bibliography>();
             // The tag condition is a raw SQL subquery over the bibliography–tag relationship
             // table. Renaming that table or column breaks it without a compile error.
-            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", "SELECT BibliographyId FROM [Relationship-Bibliography^Tag]", MatchMode.In));
+            QueryTerms query = new QueryTerms(new Term(typeof(Bibliography), "BibliographyId", "SELECT BibliographyId FROM [Relationship-Bibliography^Tag]", MatchMode.NotIn));
             query.Add(new Term(typeof(Bibliography), "Deleted", ItemDeleted.None, MatchMode.Equals));
             query.Add(new QueryTerms(new Term(typeof(Bibliography), "UserId", userId, MatchMode.Equals)));
             query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));

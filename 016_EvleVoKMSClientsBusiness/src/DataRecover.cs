@@ -50,7 +50,7 @@ namespace EvleVo.KMS.Clients.Business
                     // Assumes every user folder name ends in a 36-character GUID. A shorter name
                     // throws, which stops the remaining backups because the catch is outside the
                     // loop.
-                    string UserId = path.Substring(path.LastIndexOf("\\") + 1, 36);
+                    string UserId = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1, 36);
                     // Folders for the empty GUID are skipped.
                     if (UserId != Guid.Empty.ToString())
                     {

@@ -113,9 +113,9 @@ namespace EvleVo.KMS.Clients.Business
             // Once this bit is set, GetUnRead no longer lists the entry, because it selects only
             // entries with the bit clear. Save runs only on an actual change, so repeated calls
             // neither write nor notify.
-            if ((this.Status & EnumItemStatus.None) != EnumItemStatus.None)
+            if ((this.Status & EnumItemStatus.Readed) != EnumItemStatus.Readed)
             {
-                this.Status |= EnumItemStatus.None;
+                this.Status |= EnumItemStatus.Readed;
 
                 Save();
             }
@@ -128,9 +128,9 @@ namespace EvleVo.KMS.Clients.Business
         public void UnRead()
         {
             // The XOR runs only after the bit is confirmed set, so it always clears it.
-            if ((this.Status & EnumItemStatus.None) == EnumItemStatus.None)
+            if ((this.Status & EnumItemStatus.Readed) == EnumItemStatus.Readed)
             {
-                this.Status ^= EnumItemStatus.None;
+                this.Status ^= EnumItemStatus.Readed;
 
                 Save();
             }
@@ -230,7 +230,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (RSSSourceItem item in source.GetItems())
                     {
-                        if ((item.Status & EnumItemStatus.None) == (EnumItemStatus)0)
+                        if ((item.Status & EnumItemStatus.Readed) == (EnumItemStatus)0)
                         {
                             itemList.Add(item);
                         }

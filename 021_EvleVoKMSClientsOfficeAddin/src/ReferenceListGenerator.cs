@@ -82,6 +82,9 @@ namespace EvleVo.KMS.Clients
                 Bibliography bib = bibliographies[i];
                 StringBuilder plain = new StringBuilder();
                 rtf.Append(@"\pard");
+                // Each entry is bookmarked _nf<id> (locating a citation's entry goes to that bookmark).
+                string mark = "_nf" + bib.BibliographyId.ToString("N");
+                rtf.Append(@"{\*\bkmkstart ").Append(mark).Append("}");
                 if (journal.General.RefSystem == ReferenceSystem.CodeOrder && !isFootNote)
                 {
                     string label = NumberStringTool.MappingFromNumber(i + 1, journal.RefListSerialNumberType);
@@ -125,6 +128,7 @@ namespace EvleVo.KMS.Clients
                     }
                 }
                 BackgroundProoFread[bib.BibliographyId] = plain.ToString();
+                rtf.Append(@"{\*\bkmkend ").Append(mark).Append("}");
                 rtf.Append(@"\par");
             }
             rtf.Append("}");

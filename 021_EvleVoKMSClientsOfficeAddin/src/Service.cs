@@ -30,7 +30,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static EvleVo.KMS.Clients.Model.Bibliography[] Cache;
         public static string Source;
 
-        public static ManualResetEvent Manual = new ManualResetEvent(false);
+        public static AutoResetEvent Manual = new AutoResetEvent(false);
         static NotifyIcon Notify = new NotifyIcon()
         {
             Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo,
@@ -60,9 +60,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             while (true)
             {
-                // Blocks until a stream arrives; Set followed at once by Reset releases only a
-                // thread already waiting, so a push that arrives while an insert is running is
-                // lost.
+                // Blocks until a stream arrives; a push that arrives while an insert is running
+                // stays signalled for the next turn.
                 Manual.WaitOne();
                 // 【线程安全】公共信号堵塞
                 if (Thread.CurrentThread.GetApartmentState() != ApartmentState.STA) Thread.CurrentThread.SetApartmentState(ApartmentState.STA);
@@ -115,7 +114,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     Service.Source = stream;
                     Manual.Set();
-                    Manual.Reset();
 
                 });
            

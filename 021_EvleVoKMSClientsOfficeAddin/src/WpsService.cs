@@ -29,7 +29,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         public static Bibliography[] Cache;
         public static string Source;
-        public static ManualResetEvent Manual = new ManualResetEvent(false);
+        public static AutoResetEvent Manual = new AutoResetEvent(false);
         static NotifyIcon Notify = new NotifyIcon()
         {
             Icon = global::EvleVo.KMS.Clients.Resources.Resources.EvleVo
@@ -88,9 +88,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             ProcessorDelegate.Start();
             WpsOfficeServiceProxy.OnInsertReferencesStream = (stream) =>
             {
-                Manual.Set();
                 Source = stream;
-                Manual.Reset();
+                Manual.Set();
             };
             WpsOfficeServiceProxy.OnGetActiveDocumentWindowHandle = () =>
             {

@@ -66,6 +66,9 @@ namespace AxEvvaVan
                 Form popup = new Form { Text = Subject, Width = 320, Height = 200, StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false };
                 TextBox text = new TextBox { Multiline = true, Dock = DockStyle.Fill, Text = Contents, ScrollBars = ScrollBars.Vertical };
                 popup.Controls.Add(text);
+                // Like the viewer's note pop-ups, it closes when the reader clicks elsewhere.
+                popup.Deactivate += (sender, e) => popup.Close();
+                viewer.OpenPopup = popup;
                 popup.FormClosed += (sender, e) =>
                 {
                     if (text.Text != Contents)

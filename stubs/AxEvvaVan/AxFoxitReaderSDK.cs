@@ -86,6 +86,8 @@ namespace AxEvvaVan
         private readonly Dictionary<int, Page> pages = new Dictionary<int, Page>();
         private readonly Dictionary<int, List<Letter>> letters = new Dictionary<int, List<Letter>>();
         internal readonly List<Annot> Annots = new List<Annot>();
+        /// <summary>The open note pop-up; a click on the page closes it.</summary>
+        internal Form OpenPopup;
         private bool modified;
         private int curPage;
         private int zoomLevel = 2;
@@ -508,6 +510,15 @@ namespace AxEvvaVan
         {
             base.OnResize(e);
             UpdateView();
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (OpenPopup != null && !OpenPopup.IsDisposed)
+            {
+                OpenPopup.Close();
+            }
+            base.OnMouseDown(e);
         }
 
         protected override void OnMouseClick(MouseEventArgs e)

@@ -280,10 +280,10 @@ namespace EvleVo.LocalServer
             return group;
         }
 
-        /// <summary>Invites the account of the e-mail into the group; the error text, or null.</summary>
+        /// <summary>Invites the account of the e-mail (or account name) into the group; the error text, or null.</summary>
         public static string Invite(Account inviter, GroupInfo group, string email)
         {
-            Account invitee = Accounts.All.FirstOrDefault(a => string.Equals(a.ToUser().Email, email, StringComparison.OrdinalIgnoreCase));
+            Account invitee = Accounts.All.FirstOrDefault(a => string.Equals(a.ToUser().Email, email, StringComparison.OrdinalIgnoreCase) || a.Name == email);
             if (invitee == null) return "该邮箱的用户尚未注册。";
             if (Members.ContainsKey(group.GroupIdInt) && Members[group.GroupIdInt].ContainsKey(invitee.Id)) return "该用户已是群成员。";
             if (group.GroupId == Guid.Empty)

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Diagnostics;
 using System.Linq;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Http;
 using System.Text;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
@@ -18,7 +22,7 @@ namespace EvleVo.Tests
     /// <summary>
     /// The main window's reference jobs (issue 8, 1-5) through the code the window calls: the new
     /// reference and details editor, the import, full-text and export dialogs' work, the folder
-    /// tree's BLL calls; and the "EvleVo" running check.
+    /// tree's BLL calls; and BibliographyProgram handing a file to the running client.
     /// </summary>
     [Collection("Database")]
     public class ReferenceJobsTests : IDisposable
@@ -101,13 +105,13 @@ namespace EvleVo.Tests
         {
             BuinessSpace.BLLBibliography.Create(new Bibliography(Guid.NewGuid()) { Type = BibliographyType.Journal, Title = "One", Media = "Nature", Year = 2019 }, folder);
             BuinessSpace.BLLBibliography.Create(new Bibliography(Guid.NewGuid()) { Type = BibliographyType.Journal, Title = "Two", Media = "Science", Year = 2020 }, folder);
-            foreach (string name in new[] { "RIS (Reference Manager)", "EvleVo XML" })
+            // Every format with a writer: the export read back by the format's importer.
+            foreach (BibliographyFormat format in BibliographyFormat.All.Where(f => f.Export != null))
             {
-                BibliographyFormat format = BibliographyFormat.All.First(f => f.Name == name);
                 string path = Path.Combine(dir, "export" + format.Extension);
                 Assert.True(format.Write(InFolder(folder), path));
                 List<Ixririo.EvleVo.Model.Note[]> notes;
-                Assert.Equal(new[] { "One|Nature|2019", "Two|Science|2020" }, format.Read(path, out notes).Select(b => b.Title + "|" + b.Media + "|" + b.Year).OrderBy(s => s));
+                Assert.Equal(format.Name + ": One|Nature|2019 Two|Science|2020", format.Name + ": " + string.Join(" ", format.Read(path, out notes).Select(b => b.Title + "|" + b.Media + "|" + b.Year).OrderBy(s => s)));
             }
         }
 
@@ -169,18 +173,37 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void FileMutexIsHeldUntilDisposed()
+        public void BibliographyProgramHandsTheFileToTheRunningClient()
         {
-            string name = "ReferenceJobsTests" + Guid.NewGuid().ToString("N");
-            bool created, again;
-            using (new FileMutex(true, name, out created))
+            // The running client: it holds the "EvleVo" file mutex and serves EvleVoService on the port in the shared block.
+            int port = new System.Random().Next(20000, 40000);
+            int oldPort = ShareDataRW.ClientServicesPort;
+            HttpServerChannel channel = new HttpServerChannel(new System.Collections.Hashtable { { "name", "ReferenceJobsTests" }, { "port", port }, { "bindTo", "127.0.0.1" } }, null);
+            ChannelServices.RegisterChannel(channel, false);
+            EvleVoService service = new EvleVoService();
+            RemotingServices.Marshal(service, "EvleVoService.rem");
+            string received = null;
+            EvleVoService.OnImportBibFile = path => received = path;
+            string file = Path.Combine(dir, "two.ris");
+            File.WriteAllText(file, "TY  - JOUR\nTI  - One\nER  -\n");
+            bool created;
+            using (new FileMutex(true, "EvleVo", out created))
             {
-                using (new FileMutex(true, name, out again)) { }
-                Assert.True(created);
-                Assert.False(again);
+                try
+                {
+                    ShareDataRW.ClientServicesPort = port;
+                    Process program = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(EvleVoService).Assembly.Location), "BibliographyProgram.exe") + "\" \"" + file + "\"") { UseShellExecute = false });
+                    Assert.True(program.WaitForExit(60000));
+                    Assert.Equal(file, received);
+                }
+                finally
+                {
+                    EvleVoService.OnImportBibFile = null;
+                    ShareDataRW.ClientServicesPort = oldPort;
+                    ChannelServices.UnregisterChannel(channel);
+                    RemotingServices.Disconnect(service);
+                }
             }
-            using (new FileMutex(true, name, out again)) { }
-            Assert.True(again);
         }
     }
 }

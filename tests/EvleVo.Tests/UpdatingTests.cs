@@ -3,15 +3,49 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.UI;
 using EvleVo.KMS.Clients.Updating;
+using User = Ixririo.EvleVo.Model.User;
 using Microsoft.Win32;
 using Xunit;
 
 namespace EvleVo.Tests
 {
+    [Collection("Database")]
     public class UpdatingTests
     {
+        /// <summary>The start wizard (ShowHelpText) comes up at each start until its tick is set; it shows the tick saved.</summary>
+        [Fact]
+        public void StartWizardKeepsItsNotAgainTickForTheNextStart()
+        {
+            if (UserContext.Current == null)
+                UserContext.Current = new User { UserId = Guid.NewGuid(), Username = "wizard" };
+            string database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(UpdatingTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+            try
+            {
+                Assert.False(Setting.IsShowHelp);
+                foreach (bool tick in new[] { true, false })
+                    using (ShowHelpText wizard = new ShowHelpText())
+                    {
+                        typeof(ShowHelpText).GetMethod("ShowHelpText_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(wizard, new object[] { null, EventArgs.Empty });
+                        CheckBox notAgain = (CheckBox)typeof(ShowHelpText).GetField("checkBoxIsShow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
+                        Assert.Equal(!tick, notAgain.Checked); // as saved by the start before
+                        notAgain.Checked = tick;
+                        Assert.Equal(tick, Setting.IsShowHelp);
+                    }
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(database), true);
+            }
+        }
+
         [Fact]
         public void PacketBuiltFromFilesIsDownloadedSetUpAndReverted()
         {

@@ -76,6 +76,9 @@ namespace EvleVo.Tests
             BibTagBLL tags = new BibTagBLL();
             Assert.Equal(2, tags.GetBibModelByTagId(tags.GetBibTagByName("review").TagId).Count);
             Assert.Equal(new[] { "review", "team" }, tags.GetTagsByBibliographyId(a.BibliographyId).OrderBy(t => t).ToArray());
+            // The untagged view lists only the references without a tag.
+            Bibliography c = Reference("No tag yet", 2018, false);
+            Assert.Equal(new[] { c.BibliographyId }, references.SearchBibliographiesByNoTag(UserContext.Current.UserId).Select(x => x.BibliographyId).ToArray());
 
             // The mark menu's star and read items: the reference is saved with them.
             a.Star = 4;
@@ -86,7 +89,7 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void OptionsSaveTheAttachmentFolderAndTheCloseAndDownloadChoices()
+        public void OptionsSaveTheAttachmentFolderAndTheCloseAndDownloadChoicesAndTheBackupQueuesTheData()
         {
             string folder = Path.Combine(Path.GetDirectoryName(database), "attachments");
             SystemSetting options = new SystemSetting();
@@ -101,6 +104,16 @@ namespace EvleVo.Tests
             Assert.True(Directory.Exists(folder));
             Assert.True(Setting.OnFormCloseClew && Setting.OnFormClose);
             Assert.True(Setting.IsAutoDownloadFullFile);
+
+            // Data backup: every reference is queued for upload again, from change-log version 0.
+            Bibliography kept = new Bibliography(Guid.NewGuid()) { Title = "Backed up", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 };
+            new BibliographyBLL().Create(kept, new Folder());
+            new DataRecover().RecoverProcess();
+            Assert.False(EvleVo.KMS.Clients.Business.Synchronization.IsTongBuWanCheng(kept.BibliographyId));
+            Assert.Equal(0, Setting.UserDataChangeLogVersion);
+            string backup = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "EvleVo_backup", UserContext.Current.UserId.ToString());
+            if (Directory.Exists(backup))
+                Directory.Delete(backup, true);
         }
 
         [Fact]
@@ -242,6 +255,35 @@ namespace EvleVo.Tests
             Assert.Contains("Shared methods", page);
             // The personal space (UrlTool's address) lists the member's groups.
             Assert.Contains("Readers", Page(bob, "Groups/UserIndex.aspx?GroupId=0&uid=2"));
+        }
+
+        [Fact]
+        public void ResolverTheServerHandsOutFindsTheOfficialRecordOfAReference()
+        {
+            Directory.CreateDirectory(Path.Combine(root, "records"));
+            File.WriteAllBytes(Path.Combine(root, "records", "official.xml"), Xml(new[] { new Ixririo.EvleVo.Model.Bibliography { Title = "Updating references from official sources", Media = "Information Science", Year = 2016, DOI = "10.1000/is.2016.12.1" } }));
+            byte[] reply;
+            using (WebClient client = new WebClient())
+            {
+                client.Headers.Add("OPTYPE", "GetResolvers");
+                client.Headers.Add("PROVER", "V1");
+                reply = client.UploadData("http://127.0.0.1:" + port + "/", new byte[0]);
+            }
+            Func<string, byte[]> value = name => Encoding.ASCII.GetString(reply).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(':'))
+                .Where(f => Encoding.ASCII.GetString(Convert.FromBase64String(f[1])) == name).Select(f => Ixririo.EvleVo.Tool.DataCompress.GzipDecompress(Convert.FromBase64String(f[2]))).Single();
+            var resolver = ((EvleVo.Proofread.Server.Common.Model.Resolver[])new XmlSerializer(typeof(EvleVo.Proofread.Server.Common.Model.Resolver[])).Deserialize(new MemoryStream(value("resolvers")))).Single();
+            var configure = ((EvleVo.Proofread.Server.Common.Model.ResolverConfigure[])new XmlSerializer(typeof(EvleVo.Proofread.Server.Common.Model.ResolverConfigure[])).Deserialize(new MemoryStream(value("resolverConfigs")))).Single();
+            Resolvers resolvers = new Resolvers { ResolverID = resolver.ResolverID, ResolverName = resolver.ResolverName, AssemblyData = resolver.AssemblyData, ClassType = resolver.ClassType, IsSupportBibRenew = resolver.IsSupportBibRenew };
+
+            // The auto-update's lookup (BibliographyAutoUpdateProcess.ProcessBibAutoUpdate) over the resolver: a title it has, one it hasn't.
+            var manager = new OfficialMetadataResolveManager(new Dictionary<Resolvers, NameValueCollection> { { resolvers, new NameValueCollection { { configure.Key, configure.Value } } } });
+            List<OfficalMetaProcessData> datas;
+            string url;
+            BibliographyAutoUpdateState state;
+            Bibliography found = manager.Extractor("Updating references from official sources", "English", BibliographyType.Journal, null, Guid.NewGuid(), out datas, out url, new string[0], out state);
+            Assert.Equal("10.1000/is.2016.12.1", found.DOI);
+            Assert.Equal(resolver.ResolverName, found.CustomString1);
+            Assert.Null(manager.Extractor("A title no record has", "English", BibliographyType.Journal, null, Guid.NewGuid(), out datas, out url, new string[0], out state));
         }
 
         [Fact]

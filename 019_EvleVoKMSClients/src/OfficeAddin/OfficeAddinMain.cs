@@ -30,9 +30,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         void Insert(Bibliography[] bibliographies);
 
         /// <summary>
-        /// Returns a raw window handle; IntPtr.Zero is a possible value.
+        /// Returns a window handle (a WindowHandle: Mono's SOAP formatter can't carry an IntPtr); IntPtr.Zero is a possible value.
         /// </summary>
-        IntPtr GetActiveDocumentWindowHandle();
+        WindowHandle GetActiveDocumentWindowHandle();
 
         /// <summary>
         /// Inserts strem into the active document.

@@ -10,7 +10,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             OfficeServiceProxy.OnInsertReferences(bibliographies);
         }
-        public IntPtr GetActiveDocumentWindowHandle()
+        public WindowHandle GetActiveDocumentWindowHandle()
         {
             return OfficeServiceProxy.OnGetActiveDocumentWindowHandle();
         }
@@ -36,7 +36,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             WpsOfficeServiceProxy.OnInsertReferences(bibliographies);
         }
-        public IntPtr GetActiveDocumentWindowHandle()
+        public WindowHandle GetActiveDocumentWindowHandle()
         {
             return WpsOfficeServiceProxy.OnGetActiveDocumentWindowHandle();
         }

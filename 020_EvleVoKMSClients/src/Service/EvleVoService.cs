@@ -43,7 +43,7 @@ namespace EvleVo.KMS.Clients
         public static ProofreadHandler OnProofread;
         public static IsShowInfor OnIsShowInformation;
         public static IsDownLoad OnIsDownLoad;
-        public static Action<string> OnImportBibFile;
+        public static ImportBibFileHandler OnImportBibFile;
         public static Action<string> OnActiveDocument;
 
         /// <summary>The service lives as long as the client.</summary>

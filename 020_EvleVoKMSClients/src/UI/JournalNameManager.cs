@@ -1599,7 +1599,7 @@ namespace EvleVo.KMS.Clients.UI
                      delegate()
                      {
                          this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                         this.lsvJournalName.Items.Clear();          //先清空ListView
+                         if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                          if (list != null && list.Count > 0)
@@ -1618,7 +1618,7 @@ namespace EvleVo.KMS.Clients.UI
             else
             {
                 this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                this.lsvJournalName.Items.Clear();          //先清空ListView
+                if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                 this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                 if (list != null && list.Count > 0)
@@ -1641,7 +1641,7 @@ namespace EvleVo.KMS.Clients.UI
                      delegate()
                      {
                          this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                         this.lsvJournalName.Items.Clear();          //先清空ListView
+                         if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                          if (list != null && list.Count > 0)
@@ -1658,7 +1658,7 @@ namespace EvleVo.KMS.Clients.UI
             else
             {
                 this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                this.lsvJournalName.Items.Clear();          //先清空ListView
+                if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                 this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                 if (list != null && list.Count > 0)
@@ -1679,7 +1679,7 @@ namespace EvleVo.KMS.Clients.UI
                      delegate()
                      {
                          this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                         this.lsvJournalName.Items.Clear();          //先清空ListView
+                         if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                          if (list != null && list.Count > 0)
@@ -1696,7 +1696,7 @@ namespace EvleVo.KMS.Clients.UI
             else
             {
                 this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                this.lsvJournalName.Items.Clear();          //先清空ListView
+                if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                 this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                 if (list != null && list.Count > 0)
@@ -1717,7 +1717,7 @@ namespace EvleVo.KMS.Clients.UI
                      delegate()
                      {
                          this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                         this.lsvJournalName.Items.Clear();          //先清空ListView
+                         if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
                          if (list != null && list.Count > 0)
                          {
@@ -1733,7 +1733,7 @@ namespace EvleVo.KMS.Clients.UI
             else
             {
                 this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                this.lsvJournalName.Items.Clear();          //先清空ListView
+                if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                 this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                 if (list != null && list.Count > 0)
@@ -1754,7 +1754,7 @@ namespace EvleVo.KMS.Clients.UI
                      delegate()
                      {
                          this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                         this.lsvJournalName.Items.Clear();          //先清空ListView
+                         if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
                          if (list != null && list.Count > 0)
                          {
@@ -1770,7 +1770,7 @@ namespace EvleVo.KMS.Clients.UI
             else
             {
                 this.lsvJournalName.VirtualListSize = 0; //重新设置 listview 的长度，这里是计算缓存的总大小
-                this.lsvJournalName.Items.Clear();          //先清空ListView
+                if (!this.lsvJournalName.VirtualMode) this.lsvJournalName.Items.Clear();          //先清空ListView (a virtual list has no items of its own; Mono throws on Clear)
                 this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
 
                 if (list != null && list.Count > 0)

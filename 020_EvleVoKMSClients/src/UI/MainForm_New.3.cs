@@ -645,7 +645,7 @@ namespace EvleVo.KMS.Clients.UI
                                                                             bool exists = File.Exists(Application.StartupPath + "\\Updating.exe");
                                                                             if (exists)
                                                                             {
-                                                                                Process.Start(Application.StartupPath + "\\Updating.exe", "setup");
+                                                                                Process.Start(Path.Combine(Application.StartupPath, "Updating.exe"), "setup");
                                                                             }
                                                                         });
                     // The flag is set before Close so the closing logic can tell this exit apart
@@ -771,8 +771,12 @@ namespace EvleVo.KMS.Clients.UI
                 EventWaitHandle owh = obj as EventWaitHandle;
                 try
                 {
-                    JournalNameManager jm = new JournalNameManager();
-                    jm.ShowDialog(this);
+                    // Mono's X11 windows serve one UI thread only, so the dialog is shown on the window's thread (over the wait tip).
+                    Invoke((MethodInvoker)delegate
+                    {
+                        JournalNameManager jm = new JournalNameManager();
+                        jm.ShowDialog(this);
+                    });
                 }
                 catch
                 {

@@ -67,6 +67,9 @@ namespace EvleVo.KMS.Clients.UI
             BibliographyAutoUpdateProcess.LoginFailure = delegate(object sender, LoginEventArgs e) { OnlineDatabaseLoginFailure(sender, e, 1); };
             BibliographyAutoUpdateProcess.LoginValidate = delegate(object sender, LoginEventArgs e) { OnlineDatabaseLoginFailure(sender, e, 2); };
             BibliographyAutoUpdateProcess.LoginValidateError = delegate(object sender, LoginEventArgs e) { OnlineDatabaseLoginFailure(sender, e, 3); };
+            FullTextSearch.LoginFailure = BibliographyAutoUpdateProcess.LoginFailure;
+            FullTextSearch.LoginValidate = BibliographyAutoUpdateProcess.LoginValidate;
+            FullTextSearch.LoginValidateError = BibliographyAutoUpdateProcess.LoginValidateError;
             BackgroundProofRead.BackgroundProofReadStart();
         }
 

@@ -41,6 +41,16 @@ namespace EvleVo.KMS.Clients.UI
                 if (viewType == ViewType.FullTextView && item != null && File.Exists(item.FullTextPath))
                     ShowFullText(true);
             };
+            // Back on the home tab from a full text (also one reopened from its attachment, whose tab
+            // the bar reselects without a new selected option): the reader keeps its notes and closes.
+            EvleVoApplication.Application.FullTextViewTypeChange += delegate(ViewType old, ViewType viewType)
+            {
+                if (viewType == ViewType.DefaultKnowledgeCard && fullTextShown)
+                {
+                    pdfReaderControl.SavaNoteChanges();
+                    ShowFullText(false);
+                }
+            };
             ShowTreeTabArea();
         }
 

@@ -104,9 +104,9 @@ namespace EvleVo.KMS.Clients.UI
             {
                 try
                 {
-                    // SubItems[0].Name is the same value as the item's Name. lsv_bind sets it to a
+                    // The item's Name (Mono keeps it apart from SubItems[0].Name). lsv_bind sets it to a
                     // file path for local and user rows and to a numeric server ID for grey rows.
-                    string tempPath = lsv.SelectedItems[0].SubItems[0].Name;
+                    string tempPath = lsv.SelectedItems[0].Name;
                     MessageBox.Show(tempPath);
                     if (!string.IsNullOrEmpty(tempPath))
                     {
@@ -167,7 +167,7 @@ namespace EvleVo.KMS.Clients.UI
                 {
                     if (MessageBox.Show("你确定要删除此模板吗？", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.OK)
                     {
-                        string path = lsv.SelectedItems[0].SubItems[0].Name;
+                        string path = lsv.SelectedItems[0].Name;
                         TemplateBLL temp = new TemplateBLL();
 
                         // A template counts as user-defined if the user-defined node is selected

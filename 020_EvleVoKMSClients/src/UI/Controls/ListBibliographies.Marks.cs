@@ -6,7 +6,7 @@ using static EvleVo.KMS.Clients.UI.BuinessSpace;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
-    /// <summary>The reference list's views of the marks: a tag, the unread, the starred and the user's own references.</summary>
+    /// <summary>The reference list's views of the marks: a tag, the untagged, the unread, the starred and the user's own references.</summary>
     public partial class ListBibliographies
     {
         private void Application_MarkNodeChange(object sender, params object[] objs)
@@ -14,6 +14,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
             List<Bibliography> list = null;
             if (sender is BibTag)
                 list = BLLBibTag.GetBibModelByTagId(((BibTag)sender).TagId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoTag)
+                list = BLLBibliography.SearchBibliographiesByNoTag(UserContext.Current.UserId);
             else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoReadLiterature)
                 list = BLLBibliography.SearchBibliographiesByNoRead(UserContext.Current.UserId);
             else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.GreatWorthBib)
@@ -22,6 +24,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 list = BLLBibliography.GetBibliographiesByGreenOA();
             if (list == null)
                 return;
+            BLLBibliography.LoadExtraDatas(list);
             SetDataSource(list);
             EvleVoApplication.Application.OnSelectedBibliographyChange(new List<Bibliography>());
         }

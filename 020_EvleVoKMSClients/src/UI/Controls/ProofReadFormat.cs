@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Ixririo.EvleVo.Model;
+using RefStyle = Ixririo.EvleVo.Model.RefStyle;
 using System.Drawing.Text;
 using System.Drawing;
 

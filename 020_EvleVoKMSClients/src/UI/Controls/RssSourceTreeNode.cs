@@ -11,6 +11,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             RssSource = rssSource;
             Tag = rssSource;
             Name = "RSSSource";
+            ContextMenuStrip = new SourceNodeContextMenu(this);
             Bind();
         }
 

@@ -55,10 +55,22 @@ namespace EvleVo.KMS.Clients.UI
         {
             grid.EndEdit();
             foreach (DataGridViewRow row in grid.Rows)
-                ((PropertyInfo)row.Tag).SetValue(item, row.Cells[1].Value == null ? string.Empty : row.Cells[1].Value.ToString(), null);
+                ((PropertyInfo)row.Tag).SetValue(item, row.Cells[1].Value == null ? string.Empty : row.Cells[1].Value.ToString().Trim(), null);
+            string error = Check();
+            if (error != null)
+            {
+                MessageBox.Show(error, Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
             Save(isCreate);
             SetOk();
             DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>Why the entry can't be stored (an empty or repeated name), or null.</summary>
+        protected virtual string Check()
+        {
+            return null;
         }
 
         /// <summary>Stores the entry.</summary>
@@ -73,6 +85,11 @@ namespace EvleVo.KMS.Clients.UI
         public static bool ok;
         public JournalName journal { get { return item; } }
         public EditorJournalName(string mode, JournalName journal) : base("期刊", mode, journal, "JournalId") { }
+        protected override string Check()
+        {
+            JournalName same = item.FullName.Length == 0 ? null : new JournalNameBLL().CheckJournalName(item.FullName);
+            return item.FullName.Length == 0 ? "请输入期刊名称(FullName)。" : same != null && same.JournalId != item.JournalId ? "该期刊已存在。" : null;
+        }
         protected override void Save(bool create) { if (create) new JournalNameBLL().AddJournalName(item); else new JournalNameBLL().UpdateJournalName(item); }
         protected override void SetOk() { ok = true; }
     }
@@ -100,6 +117,16 @@ namespace EvleVo.KMS.Clients.UI
         public static bool ok;
         public City city { get { return item; } }
         public EditorCity(string mode, City city) : base("城市", mode, city, "CityId") { }
+        protected override string Check()
+        {
+            if (item.CityName.Length == 0 || item.CityEnName.Length == 0)
+                return "请输入城市名称(CityName)和英文名称(CityEnName)。";
+            Country country = item.CountryName.Length == 0 ? null : CountryBLL.GetCountryItemsByKeyWords(item.CountryName);
+            if (item.CountryName.Length > 0 && country == null)
+                return "国家“" + item.CountryName + "”不在国家字典中。";
+            item.CountryId = country == null ? Guid.Empty : country.CountryId;
+            return new CityBLL().CheckCityName(item, !isCreate) != null ? "该城市已存在。" : null;
+        }
         protected override void Save(bool create) { if (create) new CityBLL().AddCity(item); else new CityBLL().UpdateCity(item); }
         protected override void SetOk() { ok = true; }
     }
@@ -109,6 +136,12 @@ namespace EvleVo.KMS.Clients.UI
         public static bool ok;
         public Country country { get { return item; } }
         public EditorCountry(string mode, Country country) : base("国家", mode, country, "CountryId") { }
+        protected override string Check()
+        {
+            if (item.CountryName.Length == 0 || item.CountryEnName.Length == 0)
+                return "请输入国家名称(CountryName)和英文名称(CountryEnName)。";
+            return new CountryBLL().CheckCountryName(item, !isCreate) != null ? "该国家已存在。" : null;
+        }
         protected override void Save(bool create) { if (create) new CountryBLL().AddCountry(item); else new CountryBLL().UpdateCountry(item); }
         protected override void SetOk() { ok = true; }
     }

@@ -45,6 +45,8 @@ namespace EvleVo.KMS.Clients.UI
         private readonly CheckBox chkDownload = new CheckBox { Text = "自动下载全文", AutoSize = true };
         private readonly TextBox txtAttachment = new TextBox();
         private readonly RemindSetting remind = new RemindSetting { Dock = DockStyle.Fill };
+        /// <summary>The proofreading report's format, edited on the proofreading page (ProofReadFormat) and saved by OK.</summary>
+        public static Ixririo.EvleVo.Model.RefStyle.ProofReadStyleSetting stylesetting;
 
         public SystemSetting()
             : this(0)
@@ -74,6 +76,10 @@ namespace EvleVo.KMS.Clients.UI
             reminders.Controls.Add(remind);
             tabs.TabPages.Add(general);
             tabs.TabPages.Add(reminders);
+            stylesetting = new EvleVo.KMS.Clients.Business.ProofReadStyleSerializationBLL().ProofReadSettingDeserialization();
+            TabPage proofread = new TabPage("校对格式");
+            proofread.Controls.Add(new ProofReadFormat { Dock = DockStyle.Fill });
+            tabs.TabPages.Add(proofread);
             if (page > 0 && page < tabs.TabPages.Count)
                 tabs.SelectedIndex = page;
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Size = new Size(520, 40) };
@@ -121,6 +127,7 @@ namespace EvleVo.KMS.Clients.UI
             Setting.IsAutoDownloadFullFile = chkDownload.Checked;
             Setting.AttachmentPath = path;
             remind.Apply();
+            new EvleVo.KMS.Clients.Business.ProofReadStyleSerializationBLL().ProofReadSettingSerialization(stylesetting);
             DialogResult = DialogResult.OK;
         }
     }

@@ -26,8 +26,24 @@ namespace EvleVo.KMS.Clients.UI.Controls
             DoubleClick += delegate
             {
                 if (SelectedItems.Count > 0 && SelectedItems[0].Tag is RSSSourceItem)
-                    ProcesssURL.ProcessURLStart(((RSSSourceItem)SelectedItems[0].Tag).Link);
+                {
+                    RSSSourceItem item = (RSSSourceItem)SelectedItems[0].Tag;
+                    item.Read();
+                    SelectedItems[0].Font = Font;
+                    ProcesssURL.ProcessURLStart(item.Link);
+                }
             };
+            ContextMenuStrip = new ContextMenuStrip();
+            ContextMenuStrip.Items.Add("标为已读", null, delegate { ForSelected(item => item.Read()); });
+            ContextMenuStrip.Items.Add("收藏", null, delegate { ForSelected(item => item.Favorite()); });
+            ContextMenuStrip.Items.Add("取消收藏", null, delegate { ForSelected(item => item.UnFavorite()); });
+        }
+
+        private void ForSelected(Action<RSSSourceItem> action)
+        {
+            foreach (ListViewItem row in SelectedItems)
+                action((RSSSourceItem)row.Tag);
+            Bind();
         }
 
         public RSSSource RSSSource

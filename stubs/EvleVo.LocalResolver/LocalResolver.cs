@@ -1,0 +1,83 @@
+// Stand-in of a resolver plugin the server hands the client (the online databases' own resolvers can't be had): searches the local server's records by title and reads a record's citation_* page.
+using System;
+using System.Collections.Specialized;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using EvleVo.Proofread.Server.Common.Interface;
+using EvleVo.Proofread.Server.Common.Model;
+using Ixririo.EvleVo.Model;
+using SearchResult = EvleVo.Proofread.Server.Common.Model.SearchResult;
+using SearchResults = EvleVo.Proofread.Server.Common.Model.SearchResults;
+
+namespace EvleVo.LocalResolver
+{
+    public class LocalResolver : IDatabaseProcess, IDatabaseProcessBiblioraphyUpdateEx
+    {
+        private string address = "http://127.0.0.1:8731/";
+        private SearchResults results = new SearchResults();
+
+        private string Get(string url)
+        {
+            using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                return client.DownloadString(url);
+        }
+
+        public string GetName() { return "LocalResolver"; }
+
+        /// <summary>The configure's "address" is the server's base address.</summary>
+        public void Initilization(NameValueCollection configure)
+        {
+            if (configure != null && !string.IsNullOrEmpty(configure["address"]))
+                address = configure["address"].TrimEnd('/') + "/";
+        }
+
+        /// <summary>The result page of a title search: one result a record link.</summary>
+        public bool Search(string title, string author, string type)
+        {
+            results = new SearchResults();
+            string page = Get(address + "search?q=" + HttpUtility.UrlEncode("title:\"" + title + "\""));
+            foreach (Match m in Regex.Matches(page, @"href='(?<uri>[^']*/record/[^']*)'[^>]*>(?<title>[^<]*)</a>"))
+                results.Add(new SearchResult { Title = HttpUtility.HtmlDecode(m.Groups["title"].Value), Uri = m.Groups["uri"].Value });
+            return results.Count > 0;
+        }
+
+        public bool NextPage() { return false; }
+        public bool PreviousPage() { return false; }
+        public bool GotoPage(int pageindex) { return pageindex == 1; }
+        public int PageCount() { return results.Count > 0 ? 1 : 0; }
+        public SearchResults GetResult() { return results; }
+        public SearchResults GetSearchResult() { return results; }
+        public EvleVo.ProofRead.Model.Bibliography GetBibliography(SearchResult result) { return null; }
+        public bool SupportUri(string uri) { return uri != null && uri.StartsWith(address); }
+        public string GetDatabaseUri() { return address; }
+
+        /// <summary>The record of a result, from its page's citation_* meta tags.</summary>
+        public Bibliography GetBibliographyBiblioraphyUpdate(SearchResult result)
+        {
+            string page = Get(result.Uri);
+            Func<string, string> meta = name =>
+            {
+                Match m = Regex.Match(page, "<meta name=\"citation_" + name + "\" content=\"(?<v>[^\"]*)\"");
+                return m.Success ? HttpUtility.HtmlDecode(m.Groups["v"].Value) : null;
+            };
+            Bibliography bibliography = new Bibliography { BibliographyId = Guid.NewGuid(), Title = meta("title") ?? result.Title, Media = meta("journal_title"),
+                Volume = meta("volume"), Issue = meta("issue"), PageScope = meta("pages"), DOI = meta("doi"), Abstract = meta("abstract"), Url = result.Uri };
+            MatchCollection authors = Regex.Matches(page, "<meta name=\"citation_author\" content=\"(?<v>[^\"]*)\"");
+            if (authors.Count > 0)
+            {
+                bibliography.Authors = new Author[authors.Count];
+                for (int i = 0; i < authors.Count; i++)
+                    bibliography.Authors[i] = new Author { FullName = HttpUtility.HtmlDecode(authors[i].Groups["v"].Value) };
+            }
+            int year;
+            if (int.TryParse(meta("year") ?? string.Empty, out year))
+                bibliography.Year = year;
+            BibliographyType type;
+            if (Enum.TryParse(meta("type") ?? string.Empty, out type))
+                bibliography.Type = type;
+            return bibliography;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Reflection;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.Model;
+using Ixririo.EvleVo.Model;
+using Xunit;
+using File = System.IO.File;
+using Folder = Ixririo.EvleVo.Model.Folder;
+using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
+
+namespace EvleVo.Tests
+{
+    /// <summary>
+    /// Sync conflicts as the window answers them (Synchronization_ItemConflicted: Yes sets DownloadData, No leaves the
+    /// local copy). The up and down of references between two clients is ServerTests.ReferenceSyncedUpByOneClientComesDownIntoAFreshOne.
+    /// </summary>
+    [Collection("Database")]
+    public class SyncJobsTests : IDisposable
+    {
+        readonly string database;
+
+        public SyncJobsTests()
+        {
+            if (UserContext.Current == null)
+                UserContext.Current = new User { UserId = Guid.NewGuid(), Username = "sync" };
+            database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(SyncJobsTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path.GetDirectoryName(database), true);
+        }
+
+        [Fact]
+        public void FoldersChangedHereAndNewerOnTheServerConflictAndTakeTheServerCopyOnlyWhenAnsweredYes()
+        {
+            FolderBLL folders = new FolderBLL();
+            Folder taken = new Folder { FolderId = Guid.NewGuid(), Name = "Methods" }, kept = new Folder { FolderId = Guid.NewGuid(), Name = "Results" };
+            foreach (Folder folder in new[] { taken, kept })
+            {
+                folders.CreatFolder(folder, 0, null);
+                folder.Name += " (here)";
+                folders.UpdateFolder(folder); // queued for upload
+            }
+            int conflicts = 0;
+            ItemConflictedEventHandler answer = e =>
+            {
+                conflicts++;
+                Assert.Equal(SynchronizeDirection.Download, e.Direction);
+                Assert.Equal(OperationType.Update, e.Operation);
+                Assert.Equal(((Folder)e.ServerItem).FolderId, ((Folder)e.LocalItem).FolderId);
+                if (((Folder)e.ServerItem).FolderId == taken.FolderId)
+                    e.Process = ConflictProcessing.DownloadData;
+            };
+            Synchronization.ItemConflicted += answer;
+            try
+            {
+                // The folder download of the sync thread, with the server's copies changed after the local changes.
+                MethodInfo download = typeof(Synchronization).GetMethod("DownloadFolderWithParent", BindingFlags.Static | BindingFlags.NonPublic);
+                foreach (Folder folder in new[] { taken, kept })
+                    download.Invoke(null, new object[] { new Folder { FolderId = folder.FolderId, Name = folder.Name.Replace("here", "server"), DateCreated = folder.DateCreated, LastUpdate = DateTime.Now.AddMinutes(1) } });
+            }
+            finally
+            {
+                Synchronization.ItemConflicted -= answer;
+            }
+            Assert.Equal(2, conflicts);
+            Assert.Equal("Methods (server)", folders.GetFolder(taken.FolderId).Name);
+            Assert.Equal("Results (here)", folders.GetFolder(kept.FolderId).Name);
+        }
+    }
+}
