@@ -1442,8 +1442,7 @@ namespace EvleVo.KMS.Clients.Business
                     if (conflictArgs.Process == ConflictProcessing.DownloadData) // Download first then remove local
                     {
                         FolderBLL.Synchronize(folder);
-                        // The queue is keyed by SynchronizationId, but ItemId is passed here.
-                        Remove(synchronization.ItemId);
+                        Remove(synchronization.SynchronizationId);
                         OnItemSynchronized(new ItemSynchronizedEventArgs(SynchronizeDirection.Download) { Item = folder });
                     }
                 }
@@ -1454,7 +1453,7 @@ namespace EvleVo.KMS.Clients.Business
                     if (conflictArgs.Process == ConflictProcessing.DownloadData) // Download first then remove local
                     {
                         FolderBLL.Synchronize(folder);
-                        Remove(synchronization.ItemId);
+                        Remove(synchronization.SynchronizationId);
                         OnItemSynchronized(new ItemSynchronizedEventArgs(SynchronizeDirection.Download) { Item = folder });
                     }
                     else

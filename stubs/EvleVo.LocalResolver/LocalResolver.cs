@@ -1,4 +1,4 @@
-// Stand-in of a resolver plugin the server hands the client (the online databases' own resolvers can't be had): searches the local server's records by title and reads a record's citation_* page.
+// Stand-in of a resolver plugin the server hands the client (the online databases' own resolvers can't be had): searches the local server's records by title, reads a record's citation_* page and gives that page as its full text.
 using System;
 using System.Collections.Specialized;
 using System.Net;
@@ -13,7 +13,7 @@ using SearchResults = EvleVo.Proofread.Server.Common.Model.SearchResults;
 
 namespace EvleVo.LocalResolver
 {
-    public class LocalResolver : IDatabaseProcess, IDatabaseProcessBiblioraphyUpdateEx
+    public class LocalResolver : IDatabaseProcess, IDatabaseProcessBiblioraphyUpdateEx, IDatabaseProcessFulltextEx
     {
         private string address = "http://127.0.0.1:8731/";
         private SearchResults results = new SearchResults();
@@ -52,6 +52,21 @@ namespace EvleVo.LocalResolver
         public EvleVo.ProofRead.Model.Bibliography GetBibliography(SearchResult result) { return null; }
         public bool SupportUri(string uri) { return uri != null && uri.StartsWith(address); }
         public string GetDatabaseUri() { return address; }
+
+        public bool IsFullTextAccess(SearchResult result)
+        {
+            return result != null && !string.IsNullOrEmpty(result.Uri);
+        }
+
+        /// <summary>The full text of a record: its page.</summary>
+        public byte[] GetFulltextFileData(SearchResult result, out string fulltextPath, out string fileType, out string fileName)
+        {
+            fulltextPath = result.Uri;
+            fileType = "html";
+            fileName = result.Title + ".html";
+            using (WebClient client = new WebClient())
+                return client.DownloadData(result.Uri);
+        }
 
         /// <summary>The record of a result, from its page's citation_* meta tags.</summary>
         public Bibliography GetBibliographyBiblioraphyUpdate(SearchResult result)

@@ -160,12 +160,16 @@ namespace EvleVo.Tests
         public void ReferenceListFollowsTheStyleTemplate()
         {
             string missing = null;
-            string rtf = new ReferenceListGenerator().RTFBuilder(new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) },
+            var smith = Reference("Smith J", "Alpha", "Nature", 2001);
+            string rtf = new ReferenceListGenerator().RTFBuilder(new[] { smith, Reference("Li M", "Beta", "Cell", 2003) },
                 NumberedStyle(), null, true, true, ref missing, "Numbered");
             var doc = new Word.Application().Documents.Add();
             System.Windows.Forms.Clipboard.SetData(System.Windows.Forms.DataFormats.Rtf, rtf);
             doc.Content.Paste();
             Assert.Equal("[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r", doc.Content.Text);
+            // Each entry is bookmarked _nf<id>: locating a citation goes there.
+            object mark = "_nf" + smith.BibliographyId.ToString("N");
+            Assert.Equal("[1]Smith J. Alpha. Nature, 2001.", doc.Bookmarks.Item(ref mark).Range.Text);
         }
 
         /// <summary>Word calls its add-ins on its STA thread (the add-in's clipboard paste needs one).</summary>
@@ -194,6 +198,12 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void EditCitationDialogHasItsImageList()
+        {
+            using (new EditBibilography()) { }
+        }
+
+        [Fact]
         public void InsertsTheClientsSelectionAndTurnsFieldsIntoText()
         {
             OnWordThread(InsertAndUnlink);
@@ -212,6 +222,13 @@ namespace EvleVo.Tests
             doc.Content.Text = "Known results";
             word.Selection.Start = word.Selection.End = doc.Content.End - 1;
 
+            // Nothing selected in the client: the add-in only turns to the client's window.
+            Bibliography[] chosen = FakeClient.Selected;
+            FakeClient.Selected = new Bibliography[0];
+            addIn.OnAction(new Control("btn_InsertRef"));
+            Assert.Equal(0, doc.Fields.Count);
+            FakeClient.Selected = chosen;
+
             addIn.OnAction(new Control("btn_InsertRef"));
 
             Assert.Equal("Known results[1-2]\r[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r\r", doc.Content.Text);
@@ -226,7 +243,73 @@ namespace EvleVo.Tests
             Assert.Equal("Known results[1-2]\r[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r\r", doc.Content.Text);
             Assert.Equal(1, doc.Fields.Count);
 
+            // The client's toolbar button: over loopback Remoting it asks for Word's window and pushes the selection.
+            Word.Document pushed = word.Documents.Add();
+            pushed.Content.Text = "Pushed";
+            word.Selection.Start = word.Selection.End = pushed.Content.End - 1;
+            var office = (EvleVo.KMS.Clients.OfficeAddin.IOfficeService)Activator.GetObject(typeof(EvleVo.KMS.Clients.OfficeAddin.IOfficeService),
+                string.Format(OfficeService.ServiceUrl, ShareDataRW.OfficeAddinServicesPort));
+            Assert.Equal(IntPtr.Zero, (IntPtr)office.GetActiveDocumentWindowHandle());
+            office.Insert(EvleVoConvert.ConvertObject(FakeClient.Selected, typeof(Bibliography[])));
+            for (int i = 0; i < 100 && pushed.Fields.Count < 3; i++) System.Threading.Thread.Sleep(100);
+            Assert.StartsWith("Pushed[1-2]\r[1]Smith J.", pushed.Content.Text);
+
             addIn.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+        }
+    }
+
+    /// <summary>Proofreading a document's references: what the client does with the add-in's Proofread call.</summary>
+    [Collection("Database")]
+    public class ProofreadJobTests : IDisposable
+    {
+        readonly string database;
+
+        public ProofreadJobTests()
+        {
+            if (EvleVo.KMS.Clients.Configuration.UserContext.Current == null)
+                EvleVo.KMS.Clients.Configuration.UserContext.Current = new User { UserId = Guid.NewGuid() };
+            database = System.IO.Path.Combine(EvleVo.KMS.Clients.Configuration.ConfigurationTools.GetUserData(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId), "Database.nfdb");
+            System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(ProofreadJobTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+        }
+
+        public void Dispose()
+        {
+            System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(database), true);
+        }
+
+        [Fact]
+        public void ProofreadRequestIsQueuedWithItsReports()
+        {
+            var bib = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Alpha", Url = "http://127.0.0.1:1/alpha" };
+            new EvleVo.KMS.Clients.Business.BibliographyBLL().Create(bib, new Folder());
+            var template = new EditorGroups();
+            template.Add(new EditorGroup { Context = "Url", Type = ItemType.Field });
+            var proofRead = new EvleVo.KMS.Clients.Model.ProofRead { ProofReadId = Guid.NewGuid(), FilePath = "/tmp/paper.doc", FileName = "paper", ProofReadState = ProofReadState.Doing, ReadState = EvleVo.KMS.Clients.Model.ReadState.Notread, SubmitDate = DateTime.Now };
+            var bll = new EvleVo.KMS.Clients.Business.ProofReadBLL();
+            bll.CreateProofRead(proofRead, new Dictionary<Guid, EditorGroups> { { bib.BibliographyId, template } }, new Dictionary<Guid, string> { { bib.BibliographyId, "[1]Alpha." } });
+
+            // The background proofreader takes it next.
+            EvleVo.KMS.Clients.Model.ProofRead queued = bll.GetProofReadByProofReadState();
+            Assert.Equal("paper", queued.FileName);
+            Assert.Equal(bib.BibliographyId, bll.GetBibliographyXProofReadBYProofReadId(queued.ProofReadId)[0].BiliographyId);
+        }
+
+        [Fact]
+        public void UrlCheckProbesTheCheckHostFirst()
+        {
+            var probed = new List<string>();
+            EvleVo.KMS.Clients.Business.BackgroundProofRead.OnCheckHost = (url, retry, timeout, wait) => { probed.Add(url); return url == "http://127.0.0.1:1/alpha" ? EvleVo.KMS.Clients.Business.CheckUrlMode.Success : EvleVo.KMS.Clients.Business.CheckUrlMode.Error; };
+            try
+            {
+                Assert.Equal(EvleVo.KMS.Clients.Business.CheckUrlMode.Error, new EvleVo.KMS.Clients.Business.BackgroundProofRead().CheckURL("http://127.0.0.1:1/alpha"));
+                // The host of the CheckHost setting answers nothing here: the reference's own address is not probed.
+                Assert.DoesNotContain("http://127.0.0.1:1/alpha", probed);
+                Assert.Single(probed);
+            }
+            finally
+            {
+                EvleVo.KMS.Clients.Business.BackgroundProofRead.OnCheckHost = null;
+            }
         }
     }
 }

@@ -1604,10 +1604,10 @@ namespace EvleVo.KMS.Clients.UI
 
                          if (list != null && list.Count > 0)
                          {
-                             this.lsvJournalName.VirtualListSize = list.Count;
+                             this.JournalNameCache = list;
                              // Same order as below: the cache is assigned before Items[0] raises
                              // RetrieveVirtualItem.
-                             this.JournalNameCache = list;
+                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.lsvJournalName.Items[0].Selected = true;
                          }
                          this.StripLabelStatue.Text = "";
@@ -1623,10 +1623,10 @@ namespace EvleVo.KMS.Clients.UI
 
                 if (list != null && list.Count > 0)
                 {
-                    this.lsvJournalName.VirtualListSize = list.Count;
+                    this.JournalNameCache = list;
                     // The cache must be in place before Items[0] is touched. Reading an item of a
                     // virtual list raises RetrieveVirtualItem, which reads the cache.
-                    this.JournalNameCache = list;
+                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.lsvJournalName.Items[0].Selected = true;
                 }
                 this.StripLabelStatue.Text = "";
@@ -1646,8 +1646,8 @@ namespace EvleVo.KMS.Clients.UI
 
                          if (list != null && list.Count > 0)
                          {
-                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.PublisherCache = list;
+                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.lsvJournalName.Items[0].Selected = true;
                          }
                          this.StripLabelStatue.Text = "";
@@ -1663,8 +1663,8 @@ namespace EvleVo.KMS.Clients.UI
 
                 if (list != null && list.Count > 0)
                 {
-                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.PublisherCache = list;
+                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.lsvJournalName.Items[0].Selected = true;
                 }
                 this.StripLabelStatue.Text = "";
@@ -1684,8 +1684,8 @@ namespace EvleVo.KMS.Clients.UI
 
                          if (list != null && list.Count > 0)
                          {
-                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.GrantDrgreeUnitCache = list;
+                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.lsvJournalName.Items[0].Selected = true;
                          }
                          this.StripLabelStatue.Text = "";
@@ -1701,8 +1701,8 @@ namespace EvleVo.KMS.Clients.UI
 
                 if (list != null && list.Count > 0)
                 {
-                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.GrantDrgreeUnitCache = list;
+                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.lsvJournalName.Items[0].Selected = true;
                 }
                 this.StripLabelStatue.Text = "";
@@ -1721,8 +1721,8 @@ namespace EvleVo.KMS.Clients.UI
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
                          if (list != null && list.Count > 0)
                          {
-                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.CityCache = list;
+                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.lsvJournalName.Items[0].Selected = true;
                          }
                          this.StripLabelStatue.Text = "";
@@ -1738,8 +1738,8 @@ namespace EvleVo.KMS.Clients.UI
 
                 if (list != null && list.Count > 0)
                 {
-                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.CityCache = list;
+                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.lsvJournalName.Items[0].Selected = true;
                 }
                 this.StripLabelStatue.Text = "";
@@ -1758,8 +1758,8 @@ namespace EvleVo.KMS.Clients.UI
                          this.lastRetrieveVirtualItemIndex = -1;     //将上一次检索到的列表项目的编号记录重新设置为-1,目的是为了解决第一次加载时不进行重新建立的问题
                          if (list != null && list.Count > 0)
                          {
-                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.CountryCache = list;
+                             this.lsvJournalName.VirtualListSize = list.Count;
                              this.lsvJournalName.Items[0].Selected = true;
                          }
                          this.StripLabelStatue.Text = "";
@@ -1775,8 +1775,8 @@ namespace EvleVo.KMS.Clients.UI
 
                 if (list != null && list.Count > 0)
                 {
-                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.CountryCache = list;
+                    this.lsvJournalName.VirtualListSize = list.Count;
                     this.lsvJournalName.Items[0].Selected = true;
                 }
                 this.StripLabelStatue.Text = "";
