@@ -17,10 +17,9 @@ namespace EvleVo.KMS.Clients.Business
         static PhysicalData<Country> countryDAL = PhysicalData<Country>.GetInstance(UserContext.Current.UserId);
         public List<GrantDrgreeUnit> GetAllGrantDrgreeUnitItems()
         {
-            // The sort uses the stored CountryName. The loop below then replaces CountryName with
-            // the value looked up through the city, so the returned order may not match the
-            // displayed names.
-            SortOrder so = new SortOrder(new SortField(typeof(GrantDrgreeUnit), "CountryName", SortDirection.Ascending));
+            // The table stores no country name (it is looked up through the city below), so the
+            // units are sorted by their own name.
+            SortOrder so = new SortOrder(new SortField(typeof(GrantDrgreeUnit), "GrantDrgreeUnitName", SortDirection.Ascending));
             List<GrantDrgreeUnit> list = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(new QueryTerms(), so);
             for (int i = 0; i < list.Count; i++)
             {

@@ -179,29 +179,33 @@ namespace EvleVo.Tests
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             EditorCountry country = new EditorCountry("Create", null);
-            DataGridView grid = Field<DataGridView>(country, "grid");
-            Func<DataGridView, string, DataGridViewRow> row = (g, name) => g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name);
+            Func<object, string, TextBox> box = (editor, name) => Field<Dictionary<PropertyInfo, TextBox>>(editor, "boxes").Single(b => b.Key.Name == name).Value;
             // An empty name is refused.
             Assert.Single(Answered(() => Call(country, "ok_Click", null, EventArgs.Empty)));
-            row(grid, "CountryName").Cells[1].Value = "国" + tag;
-            row(grid, "CountryEnName").Cells[1].Value = "Land " + tag;
+            box(country, "CountryName").Text = "国" + tag;
+            box(country, "CountryEnName").Text = "Land " + tag;
             Call(country, "ok_Click", null, EventArgs.Empty);
             Assert.NotNull(CountryBLL.GetCountryItemsByKeyWords("国" + tag));
 
+            // A city in a country the dictionary doesn't hold is refused.
+            EditorCity wrong = new EditorCity("Create", null);
+            box(wrong, "CityName").Text = "城" + tag;
+            box(wrong, "CityEnName").Text = "City " + tag;
+            box(wrong, "CountryName").Text = "无此国" + tag;
+            Assert.Contains("不在国家字典中", Answered(() => Call(wrong, "ok_Click", null, EventArgs.Empty)).Single());
             foreach (string city in new[] { "城" + tag, "市" + tag })
             {
                 EditorCity editor = new EditorCity("Create", null);
-                grid = Field<DataGridView>(editor, "grid");
-                row(grid, "CityName").Cells[1].Value = city;
-                row(grid, "CityEnName").Cells[1].Value = city + " en";
-                row(grid, "CountryName").Cells[1].Value = "国" + tag;
+                box(editor, "CityName").Text = city;
+                box(editor, "CityEnName").Text = city + " en";
+                box(editor, "CountryName").Text = "国" + tag;
                 Call(editor, "ok_Click", null, EventArgs.Empty);
             }
             Country stored = CountryBLL.GetCountryItemsByKeyWords("国" + tag);
             Assert.Equal(2, new CityBLL().GetCityByCountryId(stored.CountryId).Count);
 
             EditorJournalName journal = new EditorJournalName("Create", null);
-            row(Field<DataGridView>(journal, "grid"), "FullName").Cells[1].Value = "Journal " + tag;
+            box(journal, "FullName").Text = "Journal " + tag;
             Call(journal, "ok_Click", null, EventArgs.Empty);
             JournalNameManager manager = new JournalNameManager();
             manager.Show();

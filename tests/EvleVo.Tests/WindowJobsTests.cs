@@ -258,7 +258,7 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void ResolverTheServerHandsOutFindsTheOfficialRecordOfAReference()
+        public void ResolverTheServerHandsOutFindsTheOfficialRecordAndFullTextOfAReference()
         {
             Directory.CreateDirectory(Path.Combine(root, "records"));
             File.WriteAllBytes(Path.Combine(root, "records", "official.xml"), Xml(new[] { new Ixririo.EvleVo.Model.Bibliography { Title = "Updating references from official sources", Media = "Information Science", Year = 2016, DOI = "10.1000/is.2016.12.1" } }));
@@ -273,7 +273,7 @@ namespace EvleVo.Tests
                 .Where(f => Encoding.ASCII.GetString(Convert.FromBase64String(f[1])) == name).Select(f => Ixririo.EvleVo.Tool.DataCompress.GzipDecompress(Convert.FromBase64String(f[2]))).Single();
             var resolver = ((EvleVo.Proofread.Server.Common.Model.Resolver[])new XmlSerializer(typeof(EvleVo.Proofread.Server.Common.Model.Resolver[])).Deserialize(new MemoryStream(value("resolvers")))).Single();
             var configure = ((EvleVo.Proofread.Server.Common.Model.ResolverConfigure[])new XmlSerializer(typeof(EvleVo.Proofread.Server.Common.Model.ResolverConfigure[])).Deserialize(new MemoryStream(value("resolverConfigs")))).Single();
-            Resolvers resolvers = new Resolvers { ResolverID = resolver.ResolverID, ResolverName = resolver.ResolverName, AssemblyData = resolver.AssemblyData, ClassType = resolver.ClassType, IsSupportBibRenew = resolver.IsSupportBibRenew };
+            Resolvers resolvers = new Resolvers { ResolverID = resolver.ResolverID, ResolverName = resolver.ResolverName, AssemblyData = resolver.AssemblyData, ClassType = resolver.ClassType, IsSupportBibRenew = resolver.IsSupportBibRenew, IsSupportFullFileDownload = resolver.IsSupportFullFileDownload };
 
             // The auto-update's lookup (BibliographyAutoUpdateProcess.ProcessBibAutoUpdate) over the resolver: a title it has, one it hasn't.
             var manager = new OfficialMetadataResolveManager(new Dictionary<Resolvers, NameValueCollection> { { resolvers, new NameValueCollection { { configure.Key, configure.Value } } } });
@@ -284,6 +284,14 @@ namespace EvleVo.Tests
             Assert.Equal("10.1000/is.2016.12.1", found.DOI);
             Assert.Equal(resolver.ResolverName, found.CustomString1);
             Assert.Null(manager.Extractor("A title no record has", "English", BibliographyType.Journal, null, Guid.NewGuid(), out datas, out url, new string[0], out state));
+
+            // The full-text download's lookup (FullTextSearch): the record's page is the full text.
+            string name, remark, extension, saveName;
+            DownLoadFullFileState downloaded;
+            byte[] fullText = manager.ExtractorFullFile("Updating references from official sources", "English", out name, BibliographyType.Journal, null, Guid.NewGuid(), out datas, out remark, new string[0], out extension, out saveName, out downloaded);
+            Assert.Equal(DownLoadFullFileState.F_Download, downloaded);
+            Assert.Equal("html", extension);
+            Assert.Contains("10.1000/is.2016.12.1", Encoding.UTF8.GetString(fullText));
         }
 
         [Fact]

@@ -113,6 +113,7 @@ namespace EvleVo.KMS.Clients.UI
             };
             GetPopedomFromService.setMainText = delegate { Text = "EvleVo" + GetAssemblyVersion(); };
             ServiceDelegateRegister();
+            EvleVoService.OnCreateBibliography = CreateBibliography; EvleVoService.OnGetSourceFileBySaveType = GetSourceFileBySaveType;
             ImportFile.SelectedPath = delegate { return EvleVoApplication.Application.HomeTree.Navigate.SelectedNode == null ? string.Empty : EvleVoApplication.Application.HomeTree.Navigate.SelectedNode.FullPath; };
             ImportBibliography.folderPath = ImportFile.SelectedPath;
             // Brings the window to the front after an import has been started from elsewhere.

@@ -69,10 +69,14 @@ namespace EvleVo.KMS.Clients.UI
                     rssNewItemList = RSSSourceItem.GetNew();
                     itemCount = RSSSourceItem.GetAllItemCount();
 
-                    this.Hide();
-                    DelRssInfoFrm d = new DelRssInfoFrm(rssCollectItemList, rssNewItemList, rssUnreadItemList,itemCount);
-                    d.ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
-                    this.Close();
+                    // Mono's X11 windows serve one UI thread only, so the forms are handled on this form's thread.
+                    this.Invoke((MethodInvoker)delegate
+                    {
+                        this.Hide();
+                        DelRssInfoFrm d = new DelRssInfoFrm(rssCollectItemList, rssNewItemList, rssUnreadItemList,itemCount);
+                        d.ShowDialog(EvleVoApplication.Application.EvleVoMainForm);
+                        this.Close();
+                    });
                 }
                 catch
                 {

@@ -10,6 +10,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
     {
         protected readonly Dictionary<Guid, ScrollBarItem> items = new Dictionary<Guid, ScrollBarItem>();
 
+        /// <summary>Full texts open as tabs of the home tab bar only: the handler the TabBar joins is taken off again.</summary>
+        public PagedTabBar()
+        {
+            EvleVoApplication.Application.AddView -= (AddViewHandle)Delegate.CreateDelegate(typeof(AddViewHandle), this, typeof(TabBar).GetMethod("Application_AddView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic));
+        }
+
         /// <summary>The panel the pages are shown in; set by the main window.</summary>
         public Panel PageHost { get; set; }
 

@@ -10,11 +10,11 @@ namespace EvleVo.KMS.Clients.UI
 {
     /// <summary>
     /// Edits one entry of the dictionaries (journal, publisher, degree-granting unit, city,
-    /// country): one row per text field; "Create" makes a new entry, "Update" changes the one given.
+    /// country): one box per text field; "Create" makes a new entry, "Update" changes the one given.
     /// </summary>
     public abstract class DictionaryEditor<T> : Form where T : class, new()
     {
-        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        private readonly Dictionary<PropertyInfo, TextBox> boxes = new Dictionary<PropertyInfo, TextBox>();
         protected readonly bool isCreate;
         protected readonly T item;
 
@@ -26,36 +26,37 @@ namespace EvleVo.KMS.Clients.UI
                 typeof(T).GetProperty(idProperty).SetValue(this.item, Guid.NewGuid(), null);
             Text = (isCreate ? "新建" : "编辑") + title;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(420, 300);
             MinimizeBox = false;
-            grid.Columns.Add("Field", "字段");
-            grid.Columns.Add("Value", "内容");
-            grid.Columns[0].ReadOnly = true;
+            MaximizeBox = false;
+            int y = 10;
             foreach (PropertyInfo property in typeof(T).GetProperties())
             {
                 if (property.PropertyType == typeof(string) && property.CanWrite && property.GetIndexParameters().Length == 0)
                 {
-                    int index = grid.Rows.Add(property.Name, property.GetValue(this.item, null));
-                    grid.Rows[index].Tag = property;
+                    Label label = new Label { Text = property.Name + "：", TextAlign = ContentAlignment.MiddleRight };
+                    label.SetBounds(10, y, 140, 23);
+                    TextBox box = new TextBox { Text = (string)property.GetValue(this.item, null) };
+                    box.SetBounds(155, y, 250, 23);
+                    Controls.Add(label);
+                    Controls.Add(box);
+                    boxes.Add(property, box);
+                    y += 30;
                 }
             }
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            ClientSize = new Size(420, y + 45);
             Button ok = new Button { Text = "确定" };
-            ok.SetBounds(252, 7, 75, 26);
+            ok.SetBounds(247, y + 10, 75, 26);
             ok.Click += ok_Click;
             Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            cancel.SetBounds(335, 7, 75, 26);
-            buttons.Controls.AddRange(new Control[] { ok, cancel });
-            Controls.Add(grid);
-            Controls.Add(buttons);
+            cancel.SetBounds(330, y + 10, 75, 26);
+            Controls.AddRange(new Control[] { ok, cancel });
             CancelButton = cancel;
         }
 
         private void ok_Click(object sender, EventArgs e)
         {
-            grid.EndEdit();
-            foreach (DataGridViewRow row in grid.Rows)
-                ((PropertyInfo)row.Tag).SetValue(item, row.Cells[1].Value == null ? string.Empty : row.Cells[1].Value.ToString().Trim(), null);
+            foreach (KeyValuePair<PropertyInfo, TextBox> box in boxes)
+                box.Key.SetValue(item, box.Value.Text.Trim(), null);
             string error = Check();
             if (error != null)
             {
@@ -125,6 +126,7 @@ namespace EvleVo.KMS.Clients.UI
             if (item.CountryName.Length > 0 && country == null)
                 return "国家“" + item.CountryName + "”不在国家字典中。";
             item.CountryId = country == null ? Guid.Empty : country.CountryId;
+            item.CountryName = country == null ? string.Empty : country.CountryName;
             return new CityBLL().CheckCityName(item, !isCreate) != null ? "该城市已存在。" : null;
         }
         protected override void Save(bool create) { if (create) new CityBLL().AddCity(item); else new CityBLL().UpdateCity(item); }

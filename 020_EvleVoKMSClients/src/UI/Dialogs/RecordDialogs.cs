@@ -83,7 +83,7 @@ namespace EvleVo.KMS.Clients.UI
             cboKind.Items.AddRange(new object[] { "题录更新记录", "全文下载记录" });
             cboKind.SetBounds(10, 8, 160, 23);
             buttons.Controls.Add(cboKind);
-            cboKind.SelectedIndexChanged += delegate { Fill(Page == 1 ? TaskRow.Of(FullTextSearch.GetDownLoadFullFile()) : TaskRow.Of(BibliographyAutoUpdateProcess.GetBibliographyAutoUpdateByState(new[] { BibliographyAutoUpdateState.B_NotFound,
+            cboKind.SelectedIndexChanged += delegate { Fill(Page == 1 ? TaskRow.Of(new FullTextSearch().GetAllList()) : TaskRow.Of(BibliographyAutoUpdateProcess.GetBibliographyAutoUpdateByState(new[] { BibliographyAutoUpdateState.B_NotFound,
                 BibliographyAutoUpdateState.B_WaitForArtificialRegeneration, BibliographyAutoUpdateState.B_Complete, BibliographyAutoUpdateState.B_UserNameOrPassError, BibliographyAutoUpdateState.B_IPError }))); };
             cboKind.SelectedIndex = 0;
         }

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using EvleVo.KMS.Clients;
+using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.HTMLEdit;
+using EvleVo.KMS.Clients.Model;
+using EvleVo.KMS.Clients.UI;
+using EvleVo.KMS.Clients.UI.Controls;
+using Ixririo.EvleVo.Model;
+using Xunit;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
+using Folder = Ixririo.EvleVo.Model.Folder;
+using KnowledgeCard = EvleVo.KMS.Clients.Model.KnowledgeCard;
+using KnowledgeCardFolder = EvleVo.KMS.Clients.Model.KnowledgeCardFolder;
+using Note = Ixririo.EvleVo.Model.Note;
+using Template = EvleVo.KMS.Clients.UI.Template;
+using Application = System.Windows.Forms.Application;
+
+namespace EvleVo.Tests
+{
+    /// <summary>Notes, knowledge cards, templates and PDF notes through the controls and dialogs the main window shows.</summary>
+    [Collection("Database")]
+    public class NoteJobsTests : IDisposable
+    {
+        readonly string database, inputs;
+
+        public NoteJobsTests()
+        {
+            if (UserContext.Current == null)
+                UserContext.Current = new User { UserId = Guid.NewGuid(), Username = "jobs" };
+            database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(NoteJobsTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+            inputs = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "notejobs" + Guid.NewGuid().ToString("N"))).FullName;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path.GetDirectoryName(database), true);
+            Directory.Delete(inputs, true);
+        }
+
+        static Bibliography Reference(string title)
+        {
+            Bibliography bibliography = new Bibliography(Guid.NewGuid()) { Title = title, Year = 2021, DateCreated = DateTime.Now, Version = 1 };
+            new BibliographyBLL().Create(bibliography, new Folder());
+            return bibliography;
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static void Call(object owner, string name, params object[] args)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args.Length == 0 ? new object[] { null, EventArgs.Empty } : args);
+        }
+
+        /// <summary>Runs the action, answering OK to each message box it shows; gives the boxes' texts.</summary>
+        static List<string> Answering(Action action)
+        {
+            List<string> texts = new List<string>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                    {
+                        texts.Add(string.Join("|", box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box))));
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void NotesAreWrittenAndCardsImportedAndNamed()
+        {
+            // A new note typed into the reference's note editor is packed into its .nf file and listed.
+            Bibliography bib = Reference("Sparse solvers");
+            using (Form form = new Form())
+            {
+                HTMLEditControl editor = new HTMLEditControl { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.bib = bib;
+                editor.CurrentNote = new Note { Title = "Note-Sparse solvers" };
+                editor.IsCreate = true;
+                editor.EditDocumentPath = "about:blank";
+                Field<TextBox>(editor.HTMLEditorCore, "standInView").Text = "First line\r\nSecond <line>";
+                Call(editor, "btnSave_Click");
+            }
+            Note note = BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId).Single();
+            using (MemoryStream content = new MemoryStream())
+            {
+                NoteNativeMethods.LoadNoteContent(Path.Combine(ConfigurationTools.GetUserNoteData(UserContext.Current.UserId), note.NoteId + ".nf"), "content.html", content);
+                Assert.Contains("<p>First line</p><p>Second &lt;line&gt;</p>", Encoding.UTF8.GetString(content.ToArray()));
+            }
+
+            // Two files imported as cards into the selected folder: an empty path is refused first.
+            KnowledgeCardFolder folder = new KnowledgeCardFolder { FolderId = Guid.NewGuid(), FolderName = "Chapter 2" };
+            BuinessSpace.BLLKnowledgeCardFolder.AddKnowledgeCardFolder(folder, null);
+            EvleVoApplication.Application.SelectedCardNode = folder;
+            File.WriteAllText(Path.Combine(inputs, "idea.txt"), "Precondition first.");
+            new System.Drawing.Bitmap(8, 8).Save(Path.Combine(inputs, "figure.png"), System.Drawing.Imaging.ImageFormat.Png);
+            List<string> shown = new List<string>();
+            foreach (string path in new[] { "", Path.Combine(inputs, "idea.txt"), Path.Combine(inputs, "figure.png") })
+                using (ImportKnowledgeCard import = new ImportKnowledgeCard())
+                {
+                    Field<TextBox>(import, "txtURL").Text = path;
+                    shown.AddRange(Answering(() => Call(import, "btnSure_Click")));
+                }
+            Assert.Contains("请输入正确文件地址", shown[0]);
+            Assert.Equal(2, shown.Count(s => s.Contains("成功导入1条")));
+            List<KnowledgeCard> cards = BuinessSpace.BLLKnowledgeCard.GetKnowledgeCardsByNoDel().Where(c => c.FolderId == folder.FolderId).OrderBy(c => c.CardName).ToList();
+            Assert.Equal(new[] { "figure", "idea" }, cards.Select(c => c.CardName));
+            Assert.Equal((int)KnowledgeCardFileTypeEnum.Pic, cards[0].CardType);
+            Assert.Equal("Precondition first.", File.ReadAllText(BuinessSpace.BLLKnowledgeCard.GetFilePath(cards[1].CardId) + ".txt"));
+
+            // The card's properties: an empty name is refused, a new name, tags and remarks are kept.
+            KnowledgeCardDetail detail = new KnowledgeCardDetail { KnowledgeCardSouce = cards[0] };
+            Field<TextBox>(detail, "txtName").Text = " ";
+            Assert.Contains("卡片名称不能为空", Answering(() => Call(detail, "save_Click")).Single());
+            Field<TextBox>(detail, "txtName").Text = "Solver diagram";
+            Field<TextBox>(detail, "txtTags").Text = "figure;solver";
+            Call(detail, "save_Click");
+            KnowledgeCard saved = BuinessSpace.BLLKnowledgeCard.GetKnowledgeCardModel(cards[0].CardId);
+            Assert.Equal("Solver diagram", saved.CardName);
+            Assert.Equal("figure;solver", saved.Tags);
+        }
+
+        [Fact]
+        public void UserTemplatesAreAddedListedAndDeleted()
+        {
+            string report = Path.Combine(inputs, "Report.dotx"), wrong = Path.Combine(inputs, "Report.txt");
+            File.WriteAllText(report, "template");
+            File.WriteAllText(wrong, "text");
+            List<string> shown = new List<string>();
+            foreach (string[] entry in new[] { new[] { "Journal", "" }, new[] { "Journal", wrong }, new[] { "Journal", report }, new[] { "", report } })
+                using (AddTemplate add = new AddTemplate())
+                {
+                    Field<TextBox>(add, "txtName").Text = entry[0];
+                    Field<TextBox>(add, "txtPath").Text = entry[1];
+                    shown.AddRange(Answering(() => Call(add, "ok_Click")));
+                }
+            Assert.Contains("找不到模板文件", shown[0]);
+            Assert.Contains("模板文件应为", shown[1]);
+            Assert.Equal(2, shown.Count);
+
+            using (Template window = new Template())
+            {
+                window.Show();
+                Call(window, "loadSelectItemData", "userDefinedTemplate");
+                ListView list = Field<ListView>(window, "lsv");
+                Assert.Equal(new[] { "Journal", "Report" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                ListViewItem journal = list.Items.Cast<ListViewItem>().Single(i => i.Text == "Journal");
+                Assert.True(File.Exists(journal.Name));
+                journal.Selected = true;
+                // The window's delete asks first; the answer OK deletes the file and its record.
+                Answering(() => Call(window, "删除ToolStripMenuItem_Click"));
+                Assert.False(File.Exists(journal.Name));
+                Assert.Equal(new[] { "Report" }, new TemplateBLL().getUserTempFromLocalData().Select(t => t.TemplateName));
+                File.Delete(list.Items.Cast<ListViewItem>().Single().Name);
+            }
+
+            // Note templates the sync brings are kept by id; new user ids start at 10001.
+            NoteTemplateBLL noteTemplates = new NoteTemplateBLL();
+            noteTemplates.CreateTemplate(new NoteTemplate { Id = 7, Title = "Reading notes", Content = "{\\rtf1 x}", Description = "", CreateDate = DateTime.Now, ModifyDate = DateTime.Now, IsUsed = 1 });
+            Assert.True(noteTemplates.isCopy(" Reading notes "));
+            Assert.Equal("Reading notes", noteTemplates.GetTemplateById(7).Title);
+            Assert.Equal(10001, noteTemplates.GetNewId());
+        }
+
+        /// <summary>A PDF of two pages with a line of text each.</summary>
+        static void WritePdf(string path)
+        {
+            List<string> objects = new List<string> { "<< /Type /Catalog /Pages 2 0 R >>", "<< /Type /Pages /Kids [4 0 R 6 0 R] /Count 2 >>", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
+            foreach (string line in new[] { "Page one", "Page two" })
+            {
+                string text = "BT /F1 18 Tf 72 720 Td (" + line + ") Tj ET";
+                objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 612 792] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (objects.Count + 2) + " 0 R >>");
+                objects.Add("<< /Length " + text.Length + " >>\nstream\n" + text + "\nendstream");
+            }
+            StringBuilder pdf = new StringBuilder("%PDF-1.4\n");
+            List<int> offsets = new List<int>();
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 ").Append(objects.Count + 1).Append("\n0000000000 65535 f \n");
+            offsets.ForEach(o => pdf.Append(o.ToString("D10")).Append(" 00000 n \n"));
+            pdf.Append("trailer\n<< /Size ").Append(objects.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            File.WriteAllText(path, pdf.ToString(), Encoding.ASCII);
+        }
+
+        [Fact]
+        public void PdfNotesAreKeptWithTheReferenceAndShownAgain()
+        {
+            Bibliography bib = Reference("Full text");
+            string pdf = Path.Combine(inputs, "full.pdf"), fdf = Path.Combine(inputs, "notes.fdf"), fake = Path.Combine(inputs, "fake.pdf");
+            WritePdf(pdf);
+            File.WriteAllText(fake, "not a pdf");
+            File.WriteAllText(fdf, "%FDF-1.2\n1 0 obj\n<</FDF<</Annots[2 0 R]>>>>\nendobj\n2 0 obj\n<</Type/Annot/Subtype/Text/M(D:20240102030405+00'00')/F 28/Name(Note)/Rect[100.000000 600.000000 132.000000 632.000000]/CreationDate(D:20240102030405+00'00')/Subj(Note)/T(jobs)/Contents(Check the solver)/Page 1>>\nendobj\ntrailer\n<</Root 1 0 R>>\n%%EOF\n");
+            using (Form form = new Form())
+            {
+                PDFReaderControl reader = new PDFReaderControl { Dock = DockStyle.Fill };
+                form.Controls.Add(reader);
+                form.Show();
+                // Opening the full text keeps one PDF note of the reference for its notes.
+                reader.BibliographyId = bib.BibliographyId;
+                reader.FilePath = pdf;
+                Assert.Equal(2, reader.PageCount);
+                Assert.Single(BuinessSpace.BLLNote.GetPDFNotes(bib.BibliographyId));
+                // A note on page 2 and one added from the menu on page 1; closing saves them with the PDF note.
+                reader.ImportAnnotsFromFDFFile(fdf);
+                Call(reader, "PDFReaderControl_OnContextMenuIndex", reader, new AxEvvaVan._DFoxitReaderSDKEvents_OnContextMenuIndexEvent(1));
+                reader.SavaNoteChanges();
+                Note pdfNote = BuinessSpace.BLLNote.GetPDFNotes(bib.BibliographyId).Single();
+                Assert.Contains("/Contents(Check the solver)/Page 1", Encoding.ASCII.GetString(pdfNote.AttachInfo));
+                // The note server lists each note of the PDF note by page and place.
+                Note written = FDFParser.GetNoteList(new List<Note> { pdfNote }).Single(n => n.PageIndex == 1);
+                Assert.Equal(100, written.CoordX);
+                // Opened again, the notes come back from the reference.
+                reader.FilePath = pdf;
+                Assert.Equal(1, reader.GetPageAnnots(1).GetAnnotsCount());
+                Assert.Equal("Check the solver", reader.GetPageAnnots(1).GetAnnot(0).GetContents());
+                reader.SavaNoteChanges();
+                // A full text opens as a tab of the home tab bar, not of the card area's bar.
+                TabBar home = new TabBar();
+                KnowledgeTabBar cards = new KnowledgeTabBar();
+                EvleVoApplication.Application.OnAddView(ViewType.FullTextView, new ScrollBarItem { BibId = bib.BibliographyId, FullTextPath = pdf, BarType = ViewType.FullTextView, MyBibliography = bib });
+                Assert.Equal(2, Field<List<ScrollBarItem>>(home, "allBarList").Count);
+                Assert.Single(typeof(TabBar).GetField("allBarList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cards) as List<ScrollBarItem>);
+                reader.SavaNoteChanges();
+                // A file that is no PDF is refused.
+                Assert.Contains("未能打开文件", Answering(() => reader.FilePath = fake).Single());
+            }
+        }
+    }
+}
