@@ -156,6 +156,31 @@ namespace EvleVo.Tests
             public bool DownLoad() => false; public void ActiveDocument(string documentStyles) { }
         }
 
+        /// <summary>The client's side of a page saved from the browser (MainForm_New.GetSourceFileBySaveType): 016 SavePageUtil
+        /// packs the page 022 analysed, with its image fetched from the page's site.</summary>
+        [Fact]
+        public void SavedPageIsPackedWithItsImage()
+        {
+            int port = FreePort();
+            byte[] image = { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2 };
+            HttpListener server = Serve(port, request => image);
+            try
+            {
+                MSHTML.HTMLDocument document = new MSHTML.HTMLDocument { url = "http://127.0.0.1:" + port + "/gauges.html" };
+                document.write("<html><head><title>Gauges</title></head><body><p>Spring readings</p><img src=\"dot.png\"></body></html>");
+                EvleVo.KMS.Clients.Business.SavePageUtil util = new EvleVo.KMS.Clients.Business.SavePageUtil(new SaveWebPage().AnalysisHTMLDocument(document, SaveWebPage.SaveType.FullPage));
+                util.DownLoad();
+                string mht = util.ConvertToMHT();
+                Assert.Contains("Spring readings", mht);
+                Assert.Contains("Content-Location: http://127.0.0.1:" + port + "/dot.png", mht);
+                Assert.Contains(Convert.ToBase64String(image), mht);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
         [Fact]
         public void LocalServerServesTheImagesOfTheInstallFolder()
         {

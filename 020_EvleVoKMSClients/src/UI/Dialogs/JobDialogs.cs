@@ -86,6 +86,8 @@ namespace EvleVo.KMS.Clients.UI
             : base("重复题录处理", true)
         {
             SetColumns("组", "Group", "标题", "Title", "年份", "Year", "创建时间", "DateCreated");
+            list.Columns[0].Width = 40;
+            list.Columns[1].Width = 300;
             btnOK.Text = "合并";
             Load += delegate { Search(); };
         }
@@ -132,6 +134,10 @@ namespace EvleVo.KMS.Clients.UI
                 return false;
             }
             EvleVoApplication.Application.OnRefreshBibliographyChange(deleted, RefreshBibOperation.Delete);
+            // The reference list shows the chosen folder again, without the merged references.
+            Folder current = EvleVoApplication.Application.SelectedCurrentNode as Folder;
+            if (current != null)
+                EvleVoApplication.Application.OnCurrentNodeChange(current);
             MessageBox.Show(string.Format("已合并{0}条重复题录。", deleted.Count), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             Search();
             return false;
