@@ -27,6 +27,7 @@ namespace EvleVo.LocalServer
                     case "--records": RecordsDir = v; break;
                     case "--updates": UpdatesDir = v; break;
                     case "--styles": StylesDir = v; break;
+                    case "--templates": TemplateService.Dir = v; break;
                     case "--port": Port = int.Parse(v); break;
                     case "--licence-port": LicencePort = int.Parse(v); break;
                     default: return Usage();
@@ -46,6 +47,7 @@ namespace EvleVo.LocalServer
             ExceptionReports.Register();
             RssService.Register();
             OnlineSearch.Register();
+            TemplateService.Register();
             new Thread(Licence.Run) { IsBackground = true }.Start();
 
             var listener = new HttpListener();
@@ -61,7 +63,7 @@ namespace EvleVo.LocalServer
 
         static int Usage()
         {
-            Console.Error.WriteLine("usage: mono EvleVo.LocalServer.exe --data DIR --user NAME:PASSWORD [--user ...] [--feeds DIR] [--records DIR] [--updates DIR] [--styles DIR] [--port 8731] [--licence-port 1098]");
+            Console.Error.WriteLine("usage: mono EvleVo.LocalServer.exe --data DIR --user NAME:PASSWORD [--user ...] [--feeds DIR] [--records DIR] [--updates DIR] [--styles DIR] [--templates DIR] [--port 8731] [--licence-port 1098]");
             return 2;
         }
 
@@ -100,6 +102,8 @@ namespace EvleVo.LocalServer
                     body = UpdateService.GetPackage(request.QueryString["Uri"]);
                     contentType = "application/octet-stream";
                 }
+                else if (path.Equals("/NoteTemplateSys.ashx", StringComparison.OrdinalIgnoreCase))
+                    body = TemplateService.NoteTemplates(request.QueryString["timestamp"]);
                 else
                     body = TeamWorkService.Web(request, out contentType);
                 if (body == null)

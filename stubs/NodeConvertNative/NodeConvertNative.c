@@ -5,6 +5,7 @@
 #include <stdint.h>
 #include <dirent.h>
 #include <sys/stat.h>
+#include <iconv.h>
 
 /* Package: "NFPK", then per file: uint32 name length, name, uint32 data length, data. */
 typedef struct { uint32_t count; char **names; unsigned char **data; uint32_t *lengths; } Note;
@@ -87,7 +88,7 @@ static void append_utf8(char **s, size_t *len, size_t *cap, long c)
 }
 
 /* The text of an RTF note as HTML: groups of fonts, colours and '*' destinations dropped, \par and \line
-   as line breaks, \uN as the character, other control words dropped; text that is no RTF is taken as it is. */
+   as line breaks, \uN as the character, \'hh runs as code page 936, other control words dropped; text that is no RTF is taken as it is. */
 static char *rtf_to_html(const char *rtf, size_t n)
 {
     size_t len = 0, cap = n * 2 + 256;
@@ -105,7 +106,18 @@ static char *rtf_to_html(const char *rtf, size_t n)
         {
             char w[32]; int k = 0; i++;
             if (rtf[i] == '\\' || rtf[i] == '{' || rtf[i] == '}') { if (!skipDepth) append(&html, &len, &cap, rtf + i, 1); continue; }
-            if (rtf[i] == '\'') { i += 2; continue; }
+            if (rtf[i] == '\'')
+            {   /* consecutive \'hh bytes: code page 936 text, put in as UTF-8 */
+                char *raw = malloc(n), *out = malloc(n * 2), *in = raw, *o = out; size_t k = 0, ol = n * 2;
+                for (i--; i + 3 < n && rtf[i] == '\\' && rtf[i + 1] == '\''; i += 4) raw[k++] = (char)strtol((char[]){ rtf[i + 2], rtf[i + 3], 0 }, NULL, 16);
+                i--;
+                iconv_t cd = iconv_open("UTF-8", "CP936");
+                iconv(cd, &in, &k, &o, &ol);
+                iconv_close(cd);
+                if (!skipDepth) append(&html, &len, &cap, out, o - out);
+                free(raw); free(out);
+                continue;
+            }
             while (i < n && ((rtf[i] >= 'a' && rtf[i] <= 'z') || (rtf[i] >= 'A' && rtf[i] <= 'Z')) && k < 31) w[k++] = rtf[i++];
             w[k] = 0;
             char *end; long num = strtol(rtf + i, &end, 10);

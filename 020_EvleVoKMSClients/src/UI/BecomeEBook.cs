@@ -313,7 +313,7 @@ namespace EvleVo.KMS.Clients.UI
                 }
             }
 
-            else if (obj is KnowledgeCardFolderIndexEnum && (KnowledgeCardFolderIndexEnum)obj == KnowledgeCardFolderIndexEnum.Uncategorized)
+            else if (obj is KnowledgeCardFolderIndexEnum && (KnowledgeCardFolderIndexEnum)obj == KnowledgeCardFolderIndexEnum.Unclassified)
             {
                 // The uncategorized node has no folder object, so one is made with Guid.Empty as
                 // its id.

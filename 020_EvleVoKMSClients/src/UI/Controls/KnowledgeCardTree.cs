@@ -104,6 +104,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
             get { return SelectedNode == null ? string.Empty : SelectedNode.FullPath; }
         }
 
+        /// <summary>The node of the folder (Guid.Empty: the root), or null.</summary>
+        public TreeNode GetTreeNodeByFolder(KnowledgeCardFolder folder)
+        {
+            return FindNode(Nodes, folder.FolderId);
+        }
+
         private TreeNode FindNode(TreeNodeCollection nodes, Guid id)
         {
             TreeNode[] found = nodes.Find(id.ToString(), true);

@@ -6,7 +6,7 @@ using static EvleVo.KMS.Clients.UI.BuinessSpace;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
-    /// <summary>The reference list's views of the marks: a tag, the untagged, the unread, the starred and the user's own references.</summary>
+    /// <summary>The reference list's views of the marks: a tag, the untagged, the unread, the starred, the user's own, the lately read, the to-check, the noted and the deleted references.</summary>
     public partial class ListBibliographies
     {
         private void Application_MarkNodeChange(object sender, params object[] objs)
@@ -22,6 +22,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 list = BLLBibliography.SearchBibliographiesByStar(UserContext.Current.UserId);
             else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.OwnerLiterature)
                 list = BLLBibliography.GetBibliographiesByGreenOA();
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.LatestRead)
+                list = BLLBibliography.SearchBibliographiesByLatestRead(UserContext.Current.UserId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.AuditingLiterature)
+                list = BLLBibliography.SearchBibliographiesByAuditing(UserContext.Current.UserId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoteLiterature)
+                list = BLLBibliography.SearchBibliographiesByNote(UserContext.Current.UserId);
+            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.Recycle)
+                list = BLLBibliography.GetBibliographiesByDelete();
             if (list == null)
                 return;
             BLLBibliography.LoadExtraDatas(list);

@@ -169,7 +169,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // Only the type name is compared, so just an exception whose runtime type is named
             // exactly WebException gets the retry prompt. Any other exception gets the plain
             // failure message.
-            if (e.Equals(Ixririo.EvleVo.Model.InvalidRequestType.InvalidRequest) || e.GetType().Name == "WebException")
+            if (e.Equals(Ixririo.EvleVo.Model.Synchronization.ServerStatus.InvalidRequest) || e.GetType().Name == "WebException")
             {
                 d = MessageBox.Show("网络连接不正常,下载失败", "提示", MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
                 if (d != DialogResult.Retry)
@@ -208,7 +208,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             timer1.Enabled = false;
             this.UpOrDownLoadprogressBar.Visible = false;
             DialogResult d = DialogResult.Abort;
-            if (e.Equals(Ixririo.EvleVo.Model.InvalidRequestType.InvalidRequest) || e.GetType().Name == "WebException")
+            if (e.Equals(Ixririo.EvleVo.Model.Synchronization.ServerStatus.InvalidRequest) || e.GetType().Name == "WebException")
             {
                 d = MessageBox.Show("网络连接不正常,上传失败", "提示", MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
                 if (d != DialogResult.Retry)
@@ -259,7 +259,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             timer1.Enabled = false;
 
             DialogResult d = DialogResult.Abort;
-            if (e.Equals(Ixririo.EvleVo.Model.InvalidRequestType.InvalidRequest) || e.GetType().Name == "WebException")
+            if (e.Equals(Ixririo.EvleVo.Model.Synchronization.ServerStatus.InvalidRequest) || e.GetType().Name == "WebException")
             {
                 d = MessageBox.Show("网络连接不正常,下载失败", "提示", MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
                 if (d != DialogResult.Retry)
@@ -304,7 +304,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             timer1.Enabled = false;
             this.UpOrDownLoadprogressBar.Visible = false;
             DialogResult d = DialogResult.Abort;
-            if (e.Equals(Ixririo.EvleVo.Model.InvalidRequestType.InvalidRequest) || e.GetType().Name == "WebException")
+            if (e.Equals(Ixririo.EvleVo.Model.Synchronization.ServerStatus.InvalidRequest) || e.GetType().Name == "WebException")
             {
                 d = MessageBox.Show("网络连接不正常,上传失败", "提示", MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
                 if (d != DialogResult.Retry)
