@@ -72,7 +72,7 @@ namespace EvleVo.KMS.Clients.Business
                         // SynchronizeTemplate rebuilds a user template's file name as name + "_" +
                         // username + "." + suffix. A name that starts with an underscore gives an
                         // empty title.
-                        string title = temp.Path.Substring(temp.Path.LastIndexOf('\\') + 1);
+                        string title = temp.Path.Substring(temp.Path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         if (title.Contains("."))
                         {
                             title = title.Substring(0, title.LastIndexOf('.'));
@@ -771,7 +771,7 @@ namespace EvleVo.KMS.Clients.Business
                                 break;
                         }
 
-                        string title = temp.Path.Substring(temp.Path.LastIndexOf('\\') + 1);
+                        string title = temp.Path.Substring(temp.Path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                         if (title.Contains("."))
                         {
                             title = title.Substring(0, title.LastIndexOf('.'));

@@ -1,6 +1,8 @@
-// Stand-in of a resolver plugin the server hands the client (the online databases' own resolvers can't be had): searches the local server's records by title, reads a record's citation_* page and gives that page as its full text.
+// Stand-in of a resolver plugin the server hands the client (the online databases' own resolvers can't be had): searches the local server's records (by title, or by keywords for the database and subscription pages), reads a record's citation_* page and gives that page as its full text.
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -13,9 +15,11 @@ using SearchResults = EvleVo.Proofread.Server.Common.Model.SearchResults;
 
 namespace EvleVo.LocalResolver
 {
-    public class LocalResolver : IDatabaseProcess, IDatabaseProcessBiblioraphyUpdateEx, IDatabaseProcessFulltextEx
+    public class LocalResolver : IDatabaseProcess, IDatabaseProcessBiblioraphyUpdateEx, IDatabaseProcessFulltextEx, IDatabaseProcessSearch
     {
-        private string address = "http://127.0.0.1:8731/";
+        // The searcher of the database pages loads the plugin without configure: then the server is the one the host's settings name.
+        private string address = System.Configuration.ConfigurationManager.AppSettings["Synchronization"] == null ? "http://127.0.0.1:8731/"
+            : new Uri(new Uri(System.Configuration.ConfigurationManager.AppSettings["Synchronization"]), "/").ToString();
         private SearchResults results = new SearchResults();
 
         private string Get(string url)
@@ -36,11 +40,45 @@ namespace EvleVo.LocalResolver
         /// <summary>The result page of a title search: one result a record link.</summary>
         public bool Search(string title, string author, string type)
         {
+            Query("title:\"" + title + "\"");
+            return results.Count > 0;
+        }
+
+        /// <summary>The result page of a query ("title:..", "author:.." or plain words).</summary>
+        private void Query(string query)
+        {
             results = new SearchResults();
-            string page = Get(address + "search?q=" + HttpUtility.UrlEncode("title:\"" + title + "\""));
+            string page = Get(address + "search?q=" + HttpUtility.UrlEncode(query));
             foreach (Match m in Regex.Matches(page, @"href='(?<uri>[^']*/record/[^']*)'[^>]*>(?<title>[^<]*)</a>"))
                 results.Add(new SearchResult { Title = HttpUtility.HtmlDecode(m.Groups["title"].Value), Uri = m.Groups["uri"].Value });
-            return results.Count > 0;
+        }
+
+        public System.Net.Cookie Cookie { get; set; }
+        public bool EachEveryItem { get; set; }
+        public int MaxResult { get; set; } = -1;
+        public string LastErrorMessag { get; set; }
+
+        public void SimpleSearch(string keyword) { Query(keyword); }
+
+        public void AdvSearch(AdvSeacherParam parameter)
+        {
+            Query((string.IsNullOrEmpty(parameter.Title) ? "" : "title:\"" + parameter.Title + "\" ") + (string.IsNullOrEmpty(parameter.Auther) ? "" : "author:\"" + parameter.Auther + "\" ") + parameter.Souces);
+        }
+
+        public void ExpertSearch(ExpertSearchItemCollection searchItems)
+        {
+            Query(string.Join(" ", searchItems.Select(i => i.ItemValue).ToArray()));
+        }
+
+        /// <summary>A hit with its record read from the record's page.</summary>
+        public NFSearchResult FillBibligrahyp(SearchResult searchResult)
+        {
+            return new NFSearchResult { Title = searchResult.Title, Uri = searchResult.Uri, Bibligraphy = GetBibliographyBiblioraphyUpdate(searchResult) };
+        }
+
+        public List<NFSearchResult> FillBibligrahyps(List<SearchResult> searchResults)
+        {
+            return searchResults.Select(FillBibligrahyp).ToList();
         }
 
         public bool NextPage() { return false; }

@@ -187,7 +187,7 @@ namespace EvleVo.LocalServer
                 if (!File.Exists(plugin)) return new Reply().Add("State", "0");
                 var resolver = new EvleVo.Proofread.Server.Common.Model.Resolver { ResolverID = new Guid("5e1f0c6a-2b7d-4c1e-9a3f-0d6b8e4a7c21"), ResolverName = "本地官方数据",
                     AssemblyName = "EvleVo.LocalResolver", ClassType = "EvleVo.LocalResolver.LocalResolver", AssemblyData = File.ReadAllBytes(plugin), UpdateTime = File.GetLastWriteTime(plugin),
-                    DatabaseAddress = "http://127.0.0.1:" + Program.Port + "/", DatabaseName = "本地官方数据", DatabaseRemark = "本地服务器的记录", HoldStringData = "records", IsSupportBibRenew = true, IsSupportFullFileDownload = true, IsAvailable = true };
+                    DatabaseAddress = "http://127.0.0.1:" + Program.Port + "/", DatabaseName = "本地官方数据", DatabaseRemark = "本地服务器的记录", HoldStringData = "records", HoldIntData = 1, IsSupportBibRenew = true, IsSupportFullFileDownload = true, IsAvailable = true };
                 var configure = new EvleVo.Proofread.Server.Common.Model.ResolverConfigure { ResolverID = resolver.ResolverID, Key = "address", Value = resolver.DatabaseAddress };
                 return new Reply().Add("State", "1").Add("resolvers", DataCompress.GzipCompress(NFProtocol.ToXml(new[] { resolver })))
                     .Add("resolverConfigs", DataCompress.GzipCompress(NFProtocol.ToXml(new[] { configure })));

@@ -48,6 +48,7 @@ namespace EvleVo.LocalServer
             RssService.Register();
             OnlineSearch.Register();
             TemplateService.Register();
+            StyleService.Register();
             new Thread(Licence.Run) { IsBackground = true }.Start();
 
             var listener = new HttpListener();

@@ -87,6 +87,16 @@ static void append_utf8(char **s, size_t *len, size_t *cap, long c)
     else { b[0] = 0xE0 | (c >> 12); b[1] = 0x80 | ((c >> 6) & 0x3F); b[2] = 0x80 | (c & 0x3F); append(s, len, cap, b, 3); }
 }
 
+/* One character of text into HTML: < > & escaped, line breaks (\'0B is the note's CR LF) as <br>. */
+static void put_char(char **s, size_t *len, size_t *cap, char c)
+{
+    if (c == '<') append(s, len, cap, "&lt;", strlen("&lt;"));
+    else if (c == '>') append(s, len, cap, "&gt;", strlen("&gt;"));
+    else if (c == '&') append(s, len, cap, "&amp;", strlen("&amp;"));
+    else if (c == '\n' || c == '\v') append(s, len, cap, "<br>", strlen("<br>"));
+    else append(s, len, cap, &c, 1);
+}
+
 /* The text of an RTF note as HTML: groups of fonts, colours and '*' destinations dropped, \par and \line
    as line breaks, \uN as the character, \'hh runs as code page 936, other control words dropped; text that is no RTF is taken as it is. */
 static char *rtf_to_html(const char *rtf, size_t n)
@@ -114,7 +124,7 @@ static char *rtf_to_html(const char *rtf, size_t n)
                 iconv_t cd = iconv_open("UTF-8", "CP936");
                 iconv(cd, &in, &k, &o, &ol);
                 iconv_close(cd);
-                if (!skipDepth) append(&html, &len, &cap, out, o - out);
+                for (char *t = out; !skipDepth && t < o; t++) put_char(&html, &len, &cap, *t);
                 free(raw); free(out);
                 continue;
             }
@@ -130,11 +140,7 @@ static char *rtf_to_html(const char *rtf, size_t n)
             continue;
         }
         if (skipDepth || (isRtf && (c == '\r' || c == '\n'))) continue;
-        if (c == '<') append(&html, &len, &cap, "&lt;", strlen("&lt;"));
-        else if (c == '>') append(&html, &len, &cap, "&gt;", strlen("&gt;"));
-        else if (c == '&') append(&html, &len, &cap, "&amp;", strlen("&amp;"));
-        else if (c == '\n') append(&html, &len, &cap, "<br>", strlen("<br>"));
-        else append(&html, &len, &cap, &c, 1);
+        put_char(&html, &len, &cap, c);
     }
     append(&html, &len, &cap, "</p></body></html>", strlen("</p></body></html>"));
     return html;

@@ -139,6 +139,18 @@ namespace EvleVo.Tests
             Assert.Equal("figure;solver", saved.Tags);
         }
 
+        /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>
+        static void Setting(string key, string value)
+        {
+            Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+            object system = configuration.GetType("System.Configuration.ConfigurationManager").GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            object config = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system, null);
+            object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
+            object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
+            settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
+            if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
+        }
+
         [Fact]
         public void UserTemplatesAreAddedListedAndDeleted()
         {
@@ -179,6 +191,51 @@ namespace EvleVo.Tests
             Assert.True(noteTemplates.isCopy(" Reading notes "));
             Assert.Equal("Reading notes", noteTemplates.GetTemplateById(7).Title);
             Assert.Equal(10001, noteTemplates.GetNewId());
+
+            // System and note templates of the local server (its --templates list), fetched as the window and the sync do.
+            File.WriteAllText(Path.Combine(inputs, "journal.dotx"), "journal");
+            File.WriteAllText(Path.Combine(inputs, "thesis.dotx"), "thesis");
+            File.WriteAllText(Path.Combine(inputs, "note.txt"), "问题：");
+            File.SetLastWriteTime(Path.Combine(inputs, "note.txt"), DateTime.Now.AddMinutes(1));
+            File.WriteAllText(Path.Combine(inputs, "templates.txt"), "system\t1\t2\t\tjournal.dotx\tJournal paper\nsystem\t2\t3\t\tthesis.dotx\tThesis\nnote\t11\t1\t\tnote.txt\t阅读笔记\tquestions\n");
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Setting("Synchronization", "http://127.0.0.1:" + port + "/");
+            Setting("NoteTemplateSys", "http://127.0.0.1:" + port + "/NoteTemplateSys.ashx?timestamp={0}");
+            System.Diagnostics.Process server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user jobs:pw --templates \"{1}\" --port {2} --licence-port 0",
+                Path.Combine(Path.GetDirectoryName(typeof(NoteJobsTests).Assembly.Location), "EvleVo.LocalServer.exe"), inputs, port)) { UseShellExecute = false });
+            try
+            {
+                for (int i = 0; i < 100; i++)
+                    try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); break; }
+                    catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(100); }
+                UserContext.SessionId = new EvleVo.KMS.Clients.SynchronizeProcess().SignIn("jobs", "pw");
+                using (Template window = new Template())
+                {
+                    window.Show();
+                    Call(window, "loadSelectItemData", "journalTemplate");
+                    ListViewItem journal = Field<ListView>(window, "lsv").Items.Cast<ListViewItem>().Single();
+                    Assert.Equal(new[] { "Journal paper", "1" }, new[] { journal.Text, journal.Name });
+                    // Downloaded, it is kept as a local system template and listed by its file.
+                    Call(window, "down", UserContext.SessionId, journal.Name, journal.ForeColor, journal.SubItems[1].Text, false);
+                    journal = Field<ListView>(window, "lsv").Items.Cast<ListViewItem>().Single();
+                    Assert.Equal("journal", File.ReadAllText(journal.Name));
+                    File.Delete(journal.Name);
+                }
+                Assert.True(NoteTemplateSny.Process());
+                Assert.Equal("阅读笔记", noteTemplates.GetTemplateById(11).Title);
+                Assert.False(NoteTemplateSny.Process());
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit();
+                Setting("Synchronization", null);
+                Setting("NoteTemplateSys", null);
+                UserContext.SessionId = null;
+            }
         }
 
         /// <summary>A PDF of two pages with a line of text each.</summary>

@@ -141,6 +141,35 @@ namespace EvleVo.Tests
             // Topic subscriptions: names are unique across the groups.
             Func<string, Alert> alert = name => new Alert { AlertId = Guid.NewGuid(), GroupId = Guid.NewGuid(), AlertName = name, SearchKeywords = name, DateCreate = DateTime.Now, LastUpdate = DateTime.Now, IsDeleted = "0" };
             Assert.Equal(new[] { 1, 1, 2 }, new[] { "graphene", "soil carbon", "graphene" }.Select(n => new AlertBLL().Create(alert(n))).ToArray());
+            // A subscription keeps its database's NF id; the seed row of that id is the one the server's resolver adopts by name (ResolversRenewal).
+            EvleVo.KMS.Clients.Model.OnlineDatabase[] seed;
+            using (FileStream xml = File.OpenRead(Path.Combine(Bin, "Data", "InitialData.xml")))
+                seed = ((InitialData)new System.Xml.Serialization.XmlSerializer(typeof(InitialData)).Deserialize(xml)).OnlineDatabases;
+            Assert.Equal(seed.Length, seed.Select(d => d.NFOnlineDatabaseId).Where(id => id != Guid.Empty).Distinct().Count());
+            Assert.Equal("本地官方数据", ResolversRenewal.CheckDataBase(seed.ToList(), new Resolvers { ResolverID = Guid.NewGuid(), ResolverName = "本地官方数据" }).Name);
+        }
+
+        [Fact]
+        public void ScreeningKeywordsOfTheRssPageKeepOnlyMatchingItemsOfAScreenedFeed()
+        {
+            // The options' RSS page: two keywords (full-width separator), then a wrong one that the page refuses.
+            RepeatRssSetting page = new RepeatRssSetting();
+            Field<TextBox>(page, "txtKeywords").Text = "science；nature";
+            Call(page, "btnAddKeywords_Click", null, EventArgs.Empty);
+            Field<TextBox>(page, "txtKeywords").Text = "bad!word";
+            Assert.Equal(new[] { "只可以输入汉字、字母、数字、分号！" }, Answered(() => Call(page, "btnAddKeywords_Click", null, EventArgs.Empty)));
+            Assert.Equal("science;nature", EvleVo.KMS.Clients.Setting.ScreeningKeywords);
+            string feed = Path.Combine(Path.GetTempPath(), "screen-" + Guid.NewGuid() + ".xml");
+            File.WriteAllText(feed, "<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>T</title><link>http://127.0.0.1/</link><description>d</description>"
+                + "<item><title>science news</title><description>a</description></item><item><title>sports</title><description>b</description></item><item><title>letters</title><description>on nature</description></item></channel></rss>");
+            RSSSource source = new RSSSourceType(Guid.Empty, "未分组订阅").CreateSouces(new Uri(feed).AbsoluteUri, "Screened feed");
+            source.KeywordsScreen = true;
+            source.InsertSource(source);
+            for (int i = 0; i < 300 && source.GetItems().Count < 2; i++)
+                Thread.Sleep(100);
+            Thread.Sleep(500);
+            Assert.Equal(new[] { "letters", "science news" }, source.GetItems().Select(i => i.Title).OrderBy(t => t).ToArray());
+            source.Remove();
         }
 
         [Fact]
@@ -216,7 +245,8 @@ namespace EvleVo.Tests
             Application.DoEvents();
             ListView journals = Field<ListView>(manager, "lsvJournalName");
             Assert.Contains(Enumerable.Range(0, journals.VirtualListSize), i => journals.Items[i].Text == "Journal " + tag);
-            manager.Close();
+            // Closing waits for the journal counts (AllowClose); the test disposes the window at once.
+            manager.Dispose();
 
             ProperNounManager nouns = new ProperNounManager();
             Field<TextBox>(nouns, "txtName").Text = "  ";

@@ -27,6 +27,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             EvleVoApplication.Application.CurrentNodeChange += Application_MarkNodeChange;
             EvleVoApplication.Application.RefreshBibliographyChange += Application_RefreshBibliographyChange;
             virtualObjectListView1.SelectedIndexChanged += virtualObjectListView1_SelectedIndexChanged;
+            RegisterRecycle();
         }
 
         /// <summary>A folder chosen in the tree lists its references, newest first; the library root lists all.</summary>

@@ -5,6 +5,8 @@ using System.Text;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.Business;
+using RSSSource = EvleVo.KMS.Clients.Business.RSSSource;
+using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
 
 namespace EvleVo.KMS.Clients.UI.Controls
 {
@@ -104,11 +106,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // confirmation, and only Yes or OK removes it.
                 if (this.lvKeywordsList.Items.Count > 1)
                 {
+                    // Detached as below, so removing the next-to-last keyword does not ask about the last one.
+                    this.lvKeywordsList.SelectedIndexChanged -= new System.EventHandler(this.lvScreenList_SelectedIndexChanged);
                     foreach (ListViewItem item in this.lvKeywordsList.SelectedItems)
                     {
                         this.lvKeywordsList.Items.Remove(item);
                         listKeywords.Remove(item.Text); //将选中的关键词从keywords中删除
                     }
+                    this.lvKeywordsList.SelectedIndexChanged += new System.EventHandler(this.lvScreenList_SelectedIndexChanged);
                 }
                 else
                 {
@@ -151,7 +156,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     }
                     Setting.ScreeningKeywords = str.TrimEnd(';');
                     EvleVo.KMS.Clients.Business.RSSSource.keywords = null;
-                    Synchronization.Synchronize(ItemType.Setting, Guid.Empty, OperationType.Edit);
+                    Synchronization.Synchronize(ItemType.ScreeningKeywords, Guid.Empty, OperationType.Update);
                 }
             }
             catch (Exception ex)
@@ -274,7 +279,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 }
                 Setting.ScreeningKeywords = str.TrimEnd(';');
                 EvleVo.KMS.Clients.Business.RSSSource.keywords = null;
-                Synchronization.Synchronize(ItemType.Setting, Guid.Empty, OperationType.Edit);
+                Synchronization.Synchronize(ItemType.ScreeningKeywords, Guid.Empty, OperationType.Update);
             }
         }
 

@@ -33,7 +33,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             subscribe.SetBounds(340, 140, 75, 26);
             subscribe.Click += delegate { Subscribe(); };
             Controls.Add(subscribe);
-            foreach (OnlineDatabase database in new OnlineDatabaseBLL().GetOnlineDatabases())
+            foreach (OnlineDatabase database in new OnlineDatabaseBLL().GetEnabledIsAlertClientsOnlineDatabases())
                 cboDatabase.Items.Add(database);
         }
 

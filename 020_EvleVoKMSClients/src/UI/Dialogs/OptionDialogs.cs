@@ -80,7 +80,21 @@ namespace EvleVo.KMS.Clients.UI
             TabPage proofread = new TabPage("校对格式");
             proofread.Controls.Add(new ProofReadFormat { Dock = DockStyle.Fill });
             tabs.TabPages.Add(proofread);
-            if (page > 0 && page < tabs.TabPages.Count)
+            // The proofreading base style (kept in stylesetting, saved by OK) and its download/upload.
+            TabPage proofreadStyle = new TabPage("校对样式");
+            proofreadStyle.Controls.Add(new ProofReadStyle { Dock = DockStyle.Fill });
+            tabs.TabPages.Add(proofreadStyle);
+            TabPage plugIn = new TabPage("插件");
+            plugIn.Controls.Add(new PlugInSetting { Dock = DockStyle.Fill });
+            tabs.TabPages.Add(plugIn);
+            // The RSS settings (repeat filter, screening keywords; saved as they change): page 6, which the RSS
+            // tree's "RSS订阅设置" node opens (LiteratureTakeTree).
+            TabPage rss = new TabPage("RSS订阅设置");
+            rss.Controls.Add(new RepeatRssSetting { Dock = DockStyle.Fill });
+            tabs.TabPages.Add(rss);
+            if (page == 6)
+                tabs.SelectedTab = rss;
+            else if (page > 0 && page < tabs.TabPages.Count)
                 tabs.SelectedIndex = page;
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Size = new Size(520, 40) };
             Button ok = new Button { Text = "确定" };
