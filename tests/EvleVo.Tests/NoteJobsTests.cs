@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -143,8 +144,19 @@ namespace EvleVo.Tests
         static void Setting(string key, string value)
         {
             Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            object system = configuration.GetType("System.Configuration.ConfigurationManager").GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            object config = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system, null);
+            Type manager = configuration.GetType("System.Configuration.ConfigurationManager");
+            object system = manager.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            PropertyInfo client = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (client == null)
+            {
+                // Once System.Web's runtime has started in this process, its configuration system keeps one appSettings collection.
+                NameValueCollection web = (NameValueCollection)manager.GetProperty("AppSettings").GetValue(null, null);
+                typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(web, false, null);
+                web.Remove(key);
+                if (value != null) web.Add(key, value);
+                return;
+            }
+            object config = client.GetValue(system, null);
             object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
             object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
             settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
