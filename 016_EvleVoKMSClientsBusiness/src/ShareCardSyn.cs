@@ -94,6 +94,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 System.Net.WebResponse response = webRequest.GetResponse();
                 string responseStr = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                response.Close();
                 // A reply of exactly "0" is treated as no result, and IsBusy stays 0.
                 if (responseStr != "0")
                 {

@@ -77,6 +77,7 @@ namespace EvleVo.KMS.Clients.Business
                 WebResponse response = request.GetResponse();
                 StreamReader reader = new StreamReader(response.GetResponseStream());
                 string result = reader.ReadToEnd();
+                response.Close();
                 if (result == "0")
                 {
                     b = true;
