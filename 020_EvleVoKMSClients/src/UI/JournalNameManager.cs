@@ -1208,6 +1208,8 @@ namespace EvleVo.KMS.Clients.UI
         /// </summary>
         private void SetLinkLabel(string currentNodeName)
         {
+            Console.WriteLine("H37DBG SetLinkLabel enter " + currentNodeName + " req=" + this.InvokeRequired + " handle=" + this.IsHandleCreated + " t=" + System.Threading.Thread.CurrentThread.ManagedThreadId);
+            try {
             switch (currentNodeName)
             {
                 case "JournalName":
@@ -1260,7 +1262,9 @@ namespace EvleVo.KMS.Clients.UI
                                  this.AllowClose = true;
                              }
                             );
+                        Console.WriteLine("H37DBG before Invoke");
                         this.Invoke(showMethodInvoker);
+                        Console.WriteLine("H37DBG after Invoke");
                     }
                     break;
                 default:
@@ -1275,6 +1279,7 @@ namespace EvleVo.KMS.Clients.UI
                     this.linkLabelForeign.Visible = false;
                     break;
             }
+            } catch (Exception ex) { Console.WriteLine("H37DBG EX " + ex); throw; }
         }
         #endregion
 
