@@ -1208,8 +1208,6 @@ namespace EvleVo.KMS.Clients.UI
         /// </summary>
         private void SetLinkLabel(string currentNodeName)
         {
-            Console.WriteLine("H37DBG SetLinkLabel enter " + currentNodeName + " req=" + this.InvokeRequired + " handle=" + this.IsHandleCreated + " t=" + System.Threading.Thread.CurrentThread.ManagedThreadId);
-            try {
             switch (currentNodeName)
             {
                 case "JournalName":
@@ -1249,7 +1247,7 @@ namespace EvleVo.KMS.Clients.UI
                     // Every caller here queues this method on a thread-pool thread, so this branch
                     // is the one taken. The counts and AllowClose are written only through Invoke,
                     // which blocks the worker until the UI thread has applied them.
-                    if (this.InvokeRequired)
+                    if (this.linkAll.InvokeRequired)
                     {
                         MethodInvoker showMethodInvoker = new MethodInvoker(
                              delegate()
@@ -1262,9 +1260,7 @@ namespace EvleVo.KMS.Clients.UI
                                  this.AllowClose = true;
                              }
                             );
-                        Console.WriteLine("H37DBG before Invoke");
-                        this.Invoke(showMethodInvoker);
-                        Console.WriteLine("H37DBG after Invoke");
+                        this.linkAll.Invoke(showMethodInvoker);
                     }
                     break;
                 default:
@@ -1279,7 +1275,6 @@ namespace EvleVo.KMS.Clients.UI
                     this.linkLabelForeign.Visible = false;
                     break;
             }
-            } catch (Exception ex) { Console.WriteLine("H37DBG EX " + ex); throw; }
         }
         #endregion
 
