@@ -20,10 +20,7 @@ namespace EvleVo.Tests
         [Fact]
         public void SyncRequestSendsHeadersAndBase64LinesAndReadsTheReply()
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestServer.FreePort();
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/sync/");
             listener.Start();

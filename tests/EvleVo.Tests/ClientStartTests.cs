@@ -27,16 +27,9 @@ namespace EvleVo.Tests
         public ClientStartTests()
         {
             Directory.CreateDirectory(root);
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user starter{2}:pw --port {2} --licence-port {2}",
-                Path.Combine(Bin, "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
+            port = TestServer.FreePort();
             File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "EvleVo.exe.config")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
+            server = TestServer.Start(string.Format("--data \"{0}\" --user starter{1}:pw --port {1} --licence-port {1}", root, port), port);
         }
 
         public void Dispose()

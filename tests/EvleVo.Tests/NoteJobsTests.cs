@@ -210,19 +210,12 @@ namespace EvleVo.Tests
             File.WriteAllText(Path.Combine(inputs, "note.txt"), "问题：");
             File.SetLastWriteTime(Path.Combine(inputs, "note.txt"), DateTime.Now.AddMinutes(1));
             File.WriteAllText(Path.Combine(inputs, "templates.txt"), "system\t1\t2\t\tjournal.dotx\tJournal paper\nsystem\t2\t3\t\tthesis.dotx\tThesis\nnote\t11\t1\t\tnote.txt\t阅读笔记\tquestions\n");
-            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestServer.FreePort();
             Setting("Synchronization", "http://127.0.0.1:" + port + "/");
             Setting("NoteTemplateSys", "http://127.0.0.1:" + port + "/NoteTemplateSys.ashx?timestamp={0}");
-            System.Diagnostics.Process server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user jobs:pw --templates \"{1}\" --port {2} --licence-port 0",
-                Path.Combine(Path.GetDirectoryName(typeof(NoteJobsTests).Assembly.Location), "EvleVo.LocalServer.exe"), inputs, port)) { UseShellExecute = false });
+            System.Diagnostics.Process server = TestServer.Start(string.Format("--data \"{0}\" --user jobs:pw --templates \"{0}\" --port {1} --licence-port 0", inputs, port), port);
             try
             {
-                for (int i = 0; i < 100; i++)
-                    try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); break; }
-                    catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(100); }
                 UserContext.SessionId = new EvleVo.KMS.Clients.SynchronizeProcess().SignIn("jobs", "pw");
                 using (Template window = new Template())
                 {

@@ -96,15 +96,8 @@ namespace EvleVo.Tests
                     new Ixririo.EvleVo.Model.Bibliography { Title = "Graphene oxide membranes", Authors = new[] { new Author { FullName = "Chen Li" } }, Media = "Science", Year = 2017 },
                     new Ixririo.EvleVo.Model.Bibliography { Title = "Protein folding kinetics", Media = "Cell", Year = 2012 }
                 });
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user jobs:pw --records \"{1}/records\" --port {2} --licence-port 0",
-                Path.Combine(Bin, "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
+            int port = TestServer.FreePort();
+            server = TestServer.Start(string.Format("--data \"{0}\" --user jobs:pw --records \"{0}/records\" --port {1} --licence-port 0", root, port), port);
 
             // A database of the user's own, set up as the seed's rows for the server: its search address, record pages and their meta tags.
             OnlineDatabaseBLL databases = new OnlineDatabaseBLL();

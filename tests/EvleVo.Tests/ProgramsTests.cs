@@ -26,15 +26,6 @@ namespace EvleVo.Tests
         static readonly string Bin = Path.GetDirectoryName(typeof(ProgramsTests).Assembly.Location);
         const string Title = "缺电子联吡啶环蕃与富电子苯醚链的结合能";
 
-        static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
-
         /// <summary>Answers each request on 127.0.0.1:port with answer's bytes, one thread a request.</summary>
         static HttpListener Serve(int port, Func<HttpListenerRequest, byte[]> answer)
         {
@@ -75,7 +66,7 @@ namespace EvleVo.Tests
         [Fact]
         public void HtmlSearchPicksTheClosestTitleOnTheResultPage()
         {
-            int port = FreePort();
+            int port = TestServer.FreePort();
             string[] titles = { Title + "研究进展", Title, Title + "及其理论计算" };
             // The result page of the online database, one line a record, for a query naming the title.
             HttpListener listener = Serve(port, request => Encoding.UTF8.GetBytes(!request.QueryString["q"].Contains(Title) ? "<html></html>"
@@ -101,7 +92,7 @@ namespace EvleVo.Tests
         [Fact]
         public void BrowserExtensionHandsThePageToTheRunningClient()
         {
-            int port = FreePort();
+            int port = TestServer.FreePort();
             int oldPort = ShareDataRW.ClientServicesPort;
             System.Collections.Hashtable properties = new System.Collections.Hashtable { { "name", "ProgramsTests" }, { "port", port }, { "bindTo", "127.0.0.1" } };
             HttpServerChannel channel = new HttpServerChannel(properties, null);
@@ -161,7 +152,7 @@ namespace EvleVo.Tests
         [Fact]
         public void SavedPageIsPackedWithItsImage()
         {
-            int port = FreePort();
+            int port = TestServer.FreePort();
             byte[] image = { 137, 80, 78, 71, 13, 10, 26, 10, 1, 2 };
             HttpListener server = Serve(port, request => image);
             try
@@ -184,7 +175,7 @@ namespace EvleVo.Tests
         [Fact]
         public void LocalServerServesTheImagesOfTheInstallFolder()
         {
-            int port = FreePort();
+            int port = TestServer.FreePort();
             string install = Path.Combine(Path.GetTempPath(), "images" + port);
             Directory.CreateDirectory(Path.Combine(install, "Data", "images"));
             byte[] gif = Encoding.ASCII.GetBytes("GIF89a-test");
@@ -212,7 +203,7 @@ namespace EvleVo.Tests
         [Fact]
         public void SignInModuleTurnsTheTokenIntoItsCookieAndTheUserIn()
         {
-            int sitePort = FreePort(), authPort = FreePort();
+            int sitePort = TestServer.FreePort(), authPort = TestServer.FreePort();
             // The web app of 009 (built into bin/Authentication), its sign-in server on a free port.
             string site = Path.Combine(Path.GetTempPath(), "site" + sitePort);
             Directory.CreateDirectory(Path.Combine(site, "bin"));
@@ -262,7 +253,7 @@ namespace EvleVo.Tests
         [Fact]
         public void PageFetcherLetsAtMostFiveRequestsAtATimeToAHost()
         {
-            int port = FreePort(), running = 0, most = 0;
+            int port = TestServer.FreePort(), running = 0, most = 0;
             object gate = new object();
             HttpListener listener = Serve(port, request =>
             {

@@ -49,19 +49,12 @@ namespace EvleVo.Tests
             File.WriteAllText(Path.Combine(root, "feeds", "news.xml"), "<rss version=\"2.0\"><channel><title>Local news</title><ttl>30</ttl><item><title>" + Title + "</title><link>http://127.0.0.1/1</link></item></channel></rss>");
             using (FileStream file = File.Create(Path.Combine(root, "records", "records.xml")))
                 new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015 } });
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user reader{2}:pw --feeds \"{1}/feeds\" --records \"{1}/records\" --port {2} --licence-port 1098",
-                Path.Combine(Bin, "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
+            port = TestServer.FreePort();
             // The client's settings (020's App.config) and seed data pointed at this server, with root as the install folder.
             File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "020_EvleVoKMSClients", "src", "UI", "App.config"))
                 .Replace("127.0.0.1:8731", "127.0.0.1:" + port).Replace("\"InstallPath\" value=\"\"", "\"InstallPath\" value=\"" + root + "\""));
             File.WriteAllText(Path.Combine(root, "Data", "InitialData.xml"), File.ReadAllText(Path.Combine(Bin, "Data", "InitialData.xml")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
+            server = TestServer.Start(string.Format("--data \"{0}\" --user reader{1}:pw --feeds \"{0}/feeds\" --records \"{0}/records\" --port {1} --licence-port 1098", root, port), port);
         }
 
         public void Dispose()

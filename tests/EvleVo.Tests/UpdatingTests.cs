@@ -57,10 +57,7 @@ namespace EvleVo.Tests
             File.WriteAllText(Path.Combine(updates, "2.0", "App.dll"), "new");
             File.WriteAllText(Path.Combine(updates, "2.0", "Data.xml"), "<data/>");
 
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestServer.FreePort();
             string server = Path.Combine(Path.GetDirectoryName(typeof(Service).Assembly.Location), "EvleVo.LocalServer.exe");
             Process process = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user u:p --updates \"{2}\" --port {3} --licence-port {3}",
                 server, Path.Combine(root, "data"), updates, port)) { UseShellExecute = false });

@@ -165,15 +165,8 @@ namespace EvleVo.Tests
         {
             Directory.CreateDirectory(Path.Combine(root, "updates", "2.0"));
             File.WriteAllText(Path.Combine(root, "updates", "2.0", "Function.txt"), "#CurrentVersion# -> 2.0 new team pages");
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --data \"{1}\" --user owner:pw --user bob@example.org:pw --updates \"{1}/updates\" --port {2} --licence-port {2}",
-                Path.Combine(Path.GetDirectoryName(typeof(WindowJobsServerTests).Assembly.Location), "EvleVo.LocalServer.exe"), root, port)) { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-                try { new TcpClient("127.0.0.1", port).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
+            port = TestServer.FreePort();
+            server = TestServer.Start(string.Format("--data \"{0}\" --user owner:pw --user bob@example.org:pw --updates \"{0}/updates\" --port {1} --licence-port {1}", root, port), port);
         }
 
         public void Dispose()
