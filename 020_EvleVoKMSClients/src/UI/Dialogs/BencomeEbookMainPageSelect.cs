@@ -1,55 +1,14 @@
-using System;
-using System.Drawing;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Model;
-using EvleVo.KMS.Clients.UI.Controls;
 
 namespace EvleVo.KMS.Clients.UI
 {
     /// <summary>Chooses the e-book's home page among the cards of the folder made into a book; OK needs a card.</summary>
-    public class BencomeEbookMainPageSelect : Form
+    public class BencomeEbookMainPageSelect : CardTreeDialog
     {
-        private readonly KnowledgeCardTree2 tree = new KnowledgeCardTree2 { Dock = DockStyle.Fill };
-
         public BencomeEbookMainPageSelect()
+            : base("选择主页")
         {
-            Text = "选择主页";
-            StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(320, 380);
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ShowInTaskbar = false;
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            Button ok = new Button { Text = "确定" };
-            ok.SetBounds(152, 7, 75, 26);
-            ok.Click += delegate
-            {
-                if (!(tree.SelectedNode != null && tree.SelectedNode.Tag is KnowledgeCard))
-                {
-                    MessageBox.Show(this, "请选择知识卡片", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    return;
-                }
-                SelectCard = (KnowledgeCard)tree.SelectedNode.Tag;
-                DialogResult = DialogResult.OK;
-            };
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-            cancel.SetBounds(235, 7, 75, 26);
-            buttons.Controls.AddRange(new Control[] { ok, cancel });
-            Controls.Add(tree);
-            Controls.Add(buttons);
-            CancelButton = cancel;
-            Load += delegate
-            {
-                tree.LoadTree(SelectFolder, true);
-                if (DefaultSelectCard == null)
-                    return;
-                foreach (TreeNode node in tree.AllNodes(tree.Nodes))
-                {
-                    KnowledgeCard card = node.Tag as KnowledgeCard;
-                    if (card != null && card.CardId == DefaultSelectCard.CardId)
-                        tree.SelectedNode = node;
-                }
-            };
         }
 
         /// <summary>The folder made into a book (Guid.Empty: the uncategorized cards).</summary>
@@ -60,5 +19,27 @@ namespace EvleVo.KMS.Clients.UI
 
         /// <summary>The card chosen.</summary>
         public KnowledgeCard SelectCard { get; private set; }
+
+        protected override void LoadTree()
+        {
+            tree.LoadTree(SelectFolder, true);
+        }
+
+        protected override bool IsSelectedFirst(TreeNode node)
+        {
+            KnowledgeCard card = node.Tag as KnowledgeCard;
+            return DefaultSelectCard != null && card != null && card.CardId == DefaultSelectCard.CardId;
+        }
+
+        protected override bool Accept(TreeNode node)
+        {
+            if (!(node != null && node.Tag is KnowledgeCard))
+            {
+                MessageBox.Show(this, "请选择知识卡片", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
+            SelectCard = (KnowledgeCard)node.Tag;
+            return true;
+        }
     }
 }
