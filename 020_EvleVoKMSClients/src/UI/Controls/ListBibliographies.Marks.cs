@@ -14,22 +14,18 @@ namespace EvleVo.KMS.Clients.UI.Controls
             List<Bibliography> list = null;
             if (sender is BibTag)
                 list = BLLBibTag.GetBibModelByTagId(((BibTag)sender).TagId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoTag)
-                list = BLLBibliography.SearchBibliographiesByNoTag(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoReadLiterature)
-                list = BLLBibliography.SearchBibliographiesByNoRead(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.GreatWorthBib)
-                list = BLLBibliography.SearchBibliographiesByStar(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.OwnerLiterature)
-                list = BLLBibliography.GetBibliographiesByGreenOA();
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.LatestRead)
-                list = BLLBibliography.SearchBibliographiesByLatestRead(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.AuditingLiterature)
-                list = BLLBibliography.SearchBibliographiesByAuditing(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.NoteLiterature)
-                list = BLLBibliography.SearchBibliographiesByNote(UserContext.Current.UserId);
-            else if (sender is TreeViewIndex && (TreeViewIndex)sender == TreeViewIndex.Recycle)
-                list = BLLBibliography.GetBibliographiesByDelete();
+            else if (sender is TreeViewIndex)
+                switch ((TreeViewIndex)sender)
+                {
+                    case TreeViewIndex.NoTag: list = BLLBibliography.SearchBibliographiesByNoTag(UserContext.Current.UserId); break;
+                    case TreeViewIndex.NoReadLiterature: list = BLLBibliography.SearchBibliographiesByNoRead(UserContext.Current.UserId); break;
+                    case TreeViewIndex.GreatWorthBib: list = BLLBibliography.SearchBibliographiesByStar(UserContext.Current.UserId); break;
+                    case TreeViewIndex.OwnerLiterature: list = BLLBibliography.GetBibliographiesByGreenOA(); break;
+                    case TreeViewIndex.LatestRead: list = BLLBibliography.SearchBibliographiesByLatestRead(UserContext.Current.UserId); break;
+                    case TreeViewIndex.AuditingLiterature: list = BLLBibliography.SearchBibliographiesByAuditing(UserContext.Current.UserId); break;
+                    case TreeViewIndex.NoteLiterature: list = BLLBibliography.SearchBibliographiesByNote(UserContext.Current.UserId); break;
+                    case TreeViewIndex.Recycle: list = BLLBibliography.GetBibliographiesByDelete(); break;
+                }
             if (list == null)
                 return;
             BLLBibliography.LoadExtraDatas(list);
