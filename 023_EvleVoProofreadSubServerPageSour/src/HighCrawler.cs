@@ -27,7 +27,7 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
 
     /// <summary>
     /// Loads a page in PhantomJS through Selenium and waits for an operation's condition; the phantomjs
-    /// program must be in the working folder or on the PATH.
+    /// program must be beside WebDriver.dll or on the PATH.
     /// </summary>
     public class HighCrawler
     {

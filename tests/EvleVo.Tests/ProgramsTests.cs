@@ -303,5 +303,27 @@ namespace EvleVo.Tests
                 if (!hadFolder && Directory.Exists(startupFolder)) Directory.Delete(startupFolder);
             }
         }
+
+        [Fact]
+        public void PageFetcherWaitsInTheHeadlessBrowserUntilTheElementIsShown()
+        {
+            int port = TestServer.FreePort();
+            HttpListener listener = Serve(port, request => Encoding.UTF8.GetBytes(
+                "<html><body><p id=\"found\">" + Title + "</p><p id=\"later\" style=\"display: none\">稍后</p></body></html>"));
+            try
+            {
+                string url = "http://127.0.0.1:" + port + "/page.html", source = null;
+                Assert.True(PageSourceCodeProcess.RequestWebServerForWait(url, OpenQA.Selenium.By.Id("found"), driver => source = driver.PageSource).Result);
+                Assert.Contains("<p id=\"found\">" + Title + "</p>", source);
+                Stopwatch watch = Stopwatch.StartNew();
+                Assert.False(PageSourceCodeProcess.RequestWebServerForWait(url, OpenQA.Selenium.By.XPath("//p[@id='later']"), driver => source = null, 2000).Result);
+                Assert.InRange(watch.ElapsedMilliseconds, 2000, 10000);
+                Assert.NotNull(source);
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
     }
 }
