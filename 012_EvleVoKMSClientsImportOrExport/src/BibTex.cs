@@ -98,9 +98,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 // Line breaks become "&nbsp;" so the whole text is one line and the field regexes
                 // can run across it. Bare "\n" is replaced only when a blank line ("\n\n") shows
                 // that it is the line separator.
-                if (strRead.Contains(Environment.NewLine))
+                if (strRead.Contains("\r\n"))
                 {
-                    strRead = strRead.Replace(Environment.NewLine, "&nbsp;");
+                    strRead = strRead.Replace("\r\n", "&nbsp;");
                 }
                 else if (strRead.Contains("\n\n"))
                 {

@@ -140,7 +140,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         }
                         reference.Type = BibliographyType;
                         //分行拆分
-                        string[] stringLine = stringSpan.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] stringLine = stringSpan.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                         if (stringLine == null || stringLine.Length <= 0) return null;
                         string lineData = string.Empty;
                         //专门针对作者信息
@@ -162,12 +162,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(lineData))
                                     strLine.Add(lineData);
                                 //预处理部分
-                                if (Regex.IsMatch(line, @"^A1\s{2}-.*$"))
+                                if (Regex.IsMatch(line, @"^A[1U]\s{2}-.*$"))
                                 {
-                                    // Repeated A1 lines are joined with a trailing ';' and later
+                                    // Repeated A1 or AU lines are joined with a trailing ';' and later
                                     // emitted as one AU line. For example, "A1  - Li, M" and "A1
                                     // - Wu, J" give "AU  - Li, M;Wu, J;".
-                                    authorInfo += line.Replace("A1  - ", "") + ";";
+                                    authorInfo += line.Replace("A1  - ", "").Replace("AU  - ", "") + ";";
                                     lineData = string.Empty;
                                     continue;
                                 }
@@ -358,7 +358,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                             if (propertyType.Contains("Author[]") && info.Name.Contains("Authors"))
                                             {
                                                 var authorStr = value;
-                                                // Uses the joined A1 text, not the matched line's
+                                                // Uses the joined A1/AU text, not the matched line's
                                                 // value. The matched value is only the fallback name
                                                 // when AuthorsDispost returns null or an empty
                                                 // array.

@@ -183,7 +183,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             bibliography.Type = bibliographyType;
 
                             //data为每个RT下的所有文献资讯
-                            string[] values = data.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] values = data.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                             if (values == null || values.Length <= 0)
                             {
                                 return null;

@@ -175,5 +175,33 @@ namespace EvleVo.Tests
             Check(back.Single());
             Same(bibs, back);
         }
+
+        [Fact]
+        public void CrLfFilesAndRepeatedRisAuAuthors()
+        {
+            // CRLF files (the usual RIS with an AU line per author, RefWorks, BibTeX) read as 文件 > 导入题录 reads them.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            List<Note[]> notes;
+            Func<string, string[], List<Bib>> read = (format, lines) =>
+            {
+                File.WriteAllText(path, string.Join("\r\n", lines));
+                return global::EvleVo.KMS.Clients.UI.BibliographyFormat.All.First(f => f.Name == format).Read(path, out notes);
+            };
+            List<Bib> bibs = read("RIS (Reference Manager)", new[] {
+                "TY  - JOUR", "AU  - Zhang, San", "AU  - Smith, John", "TI  - Electron transport in graphene", "JF  - Nature", "PY  - 2020",
+                "SP  - 33", "EP  - 48", "DO  - 10.1000/jt.1", "ER  - ", "",
+                "TY  - JOUR", "AU  - Li, Wei", "AU  - Brown, Anne", "AU  - Garcia, Maria", "TI  - Spin waves in thin films", "JF  - Science", "PY  - 2021",
+                "SP  - 100", "EP  - 110", "DO  - 10.1000/jt.2", "ER  - ", "" });
+            Assert.Equal(new[] { "Electron transport in graphene|10.1000/jt.1|33-48", "Spin waves in thin films|10.1000/jt.2|100-110" },
+                bibs.Select(b => b.Title + "|" + b.DOI + "|" + b.PageScope));
+            Assert.Equal(new[] { "Zhang,San Smith,John", "Li,Wei Brown,Anne Garcia,Maria" },
+                bibs.Select(b => string.Join(" ", b.Authors.Select(a => a.LastName + "," + a.FirstName))));
+
+            Bib refWorks = read("RefWorks", new[] { "RT Journal Article", "A1 Zhang, San", "AD Peking University", "T1 A study of things", "JF Nature", "YR 2020", "" }).Single();
+            Assert.Equal("Nature|Peking University", refWorks.Media + "|" + refWorks.Authors.Single().Organization);
+
+            bibs = read("BibTeX", new[] { "@article{a,", "  title = {Paper one},", "  year = {2010}", "}", "", "@book{b,", "  title = {Book two},", "  year = {2011}", "}", "" });
+            Assert.Equal(new[] { "Paper one", "Book two" }, bibs.Select(b => b.Title));
+        }
     }
 }
