@@ -66,7 +66,17 @@ namespace HtmlSearch
         {
             Bibliography bibliography = null;
             var dict = SearchDataByTitle(title);
-            GetConformUrl(title,dict);
+            Uri url = new Uri(new Uri(System.Configuration.ConfigurationManager.AppSettings["HtmlSearchUrl"]), GetConformUrl(title,dict));
+            using (HttpClient client = new HttpClient(url, 0))
+            {
+                // The hit's page goes through the online databases' extractor rules, as a page the
+                // browser add-on hands over does; a page no rule matches gives null.
+                try
+                {
+                    bibliography = new EvleVo.KMS.Clients.Business.HtmlExtractorProcess().Extractor(url.ToString(), client.GetString(Encoding.UTF8));
+                }
+                catch (System.Net.WebException e) { Console.WriteLine(e.Message); }
+            }
             return bibliography;
         }
     }

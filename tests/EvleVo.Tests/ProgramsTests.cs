@@ -67,26 +67,55 @@ namespace EvleVo.Tests
         public void HtmlSearchPicksTheClosestTitleOnTheResultPage()
         {
             int port = TestServer.FreePort();
-            string[] titles = { Title + "研究进展", Title, Title + "及其理论计算" };
-            // The result page of the online database, one line a record, for a query naming the title.
-            HttpListener listener = Serve(port, request => Encoding.UTF8.GetBytes(!request.QueryString["q"].Contains(Title) ? "<html></html>"
-                : string.Concat(titles.Select((t, i) => "<li class=\"title_li\"><span>" + (i + 1) + "<a  href='/record/" + i + "' target='_blank'>" + t + "</a></span></li>\n"))));
+            string root = Path.Combine(Path.GetTempPath(), "htmlsearch" + port), systemData = Path.Combine(EvleVo.KMS.Clients.Configuration.ConfigurationTools.GetSystemData(), "SystemData.nfdb");
+            Directory.CreateDirectory(Path.Combine(root, "records"));
+            // The online database's records: three titles holding the title; the title itself has two authors.
+            using (FileStream file = File.Create(Path.Combine(root, "records", "records.xml")))
+                new System.Xml.Serialization.XmlSerializer(typeof(Bibliography[])).Serialize(file, new[]
+                {
+                    new Bibliography { Title = Title + "研究进展", Authors = new[] { new Author { FullName = "王明" } } },
+                    new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "李华" }, new Author { FullName = "张强" } } },
+                    new Bibliography { Title = Title + "及其理论计算", Authors = new[] { new Author { FullName = "陈刚" } } }
+                });
+            Process server = TestServer.Start(string.Format("--data \"{0}/data\" --user demo:demo --records \"{0}/records\" --port {1} --licence-port 0", root, port), port);
+            File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), systemData, true);
             try
             {
-                AppDomain domain = Domain("<appSettings><add key=\"HtmlSearchUrl\" value=\"http://127.0.0.1:" + port + "/\" /></appSettings>");
+                AppDomain domain = Domain(string.Empty);
+                domain.SetData("port", port);
                 domain.DoCallBack(SearchByTitle);
-                Assert.Equal("/record/1", domain.GetData("url"));
+                Assert.Equal(Title + "|2", domain.GetData("found"));
             }
             finally
             {
-                listener.Close();
+                server.Kill();
+                File.Delete(systemData);
+                Directory.Delete(root, true);
             }
         }
 
         static void SearchByTitle()
         {
-            HtmlSearch.SearchData data = new HtmlSearch.SearchData();
-            AppDomain.CurrentDomain.SetData("url", data.GetConformUrl(Title, data.SearchDataByTitle(Title)));
+            // Under Mono, System.Web (SearchData's HttpUtility) takes this domain's configuration over with appSettings of its own, without the
+            // domain's file: the setting goes there.
+            Type.GetType("System.Web.HttpUtility, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a").GetMethod("UrlEncode", new[] { typeof(string) }).Invoke(null, new object[] { Title });
+            System.Collections.Specialized.NameValueCollection settings = (System.Collections.Specialized.NameValueCollection)Type.GetType("System.Configuration.ConfigurationManager, System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a").GetProperty("AppSettings").GetValue(null, null);
+            typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(settings, false, null);
+            settings["HtmlSearchUrl"] = "http://127.0.0.1:" + AppDomain.CurrentDomain.GetData("port") + "/";
+            // A user with an online database of the local server's record pages on this port (its rule as the seed's).
+            EvleVo.KMS.Clients.Configuration.UserContext.Current = new User { UserId = Guid.NewGuid() };
+            string user = EvleVo.KMS.Clients.Configuration.ConfigurationTools.GetUserData(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId);
+            File.Copy(Path.Combine(Bin, "Data", "Database.nfdb"), Path.Combine(user, "Database.nfdb"));
+            EvleVo.KMS.Clients.Model.WebsitePattern extractor;
+            using (FileStream file = File.OpenRead(Path.Combine(Bin, "..", "stubs", "EvleVo.LocalServer", "LocalOnlineDatabase.Extractor.xml")))
+                extractor = (EvleVo.KMS.Clients.Model.WebsitePattern)new System.Xml.Serialization.XmlSerializer(typeof(EvleVo.KMS.Clients.Model.WebsitePattern)).Deserialize(file);
+            extractor.UrlTemplates[0].Pattern = extractor.UrlTemplates[0].Pattern.Replace("8731", AppDomain.CurrentDomain.GetData("port").ToString());
+            new EvleVo.KMS.Clients.Business.OnlineDatabaseBLL().Create(new EvleVo.KMS.Clients.Model.OnlineDatabase { OnlineDatabaseId = Guid.NewGuid(), Name = "Local", Description = string.Empty, Language = "zh",
+                Encoding = "utf-8", DepthOfDiscovery = 1, IsSelf = true, DateCreated = DateTime.Now, SearchUrlTemplate = string.Empty, Extractor = extractor });
+
+            Bibliography found = new HtmlSearch.SearchData().GetBibliographyByUrl(Title);
+            AppDomain.CurrentDomain.SetData("found", found == null ? null : found.Title + "|" + found.Authors.Length);
+            Directory.Delete(user, true);
         }
 
         [Fact]
