@@ -35,7 +35,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Conference papers and books keep the issue text exactly as entered.
                         // Other types go through IssueDispose.
-                        if (bibliography.Type != BibliographyType.ConferencePaper && bibliography.Type != BibliographyType.Book)
+                        if (bibliography.Type != BibliographyType.Conference && bibliography.Type != BibliographyType.Book)
                         {
                             val = DataFormat.IssueDispose(value);
                         }
@@ -300,7 +300,7 @@ namespace EvleVo.KMS.Clients.Business
                                 bibType = BibliographyType.Newspaper;
                                 break;
                             case "会议文章":
-                                bibType = BibliographyType.ConferencePaper;
+                                bibType = BibliographyType.Conference;
                                 break;
                             case "学位论文":
                                 bibType = BibliographyType.Degree;
@@ -649,7 +649,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // For conference papers dispose stays empty, so Issue is set to empty and
                         // false is returned.
-                        if (bibliography.Type != BibliographyType.ConferencePaper)
+                        if (bibliography.Type != BibliographyType.Conference)
                         {
                             dispose = DataFormat.IssueDispose(value);
                             isOneBoolean = bibliography.Issue != dispose;

@@ -498,7 +498,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // The else-if chain means an attachment whose Type carries several bits is
                     // counted only under the first branch it matches, in this order.
-                    if ((attachment.Type & AttachmentType.URL) == AttachmentType.URL)
+                    if ((attachment.Type & AttachmentType.FullText) == AttachmentType.FullText)
                     {
                         // A second full-text link adds FullTextMay. Example: two
                         // OriginalFullTextLink attachments give HasFullTextLink from the first and

@@ -309,7 +309,10 @@ namespace Ixririo.EvleVo.Model
         /// CheckBox
         /// </summary>
         CheckBox = 3,
-        Text = 4,
+        /// <summary>
+        /// 另一版本模型的名称，即文本框
+        /// </summary>
+        Text = TextBox,
         None = 5
     }
 
@@ -708,8 +711,14 @@ namespace Ixririo.EvleVo.Model
         /// 自定义
         /// </summary>
         Custom = 3,
-        Main = 4,
-        Reference = 5,
+        /// <summary>
+        /// 主要字段：另一版本模型的名称，即通用
+        /// </summary>
+        Main = General,
+        /// <summary>
+        /// 题录其他字段：另一版本模型的名称，即杂项
+        /// </summary>
+        Reference = Misc,
         Attachment = 6,
         Start = 7,
         Right = 8,

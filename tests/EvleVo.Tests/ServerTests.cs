@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -48,7 +49,7 @@ namespace EvleVo.Tests
             Directory.CreateDirectory(Path.Combine(root, "Data"));
             File.WriteAllText(Path.Combine(root, "feeds", "news.xml"), "<rss version=\"2.0\"><channel><title>Local news</title><ttl>30</ttl><item><title>" + Title + "</title><link>http://127.0.0.1/1</link></item></channel></rss>");
             using (FileStream file = File.Create(Path.Combine(root, "records", "records.xml")))
-                new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015 } });
+                new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015, DOI = "10.1038/local.2015.1" } });
             port = TestServer.FreePort();
             // The client's settings (020's App.config) and seed data pointed at this server, with root as the install folder.
             File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "020_EvleVoKMSClients", "src", "UI", "App.config"))
@@ -160,6 +161,18 @@ namespace EvleVo.Tests
             Assert.True(autoUpdate.GetResult(Account, "pw", job, out found));
             Assert.Equal(id, found.Single().BibliographyId);
             Assert.Equal("Nature", found[0].Media);
+
+            // The update menu's task on the server's resolver: the update thread completes the user's reference (title and author only) from the record.
+            KeyValuePair<Resolvers, List<ResolverConfigures>> resolver = new SynchronizeProcess().GetResolves(new List<Resolvers>()).Single();
+            BibliographyAutoUpdateProcess.ResolvesCache = new Dictionary<Resolvers, NameValueCollection> { { resolver.Key, new NameValueCollection { { resolver.Value.Single().Key, resolver.Value.Single().Value } } } };
+            EvleVo.KMS.Clients.Model.Bibliography mine = new EvleVo.KMS.Clients.Model.Bibliography(Guid.NewGuid()) { Title = Title, Authors = new[] { new Author { AuthorId = Guid.NewGuid(), FullName = "Lei Wang" } } };
+            new BibliographyBLL().Create(mine, new Folder());
+            BibliographyAutoUpdateProcess.AutoUpdateBibliography(new List<EvleVo.KMS.Clients.Model.BibliographyAutoUpdate> { new EvleVo.KMS.Clients.Model.BibliographyAutoUpdate { BibliographyAutoUpdateID = Guid.NewGuid(), BibliographyID = mine.BibliographyId, AccessDatabase = resolver.Key.ResolverID.ToString(), ReferDate = DateTime.Now } }, BibliographyAutoUpdateRule.OfficialMetadate, 0);
+            BibliographyAutoUpdateProcess.BibliographyAutoProcess();
+            for (int i = 0; i < 300 && BibliographyAutoUpdateProcess.GetRenewalsPending().Count > 0; i++) Thread.Sleep(100);
+            Assert.Equal(BibliographyAutoUpdateState.B_Complete, BibliographyAutoUpdateProcess.GetAllBibliographyAuto().Single().State);
+            EvleVo.KMS.Clients.Model.Bibliography updated = new BibliographyBLL().GetBibliographyByBibliograpyId(mine.BibliographyId, true);
+            Assert.Equal(new object[] { "Nature", 2015, "10.1038/local.2015.1" }, new object[] { updated.Media, updated.Year, updated.DOI });
         });
 
         [Fact]

@@ -149,6 +149,33 @@ namespace EvleVo.Tests
             List<BibliographyAutoUpdate> records = BibliographyAutoUpdateProcess.GetBibliographyAutoUpdateByState(new[] { BibliographyAutoUpdateState.B_NotFound, BibliographyAutoUpdateState.B_Complete });
             Assert.Equal(new[] { a.BibliographyId }, records.Select(r => r.BibliographyID).ToArray());
         }
+
+        [Fact]
+        public void FullTextDownloadRunsOneLoopWhileTheWindowsTimerTicks()
+        {
+            // Each download loop reports the queue's state from its own thread when it starts.
+            List<int> loops = new List<int>();
+            FullTextSearch.IsShowEvent = shown => { lock (loops) if (!loops.Contains(Thread.CurrentThread.ManagedThreadId)) loops.Add(Thread.CurrentThread.ManagedThreadId); };
+            // The window's load starts the loop; then its minute timer ticks twice.
+            FullTextSearch.StartSearch();
+            MainForm_New window = (MainForm_New)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm_New));
+            MethodInfo tick = typeof(MainForm_New).GetMethod("timer_Elapsed", BindingFlags.Instance | BindingFlags.NonPublic);
+            tick.Invoke(window, new object[] { null, null });
+            tick.Invoke(window, new object[] { null, null });
+            Thread.Sleep(3000);
+            Assert.Single(loops);
+        }
+
+        [Fact]
+        public void ConferenceArticleTypedInTheDetailsPaneIsAConferenceAndKeepsItsIssueText()
+        {
+            Bibliography paper = Reference("Proceedings paper", 2021, false);
+            BibliographyBLL references = new BibliographyBLL();
+            bool changed;
+            references.ValidatorAndDisplay(typeof(Bibliography).GetProperty("Type"), "会议文章", paper, out changed);
+            Assert.Equal(BibliographyType.Conference, paper.Type);
+            Assert.Equal("第3期", references.ValidatorAndDisplay(typeof(Bibliography).GetProperty("Issue"), "第3期", paper, out changed));
+        }
     }
 
     /// <summary>

@@ -122,7 +122,7 @@ namespace EvleVo.KMS.Clients.UI
             ImportBibliography.ImportTodoList();
         }
 
-        /// <summary>Each minute: fetches new system messages for the tray balloon and runs the full-text search.</summary>
+        /// <summary>Each minute: fetches new system messages for the tray balloon (the full-text download loop, started once at load, polls its own queue).</summary>
         void timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             try
@@ -136,7 +136,6 @@ namespace EvleVo.KMS.Clients.UI
                     }
                     catch { }
                 }).Start();
-                FullTextSearch.StartSearch();
             }
             catch { }
         }
