@@ -388,10 +388,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (refListField != null && (start >= refListField.Result.Start && end <= refListField.Result.End))
             {
                 string index = RefFieldProcess(Globals.ActiveDocument, refListField, start, ref end);
-                // The paragraph index starts at 0, and "0" is rejected here, so the first
-                // paragraph of the list result never maps to an entry. The other indexes are
-                // shifted down by one below.
-                if (!String.IsNullOrEmpty(index) && !index.Equals("0"))
+                // The paragraph index starts at 0, as the list result starts with its first entry.
+                if (!String.IsNullOrEmpty(index))
                 {
                     try
                     {
@@ -405,7 +403,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // passed to GetBibliographies. Changing this order would change which
                         // entry a paragraph index selects.
                         biblis = PublicMethod.GetBibliographies(biblis);
-                        Bibliography bib = biblis[int.Parse(index) - 1];
+                        Bibliography bib = biblis[int.Parse(index)];
                         JsonParser jsonParser = new JsonParser();
                         FieldData data = null;
                         // The first citation field whose data lists the entry wins. This is the
@@ -473,7 +471,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (refListField != null && (start >= refListField.Result.Start && end <= refListField.Result.End))
             {
                 string index = RefFieldProcess(Globals.ActiveDocument, refListField, start, ref end);
-                if (!String.IsNullOrEmpty(index) && !index.Equals("0"))
+                if (!String.IsNullOrEmpty(index))
                 {
                     try
                     {
@@ -488,7 +486,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                         biblis = PublicMethod.GetBibliographies(biblis);
 
-                        bibli = biblis[int.Parse(index) - 1];
+                        bibli = biblis[int.Parse(index)];
                     }
                     catch
                     { }
