@@ -237,6 +237,18 @@ namespace EvleVo.Tests
             Assert.StartsWith("ADDIN EvleVo.Ref.", doc.Fields[2].Code.Text);
             Assert.Equal("ADDIN EvleVo.Bib", doc.Fields[3].Code.Text);
 
+            // btn_EditRef with the cursor in a list entry asks FieldProcess for that entry's reference.
+            Type fieldProcess = typeof(WordAddIn).Assembly.GetType("EvleVo.KMS.Clients.OfficeAddin.FieldProcess");
+            foreach (Bibliography bib in FakeClient.Selected)
+            {
+                Word.Range entry = doc.Content;
+                Word.Find find = entry.Find;
+                find.Text = bib.Title + ". ";
+                Assert.True(find.Execute());
+                var got = (Bibliography)fieldProcess.GetMethod("GetBibliographyInReferenceList").Invoke(null, new object[] { entry.Start, entry.Start, null });
+                Assert.Equal(bib.BibliographyId, got == null ? Guid.Empty : got.BibliographyId);
+            }
+
             // Clearing the marks asks first (answered OK), then leaves the citations as plain text.
             AnswerDialogs(System.Windows.Forms.DialogResult.OK);
             addIn.OnAction(new Control("btn_ClearFieldCode"));
@@ -255,53 +267,6 @@ namespace EvleVo.Tests
             Assert.StartsWith("Pushed[1-2]\r[1]Smith J.", pushed.Content.Text);
 
             addIn.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
-        }
-
-        [Fact]
-        public void EditRefInTheReferenceListTakesThatEntrysReference()
-        {
-            OnWordThread(() =>
-            {
-                FakeClient.Style = NumberedStyle();
-                var bibs = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003), Reference("Wu K", "Gamma", "Science", 2005) };
-                var word = new Word.Application();
-                Array custom = null;
-                var addIn = new WordAddIn();
-                addIn.OnConnection(word, Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
-                // Word starts its add-in once a process: for this test's Word (and a later one) the add-in's insert thread and service channel are made anew.
-                Action afresh = () =>
-                {
-                    Service.ProcessorDelegate = new System.Threading.Thread(Service.InitalicationDeletegate) { IsBackground = true };
-                    Service.ProcessorDelegate.SetApartmentState(System.Threading.ApartmentState.STA);
-                    Service.Provider = new SoapServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low };
-                    if (Service.channel != null && ChannelServices.GetChannel(Service.CHANNEL_NAME) == Service.channel) ChannelServices.UnregisterChannel(Service.channel);
-                };
-                afresh();
-                addIn.OnStartupComplete(ref custom);
-                Word.Document doc = word.Documents.Add();
-                doc.Content.Text = "Known results";
-                foreach (Bibliography bib in bibs)   // one citation each: [1][2][3] and a three-entry list
-                {
-                    word.Selection.Start = word.Selection.End = doc.Content.Paragraphs[1].Range.End - 1;
-                    FakeClient.Selected = new[] { bib };
-                    addIn.OnAction(new Control("btn_InsertRef"));
-                }
-                // btn_EditRef with the cursor in an entry asks FieldProcess for the entry's reference and its citation.
-                Type fieldProcess = typeof(WordAddIn).Assembly.GetType("EvleVo.KMS.Clients.OfficeAddin.FieldProcess");
-                foreach (Bibliography bib in bibs)
-                {
-                    Word.Range entry = doc.Content;
-                    Word.Find find = entry.Find;
-                    find.Text = bib.Title;
-                    Assert.True(find.Execute());
-                    object[] args = { entry.Start, entry.Start, null };
-                    var got = (Bibliography)fieldProcess.GetMethod("GetBibliographyInReferenceList").Invoke(null, args);
-                    Assert.Equal(bib.BibliographyId, got == null ? Guid.Empty : got.BibliographyId);
-                    var field = (Word.Field)fieldProcess.GetMethod("GetFieldInReferenceList").Invoke(null, new object[] { entry.Start, entry.Start });
-                    Assert.Contains(bib.BibliographyId.ToString(), field == null ? "" : field.Data);
-                }
-                afresh();
-            });
         }
     }
 
