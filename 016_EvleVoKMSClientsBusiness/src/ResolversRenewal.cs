@@ -215,14 +215,14 @@ namespace EvleVo.KMS.Clients.Business
 
                     }
 
-                    System.Threading.Thread.Sleep(500000);
-
                 }
                 catch (Exception ex)
                 {
                     EvleVo.KMS.Clients.EventLogProcess.Write(ex);
-                    System.Threading.Thread.Sleep(500000);
                 }
+                // The wait stands outside the catch: at exit Mono aborts this background thread and
+                // waits for it, and a wait inside the catch would hold the process for its length.
+                System.Threading.Thread.Sleep(500000);
 
             }
         }

@@ -80,5 +80,38 @@ namespace EvleVo.Tests
                 AppDomain.CurrentDomain.SetData("error", e.ToString());
             }
         }
+
+        [Fact]
+        public void TheResolverRenewalThreadEndsWhenTheClientQuits()
+        {
+            // At exit Mono aborts the background threads and waits for them, as unloading a domain does.
+            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
+            domain.SetData("account", "starter" + port);
+            domain.DoCallBack(StartRenewal);
+            Assert.True(domain.GetData("error") == null, (string)domain.GetData("error"));
+            Thread unload = new Thread(() => AppDomain.Unload(domain)) { IsBackground = true };
+            unload.Start();
+            Assert.True(unload.Join(20000), "the renewal thread still holds the client");
+        }
+
+        static void StartRenewal()
+        {
+            try
+            {
+                User user = SignIn.SignInAccount((string)AppDomain.CurrentDomain.GetData("account"), "pw");
+                File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"), true);
+                UserContext.Current = user;
+                user.Create();
+                EvleVo.KMS.Clients.Business.InitialData.ExportDatabaseUser();
+                EvleVo.KMS.Clients.RenewDatabase.RenewDatabaseProcess.Process();
+                // As the main window's start runs it; the pass against the server ends in its wait.
+                EvleVo.KMS.Clients.Business.ResolversRenewal.Process();
+                Thread.Sleep(3000);
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("error", e.ToString());
+            }
+        }
     }
 }
