@@ -57,7 +57,7 @@ namespace EvleVo.Tests
             try
             {
                 string account = (string)AppDomain.CurrentDomain.GetData("account");
-                Assert.Throws<InvalidUserException>(() => SignIn.SignInAccount(account, "wrong"));
+                Assert.Equal(InvalidUserType.PasswordInvalid, Assert.Throws<InvalidUserException>(() => SignIn.SignInAccount(account, "wrong")).Type);
 
                 User user = SignIn.SignInAccount(account, "pw");
                 Assert.Equal(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user " + account))), user.UserId);

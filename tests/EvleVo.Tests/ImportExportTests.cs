@@ -24,17 +24,6 @@ namespace EvleVo.Tests
             {
                 UserContext.Current = new User { UserId = Guid.NewGuid() };
             }
-            // Some formats read their field mappings from Data\ beside the running program.
-            string data = Path.Combine(System.Windows.Forms.Application.StartupPath, "Data");
-            string shipped = Path.Combine(Path.GetDirectoryName(typeof(ImportExportTests).Assembly.Location), "Data");
-            if (data != shipped && Directory.Exists(shipped))
-            {
-                Directory.CreateDirectory(data);
-                foreach (string f in Directory.GetFiles(shipped, "*.xml"))
-                {
-                    File.Copy(f, Path.Combine(data, Path.GetFileName(f)), true);
-                }
-            }
         }
 
         static string Sample(string name)
@@ -123,6 +112,9 @@ namespace EvleVo.Tests
             List<Bib> bibs = new RefManager().Import(Sample("refman.ris"), false, Encoding.UTF8);
             Check(bibs.Single());
             Assert.Equal("100-110", bibs[0].PageScope);
+            // The native XML keeps both authors.
+            bibs[0].Language = "eng";
+            Same(bibs, RoundTrip(new global::EvleVo.KMS.Clients.ImportOrExport.EvleVo(), new EvleVoFormat(), bibs));
             // The export puts all authors on one AU line, which the import reads as one name.
             bibs[0].Authors = bibs[0].Authors.Take(1).ToArray();
             Same(bibs, RoundTrip(new RefManager(), new RefManager(), bibs));
@@ -164,16 +156,6 @@ namespace EvleVo.Tests
             IImport cqvip = (IImport)Activator.CreateInstance(typeof(IImport).Assembly.GetType("EvleVo.KMS.Clients.ImportOrExport.CpvipXMLFormat"));
             Check(cqvip.Import(File.ReadAllText(Sample("cqvip.xml")), true, Encoding.UTF8).Single(), "事物研究", "中国科学", "张三; 李四");
             Check(new PubmedXMLFormat().Import(File.ReadAllText(Sample("pubmed.xml")), true, Encoding.UTF8).Single(), authors: "Zhang San; Smith John");
-        }
-
-        [Fact]
-        public void NativeXml()
-        {
-            List<Bib> bibs = new RefManager().Import(Sample("refman.ris"), false, Encoding.UTF8);
-            bibs[0].Language = "eng";
-            List<Bib> back = RoundTrip(new global::EvleVo.KMS.Clients.ImportOrExport.EvleVo(), new EvleVoFormat(), bibs);
-            Check(back.Single());
-            Same(bibs, back);
         }
     }
 }

@@ -35,28 +35,12 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void RecycleBinNodeListsTheDeletedReferencesOnly()
-        {
-            BibliographyBLL references = new BibliographyBLL();
-            Bibliography kept = new Bibliography(Guid.NewGuid()) { Title = "Kept", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 };
-            Bibliography thrown = new Bibliography(Guid.NewGuid()) { Title = "Thrown away", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 };
-            references.Create(kept, new Folder());
-            references.Create(thrown, new Folder());
-            references.Delete(references.GetBibliographyByBibliograpyId(thrown.BibliographyId));
-
-            ListBibliographies list = new ListBibliographies();
-            typeof(ListBibliographies).GetMethod("Application_MarkNodeChange", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(list, new object[] { TreeViewIndex.Recycle, new object[0] });
-            List<Bibliography> shown = (List<Bibliography>)typeof(ListBibliographies).GetField("BibliographiesSouce", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
-            Assert.Equal(new[] { "Thrown away" }, shown.ConvertAll(b => b.Title).ToArray());
-        }
-
-        [Fact]
         public void RecycleBinMenuRestoresTheSelectedAndEmptiesTheRest()
         {
             BibliographyBLL references = new BibliographyBLL();
             Bibliography back = new Bibliography(Guid.NewGuid()) { Title = "Back again", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 };
             Bibliography gone = new Bibliography(Guid.NewGuid()) { Title = "Gone for good", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 };
+            references.Create(new Bibliography(Guid.NewGuid()) { Title = "Kept", UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, Version = 1 }, new Folder());
             foreach (Bibliography b in new[] { back, gone })
             {
                 references.Create(b, new Folder());
@@ -67,6 +51,9 @@ namespace EvleVo.Tests
             typeof(ListBibliographies).GetMethod("Application_MarkNodeChange", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(list, new object[] { TreeViewIndex.Recycle, new object[0] });
             List<Bibliography> shown = (List<Bibliography>)typeof(ListBibliographies).GetField("BibliographiesSouce", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            // The recycle bin node lists the deleted references only.
+            Assert.Equal(2, shown.Count);
+            Assert.DoesNotContain(shown, b => b.Title == "Kept");
 
             EvleVoApplication.Application.SelectedBibliographies = shown.FindAll(b => b.Title == "Back again");
             Tree.RevertSelect(null, EventArgs.Empty);

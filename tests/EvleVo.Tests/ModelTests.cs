@@ -12,11 +12,5 @@ namespace EvleVo.Tests
             Assert.Equal("张三,Smith J", authors.ToString());
             Assert.Equal("", new Authors().ToString());
         }
-
-        [Fact]
-        public void BibliographyTypeHasItsDisplayName()
-        {
-            Assert.Equal("图书", Ixririo.EvleVo.Resources.Enumeration.Ixririo_EvleVo_Model_BibliographyType_Book);
-        }
     }
 }

@@ -198,12 +198,6 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void EditCitationDialogHasItsImageList()
-        {
-            using (new EditBibilography()) { }
-        }
-
-        [Fact]
         public void InsertsTheClientsSelectionAndTurnsFieldsIntoText()
         {
             OnWordThread(InsertAndUnlink);

@@ -92,59 +92,62 @@ namespace EvleVo.Tests
         [Fact]
         public void BrowserExtensionHandsThePageToTheRunningClient()
         {
+            // The signed-in user's library, and the system data with the seed's online databases and their extractor rules.
+            if (EvleVo.KMS.Clients.Configuration.UserContext.Current == null)
+                EvleVo.KMS.Clients.Configuration.UserContext.Current = new User { UserId = Guid.NewGuid() };
+            string library = EvleVo.KMS.Clients.Configuration.ConfigurationTools.GetUserData(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId);
+            string systemData = Path.Combine(EvleVo.KMS.Clients.Configuration.ConfigurationTools.GetSystemData(), "SystemData.nfdb");
+            File.Copy(Path.Combine(Bin, "Data", "Database.nfdb"), Path.Combine(library, "Database.nfdb"), true);
+            File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), systemData, true);
+            EvleVo.KMS.Clients.Business.InitialData.ExportDatabase();
+
+            // The running client: its main window's handlers behind its service (EvleVoService.rem) on the port in the shared block.
             int port = TestServer.FreePort();
             int oldPort = ShareDataRW.ClientServicesPort;
             System.Collections.Hashtable properties = new System.Collections.Hashtable { { "name", "ProgramsTests" }, { "port", port }, { "bindTo", "127.0.0.1" } };
             HttpServerChannel channel = new HttpServerChannel(properties, null);
             ChannelServices.RegisterChannel(channel, false);
-            Client client = new Client();
-            RemotingServices.Marshal(client, "EvleVoService.rem");
-            // The client runs: it holds its mutex and its service port is in the shared block.
-            using (new Mutex(true, "EvleVo"))
+            EvleVoService service = new EvleVoService();
+            RemotingServices.Marshal(service, "EvleVoService.rem");
+            EvleVo.KMS.Clients.UI.MainForm_New window = new EvleVo.KMS.Clients.UI.MainForm_New();
+            IntPtr handle = window.Handle; // Invoke reaches the window on this thread, which pumps below.
+            EvleVo.KMS.Clients.UI.MainForm_New.StateList.Add(EvleVoRunstate.Running);
+            EvleVoService.OnGetStateList = (GetStateListHandler)Delegate.CreateDelegate(typeof(GetStateListHandler), window, "GetStateListService");
+            EvleVoService.OnCreateBibliography = (CreateBibliographyHandler)Delegate.CreateDelegate(typeof(CreateBibliographyHandler), window, "CreateBibliography");
+            bool created;
+            using (new FileMutex(true, "EvleVo", out created))
             {
                 try
                 {
                     ShareDataRW.ClientServicesPort = port;
-                    new EvleVo.KMS.Clients.BrowerExt.Extractor().CreateBibliography("Firefox 60", "sid=1", "http://127.0.0.1/paper", "<html>标题</html>");
-                    Assert.Equal("Firefox 60|sid=1|http://127.0.0.1/paper|<html>标题</html>", Client.Page);
+                    // BrowerExt as the browser starts it, with a record page of the seed's online databases; the window saves on its
+                    // own thread, pumped here (a page it cannot take leaves BrowerExt in a message box: it is ended).
+                    string page = Path.GetTempFileName();
+                    File.WriteAllText(page, "<html><head><meta name=\"citation_title\" content=\"" + Title + "\"><meta name=\"citation_author\" content=\"Zhang San\">"
+                        + "<meta name=\"citation_journal_title\" content=\"化学学报\"><meta name=\"citation_year\" content=\"2012\"></head><body></body></html>");
+                    Process browser = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, "BrowerExt.exe") + "\" BibExtrator http://127.0.0.1:8731/record/7 \"" + page + "\" sid=1 \"Firefox 60\"") { UseShellExecute = false });
+                    for (int i = 0; i < 1200 && !browser.WaitForExit(50); i++) System.Windows.Forms.Application.DoEvents();
+                    if (!browser.HasExited) browser.Kill();
+                    File.Delete(page);
+
+                    EvleVo.KMS.Clients.Model.Bibliography saved = new EvleVo.KMS.Clients.Business.BibliographyBLL().GetAllBibliographies().Single(b => b.Title == Title);
+                    Assert.Equal("化学学报", saved.Media);
+                    Assert.Equal(2012, saved.Year);
+                    Assert.Equal("http://127.0.0.1:8731/record/7", saved.Url);
                 }
                 finally
                 {
+                    EvleVoService.OnGetStateList = null;
+                    EvleVoService.OnCreateBibliography = null;
+                    EvleVo.KMS.Clients.UI.MainForm_New.StateList.Remove(EvleVoRunstate.Running);
+                    window.Dispose();
                     ShareDataRW.ClientServicesPort = oldPort;
                     ChannelServices.UnregisterChannel(channel);
-                    RemotingServices.Disconnect(client);
+                    RemotingServices.Disconnect(service);
+                    Directory.Delete(library, true);
+                    File.Delete(systemData);
                 }
             }
-        }
-
-        /// <summary>The running client's service as BrowerExt sees it: running, and it keeps the page it is given.</summary>
-        public class Client : MarshalByRefObject, IEvleVoService
-        {
-            public static string Page;
-            public bool CreateBibliography(string browserNameXVersion, string cookieValue, string url, string htmlString)
-            {
-                Page = browserNameXVersion + "|" + cookieValue + "|" + url + "|" + htmlString;
-                return true;
-            }
-            public bool TestConnection() => true;
-            public string GetStateList() => EvleVoConvert.ConvertObject(new[] { EvleVoRunstate.Running }, typeof(EvleVoRunstate[]));
-            public WindowHandle GetMainWindowHandle() => IntPtr.Zero;
-            public string GetVersion() => null; public string GetProduct() => null;
-            public bool GetSourceFileBySaveType(string savePageInfo) => false;
-            public void ImportBibFile(string filePath) { }
-            public int ImportBibliographies(string bibliographies) => 0;
-            public string AutoImportBibliographies(string bibliographies, string wordName) => null;
-            public string GetBibliography(Guid bibliographyId) => null; public string EditBibliographyByBibliographyId(Guid bibliographyId) => null;
-            public string GetSelectedBibliographies() => null; public string GetProperNounList() => null;
-            public string GetJournalName(string journalName, JournalNameType type) => null; public bool IsFindAbbr(string journalName, JournalNameType type) => false;
-            public string GetCountryEnName(string countryName) => null; public string GetCityEnName(string cityName) => null;
-            public string GetPublisherEnName(string publisherName) => null; public string GetGrantDrgreeUnitEnName(string grantDrgreeUnitName) => null;
-            public string GetStyle(GetStyleMode mode) => null; public string GetStyleByName(string styleName) => null;
-            public string GetProofReadSetting() => null; public int ProofReadNumber() => 0; public int AddInNumber() => 0;
-            public bool IsProofRead() => false; public bool BackgroundProofRead() => false;
-            public void Proofread(string document, ProofreadMapping[] templetes, string[] argument, ProofreadMapping[] reports) { }
-            public void IsShowInformaion(bool isShowInformation) { }
-            public bool DownLoad() => false; public void ActiveDocument(string documentStyles) { }
         }
 
         /// <summary>The client's side of a page saved from the browser (MainForm_New.GetSourceFileBySaveType): 016 SavePageUtil

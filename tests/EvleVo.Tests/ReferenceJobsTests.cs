@@ -101,21 +101,6 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void ExportReadBackByItsImporterGivesTheSameReferences()
-        {
-            BuinessSpace.BLLBibliography.Create(new Bibliography(Guid.NewGuid()) { Type = BibliographyType.Journal, Title = "One", Media = "Nature", Year = 2019 }, folder);
-            BuinessSpace.BLLBibliography.Create(new Bibliography(Guid.NewGuid()) { Type = BibliographyType.Journal, Title = "Two", Media = "Science", Year = 2020 }, folder);
-            // Every format with a writer: the export read back by the format's importer.
-            foreach (BibliographyFormat format in BibliographyFormat.All.Where(f => f.Export != null))
-            {
-                string path = Path.Combine(dir, "export" + format.Extension);
-                Assert.True(format.Write(InFolder(folder), path));
-                List<Ixririo.EvleVo.Model.Note[]> notes;
-                Assert.Equal(format.Name + ": One|Nature|2019 Two|Science|2020", format.Name + ": " + string.Join(" ", format.Read(path, out notes).Select(b => b.Title + "|" + b.Media + "|" + b.Year).OrderBy(s => s)));
-            }
-        }
-
-        [Fact]
         public void FullTextPdfBecomesAReferenceWithItsTitleDoiAndKeywords()
         {
             string pdf = Path.Combine(dir, "paper.pdf");

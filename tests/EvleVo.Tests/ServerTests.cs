@@ -109,14 +109,6 @@ namespace EvleVo.Tests
         static string Account => (string)AppDomain.CurrentDomain.GetData("account");
 
         [Fact]
-        public void SignInGivesTheAccountsUserAndRefusesAWrongPassword() => Client(() =>
-        {
-            Assert.Equal(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user " + Account))), UserContext.Current.UserId);
-            Assert.Equal(36, UserContext.SessionId.Length);
-            Assert.Equal(InvalidUserType.PasswordInvalid, Assert.Throws<InvalidUserException>(() => new SynchronizeProcess().SignIn(Account, "wrong")).Type);
-        });
-
-        [Fact]
         public void ReferenceSyncedUpByOneClientComesDownIntoAFreshOne()
         {
             Client(() =>
@@ -165,8 +157,14 @@ namespace EvleVo.Tests
         [Fact]
         public void ExceptionReportIsKeptByTheServer() => Client(() =>
         {
-            string name = new SendExceptionProcess().SendClickException(new ExceptionInfo { ExceptionId = Guid.NewGuid(), Message = "report from the client" });
-            Assert.Contains("report from the client", File.ReadAllText(Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "exceptions", name)));
+            // The client's exception log (EventLogProcess.Write), sent by its background upload.
+            string message = "report from the client " + Guid.NewGuid();
+            EventLogProcess.Write(message);
+            EventLogProcess.SendAllExpception();
+            string exceptions = Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "exceptions");
+            Func<bool> kept = () => Directory.Exists(exceptions) && Directory.GetFiles(exceptions).Any(f => File.ReadAllText(f).Contains(message));
+            for (int i = 0; i < 300 && !kept(); i++) Thread.Sleep(100);
+            Assert.True(kept());
         });
 
         [Fact]

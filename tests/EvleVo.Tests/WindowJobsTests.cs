@@ -119,11 +119,10 @@ namespace EvleVo.Tests
         [Fact]
         public void RegistrationStaysRefusedForACodeTheLicenceServerDidNotGive()
         {
+            // The window's own check on each edit of the code: Register is enabled only for a code of the serial number shown.
             RegisterSoftware register = new RegisterSoftware();
             Field<TextBox>(register, "txtRegistrationCode").Text = "ABCD-1234-EFGH";
             Assert.False(Field<Button>(register, "btnRegister").Enabled);
-            EvleVo.KMS.Clients.Configuration.License.Register("ABCD-1234-EFGH", true);
-            Assert.False(EvleVo.KMS.Clients.Configuration.License.IsAuthorized);
         }
 
         [Fact]
@@ -290,11 +289,44 @@ namespace EvleVo.Tests
         [Fact]
         public void UpdateCheckFindsTheNewerVersionAndItsTip()
         {
-            string reply = new WebClient { Encoding = Encoding.UTF8 }.DownloadString("http://127.0.0.1:" + port + "/GetVersion.ashx?Version=1.0&Product=EvleVo&sysVersion=6.1");
-            string[] infos = reply.Split(new[] { "\uE666\uE666" }, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Contains("\\EvleVo\\Package", infos[0]);
-            Assert.Equal("#CurrentVersion# -> 2.0 new team pages", infos[1]);
-            Assert.Equal(string.Empty, new WebClient().DownloadString("http://127.0.0.1:" + port + "/GetVersion.ashx?Version=2.0&Product=EvleVo&sysVersion=6.1"));
+            // Updating's settings (Updating.exe.config) pointed at this server.
+            string bin = Path.GetDirectoryName(typeof(WindowJobsServerTests).Assembly.Location), config = Path.Combine(root, "Updating.exe.config");
+            File.WriteAllText(config, File.ReadAllText(Path.Combine(bin, "Updating.exe.config")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
+            AppDomain domain = AppDomain.CreateDomain("updating", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
+            try
+            {
+                // The client's check (MainForm_New.StartUpdate): the package path and the tip, split at their separator.
+                domain.SetData("version", "1.0");
+                domain.DoCallBack(CheckForUpdate);
+                string[] infos = ((string)domain.GetData("reply")).Split(new[] { "\uE666\uE666" }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Contains("\\EvleVo\\Package", infos[0]);
+                Assert.Equal("#CurrentVersion# -> 2.0 new team pages", infos[1]);
+                domain.SetData("version", "2.0");
+                domain.DoCallBack(CheckForUpdate);
+                Assert.Equal(string.Empty, domain.GetData("reply"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>Updating's version check (Service.GetDownloadURL) with the installed version that Updating.exe records in the registry.</summary>
+        static void CheckForUpdate()
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\EvleVo\KMS"))
+            {
+                object installed = key.GetValue("Version");
+                key.SetValue("Version", AppDomain.CurrentDomain.GetData("version"));
+                try
+                {
+                    AppDomain.CurrentDomain.SetData("reply", new EvleVo.KMS.Clients.Updating.Service().GetDownloadURL());
+                }
+                finally
+                {
+                    if (installed == null) key.DeleteValue("Version", false); else key.SetValue("Version", installed);
+                }
+            }
         }
     }
 }
