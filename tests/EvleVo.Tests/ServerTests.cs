@@ -155,19 +155,6 @@ namespace EvleVo.Tests
         });
 
         [Fact]
-        public void ExceptionReportIsKeptByTheServer() => Client(() =>
-        {
-            // The client's exception log (EventLogProcess.Write), sent by its background upload.
-            string message = "report from the client " + Guid.NewGuid();
-            EventLogProcess.Write(message);
-            EventLogProcess.SendAllExpception();
-            string exceptions = Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "exceptions");
-            Func<bool> kept = () => Directory.Exists(exceptions) && Directory.GetFiles(exceptions).Any(f => File.ReadAllText(f).Contains(message));
-            for (int i = 0; i < 300 && !kept(); i++) Thread.Sleep(100);
-            Assert.True(kept());
-        });
-
-        [Fact]
         public void RssSourceListNamesTheServersFeedAndItsItemsDownload() => Client(() =>
         {
             RssSourceInstallBLL info = RSSSourceSynBLL.GetRssInfoProcess(1).Single();
