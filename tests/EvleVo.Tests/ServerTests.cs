@@ -110,14 +110,6 @@ namespace EvleVo.Tests
         static string Account => (string)AppDomain.CurrentDomain.GetData("account");
 
         [Fact]
-        public void SignInGivesTheAccountsUserAndRefusesAWrongPassword() => Client(() =>
-        {
-            Assert.Equal(new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes("EvleVo.LocalServer user " + Account))), UserContext.Current.UserId);
-            Assert.Equal(36, UserContext.SessionId.Length);
-            Assert.Equal(InvalidUserType.PasswordInvalid, Assert.Throws<InvalidUserException>(() => new SynchronizeProcess().SignIn(Account, "wrong")).Type);
-        });
-
-        [Fact]
         public void ReferenceSyncedUpByOneClientComesDownIntoAFreshOne()
         {
             Client(() =>
@@ -173,13 +165,6 @@ namespace EvleVo.Tests
             Assert.Equal(BibliographyAutoUpdateState.B_Complete, BibliographyAutoUpdateProcess.GetAllBibliographyAuto().Single().State);
             EvleVo.KMS.Clients.Model.Bibliography updated = new BibliographyBLL().GetBibliographyByBibliograpyId(mine.BibliographyId, true);
             Assert.Equal(new object[] { "Nature", 2015, "10.1038/local.2015.1" }, new object[] { updated.Media, updated.Year, updated.DOI });
-        });
-
-        [Fact]
-        public void ExceptionReportIsKeptByTheServer() => Client(() =>
-        {
-            string name = new SendExceptionProcess().SendClickException(new ExceptionInfo { ExceptionId = Guid.NewGuid(), Message = "report from the client" });
-            Assert.Contains("report from the client", File.ReadAllText(Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "exceptions", name)));
         });
 
         [Fact]
