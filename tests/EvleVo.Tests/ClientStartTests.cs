@@ -44,9 +44,7 @@ namespace EvleVo.Tests
         [Fact]
         public void SignInRefusesAWrongPasswordAndTheFirstUseMakesAWorkingDatabase()
         {
-            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
-            domain.SetData("account", "starter" + port);
-            domain.DoCallBack(Run);
+            AppDomain domain = StartClient(Run);
             string error = (string)domain.GetData("error");
             AppDomain.Unload(domain);
             Assert.True(error == null, error);
@@ -85,33 +83,28 @@ namespace EvleVo.Tests
         public void TheResolverRenewalThreadEndsWhenTheClientQuits()
         {
             // At exit Mono aborts the background threads and waits for them, as unloading a domain does.
-            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
-            domain.SetData("account", "starter" + port);
-            domain.DoCallBack(StartRenewal);
+            AppDomain domain = StartClient(StartRenewal);
             Assert.True(domain.GetData("error") == null, (string)domain.GetData("error"));
             Thread unload = new Thread(() => AppDomain.Unload(domain)) { IsBackground = true };
             unload.Start();
             Assert.True(unload.Join(20000), "the renewal thread still holds the client");
         }
 
+        /// <summary>The client's sign-in and first use (Run), then the resolver renewal as the main window's start runs it.</summary>
         static void StartRenewal()
         {
-            try
-            {
-                User user = SignIn.SignInAccount((string)AppDomain.CurrentDomain.GetData("account"), "pw");
-                File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"), true);
-                UserContext.Current = user;
-                user.Create();
-                EvleVo.KMS.Clients.Business.InitialData.ExportDatabaseUser();
-                EvleVo.KMS.Clients.RenewDatabase.RenewDatabaseProcess.Process();
-                // As the main window's start runs it; the pass against the server ends in its wait.
-                EvleVo.KMS.Clients.Business.ResolversRenewal.Process();
-                Thread.Sleep(3000);
-            }
-            catch (Exception e)
-            {
-                AppDomain.CurrentDomain.SetData("error", e.ToString());
-            }
+            Run();
+            EvleVo.KMS.Clients.Business.ResolversRenewal.Process();
+            Thread.Sleep(3000);
+        }
+
+        /// <summary>The client in a domain of its own, with its settings pointed at this test's server, running one step.</summary>
+        AppDomain StartClient(CrossAppDomainDelegate step)
+        {
+            AppDomain domain = AppDomain.CreateDomain("client", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(root, "client.config") });
+            domain.SetData("account", "starter" + port);
+            domain.DoCallBack(step);
+            return domain;
         }
     }
 }
