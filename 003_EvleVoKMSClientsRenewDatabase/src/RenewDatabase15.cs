@@ -10,9 +10,9 @@ namespace EvleVo.KMS.Clients.RenewDatabase
         #region IRenewDatabase 成员
 
         /// <summary>
-        /// Each script runs in its own try block, so a failure in the JournalName rebuild does not
-        /// stop the Author rebuild. Errors are only logged and never rethrown, so the caller cannot
-        /// tell from this method whether the upgrade succeeded.
+        /// Each script runs in its own try block. A failure in the JournalName rebuild is logged and
+        /// rethrown, so the Author rebuild does not run and the caller sees the error. A failure in
+        /// the Author rebuild is only logged.
         /// </summary>
         public void UserDBRenew(string userFilePath, params object[] parameters)
         {
@@ -23,6 +23,7 @@ namespace EvleVo.KMS.Clients.RenewDatabase
             catch (Exception ex)
             {
                 PrintError.OutError(ex.Message.ToString(), ex.StackTrace.ToString());
+                throw;
             }
 
             try
@@ -36,7 +37,8 @@ namespace EvleVo.KMS.Clients.RenewDatabase
         }
 
         /// <summary>
-        /// Same pattern as the user database: the five scripts are independent, and each failure is
+        /// Same pattern as the user database: a JournalName failure is logged and rethrown, so the
+        /// later scripts do not run. The other four scripts are independent, and each failure is
         /// logged and skipped. The Country, GrantDrgreeUnit, Publisher and City scripts use plain
         /// CREATE TABLE, so running this again on an upgraded file logs a "table already exists"
         /// error for each one.
@@ -50,6 +52,7 @@ namespace EvleVo.KMS.Clients.RenewDatabase
             catch (Exception ex)
             {
                 PrintError.OutError(ex.Message.ToString(), ex.StackTrace.ToString());
+                throw;
             }
 
             try
