@@ -80,7 +80,7 @@ namespace EvleVo.KMS.Clients.Controls
             // combo must be bound to that same list before the Encoding setter below assigns
             // SelectedIndex.
             this.comboxEncoding.DataSource = System.Text.Encoding.GetEncodings();
-            this.Encoding = String.IsNullOrEmpty(this.Encoding) ? "utf-8" : this.Encoding;
+            this.Encoding = "utf-8";
         }
 
         /// <summary>
