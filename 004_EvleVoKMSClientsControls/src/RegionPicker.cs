@@ -83,14 +83,16 @@ namespace EvleVo.KMS.Clients.Controls
                 var info = new RegionInfo(name);
                 ALL_REGIONS.Add(new RegionItem { Name = info.Name, DisplayName = info.DisplayName });
             }
+            base.Items.Clear();
+            base.Items.AddRange(ALL_REGIONS.ToArray());
         }
 
         private void SetLanguageValue(string regionName)
         {
             ALL_REGIONS.Add(new RegionItem { Name = Empty, DisplayName = "请选择国家" });
-            for (int i = 0; i < ALL_REGIONS.Count; i++)
+            for (int i = 0; i < base.Items.Count; i++)
             {
-                if (ALL_REGIONS[i].Name == regionName)
+                if (((RegionItem)base.Items[i]).Name == regionName)
                 {
                     this.SelectedIndex = i;
                     break;
