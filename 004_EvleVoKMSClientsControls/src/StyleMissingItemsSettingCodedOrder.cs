@@ -243,6 +243,17 @@ namespace EvleVo.KMS.Clients.Controls
 
 			}
 
+			else
+
+			{
+
+				// Stored at once, so the handlers' Remove finds this language's entry.
+				refList = new ReferenceList();
+
+				StyleGeneral.Journal.ReferenceList.Add(lan.ISOLanguageName, refList);
+
+			}
+
 			// This must stay after the loading above, or loading would count as a user edit.
 			this.rdoPressReplaceText.CheckedChanged += new System.EventHandler(this.rdoPressReplaceText_CheckedChanged);
 

@@ -146,8 +146,10 @@ namespace EvleVo.KMS.Clients.Controls
             else
             {
                 // There is no stored style for this language, so the controls keep their designer
-                // defaults. This new list is added to the journal by the first handler that fires.
+                // defaults. This new list is added to the journal at once, so the handlers' Remove
+                // finds it.
                 refList = new ReferenceList();
+                StyleGeneral.Journal.ReferenceList.Add(lan.ISOLanguageName, refList);
             }
             #region 再添加事件
             // This list must mirror the one above exactly. A handler added here but not removed
@@ -189,9 +191,8 @@ namespace EvleVo.KMS.Clients.Controls
             nupAuthorNumber.Enabled = true;
             txtAuthroReplaceSign.Enabled = true;
 
-            // Dictionary.Add throws on an existing key, so the entry is removed first. Remove on a
-            // missing key just returns false. This is also how a ReferenceList created for a
-            // language with no entry gets stored on the first change.
+            // The entry is removed first so that Add leaves a single one. Remove throws on a
+            // missing key; the constructor has stored an entry for this language.
             StyleGeneral.Journal.ReferenceList.Remove(language.ISOLanguageName);
             StyleGeneral.Journal.ReferenceList.Add(language.ISOLanguageName, refList);
 
