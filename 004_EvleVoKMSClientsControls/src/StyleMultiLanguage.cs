@@ -10,8 +10,7 @@ namespace EvleVo.KMS.Clients.Controls
         private string formName = string.Empty; //缺失条目中文文献作者各个语言.
 
         /// <summary>
-        /// This tells which author editor was shown last, so the next switch can build the other
-        /// kind.
+        /// This tells which author editor was shown last, matching the selected tab's language.
         /// </summary>
         private AuthorType authorType;
 
@@ -149,20 +148,20 @@ namespace EvleVo.KMS.Clients.Controls
                     break;
 
                 case "authorformat":
-                    // The author editor kind alternates on every tab switch, whatever the selected
-                    // tab's language. authorType records which kind was built last and starts at
+                    // The author editor kind follows the selected tab's language, as in the
+                    // constructor. authorType records which kind was built last and starts at
                     // the enum's default value.
-                    switch(authorType)
+                    switch((tabPage.Tag as LanguageSystem).ISOLanguageName.ToLower())
                     {
-                        //当前是中文需要转换成英文.
-                        case AuthorType.Chinaese:
+                        //当前是英文.
+                        case "en":
                             this.authorType = AuthorType.English;
                             StyleReferenceAuthorFormat_EN styleReferenceAuthorFormatEN = new StyleReferenceAuthorFormat_EN(tabPage.Tag as LanguageSystem);
                             tabPage.Controls.Add(styleReferenceAuthorFormatEN);
                             break;
 
-                        //当前是英文需要转换成中文.
-                        case AuthorType.English:
+                        //当前是中文.
+                        case "zh-chs":
                             this.authorType = AuthorType.Chinaese;
                             StyleReferenceAuthorFormat_CN styleReferenceAuthorFormatCN = new StyleReferenceAuthorFormat_CN(tabPage.Tag as LanguageSystem);
                             tabPage.Controls.Add(styleReferenceAuthorFormatCN);
