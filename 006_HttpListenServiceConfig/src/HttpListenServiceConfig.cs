@@ -223,8 +223,17 @@ namespace HttpListenServiceConfig
                 {
                     op.Process(request, response);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                    try
+                    {
+                        response.StatusCode = (int)HttpStatusCode.InternalServerError;
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // 响应头已发送，状态码无法再修改
+                    }
                 }
             }
             else
