@@ -677,10 +677,12 @@ namespace EvleVo.KMS.Clients.DataAccess
             List<Clients.Bibliography> items = new List<Clients.Bibliography>();
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
             Clients.Bibliography item;
-            foreach (DataRow reader in db.ExecuteDataSet(CommandType.Text, "select * from bibliography where Deleted='None'").Tables[0].Rows)
+            foreach (DataRow reader in db.ExecuteDataSet(CommandType.Text, string.Format(SQL_SELECT_BIBLIOGRAPHY_ITEMS, queryTerms, sortOrder)).Tables[0].Rows)
             {
                 item = CreateBibliographyDataReader(reader);
                 items.Add(item);
+                if (OnSearchedItem != null)
+                    OnSearchedItem(item);
             }
             return items;
         }
