@@ -34,6 +34,7 @@ SourceUrl=@SourceUrl,
 Defaultmedianame=@Defaultmedianame,
 DefaultBibligraphyType=@DefaultBibligraphyType,
 DateCreate=@DateCreate,
+TTL=@TTL,
 LastUpdate=@LastUpdate,
 Unread=@Unread,
 ExtInt=@ExtInt,
@@ -55,6 +56,7 @@ SourceUrl=@SourceUrl,
 Defaultmedianame=@Defaultmedianame,
 DefaultBibligraphyType=@DefaultBibligraphyType,
 DateCreate=@DateCreate,
+TTL=@TTL,
 ExtInt=@ExtInt,
 ExtString=@ExtString,
 Deleted=@Deleted,
@@ -63,8 +65,8 @@ KeywordsScreen=@KeywordsScreen
 where id=@id  
 ";
 
-        private const string SQl_Create = @"INSERT INTO  RssSource(ID, TypeID,SourceName,SourceUrl,Defaultmedianame,DefaultBibligraphyType,DateCreate,LastUpdate,Unread,ExtInt,ExtString,Deleted,Remark,KeywordsScreen)
-VALUES(@ID,@TypeID,@SourceName,@SourceUrl,@Defaultmedianame,@DefaultBibligraphyType,@DateCreate,@LastUpdate,@Unread,@ExtInt,@ExtString,@Deleted,@Remark,@KeywordsScreen)
+        private const string SQl_Create = @"INSERT INTO  RssSource(ID, TypeID,SourceName,SourceUrl,Defaultmedianame,DefaultBibligraphyType,TTL,DateCreate,LastUpdate,Unread,ExtInt,ExtString,Deleted,Remark,KeywordsScreen)
+VALUES(@ID,@TypeID,@SourceName,@SourceUrl,@Defaultmedianame,@DefaultBibligraphyType,@TTL,@DateCreate,@LastUpdate,@Unread,@ExtInt,@ExtString,@Deleted,@Remark,@KeywordsScreen)
 ";
 
         private const string SQL_CheckTable = "SELECT 1 FROM [sqlite_master] WHERE [sqlite_master].[type] = 'table' AND [sqlite_master].[tbl_name] = 'RssSource' ;";
@@ -510,6 +512,7 @@ Commit Transaction;
                 AddParameter(sqlComm, "SourceUrl", souces.SourceUrl);
                 AddParameter(sqlComm, "DefaultMediaName", souces.DefaultMediaName);
                 AddParameter(sqlComm, "DefaultBibligraphyType", souces.DefaultBibligraphyType);
+                AddParameter(sqlComm, "TTL", souces.TTL);
                 AddParameter(sqlComm, "DateCreate", souces.DateCreate);
                 AddParameter(sqlComm, "ExtInt", souces.ExtInt);
                 AddParameter(sqlComm, "ExtString", souces.ExtString);
