@@ -95,8 +95,8 @@ Commit Transaction;
 
         /// <summary>
         /// Runs once per AppDomain, before the class is first used. The table check and creation
-        /// use the database of UserContext.Current at that moment, so only that user's database
-        /// gets the table.
+        /// use the database of UserContext.Current at that moment; other users' databases are
+        /// checked on their first access through EnsureTable.
         /// </summary>
         static RSSSourceItemDAL()
         {
@@ -109,6 +109,34 @@ Commit Transaction;
         }
 
         #endregion "
+
+        private static readonly HashSet<object> CheckedUsers = new HashSet<object>();
+
+        //确保当前用户的数据库中存在此表
+        private static void EnsureTable(Database db, object userId)
+        {
+            lock (CheckedUsers)
+            {
+                if (CheckedUsers.Contains(userId))
+                {
+                    return;
+                }
+                bool exists;
+                using (DbCommand cmd = db.GetSqlStringCommand(SQL_CheckTable))
+                using (IDataReader reader = db.ExecuteReader(cmd))
+                {
+                    exists = reader.Read();
+                }
+                if (!exists)
+                {
+                    using (DbCommand cmd = db.GetSqlStringCommand(SQL_CreateTable))
+                    {
+                        db.ExecuteNonQuery(cmd);
+                    }
+                }
+                CheckedUsers.Add(userId);
+            }
+        }
 
         //检查表是否已经存在
         private static Boolean CheckTable()
@@ -179,6 +207,7 @@ Commit Transaction;
         public int CreateSouceItem(RSSSourceItem souceItem)
         {
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQl_Create))
             {
 
@@ -217,6 +246,7 @@ Commit Transaction;
         public bool DeleteSouceItem(RSSSourceItem souceItem)
         {
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_Delete))
             {
                 db.AddInParameter(cmd, "SeqID", DbType.Int32, souceItem.SeqID);
@@ -237,6 +267,7 @@ Commit Transaction;
         public bool UpdateSouceItem(RSSSourceItem souceItem)
         {
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQl_Update))
             {
                 DbTools.AddParameter(cmd, "SeqID", souceItem.SeqID);
@@ -270,6 +301,7 @@ Commit Transaction;
             // Returns an empty list, not null, when the feed has no articles.
             List<RSSSourceItem> source = new List<RSSSourceItem>();
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_GetAll))
             {
                 DbTools.AddParameter(cmd, "sourceID", sourceID);
@@ -291,6 +323,7 @@ Commit Transaction;
         public bool DeleteSouceItemBySource(Guid sourceID)
         {
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_DeleteSouceItemBySource))
             {
                 DbTools.AddParameter(cmd, "sourceID", sourceID);
@@ -343,6 +376,7 @@ Commit Transaction;
         {
             List<RSSSourceItem> item = new List<RSSSourceItem>();
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_GetAllCollect))
             {
                 DbTools.AddParameter(cmd, "Status", Status);
@@ -375,6 +409,7 @@ Commit Transaction;
             String strWhere = "  where SourceID=@SourceID and Status=0 ";
             List<RSSSourceItem> resolverConfigureGroupList = new List<RSSSourceItem>();
             Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
             using (DbCommand cmd = db.GetSqlStringCommand(SQL_GetAllByWhere + strWhere))
             {
                 DbTools.AddParameter(cmd, "SourceID", id);
