@@ -120,7 +120,8 @@ Commit Transaction;
 
         /// <summary>
         /// Runs once per AppDomain, on first use of the type, against the database of the user who
-        /// is current at that moment. A missing table is created whole. An existing table without
+        /// is current at that moment; users switched to later are checked on their first
+        /// connection. A missing table is created whole. An existing table without
         /// KeywordsScreen only gets the column added. The order matters because the ALTER would
         /// fail on a missing table.
         /// </summary>
@@ -208,6 +209,8 @@ Commit Transaction;
         }
 
 
+        private static readonly HashSet<string> checkedDatabases = new HashSet<string>();
+
         /// <summary>
         /// Builds a new, unopened connection on every call. The file is Database.nfdb in the
         /// current user's directory, so each user has a separate database. Callers open and dispose
@@ -216,8 +219,28 @@ Commit Transaction;
         static DbConnection GetConnection()
         {
 
-            string connstring = string.Format("data source=\"{0}\"", System.IO.Path.Combine(
-                EvleVo.KMS.Clients.Configuration.UserContext.GetUser(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId).Directory, "Database.nfdb"));
+            string dbPath = System.IO.Path.Combine(
+                EvleVo.KMS.Clients.Configuration.UserContext.GetUser(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId).Directory, "Database.nfdb");
+            string connstring = string.Format("data source=\"{0}\"", dbPath);
+
+            lock (checkedDatabases)
+            {
+                if (checkedDatabases.Add(dbPath))
+                {
+                    try
+                    {
+                        if (!CheckTable())
+                            CreateTable();
+                        else if (!CheckTable_New())
+                            UpdateTable();
+                    }
+                    catch
+                    {
+                        checkedDatabases.Remove(dbPath);
+                        throw;
+                    }
+                }
+            }
 
             return new System.Data.SQLite.SQLiteConnection(connstring);
 

@@ -63,7 +63,7 @@ Commit Transaction;
 
         /// <summary>
         /// The static constructor runs once per process, against whichever user is current at that
-        /// moment; users switched to later are not checked.
+        /// moment; users switched to later are checked on their first connection.
         /// </summary>
         static RSSSourceTypeDAL()
         {
@@ -112,12 +112,34 @@ Commit Transaction;
             }
         }
 
+        private static readonly HashSet<string> checkedDatabases = new HashSet<string>();
+
         private static DbConnection GetConnection()
         {
             // A new connection to the current user's Database.nfdb is opened per call and closed
             // by each caller's using block.
+            string dbPath = Path.Combine(UserContext.GetUser(UserContext.Current.UserId).Directory, "Database.nfdb");
             string connStr = String.Format("data source=\"{0}\"",
-                                               Path.Combine(UserContext.GetUser(UserContext.Current.UserId).Directory, "Database.nfdb"));//数据库文件
+                                               dbPath);//数据库文件
+
+            lock (checkedDatabases)
+            {
+                if (checkedDatabases.Add(dbPath))
+                {
+                    try
+                    {
+                        if (!CheckTable())
+                        {
+                            CreateTable();
+                        }
+                    }
+                    catch
+                    {
+                        checkedDatabases.Remove(dbPath);
+                        throw;
+                    }
+                }
+            }
 
             return new SQLiteConnection(connStr);
         }
