@@ -209,6 +209,7 @@ namespace EvleVo.KMS.Clients.DataAccess
             FileXBib.Id = new Guid(reader["Id"].ToString());
             FileXBib.BibliographyId = new Guid(reader["BibliographyId"].ToString());
             FileXBib.FileId = new Guid(reader["FileId"].ToString());
+            FileXBib.DateCreated = (DateTime)reader["DateCreated"];
             FileXBib.ExtString = reader["ExtString"].ToString();
             FileXBib.ExtInt = Convert.ToInt32(reader["ExtInt"].ToString());
             FileXBib.LocalPath = reader["LocalPath"].ToString();
