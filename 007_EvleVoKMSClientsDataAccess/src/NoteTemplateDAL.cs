@@ -22,7 +22,7 @@ namespace EvleVo.KMS.Clients.DataAccess
     {
         private string SQL_SELECT_NOTE_TEMPLATE_ITEM = "select NID,NTitle,NCreateDate,NModifyDate,NContent,NDescription,NIsUsed,NInt,NString from NoteTemplate where NID=@NID";
         private string SQL_INSERT_NOTE_TEMPLATE_ITEM_BYNID = "insert into NoteTemplate(NID,NTitle,NCreateDate,NModifyDate,NContent,NDescription,NIsUsed,NInt,NString)values(@NID,@NTitle,@NCreateDate,@NModifyDate,@NContent,@NDescription,@NIsUsed,@NInt,@NString)";
-        private string SQL_INSERT_NOTE_TEMPLATE_ITEM_NOTBYNID = "insert into NoteTemplate(NTitle,NCreateDate,NModifyDate,NContent,NDescription,NIsUsed,NInt,NString)values(@NTitle,@NCreateDate,@NModifyDate,@NContent,@NDescription,@NIsUsed,@NInt,@NString);";
+        private string SQL_INSERT_NOTE_TEMPLATE_ITEM_NOTBYNID = "insert into NoteTemplate(NTitle,NCreateDate,NModifyDate,NContent,NDescription,NIsUsed,NInt,NString)values(@NTitle,@NCreateDate,@NModifyDate,@NContent,@NDescription,@NIsUsed,@NInt,@NString);select last_insert_rowid();";
         private string SQL_UPDATE_NOTE_TEMPLATE_ITEM_BYNOTEID = "update NoteTemplate set NTitle=@NTitle,NModifyDate=@NModifyDate,NContent=@NContent,NDescription=@NDescription,NIsused=@NIsused,NInt=@NInt,NString=@NString where NID=@NID";
         private string SQL_DELETE_NOTE_TEMPLATE_ITEM_BYNOTEID = "delete from NoteTemplate where NID=@NID";
         private string SQL_SELECT_NOTE_TEMPLATE_ITEMS = "select NID,NTitle,NCreateDate,NModifyDate,NContent,NDescription,NIsUsed,NInt,NString from NoteTemplate {0} {1}";
@@ -78,6 +78,7 @@ namespace EvleVo.KMS.Clients.DataAccess
             // An Id of 0 or more is stored as given; -1 or less leaves NID to the database.
             if (item.Id > -1)
             {
+                noteId = item.Id;
                 using (noteTemplateItemCommand = database.GetSqlStringCommand(SQL_INSERT_NOTE_TEMPLATE_ITEM_BYNID))
                 {
                     database.AddInParameter(noteTemplateItemCommand, "NID", DbType.Int32, item.Id);
@@ -104,13 +105,18 @@ namespace EvleVo.KMS.Clients.DataAccess
                     database.AddInParameter(noteTemplateItemCommand, "NIsUsed", DbType.Int16, item.IsUsed);
                     database.AddInParameter(noteTemplateItemCommand, "NInt", DbType.Int16, item.SaveInt);
                     database.AddInParameter(noteTemplateItemCommand, "NString", DbType.String, item.SaveString);
-                    database.ExecuteNonQuery(noteTemplateItemCommand);
+                    using (IDataReader reader = database.ExecuteReader(noteTemplateItemCommand))
+                    {
+                        if (reader.Read())
+                            noteId = Convert.ToInt32(reader[0]);
+                    }
                 }
             }
-            // The new id is read back as max(NID), which is the new row only if no larger id
-            // already exists and nothing else inserts in between. An empty table leaves the id at
+            // The new id is the one given, or the one the insert statement reports; max(NID) is
+            // read back only if neither is known. An empty table leaves the id at
             // -1.
             Database db = DatabaseFactory.CreateDatabase(UserId);
+            if (noteId < 0)
             foreach (DataRow dr in db.ExecuteDataSet(CommandType.Text, string.Format(SQL_SELECT_NOTE_TEMPLATE_ITEM_MAXID, new QueryTerms(), new SortOrder())).Tables[0].Rows)
             {
                 noteId = CreateNoteTemplateIdByIDataReader(dr);
