@@ -26,10 +26,9 @@ namespace EvleVo.KMS.Clients.DataAccess
         private const string SQL_INSERT_SYSTEMTAG_ITEM = "INSERT INTO SystemTag (TagId, GroupId) " +
                                                     "VALUES (@TagId, @GroupId)";
         /// <summary>
-        /// Despite the constant's name, this deletes by groupID, so every tag in that group is
-        /// removed, not a single tag.
+        /// Deletes the rows whose TagId matches, leaving the rest of the group in place.
         /// </summary>
-        private const string SQL_DELETE_SYSTEMTAG_ITEM_BYBIBTAGID = "DELETE FROM SystemTag WHERE groupID = @groupID";
+        private const string SQL_DELETE_SYSTEMTAG_ITEM_BYBIBTAGID = "DELETE FROM SystemTag WHERE TagId = @TagId";
 
         private const string SQL_DELETE_SYSTEMTAG_ITEM_BYBIBTAGIDAndGroupID = "DELETE FROM SystemTag WHERE TagId = @TagId and groupID=@groupID";                                                     
 
@@ -116,8 +115,8 @@ namespace EvleVo.KMS.Clients.DataAccess
 
         #region Write Action
         /// <summary>
-        /// itemId is matched against groupID, while oldItem is looked up by TagId. The notification
-        /// can therefore carry null, or a tag other than the ones deleted.
+        /// itemId is matched against TagId, and oldItem is looked up by the same id. The notification
+        /// carries null when no tag has this id.
         /// </summary>
         public override void Delete(Guid itemId)
         {
@@ -126,7 +125,7 @@ namespace EvleVo.KMS.Clients.DataAccess
             SystemTag oldItem = this.SelectItemByItemId(itemId);
             using (DbCommand command = database.GetSqlStringCommand(SQL_DELETE_SYSTEMTAG_ITEM_BYBIBTAGID))
             {
-                database.AddInParameter(command, "groupID", DbType.String, itemId);
+                database.AddInParameter(command, "TagId", DbType.String, itemId);
                 database.ExecuteNonQuery(command);
             }
 
