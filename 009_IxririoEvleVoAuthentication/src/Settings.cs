@@ -142,7 +142,11 @@ namespace Ixririo.EvleVo.Authentication
             item.ServerID = Proxy.Settings.ServerID;
             item.UserID = userID;
             string str = string.Format("UID:{0}SK:{1}", userID, Proxy.Settings.SecretKey);
-            byte[] b = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str));
+            byte[] b;
+            lock (md5)
+            {
+                b = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str));
+            }
             item.SessionID.D1 = b[0];
             item.SessionID.D2 = b[1];
             item.SessionID.D3 = b[2];
