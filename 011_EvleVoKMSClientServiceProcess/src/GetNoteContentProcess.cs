@@ -107,7 +107,15 @@ namespace EvleVo.KMS.Client.ServiceProcess
             }
             catch (Exception ex)
             {
-
+                System.Diagnostics.Trace.TraceError("GetNoteContentProcess failed for {0}: {1}", Request.Url, ex);
+                try
+                {
+                    Response.StatusCode = (int)HttpStatusCode.InternalServerError;
+                }
+                catch (InvalidOperationException)
+                {
+                    // Headers were already sent; the status can no longer be changed.
+                }
             }
         }
 
