@@ -81,7 +81,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     strRef = strRef.Trim((regex + ' ').ToCharArray());
                     // Removing the space after '}' lets a closing brace be followed directly by
                     // the line break, which the entry-splitting search below looks for.
-                    strRef = strRef.Replace("} ", "}");
+                    strRef = strRef.Replace("} \r\n", "}\r\n").Replace("} \n", "}\n");
 
                     string[] arrRefRow = null;
                     // If no "}" plus line break is found with the chosen line ending, the other
