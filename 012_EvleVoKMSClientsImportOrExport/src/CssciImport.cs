@@ -329,10 +329,6 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             bibliography.Issue = MatchOneItem(yrStr, @"\((?<itemValue>\d+?)\)", "itemValue");
             int issueNumber;
             int.TryParse(bibliography.Issue, out issueNumber);
-            if (issueNumber >= 10 && issueNumber.ToString().Contains("0"))
-            {
-                issueNumber = issueNumber / 10;
-            }
             // A missing or non-numeric issue parses to 0, and in that case the matched string is
             // kept as it is.
             if (issueNumber > 0)
