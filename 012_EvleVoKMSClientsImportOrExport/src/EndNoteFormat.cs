@@ -307,15 +307,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     break;
                 case "C"://Cite of Publication
                     b.Place = content;
-                    b.Issue = content;
                     break;
                 case "D"://date of Publication
                     {
                         DateTime outDate;
                         bool blnd;
                         // An unparseable date falls back to the first four digits found in the
-                        // text. A value with no digits makes Convert.ToInt32("") throw, which
-                        // turns the record into an empty entry.
+                        // text. A value with no digits gives 0.
                         blnd = DateTime.TryParse(content, out outDate);
                         
                         if (blnd)
@@ -483,7 +481,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         
         /// <summary>
         /// Collects at most the first four digits anywhere in the string. For example, "Spring
-        /// 2003-04" gives 2003 and "Vol 12" gives 12; no digits at all throws.
+        /// 2003-04" gives 2003 and "Vol 12" gives 12; no digits at all gives 0.
         /// </summary>
         private int GetNumberFromString(string str)
         {
@@ -500,7 +498,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     break;
                 }
             }
-            return Convert.ToInt32(tempstr);
+            return tempstr.Length == 0 ? 0 : Convert.ToInt32(tempstr);
         }
 
     }
