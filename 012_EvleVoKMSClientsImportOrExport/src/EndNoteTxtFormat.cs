@@ -100,6 +100,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (isBorad)
                         {
                             filePath = sb.ToString();
+                            Clipboard.SetText(filePath);
                         }
                         else
                         {
