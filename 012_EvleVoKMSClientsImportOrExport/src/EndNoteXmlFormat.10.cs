@@ -38,14 +38,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // default and size 100%. Values are inserted as they are, with no
                         // conversion.
                         chiTitle += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        chiTitle += bib.Title;
+                        chiTitle += System.Security.SecurityElement.Escape(bib.Title);
                         chiTitle += "</style></title>";
                     }
                     //英文题名不为空
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         engTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        engTitle += bib.ForeignTitle;
+                        engTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         engTitle += "</style></translated-title>";
                     }
                     //中文题名不为空
@@ -96,18 +96,18 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 chiAuthor += @"<author><style face=""normal"" font=""default"" size=""100%"">";
-                                chiAuthor += author.FullName;
+                                chiAuthor += System.Security.SecurityElement.Escape(author.FullName);
                                 chiAuthor += @"</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                engAuthor += @"<translated-authors><style face=""normal"" font=""default"" size=""100%"">";
-                                engAuthor += author.FullNameEn;
-                                engAuthor += @"</style></translated-authors>";
+                                engAuthor += @"<author><style face=""normal"" font=""default"" size=""100%"">";
+                                engAuthor += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                engAuthor += @"</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
-                                orgAuthor += author.Organization + ";";
+                                orgAuthor += System.Security.SecurityElement.Escape(author.Organization) + ";";
                             }
 
                         }
@@ -160,7 +160,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append(@"<research-notes><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append(@"</style></research-notes>");
                     }
                 }
@@ -172,7 +172,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if(!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append(@"<periodical><full-title><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append(@"</style></full-title></periodical>");
                     }
                 }
@@ -184,7 +184,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if(!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append(@"<isbn><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append(@"</style></isbn>");
                     }
                 }
@@ -240,7 +240,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append(@"<volume><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append(@"</style></volume>");
                     }
 
@@ -252,7 +252,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append(@"<number><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append(@"</style></number>");
                     }
                 }
@@ -263,7 +263,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append(@"<pages><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append(@"</style></pages>");
                     }
                 }
@@ -275,7 +275,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The DOI maps to the electronic resource number element.
                         sb.Append(@"<electronic-resource-num><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append(@"</style></electronic-resource-num>");
                     }
                 }
@@ -288,7 +288,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DutyPerson))
                     {
                         sb.Append(@"<publisher><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.DutyPerson);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DutyPerson));
                         sb.Append(@"</style></publisher>");
                     }
                 }
@@ -306,7 +306,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append(@"<style face=""normal"" font=""default"" size=""100%"">");
-                            sb.Append(keyword);
+                            sb.Append(System.Security.SecurityElement.Escape(keyword));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -321,7 +321,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if(!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append(@"<abstract><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append(@"</style></abstract>");
                     }
                 }
@@ -345,7 +345,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append(@"<publisher><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append(@"</style></publisher>");
                     }
                 }
@@ -356,7 +356,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append(@"<pub-location><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append(@"</style></pub-location>");
                     }
                 }
@@ -380,7 +380,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if(!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append(@"<language><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append(@"</style></language>");
                     }
                 }
@@ -393,7 +393,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Only one URL is written, wrapped in the full urls, related-urls and url
                         // nesting.
                         sb.Append(@"<urls><related-urls><url><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append(@"</style></url></related-urls></urls>");
                     }
                 }
@@ -412,12 +412,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 #endregion
                 #region Citaions(被引频次)
-                else if (pi.Name.Equals("Citaions"))
+                else if (pi.Name.Equals("Citations"))
                 {
                     if (bib.Citations != null && bib.Citations > 0 && bib.Citations.HasValue)
                     {
                         sb.Append(@"<accession-num><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append(@"</style></accession-num>");
                     }
                 }
@@ -443,7 +443,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append(@"<custom1><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append(@"</style></custom1>");
                     }
                 }
@@ -454,7 +454,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append(@"<custom2><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append(@"</style></custom2>");
                     }
                 }
@@ -465,7 +465,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append(@"<custom3><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append(@"</style></custom3>");
                     }
                 }
@@ -476,7 +476,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append(@"<custom4><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append(@"</style></custom4>");
                     }
                 }
@@ -487,7 +487,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append(@"<custom5><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append(@"</style></custom5>");
                     }
                 }
