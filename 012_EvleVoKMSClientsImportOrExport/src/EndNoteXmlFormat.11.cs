@@ -39,13 +39,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         title += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        title += bib.Title;
+                        title += System.Security.SecurityElement.Escape(bib.Title);
                         title += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         translatedTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        translatedTitle += bib.ForeignTitle;
+                        translatedTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         translatedTitle += "</style></translated-title>";
                     }
                     if (!string.IsNullOrEmpty(title))
@@ -96,21 +96,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 authorString += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                authorString += author.FullName;
+                                authorString += System.Security.SecurityElement.Escape(author.FullName);
                                 authorString += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                translateAuthorString += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                translateAuthorString += author.FullNameEn;
-                                translateAuthorString += "</style></translated-authors>";
+                                translateAuthorString += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                translateAuthorString += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                translateAuthorString += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
                                 // Organizations are joined with a trailing semicolon after each
                                 // one. For "A" and "B" this gives "A;B;", and the Trim below turns
                                 // that into "A;B".
-                                organizationString += author.Organization + ";";
+                                organizationString += System.Security.SecurityElement.Escape(author.Organization) + ";";
                             }
                         }
                         // DutyPerson is wrapped in an author element, but it is placed inside the
@@ -118,7 +118,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.DutyPerson))
                         {
                             dutyPersonString += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            dutyPersonString += bib.DutyPerson;
+                            dutyPersonString += System.Security.SecurityElement.Escape(bib.DutyPerson);
                             dutyPersonString += "</style></author>";
                         }
                         // A contributors element is opened only when at least one group has
@@ -198,7 +198,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                     continue;
@@ -208,7 +208,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></periodical>");
                     }
                     continue;
@@ -218,7 +218,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                     continue;
@@ -279,7 +279,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                     continue;
@@ -289,7 +289,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                     continue;
@@ -299,7 +299,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                     continue;
@@ -309,7 +309,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                     continue;
@@ -326,7 +326,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keyword);
+                            sb.Append(System.Security.SecurityElement.Escape(keyword));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -339,7 +339,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                     continue;
@@ -361,7 +361,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                     continue;
@@ -371,7 +371,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                     continue;
@@ -393,7 +393,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                     continue;
@@ -403,7 +403,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Url))
                     {
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                     continue;
@@ -420,12 +420,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     }
                     continue;
                 }
-                if (oProperty.Name.Equals("Citaions"))
+                if (oProperty.Name.Equals("Citations"))
                 {
                     if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>");
                     }
                     continue;
@@ -448,7 +448,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                     continue;
@@ -458,7 +458,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                     continue;
@@ -468,7 +468,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                     continue;
@@ -478,7 +478,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                     continue;
@@ -488,7 +488,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                     continue;
