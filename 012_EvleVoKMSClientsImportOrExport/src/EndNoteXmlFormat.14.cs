@@ -31,13 +31,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         a += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        a += bib.Title;
+                        a += System.Security.SecurityElement.Escape(bib.Title);
                         a += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         b += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        b += bib.ForeignTitle;
+                        b += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         b += "</style></translated-title>";
                     }
                     // Both titles go inside a single titles wrapper, and the wrapper is written
@@ -87,21 +87,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(au.FullName))
                             {
                                 fullname += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                fullname += au.FullName;
+                                fullname += System.Security.SecurityElement.Escape(au.FullName);
                                 fullname += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(au.FullNameEn))
                             {
-                                fullnameen += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                fullnameen += au.FullNameEn;
-                                fullnameen += "</style></translated-authors>";
+                                fullnameen += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                fullnameen += System.Security.SecurityElement.Escape(au.FullNameEn);
+                                fullnameen += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(au.Organization))
                             {
                                 // Organizations are joined with a trailing semicolon per author.
                                 // For example, "A" and "B" build "A;B;", and the final Trim turns
                                 // that into "A;B".
-                                organization += au.Organization + ";";
+                                organization += System.Security.SecurityElement.Escape(au.Organization) + ";";
                             }
                         }
                         // The contributors wrapper is opened once and closed on every branch that
@@ -150,7 +150,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -161,7 +161,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></periodical>");
                     }
                 }
@@ -174,7 +174,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // ISSN is written into the isbn element, so an import reading isbn gets it
                         // back from there.
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -227,7 +227,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -238,7 +238,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -249,7 +249,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -260,7 +260,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -272,7 +272,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The duty person is written into remote-database-name.
                         sb.Append("<remote-database-name><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DutyPerson);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DutyPerson));
                         sb.Append("</style></remote-database-name>");
                     }
                 }
@@ -287,7 +287,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(kw);
+                            sb.Append(System.Security.SecurityElement.Escape(kw));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -301,7 +301,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -314,7 +314,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Country and Place both write pub-location, so a record with both gets
                         // two pub-location elements, in property order.
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Country);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Country));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -337,7 +337,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -348,7 +348,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -372,7 +372,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -383,7 +383,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Url))
                     {
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -429,7 +429,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -438,7 +438,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -447,7 +447,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -456,7 +456,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -465,7 +465,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }

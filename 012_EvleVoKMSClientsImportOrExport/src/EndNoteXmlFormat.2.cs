@@ -33,19 +33,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             // Every text value is wrapped in the same normal/default/100% style
                             // element used by all fields in this format.
                             bibTitle += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            bibTitle += bib.Title;
+                            bibTitle += System.Security.SecurityElement.Escape(bib.Title);
                             bibTitle += "</style></title>";
                         }
                         if (!string.IsNullOrEmpty(bib.Media))
                         {
                             bibMedia += "<secondary-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            bibMedia += bib.Media;
+                            bibMedia += System.Security.SecurityElement.Escape(bib.Media);
                             bibMedia += "</style></secondary-title>";
                         }
                         if (!string.IsNullOrEmpty(bib.ForeignTitle))
                         {
                             bibFTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            bibFTitle += bib.ForeignTitle;
+                            bibFTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                             bibFTitle += "</style></translated-title>";
                         }
 
@@ -110,21 +110,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(au.FullName))
                                 {
                                     bibAu += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    bibAu += au.FullName;
+                                    bibAu += System.Security.SecurityElement.Escape(au.FullName);
                                     bibAu += "</style></author>";
                                 }
                                 if (!string.IsNullOrEmpty(au.FullNameEn))
                                 {
-                                    bibFu += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    bibFu += au.FullNameEn;
-                                    bibFu += "</style></translated-authors>";
+                                    bibFu += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                    bibFu += System.Security.SecurityElement.Escape(au.FullNameEn);
+                                    bibFu += "</style></author>";
                                 }
                                 if (!string.IsNullOrEmpty(au.Organization))
                                 {
                                     // Every organization gets a trailing ';', and the whole string
                                     // is trimmed once at the end. For example, "X" and "Y" become
                                     // "X;Y;", which is written as "X;Y".
-                                    bibOg += au.Organization + ";";
+                                    bibOg += System.Security.SecurityElement.Escape(au.Organization) + ";";
                                 }
                             }
                             // DutyPerson is read only inside the Authors case and only when
@@ -142,7 +142,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     if (!string.IsNullOrEmpty(s))
                                     {
                                         bibDP += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                        bibDP += s;
+                                        bibDP += System.Security.SecurityElement.Escape(s);
                                         bibDP += "</style></author>";
                                     }
                                 }
@@ -211,7 +211,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Comments))
                         {
                             sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Comments);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                             sb.Append("</style></research-notes>");
                         }
                         break;
@@ -221,7 +221,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.ISSN))
                         {
                             sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.ISSN);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                             sb.Append("</style></isbn>");
                         }
                         break;
@@ -273,7 +273,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Volume))
                         {
                             sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Volume);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                             sb.Append("</style></volume>");
                         }
                         break;
@@ -281,7 +281,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Issue))
                         {
                             sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Issue);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                             sb.Append("</style></number>");
                         }
                         break;
@@ -289,7 +289,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.PageScope))
                         {
                             sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.PageScope);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                             sb.Append("</style></pages>");
                         }
                         break;
@@ -298,7 +298,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             // The DOI goes into electronic-resource-num.
                             sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.DOI);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                             sb.Append("</style></electronic-resource-num>");
                         }
                         break;
@@ -314,7 +314,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             {
                                 sb.Append("<keyword>");
                                 sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                                sb.Append(s);
+                                sb.Append(System.Security.SecurityElement.Escape(s));
                                 sb.Append("</style>");
                                 sb.Append("</keyword>");
                             }
@@ -325,7 +325,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Abstract))
                         {
                             sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Abstract);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                             sb.Append("</style></abstract>");
                         }
                         break;
@@ -343,7 +343,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Press))
                         {
                             sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Press);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                             sb.Append("</style></publisher>");
                         }
                         break;
@@ -351,7 +351,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Place))
                         {
                             sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Place);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                             sb.Append("</style></pub-location>");
                         }
                         break;
@@ -370,7 +370,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Language))
                         {
                             sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Language);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                             sb.Append("</style></language>");
                         }
                         break;
@@ -379,7 +379,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             // A single URL is wrapped in the full urls/related-urls/url path.
                             sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Url);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                             sb.Append("</style></url></related-urls></urls>");
                         }
                         break;
@@ -392,11 +392,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             sb.Append("</style></section>");
                         }
                         break;
-                    case "Citaions":
+                    case "Citations":
                         if (bib.Citations != null && bib.Citations > 0)
                         {
                             sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.ISSN);
+                            sb.Append(bib.Citations);
                             sb.Append("</style></accession-num>");
                         }
                         break;
@@ -415,7 +415,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString1))
                         {
                             sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString1);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                             sb.Append("</style></custom1>");
                         }
                         break;
@@ -423,7 +423,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString2))
                         {
                             sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString2);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                             sb.Append("</style></custom2>");
                         }
                         break;
@@ -431,7 +431,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString3))
                         {
                             sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString3);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                             sb.Append("</style></custom3>");
                         }
                         break;
@@ -439,7 +439,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString4))
                         {
                             sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString4);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                             sb.Append("</style></custom4>");
                         }
                         break;
@@ -447,7 +447,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString5))
                         {
                             sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString5);
+                            sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                             sb.Append("</style></custom5>");
                         }
                         break;

@@ -25,7 +25,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             if (data != null && data.Count > 0)
             {
                 StringBuilder sb = new StringBuilder();
-                // All record values below are appended as raw text with no escaping.
+                // Record text values are XML-escaped by the per-type writers below.
                 sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?><xml><records>");
                 foreach (var item in data)
                 {
@@ -151,13 +151,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         title += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        title += bib.Title;
+                        title += System.Security.SecurityElement.Escape(bib.Title);
                         title += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         foreignTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        foreignTitle += bib.ForeignTitle;
+                        foreignTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         foreignTitle += "</style></translated-title>";
                     }
 
@@ -198,20 +198,20 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 authors += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                authors += author.FullName;
+                                authors += System.Security.SecurityElement.Escape(author.FullName);
                                 authors += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                foreignAuthors += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                foreignAuthors += author.FullNameEn;
-                                foreignAuthors += "</style></translated-authors>";
+                                foreignAuthors += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                foreignAuthors += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                foreignAuthors += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
                                 // Organizations are joined with ';'. For example, two authors at A
                                 // and B give "A;B;", and the trailing ';' is removed when written.
-                                org += author.Organization + ";";
+                                org += System.Security.SecurityElement.Escape(author.Organization) + ";";
                             }
                         }
 
@@ -223,9 +223,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             sb.Append("</authors>");
                             if (!string.IsNullOrEmpty(foreignAuthors))
                             {
-                                // The English names are already each wrapped in
-                                // <translated-authors>, so this produces nested
-                                // <translated-authors> elements.
+                                // The English names are each wrapped in <author>, and
+                                // this wrapper groups them as <translated-authors>.
                                 sb.Append("<translated-authors>");
                                 sb.Append(foreignAuthors);
                                 sb.Append("</translated-authors>");
@@ -260,7 +259,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>"); 
                     }
 
@@ -270,7 +269,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></periodical>");
                     }
                 }
@@ -280,7 +279,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The ISSN is written into the <isbn> element.
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -330,7 +329,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
 
@@ -340,7 +339,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>"); 
                     }
                 }
@@ -349,7 +348,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>"); 
                     }
 
@@ -359,7 +358,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -374,7 +373,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keywords);
+                            sb.Append(System.Security.SecurityElement.Escape(keywords));
                             sb.Append("</style>");
                             sb.Append("</keyword>"); 
                         }
@@ -386,7 +385,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -405,7 +404,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<orig-pub><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></orig-pub>");
                     }
                 }
@@ -425,7 +424,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>"); 
                     }
                 }
@@ -434,7 +433,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Url))
                     { 
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -448,14 +447,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         sb.Append("</style></section>"); 
                     }
                 }
-                else if (prop.Name.Equals("Citaions"))
+                else if (prop.Name.Equals("Citations"))
                 {
-                    // The Citations count decides whether the element is written, but the ISSN is
-                    // the value written into <accession-num>.
+                    // The Citations count decides whether the element is written, and is the
+                    // value written into <accession-num>.
                     if (bib.Citations != null && 0 < bib.Citations)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>"); 
                     }
                 }
@@ -474,7 +473,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -483,7 +482,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -492,7 +491,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -501,7 +500,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -510,7 +509,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
@@ -547,11 +546,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // text is garbled.
                         byte[] buf = System.Text.Encoding.Default.GetBytes(filePath);
                         filePath = encoding.GetString(buf, 0, buf.Length);
-                        // Every ampersand becomes a space before parsing, so entity references
-                        // such as &amp; or &lt; are lost and their text is left in the record.
+                        // An ampersand that starts no entity reference becomes a space before
+                        // parsing; references such as &amp; or &lt; are kept for the parser.
                         if (filePath.Contains("&"))
                         {
-                            filePath = filePath.Replace("&", " ");
+                            filePath = System.Text.RegularExpressions.Regex.Replace(filePath, "&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", " ");
                         }
                         xd.LoadXml(filePath);
                     }
@@ -560,11 +559,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         using (StreamReader sr = new StreamReader(filePath, encoding))
                         {
                             string source = sr.ReadToEnd();
-                            // Same ampersand replacement as the clipboard path: any & in the file
-                            // is turned into a space before parsing.
+                            // Same ampersand replacement as the clipboard path: an & in the file
+                            // that starts no entity reference is turned into a space.
                             if (source.Contains("&"))
                             {
-                                source = source.Replace("&", " ");
+                                source = System.Text.RegularExpressions.Regex.Replace(source, "&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", " ");
                             }
                             xd.LoadXml(source);
                         }
