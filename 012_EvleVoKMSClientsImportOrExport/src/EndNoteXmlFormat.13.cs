@@ -39,13 +39,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Every text value is wrapped in the same <style> element that EndNote
                         // uses for plain formatting.
                         temp += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        temp += bib.Title;
+                        temp += System.Security.SecurityElement.Escape(bib.Title);
                         temp += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         temp2 += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        temp2 += bib.ForeignTitle;
+                        temp2 += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         temp2 += "</style></translated-title>";
                     }
                     // The <titles> wrapper is written only if a title or a translated title
@@ -89,20 +89,20 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 temp += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                temp += author.FullName;
+                                temp += System.Security.SecurityElement.Escape(author.FullName);
                                 temp += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                temp2 += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                temp2 += author.FullNameEn;
-                                temp2 += "</style></translated-authors>";
+                                temp2 += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                temp2 += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                temp2 += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
                                 // An author without an Organization adds no separator, so the
                                 // joined list has no empty entries between semicolons.
-                                tempo += (author.Organization + ";");
+                                tempo += (System.Security.SecurityElement.Escape(author.Organization) + ";");
                             }
                         }
                         // The <contributors> wrapper is emitted only if at least one author has a
@@ -156,7 +156,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                     continue;
@@ -168,7 +168,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Media goes into <alt-periodical><full-title>, which is where EndNote
                         // keeps a secondary title.
                         sb.Append("<alt-periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></alt-periodical>");
                     }
                     continue;
@@ -179,7 +179,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // For software records the ISSN value is exported in the <isbn> element.
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                     continue;
@@ -245,7 +245,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                     continue;
@@ -256,7 +256,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // Issue maps to the EndNote <number> field.
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                     continue;
@@ -266,7 +266,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                     continue;
@@ -276,7 +276,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></number>");
                     }
                     continue;
@@ -287,7 +287,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // DOI maps to EndNote's electronic resource number.
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                     continue;
@@ -300,7 +300,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // <publisher>, so a record with both values carries two publisher
                         // elements, in reflection order.
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DutyPerson);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DutyPerson));
                         sb.Append("</style></publisher>");
                     }
                     continue;
@@ -319,7 +319,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(key);
+                            sb.Append(System.Security.SecurityElement.Escape(key));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -332,7 +332,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                     continue;
@@ -359,7 +359,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // This second <publisher> element is independent of the DutyPerson one.
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                     continue;
@@ -369,7 +369,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                     continue;
@@ -379,7 +379,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                     continue;
@@ -391,7 +391,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // A single Url is wrapped in the full urls/related-urls/url nesting that
                         // EndNote expects.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                     continue;
@@ -412,14 +412,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     }
                     continue;
                 }
-                if (p.Name.Equals("Citaions"))
+                if (p.Name.Equals("Citations"))
                 {
                     if (bib.Citations != null)
                     {
                         if (bib.Citations > 0 && bib.Citations != null)
                         {
                             sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.ISSN);
+                            sb.Append(bib.Citations);
                             sb.Append("</style></accession-num>");
                         }
                     }
@@ -450,7 +450,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                     continue;
@@ -460,7 +460,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                     continue;
@@ -470,7 +470,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                     continue;
@@ -480,7 +480,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                     continue;
@@ -490,7 +490,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                     continue;
