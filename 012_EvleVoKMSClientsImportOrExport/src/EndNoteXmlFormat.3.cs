@@ -39,13 +39,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         strTitle += @"<title><style face=""normal"" font=""default"" size=""100%"">";
-                        strTitle += bib.Title;
+                        strTitle += System.Security.SecurityElement.Escape(bib.Title);
                         strTitle += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         strForeignTitle += @"<translated-title><style face=""normal"" font=""default"" size=""100%"">";
-                        strForeignTitle += bib.ForeignTitle;
+                        strForeignTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         strForeignTitle += "</style></translated-title>";
                     }
 
@@ -107,21 +107,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 strAuthorsCh += @"<author><style face=""normal"" font=""default"" size=""100%"">";
-                                strAuthorsCh += author.FullName;
+                                strAuthorsCh += System.Security.SecurityElement.Escape(author.FullName);
                                 strAuthorsCh += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                strAuthorsEn += @"<translated-authors><style face=""normal"" font=""default"" size=""100%"">";
-                                strAuthorsEn += author.FullNameEn;
-                                strAuthorsEn += "</style></translated-authors>";
+                                strAuthorsEn += @"<author><style face=""normal"" font=""default"" size=""100%"">";
+                                strAuthorsEn += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                strAuthorsEn += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
                                 // Organizations are gathered into one string with a trailing
                                 // separator. For example, "A" and "B" become "A;B;" at this point,
                                 // and the Trim below turns that into "A;B".
-                                strOrganizations += author.Organization + @";";
+                                strOrganizations += System.Security.SecurityElement.Escape(author.Organization) + @";";
                             }
                         }
 
@@ -129,7 +129,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // author. An empty value leaves the tertiary-authors element out entirely.
                         if (!string.IsNullOrEmpty(bib.DutyPerson))
                         {
-                            strTertiaryAuthors += @"<author><style face=""normal"" font=""default"" size=""100%"">" + bib.DutyPerson + "</style></author>";
+                            strTertiaryAuthors += @"<author><style face=""normal"" font=""default"" size=""100%"">" + System.Security.SecurityElement.Escape(bib.DutyPerson) + "</style></author>";
                         }
 
 
@@ -205,7 +205,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append(@"<research-notes><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -221,7 +221,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Media is exported as the publisher element, while Press goes to orig-pub
                         // further down.
                         sb.Append(@"<publisher><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -237,7 +237,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The ISSN value is written into the isbn element, because this format
                         // uses a single element for both kinds of standard number.
                         sb.Append(@"<isbn><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -298,7 +298,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append(@"<volume><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -312,7 +312,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append(@"<number><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -326,7 +326,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append(@"<pages><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -342,7 +342,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // DOI is written as the electronic resource number, and its text is passed
                         // through unchanged.
                         sb.Append(@"<electronic-resource-num><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -363,7 +363,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append(@"<keyword>");
                             sb.Append(@"<style face=""normal"" font=""default"" size=""100%"">");
-                            sb.Append(strKeyWord);
+                            sb.Append(System.Security.SecurityElement.Escape(strKeyWord));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -380,7 +380,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append(@"<abstract><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -410,7 +410,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append(@"<orig-pub><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></orig-pub>");
                     }
                 }
@@ -424,7 +424,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append(@"<pub-location><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -454,7 +454,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append(@"<language><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -470,7 +470,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The URL is nested as urls, then related-urls, then url. A record yields
                         // at most one URL because Url is a single string.
                         sb.Append(@"<urls><related-urls><url><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append(@"</style></url></related-urls></urls>");
                     }
                 }
@@ -495,12 +495,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
                 #region 被引频次(不停更新网站会刷新,80代表80次)
 
-                else if (info.Name.Equals("Citaions"))
+                else if (info.Name.Equals("Citations"))
                 {
                     if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append(@"<accession-num><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append(@"</style></accession-num>");
                     }
                 }
@@ -532,7 +532,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append(@"<custom1><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -546,7 +546,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append(@"<custom2><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -560,7 +560,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append(@"<custom3><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -574,7 +574,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append(@"<custom4><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -588,7 +588,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append(@"<custom5><style face=""normal"" font=""default"" size=""100%"">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
