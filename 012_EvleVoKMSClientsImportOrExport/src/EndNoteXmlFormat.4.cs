@@ -36,13 +36,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Title))
                     {
                         s += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        s += ((BaseBibliography)bib).Title;
+                        s += System.Security.SecurityElement.Escape(((BaseBibliography)bib).Title);
                         s += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).ForeignTitle))
                     {
                         s1 += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        s1 += ((BaseBibliography)bib).ForeignTitle;
+                        s1 += System.Security.SecurityElement.Escape(((BaseBibliography)bib).ForeignTitle);
                         s1 += "</style></translated-title>";
                     }
 
@@ -91,21 +91,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(a.FullName))
                             {
                                 a1 += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                a1 += a.FullName;
+                                a1 += System.Security.SecurityElement.Escape(a.FullName);
                                 a1 += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(a.FullNameEn))
                             {
-                                a2 += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                a2 += a.FullNameEn;
-                                a2 += "</style></translated-authors>";
+                                a2 += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                a2 += System.Security.SecurityElement.Escape(a.FullNameEn);
+                                a2 += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(a.Organization))
                             {
                                 // Affiliations are joined with a trailing ';' and duplicates are
                                 // kept. For example, organisations "X", "Y" and "X" give "X;Y;X;"
                                 // here and "X;Y;X" after the trim below.
-                                a3 = a3 + a.Organization + ";";
+                                a3 = a3 + System.Security.SecurityElement.Escape(a.Organization) + ";";
                             }
                         }
 
@@ -121,7 +121,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(ss))
                                 {
                                     a4 += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    a4 += ss;
+                                    a4 += System.Security.SecurityElement.Escape(ss);
                                     a4 += "</style></author>";
                                 }
                             }
@@ -136,7 +136,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(ss))
                                 {
                                     a5 += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    a5 += ss;
+                                    a5 += System.Security.SecurityElement.Escape(ss);
                                     a5 += "</style></author>";
                                 }
                             }
@@ -246,7 +246,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -255,7 +255,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).ISSN))
                     {
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -313,7 +313,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -322,7 +322,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -331,7 +331,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).PageScope))
                     {
                         sb.Append("<section><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).PageScope));
                         sb.Append("</style></section>");
                     }
                 }
@@ -340,7 +340,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -356,7 +356,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(word);
+                            sb.Append(System.Security.SecurityElement.Escape(word));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -368,7 +368,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -388,7 +388,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Press);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Press));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -397,7 +397,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Place);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -417,7 +417,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Media))
                     {
                         sb.Append("<edition><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Media);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Media));
                         sb.Append("</style></edition>");
                     }
                 }
@@ -426,7 +426,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((BaseBibliography)bib).Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Language);
+                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -437,7 +437,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Only one URL is written, wrapped in the nested urls/related-urls/url
                         // structure.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).Url);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -452,12 +452,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         sb.Append("</style></pages>");
                     }
                 }
-                else if (pi.Name.Equals("Citaions"))
+                else if (pi.Name.Equals("Citations"))
                 {
                     if (((Ixririo.EvleVo.Model.Bibliography)bib).Citations != null && ((Ixririo.EvleVo.Model.Bibliography)bib).Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).ISSN);
+                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).Citations);
                         sb.Append("</style></accession-num>");
                     }
                 }
@@ -479,7 +479,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -488,7 +488,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -497,7 +497,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -506,7 +506,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -515,7 +515,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
