@@ -16,8 +16,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     {
         /// <summary>
         /// Writes one record's fields as reference-manager XML elements into sb. Each property name
-        /// picks one branch, and a field that is null, empty or not positive writes nothing. Values
-        /// are appended exactly as stored.
+        /// picks one branch, and a field that is null, empty or not positive writes nothing. Text
+        /// values are XML-escaped.
         /// </summary>
         private static void ExportBibToString_General(global::EvleVo.KMS.Clients.Model.Bibliography bib, StringBuilder sb)
         {
@@ -38,7 +38,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Every text value goes into the same fixed style wrapper used for all
                         // elements here.
                         title += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        title += bib.Title;
+                        title += System.Security.SecurityElement.Escape(bib.Title);
                         title += "</style></title>";
                     }
                     // Media is written here as secondary-title and again in the Media branch as
@@ -46,13 +46,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         media += "<secondary-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        media += bib.Media;
+                        media += System.Security.SecurityElement.Escape(bib.Media);
                         media += "</style></secondary-title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         foreignTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        foreignTitle += bib.ForeignTitle;
+                        foreignTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         foreignTitle += "</style></translated-title>";
                     }
                     // With a main title present, the order is title, secondary-title,
@@ -102,21 +102,21 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(a.FullName))
                             {
                                 author += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                author += a.FullName;
+                                author += System.Security.SecurityElement.Escape(a.FullName);
                                 author += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(a.FullNameEn))
                             {
-                                foreignAuthor += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                foreignAuthor += a.FullNameEn;
-                                foreignAuthor += "</style></translated-authors>";
+                                foreignAuthor += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                foreignAuthor += System.Security.SecurityElement.Escape(a.FullNameEn);
+                                foreignAuthor += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(a.Organization))
                             {
                                 // Every organization gets a trailing ";", which is trimmed once
                                 // the loop ends. For example, "A" and "B" build "A;B;", which is
                                 // written as "A;B". Duplicate organizations are kept.
-                                auth_address += a.Organization + ";";
+                                auth_address += System.Security.SecurityElement.Escape(a.Organization) + ";";
                             }
                         }
                         if (!string.IsNullOrEmpty(bib.DutyPerson))
@@ -125,7 +125,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             // RemoveEmptyEntries drops the empty pieces, so "X;；Y" gives two
                             // names. Pieces that are only spaces are kept untrimmed.
                             string[] dups = bib.DutyPerson.Split(";；".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                            foreach (string s in dups) { if (!string.IsNullOrEmpty(s)) { secondaryAuthors += "<author><style face=\"normal\" font=\"default\" size=\"100%\">"; secondaryAuthors += s; secondaryAuthors += "</style></author>"; } }
+                            foreach (string s in dups) { if (!string.IsNullOrEmpty(s)) { secondaryAuthors += "<author><style face=\"normal\" font=\"default\" size=\"100%\">"; secondaryAuthors += System.Security.SecurityElement.Escape(s); secondaryAuthors += "</style></author>"; } }
                         }
                         // The contributors element is opened only when at least one of the three
                         // author lists is non-empty, and each branch closes it.
@@ -141,8 +141,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 sb.Append(secondaryAuthors);
                                 sb.Append("</secondary-authors>");
                             }
-                            // Each foreignAuthor entry already carries its own translated-authors
-                            // tags, so this wrapper nests them one level deeper.
+                            // Each foreignAuthor entry is an author element, and this wrapper
+                            // groups them as translated-authors.
                             if (!string.IsNullOrEmpty(foreignAuthor))
                             {
                                 sb.Append("<translated-authors>");
@@ -194,7 +194,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -203,7 +203,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<alt-periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></alt-periodical>");
                     }
                 }
@@ -213,7 +213,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -255,7 +255,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -265,7 +265,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The issue is written into the number element.
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -274,7 +274,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -284,7 +284,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -299,7 +299,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keyword);
+                            sb.Append(System.Security.SecurityElement.Escape(keyword));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -311,7 +311,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -330,7 +330,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -339,7 +339,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -359,7 +359,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -369,7 +369,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // Only one URL is written, wrapped in urls/related-urls/url.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -383,12 +383,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         sb.Append("</style></section>");
                     }
                 }
-                else if (p.Name.Equals("Citaions"))//被引频次
+                else if (p.Name.Equals("Citations"))//被引频次
                 {
                     if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>");
                     }
                 }
@@ -408,7 +408,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -417,7 +417,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -426,7 +426,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -435,7 +435,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -444,7 +444,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
