@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Resources;
+using System.Security;
 using System.Text;
 using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.Model;
@@ -38,13 +39,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         sf_title += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        sf_title += bib.Title;
+                        sf_title += SecurityElement.Escape(bib.Title);
                         sf_title += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         sf_translated_title += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        sf_translated_title += bib.ForeignTitle;
+                        sf_translated_title += SecurityElement.Escape(bib.ForeignTitle);
                         sf_translated_title += "</style></translated-title>";
                     }
                     // The translated title always follows the main title inside the same titles
@@ -96,14 +97,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 sf_author += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                sf_author += author.FullName;
+                                sf_author += SecurityElement.Escape(author.FullName);
                                 sf_author += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                sf_translated_author += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                sf_translated_author += author.FullNameEn;
-                                sf_translated_author += "</style></translated-authors>";
+                                sf_translated_author += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                sf_translated_author += SecurityElement.Escape(author.FullNameEn);
+                                sf_translated_author += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.Organization))
                             {
@@ -150,7 +151,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             // Trim removes the separator added after the last organization, so
                             // "Lab A;Lab B;" becomes "Lab A;Lab B". It also strips any ';' at the
                             // very start or end of the organization text itself.
-                            sb.Append(sf_organization.Trim(new char[] { ';' }));
+                            sb.Append(SecurityElement.Escape(sf_organization.Trim(new char[] { ';' })));
                             sb.Append("</style></auth-address>");
                         }
                     }
@@ -163,7 +164,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -175,7 +176,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(SecurityElement.Escape(bib.Media));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -187,7 +188,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -248,7 +249,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -260,7 +261,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -272,7 +273,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -284,7 +285,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -302,7 +303,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keywordItem);
+                            sb.Append(SecurityElement.Escape(keywordItem));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -317,7 +318,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -345,7 +346,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -357,7 +358,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -383,7 +384,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -396,7 +397,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // Only one link is exported, nested inside urls and related-urls.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -416,12 +417,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 #endregion
 
                 #region Citaions
-                if (prop.Name.Equals("Citaions"))
+                if (prop.Name.Equals("Citations"))
                 {
                     if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>");
                     }
                 }
@@ -450,7 +451,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -462,7 +463,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -474,7 +475,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -486,7 +487,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -498,7 +499,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
