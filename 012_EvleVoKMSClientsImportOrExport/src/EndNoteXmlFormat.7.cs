@@ -3,6 +3,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
     using System;
     using System.Linq;
     using System.Reflection;
+    using System.Security;
     using System.Text;
     using System.Windows.Forms;
 
@@ -33,18 +34,18 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // written only when at least one of them is non-empty.
                         string zh_title = string.Empty;
                         string en_title = string.Empty;
-                        // Empty and null titles are both treated as absent. Text is appended
-                        // without any escaping, so the stored value goes straight into the markup.
+                        // Empty and null titles are both treated as absent. Text is escaped
+                        // before it goes into the markup.
                         if (!string.IsNullOrEmpty(bib.Title))
                         {
                             zh_title += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            zh_title += bib.Title;
+                            zh_title += SecurityElement.Escape(bib.Title);
                             zh_title += "</style></title>";
                         }
                         if (!string.IsNullOrEmpty(bib.ForeignTitle))
                         {
                             en_title += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                            en_title += bib.ForeignTitle;
+                            en_title += SecurityElement.Escape(bib.ForeignTitle);
                             en_title += "</style></translated-title>";
                         }
                         // A translated title is only written inside a titles element. When there
@@ -84,15 +85,15 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(author.FullName))
                                 {
                                     zh_author += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    zh_author += author.FullName;
+                                    zh_author += SecurityElement.Escape(author.FullName);
                                     zh_author += "</style></author>";
                                 }
 
                                 if (!string.IsNullOrEmpty(author.FullNameEn))
                                 {
-                                    en_author += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                    en_author += author.FullNameEn;
-                                    en_author += "</style></translated-authors>";
+                                    en_author += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                    en_author += SecurityElement.Escape(author.FullNameEn);
+                                    en_author += "</style></author>";
                                 }
 
                                 if (!string.IsNullOrEmpty(author.Organization))
@@ -100,7 +101,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     // Each organization is followed by ";", so three organizations
                                     // give "A;B;C;". The trailing separator is trimmed when the
                                     // address is written.
-                                    auth_address += author.Organization + ";";
+                                    auth_address += SecurityElement.Escape(author.Organization) + ";";
                                 }
                             }
 
@@ -109,7 +110,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(bib.Press))
                             {
                                 secondary_authors += "<secondary-authors><author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                secondary_authors += bib.Press;
+                                secondary_authors += SecurityElement.Escape(bib.Press);
                                 secondary_authors += "</style></author></secondary-authors>";
                             }
 
@@ -131,8 +132,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (!string.IsNullOrEmpty(en_author))
                                 {
                                     // Each translated name is already wrapped in its own
-                                    // translated-authors element, so this outer wrapper nests
-                                    // those elements one level deeper.
+                                    // author element, so this outer wrapper groups those
+                                    // elements.
                                     sb.Append("<translated-authors>");
                                     sb.Append(en_author);
                                     sb.Append("</translated-authors>");
@@ -178,7 +179,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Comments))
                         {
                             sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Comments);
+                            sb.Append(SecurityElement.Escape(bib.Comments));
                             sb.Append("</style></research-notes>");
                         }
                         break;
@@ -187,7 +188,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Media))
                         {
                             sb.Append("<work-type><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Media);
+                            sb.Append(SecurityElement.Escape(bib.Media));
                             sb.Append("</style></work-type>");
                         }
                         break;
@@ -196,7 +197,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.ISSN))
                         {
                             sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.ISSN);
+                            sb.Append(SecurityElement.Escape(bib.ISSN));
                             sb.Append("</style></isbn>");
                         }
                         break;
@@ -247,7 +248,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Volume))
                         {
                             sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Volume);
+                            sb.Append(SecurityElement.Escape(bib.Volume));
                             sb.Append("</style></volume>");
                         }
                         break;
@@ -256,7 +257,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Issue))
                         {
                             sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Issue);
+                            sb.Append(SecurityElement.Escape(bib.Issue));
                             sb.Append("</style></number>");
                         }
                         break;
@@ -264,7 +265,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.PageScope))
                         {
                             sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.PageScope);
+                            sb.Append(SecurityElement.Escape(bib.PageScope));
                             sb.Append("</style></pages>");
                         }
                         break;
@@ -273,7 +274,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.DOI))
                         {
                             sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.DOI);
+                            sb.Append(SecurityElement.Escape(bib.DOI));
                             sb.Append("</style></electronic-resource-num>");
                         }
                         break;
@@ -288,7 +289,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             {
                                 sb.Append("<keyword>");
                                 sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                                sb.Append(keyword);
+                                sb.Append(SecurityElement.Escape(keyword));
                                 sb.Append("</style>");
                                 sb.Append("</keyword>");
                             }
@@ -301,7 +302,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Abstract))
                         {
                             sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Abstract);
+                            sb.Append(SecurityElement.Escape(bib.Abstract));
                             sb.Append("</style></abstract>");
                         }
 
@@ -312,7 +313,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Country))
                         {
                             sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Country);
+                            sb.Append(SecurityElement.Escape(bib.Country));
                             sb.Append("</style></pub-location>");
                         }
                         break;
@@ -331,7 +332,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Place))
                         {
                             sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Place);
+                            sb.Append(SecurityElement.Escape(bib.Place));
                             sb.Append("</style></pub-location>");
                         }
                         break;
@@ -351,7 +352,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.Language))
                         {
                             sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Language);
+                            sb.Append(SecurityElement.Escape(bib.Language));
                             sb.Append("</style></language>");
                         }
                         break;
@@ -361,7 +362,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             // The single Url is wrapped in the full urls/related-urls/url chain,
                             // so one link gives one related URL entry.
                             sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.Url);
+                            sb.Append(SecurityElement.Escape(bib.Url));
                             sb.Append("</style></url></related-urls></urls>");
                         }
                         break;
@@ -374,11 +375,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             sb.Append("</style></section>");
                         }
                         break;
-                    case "Citaions":
+                    case "Citations":
                         if (bib.Citations != null && bib.Citations > 0)
                         {
                             sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.ISSN);
+                            sb.Append(bib.Citations);
                             sb.Append("</style></accession-num>");
                         }
                         break;
@@ -398,7 +399,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString1))
                         {
                             sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString1);
+                            sb.Append(SecurityElement.Escape(bib.CustomString1));
                             sb.Append("</style></custom1>");
                         }
                         break;
@@ -406,7 +407,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString2))
                         {
                             sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString2);
+                            sb.Append(SecurityElement.Escape(bib.CustomString2));
                             sb.Append("</style></custom2>");
                         }
                         break;
@@ -414,7 +415,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString3))
                         {
                             sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString3);
+                            sb.Append(SecurityElement.Escape(bib.CustomString3));
                             sb.Append("</style></custom3>");
                         }
                         break;
@@ -422,7 +423,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString4))
                         {
                             sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString4);
+                            sb.Append(SecurityElement.Escape(bib.CustomString4));
                             sb.Append("</style></custom4>");
                         }
                         break;
@@ -430,7 +431,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         if (!string.IsNullOrEmpty(bib.CustomString5))
                         {
                             sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(bib.CustomString5);
+                            sb.Append(SecurityElement.Escape(bib.CustomString5));
                             sb.Append("</style></custom5>");
                         }
 
