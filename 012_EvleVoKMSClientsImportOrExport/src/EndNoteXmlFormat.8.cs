@@ -43,19 +43,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Every value is wrapped in the same <style face="normal" font="default"
                         // size="100%"> element that the rest of this export uses for text fields.
                         strTitle += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        strTitle += bib.Title;
+                        strTitle += System.Security.SecurityElement.Escape(bib.Title);
                         strTitle += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         strTranslatedTitle += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        strTranslatedTitle += bib.ForeignTitle;
+                        strTranslatedTitle += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         strTranslatedTitle += "</style></translated-title>";
                     }
                     if (!string.IsNullOrEmpty(bib.Media))
                     {
                         strSecondaryTitle += "<secondary-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        strSecondaryTitle += bib.Media;
+                        strSecondaryTitle += System.Security.SecurityElement.Escape(bib.Media);
                         strSecondaryTitle += "</style></secondary-title>";
                     }
 
@@ -116,14 +116,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(item.FullName))
                             {
                                 strAuthor += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                strAuthor += item.FullName;
+                                strAuthor += System.Security.SecurityElement.Escape(item.FullName);
                                 strAuthor += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(item.FullNameEn))
                             {
-                                strTranslatedAuthor += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                strTranslatedAuthor += item.FullNameEn;
-                                strTranslatedAuthor += "</style></translated-authors>";
+                                strTranslatedAuthor += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                strTranslatedAuthor += System.Security.SecurityElement.Escape(item.FullNameEn);
+                                strTranslatedAuthor += "</style></author>";
                             }
                             //－－－－－－－－默认的 : 作者等同于班组
                             if (!string.IsNullOrEmpty(item.Organization))
@@ -132,7 +132,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 // example, "A" and "B" give "A;B;", which the Trim(';') below
                                 // turns into "A;B". Duplicate organizations are kept as repeated
                                 // entries.
-                                strAuthAddress =  strAuthAddress+item.Organization + ";";
+                                strAuthAddress =  strAuthAddress+System.Security.SecurityElement.Escape(item.Organization) + ";";
                             }
                         }
 
@@ -181,7 +181,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -192,7 +192,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // ISSN goes into the <isbn> element, which this format uses for both
                         // identifiers.
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -252,7 +252,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Volume, issue, pages and DOI are copied as text without any change.
                         // Empty or null values are skipped.
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -262,7 +262,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -272,7 +272,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -282,7 +282,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -298,7 +298,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keyword);
+                            sb.Append(System.Security.SecurityElement.Escape(keyword));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -313,7 +313,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The abstract is written as one element with its text unchanged, line
                         // breaks included.
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -335,7 +335,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -347,7 +347,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The place of publication goes into <pub-location>, and the publisher
                         // above goes into <publisher>. Each is written only when it is non-empty.
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -369,7 +369,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -381,7 +381,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // A single Url is written as the only <url> inside the
                         // <urls><related-urls> nesting the format expects.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -397,13 +397,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         sb.Append("</style></section>");
                     }
                 }
-                else if (prop.Name.Equals("Citaions"))
+                else if (prop.Name.Equals("Citations"))
                 {
                     //被引次数
                     if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
 
                         sb.Append("</style></accession-num>");
                     }
@@ -428,7 +428,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -437,7 +437,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -446,7 +446,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -455,7 +455,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -464,7 +464,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
