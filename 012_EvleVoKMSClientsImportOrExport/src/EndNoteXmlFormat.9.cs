@@ -31,13 +31,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Title))
                     {
                         titleStr += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        titleStr += bib.Title;
+                        titleStr += System.Security.SecurityElement.Escape(bib.Title);
                         titleStr += "</style></title>";
                     }
                     if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         foreignTitleStr += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        foreignTitleStr += bib.ForeignTitle;
+                        foreignTitleStr += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         foreignTitleStr += "</style></translated-title>";
                     }
 
@@ -83,14 +83,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             if (!string.IsNullOrEmpty(author.FullName))
                             {
                                 authorsStr += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                authorsStr += author.FullName;
+                                authorsStr += System.Security.SecurityElement.Escape(author.FullName);
                                 authorsStr += "</style></author>";
                             }
                             if (!string.IsNullOrEmpty(author.FullNameEn))
                             {
-                                foreignAuthorsStr += "<translated-authors><style face=\"normal\" font=\"default\" size=\"100%\">";
-                                foreignAuthorsStr += author.FullNameEn;
-                                foreignAuthorsStr += "</style></translated-authors>";
+                                foreignAuthorsStr += "<author><style face=\"normal\" font=\"default\" size=\"100%\">";
+                                foreignAuthorsStr += System.Security.SecurityElement.Escape(author.FullNameEn);
+                                foreignAuthorsStr += "</style></author>";
                             }
 
                             if (!string.IsNullOrEmpty(author.Organization))
@@ -98,7 +98,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 // Organizations are joined with ';' after every entry. For example
                                 // "A" and "B" become "A;B;", and the trailing separator is trimmed
                                 // when written.
-                                authAddressStr += author.Organization + ";";
+                                authAddressStr += System.Security.SecurityElement.Escape(author.Organization) + ";";
                             }
                         }
 
@@ -148,7 +148,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // Comments are exported as research notes.
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Comments);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
@@ -158,7 +158,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // Media is written as the periodical's full title.
                         sb.Append("<periodical><full-title><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Media);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></full-title></periodical>");
                     }
                 }
@@ -169,7 +169,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The ISSN value goes into the isbn element, which is the field the reader
                         // uses for the standard number.
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -219,7 +219,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Volume);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
@@ -229,7 +229,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The issue is exported as the number element.
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Issue);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
@@ -238,7 +238,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.PageScope);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></pages>");
                     }
                 }
@@ -249,7 +249,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The DOI is stored in electronic-resource-num, which is where the reader
                         // keeps it.
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DOI);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -259,7 +259,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The responsible person is exported as the publisher.
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.DutyPerson);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DutyPerson));
                         sb.Append("</style></publisher>");
                     }
                 }
@@ -275,7 +275,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
-                            sb.Append(keyword);
+                            sb.Append(System.Security.SecurityElement.Escape(keyword));
                             sb.Append("</style>");
                             sb.Append("</keyword>");
                         }
@@ -287,7 +287,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Abstract);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -309,7 +309,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // The press name goes into orig-pub rather than publisher, because
                         // publisher already carries the responsible person.
                         sb.Append("<orig-pub><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Press);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></orig-pub>");
                     }
                 }
@@ -319,7 +319,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The place of publication goes into pub-location.
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Place);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -341,7 +341,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The language text is copied as stored, with no mapping to codes.
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Language);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
@@ -351,7 +351,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // The single URL is wrapped as the only related URL under urls.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.Url);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -366,12 +366,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         sb.Append("</style></section>");
                     }
                 }
-                else if (p.Name.Equals("Citaions"))//引用频次
+                else if (p.Name.Equals("Citations"))//引用频次
                 {
                     if (bib.Citations != null && bib.Citations > 0 && bib.Citations != null)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.ISSN);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>");
                     }
                 }
@@ -393,7 +393,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Custom strings 1 to 5 map one-to-one onto custom1 to custom5 and are
                         // skipped when null or empty.
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString1);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
@@ -402,7 +402,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString2);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
@@ -411,7 +411,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString3);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
@@ -420,7 +420,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString4);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
@@ -429,7 +429,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(bib.CustomString5);
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
