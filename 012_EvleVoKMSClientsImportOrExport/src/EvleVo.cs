@@ -139,7 +139,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 xmlTemp.Append("</Bibliographies>");
                 // The Replace runs on the finished buffer just before it is written, so the
                 // declaration's asterisks are quotes in the file.
-                xmlTemp.Replace('*', '"');
+                xmlTemp.Replace('*', '"', 0, xmlTemp.ToString().IndexOf("?>"));
                 // OpenOrCreate, then seeking to 0 and SetLength(0), empties an existing file
                 // first. Without the truncation, a shorter export would leave the tail of the
                 // previous content after the closing root tag.
@@ -421,7 +421,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
         /// <summary>
         /// Organization gets a Lang attribute from its own text, and it has no English variant. The
-        /// value is appended without CDATA handling.
+        /// value goes through the same CDATA handling used for titles.
         /// </summary>
         private string GetAuthorOrganization(Bibliography bibliography, Author author)
         {
@@ -440,7 +440,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 emailBuild.Append("<Info Lang=\"");
                 emailBuild.Append(authorLang);
                 emailBuild.Append("\">");
-                emailBuild.Append(author.Organization);
+                emailBuild.Append(CDataInnerTextProcess(author.Organization));
                 emailBuild.Append("</Info>");
                 emailBuild.Append(this.fouSpace + "</Organization>");
             }
