@@ -183,7 +183,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // there is one Info node. With more Info nodes it returns one entry per
                         // Lang attribute value of chi or eng. Other languages are dropped.
                         hashTitle = ModelDataProcess(TitleNode, "PrimaryTitle", out lang);
-                        if (hashTitle.Count == 1)
+                        if (hashTitle.Count == 1 && hashTitle.ContainsKey(lang))
                         {
                             // A lone title goes to Title even when it was detected as English.
                             // ForeignTitle is filled only when both languages are present.
@@ -260,7 +260,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 // With one Info, the organization is used whatever its language.
                                 // With several, only the Chinese one is kept and an English-only
                                 // organization becomes empty.
-                                if (hashAuthor.Count == 1)
+                                if (hashAuthor.Count == 1 && hashAuthor.ContainsKey(langCode))
                                 {
                                     orgName = hashAuthor[langCode].ToString();
                                     authorit.Organization = orgName;
@@ -362,7 +362,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // Media node itself, so the result comes from the same child that was just
                         // found.
                         Media_Table = ModelDataProcess(xnAll, "Media", out lang);
-                        if (Media_Table.Count == 1)
+                        if (Media_Table.Count == 1 && Media_Table.ContainsKey(lang))
                         {
                             myM.Media = Media_Table[lang].ToString();
                         }
@@ -417,7 +417,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         Hashtable hashab = new Hashtable();
                         string lang = string.Empty;
                         hashab = ModelDataProcess(xnAll, "Abstract", out lang);
-                        if (hashab.Count == 1)
+                        if (hashab.Count == 1 && hashab.ContainsKey(lang))
                         {
                             myM.Abstract = hashab[lang].ToString();
                         }
@@ -551,8 +551,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                                     // Organizations are keyed by the lower-cased pinyin
                                                     // of the name so they can be matched after
                                                     // AuthorsDispost rewrites names. Two authors with
-                                                    // the same pinyin make Hashtable.Add throw.
-                                                    hashAuthor.Add(PinYin.GetChinesePY(fullName.InnerText, "").ToLower(), AuthorOrg.InnerText);
+                                                    // the same pinyin share one entry; the later one is kept.
+                                                    hashAuthor[PinYin.GetChinesePY(fullName.InnerText, "").ToLower()] = AuthorOrg.InnerText;
                                                 }
                                             }
                                             
@@ -564,7 +564,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                                 lsNames.Add(fullName.InnerText);
                                                 if (AuthorOrg != null)
                                                 {
-                                                    hashAuthor.Add(PinYin.GetChinesePY(fullName.InnerText, "").ToLower(), AuthorOrg.InnerText);
+                                                    hashAuthor[PinYin.GetChinesePY(fullName.InnerText, "").ToLower()] = AuthorOrg.InnerText;
                                                 }
                                         }
                                     }
