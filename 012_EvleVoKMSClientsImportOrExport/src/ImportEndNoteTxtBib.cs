@@ -61,9 +61,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                       foreach (string str in authorStrings)
                       {
                           // These two placeholder tokens are dropped so that they never become
-                          // authors. The check runs on the untrimmed piece, so a copy with spaces
-                          // around it is kept.
-                          if (!str.Equals("等") && !str.ToLower ().Equals ("elt"))
+                          // authors. The check runs on the trimmed piece, so a copy with spaces
+                          // around it is dropped too.
+                          if (!str.Trim().Equals("等") && !str.Trim().ToLower ().Equals ("elt"))
                           {
                               authorFullNames.Add(str.Trim());
                           }
@@ -88,10 +88,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                   if (foreignAuthorMatch.Success)
                    {
                        string foreignAuthorString = foreignAuthorMatch.Groups["Content"].Value.Trim();
-                       // Unlike the Author split, "and" here has no spaces around it, so a
-                       // translated name that contains "and" (for example "Alexander") is cut at
-                       // that point.
-                       string[] foreignAuthorStrings = foreignAuthorString.Split(new string[] { ", ", "and", "And", "AND", ";", "；" }, StringSplitOptions.RemoveEmptyEntries);
+                       // As in the Author split, "and" here has spaces around it, so a
+                       // translated name that contains "and" (for example "Alexander") stays
+                       // whole.
+                       string[] foreignAuthorStrings = foreignAuthorString.Split(new string[] { ", ", " and ", " And ", " AND ", ";", "；" }, StringSplitOptions.RemoveEmptyEntries);
                        foreach (string str in foreignAuthorStrings)
                        {
                            foreignAuthorFullNames.Add(str.Trim());
