@@ -565,9 +565,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     }
                     // Columns 3 and 5 of the sheet are not read.
                     bibliography.ISSN = Row[4].ToString();
-                    // Convert.ToInt32 throws on an empty or non-numeric year cell. Nothing in
-                    // Import catches it, so one bad row aborts the whole import.
-                    bibliography.Year = Convert.ToInt32(Row[6].ToString());
+                    // An empty or non-numeric year cell leaves the year at 0.
+                    int year;
+                    int.TryParse(Row[6].ToString(), out year);
+                    bibliography.Year = year;
                     bibliography.DutyPerson = Row[7].ToString();
                     bibliography.Media = Row[8].ToString();
                     list.Add(bibliography);
@@ -583,11 +584,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
                 builder.Provider = "Microsoft.Jet.OLEDB.4.0";
                 builder.DataSource = filePath;
-                // HDR=False makes the provider treat the first row as data. A header row in the
-                // export therefore comes back as row 0 and is imported as a record. IMEX=1 reads
+                // HDR=Yes makes the provider treat the first row as the header, so it is not
+                // imported as a record. IMEX=1 reads
                 // mixed-type columns as text, so the Row[n].ToString() calls in Import see the
                 // cell text.
-                builder["Extended Properties"] = "Excel 8.0;HDR=False;IMEX=1";
+                builder["Extended Properties"] = "Excel 8.0;HDR=Yes;IMEX=1";
                 string strConn = builder.ConnectionString;
                 OleDbConnection conn = new OleDbConnection(strConn);
                 conn.Open();
@@ -597,8 +598,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 string tableName = dt.Rows[0].ItemArray[2].ToString();
                 // The sheet name is escaped by doubling any "]" so it stays inside the bracketed
                 // identifier, and "$" is appended to address the worksheet. A name taken from the
-                // schema may already end in "$"; the query is built the same way in either case.
-                string strExcel = "SELECT * FROM  [" + tableName.Replace("]", "]]") + "$]";
+                // schema may already end in "$"; then no second "$" is appended.
+                string strExcel = "SELECT * FROM  [" + tableName.Replace("]", "]]") + (tableName.EndsWith("$") ? "" : "$") + "]";
                 OleDbDataAdapter myCommand = new OleDbDataAdapter(strExcel, conn);
                 DataSet ds = new DataSet();
                 myCommand.Fill(ds, tableName);
@@ -622,6 +623,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         {
             string orcintxt = author.FullName;
             string[] authorArr = orcintxt.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (authorArr.Length < 2)
+                return author;
             string lastName = authorArr[0];
             string firstMidName = authorArr[1].TrimStart(new char[] { ' ' });
             // Spaces, hyphens and periods are all mapped to "&" so that a single Split handles
