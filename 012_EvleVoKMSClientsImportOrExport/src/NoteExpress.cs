@@ -591,10 +591,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 if (!string.IsNullOrEmpty(addressValue))
                 {
                     String address = addressValue.Replace("{Author Address}:", "");
-                    // TrimEnd removes any trailing run of the characters '&', 'n', 'b', 's', 'p'
-                    // and ';', not the marker as a unit.
-                    if (address.EndsWith("&nbsp;"))
-                        address = address.TrimEnd("&nbsp;".ToCharArray());
+                    // Trailing "&nbsp;" line markers are removed as whole units, leaving the
+                    // address text itself untouched.
+                    while (address.EndsWith("&nbsp;"))
+                        address = address.Substring(0, address.Length - "&nbsp;".Length);
                     authorOrganization.Add(address.Trim());
                 }
             }
