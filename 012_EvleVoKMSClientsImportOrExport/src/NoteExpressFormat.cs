@@ -419,8 +419,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         }
 
         /// <summary>
-        /// Digits need not be adjacent: "1a9b9c8" gives 1998. With no digit, Convert.ToInt32 of an
-        /// empty string throws, and the whole record becomes an empty entry.
+        /// Digits need not be adjacent: "1a9b9c8" gives 1998. With no digit, it returns 0.
         /// </summary>
         private int GetNumberFromString(string str)
         {
@@ -435,7 +434,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 if (newStr.Length >= 4)
                     break;
             }
-            return Convert.ToInt32(newStr);
+            return newStr.Length == 0 ? 0 : Convert.ToInt32(newStr);
         }
 
         private void GetKeyValue(string rowStr, out string key, out string value)
