@@ -160,16 +160,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             a.BibliographyId = result.BibliographyId;
                             a.AuthorId = Guid.NewGuid();
                             //pubmed2.xml第5条论文作者没有LastName，如 <Author ValidYN="Y"><Initials></Initials><CollectiveName>LIDAR Science Team</CollectiveName></Author>
-                            if (author.FirstChild.Name.Equals("CollectiveName"))
+                            if (author["CollectiveName"] != null)
                             {
-                                a.FullName = author.FirstChild.InnerText;
+                                a.FullName = author["CollectiveName"].InnerText;
                                 a.IsOrganization = true;
                                 authorList.Add(a);
                             }
-                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null && author.ChildNodes[2] != null)
+                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null)
                             {
                                 string initials = author.ChildNodes[1].InnerText;
-                                string lastname = author.ChildNodes[2].InnerText;
+                                string lastname = author.ChildNodes[2] != null ? author.ChildNodes[2].InnerText : null;
                                 // FullName is built from child 0 and child 1, for example "Smith
                                 // JA" when the children are Smith, JA, and so on.
                                 a.FullName = author.ChildNodes[0].InnerText + " " + initials;
@@ -324,16 +324,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         {
                             Author a = new Author();
                             //pubmed2.xml第5条论文作者没有LastName，如 <Author ValidYN="Y"><Initials></Initials><CollectiveName>LIDAR Science Team</CollectiveName></Author>
-                            if (author.FirstChild.Name.Equals("CollectiveName"))
+                            if (author["CollectiveName"] != null)
                             {
-                                a.FullName = author.FirstChild.InnerText;
+                                a.FullName = author["CollectiveName"].InnerText;
                                 a.IsOrganization = true;
                                 authorList.Add(a);
                             }
-                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null && author.ChildNodes[2] != null)
+                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null)
                             {
                                 string initials = author.ChildNodes[1].InnerText;
-                                string lastname = author.ChildNodes[2].InnerText;
+                                string lastname = author.ChildNodes[2] != null ? author.ChildNodes[2].InnerText : initials;
                                 a.FullName = author.ChildNodes[0].InnerText + " " + lastname;
                                 a.LastName = author.ChildNodes[0].InnerText;
                                 if (!string.IsNullOrEmpty(initials))
