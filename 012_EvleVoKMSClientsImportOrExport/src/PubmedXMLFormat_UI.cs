@@ -157,16 +157,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             a.BibliographyId = result.BibliographyId;
                             a.AuthorId = Guid.NewGuid();
                             //pubmed2.xml第5条论文作者没有LastName，如 <Author ValidYN="Y"><Initials></Initials><CollectiveName>LIDAR Science Team</CollectiveName></Author>
-                            if (author.FirstChild.Name.Equals("CollectiveName"))
+                            if (author["CollectiveName"] != null)
                             {
-                                a.FullName = author.FirstChild.InnerText;
+                                a.FullName = author["CollectiveName"].InnerText;
                                 a.IsOrganization = true;
                                 authorList.Add(a);
                             }
-                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null && author.ChildNodes[2] != null)
+                            else if (author.ChildNodes[0] != null && author.ChildNodes[1] != null)
                             {
                                 string initials = author.ChildNodes[1].InnerText;
-                                string lastname = author.ChildNodes[2].InnerText;
+                                string lastname = author.ChildNodes[2] != null ? author.ChildNodes[2].InnerText : null;
                                 a.FullName = author.ChildNodes[0].InnerText + " " + initials;
                                 a.LastName = author.ChildNodes[0].InnerText;
                                 if (!string.IsNullOrEmpty(initials))
