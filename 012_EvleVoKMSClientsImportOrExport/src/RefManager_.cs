@@ -87,7 +87,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
 
                 // Every end tag form, such as "ER -" or "ER  -", is rewritten to "ER-" so a single
                 // separator can split the records.
-                Regex erRemove = new Regex(@"ER\s*-");
+                Regex erRemove = new Regex(@"\bER\s*-");
                 tempString = erRemove.Replace(tempString,"ER-");
 
                 string[] bibStrs = null;
