@@ -45,7 +45,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         {
             // Opened with FileMode.Open, so a missing file throws instead of returning the default
             // encoding. The stream is not closed if detection throws.
-            FileStream fs = new FileStream(fileName, FileMode.Open);
+            FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             Encoding fen = GetEncoding(fs, defaultEncoding);
             fs.Close();
             return fen;
