@@ -101,6 +101,7 @@ namespace Ixririo.EvleVo.Tool
         /// <param name="str"></param>
         public static unsafe void SBCToDBCOther(ref string str)
         {
+            str = new string(str.ToCharArray());
             fixed (char* pStr = str)
             {
                 for (int i = 0; i < str.Length; i++)
@@ -115,6 +116,7 @@ namespace Ixririo.EvleVo.Tool
 
         public static unsafe void SBCToDBC(ref string str)
         {
+            str = new string(str.ToCharArray());
             fixed (char* pStr = str)
             {
                 for (int i = 0; i < str.Length; i++)

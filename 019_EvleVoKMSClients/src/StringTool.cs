@@ -115,11 +115,11 @@ namespace EvleVo.KMS.Clients
         }
 
         /// <summary>
-        /// Rewrites the characters of the string passed in, in place through a pinned pointer, so
-        /// every reference to that same string object sees the converted text; no new string is
-        /// made.
+        /// Rewrites the characters of a copy of the string passed in, through a pinned pointer, and
+        /// hands the copy back in str; other references to the original string are not changed.
         /// </summary>
         public static unsafe void SBCToDBCOther(ref string str) {
+            str = new string(str.ToCharArray());
             fixed (char* pOldchar = str)
             {
                 for (int i = 0; i < str.Length; i++)
@@ -133,10 +133,11 @@ namespace EvleVo.KMS.Clients
         /// Fixed rule first: U+FF01..U+FF5E shift down by 65248 to ASCII 0x21..0x7E (e.g. 65313 'Ａ'
         /// becomes 65 'A'), the ideographic space becomes ' ', '。' becomes '.', '、' becomes ','.
         /// The table pass then handles the remaining characters. Like SBCToDBCOther, it writes into
-        /// the caller's string object.
+        /// a copy of the caller's string.
         /// </summary>
         public static unsafe void SBCToDBC(ref string str)
         {
+            str = new string(str.ToCharArray());
             fixed (char* pOldchar = str)
             {
 				for (int i = 0; i < str.Length; i++)
