@@ -30,7 +30,7 @@ namespace EvleVo.KMS.Clients.FileExtractor
                 int index1 = 0;
                 // An existing file is never overwritten: "report.xml" becomes "reportxbc.xml"
                 // instead.
-                if (File.Exists(strXmlfile))
+                while (File.Exists(strXmlfile))
                 {
                     index1 = strXmlfile.LastIndexOf(".");
                     strXmlfile = strXmlfile.Substring(0, index1) + "xbc" + strXmlfile.Substring(index1);
@@ -65,10 +65,9 @@ namespace EvleVo.KMS.Clients.FileExtractor
                 FileInfo xmlFile = new FileInfo(strXmlfile);
                 DirectoryInfo xmlDir = xmlFile.Directory;
                 string xmlName = xmlFile.Name;
-                string xmlNameWithoutExition = xmlName.Substring(0, xmlName.LastIndexOf("."));
-                // This matches saved images such as "report.000.png". The dot is unescaped, so it
-                // matches any character.
-                xmlNameWithoutExition += ".\\d{3}.png";
+                string xmlNameWithoutExition = Regex.Escape(xmlName.Substring(0, xmlName.LastIndexOf(".")));
+                // This matches saved images such as "report.000.png", and only those.
+                xmlNameWithoutExition = "^" + xmlNameWithoutExition + "\\.\\d{3}\\.png$";
                 Regex regPics = new Regex(xmlNameWithoutExition);
                 //delete *.000.png file
                 foreach (FileInfo fileTmp in xmlDir.GetFiles())
