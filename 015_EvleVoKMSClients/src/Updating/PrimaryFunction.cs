@@ -7,7 +7,6 @@ namespace EvleVo.KMS.Clients.Updating
     {
         public static void CreateLink(string installPath, string dllFullName)
         {
-            System.Diagnostics.Debugger.Launch();
             // This does nothing if the folder already exists.
             Directory.CreateDirectory(string.Format("{0}\\EvleVo", Environment.GetFolderPath(Environment.SpecialFolder.Startup)));
         }
