@@ -293,7 +293,7 @@ public class AddinUpdate
         }
         catch
         {
-
+            onlineDateVersion = string.Empty;
         }
 
 
