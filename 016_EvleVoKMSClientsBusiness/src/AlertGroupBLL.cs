@@ -95,11 +95,11 @@ namespace EvleVo.KMS.Clients.Business
         public int Update(AlertGroup alertGroup)
         {
             List<AlertGroup> list = GetGroupByParent(alertGroup.ParentGroupId);
-            // The group being updated is one of its own siblings, so saving it with an unchanged
-            // name returns 2 and nothing is written.
+            // The group being updated is one of its own siblings, so it is skipped when checking
+            // for a name clash.
             foreach (AlertGroup group in list)
             {
-                if (group.GroupName == alertGroup.GroupName)
+                if (group.GroupId != alertGroup.GroupId && group.GroupName == alertGroup.GroupName)
                 {
                     return 2;
                 }
