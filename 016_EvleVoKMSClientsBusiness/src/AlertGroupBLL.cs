@@ -18,12 +18,12 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// 一个通知分组数据库操作对象
         /// </summary>
-        private static PhysicalData<AlertGroup> alertGroupDal = PhysicalData<AlertGroup>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<AlertGroup> alertGroupDal { get { return PhysicalData<AlertGroup>.GetInstance(UserContext.Current.UserId); } }
 
         /// <summary>
         /// 一个通知数据访问对象
         /// </summary>
-        private static PhysicalData<Alert> alertDal = PhysicalData<Alert>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<Alert> alertDal { get { return PhysicalData<Alert>.GetInstance(UserContext.Current.UserId); } }
 
         /// <summary>
         /// 一个通知业务操作对象

@@ -14,11 +14,11 @@ namespace EvleVo.KMS.Clients.Business
     public class AttachmentBLL
     {
         /// <summary>
-        /// Both data access objects are bound once to the user current when the class is first
-        /// used. Later user switches do not rebind them.
+        /// Both data access objects are resolved for the user current at each use, so a user
+        /// switch is followed.
         /// </summary>
-        private static PhysicalData<Attachment> attachmentDAL = PhysicalData<Attachment>.GetInstance(UserContext.Current.UserId);
-        private static PhysicalData<Bibliography> bibliographyDAL = PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<Attachment> attachmentDAL { get { return PhysicalData<Attachment>.GetInstance(UserContext.Current.UserId); } }
+        private static PhysicalData<Bibliography> bibliographyDAL { get { return PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId); } }
 
         public Attachment GetAttachment(Guid attachmentId)
         {

@@ -16,12 +16,12 @@ namespace EvleVo.KMS.Clients.Business
     public class BibTagBLL
     {
         /// <summary>
-        /// These static data objects are bound once to the user id current when the class is first
-        /// used. A later change of UserContext.Current does not rebind them.
+        /// These static data objects are obtained for the user id current at each use, so a later
+        /// change of UserContext.Current is followed.
         /// </summary>
-        private static PhysicalData<BibTag> bibTagDAL = PhysicalData<BibTag>.GetInstance(UserContext.Current.UserId);
-        private static RelationshipData<BibliographyXBibTag> bibliographyXTagDAL = RelationshipData<BibliographyXBibTag>.GetInstance(UserContext.Current.UserId);
-        private static RelationshipData<KnowledgeCardXBBibTag> knowledgecardXTagDAL = RelationshipData<KnowledgeCardXBBibTag>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<BibTag> bibTagDAL { get { return PhysicalData<BibTag>.GetInstance(UserContext.Current.UserId); } }
+        private static RelationshipData<BibliographyXBibTag> bibliographyXTagDAL { get { return RelationshipData<BibliographyXBibTag>.GetInstance(UserContext.Current.UserId); } }
+        private static RelationshipData<KnowledgeCardXBBibTag> knowledgecardXTagDAL { get { return RelationshipData<KnowledgeCardXBBibTag>.GetInstance(UserContext.Current.UserId); } }
         private static SystemTagBLL systagBll = new SystemTagBLL(); //系统标签业务
         private static GroupInfoBLL groupInfoBll = new GroupInfoBLL(); //协作业务对象
 

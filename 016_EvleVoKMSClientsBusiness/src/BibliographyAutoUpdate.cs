@@ -18,11 +18,12 @@ namespace EvleVo.KMS.Clients.Business
 		private BibliographyBLL bibliographyBll = new BibliographyBLL();
 		
 		/// <summary>
-		/// Bound to the user who is current when the class is first used; later user changes do not
-		/// rebind it.
+		/// Obtained for the user who is current at each use, so later user changes are followed.
 		/// </summary>
 		private static PhysicalData<Bibliography> bibliographyDAL
-			= PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId);
+		{
+			get { return PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId); }
+		}
 
 		/// <summary>
 		/// 开始后台任务事件

@@ -22,8 +22,8 @@ namespace EvleVo.KMS.Clients.Business
         private static JournalNameBLL journalNameBll = new JournalNameBLL();
         private static OnlineDatabaseBLL onlineDatabaseBll = new OnlineDatabaseBLL();
         private static FieldBLL fieldBll = new FieldBLL();
-        private static PhysicalData<LoadInformation> loadInformationDAL = PhysicalData<LoadInformation>.GetInstance(UserContext.Current.UserId);
-        private static RelationshipData<FieldXOnlineDatabase> fieldXOnlineDatabaseDAL = RelationshipData<FieldXOnlineDatabase>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<LoadInformation> loadInformationDAL { get { return PhysicalData<LoadInformation>.GetInstance(UserContext.Current.UserId); } }
+        private static RelationshipData<FieldXOnlineDatabase> fieldXOnlineDatabaseDAL { get { return RelationshipData<FieldXOnlineDatabase>.GetInstance(UserContext.Current.UserId); } }
         private static LoadInformation loadInformation = null;
         [XmlArray("journalNames")]
         [XmlArrayItem("journalName")]

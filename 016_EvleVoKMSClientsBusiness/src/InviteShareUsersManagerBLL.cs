@@ -21,10 +21,10 @@ namespace EvleVo.KMS.Clients.Business
 
         #region 临时
         /// <summary>
-        /// The static accessors are bound to the user id read when the type first initialises.
+        /// The static accessors are obtained for the user id current at each use.
         /// </summary>
-        private static RelationshipData<GroupXUserRole> GroupXUserRoleDAL = RelationshipData<GroupXUserRole>.GetInstance(UserContext.Current.UserId);
-        private static PhysicalData<InviteUserInfos> InviteUserInfosDAL = PhysicalData<InviteUserInfos>.GetInstance(UserContext.Current.UserId);
+        private static RelationshipData<GroupXUserRole> GroupXUserRoleDAL { get { return RelationshipData<GroupXUserRole>.GetInstance(UserContext.Current.UserId); } }
+        private static PhysicalData<InviteUserInfos> InviteUserInfosDAL { get { return PhysicalData<InviteUserInfos>.GetInstance(UserContext.Current.UserId); } }
         #endregion
 
         #endregion
