@@ -36,7 +36,15 @@ namespace EvleVo.KMS.Clients.Business
             // time, and the loop sleeps 6 seconds when none is pending.
             while (true)
             {//如果没有任务执行线程休息6秒  
-                EvleVo.KMS.Clients.Model.ProofRead pr = BllProofRead.GetProofReadByProofReadState();
+                EvleVo.KMS.Clients.Model.ProofRead pr = null;
+                try
+                {
+                    pr = BllProofRead.GetProofReadByProofReadState();
+                }
+                catch (Exception fetchEx)
+                {
+                    ExceptionLogFile(fetchEx);
+                }
                 if (pr == null)
                 {
                     Thread.Sleep(6 * 1000);
@@ -146,6 +154,7 @@ namespace EvleVo.KMS.Clients.Business
                                                             // Processing continues, so one failing URL does not
                                                             // abort the task.
                                                             errorMessage = ex.Message;
+                                                            result = CheckUrlMode.Error;
                                                         }
                                                         
                                                         ProofReadReport prr2 = new ProofReadReport()
@@ -197,7 +206,14 @@ namespace EvleVo.KMS.Clients.Business
                         pr.ProofReadState = ProofReadState.Error;
                         pr.FinishDate = DateTime.Now;
                         pr.EmployDate = (int)(DateTime.Now - pr.SubmitDate).TotalSeconds;
-                        BllProofRead.UpdateProofRead(pr);
+                        try
+                        {
+                            BllProofRead.UpdateProofRead(pr);
+                        }
+                        catch (Exception updateEx)
+                        {
+                            ExceptionLogFile(updateEx);
+                        }
                     }
                 }
             }
@@ -251,9 +267,12 @@ namespace EvleVo.KMS.Clients.Business
                 return;
             }
             //将被终止的任务添加进list，然后通过校对处理类判断该列表如果有此任务则终止。
-            if (!SuspendProofRead.ContainsKey(e.Prooread.ProofReadId))
+            lock (SuspendProofRead)
             {
-                SuspendProofRead.Add(e.Prooread.ProofReadId, e.Prooread);
+                if (!SuspendProofRead.ContainsKey(e.Prooread.ProofReadId))
+                {
+                    SuspendProofRead.Add(e.Prooread.ProofReadId, e.Prooread);
+                }
             }
         }
 
@@ -265,7 +284,12 @@ namespace EvleVo.KMS.Clients.Business
         public bool PassOffProofRead(EvleVo.KMS.Clients.Model.ProofRead pr)
         {
             //终止任务
-            if (SuspendProofRead.ContainsKey(pr.ProofReadId))
+            bool suspended;
+            lock (SuspendProofRead)
+            {
+                suspended = SuspendProofRead.ContainsKey(pr.ProofReadId);
+            }
+            if (suspended)
             {
                 // Aborting deletes all reports for the task, clears OffhandReport, and saves the
                 // Abort state. The request is then removed, so the abort is handled once.
@@ -274,7 +298,10 @@ namespace EvleVo.KMS.Clients.Business
                 pr.OffhandReport = string.Empty;
                 BllProofReadReport.DelProofReadReport(pr.ProofReadId);
                 BllProofRead.UpdateProofRead(pr);
-                SuspendProofRead.Remove(pr.ProofReadId);
+                lock (SuspendProofRead)
+                {
+                    SuspendProofRead.Remove(pr.ProofReadId);
+                }
                 //提示校对已终止
                 if (ShowNotify != null)
                 {
