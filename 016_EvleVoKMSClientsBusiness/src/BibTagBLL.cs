@@ -190,7 +190,7 @@ namespace EvleVo.KMS.Clients.Business
         // create knowledge card tags
         public void CreateTag(string name, KnowledgeCard knowledgecard)
         {
-            // Same flow as the bibliography overload, but the tag row is built without a UserId.
+            // Same flow as the bibliography overload.
             using (var scope = new TransactionScope())
             {
                 if (knowledgecard == null)
@@ -207,6 +207,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     TagId = knowledgecardXBibTag.BibTagId,
                     Name = name,
+                    UserId = UserContext.Current.UserId,
                     Frequency = 0
                 };
                 if (bibTag != null)
