@@ -63,12 +63,34 @@ namespace EvleVo.KMS.Clients.Business
 				{
 					EventLogProcess.Write(e);
 				}
-				List<Bibliography> bibliographyList = GetNeedUpdateBibliographies();
+				List<Bibliography> bibliographyList = null;
+				try
+				{
+					bibliographyList = GetNeedUpdateBibliographies();
+				}
+				catch (Exception ex)
+				{
+					EventLogProcess.Write(ex);
+				}
 				if (bibliographyList != null && bibliographyList.Count > 0)
 				{
+					bool failed = false;
 					foreach (Bibliography bibliography in bibliographyList)
 					{
-						AutoUpdateBibliography(bibliography, allField);
+						try
+						{
+							AutoUpdateBibliography(bibliography, allField);
+						}
+						catch (Exception ex)
+						{
+							EventLogProcess.Write(ex);
+							failed = true;
+						}
+					}
+					// A record that failed keeps its flag, so wait before querying again.
+					if (failed)
+					{
+						Thread.Sleep(60000);
 					}
 				}
 				else
