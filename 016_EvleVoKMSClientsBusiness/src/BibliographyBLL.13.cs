@@ -283,6 +283,7 @@ namespace EvleVo.KMS.Clients.Business
                     }
 
                     //更新Bibliography与Folder之间的关系
+                    if (folders != null)
                     foreach (var item in folders)
                     {
                         var relation = new BibliographyXFolder()
@@ -550,6 +551,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
 
                 //更新Bibliography与Folder之间的关系
+                if (shareFolders != null)
                 foreach (var item in shareFolders)
                 {
                     var relation = new ShareFolderXBibliography()
