@@ -502,15 +502,16 @@ namespace EvleVo.KMS.Clients.Business
                 List<Bibliography> resultsub = new List<Bibliography>();
                 foreach (List<BibliographyXHashCodeIndex> listIndex in repeatBibList)
                 {
+                    list = new List<Bibliography>();
                     foreach (BibliographyXHashCodeIndex index in listIndex)
                     {
-                        list = new List<Bibliography>();
                         if (index.BibliographyId == BibTemp.BibliographyId)
                         {
                             list.Add(BibTemp);
                         }
                     }
-                    resultList.Add(list);
+                    if (list.Count > 0)
+                        resultList.Add(list);
                 }
             }
             return resultList;
