@@ -709,9 +709,8 @@ namespace EvleVo.KMS.Clients.Business
             List<ShareFolderXBibliography> shareBibliographyList = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(queryShareBibliography, new SortOrder());
             List<Bibliography> bibliographyList = bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
             List<Bibliography> list = new List<Bibliography>();
-            // The result keeps the title order of the search. A reference is added once for each
-            // share row that carries its id, so it appears more than once when several rows carry
-            // the same id.
+            // The result keeps the title order of the search. A reference is added once when any
+            // share row carries its id, even when several rows carry the same id.
             foreach (Bibliography item in bibliographyList)
             {
                 foreach (ShareFolderXBibliography sitem in shareBibliographyList)
@@ -719,6 +718,7 @@ namespace EvleVo.KMS.Clients.Business
                     if (sitem.BibliographyId == item.BibliographyId)
                     {
                         list.Add(item);
+                        break;
                     }
                 }
             }
