@@ -209,6 +209,7 @@ namespace EvleVo.KMS.Clients.Business
 			catch (Exception ex)
 			{
 				EventLogProcess.Write(ex);
+				throw;
 			}
 		}
 
