@@ -109,6 +109,8 @@ namespace EvleVo.KMS.Clients.Business
 			else if ((SortProperty.PropertyType == typeof(int)) ||
 				(SortProperty.PropertyType == typeof(int?)))
 			{
+				if ((int)xValue == (int)yValue)
+					return 0;
 				if (SortOrder != SortOrder.Ascending)
 				{
 					if ((int)xValue > (int)yValue)
@@ -153,6 +155,8 @@ namespace EvleVo.KMS.Clients.Business
 			}
 			else if (SortProperty.PropertyType == typeof(BibliographyStatusFlag))
 			{
+				if ((int)xValue == (int)yValue)
+					return 0;
 				if (SortOrder != SortOrder.Ascending)
 				{
 					if ((int)xValue > (int)yValue)
