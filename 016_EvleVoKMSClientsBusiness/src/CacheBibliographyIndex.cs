@@ -27,6 +27,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         static Dictionary<int, Dictionary<Guid, BibliographyXHashCodeIndex>> SouceCache = new Dictionary<int, Dictionary<Guid, BibliographyXHashCodeIndex>>();
         static CacheBibliographyIndex SingleCache = null;
+        static bool Loaded = false;
         /// <summary>
         /// The null check is outside any lock, so two threads arriving at once can each build an
         /// instance; both still share the static cache.
@@ -43,16 +44,16 @@ namespace EvleVo.KMS.Clients.Business
 
         #region 加载数据
         /// <summary>
-        /// Loads from the database only while the cache is empty, so once anything is added later,
-        /// a later call will not reload.
+        /// Loads from the database once per process; entries added before the load are kept,
+        /// and a later call will not reload.
         /// </summary>
         public void LoadData()
         {
             lock (Lock)
             {
-                // Any earlier AddHashCode or AddBibliographyXHashCodeIndex makes Count non-zero
-                // and skips the full load from then on.
-                if (SouceCache.Count == 0)
+                // The full load runs once, even after an earlier AddHashCode or
+                // AddBibliographyXHashCodeIndex; existing entries are kept.
+                if (!Loaded)
                 {
                     List<BibliographyXHashCodeIndex> a_indexList = indexBll.getaAllIndexList();
                     foreach (BibliographyXHashCodeIndex item in a_indexList)
@@ -70,6 +71,7 @@ namespace EvleVo.KMS.Clients.Business
                             SouceCache[item.TitleHashCode].Add(item.BibliographyId, item);
                         }
                     }
+                    Loaded = true;
                 }
             }
         }
@@ -268,7 +270,7 @@ namespace EvleVo.KMS.Clients.Business
                             a_list.Add(list);
                         }
                     }
-                    if (a_list.Count > 1)
+                    if (a_list.Count > 0)
                     {
                         return a_list;
                     }
