@@ -12,10 +12,10 @@ namespace EvleVo.KMS.Clients.Business
     public class DuplicateBibliographyProcessor
     {
         /// <summary>
-        /// A static field is set when the class is first used, so it keeps the user id that was
+        /// This field is set when the processor is created, so it uses the user id that is
         /// current at that moment.
         /// </summary>
-        static PhysicalData<Folder> folderDAL = PhysicalData<Folder>.GetInstance(UserContext.Current.UserId);
+        PhysicalData<Folder> folderDAL = PhysicalData<Folder>.GetInstance(UserContext.Current.UserId);
         RelationshipData<BibliographyXFolder> bibliographyXFolderDAL = RelationshipData<BibliographyXFolder>.GetInstance(UserContext.Current.UserId);
 
 
@@ -247,6 +247,19 @@ namespace EvleVo.KMS.Clients.Business
                 
                 foreach (Folder fromFolder in folderEL)
                 {
+                    if (folderMD.Count == 0)
+                    {
+                        BibliographyXFolder link = new BibliographyXFolder();
+                        link.BibliographyId = mainBib.BibliographyId;
+                        link.FolderId = fromFolder.FolderId;
+                        try
+                        {
+                            bibliographyXFolderDAL.Add(link);
+                        }
+                        catch
+                        { }
+                        continue;
+                    }
                     foreach (Folder toFolder in folderMD)
                     {
                         //如果原始题录关联的文件夹ID不等于需要操作的当前文件夹,增加新关系时报错
