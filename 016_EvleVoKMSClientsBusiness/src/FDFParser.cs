@@ -481,7 +481,7 @@ namespace EvleVo.KMS.Clients.Business
                                             // instead.
                                             listData.Add((byte)0x00);
                                         }
-                                        i = count;
+                                        i = count - 1;
                                     }
                                     continue;
                                 }
