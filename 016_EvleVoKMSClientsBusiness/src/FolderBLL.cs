@@ -15,12 +15,12 @@ namespace EvleVo.KMS.Clients.Business
     public class FolderBLL
     {
         /// <summary>
-        /// These data-access instances are created once, when the type is first used, for the user
-        /// who is current at that moment. Every later call reuses them.
+        /// These data-access instances are obtained on each use for the user who is current at
+        /// that moment.
         /// </summary>
-        static PhysicalData<Folder> folderDAL = PhysicalData<Folder>.GetInstance(UserContext.Current.UserId);
-        static PhysicalData<EvleVo.KMS.Clients.Model.Bibliography> bibliographyDAL = PhysicalData<EvleVo.KMS.Clients.Model.Bibliography>.GetInstance(UserContext.Current.UserId);
-        static RelationshipData<EvleVo.KMS.Clients.Model.BibliographyXFolder> bibliographyXFolderDAL = RelationshipData<EvleVo.KMS.Clients.Model.BibliographyXFolder>.GetInstance(UserContext.Current.UserId);
+        static PhysicalData<Folder> folderDAL { get { return PhysicalData<Folder>.GetInstance(UserContext.Current.UserId); } }
+        static PhysicalData<EvleVo.KMS.Clients.Model.Bibliography> bibliographyDAL { get { return PhysicalData<EvleVo.KMS.Clients.Model.Bibliography>.GetInstance(UserContext.Current.UserId); } }
+        static RelationshipData<EvleVo.KMS.Clients.Model.BibliographyXFolder> bibliographyXFolderDAL { get { return RelationshipData<EvleVo.KMS.Clients.Model.BibliographyXFolder>.GetInstance(UserContext.Current.UserId); } }
         static BibliographyBLL BLLBibliograpy = new BibliographyBLL();
         /// <summary>
         /// The default handler is an empty delegate, so DeleteFolder can invoke it without checking
