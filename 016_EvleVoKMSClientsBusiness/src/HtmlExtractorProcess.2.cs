@@ -504,13 +504,17 @@ namespace EvleVo.KMS.Clients.Business
                             string value = wrapper["Wiley.Collection.PublishDate"].ToString();
                             // The first one- or two-digit number is read as the month and the
                             // first four-digit number as the year. Example: "12 2009" gives
-                            // "2009-12". A value without either number makes Convert.ToInt32 throw
-                            // on an empty string.
-                            int mm = Convert.ToInt32(Regex.Match(value, @"\b\d{1,2}\b", RegexOptions.IgnoreCase).Groups[0].ToString());
-                            int yy = Convert.ToInt32(Regex.Match(value, @"\b\d{4}\b", RegexOptions.IgnoreCase).Groups[0].ToString());
-                            string result = yy + "-" + mm;
-                            DateTime PublishDate = Convert.ToDateTime(result.ToString());
-                            dictionary["PublishDate"].SetValue(bibliography, PublishDate, null);
+                            // "2009-12". A value without either number is skipped.
+                            Match mmMatch = Regex.Match(value, @"\b\d{1,2}\b", RegexOptions.IgnoreCase);
+                            Match yyMatch = Regex.Match(value, @"\b\d{4}\b", RegexOptions.IgnoreCase);
+                            if (mmMatch.Success && yyMatch.Success)
+                            {
+                                int mm = Convert.ToInt32(mmMatch.Groups[0].ToString());
+                                int yy = Convert.ToInt32(yyMatch.Groups[0].ToString());
+                                string result = yy + "-" + mm;
+                                DateTime PublishDate = Convert.ToDateTime(result.ToString());
+                                dictionary["PublishDate"].SetValue(bibliography, PublishDate, null);
+                            }
                         }
                         if (key == "WX.Authors")
                         {
@@ -1754,7 +1758,7 @@ namespace EvleVo.KMS.Clients.Business
                                         }
                                     }
                                 }
-                                else
+                                else if (orgn.Length > 0)
                                 {
                                     // Without marks, the single unmarked organization is stored
                                     // with an empty mark.
@@ -2948,9 +2952,8 @@ namespace EvleVo.KMS.Clients.Business
                                     organizationMarks.Add(orgs[0], string.Empty);
                                 }
                             }
-                            // Every "and " (any case) is removed. Names containing those letters
-                            // followed by a space lose them too.
-                            string names = Regex.Replace(wrapper["AuthorsWithSuperscript"], "and ", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Compiled);
+                            // Every standalone word "and " (any case) is removed.
+                            string names = Regex.Replace(wrapper["AuthorsWithSuperscript"], @"\band ", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Compiled);
                             string[] authors = names.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                             if (authors.Length > 0 && authors[0].Contains("["))
                             {
@@ -3427,12 +3430,13 @@ namespace EvleVo.KMS.Clients.Business
                                         }
                                         FullName = FullName.TrimStart(',').TrimEnd(',').Trim();
                                         // The k-th listed author takes the mark of the k-th
-                                        // organization row matched above. A repeated name makes
-                                        // Add throw.
-                                        dic1.Add(FullName, matchs[k].Groups["No"].Value.Trim());
+                                        // organization row matched above, or no mark when there
+                                        // are fewer rows. A repeated name makes Add throw.
+                                        string orgMark = k < matchs.Count ? matchs[k].Groups["No"].Value.Trim() : string.Empty;
+                                        dic1.Add(FullName, orgMark);
                                         Ixririo.EvleVo.Model.Author _author = new Ixririo.EvleVo.Model.Author();
-                                        if (dic_.ContainsKey(matchs[k].Groups["No"].Value.Trim()))
-                                            _author.Organization = dic_[matchs[k].Groups["No"].Value.Trim()];
+                                        if (dic_.ContainsKey(orgMark))
+                                            _author.Organization = dic_[orgMark];
                                         _author.FullName = FullName;
                                         author.Add(_author);
                                     }
@@ -3542,7 +3546,7 @@ namespace EvleVo.KMS.Clients.Business
                             string datet = string.Empty;
                             string yeart = string.Empty;
                             Regex regparten = new Regex(@"\d{4}", RegexOptions.IgnoreCase);
-                            Regex regday = new Regex(@"[1-31]", RegexOptions.IgnoreCase);
+                            Regex regday = new Regex(@"\b(0?[1-9]|[12]\d|3[01])\b", RegexOptions.IgnoreCase);
                             string DateInformation = wrapper[key].Trim();
                             // The date is split on spaces, ideographic spaces, '/', '-' and ','.
                             // Three tokens are read as day, month and year; two tokens as month
