@@ -161,7 +161,9 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (Match match in Regex.Matches(organization, @"[\u4e00-\u9fa5\s]+", RegexOptions.IgnoreCase))
                     {
-                        realAuthorOrganization += Regex.Replace(match.Value, @"\\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture) + ";";
+                        string part = Regex.Replace(match.Value, @"\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
+                        if (part.Length > 0)
+                            realAuthorOrganization += part + ";";
                     }
                 }
                 else if (zWNumber ==1)
@@ -195,7 +197,7 @@ namespace EvleVo.KMS.Clients.Business
                     foreach (Match match in Regex.Matches(organization, @"[\u4e00-\u9fa5\s\d]+", RegexOptions.IgnoreCase))
                     {
  
-                        realAuthorOrganization += Regex.Replace(match.Value, @"\\s+", string.Empty, RegexOptions.IgnoreCase|RegexOptions.ExplicitCapture) + ";";
+                        realAuthorOrganization += Regex.Replace(match.Value, @"\s+", string.Empty, RegexOptions.IgnoreCase|RegexOptions.ExplicitCapture) + ";";
                     }
                 }
                 else if (zWNumber == 1)
@@ -540,7 +542,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // The first culture whose region display name contains the input wins. The
                         // match is by substring, so a short name can hit a longer region name.
-                        RegionInfo ri = new RegionInfo(ci.LCID);
+                        RegionInfo ri = new RegionInfo(ci.Name);
                         if (ri.DisplayName.Contains(country))
                         {
                             standardCountry = ri.TwoLetterISORegionName;
