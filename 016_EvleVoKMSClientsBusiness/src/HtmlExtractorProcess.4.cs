@@ -60,7 +60,9 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (Match m in Regex.Matches(organization, @"[\u4e00-\u9fa5\s]+", RegexOptions.IgnoreCase))
                     {
-                        strOrgnization = strOrgnization + Regex.Replace(m.Value, @"\\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture) + ";";
+                        string part = Regex.Replace(m.Value, @"\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
+                        if (part.Length > 0)
+                            strOrgnization = strOrgnization + part + ";";
                     }
                 }
                 else if (intCount == 1)
@@ -99,7 +101,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (Match m in Regex.Matches(organization, @"[\u4e00-\u9fa5\s]+", RegexOptions.IgnoreCase))
                     {
-                        strOrgnization = strOrgnization + Regex.Replace(m.Value, @"\\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture) + ";";
+                        strOrgnization = strOrgnization + Regex.Replace(m.Value, @"\s+", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture) + ";";
                     }
                 }
                 else if (j == 1)
@@ -381,12 +383,15 @@ namespace EvleVo.KMS.Clients.Business
                     return dtPublishDate;
                 }
 
-                // With a comma, "June 12, 2009" becomes "06-12-2009". Only the two-digit day
-                // format is tried here.
+                // With a comma, "June 12, 2009" becomes "06-12-2009". A one-digit day falls
+                // back to the MM-d-yyyy format.
                 if (strPublishDate.Contains(","))
                 {
                     strPublishDate = strPublishDate.Replace(',', '-').Replace(" ", "");
-                    DateTime.TryParseExact(strPublishDate, "MM-dd-yyyy", null, DateTimeStyles.None, out dtPublishDate);
+                    if (!DateTime.TryParseExact(strPublishDate, "MM-dd-yyyy", null, DateTimeStyles.None, out dtPublishDate))
+                    {
+                        DateTime.TryParseExact(strPublishDate, "MM-d-yyyy", null, DateTimeStyles.None, out dtPublishDate);
+                    }
                 }
                 else
                 {
