@@ -115,7 +115,7 @@ namespace EvleVo.KMS.Clients.Business
 
         private static void JournalNameExport(JournalName[] journalNames)
         {
-            using (TransactionScope ts = new TransactionScope())
+            using (TransactionScope ts = new TransactionScope(TransactionScopeOption.Required, TimeSpan.Zero))
             {
                 // Bundled journals are always marked as not user-created.
                 foreach (JournalName item in journalNames)
@@ -129,7 +129,7 @@ namespace EvleVo.KMS.Clients.Business
 
         private static void FieldExport(Ixririo.EvleVo.Model.Field[] fields)
         {
-            using (TransactionScope ts = new TransactionScope())
+            using (TransactionScope ts = new TransactionScope(TransactionScopeOption.Required, TimeSpan.Zero))
             {
                 foreach (Ixririo.EvleVo.Model.Field item in fields)
                 {
