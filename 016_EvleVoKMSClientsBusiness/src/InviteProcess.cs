@@ -201,12 +201,18 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// 用户信息数据源对象
         /// </summary>
-        private static PhysicalData<InviteUserInfos> inviteUserInfosDAL = PhysicalData<InviteUserInfos>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<InviteUserInfos> inviteUserInfosDAL
+        {
+            get { return PhysicalData<InviteUserInfos>.GetInstance(UserContext.Current.UserId); }
+        }
 
         /// <summary>
         /// 邀请消息数据源对象
         /// </summary>
-        private static PhysicalData<InviteInfos> inviteInfosDal = PhysicalData<InviteInfos>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<InviteInfos> inviteInfosDal
+        {
+            get { return PhysicalData<InviteInfos>.GetInstance(UserContext.Current.UserId); }
+        }
 
         /// <summary>
         /// 同步服务对象
