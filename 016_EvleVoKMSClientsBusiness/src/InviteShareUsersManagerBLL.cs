@@ -99,9 +99,9 @@ namespace EvleVo.KMS.Clients.Business
                     List<GroupXUserRole> temp_list = new List<GroupXUserRole>();
                     for (int i = 0; i < groupXUserRole_List.Count; i++)
                     {
-                        // Rows whose UserName, RealName or Email is null make this throw, as can
-                        // happen for unknown members above. The match is case-sensitive.
-                        if (groupXUserRole_List[i].UserName.Contains(keyWords) || groupXUserRole_List[i].RealName.Contains(keyWords) || groupXUserRole_List[i].Email.Contains(keyWords))
+                        // A null UserName, RealName or Email, as can happen for unknown members
+                        // above, does not match. The match is case-sensitive.
+                        if ((groupXUserRole_List[i].UserName != null && groupXUserRole_List[i].UserName.Contains(keyWords)) || (groupXUserRole_List[i].RealName != null && groupXUserRole_List[i].RealName.Contains(keyWords)) || (groupXUserRole_List[i].Email != null && groupXUserRole_List[i].Email.Contains(keyWords)))
                         {
                             temp_list.Add(groupXUserRole_List[i]);
                         }
