@@ -9,9 +9,12 @@ namespace EvleVo.KMS.Clients.Business
     public class InviteUserInfosBLL
     {
         /// <summary>
-        /// The store is bound to the user current when the type is first used, not per call.
+        /// The store is resolved for the current user on each access.
         /// </summary>
-        private static PhysicalData<InviteUserInfos> InviteUserInfosDAL = PhysicalData<InviteUserInfos>.GetInstance(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId);
+        private static PhysicalData<InviteUserInfos> InviteUserInfosDAL
+        {
+            get { return PhysicalData<InviteUserInfos>.GetInstance(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId); }
+        }
         /// <summary>
         /// Upsert keyed on UserId: the record is inserted if absent, otherwise overwritten whole.
         /// </summary>
