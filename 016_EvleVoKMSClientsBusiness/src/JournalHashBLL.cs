@@ -11,10 +11,13 @@ namespace EvleVo.KMS.Clients.Business
     public class JournalHashBLL
     {
         /// <summary>
-        /// The data access object is bound to the user who is current when the class is first used,
-        /// and it does not follow later user changes.
+        /// The data access object is obtained for the user who is current at each use,
+        /// so it follows later user changes.
         /// </summary>
-        private static PhysicalData<JournalHash> journalHashDAL = PhysicalData<JournalHash>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<JournalHash> journalHashDAL
+        {
+            get { return PhysicalData<JournalHash>.GetInstance(UserContext.Current.UserId); }
+        }
 
         /// <summary>
         /// 增加JournalHash数据
