@@ -16,10 +16,10 @@ namespace EvleVo.KMS.Clients.Business
     public class JournalNameBLL 
     {
         /// <summary>
-        /// Data access is bound once to the user id current when the type is first used; a later
-        /// user change in the same process keeps the first user's store.
+        /// Data access is resolved from the user id current at each use; a later user change in
+        /// the same process uses that user's store.
         /// </summary>
-        private static PhysicalData<JournalName> journalNameDAL = PhysicalData<JournalName>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<JournalName> journalNameDAL { get { return PhysicalData<JournalName>.GetInstance(UserContext.Current.UserId); } }
         private static JournalHashBLL journalHashBll = new JournalHashBLL();
 
         /// <summary>
@@ -146,9 +146,8 @@ namespace EvleVo.KMS.Clients.Business
                 throw new ArgumentNullException("journal");
             }
 
-            // Any failure, including an argument error raised inside the scope, is caught and the
-            // message dropped; the caller sees a normal return while the transaction has rolled
-            // back and nothing is stored.
+            // Any failure, including an argument error raised inside the scope, is passed on to
+            // the caller; the transaction has then rolled back and nothing is stored.
             try
             {
                 using (TransactionScope scope = new TransactionScope())
@@ -197,6 +196,7 @@ namespace EvleVo.KMS.Clients.Business
             catch (Exception ex)
             {
                 string str = ex.Message;
+                throw;
             }
         }
 
