@@ -110,9 +110,9 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public static string ProcessJournalName(string orgString)
         {
-            // Lowercases with the current culture, turns '.', '-' and ',' into spaces, and
-            // collapses whitespace runs without trimming. Example: "J. Am. Chem. Soc." gives "j am
-            // chem soc " with a trailing space, which does not match the key for "J Am Chem Soc".
+            // Lowercases with the current culture, turns '.', '-' and ',' into spaces,
+            // collapses whitespace runs and trims. Example: "J. Am. Chem. Soc." gives "j am
+            // chem soc", which matches the key for "J Am Chem Soc".
             orgString=orgString.ToLower();
             if (orgString.Contains("."))
                 orgString = orgString.Replace(".", " ");
@@ -121,7 +121,7 @@ namespace EvleVo.KMS.Clients.Business
             if (orgString.Contains(","))
                 orgString = orgString.Replace(",", " ");
             orgString = regex.Replace(orgString," ");
-            return orgString;
+            return orgString.Trim();
         }
 
         /// <summary>
