@@ -46,13 +46,13 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     //创建关键词
                     keywordDAL.Insert(keyword);
-                    //同步
-                    if (isShow)
-                    {
-                        // Synchronisation is queued only when a new keyword is created and isShow
-                        // is true. Linking an existing keyword queues nothing.
-                        Synchronization.Synchronize(ItemType.Bibliography, bibliographyXKeyword.BibliographyId, OperationType.Update);
-                    }
+                }
+                //同步
+                if (isShow)
+                {
+                    // Synchronisation is queued when isShow is true, whether the keyword is new
+                    // or an existing one is reused.
+                    Synchronization.Synchronize(ItemType.Bibliography, bibliographyXKeyword.BibliographyId, OperationType.Update);
                 }
 
                 //创建关键词和文献之间的关系
@@ -319,10 +319,9 @@ namespace EvleVo.KMS.Clients.Business
             {
                 foreach (var k in liktb)
                 {
-                    // A fresh link object carries only the two ids. Order and IsForeign keep their
-                    // defaults, so the original keyword order and language flag are not carried
-                    // over.
-                    var b = new BibliographyXKeyword();
+                    // The existing link is loaded, so the original keyword order and language
+                    // flag are carried over.
+                    var b = GetBibliographyXkeyword(bib.BibliographyOldId, k.KeywordId);
                     b.BibliographyId = bib.BibliographyOldId;
                     b.KeywordId = k.KeywordId;
                     bibliographyXKeywordDAL.Remove(b);
@@ -341,7 +340,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (var k in liktb1)
                     {
-                        var b = new BibliographyXKeyword();
+                        var b = GetBibliographyXkeyword(bib.BibliographyOldId, k.KeywordId);
                         b.BibliographyId = bib.BibliographyOldId;
                         b.KeywordId = k.KeywordId;
                         bibliographyXKeywordDAL.Remove(b);
