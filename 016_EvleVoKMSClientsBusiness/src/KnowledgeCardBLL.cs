@@ -249,11 +249,16 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>知识卡集合</returns>
         public List<Model.KnowledgeCard> GetKnowledgeCardsByIndex(Model.KnowledgeCardFolderIndexEnum cardFolderIndex)
         {
-            // An empty cache triggers a reload, but the fill is asynchronous, so this first call
-            // may see no cards.
+            // An empty cache is filled from the store before it is read, and reads hold the
+            // cache lock.
+            lock ("cacheKnowledgeCards")
+            {
             if (cacheKnowledgeCards.Count == 0)
             {
-                GetKnowledgeCardsByNoDel();
+                foreach (Model.KnowledgeCard card in GetKnowledgeCardsByNoDel())
+                {
+                    cacheKnowledgeCards[card.CardId] = card;
+                }
             }
 
             List<Model.KnowledgeCard> knowledgeCards = new List<Model.KnowledgeCard>();
@@ -297,6 +302,7 @@ namespace EvleVo.KMS.Clients.Business
                     break;
             }
             return knowledgeCards;
+            }
         }
         /// <summary>
         /// 获取知识卡对象
@@ -469,8 +475,8 @@ namespace EvleVo.KMS.Clients.Business
 
             foreach (Model.KnowledgeCard card in list)
             {
-                // Tags are a semicolon-separated string; a card with null Tags would throw here.
-                string[] tags = card.Tags.Split(new char[] { ';' });
+                // Tags are a semicolon-separated string; null Tags are treated as empty.
+                string[] tags = (card.Tags ?? string.Empty).Split(new char[] { ';' });
                 foreach (string tg in tags)
                 {
                     if (tg.ToLower() == keyword.Trim().ToLower() && !resultList.Contains(card))
@@ -589,19 +595,18 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 else
                 {
+                    // Existing tag links are cleared before the server's tags are re-created,
+                    // so removed tags do not linger.
+                    bibTagBLL.DeleteTagXKnowledgeCard(serviceKnowledgeCard);
                     if (!string.IsNullOrEmpty(serviceKnowledgeCard.Tags))
                     {
                         string[] tags = serviceKnowledgeCard.Tags.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                        // Existing tag links are cleared before the server's tags are re-created,
-                        // so removed tags do not linger.
-                        bibTagBLL.DeleteTagXKnowledgeCard(serviceKnowledgeCard);
                         foreach (string tag in tags)
                         {
                             bibTagBLL.CreateTag(tag, downloadKnowledgeCard);
                         }
                     }
-                    // The server copy replaces the local row; tags are left untouched when the
-                    // server sends none.
+                    // The server copy replaces the local row.
                     knowledgeCardDAL.Update(serviceKnowledgeCard);
                 }
 
@@ -619,9 +624,14 @@ namespace EvleVo.KMS.Clients.Business
         public List<Model.KnowledgeCard> GetKnowledgeCardsByFolderId(Guid folderId)
         {
             List<Model.KnowledgeCard> listCard = new List<Model.KnowledgeCard>();
+            lock ("cacheKnowledgeCards")
+            {
             if (cacheKnowledgeCards.Count == 0)
             {
-                GetKnowledgeCardsByNoDel();
+                foreach (Model.KnowledgeCard card in GetKnowledgeCardsByNoDel())
+                {
+                    cacheKnowledgeCards[card.CardId] = card;
+                }
             }
 
             foreach (DictionaryEntry de in cacheKnowledgeCards)
@@ -634,6 +644,7 @@ namespace EvleVo.KMS.Clients.Business
                         listCard.Add(tempCard);
                     }
                 }
+            }
             }
 
             return listCard;
