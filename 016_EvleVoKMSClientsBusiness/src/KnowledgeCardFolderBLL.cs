@@ -25,9 +25,8 @@ namespace EvleVo.KMS.Clients.Business
         {
             if (child == null)
                 throw new ArgumentNullException("folder");
-            // The name is captured before CheckData, so when no duplicate is found it is the
-            // untruncated original that is restored at insert time, even if it is longer than 50
-            // characters.
+            // The name is captured before CheckData and taken again after it, so the name that is
+            // restored at insert time is the one cut to 50 characters.
             string newname = child.FolderName; ;
             if (parentsFolder != null)
                 child.ParentId = parentsFolder.FolderId;
@@ -39,6 +38,7 @@ namespace EvleVo.KMS.Clients.Business
             try
             {
                 child = CheckData(child, System.Guid.Empty);
+                newname = child.FolderName;
             }
             catch (RepeatFolderNameException ex)
             {
@@ -132,13 +132,14 @@ namespace EvleVo.KMS.Clients.Business
             QueryTerms queryTerms = new QueryTerms(new Term(typeof(KnowledgeCardFolder), "ParentId", parentFolderGuid));
             queryTerms.Add(new Term(typeof(KnowledgeCardFolder), "FolderName", oldfolderName, MatchMode.StartsWith));
             List<KnowledgeCardFolder> list = knowledgeCardFolderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
-            if (list.Count <= 0)
+            if (list.Count <= 0 && !IsExistRepeatName(parentFolderGuid, oldfolderName, System.Guid.Empty))
             {
                 newName = oldfolderName;
             }
             else
             {
-                newName = oldfolderName + "(" + GetMaxNum(oldfolderName, list) + ")";
+                string suffix = "(" + GetMaxNum(oldfolderName, list) + ")";
+                newName = oldfolderName.Length + suffix.Length > 50 ? CreatKnowledgeCardFolderName(oldfolderName.Substring(0, 50 - suffix.Length), parentFolderGuid) : oldfolderName + suffix;
             }
             return newName;
         }
