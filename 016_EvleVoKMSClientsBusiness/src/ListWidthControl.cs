@@ -164,7 +164,16 @@ namespace EvleVo.KMS.Clients.Business
                 CreateFile();
             }
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.Load(path);
+            try
+            {
+                xmlDoc.Load(path);
+            }
+            catch (XmlException)
+            {
+                File.Delete(path);
+                CreateFile();
+                xmlDoc.Load(path);
+            }
             string strXML2 = xmlDoc.DocumentElement.Name;
             if (string.IsNullOrEmpty(strXML2))
             {
