@@ -75,7 +75,7 @@ namespace EvleVo.KMS.Clients.Business
                                     // Branches on the query length, then the author length, in
                                     // characters. Any pair not listed skips straight to the
                                     // substring fallback below.
-                                    switch (paramters[0].Length)
+                                    switch (string.IsNullOrEmpty(author.FullName) ? 0 : paramters[0].Length)
                                     {
                                         case 1:
                                             switch (author.FullName.Length)
@@ -531,8 +531,8 @@ namespace EvleVo.KMS.Clients.Business
                 // spaces are removed and case is folded first, so "A-B Study" and "ab study"
                 // compare equal.
                 simility = StringTool.GetSimilarity(StringTool.RemovePunctuatorsSpaceAndToLower(title), StringTool.RemovePunctuatorsSpaceAndToLower(bibliography.Title));
-                if (simility > initialSimility)
-                    isMatch = true;
+                if (simility <= initialSimility)
+                    isMatch = false;
             }
 
             return isMatch;
