@@ -118,7 +118,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             note.LastUpdate = System.DateTime.Now;
-            note.BibliographyId = bibliography.BibliographyId;
+            note.BibliographyId = (Guid)bibliography.BibliographyId;
 
             using (TransactionScope sqliteTransaction = new TransactionScope())
             {
