@@ -21,15 +21,15 @@ namespace EvleVo.KMS.Clients.Business
         /// <summary>
         /// 校对RefLib访问
         /// </summary>
-        private static PhysicalData<ProofRead> proofReadDAL = PhysicalData<ProofRead>.GetInstance(UserContext.Current.UserId);
+        private PhysicalData<ProofRead> proofReadDAL = PhysicalData<ProofRead>.GetInstance(UserContext.Current.UserId);
         
         /// <summary>
         /// 校对条目与校对RefLib条目关联访问
         /// </summary>
-        private static RelationshipData<BibliographyXProofRead> bibliographyXProofReadDAL = RelationshipData<BibliographyXProofRead>.GetInstance(UserContext.Current.UserId);
+        private RelationshipData<BibliographyXProofRead> bibliographyXProofReadDAL = RelationshipData<BibliographyXProofRead>.GetInstance(UserContext.Current.UserId);
 
 
-        private static PhysicalData<ProofReadReport> proofReadReportDAL = PhysicalData<ProofReadReport>.GetInstance(UserContext.Current.UserId);
+        private PhysicalData<ProofReadReport> proofReadReportDAL = PhysicalData<ProofReadReport>.GetInstance(UserContext.Current.UserId);
 
         /// <summary>
         /// 获得新校对列表
