@@ -236,9 +236,9 @@ namespace EvleVo.KMS.Clients.Business
                 catch (WebException ex)
                 {
                     HasError = true;
-                    // Any status other than UnknownError gets the generic message, so the
-                    // status-code mapping below is used only for UnknownError.
-                    if (ex.Status != WebExceptionStatus.UnknownError)
+                    // Any status other than ProtocolError or UnknownError gets the generic message, so the
+                    // status-code mapping below is used only for those two.
+                    if (ex.Status != WebExceptionStatus.ProtocolError && ex.Status != WebExceptionStatus.UnknownError)
                     {
                         
                         _ErrorMsg = "服务器返回未知状态";
