@@ -155,6 +155,7 @@ namespace EvleVo.KMS.Clients.Business
             // store returned.
             item.SeqID = itemDal.CreateSouceItem(item);
             // Items are grouped per source ID, and the first item creates the list.
+            lock (RSSSourceItem.dicRssToItem)
             if (!RSSSourceItem.dicRssToItem.ContainsKey(this.ID))
             {
                 RSSSourceItem.dicRssToItem.Add(this.ID, new List<RSSSourceItem>());
@@ -348,6 +349,7 @@ namespace EvleVo.KMS.Clients.Business
             if (dicRssSource.ContainsKey(this.ID)) {
                 dicRssSource.Remove(this.ID);
             }
+            lock (RSSSourceItem.dicRssToItem)
             if (RSSSourceItem.dicRssToItem.ContainsKey(this.ID)) {
                 RSSSourceItem.dicRssToItem.Remove(this.ID);
             }

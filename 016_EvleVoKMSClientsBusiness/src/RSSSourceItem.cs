@@ -83,7 +83,7 @@ namespace EvleVo.KMS.Clients.Business
             if (obj == null) return false;
 
             RSSSourceItem item = obj as RSSSourceItem;
-            return this.SourceID.Equals(item.SourceID);
+            return this.SourceID.Equals(item.SourceID) && object.Equals(this.SeqID, item.SeqID);
         }
 
         public override int GetHashCode()
@@ -97,6 +97,7 @@ namespace EvleVo.KMS.Clients.Business
             // present there.
             dal.DeleteSouceItem(this);
 
+            lock (dicRssToItem)
             if (dicRssToItem.ContainsKey(this.SourceID) && dicRssToItem[this.SourceID].Contains(this))
             {
                 dicRssToItem[this.SourceID].Remove(this);
@@ -202,6 +203,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     List<RSSSource> sources = RSSSource.GetAllRSSSourceList();
                     foreach (RSSSource source in sources)
+                    lock (dicRssToItem)
                     {
                         if (!dicRssToItem.ContainsKey(source.ID))
                         {
@@ -220,10 +222,18 @@ namespace EvleVo.KMS.Clients.Business
             thread.Start();
         }
 
+        private static List<Guid> GetSourceKeys()
+        {
+            lock (dicRssToItem)
+            {
+                return new List<Guid>(dicRssToItem.Keys);
+            }
+        }
+
         public static List<RSSSourceItem> GetUnRead()
         {
             List<RSSSourceItem> itemList = new List<RSSSourceItem>();
-            foreach (Guid key in dicRssToItem.Keys)
+            foreach (Guid key in GetSourceKeys())
             {
                 RSSSource source = RSSSource.GetRSSSourceById(key);
                 if (source != null)
@@ -243,7 +253,7 @@ namespace EvleVo.KMS.Clients.Business
         public static List<RSSSourceItem> GetCollect()
         {
             List<RSSSourceItem> itemList = new List<RSSSourceItem>();
-            foreach (Guid key in dicRssToItem.Keys)
+            foreach (Guid key in GetSourceKeys())
             {
                 RSSSource source = RSSSource.GetRSSSourceById(key);
                 if (source != null)
@@ -264,7 +274,7 @@ namespace EvleVo.KMS.Clients.Business
         public static List<RSSSourceItem> GetNew()
         {
             List<RSSSourceItem> needList = new List<RSSSourceItem>();
-            foreach (Guid key in dicRssToItem.Keys)
+            foreach (Guid key in GetSourceKeys())
             {
                 RSSSource source = RSSSource.GetRSSSourceById(key);
                 if (source != null)
@@ -300,7 +310,7 @@ namespace EvleVo.KMS.Clients.Business
         public static int GetAllItemCount()
         {
             int i = 0;
-            foreach (Guid key in dicRssToItem.Keys)
+            foreach (Guid key in GetSourceKeys())
             {
                 RSSSource source = RSSSource.GetRSSSourceById(key);
                 if (source != null)
@@ -317,7 +327,7 @@ namespace EvleVo.KMS.Clients.Business
         public static List<RSSSourceItem> getAllItem()
         {
              List<RSSSourceItem> itemList = new List<RSSSourceItem>();
-            foreach (Guid key in dicRssToItem.Keys)
+            foreach (Guid key in GetSourceKeys())
             {
                 RSSSource source = RSSSource.GetRSSSourceById(key);
                 if (source != null)
@@ -367,9 +377,15 @@ namespace EvleVo.KMS.Clients.Business
         public static void InsertQueue(RSSSourceItem item,RSSSource RSSSource1)
         {
             ThreadPool.QueueUserWorkItem(new WaitCallback((obj) => {
-                item.Read();
-                RSSSource1.Unread--;
-                RSSSource1.SaveOnLocal();
+                lock (RSSSource1)
+                {
+                    if ((item.Status & EnumItemStatus.Readed) != EnumItemStatus.Readed)
+                    {
+                        item.Read();
+                        RSSSource1.Unread--;
+                    }
+                    RSSSource1.SaveOnLocal();
+                }
             }));
         }
     }
