@@ -74,8 +74,8 @@ namespace EvleVo.KMS.Clients.Business.RemedySyn
                             //调用全文交换池 1.判断是否存在于对象存储 2.如果存在 size=0 也删掉 3.如果不存在，需要：解绑，再绑定
                             var fileStoragekey = GetKey(bib.FileId);
                             var size = AliyunClient.GetFileSize(fileStoragekey);
-                            // A zero-size object is deleted, but because 0 is not <= -1 the
-                            // bibliography keeps its FileId and is not rebound in this pass.
+                            // A zero-size object is deleted, and the bibliography is then unbound
+                            // and rebound below in this pass.
                             if (size == 0)
                             {
                                 AliyunClient.DeleteFile(fileStoragekey);
@@ -83,7 +83,7 @@ namespace EvleVo.KMS.Clients.Business.RemedySyn
                             // Unbinding writes Guid.Empty and saves before rebinding, so
                             // AddFileXBib works from a record that no longer points at the missing
                             // object.
-                            if ( size <= -1) //size=-1 则是不存在
+                            if ( size <= 0) //size=-1 则是不存在
                             { //解绑 置为Guid.Empty file_id  
                                 (bib as Ixririo.EvleVo.Model.Bibliography).FileId = Guid.Empty;
                                 bibBLL.UpdateBibliography(bib);
