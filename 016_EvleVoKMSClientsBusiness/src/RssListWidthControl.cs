@@ -40,7 +40,16 @@ namespace EvleVo.KMS.Clients.Business
             XmlDocument doc = new XmlDocument();
             // Disabling the resolver stops Load from fetching external DTDs or entities.
             doc.XmlResolver = null;
-            doc.Load(path);
+            try
+            {
+                doc.Load(path);
+            }
+            catch (XmlException)
+            {
+                File.Delete(path);
+                CreateFile();
+                doc.Load(path);
+            }
 
             string name = doc.DocumentElement.Name;
 
