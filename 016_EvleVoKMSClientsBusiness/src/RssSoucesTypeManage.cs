@@ -70,14 +70,14 @@ namespace EvleVo.KMS.Clients.Business
             lock (_waitDownload)
             {
                 _waitDownload.Enqueue(source);
-            }
 
-            // Starts a download only when this is the sole queued source and no download is
-            // running; otherwise the completion handler picks it up.
-            if (_waitDownload != null && _waitDownload.Count <= 1 && isNext)
-            {
-                isNext = false;
-                DownloadNext();
+                // Starts a download only when this is the sole queued source and no download is
+                // running; otherwise the completion handler picks it up.
+                if (_waitDownload != null && _waitDownload.Count <= 1 && isNext)
+                {
+                    isNext = false;
+                    DownloadNext();
+                }
             }
         }
 
@@ -88,7 +88,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         private void DownloadNext()
         {
-            lock (objInitLock)
+            lock (_waitDownload)
             {
                 if (_waitDownload == null || _waitDownload.Count == 0)
                 {
@@ -146,8 +146,11 @@ namespace EvleVo.KMS.Clients.Business
             {
             }
 
-            isNext = true;
-            DownloadNext();
+            lock (_waitDownload)
+            {
+                isNext = true;
+                DownloadNext();
+            }
         }
     }
 }
