@@ -14,10 +14,9 @@ namespace EvleVo.KMS.Clients.Business
     public class RssSourceInstallBLL : RssSourceInstall
     {
         /// <summary>
-        /// Resolved once, when the type is first used, for the user current at that moment. Every
-        /// later call writes through this same data-access instance.
+        /// Resolved on each use, for the user current at that moment.
         /// </summary>
-        private static IRSSSourceDAL dal = PhysicalData<RSSSource>.GetInstance(UserContext.Current.UserId) as IRSSSourceDAL;
+        private static IRSSSourceDAL dal { get { return PhysicalData<RSSSource>.GetInstance(UserContext.Current.UserId) as IRSSSourceDAL; } }
 
         public RssSourceInstallBLL() { }
 
