@@ -129,8 +129,8 @@ namespace EvleVo.KMS.Clients.Business
                     // The whole accumulated script runs as one batch against the user's database.
                     int result = SQLiteHelper.ExecuteNonQuery(oldConnectionString, sql);
 
-                    // Success needs the batch to report at least one affected row.
-                    if (result >= 1)
+                    // Success needs the batch to run; DDL reports zero affected rows.
+                    if (result >= 0)
                     {
                         isSuccess = true;
                     }
@@ -248,16 +248,16 @@ namespace EvleVo.KMS.Clients.Business
 
             StringBuilder oldfileStringBuilder = new StringBuilder();
 
-            // This copy uses the template's column list. The temporary table was built from the
-            // template definition, so it has every one of these columns.
+            // The template's column list is read here as well. The copy below uses the user's
+            // existing column list, so columns the old table lacks take their defaults.
             IList<SQLite_Table_Columns> oldFileList = GetColumnInfoByTableName(newConnectionString, newTable.Tbl_Name);
             foreach (SQLite_Table_Columns field in oldFileList)
             {
                 oldfileStringBuilder.Append("[" + field.Tbl_Field + "],");
             }
             oldfileStringBuilder.Remove(oldfileStringBuilder.Length - 1, 1);
-            sb.Append("INSERT INTO " + newTable.Tbl_Name + " (" + oldfileStringBuilder.ToString() + ")\r\n");
-            sb.Append("SELECT " + oldfileStringBuilder.ToString() + " FROM [" + newTableName + "];\r\n");
+            sb.Append("INSERT INTO " + newTable.Tbl_Name + " (" + fieldStringBuilder.ToString() + ")\r\n");
+            sb.Append("SELECT " + fieldStringBuilder.ToString() + " FROM [" + newTableName + "];\r\n");
             // Removes the temporary table, so the user database keeps only the template's table
             // names.
             sb.Append("DROP TABLE [" + newTableName + "];\r\n");
@@ -330,11 +330,11 @@ namespace EvleVo.KMS.Clients.Business
             y = create_Sql.LastIndexOf(')');
             create_Sql = create_Sql.Substring(x + 1, y - x - 1);
 
-            // Everything from the first PRIMARY KEY or CONSTRAINT onward is cut off, whichever
-            // appears first, so only column definitions remain for splitting.
-            if (create_Sql.Contains("PRIMARY KEY"))
+            // Everything from the first table-level PRIMARY KEY or CONSTRAINT onward is cut off,
+            // whichever appears first, so only column definitions remain for splitting.
+            if (Regex.IsMatch(create_Sql, ",\\s*PRIMARY KEY"))
             {
-                create_Sql = create_Sql.Substring(0, create_Sql.IndexOf("PRIMARY KEY"));
+                create_Sql = create_Sql.Substring(0, Regex.Match(create_Sql, ",\\s*PRIMARY KEY").Index);
                 if (create_Sql.Contains("CONSTRAINT"))
                 {
                     create_Sql = create_Sql.Substring(0, create_Sql.IndexOf("CONSTRAINT"));
@@ -343,9 +343,9 @@ namespace EvleVo.KMS.Clients.Business
             else if (create_Sql.Contains("CONSTRAINT"))
             {
                 create_Sql = create_Sql.Substring(0, create_Sql.IndexOf("CONSTRAINT"));
-                if (create_Sql.Contains("PRIMARY KEY"))
+                if (Regex.IsMatch(create_Sql, ",\\s*PRIMARY KEY"))
                 {
-                    create_Sql = create_Sql.Substring(0, create_Sql.IndexOf("PRIMARY KEY"));
+                    create_Sql = create_Sql.Substring(0, Regex.Match(create_Sql, ",\\s*PRIMARY KEY").Index);
                 } 
             }
 
@@ -363,7 +363,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             List<SQLite_Table_Columns> fieldList = new List<SQLite_Table_Columns>();
 
-            string[] strArray = create_Sql.Split(',');
+            string[] strArray = Regex.Split(create_Sql, ",(?![^(]*\\))");
             for (int i = 0; i < strArray.Length; i++)
             {
                 strArray[i] = strArray[i].Trim();
@@ -399,7 +399,7 @@ namespace EvleVo.KMS.Clients.Business
             //校验SQL
             string sql = "SELECT sql FROM SQLite_Master WHERE type = 'table' and tbl_name='" + (tableName ?? string.Empty).Replace("'", "''") + "'";
 
-            string tableInfo = SQLiteHelper.ExecuteScalar(oldConnectionString, sql).ToString();
+            string tableInfo = Convert.ToString(SQLiteHelper.ExecuteScalar(oldConnectionString, sql));
 
             // The database counts as current when the test table's CREATE text contains the test
             // field, matched with brackets, for example "[FullNameEn]".
