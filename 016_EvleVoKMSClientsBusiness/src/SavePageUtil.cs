@@ -333,7 +333,7 @@ namespace EvleVo.KMS.Clients.Business
                         string s = string.Empty;
                         if (info.lpHeaderInfo != IntPtr.Zero)
                         {
-                            // The header text is read but not used further.
+                            // The header text gives the charset of cached text resources.
                             s = Marshal.PtrToStringAnsi(info.lpHeaderInfo, info.dwHeaderInfoSize);
                          
                         }
@@ -359,6 +359,20 @@ namespace EvleVo.KMS.Clients.Business
 
                         } while (ln == 1024);
                         Marshal.FreeHGlobal(ip);
+                        UnlockUrlCacheEntryStream(strm, 0);
+                        string cs = CachedTextCharset(s);
+                        if (cs != string.Empty && cs != "utf-8")
+                        {
+                            try
+                            {
+                                byte[] u = Encoding.UTF8.GetBytes(Encoding.GetEncoding(cs).GetString(ms.ToArray()));
+                                ms.SetLength(0);
+                                ms.Write(u, 0, u.Length);
+                            }
+                            catch (ArgumentException)
+                            {
+                            }
+                        }
                     }
                     else
                     {
@@ -612,6 +626,23 @@ namespace EvleVo.KMS.Clients.Business
             ref int lpcbCacheEntryInfo, //
             bool fRandomRead, //
             int dwReserved);
+
+        [DllImport("Wininet.dll")]
+        private static extern bool UnlockUrlCacheEntryStream(IntPtr hUrlCacheStream, int dwReserved);
+
+        private static string CachedTextCharset(string headers)
+        {
+            foreach (string line in headers.Split('\r', '\n'))
+            {
+                string l = line.Trim().ToLower();
+                if (!l.StartsWith("content-type:")) continue;
+                string v = l.Substring(13).Trim();
+                int i = v.IndexOf("charset=");
+                if (!v.StartsWith("text") || i < 0) return string.Empty;
+                return v.Substring(i + 8).Split(';')[0].Trim().Trim('"', '\'');
+            }
+            return string.Empty;
+        }
 
         //返回的类型
         public struct INTERNET_CACHE_ENTRY_INFO
