@@ -218,9 +218,17 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public void ThreadMethodAdv(object ParObject)
         {
-            // Unlike ThreadMethod, nothing is caught here. An exception from InnerAdvSearch that
-            // is not an HttpException or a WebException is unhandled on this thread.
-            InnerAdvSearch(ParObject);
+            // As in ThreadMethod, exceptions are only written to the console, so a failing
+            // advanced search ends its thread quietly instead of ending the process.
+            try
+            {
+                InnerAdvSearch(ParObject);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("高级搜索失败！" + ex.Message);
+                Console.WriteLine(ex.StackTrace);
+            }
         }
 
         #region 提供的公共方法
@@ -576,7 +584,7 @@ namespace EvleVo.KMS.Clients.Business
                 return 2;
             }
             // The instance is kept in TempDatabaseProcess, so ChangeDataBase can use it after the
-            // check. ChangeDataBase builds it again anyway.
+            // check. ChangeDataBase builds it again only when it is null.
             TempDatabaseProcess = LoadResolverAssembly(resolver).CreateInstance(resolver.ClassType) as IDatabaseProcess;
             // A null instance covers both an empty or failed assembly load and a ClassType that is
             // not an IDatabaseProcess. A null assembly throws on CreateInstance before this test
@@ -634,11 +642,12 @@ namespace EvleVo.KMS.Clients.Business
 
                                             if (loginInfos != null)
                                             {
+                                                SearchLoginInfo = null;
                                                 foreach (LoginInfo item in loginInfos)
                                                 {
                                                     // The first matching item wins. SearchLoginInfo is
-                                                    // not cleared before the loop, so an account from an
-                                                    // earlier call stays in use when nothing matches.
+                                                    // cleared before the loop, so an account from an
+                                                    // earlier call is not reused when nothing matches.
                                                     if (item.ResolverID == resolver.ResolverID && item.HoldDataInt == 0)
                                                     {
                                                         SearchLoginInfo = item;
@@ -789,10 +798,11 @@ namespace EvleVo.KMS.Clients.Business
                                         List<LoginInfo> loginInfos = loginDAL.SelectItemSetByQueryTerms(querTerm, null);
                                         if (loginInfos != null)
                                         {
+                                            SearchLoginInfo = null;
                                             foreach (LoginInfo item in loginInfos)
                                             {
                                                 // The same first-match rule as CheckAccess,
-                                                // including keeping an earlier SearchLoginInfo. The
+                                                // including clearing an earlier SearchLoginInfo. The
                                                 // result is stored in SearchLoginInfo, not
                                                 // FullTextLoginInfo.
                                                 if (item.ResolverID == resolver.ResolverID && item.HoldDataInt == 0)
@@ -943,9 +953,13 @@ namespace EvleVo.KMS.Clients.Business
             // state in place.
             this.isLogin = false;
             ret = this.CheckAccess(resolver);
-            // Builds the plug-in a second time, separately from the one CheckAccess made. If
-            // AssemblyData is empty, CreateInstance is called on null and throws to the caller.
-            TempDatabaseProcess = LoadResolverAssembly(resolver).CreateInstance(resolver.ClassType) as IDatabaseProcess;
+            // Builds the plug-in again only when CheckAccess left none, so the instance that
+            // logged in is kept. If AssemblyData is empty, CreateInstance is called on null and
+            // throws to the caller.
+            if (TempDatabaseProcess == null)
+            {
+                TempDatabaseProcess = LoadResolverAssembly(resolver).CreateInstance(resolver.ClassType) as IDatabaseProcess;
+            }
             if (ret == 0)
             {
                 this.isLogin = true;
@@ -1176,13 +1190,22 @@ namespace EvleVo.KMS.Clients.Business
                             this.SearcherErrorCode = EnumSearcherErrorCode.Sucess;
                             return;
                         }
+                        catch (ThreadAbortException)
+                        {
+                            throw;
+                        }
                         catch (Exception ex)
                         {
-                            // Any other failure is only logged, and the fill thread still starts.
-                            // If results is still null, that thread returns at once and no Done
-                            // notification is raised.
+                            // Any other failure is logged and reported as Done, and no fill
+                            // thread starts.
                             Console.WriteLine("简单搜索失败！" + ex.Message);
                             Console.WriteLine(ex.StackTrace);
+                            this.SearcherStatus = EnumSearcherStatus.Done;
+                            if (searcherNotifyEvent != null)
+                            {
+                                searcherNotifyEvent(this);
+                            }
+                            return;
                         }
                         // Filling runs on its own thread, so the lock is released once the thread
                         // has started and the search thread ends.
