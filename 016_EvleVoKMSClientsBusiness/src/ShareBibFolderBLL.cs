@@ -14,7 +14,7 @@ namespace EvleVo.KMS.Clients.Business
     {
         private bool isParent = true;
         // 共享卡片分组
-        private static PhysicalData<ShareBibFolder> ShareBibFolderFolderDAL = PhysicalData<ShareBibFolder>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<ShareBibFolder> ShareBibFolderFolderDAL { get { return PhysicalData<ShareBibFolder>.GetInstance(UserContext.Current.UserId); } }
 
         public void CreateShareBibFolder(ShareBibFolder folder)
         {
@@ -261,11 +261,11 @@ namespace EvleVo.KMS.Clients.Business
         public void DelAllFolderByGroupID(int groupID)
         {
             // Only top-level rows of this group are found by GroupIdInt; each is deleted by folder
-            // id alone.
+            // id and group.
             List<ShareBibFolder> folders = getFolderByGroupID(groupID);
             foreach (ShareBibFolder folder in folders)
             {
-                ShareBibFolderFolderDAL.Delete(folder.ShareFolderId);
+                ShareBibFolderFolderDAL.Delete(folder.ShareFolderId, folder.GroupIdInt);
             }
         }
     }

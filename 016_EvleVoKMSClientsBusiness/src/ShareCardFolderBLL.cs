@@ -48,7 +48,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             foreach (ShareCardFolder folder in GetFolders(new Term(typeof(ShareCardFolder), "GroupIDInt", groupId, MatchMode.Equals), null))
             {
-                shareCardFolderDAL.Delete(folder.ShareCardFolderID);
+                shareCardFolderDAL.Delete(folder.ShareCardFolderID, folder.GroupIDInt);
             }
         }
 

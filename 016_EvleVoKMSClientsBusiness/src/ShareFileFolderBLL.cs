@@ -301,12 +301,12 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="groupID"></param>
         public void DelAllFolderByGroupID(int groupID)
         {
-            // Deletes by id only, one row at a time. Nested folders need no recursion here because
-            // the query returns every folder in the group, whatever its parent.
+            // Deletes by id and group, one row at a time. Nested folders need no recursion here
+            // because the query returns every folder in the group, whatever its parent.
             List<ShareFileFolder> list = getFolderByGroupId(groupID);
             foreach (ShareFileFolder folder in list)
             {
-                ShareFileFolderDAL.Delete(folder.FolderId);
+                ShareFileFolderDAL.Delete(folder.FolderId, folder.GroupIdInt);
             }
         }
     }
