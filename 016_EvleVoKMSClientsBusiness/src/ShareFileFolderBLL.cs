@@ -15,10 +15,10 @@ namespace EvleVo.KMS.Clients.Business
     public class ShareFileFolderBLL
     {
         /// <summary>
-        /// Created once, with the user id current when this class is first touched, and shared by
-        /// all instances afterwards.
+        /// Obtained on each access, with the user id current at that moment, and shared by
+        /// all instances.
         /// </summary>
-        private static PhysicalData<ShareFileFolder> ShareFileFolderDAL = PhysicalData<ShareFileFolder>.GetInstance(UserContext.Current.UserId);
+        private static PhysicalData<ShareFileFolder> ShareFileFolderDAL { get { return PhysicalData<ShareFileFolder>.GetInstance(UserContext.Current.UserId); } }
 
         private bool isParent = true;
 
