@@ -69,7 +69,7 @@ namespace EvleVo.KMS.Clients.Business
                 webRequest.ContentLength = fileBytes.Length;
                 webRequest.Referer = url;
                 webRequest.KeepAlive = true;
-                webRequest.Headers.Add(System.Net.HttpRequestHeader.AcceptEncoding, "gzip, deflate");
+                webRequest.AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate;
                 webRequest.Headers.Add(System.Net.HttpRequestHeader.CacheControl, "no-cache");
                 webRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 5.2; Trident/4.0; .NET CLR 1.1.4322)";
                 // The header boundary has two fewer dashes than the delimiter written into the

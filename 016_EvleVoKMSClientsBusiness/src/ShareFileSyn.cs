@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
                 request.Referer = url;
                 request.Accept = "image/gif, image/jpeg, image/pjpeg, image/pjpeg, */*";
                 request.KeepAlive = true;
-                request.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip, deflate");
+                request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 request.Headers.Add(HttpRequestHeader.CacheControl, "no-cache");
                 request.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 5.2; Trident/4.0; .NET CLR 1.1.4322)";
                 request.ContentType = " multipart/form-data; boundary=---------------------------" + et;

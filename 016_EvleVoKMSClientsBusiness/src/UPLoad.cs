@@ -136,7 +136,7 @@ namespace EvleVo.KMS.Clients.Business
                 myHttpWebRequest.Referer = Url;
                 myHttpWebRequest.Accept = "image/gif, image/jpeg, image/pjpeg, image/pjpeg, */*";
                 myHttpWebRequest.KeepAlive = true;
-                myHttpWebRequest.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip, deflate");
+                myHttpWebRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 myHttpWebRequest.Headers.Add(HttpRequestHeader.CacheControl, "no-cache");
                 myHttpWebRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 5.2; Trident/4.0; .NET CLR 1.1.4322)";
                 myHttpWebRequest.ContentType = " multipart/form-data; boundary=---------------------------" + boundaryValue;

@@ -853,10 +853,9 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
                     // bytes match that declaration only when the caller passes UTF-8.
                     SetRequestForPost(request, postByte, uri, "application/json;charset=utf-8");
                     request.Headers["DNT"] = "1";
-                    // AutomaticDecompression is not set, so a compressed reply reaches GetHtml as
-                    // raw bytes. GetHtml then cannot use "gzip" or "deflate" as a charset and
-                    // falls back to the caller's encoding.
-                    request.Headers.Add(HttpRequestHeader.AcceptEncoding, "gzip, deflate");
+                    // A compressed reply is decompressed before GetHtml reads it. GetHtml cannot use
+                    // "gzip" or "deflate" as a charset and falls back to the caller's encoding.
+                    request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 }
                 HttpWebResponse response = CreateResponse(uri, request);
 
