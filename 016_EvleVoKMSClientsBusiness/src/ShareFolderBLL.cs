@@ -509,7 +509,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms terms = new QueryTerms(new Term(typeof(ShareFolder), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals));
             SortOrder sortOrder = new SortOrder(new SortField(typeof(ShareFolder), "Order", SortDirection.Ascending));
-            return ShareFolderDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
+            return ShareFolderDAL.SelectItemSetByQueryTerms(terms, sortOrder);
         }
         /// <summary>
         /// 通过文件夹名排序
