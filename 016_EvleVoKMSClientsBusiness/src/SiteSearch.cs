@@ -83,8 +83,10 @@ namespace EvleVo.KMS.Clients.Business
             foreach (Match m in Regex.Matches(pageString, "<a.*?(?: |\\t|\\r|\\n)?href=['\"]?(?<NavigateUrl>.+?)['\"]?(?:(?: |\\t|\\r|\\n)+.*?)?>", RegexOptions.IgnoreCase | RegexOptions.Compiled))
             {
                 // Relative links are resolved against the page they came from. A malformed href
-                // throws here and aborts the whole search.
-                uri = new Uri(new Uri(refererUrl), m.Groups["NavigateUrl"].Value).OriginalString;
+                // is skipped.
+                Uri resolvedUri;
+                if (!Uri.TryCreate(new Uri(refererUrl), m.Groups["NavigateUrl"].Value, out resolvedUri)) continue;
+                uri = resolvedUri.OriginalString;
 
                 if (MatchTemplate(uri))
                 {
@@ -112,8 +114,8 @@ namespace EvleVo.KMS.Clients.Business
         }
 
         /// <summary>
-        /// Tries the page itself first, then links from it, then a second round of links, stopping
-        /// at the first extracted bibliography.
+        /// Tries the page itself first, then links from it, then further rounds of links up to the
+        /// discovery depth, stopping at the first extracted bibliography.
         /// </summary>
         private Bibliography Search(string uriString, int currentDepth)
         {
@@ -126,11 +128,10 @@ namespace EvleVo.KMS.Clients.Business
             //电子文献列表，当页可匹配
             bibliography = new HtmlExtractorProcess().Extractor(uriString, pageString);
 
-            if (bibliography == null && currentDepth <= OnlineDatabase.DepthOfDiscovery)
+            if (bibliography == null && currentDepth < OnlineDatabase.DepthOfDiscovery)
             {
-                // The depth is overwritten with fixed values rather than incremented, so the
-                // search never goes deeper than two levels of links.
-                currentDepth = 1;
+                // The depth is incremented for each level of links followed.
+                currentDepth++;
 
                 #region 递归
                 List<string> uriList = GetUrlsByPageString(uriString, pageString);
@@ -152,22 +153,16 @@ namespace EvleVo.KMS.Clients.Business
                         break;
                     }
 
-                    if (bibliography == null && currentDepth < OnlineDatabase.DepthOfDiscovery)
+                    if (bibliography == null && !String.IsNullOrEmpty(pageString2) && currentDepth < OnlineDatabase.DepthOfDiscovery)
                     {
-                        currentDepth = 2;
+                        int nextDepth = currentDepth + 1;
 
-                        // The second round re-reads links from the original page, not from uri, so
-                        // the same candidate URLs are fetched again.
-                        List<string> uriList2 = GetUrlsByPageString(uriString, pageString);
+                        // The next round reads links from the page at uri.
+                        List<string> uriList2 = GetUrlsByPageString(uri, pageString2);
 
                         foreach (string uri2 in uriList2)
                         {
-                            string pageString3 = SiteSearch.OnGetInnerHtml(uri2);
-
-                            if (!String.IsNullOrEmpty(pageString3))
-                            {
-                                bibliography = new HtmlExtractorProcess().Extractor(uri2, pageString3);
-                            }
+                            bibliography = this.Search(uri2, nextDepth);
 
                             if (bibliography != null)
                             {
