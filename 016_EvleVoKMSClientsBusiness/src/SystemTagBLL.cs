@@ -69,9 +69,8 @@ namespace EvleVo.KMS.Clients.Business
                     if (bibtag1 !=null)
                     {
                         sys.TagId = bibtag1.TagId; 
-                        bibtag.TagId = bibtag1.TagId;
-                        bibtag.Frequency += 1;
-                        bibtagBll.Update(bibtag);
+                        bibtag1.Frequency += 1;
+                        bibtagBll.Update(bibtag1);
                     }
                     else
                     {
@@ -90,7 +89,10 @@ namespace EvleVo.KMS.Clients.Business
         /// <param name="groupID"></param>
         public static void DelsysBal(Guid groupID)
         {
-            bibTagDAL.Delete(groupID);
+            foreach (var tag in GetSystagByGroupID(groupID))
+            {
+                bibTagDAL.Delete(tag.TagId);
+            }
         }     
 
         /// <summary>
