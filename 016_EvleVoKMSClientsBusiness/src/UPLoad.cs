@@ -161,7 +161,7 @@ namespace EvleVo.KMS.Clients.Business
             catch
             {
                 // 错误5次则停止上传全文
-                if (errotCount == 5)
+                if (errotCount >= 5)
                 {
                     errotCount = 0;
                     try
