@@ -197,7 +197,7 @@ namespace EvleVo.KMS.Clients.Business
                                 File.AppendAllText(ExceptionLogPath, messageEx);
                             }
                             catch { }
-                            break;
+                            return false;
                         }
 
                         npos = npos + byteCount;
