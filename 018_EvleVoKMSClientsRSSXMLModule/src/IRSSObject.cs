@@ -305,6 +305,8 @@ namespace EvleVo.KMS.Clients.RSSXMLModule
                     {
                         if (OnSubElement(reader, item, context)) continue;
 
+                        if (item.NodeType != XmlNodeType.Element) continue;
+
                         RSSObject sub = null;
 
                         if (item.FirstChild != null)
