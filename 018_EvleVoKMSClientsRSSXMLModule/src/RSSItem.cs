@@ -168,23 +168,26 @@ namespace EvleVo.KMS.Clients.RSSXMLModule
 
             if (r.IsMatch(Title))
             {
+                Title = r.Replace(Title, m =>
+                {
                 Int32 value = 0;
                 Int32 lastValue = 1; //記錄次方
-                String match = r.Match(Title).Groups["Content"].Value.ToString();
+                String match = m.Groups["Content"].Value.ToString();
                 Int32 tempCount = 1;
-                for (Int32 x = match.Length; x < 0; x--)
+                for (Int32 x = match.Length - 1; x >= 0; x--)
                 {
                     if (tempCount == 1)
                         lastValue = 1;
                     else
                         lastValue *= 16;
-                    value += match[x] * lastValue;
+                    value += Convert.ToInt32(match[x].ToString(), 16) * lastValue;
                     tempCount++;
                 }
                 c = Convert.ToChar(value);
+                return c.ToString();
+                });
             }
 
-            Title = r.Replace(Title, c.ToString());
             return "";
         }
     }
