@@ -1629,8 +1629,8 @@ namespace EvleVo.KMS.Clients
             #endregion
 
             #region 作家类 单词非开头
-            // Grows a suffix from the right in the same way. familyNameStr is not reset first, so
-            // the suffixes are prepended to the full forward string.
+            // Grows a suffix from the right in the same way, starting from an empty string.
+            familyNameStr = string.Empty;
             for (int i = sections.Length - 1; i > -1; i--)
             {
                 string sec = sections[i];
@@ -1941,7 +1941,7 @@ namespace EvleVo.KMS.Clients
                 {
                     return false;
                 }
-                author.LastName = author.FullName.Trim().Substring(other.Length, familyName.Trim().Length);
+                author.LastName = author.FullName.Trim().Substring(author.FullName.Trim().Length - familyName.Trim().Length);
             }
             bool isDigital = Regex.IsMatch(other, "^[A-Z]{2}$");
             if (isDigital)
@@ -2334,7 +2334,7 @@ namespace EvleVo.KMS.Clients
             }
             for (int i = 0; i < familyNameSection.Length; i++)
             {
-                familyName += familyNameSection[0];
+                familyName += (i > 0 ? " " : "") + familyNameSection[i];
                 foreach (KeyValuePair<string, FamilyName> pair in ChineseFamilyNameCache)
                 {
                     string fn = pair.Value.FamilyNamePinyin.ToLower().Replace(" ", "");
@@ -2343,6 +2343,10 @@ namespace EvleVo.KMS.Clients
                         isChina = true;
                         break;
                     }
+                }
+                if (isChina)
+                {
+                    break;
                 }
             }
             return isChina;
