@@ -298,10 +298,6 @@ namespace EvleVo.KMS.Clients
                     }
                     sw.WriteLine(@"</UL>
                                     </BODY></HTML>");
-                    // The table of contents is appended after the closing BODY and HTML tags of
-                    // the index file.
-                    sw.WriteLine(Generate());
-                    sw.WriteLine("</BODY></HTML>");
                 }
             }
             StreamWriter projWriter = new StreamWriter(File.Open(tmpProj, FileMode.Create), System.Text.Encoding.Default);
