@@ -21,7 +21,7 @@ namespace EvleVo.KMS.Clients
         private static ClientService Instance;
         public static string ServiceUrl = "http://{0}:{1}/EvleVoService.rem";        
         public HttpServerChannel channel;
-        public SoapServerFormatterSinkProvider Provider = new SoapServerFormatterSinkProvider() { TypeFilterLevel = TypeFilterLevel.Full };
+        public SoapServerFormatterSinkProvider Provider = new SoapServerFormatterSinkProvider() { TypeFilterLevel = TypeFilterLevel.Low };
 
         private int CheckFieled = 0;
 

@@ -9,7 +9,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin {
         public const string CHANNEL_NAME = "OfficeService";
         public const string OBJECT_URI = "OfficeService.rem";
 
-        public static System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider Provider = new System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider() { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full };
+        public static System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider Provider = new System.Runtime.Remoting.Channels.SoapServerFormatterSinkProvider() { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low };
 
         /// <summary>
         /// 线程
