@@ -75,28 +75,28 @@ namespace EvleVo.KMS.Clients
                     while (true)
                     {
                         // Every pass rescans the whole folder, so files written by Write during
-                        // the loop, including failures from this upload, are picked up on the next
-                        // pass.
+                        // the loop, and files whose upload failed, are picked up on the next pass.
                         string[] files = Directory.GetFiles(ExpceptionDirectory, "*.nfe");
                         foreach (var file in files)
                         {
-                            // Create(string) returns null when the file cannot be deserialized,
-                            // and that null is passed to SendClickException as it is.
+                            // Create(string) returns null when the file cannot be deserialized;
+                            // such a file is skipped and kept.
                             var exception = Create(file);
+                            if (exception == null)
+                            {
+                                continue;
+                            }
                             try
                             {
                                 connection.SendClickException(exception);
-                            }
-                            catch (Exception ex)
-                            {
-                                Write(ex);
-                            }
-                            finally
-                            {
-                                // The file is deleted whether or not the upload succeeded; a
-                                // failed upload is kept only as the new record Write saves for the
-                                // exception.
+                                // The file is deleted only after the upload succeeded; a failed
+                                // upload keeps the file for the next pass.
                                 File.Delete(file);
+                            }
+                            catch (Exception)
+                            {
+                                // The failure is not written as a new record: that record would
+                                // fail too, and every pass would double the files.
                             }
                         }
                         // The loop never ends, so each call to this method adds one more pool
@@ -206,23 +206,21 @@ namespace EvleVo.KMS.Clients
         private static Stream GetExceptionStream()
         {
             FileStream writer = null;
-            // The name joins year, month, day and second with no separators or padding; for
-            // example 2 January 2024 at second 5 gives "2024125.nfe". Writes in the same second of
-            // a day, or in different minutes with the same second, map to the same file.
-            string path = Path.Combine(ExpceptionDirectory, string.Format("{0}{1}{2}{3}{4}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Second, ".nfe"));
+            // The name joins year, month, day and second with no separators or padding, followed
+            // by a new GUID, so every write gets its own file.
+            string path = Path.Combine(ExpceptionDirectory, string.Format("{0}{1}{2}{3}{4}{5}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Second, Guid.NewGuid().ToString("N"), ".nfe"));
 
             try
             {
-                // File.Create overwrites an existing file, so a record written earlier with the
-                // same name is replaced.
+                // File.Create overwrites an existing file; the GUID in the name keeps earlier
+                // records from being replaced.
                 writer = File.Create(path);
             }
             catch
             {
-                path = Path.Combine(ExpceptionDirectory, string.Format("{0}{1}{2}{3}{4}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Second, ".nfe"));
-                // The retry builds the name from the clock again, so it differs only if the second
-                // has changed; a second failure here reaches Write(Exception) and is only printed
-                // to the console.
+                path = Path.Combine(ExpceptionDirectory, string.Format("{0}{1}{2}{3}{4}{5}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Second, Guid.NewGuid().ToString("N"), ".nfe"));
+                // The retry builds a new name with a new GUID; a second failure here reaches
+                // Write(Exception) and is only printed to the console.
                 writer = File.Create(path);
             }
             return writer;
