@@ -38,17 +38,18 @@ namespace EvleVo.KMS.Clients
                         foreach (string name in fileNames)
                         {
                             FilterExceptionLog exceptionLog = CreateByFileName(name);
+                            if (exceptionLog == null)
+                            {
+                                continue;
+                            }
                             try
                             {
                                 sendHelper.SendIEPulgExceptions(exceptionLog);
-                            }
-                            catch (Exception exp)
-                            {
-                                Write(exp);
-                            }
-                            finally
-                            {
                                 File.Delete(name);
+                            }
+                            catch (Exception)
+                            {
+                                // A failed upload keeps the file for the next pass.
                             }
                         }
                         Thread.Sleep(30000);
@@ -158,13 +159,17 @@ namespace EvleVo.KMS.Clients
         private static Stream GetExceptionStream()
         {
             FileStream stream = null;
+            DateTime now = DateTime.Now;
             string fileName = Path.Combine(ExpceptionDirectory,
                 string.Format(
-                    @"{0}{1}{2}{3}{4}",
-                    DateTime.Now.Year,
-                    DateTime.Now.Month,
-                    DateTime.Now.Day,
-                    DateTime.Now.Second,
+                    @"{0}{1:00}{2:00}{3:00}{4:00}{5:00}{6:000}{7}",
+                    now.Year,
+                    now.Month,
+                    now.Day,
+                    now.Hour,
+                    now.Minute,
+                    now.Second,
+                    now.Millisecond,
                     @".iepulg"
                 )
             );
@@ -174,13 +179,17 @@ namespace EvleVo.KMS.Clients
             }
             catch
             {
+                now = DateTime.Now;
                 fileName = Path.Combine(ExpceptionDirectory,
                     string.Format(
-                        @"{0}{1}{2}{3}{4}",
-                        DateTime.Now.Year,
-                        DateTime.Now.Month,
-                        DateTime.Now.Day,
-                        DateTime.Now.Second,
+                        @"{0}{1:00}{2:00}{3:00}{4:00}{5:00}{6:000}{7}",
+                        now.Year,
+                        now.Month,
+                        now.Day,
+                        now.Hour,
+                        now.Minute,
+                        now.Second,
+                        now.Millisecond,
                         @".iepulg"
                     )
                 );
