@@ -171,6 +171,8 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         private static Byte[] NoteContentBytes = new Byte[1048576];//Note超过4个文件后，会触发第二次64k分配上限
 
+        private static readonly object NoteContentLock = new object();
+
         /// <summary>
         /// 读取note文件，得到其中指定文件的内容
         /// </summary>
@@ -180,7 +182,7 @@ namespace EvleVo.KMS.Clients
         public static Byte[] LoadNoteContent(string noteFilePath,string fileName)
         {
             // Serialises use of the shared buffer and the native file handle.
-            lock (NoteContentBytes)
+            lock (NoteContentLock)
             {
                 IntPtr fileHandle = IntPtr.Zero;
                 try
@@ -238,7 +240,7 @@ namespace EvleVo.KMS.Clients
         /// <param name="stream">写入内容的流</param>
         public static void LoadNoteContent(string noteFilePath, string fileName, Stream stream)
         {
-            lock (NoteContentBytes)
+            lock (NoteContentLock)
             {
                 IntPtr fileHandle = IntPtr.Zero;
                 try
@@ -315,6 +317,7 @@ namespace EvleVo.KMS.Clients
                         if (fileInfo2.Exists && !fileInfo.Exists)
                         {
                             fileInfo2.MoveTo(fileInfo.FullName);
+                            fileInfo.Refresh();
                         }
                         uint result = Convert(note.Content, (uint)note.Content.Length, noteFilePath, (uint)noteFilePath.Length);
                         if (result == 0u)
@@ -331,7 +334,7 @@ namespace EvleVo.KMS.Clients
                             if (fileInfo.Exists)
                             {
                                 // On failure the backup is moved back to the original path.
-                                fileInfo.MoveTo(fileInfo2.FullName);
+                                fileInfo.MoveTo(noteFilePath);
                             }
                             return 6;
                         }
@@ -339,7 +342,7 @@ namespace EvleVo.KMS.Clients
                         {
                             if (fileInfo.Exists)
                             {
-                                fileInfo.MoveTo(fileInfo2.FullName);
+                                fileInfo.MoveTo(noteFilePath);
                             }
                             return 4;
                         }
