@@ -11,8 +11,7 @@ using System.Net;
 namespace EvleVo.KMS.Clients.OfficeAddin
 {
     /// <summary>
-    /// Builds the RTF proofreading report; font_List grows on every DefaultFont call, so one
-    /// instance serves one report.
+    /// Builds the RTF proofreading report; DefaultFont starts font_List afresh for each report.
     /// </summary>
     public class ProofreadSetting
     {
@@ -63,8 +62,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //1、创建RTF文件首部
             //1.1.首先初始化fct对象，生成最基础的fonts列表
             fonts.Append(DefaultFont(journal));
-            // Font numbers follow font_List.Count, so on a reused instance the table starts past
-            // 0, 1, 2 while the title still asks for \f2.
             resultRTF.Replace("#FONTTBL", fonts.ToString());
 
             //添加段落校对报告标题
@@ -348,15 +345,17 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private string DefaultFont(ProofReadStyleSetting journal)
         {
             StringBuilder result = new StringBuilder();
+            font_List.Clear();
             // Each font is added with index Count and then formatted again with Count-1, so both
             // calls use the same number.
             font_List.Add(GenerateFont(journal.AsianFontName, font_List.Count));
             result.Append(GenerateFont(journal.AsianFontName, font_List.Count - 1));//中文字体
             font_List.Add(GenerateFont(journal.WesternFontName, font_List.Count));
             result.Append(GenerateFont(journal.WesternFontName, font_List.Count - 1));//外文字体
-            // Throws if ProofReadTitleStyle or its Font is null.
-            font_List.Add(GenerateFont(journal.ProofReadTitleStyle.Font.Name, font_List.Count));
-            result.Append(GenerateFont(journal.ProofReadTitleStyle.Font.Name, font_List.Count - 1));//报告标题字体
+            // When ProofReadTitleStyle or its Font is null, no title font entry is written.
+            string titleFontName = (journal.ProofReadTitleStyle != null && journal.ProofReadTitleStyle.Font != null) ? journal.ProofReadTitleStyle.Font.Name : null;
+            font_List.Add(GenerateFont(titleFontName, font_List.Count));
+            result.Append(GenerateFont(titleFontName, font_List.Count - 1));//报告标题字体
 
             return result.ToString();
         }
