@@ -129,13 +129,16 @@ namespace EvleVo.KMS.Clients
         private string GenerateProofreadText(Ixririo.EvleVo.Model.RefStyle.ReferenceCollateSetting rt)
         {
             rt.CollateTitle="参考文献校对报告";
-            rt.Paragraph.Alignment=Ixririo.EvleVo.Model.RefStyle.Alignment.Center;
+            if (rt.Paragraph != null)
+            {
+                rt.Paragraph.Alignment=Ixririo.EvleVo.Model.RefStyle.Alignment.Center;
 
-            rt.Paragraph.ParagraphBefore=0.5f;
-            rt.Paragraph.ParagraphBeforeUnit=Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line;
+                rt.Paragraph.ParagraphBefore=0.5f;
+                rt.Paragraph.ParagraphBeforeUnit=Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line;
 
-            rt.Paragraph.ParagraphAfter=0.5f;
-            rt.Paragraph.ParagraphAfterUnit=Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line;
+                rt.Paragraph.ParagraphAfter=0.5f;
+                rt.Paragraph.ParagraphAfterUnit=Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line;
+            }
           
             //定义RTF编辑器
             System.Text.StringBuilder buffer = new System.Text.StringBuilder();
@@ -303,18 +306,26 @@ namespace EvleVo.KMS.Clients
         {
             System.Text.StringBuilder buffer = new System.Text.StringBuilder();
 
-            //东亚字体
-            this.font_List.Add(this.GenerateFont(journal.ReferenceListFormat.AsianFontName, this.font_List.Count));
-            buffer.Append(this.GenerateFont(journal.ReferenceListFormat.AsianFontName, this.font_List.Count - 1));
+            this.font_List.Clear();
+
+            if (journal.ReferenceListFormat != null)
+            {
+                //东亚字体
+                this.font_List.Add(this.GenerateFont(journal.ReferenceListFormat.AsianFontName, this.font_List.Count));
+                buffer.Append(this.GenerateFont(journal.ReferenceListFormat.AsianFontName, this.font_List.Count - 1));
 
 
-            //西文字体
-            this.font_List.Add(this.GenerateFont(journal.ReferenceListFormat.WesternFontName, this.font_List.Count));
-            buffer.Append(this.GenerateFont(journal.ReferenceListFormat.WesternFontName, this.font_List.Count - 1));
+                //西文字体
+                this.font_List.Add(this.GenerateFont(journal.ReferenceListFormat.WesternFontName, this.font_List.Count));
+                buffer.Append(this.GenerateFont(journal.ReferenceListFormat.WesternFontName, this.font_List.Count - 1));
+            }
 
             //标题字体
-            this.font_List.Add(this.GenerateFont(journal.ReferenceCollateSetting.Font.Name, this.font_List.Count));
-            buffer.Append(this.GenerateFont(journal.ReferenceCollateSetting.Font.Name, this.font_List.Count - 1));
+            if (journal.ReferenceCollateSetting != null && journal.ReferenceCollateSetting.Font != null)
+            {
+                this.font_List.Add(this.GenerateFont(journal.ReferenceCollateSetting.Font.Name, this.font_List.Count));
+                buffer.Append(this.GenerateFont(journal.ReferenceCollateSetting.Font.Name, this.font_List.Count - 1));
+            }
 
             return buffer.ToString();
         }
