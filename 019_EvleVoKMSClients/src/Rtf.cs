@@ -63,7 +63,7 @@ namespace EvleVo.KMS.Clients
                 string time = GACode("gb2312", "Times New Roman");
                 // Times New Roman is written with a fixed \f1 index and charset 0. It does not use
                 // its position in the list.
-                string wordFont = @"{\f1froman\fcharset0\fprq2" + @"{\*\panose 02020603050405020304}Times New Roman " + time + ";}";
+                string wordFont = @"{\f1\froman\fcharset0\fprq2" + @"{\*\panose 02020603050405020304}Times New Roman " + time + ";}";
                 font_List.Add(wordFont);
                 lb_up_down_up.Append(wordFont);
             }
