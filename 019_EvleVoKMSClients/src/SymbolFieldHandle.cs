@@ -102,7 +102,9 @@ namespace EvleVo.KMS.Clients
                 // English titles need more characters than Chinese ones because each Chinese
                 // character carries more meaning. For example, an 8-character Chinese title
                 // passes, but an 8-letter English one is flagged.
-                if (PublicMethod.IsEnglish(title))
+                if (string.IsNullOrEmpty(title))
+                    result = "标题太短，有些可疑";
+                else if (PublicMethod.IsEnglish(title))
                 {
                     if (title.Length < 14)
                         result = "标题太短，有些可疑";
@@ -128,7 +130,7 @@ namespace EvleVo.KMS.Clients
         /// </summary>
         public static string AuthorsProcess(Bibliography bib, Journal journal, string proofReadJustInTimeCheck)
         {
-            proofReadJustInTimeCheck = "";
+            proofReadJustInTimeCheck = proofReadJustInTimeCheck ?? "";
             string reason = string.Empty;
             if (bib == null || bib.Authors == null || bib.Authors.Length == 0)
                 return string.Empty;
