@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
+using System.Globalization;
 
 namespace EvleVo.KMS.Clients
 {
@@ -160,6 +161,15 @@ namespace EvleVo.KMS.Clients
 		private string columnName;
 		private DbType columnType;
 
+		private static string FormatNumber(object value)
+		{
+			if (value is string)
+			{
+				return decimal.Parse((string)value, NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+			}
+			return Convert.ToString(value, CultureInfo.InvariantCulture);
+		}
+
         /// <summary>
         /// A condition on a property of a model class, named through its Table and Column
         /// attributes. A Term as the value is a sub-query selecting this column (used with In).
@@ -248,7 +258,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 "=",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -290,7 +300,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 "<>",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -332,7 +342,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 "<",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -374,7 +384,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 ">",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -416,7 +426,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 "<=",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -458,7 +468,7 @@ namespace EvleVo.KMS.Clients
                                 this.tableName,
                                 this.columnName,
                                 ">=",
-                                this.Value);
+                                FormatNumber(this.Value));
 						}
 						else if (this.columnType == DbType.Boolean)
 						{
@@ -557,7 +567,7 @@ namespace EvleVo.KMS.Clients
 											values.Add(string.Format(patternValue, (UInt64)temp));
 											break;
 										default:
-											values.Add(string.Format(patternValue, temp.ToString()));
+											values.Add(string.Format(patternValue, FormatNumber(temp)));
 											break;
 									}
 								}
@@ -638,7 +648,7 @@ namespace EvleVo.KMS.Clients
 											values.Add(string.Format(patternValue, (UInt64)temp));
 											break;
 										default:
-											values.Add(string.Format(patternValue, temp.ToString()));
+											values.Add(string.Format(patternValue, FormatNumber(temp)));
 											break;
 									}
 								}
