@@ -89,7 +89,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                 // Left null when the source element is not an HTMLImg.
                 lastImg = args.IEventObj.srcElement as MSHTML.HTMLImg;
             }
-            return base.MouseOut(souces, args);
+            return base.MouseDown(souces, args);
         }
         #endregion
     }
