@@ -679,7 +679,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                 }
                 catch { }
             }
-            // A pixel value is divided by 3 using integer division, for example "16px" becomes 5.
+            // A pixel value is converted to points using integer arithmetic, for example "16px" becomes 12.
             if (fontSizeStr.EndsWith("px"))
             {
                 fontSizeStr = fontSizeStr.Remove(fontSizeStr.Length - 2, 2);
@@ -689,7 +689,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                     {
                         fontSize = 0;
                     }
-                    fontSize = fontSize / 3;
+                    fontSize = fontSize * 3 / 4;
                 }
                 catch { }
 
