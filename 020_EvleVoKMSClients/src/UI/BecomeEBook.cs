@@ -253,6 +253,7 @@ namespace EvleVo.KMS.Clients.UI
             // firstCard is cleared so the conversion picks a first card from the new folder. If
             // that folder has no cards, the old card is put back and the home page is kept.
             KnowledgeCard tempfirstCard = firstCard;
+            CHMFolder tempFolder = folder;
             firstCard = null;
             // This is reloaded because the subfolder recursion reads it.
             folders = BuinessSpace.BLLKnowledgeCardFolder.GetKnowledgeCaredFolders();
@@ -274,6 +275,7 @@ namespace EvleVo.KMS.Clients.UI
             if (!this._hasCard)
             {
                 firstCard = tempfirstCard;
+                folder = tempFolder;
                 return "选择的文件夹不包含知识卡片!";
             
             }
@@ -386,10 +388,10 @@ namespace EvleVo.KMS.Clients.UI
             foreach (KnowledgeCard card in BuinessSpace.BLLKnowledgeCard.GetKnowledgeCardsByFolderId(folder.FolderId))
             {
 
-                // This is set for every card returned, deleted or not.
-                _hasCard = true;                
+                // This is set only for cards that are not deleted.
                 if (card.IsDeleted == 0)
                 {
+                    _hasCard = true;
                     if(firstCard == null)
                         firstCard = card;
                     result.Pages.Add(ConvertKnowledgeCardToCHMPage(card));
@@ -509,6 +511,7 @@ namespace EvleVo.KMS.Clients.UI
             mt.SelectedFolder = this.selectFolder;
             if (mt.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
             {
+                KnowledgeCardFolder tempSelectFolder = this.selectFolder;
                 this.selectFolder = mt.SelectedFolder;
                 // The tree's NoSetGuid is mapped to Guid.Empty so the folder is handled as the
                 // uncategorized one. Init gets this same instance and sees the new id.
@@ -518,6 +521,7 @@ namespace EvleVo.KMS.Clients.UI
                 if (!string.IsNullOrEmpty(message))
                 {
                     MessageBox.Show(this, message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    this.selectFolder = tempSelectFolder;
                     return;
                 }
                 // This overrides the tree path Init wrote. On failure the return above leaves the
