@@ -43,7 +43,8 @@ namespace EvleVo.KMS.Clients.UI
         public CollectTipFrm(String Text, Point p)
             : this()
         {
-            InitializeComponent();
+            this.point = p;
+            this.Text = Text;
         }
 
         private void CollectTipFrm_Load(object sender, EventArgs e)
