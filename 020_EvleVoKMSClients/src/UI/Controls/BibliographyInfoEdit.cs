@@ -132,6 +132,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                EvleVoApplication.Application.SelectedBibliographyChange -= Application_SelectedBibliographyChange;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
