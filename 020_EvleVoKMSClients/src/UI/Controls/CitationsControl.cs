@@ -31,11 +31,21 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public CitationsControl()
         {
             InitializeComponent();
+            webBrowser1.DocumentCompleted += (sender, e) =>
+            {
+                webBrowser1.Document.Click -= Document_Click;
+                webBrowser1.Document.Click += Document_Click;
+            };
             // Centres picLoading horizontally in panel1. For example, a 256 px panel and a 100 px
             // image give X = 128 - 50 = 78.
             picLoading.Location = new System.Drawing.Point(panel1.Width / 2 - picLoading.Width / 2, panel1.Height / 2 - picLoading.Width / 2);
         }
         private List<Bibliography> bib;
+
+        private void RunOnUI(MethodInvoker action)
+        {
+            if (InvokeRequired) Invoke(action); else action();
+        }
 
 
         /// <summary>
@@ -223,21 +233,21 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         // record or URL below.
                         if (bib == null || bib.Count <= 0)
                         {
-                            webBrowser1.DocumentText = GetNoResultHTML();
+                            RunOnUI(() => webBrowser1.DocumentText = GetNoResultHTML());
                         }
                         else
                         {
                             string s = GetHTML(bib);
 
-                            webBrowser1.DocumentText = s;
+                            RunOnUI(() => webBrowser1.DocumentText = s);
                         }
 
                     }
                     else
                     {
-                        webBrowser1.DocumentText = GetNoResultHTML();
+                        RunOnUI(() => webBrowser1.DocumentText = GetNoResultHTML());
                     }
-                    panel1.Visible = false;
+                    RunOnUI(() => panel1.Visible = false);
 
                     //user click image ,add bibliography  OK
                     if (webBrowser1.InvokeRequired)
@@ -260,7 +270,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 catch (Exception e)
                 {
 
-                    panel1.Visible = false;
+                    RunOnUI(() => panel1.Visible = false);
                 }
             }
         }
