@@ -537,10 +537,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         this.tsShareNote.Enabled = false;
                         this.tsShareCount.Enabled = false;
                         break;
-                    // CreateGroup changes only the statistics button. All other buttons keep
-                    // whatever state the previous node left.
+                    // CreateGroup changes only the statistics and share-card buttons. All other
+                    // buttons keep whatever state the previous node left.
                     case GroupShareEnum.CreateGroup:
                         tsShareCount.Enabled = false;
+                        this.tsShareCard.Enabled = false;
                         break;
                     case GroupShareEnum.AllBibliography:
                         //邀请成员
@@ -1163,7 +1164,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
                             EventWaitHandle loadwait = new EventWaitHandle(false, EventResetMode.ManualReset);
                             // The worker fills successShareCount, combineCount, fullSIze,
-                            // sharedCards and faildCount, and may remove entries from Cards. The
+                            // sharedCards and faildCount. The
                             // UI thread reads them only after ShowWait returns, so nothing else
                             // may touch these lists before then.
                             Thread thread = new Thread(delegate(object obj)
@@ -1197,18 +1198,19 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     else
                                     {
                                         //每次分享时，去除同步记录中的Card
+                                        List<KnowledgeCard> shareCards = new List<KnowledgeCard>(Cards);
                                         foreach (EvleVo.KMS.Clients.Model.Synchronization item in SynList)
                                         {
                                             KnowledgeCard chooseCard1 = null;
-                                            if ((chooseCard1 = Choose(Cards, item.ItemId)) != null)
+                                            if ((chooseCard1 = Choose(shareCards, item.ItemId)) != null)
                                             {
                                                 faildCount.Add(chooseCard1.CardId.ToString());
-                                                Cards.Remove(chooseCard1);
+                                                shareCards.Remove(chooseCard1);
                                             }
                                         }
-                                        Guid[] cardGuids = new Guid[Cards.Count];
+                                        Guid[] cardGuids = new Guid[shareCards.Count];
                                         int index = 0;
-                                        foreach (KnowledgeCard card in Cards)
+                                        foreach (KnowledgeCard card in shareCards)
                                         {
                                             cardGuids[index] = card.CardId;
                                             index++;
@@ -1394,7 +1396,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     ShareBibFolder shareBibFolder = node1.Tag as ShareBibFolder;
                                     // pid is the node depth minus 3, GroupId is the folder's group
                                     // and ShareId is the folder id.
-                                    strurl = groupUri + "Groups/AddShareBibNote.aspx??pid=" + (node1.Level - 3) + "&GroupId=" + shareBibFolder.GroupIdInt + "&ShareId=" + shareBibFolder.ShareFolderId + "&Isclear=true";
+                                    strurl = groupUri + "Groups/AddShareBibNote.aspx?pid=" + (node1.Level - 3) + "&GroupId=" + shareBibFolder.GroupIdInt + "&ShareId=" + shareBibFolder.ShareFolderId + "&Isclear=true";
                                     EvleVoApplication.Application.HomeGroupContentArea.webBrowser1.Url = new Uri(strurl);
                                 }
                         break;
