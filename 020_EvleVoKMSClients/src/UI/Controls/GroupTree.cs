@@ -941,22 +941,23 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             {
                                 // The synchronization queue is not empty. Any selected card whose
                                 // CardId matches a queued ItemId is recorded in faildCount and
-                                // dropped from Cards before sharing, so only the remaining ids go
+                                // left out of the shared ids, so only the remaining ids go
                                 // to ShareCardProcess.
+                                List<KnowledgeCard> toShare = new List<KnowledgeCard>(Cards);
                                 foreach (Model.Synchronization n in list)
                                 {
                                     KnowledgeCard choose=null;
-                                    if ((choose = Choose(Cards, n.ItemId)) != null)
+                                    if ((choose = Choose(toShare, n.ItemId)) != null)
                                     {
                                         faildCount.Add(choose.CardId.ToString());
-                                        Cards.Remove(choose);
+                                        toShare.Remove(choose);
 
                                     }
                                     
                                 }
-                                Guid[] ids = new Guid[Cards.Count];
+                                Guid[] ids = new Guid[toShare.Count];
                                 int ii = 0;
-                                foreach (KnowledgeCard kk in Cards)
+                                foreach (KnowledgeCard kk in toShare)
                                 {
                                     ids[ii] = kk.CardId;
                                     ii++;
@@ -1528,8 +1529,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             TreeNode parentNode = currentNode.Parent;
 
             int downIndex = currentNode.Index + 1;
-            // The last child has nowhere to move, so the command does nothing.
-            if (downIndex == parentNode.Nodes.Count)
+            // The last child, or the last folder ahead of the fixed nodes, has nowhere to move,
+            // so the command does nothing.
+            if (downIndex == parentNode.Nodes.Count || parentNode.Nodes[downIndex].Name != currentNode.Name)
             {
                 return;
             }
@@ -3069,7 +3071,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     //该节点是分享笔记节点
                     obj = GroupShareEnum.AllBibliographyNote;
                 }
-                else if (node.Parent.Parent.Name.StartsWith("group_NoteNode"))
+                else if (node.Parent.Parent.Name.StartsWith("group_BibNote_"))
                 {
                     // Children of a 最新分享 clone are recognised by the name of their grandparent.
                     if (node.Name.StartsWith("group_LastTenNode"))
@@ -3085,7 +3087,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.NoteLastMonthNode;
                     }
                 }
-                else if (node.Parent.Name.StartsWith("group_NoteNode"))
+                else if (node.Parent.Name.StartsWith("group_BibNote_"))
                 {
                     //该节点是自己分享二级节点
                     if (node.Name.StartsWith("group_TheirShareNode"))
@@ -3104,7 +3106,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     }
 
                 }
-                else if (node.Parent.Parent.Name.StartsWith("group_BibNode"))
+                else if (node.Parent.Parent.Name.StartsWith("group_AllBibNode_"))
                 {
                     if (node.Name.StartsWith("group_LastTenNode"))
                     {
@@ -3119,7 +3121,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.BibLastMonthNode;
                     }
                 }
-                else if (node.Parent.Name.StartsWith("group_BibNode"))
+                else if (node.Parent.Name.StartsWith("group_AllBibNode_"))
                 {
                     //该节点是最近分享二级节点
                     if (node.Name.StartsWith("group_RecentShareNode"))
@@ -3135,7 +3137,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.BibOtherShare;
                     }
                 }
-                else if (node.Parent.Parent.Name.StartsWith("group_FileNode"))
+                else if (node.Parent.Parent.Name.StartsWith("group_AllFileNode_"))
                 {
                     //最近10篇
                     if (node.Name.StartsWith("group_LastTenNode"))
@@ -3153,7 +3155,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.FileLastMonthNode;
                     }
                 }
-                else if (node.Parent.Name.StartsWith("group_FileNode"))
+                else if (node.Parent.Name.StartsWith("group_AllFileNode_"))
                 {
                     // 该节点是最近分享二级节点
                     if (node.Name.StartsWith("group_RecentShareNode"))
@@ -3171,7 +3173,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.FileOtherShare;
                     }
                 }
-                else if (node.Parent.Parent.Name.StartsWith("group_CardNode"))
+                else if (node.Parent.Parent.Name.StartsWith("group_AllCardNode_"))
                 {
                     //最近10篇
                     if (node.Name.StartsWith("group_LastTenNode"))
@@ -3189,7 +3191,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         obj = GroupShareEnum.CardLastMonthNode;
                     }
                 }
-                else if (node.Parent.Name.StartsWith("group_CardNode"))
+                else if (node.Parent.Name.StartsWith("group_AllCardNode_"))
                 {
                     //该节点是最近分享二级节点
                     if (node.Name.StartsWith("group_RecentShareNode"))
@@ -3240,11 +3242,19 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     GroupTreeView.AfterSelect += new TreeViewEventHandler(GroupTreeView_AfterSelect);
                 }
             }
-            // AfterSelect does not fire when the clicked node is already selected. PossEumn raises
-            // the node change in that case too.
+            // AfterSelect does not fire when the clicked node is already selected, nor for the
+            // right click above. PossEumn raises the node change in those cases. When this click's
+            // mouse-down selected the node, AfterSelect has already raised it.
             if (node != null && node == GroupTreeView.SelectedNode)
             {
-                PossEumn(node);
+                if (treeEvent != null && treeEvent.Node == node && treeEvent.Action == TreeViewAction.ByMouse)
+                {
+                    treeEvent = null;
+                }
+                else
+                {
+                    PossEumn(node);
+                }
             }
         }
         #endregion
