@@ -107,6 +107,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 // Clipboard.SetImage throws ExternalException when another process holds the
                 // clipboard.
+                if (sourceImage == null)
+                {
+                    return;
+                }
                 Clipboard.SetImage(sourceImage);
             }
             catch (ExternalException)
