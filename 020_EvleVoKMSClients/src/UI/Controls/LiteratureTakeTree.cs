@@ -117,12 +117,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
         /// </summary>
         private void Application_ReLoadRssTree()
         {
-            this.tvLiteratureTake.Nodes[0].Nodes.Clear();
             if (this.InvokeRequired)
             {
-                this.Invoke(new RefshTree(InitSouceDataAndCloseAll));
+                this.Invoke(new RefshTree(Application_ReLoadRssTree));
                 return;
             }
+            this.tvLiteratureTake.Nodes[0].Nodes.Clear();
             InitSouceDataAndCloseAll();
         }
 
@@ -627,7 +627,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                 // An already opened subscription is shown again as it was and the
                                 // handler returns. Its search is not re-run and the notification
                                 // at the end is skipped.
-                                if (dicAlertBar.ContainsKey(alert.AlertName.Trim()))
+                                if (dicAlertBar.ContainsKey(alert.AlertName))
                                 {
                                     EvleVoApplication.Application.LiteratureGainTabBar.AddTabBar("订阅-" + alert.AlertName, this.dicAlertBar[alert.AlertName]);
                                     EvleVoApplication.Application.LiteratureGainTabBar.SetBarLogo(this.dicAlertBar[alert.AlertName].SearcherItem.SearcherID, this.collectImg);
@@ -1602,9 +1602,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         {
                             ppNode = getAlertGroupNode(pGroup);
                         }
-                        if (alert.GroupId == new Guid("8888888c-1c5f-4fa5-851f-827ac63a04cb"))
+                        if ((node.Tag as Alert).GroupId == new Guid("8888888c-1c5f-4fa5-851f-827ac63a04cb"))
                         {
-                            ppNode = this.tvLiteratureTake.Nodes[LiteratureTake.NoSetAlert.ToString()];
+                            ppNode = this.tvLiteratureTake.Nodes["Alert"].Nodes[LiteratureTake.NoSetAlert.ToString()];
                         }
                         if (ppNode != null)
                         {
@@ -1736,7 +1736,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             ParentNode.Nodes.Add(node);
                         }
                     }
-                    dicAlterGroup.Remove(alert.GroupId);
+                    dicAlter.Remove(alert.GroupId);
                 }
             }
             finally
@@ -2084,7 +2084,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         {
                             if (sourceType.Order == 0)
                             {
-                                pNode.Nodes.Insert(this.tvLiteratureTake.Nodes[0].Nodes.Count - 1, new RssTypeTreeNode(sourceType, true));
+                                pNode.Nodes.Insert(pNode.Nodes.Count - 1, new RssTypeTreeNode(sourceType, true));
                             }
                             else
                             {
@@ -2215,7 +2215,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         currentNode.Text = sourceType.Name;
                         currentNode.Tag = sourceType;
                         //排在排序位置的最后
-                        ParentNode.Nodes.Insert(this.tvLiteratureTake.Nodes[0].Nodes.Count - 1, new RssTypeTreeNode(sourceType, true));
+                        ParentNode.Nodes.Add(currentNode);
                     }
                 }
                 else
