@@ -39,6 +39,8 @@ namespace EvleVo.KMS.Clients.UI.Controls {
         private Graphics _g;
 
         private bool _reDraw = true;
+
+        private string _cachedText;
         #endregion 私有成员
 
         public MyButton() {
@@ -161,10 +163,10 @@ namespace EvleVo.KMS.Clients.UI.Controls {
                 height = _rectangle.Height;
             }
             
-            // Rebuilds the cached selected image only when the source size differs from the target
-            // size or no cache exists yet, so repeated redraws reuse it. SelectedButtonImage must
+            // Rebuilds the cached selected image only when no cache exists yet, its size differs from
+            // the target size or the text changed, so repeated redraws reuse it. SelectedButtonImage must
             // be set before the button is initialised.
-            if(SelectedButtonImage.Width != width || SelectedButtonImage.Height != height || _CacheSelectedImage == null) {
+            if(_CacheSelectedImage == null || _CacheSelectedImage.Width != width || _CacheSelectedImage.Height != height || _cachedText != Text) {
                 if(_CacheSelectedImage != null) {
                     _CacheSelectedImage.Dispose();
                     _CacheSelectedImage = null;
@@ -176,7 +178,7 @@ namespace EvleVo.KMS.Clients.UI.Controls {
                 }
                 DrawNewImage(_CacheSelectedImage, SelectedButtonImage);
             }
-            if(MouseOnButtonImage.Width != width || MouseOnButtonImage.Height != height || _CacheMouseOnImage == null) {
+            if(_CacheMouseOnImage == null || _CacheMouseOnImage.Width != width || _CacheMouseOnImage.Height != height || _cachedText != Text) {
                 if(_CacheMouseOnImage != null) {
                     _CacheMouseOnImage.Dispose();
                     _CacheMouseOnImage = null;
@@ -186,7 +188,7 @@ namespace EvleVo.KMS.Clients.UI.Controls {
                 }
                 DrawNewImage(_CacheMouseOnImage, MouseOnButtonImage);
             }
-            if(ButtonImage.Width != width || ButtonImage.Height != height || _CacheButtonImage == null) {
+            if(_CacheButtonImage == null || _CacheButtonImage.Width != width || _CacheButtonImage.Height != height || _cachedText != Text) {
                 if(_CacheButtonImage != null) {
                     _CacheButtonImage.Dispose();
                     _CacheButtonImage = null;
@@ -196,6 +198,7 @@ namespace EvleVo.KMS.Clients.UI.Controls {
                 }
                 DrawNewImage(_CacheButtonImage, ButtonImage);
             }
+            _cachedText = Text;
            
         }
 
