@@ -221,11 +221,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             base.OnCreateControl();
             Initialize();
-            // Only opens the file: notes are not re-imported here and OnDocumentChange is not
-            // attached.
+            // Opens the file, re-imports the saved notes and attaches OnDocumentChange.
             if (isNeedOpenFile)
             {
-                OpenFile(filePath, string.Empty);
+                LoadPDF();
                 isDocumentChanged = false;
             }
         }
@@ -337,8 +336,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
             }
         }
         /// <summary>
-        /// Builds the current notes from the viewer's annotations. It returns null, or a partly
-        /// filled list, when export or parsing throws.
+        /// Builds the current notes from the viewer's annotations. It returns null when export or
+        /// parsing throws.
         /// </summary>
         private List<Note> GetNoteList()
         {
@@ -371,6 +370,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             catch
             {
                 //分析内容出错则表示更新数据没有出现
+                noteList = null;
             }
             return noteList;
         }
@@ -1028,7 +1028,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 {
                     pageX = 0;
                 }
-                // Relies on the annots collection refreshed by HitTest just above.
+                // Uses the annots collection of the page under the click.
+                annots = GetPageAnnots(pageIndex);
                 currAnnot = annots.AddAnnot(null, "Note", pageX, pageY, pageX + 32, pageY + 32);
                 currAnnot.Author = Configuration.UserContext.Current.Username;
                 isAddNote = false;
@@ -1047,14 +1048,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             switch (e.nIndex)
             {
-                // Uses the position saved in OnRButtonClick. The collection is taken from CurPage,
-                // not from the page index saved with the position.
+                // Uses the position saved in OnRButtonClick. The collection is taken from the page
+                // index saved with the position.
                 case 1:
                     if (pageX < 0)
                     {
                         pageX = 0;
                     }
-                    annots = GetPageAnnots(CurPage);
+                    annots = GetPageAnnots(pageIndex);
                     currAnnot = annots.AddAnnot(null, "Note", pageX, pageY, pageX + 32, pageY + 32);
                     currAnnot.Author = Configuration.UserContext.Current.Username;
                     break;
