@@ -453,12 +453,18 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 this.notecontrol.tsbtnSave.Enabled = false;
             }
             // NoteDataBind dereferences bibliography.
-            NoteDataBind();
+            if (bibliography != null)
+            {
+                NoteDataBind();
+            }
             if (listNote.Items.Count > 0)
             {
                 listNote.Items[0].Selected = true;
             }
-            notecontrol.rtbDocument.Text = string.Empty;
+            if (listNote.Items.Count == 0)
+            {
+                notecontrol.rtbDocument.Text = string.Empty;
+            }
 
             // Publishes this page's callback through the static field so other code can trigger a
             // record refresh.
