@@ -43,22 +43,25 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
 
             // Binding the data source selects the first unit and raises SelectedIndexChanged,
-            // which saves that unit. The SelectedValue line that follows puts the stored unit
-            // back, so it must stay after the binding.
+            // which saves that unit. The stored units are read first, and the SelectedValue line
+            // that follows puts the stored unit back, so it must stay after the binding.
+            var lineSpacingUnit = SystemSetting.stylesetting.Paragraph.LineSpacingUnit;
+            var paragraphAfterUnit = SystemSetting.stylesetting.Paragraph.ParagraphAfterUnit;
+            var paragraphBeforeUnit = SystemSetting.stylesetting.Paragraph.ParagraphBeforeUnit;
             cmbLineSpacingUnit.DataSource = Enum<RefStyle.ParagraphUnit>.GetItems();
             cmbLineSpacingUnit.ValueMember = "Value";
             cmbLineSpacingUnit.DisplayMember = "DisplayString";
-            cmbLineSpacingUnit.SelectedValue = SystemSetting.stylesetting.Paragraph.LineSpacingUnit;
+            cmbLineSpacingUnit.SelectedValue = lineSpacingUnit;
 
             cmbParagraphAfterUnit.DataSource = Enum<RefStyle.ParagraphUnit>.GetItems();
             cmbParagraphAfterUnit.DisplayMember = "DisplayString";
             cmbParagraphAfterUnit.ValueMember = "Value";
-            cmbParagraphAfterUnit.SelectedValue = SystemSetting.stylesetting.Paragraph.ParagraphAfterUnit;
+            cmbParagraphAfterUnit.SelectedValue = paragraphAfterUnit;
 
             cmbParagraphBeforeUnit.DataSource = Enum<RefStyle.ParagraphUnit>.GetItems();
             cmbParagraphBeforeUnit.DisplayMember = "DisplayString";
             cmbParagraphBeforeUnit.ValueMember = "Value";
-            cmbParagraphBeforeUnit.SelectedValue = SystemSetting.stylesetting.Paragraph.ParagraphBeforeUnit;
+            cmbParagraphBeforeUnit.SelectedValue = paragraphBeforeUnit;
 
         }
 
