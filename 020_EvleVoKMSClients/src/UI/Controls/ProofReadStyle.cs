@@ -106,6 +106,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             ThreadPool.QueueUserWorkItem((a) =>
             {
+                DialogResult retry;
+                do
+                {
+                retry = DialogResult.Abort;
+                try
+                {
                 EvleVo.KMS.Clients.Business.StyleBLL styleManager = new StyleBLL();
                 // Only the first style with this name is used, and an empty result throws at
                 // styles[0] on the pool thread.
@@ -133,6 +139,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     }
                 }
                 UpOrDownLoadStyle.Upload(EvleVo.KMS.Clients.Configuration.UserContext.Current.UserId.ToString(), style);	//开线程用于上传文件
+                }
+                catch (Exception ex)
+                {
+                    retry = (DialogResult)this.Invoke(new Func<DialogResult>(() => UpOrDownLoadStyle_OnUploadException(ex)));
+                }
+                } while (retry == DialogResult.Retry);
             });
 
             this.Invoke(new MethodInvoker(() =>
