@@ -102,6 +102,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
         {
             try
             {
+                if (this.lvKeywordsList.SelectedItems.Count == 0)
+                {
+                    return;
+                }
                 // Any keyword but the last is removed at once. Removing the last one needs
                 // confirmation, and only Yes or OK removes it.
                 if (this.lvKeywordsList.Items.Count > 1)
