@@ -350,6 +350,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     // Slot 0 is the home tab and has no close button, so it is excluded.
                     if (x != 0 && closeBtnRect.Contains(e.Location))
                     {
+                        if (e.Clicks > 1)
+                        {
+                            return;
+                        }
                         if ((startIndex + i) >= allBarList.Count)
                         {
                             return;
@@ -363,7 +367,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         // Keeps selectIndex inside the shorter list, because onBarClose indexes
                         // allBarList with it. Closing the selected last tab moves the selection to
                         // the new last tab.
-                        if (selectIndex > allBarList.Count - 1)
+                        if (startIndex + i < selectIndex)
+                        {
+                            selectIndex--;
+                        }
+                        else if (selectIndex > allBarList.Count - 1)
                         {
                             selectIndex = allBarList.Count - 1;
                         }
@@ -588,8 +596,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 if (x <= showCount - 1 && x != 0)
                 {
                     tempRect.X = x * (currentWidth + btnSpacing);
+                    closeBtnRect.X = tempRect.X + currentWidth - 18;
                     //bar区域
-                    if (tempRect.Contains(e.Location))
+                    if (tempRect.Contains(e.Location) && !closeBtnRect.Contains(e.Location))
                     {
 
                         if ((startIndex + i) >= allBarList.Count)
