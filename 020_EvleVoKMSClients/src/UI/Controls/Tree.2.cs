@@ -534,6 +534,10 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             {
                                 createSuccessful = BLLShareFolder.CreatShareFolder(shareFolder, e.Node.Index, parentShareFolder);
                             }
+                            catch (RepeatFolderNameException)
+                            {
+                                throw;
+                            }
                             catch
                             {
                                 createSuccessful = false;
