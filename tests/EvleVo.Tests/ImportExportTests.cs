@@ -98,6 +98,36 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void EndNoteXmlKeepsSpecialCharactersTranslatedAuthorsAndCitations()
+        {
+            // A journal article and a book whose title holds & and <, with English names and a citation count.
+            List<Note[]> notes;
+            EndNoteXmlFormat xml = new EndNoteXmlFormat();
+            List<Bib> bibs = xml.Import(Sample("endnote.xml"), false, Encoding.UTF8, out notes);
+            bibs.AddRange(xml.Import(Sample("endnote.xml"), false, Encoding.UTF8, out notes));
+            bibs[1].Type = Ixririo.EvleVo.Model.BibliographyType.Book;
+            foreach (Bib b in bibs)
+            {
+                b.Title = "Cats & dogs <a review>";
+                b.Citations = 5;
+                b.Authors[0].FullNameEn = "San Zhang";
+                b.Authors[1].FullNameEn = "John Smith";
+            }
+            string path = Path.GetTempFileName();
+            Assert.True(xml.Export(bibs, path, false));
+            Assert.Equal(new[] { "Cats & dogs <a review>|5|San Zhang; John Smith", "Cats & dogs <a review>|5|San Zhang; John Smith" },
+                xml.Import(path, false, Encoding.UTF8, out notes).Select(b => b.Title + "|" + b.Citations + "|" + string.Join("; ", b.Authors.Select(a => a.FullNameEn))));
+        }
+
+        [Fact]
+        public void EndNoteTaggedPlaceAndUndatedRecord()
+        {
+            // %C is the place of publication, not the issue; a date without digits leaves the rest of the record.
+            Bib b = new EndNoteFormat().Import("%0 Journal Article\r\n%T A study of things\r\n%N 3\r\n%C Beijing\r\n%D n.d.\r\n", true, Encoding.UTF8).Single();
+            Assert.Equal("A study of things|3|Beijing", b.Title + "|" + b.Issue + "|" + b.Place);
+        }
+
+        [Fact]
         public void NoteExpress()
         {
             List<Bib> bibs = new NoteExpress().Import(Sample("noteexpress.net"), false, Encoding.UTF8);
