@@ -149,6 +149,17 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void NativeExportKeepsTheDutyPersonAsTyped()
+        {
+            // The export splits 责任者 into names after turning full-width characters into ASCII ones; the reference keeps its text.
+            List<Bib> bibs = new RefManager().Import(Sample("refman.ris"), false, Encoding.UTF8);
+            bibs[0].Language = "eng";
+            bibs[0].DutyPerson = string.Join("\uFF0C", "张三", "李四");
+            Assert.True(new global::EvleVo.KMS.Clients.ImportOrExport.EvleVo().Export(bibs, Path.GetTempFileName(), false));
+            Assert.Equal("张三\uFF0C李四", bibs[0].DutyPerson);
+        }
+
+        [Fact]
         public void RefWorks()
         {
             // RefWorks takes a journal name with Chinese characters for Media, other names for MediaEn.
