@@ -117,6 +117,24 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void ProofreadingFormatPageKeepsTheStoredParagraphUnits()
+        {
+            // Opening the options' proofreading format page shows the stored units and leaves them as they are.
+            SystemSetting.stylesetting = new ProofReadStyleSerializationBLL().ProofReadSettingDeserialization();
+            SystemSetting.stylesetting.Paragraph.LineSpacingUnit = Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line;
+            SystemSetting.stylesetting.Paragraph.ParagraphAfterUnit = Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Points;
+            SystemSetting.stylesetting.Paragraph.ParagraphBeforeUnit = Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Millimeter;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(new EvleVo.KMS.Clients.UI.Controls.ProofReadFormat { Dock = DockStyle.Fill });
+                form.Show();
+            }
+            Assert.Equal(Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Line, SystemSetting.stylesetting.Paragraph.LineSpacingUnit);
+            Assert.Equal(Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Points, SystemSetting.stylesetting.Paragraph.ParagraphAfterUnit);
+            Assert.Equal(Ixririo.EvleVo.Model.RefStyle.ParagraphUnit.Millimeter, SystemSetting.stylesetting.Paragraph.ParagraphBeforeUnit);
+        }
+
+        [Fact]
         public void RegistrationStaysRefusedForACodeTheLicenceServerDidNotGive()
         {
             // The window's own check on each edit of the code: Register is enabled only for a code of the serial number shown.
