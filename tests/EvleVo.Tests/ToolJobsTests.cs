@@ -208,6 +208,20 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void MergingIntoAReferenceInNoFolderKeepsTheMergedOnesFolder()
+        {
+            Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Soil" };
+            new FolderBLL().CreatFolder(folder, 0, null);
+            Bibliography kept = Reference("Soil carbon in northern forests", 2023);
+            new BibliographyBLL().Create(new Bibliography(Guid.NewGuid()) { Title = kept.Title, Year = 2023, DateCreated = DateTime.Now, Version = 1 }, folder);
+            DuplicateBibliography dialog = new DuplicateBibliography();
+            Call(dialog, "Search");
+            Field<ListView>(dialog, "list").Items.Cast<ListViewItem>().First(r => ((Bibliography)r.Tag).BibliographyId == kept.BibliographyId).Checked = true;
+            Assert.Equal(new[] { "已合并1条重复题录。" }, Answered(() => Call(dialog, "Accept")));
+            Assert.Equal(new[] { kept.BibliographyId }, BibliographyBLL.SearchBibliographiesByFolderID(folder.FolderId).Select(r => r.BibliographyId).ToArray());
+        }
+
+        [Fact]
         public void DictionaryEntriesAndProperNounsAreAddedCheckedAndListed()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
