@@ -164,6 +164,17 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void CardFoldersNamedUncategorizedOrTooLongAreRenamedWithinFiftyCharacters()
+        {
+            // New top-level card folders (the 知识卡片 tab's 新建文件夹): "未分类" is the tree's own node, names keep 50 characters.
+            string name = new string('a', 60);
+            foreach (string typed in new[] { "未分类", name, name, name })
+                BuinessSpace.BLLKnowledgeCardFolder.AddKnowledgeCardFolder(new KnowledgeCardFolder { FolderId = Guid.NewGuid(), FolderName = typed }, null);
+            Assert.Equal(new[] { name.Substring(0, 47) + "(1)", name.Substring(0, 47) + "(2)", name.Substring(0, 50), "未分类(1)" },
+                BuinessSpace.BLLKnowledgeCardFolder.GetKnowledgeCaredFolders().Select(f => f.FolderName).OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        [Fact]
         public void UserTemplatesAreAddedListedAndDeleted()
         {
             string report = Path.Combine(inputs, "Report.dotx"), wrong = Path.Combine(inputs, "Report.txt");
