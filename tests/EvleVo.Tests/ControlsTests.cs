@@ -65,6 +65,15 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void MissingItemsEditorOfALanguageWithoutSettingsWritesNewOnes()
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleMissingItemsSettingCodedOrder editor = new StyleMissingItemsSettingCodedOrder(English());
+            Field<RadioButton>(editor, "rdoCityReplceUrl").Checked = true;
+            Assert.Equal(MissingItem.MissingItemEnum.UrlExistOfOmitted, StyleGeneral.Journal.ReferenceList["en"].MissingPlace.MissingItemE);
+        }
+
+        [Fact]
         public void FootNoteEditorWritesNumberingAndRepeatRules()
         {
             StyleGeneral.Journal = new Journal();
