@@ -150,6 +150,21 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void FeedPropertiesKeepTheUpdateInterval()
+        {
+            string feed = Path.Combine(Path.GetTempPath(), "ttl-" + Guid.NewGuid() + ".xml");
+            File.WriteAllText(feed, "<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>T</title><link>http://127.0.0.1/</link><description>d</description></channel></rss>");
+            RSSSource source = new RSSSourceType(Guid.Empty, "未分组订阅").CreateSouces(new Uri(feed).AbsoluteUri, "Interval feed");
+            source.InsertSource(source);
+            RSSPropertyFrm properties = new RSSPropertyFrm(source, false);
+            Field<TextBox>(properties, "txtTtl").Text = "30";
+            Assert.True((bool)Call(properties, "Accept"));
+            var stored = (EvleVo.KMS.Clients.IDataAccess.IRSSSourceDAL)PhysicalData<EvleVo.KMS.Clients.Model.RSSSource>.GetInstance(UserContext.Current.UserId);
+            Assert.Equal(30, stored.GetSourceByID(source.ID).TTL);
+            source.Remove();
+        }
+
+        [Fact]
         public void ScreeningKeywordsOfTheRssPageKeepOnlyMatchingItemsOfAScreenedFeed()
         {
             // The options' RSS page: two keywords (full-width separator), then a wrong one that the page refuses.
