@@ -72,6 +72,14 @@ namespace EvleVo.Tests
             Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(database), "errorText.txt")));
         }
 
+        [Fact]
+        public void SystemTagsOfANewSyncReplaceTheOldOnes()
+        {
+            SystemTagBLL.AddSystagByTags(new[] { "old tag" }, 0);
+            SystemTagBLL.AddSystagByTags(new[] { "new tag" }, 0);
+            Assert.Single(new SystemTagBLL().GetSystemTag());
+        }
+
         object Execute(string sql)
         {
             using (DbConnection connection = new SQLiteConnection("Data Source=" + database))
