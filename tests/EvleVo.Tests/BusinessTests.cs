@@ -74,7 +74,7 @@ namespace EvleVo.Tests
             }
             finally
             {
-                listener.Close();
+                listener.Stop();
             }
         }
 

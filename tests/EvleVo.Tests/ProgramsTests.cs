@@ -307,7 +307,7 @@ namespace EvleVo.Tests
             }
             finally
             {
-                listener.Close();
+                listener.Stop();
             }
         }
 
@@ -354,7 +354,7 @@ namespace EvleVo.Tests
             }
             finally
             {
-                listener.Close();
+                listener.Stop();
             }
         }
     }
