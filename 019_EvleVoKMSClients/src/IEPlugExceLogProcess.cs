@@ -160,19 +160,7 @@ namespace EvleVo.KMS.Clients
         {
             FileStream stream = null;
             DateTime now = DateTime.Now;
-            string fileName = Path.Combine(ExpceptionDirectory,
-                string.Format(
-                    @"{0}{1:00}{2:00}{3:00}{4:00}{5:00}{6:000}{7}",
-                    now.Year,
-                    now.Month,
-                    now.Day,
-                    now.Hour,
-                    now.Minute,
-                    now.Second,
-                    now.Millisecond,
-                    @".iepulg"
-                )
-            );
+            string fileName = Path.Combine(ExpceptionDirectory, now.ToString("yyyyMMddHHmmssfff", System.Globalization.CultureInfo.InvariantCulture) + ".iepulg");
             try
             {
                 stream = System.IO.File.Create(fileName);
@@ -180,19 +168,7 @@ namespace EvleVo.KMS.Clients
             catch
             {
                 now = DateTime.Now;
-                fileName = Path.Combine(ExpceptionDirectory,
-                    string.Format(
-                        @"{0}{1:00}{2:00}{3:00}{4:00}{5:00}{6:000}{7}",
-                        now.Year,
-                        now.Month,
-                        now.Day,
-                        now.Hour,
-                        now.Minute,
-                        now.Second,
-                        now.Millisecond,
-                        @".iepulg"
-                    )
-                );
+                fileName = Path.Combine(ExpceptionDirectory, now.ToString("yyyyMMddHHmmssfff", System.Globalization.CultureInfo.InvariantCulture) + ".iepulg");
                 stream = System.IO.File.Create(fileName);
 
             }
