@@ -190,20 +190,28 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         ThreadPool.QueueUserWorkItem(new WaitCallback((a) =>
                         {
                             MethodInvoker invoker = null;
-                            DeleteFolder(folder,selectedNode);
+                            try
+                            {
+                                DeleteFolder(folder,selectedNode);
+                            }
+                            catch (Exception)
+                            {
+                                MessageBox.Show("删除文件夹失败。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                return;
+                            }
                             if (this.InvokeRequired)
                             {
                                 if (invoker == null)
                                 {
-                                    // Removes whatever is selected at the moment the invoker runs,
-                                    // not necessarily selectedNode captured above.
-                                    invoker=new MethodInvoker(() => { Navigate.SelectedNode.Remove(); });
+                                    // Removes selectedNode captured above, whatever is selected
+                                    // at the moment the invoker runs.
+                                    invoker=new MethodInvoker(() => { selectedNode.Remove(); });
                                 }
                                 this.Invoke(invoker);
                             }
                             else
                             {
-                                Navigate.SelectedNode.Remove();
+                                selectedNode.Remove();
                                 
                             }
                         }));
@@ -217,7 +225,15 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         ThreadPool.QueueUserWorkItem(new WaitCallback((a) =>
                         {
                             MethodInvoker invoker = null;
-                            DeleteFolder(folder, selectedNode);
+                            try
+                            {
+                                DeleteFolder(folder, selectedNode);
+                            }
+                            catch (Exception)
+                            {
+                                MessageBox.Show("删除文件夹失败。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                return;
+                            }
                             if (this.InvokeRequired)
                             {
                                 if (invoker == null)
@@ -225,14 +241,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     // After removal, selection and CurrentNode move to the parent
                                     // captured before the worker started, since the deleted node's
                                     // parent is no longer reachable from it.
-                                    invoker = new MethodInvoker(() => { Navigate.SelectedNode.Remove(); Navigate.SelectedNode = parentNode;
+                                    invoker = new MethodInvoker(() => { selectedNode.Remove(); Navigate.SelectedNode = parentNode;
                             this.CurrentNode=parentNode;});
                                 }
                                 this.Invoke(invoker);
                             }
                             else
                             {
-                                Navigate.SelectedNode.Remove();
+                                selectedNode.Remove();
                                 Navigate.SelectedNode = parentNode;
                             this.CurrentNode=parentNode;
                             }
@@ -253,6 +269,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // later waiter.
             EventWaitHandle eventWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             EventWaitHandle eventWait1 = new EventWaitHandle(false, EventResetMode.ManualReset);
+            Exception deleteError = null;
             Thread threadJob = new Thread(new ParameterizedThreadStart((object obj) =>
             {
 
@@ -285,13 +302,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         BuinessSpace.BLLFolder.DeleteFolder(folderCollection[i]);
                     }
                 }
-                catch { }
+                catch (Exception ex) { deleteError = ex; }
                 eventWaitJob.Set();
             }));
             threadJob.Start(eventWaitHandle);
             // ShowWait receives both handles: eventWaitHandle is set by the worker when deletion
             // finishes, and eventWait1 lets the worker start.
             new OperationTip().ShowWait(eventWaitHandle, eventWait1, EvleVoApplication.Application.EvleVoMainForm);
+            if (deleteError != null) { throw deleteError; }
         }
 
         /// <summary>
@@ -389,9 +407,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 if (browser.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     Folder destinationFolder = browser.SelectedFolder;
-                    // Only the same folder is rejected; a destination inside the source's own
-                    // subtree is not tested here.
-                    if (destinationFolder.FolderId == sourceFolder.FolderId)
+                    // The same folder and any destination inside the source's own subtree are rejected.
+                    if (destinationFolder.FolderId == sourceFolder.FolderId || selectedNode.Nodes.Find("BibliographyFolderNode", true).Any(n => n.Tag is Folder && (n.Tag as Folder).FolderId == destinationFolder.FolderId))
                     {
                         MessageBox.Show("不能将目标文件夹移动到其子文件夹下。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return;
@@ -493,9 +510,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     BuinessSpace.BLLFolder.CopyFolder(folderChild, folderParent, oldFolderId);
                     if (childNode.Nodes == null || childNode.Nodes.Count <= 0)
                     { continue; }
-                    // Passes copyNode as the persistence parent, so the saved parent is the
-                    // source-side folder, not treeNode's new folder.
-                    CopyFolder(childNode, copyNode, treeNode);
+                    // Passes treeNode as the persistence parent, so each copy is saved under its
+                    // new parent folder.
+                    CopyFolder(childNode, treeNode, treeNode);
                 }
                 catch (RepeatFolderNameException)
                 {
@@ -528,10 +545,17 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 List<TreeNode> WaitForExchangeNode = new List<TreeNode>();
                 TreeNode destFolderNode = null;
                 TreeNode rootNode = Navigate.Nodes["NodeBibliography"];
-                GetNodeByFolderId(rootNode, destinationFolder.FolderId, WaitForExchangeNode);
-                if (WaitForExchangeNode != null && WaitForExchangeNode.Count > 0)
+                if (destinationFolder.FolderId != Guid.Empty)
                 {
-                    destFolderNode = WaitForExchangeNode[0];
+                    GetNodeByFolderId(rootNode, destinationFolder.FolderId, WaitForExchangeNode);
+                    if (WaitForExchangeNode != null && WaitForExchangeNode.Count > 0)
+                    {
+                        destFolderNode = WaitForExchangeNode[0];
+                    }
+                }
+                else
+                {
+                    destFolderNode = rootNode;
                 }
                 if (destFolderNode == null)
                 {
@@ -555,7 +579,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     TreeNode treeNode = CreateNode(copyFolder, false);
                     // Child folders are copied into treeNode before it is attached to the
                     // destination.
-                    CopyFolder(selectedNode, destFolderNode, treeNode);
+                    CopyFolder(selectedNode, treeNode, treeNode);
                     if (treeNode != null)
                     {
                         destFolderNode.Nodes.Add(treeNode);
@@ -878,9 +902,15 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     }
                     if (isRootFolderNode)
                     {
-                        // Only the store and icon change here; the Shared flag on the tag and
-                        // child nodes stay as they were.
+                        // The store and the tag's Shared flag change in ShareFolder; the subfolders'
+                        // tags and all the icons change here.
                         BuinessSpace.BLLFolder.ShareFolder(folder, 0);
+                        foreach (TreeNode node in selectedNode.Nodes.Find("BibliographyFolderNode", true))
+                        {
+                            if (node.Tag is Folder) { (node.Tag as Folder).Shared = false; }
+                            node.ImageKey = "PrivateFolder";
+                            node.SelectedImageKey = "PrivateFolder";
+                        }
                         selectedNode.ImageKey = "PrivateFolder";
                         selectedNode.SelectedImageKey = "PrivateFolder";
 
@@ -939,8 +969,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             custom.ShowDialog();
 
             BibliographyHead newHead = BuinessSpace.BLLHead.Current();
-            // Refreshes when another head became current or the same head's columns changed.
-            if (oldHead.Guid != newHead.Guid)
+            // Refreshes when there was no head before, another head became current or the same
+            // head's columns changed.
+            if (oldHead == null || oldHead.Guid != newHead.Guid)
             {
                 this.SetDataByTreeNode();
             }
