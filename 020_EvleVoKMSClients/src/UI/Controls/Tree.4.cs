@@ -360,11 +360,11 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
         private void MenuRefurbish_Click(object sender, EventArgs e)
         {
-            // These three nodes stay null, so each comparison below only matches when nothing is
-            // selected.
-            TreeNode AuthorNode = null;
-            TreeNode OrganNode = null;
-            TreeNode KeywordNode = null;
+            // These three nodes are looked up by name, so each comparison below matches the
+            // selected category node.
+            TreeNode AuthorNode = Navigate.Nodes.Find("NodeAuthor", true).FirstOrDefault();
+            TreeNode OrganNode = Navigate.Nodes.Find("NodeOrganization", true).FirstOrDefault();
+            TreeNode KeywordNode = Navigate.Nodes.Find("NodeKeyword", true).FirstOrDefault();
             ThreadPool.QueueUserWorkItem(new WaitCallback(delegate(object a)
             {
                 // Tree loading is passed back to the UI thread with Invoke, because tree nodes may
@@ -862,6 +862,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     // before the wait dialog is shown.
                     eventWaitLoad.WaitOne();
                     EventWaitHandle handler = obj as EventWaitHandle;
+                    try
+                    {
                     Folder copyToFolder = temp_FolderBrowser.SelectedFolder;//选中的目标文件夹
                     // CurrentNode is read from the worker thread, so it reflects whatever node is
                     // current when the wait ends, not when the menu was clicked.
@@ -953,9 +955,16 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     MessageBox.Show(tip, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
 
-                    // Setting the handle passed to Start lets ShowWait close the wait dialog; if
-                    // anything above throws, this line is never reached.
+                    }
+                    catch
+                    {
+                    }
+                    finally
+                    {
+                    // Setting the handle passed to Start lets ShowWait close the wait dialog; it
+                    // runs even when the work above throws.
                     handler.Set();
+                    }
                 }
                 );
                 liteThread.Start(waitHandler);
