@@ -352,9 +352,9 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // Both lookups are by key. If either "NodeSearch" or "NodeSearchLately" is missing,
             // the indexer returns null and the next line throws.
             TreeNode lately = this.Navigate.Nodes["NodeSearch"].Nodes["NodeSearchLately"];
-            lately.Nodes.Clear();
-            // The data is fetched on the calling thread, and only each Add is marshalled to the UI
-            // thread. The Clear above, however, runs on the calling thread.
+            ClearNodes(lately);
+            // The data is fetched on the calling thread, and the Clear above and each Add are
+            // marshalled to the UI thread.
             List<LocalSearched> listLately = BuinessSpace.BLLLocalSearched.GetLatelySearch();
 
             if (listLately == null || listLately.Count == 0)
@@ -407,7 +407,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             TreeNode node = CreateNode(localSearched, true);
             if (node != null)
             {
-                TreeNode parentNode = null;
+                TreeNode parentNode = this.Navigate.Nodes["NodeSearch"].Nodes["NodeSearchLately"];
                 if (parentNode != null)
                 {
                     if (this.Created && this.InvokeRequired)
@@ -428,6 +428,18 @@ namespace EvleVo.KMS.Clients.UI.Controls
         #endregion
 
 
+        private void ClearNodes(TreeNode parent)
+        {
+            if (this.Created && this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => parent.Nodes.Clear()));
+            }
+            else
+            {
+                parent.Nodes.Clear();
+            }
+        }
+
         #region 保存检索
         /// <summary>
         /// 保存检索
@@ -437,7 +449,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             // The saved-search list is unbounded, unlike the recent list, which stops at 51
             // entries.
             TreeNode save = this.Navigate.Nodes["NodeSearch"].Nodes["NodeSearchSave"];
-            save.Nodes.Clear();
+            ClearNodes(save);
             List<LocalSearched> listSave = BuinessSpace.BLLLocalSearched.GetSaveSearch();
             if (listSave == null || listSave.Count <= 0)
             {
@@ -474,7 +486,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public void Load_Tree_Author()
         {
             TreeNode authorNode = this.Navigate.Nodes["NodeBuild"].Nodes["NodeAuthor"];
-            authorNode.Nodes.Clear();
+            ClearNodes(authorNode);
             // The false argument asks for authors; Load_Tree_Organ passes true to get
             // organisations from the same call.
             List<Author> listAuthors = BuinessSpace.BLLAuthor.DisplayAuthors(false);
@@ -526,7 +538,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public void Load_Tree_Organ()
         {
             TreeNode organizationNode = this.Navigate.Nodes["NodeBuild"].Nodes["NodeOrganization"];
-            organizationNode.Nodes.Clear();
+            ClearNodes(organizationNode);
             // The same author call with true supplies the organisation names, and each one is
             // shown through its FullName.
             List<Author> listAuthors = BuinessSpace.BLLAuthor.DisplayAuthors(true);
@@ -578,7 +590,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public void Load_Tree_Keyword()
         {
             TreeNode keywordNode = this.Navigate.Nodes["NodeBuild"].Nodes["NodeKeyword"];
-            keywordNode.Nodes.Clear();
+            ClearNodes(keywordNode);
             List<Keyword> listKeywords = BuinessSpace.BLLKeyword.GetKeywords();
             if (listKeywords == null)
             {
