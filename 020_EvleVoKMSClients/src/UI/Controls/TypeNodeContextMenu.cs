@@ -352,6 +352,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // first blocks on it until the wait tip is shown.
                 EventWaitHandle operWait = new EventWaitHandle(false, EventResetMode.ManualReset);
                 EventWaitHandle loadWait = new EventWaitHandle(false, EventResetMode.ManualReset);
+                TreeView tree = typeNode.TreeView;
                 Thread t = new Thread(new ParameterizedThreadStart((obj) =>
                 {
                     loadWait.WaitOne();
@@ -366,6 +367,8 @@ namespace EvleVo.KMS.Clients.UI.Controls
                             // Renumbers the sibling groups as if this one were already gone:
                             // groups after it take their index minus one, groups before it keep
                             // their index. Groups with an empty ID are never renumbered.
+                            tree.Invoke((MethodInvoker)delegate
+                            {
                             foreach (TreeNode childNode in typeNode.Parent.Nodes)
                             {
                                 if (childNode.Tag is RSSSourceType)
@@ -392,17 +395,25 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     }
                                 }
                             }
+                            });
                         }
                         // Deletes the feeds, then the sub-groups recursively, then the group
-                        // itself, and finally removes the node from the tree. The node is removed
-                        // on this worker thread, not the UI thread.
-                        DeleteSourceByType(typeNodeTag);
-                        this.DeleteAll(typeNodeTag);
+                        // itself, and finally removes the node from the tree. The tree is read and
+                        // changed on the UI thread.
+                        tree.Invoke((MethodInvoker)delegate
+                        {
+                            DeleteSourceByType(typeNodeTag);
+                            this.DeleteAll(typeNodeTag);
+                        });
                         typeNodeTag.Delete();
-                        typeNode.Remove();
+                        tree.Invoke((MethodInvoker)delegate { typeNode.Remove(); });
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        tree.BeginInvoke((MethodInvoker)delegate
+                        {
+                            System.Windows.Forms.MessageBox.Show("删除分组失败：" + ex.Message, "提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                        });
                     }
                     hand.Set();
                 }));
