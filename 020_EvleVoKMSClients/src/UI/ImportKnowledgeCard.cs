@@ -154,9 +154,10 @@ namespace EvleVo.KMS.Clients.UI
                     catch (Exception ex)
                     {
                         MessageBox.Show("文件覆盖失败");
-                        // A copy failure ends the whole import. Later files are not processed, no
-                        // result count is shown, and the card created just above is kept.
-                        return;
+                        // A copy failure removes the card created just above and skips this file
+                        // without counting it. Later files are still processed and the result count is shown.
+                        BLLKnowledgeCard.DeleteKnowledgeCard(knowledgeCard.CardId);
+                        continue;
                     }
 
                     // Only counted once both the card and its file copy succeeded.
@@ -287,8 +288,9 @@ namespace EvleVo.KMS.Clients.UI
                 catch (Exception ex)
                 {
                     MessageBox.Show("文件覆盖失败");
-                    // Both failures return quietly to the caller except for this message; nothing
-                    // tells the caller that it failed.
+                    // The card created just above is removed. Both failures return quietly to the
+                    // caller except for this message; nothing tells the caller that it failed.
+                    BLLKnowledgeCard.DeleteKnowledgeCard(knowledgeCard.CardId);
                     return;
                 }
             }
