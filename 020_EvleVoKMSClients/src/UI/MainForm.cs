@@ -164,14 +164,14 @@ namespace EvleVo.KMS.Clients.UI
         /// <summary>
         /// 浏览器控件获取网页源代码
         /// 为解决页面还未读取完成时,获取到的源代码不正确的问题
-        /// 循环获取多次,直到x获取到的网页进不相同
+        /// 循环获取多次,直到本次导航的网页读取完成
         /// </summary> 
         /// <param name="url"></param>
         /// <returns></returns>
         private string SiteSearch_OnGetInnerHtml(string url)
         {
-            // Fetches a page's HTML through a WebBrowser control and returns it once the text held
-            // in InnerHtml differs from what it was before this navigation.
+            // Fetches a page's HTML through a WebBrowser control and returns it once DocumentCompleted
+            // has stored this navigation's body in InnerHtml.
             string result = string.Empty;
             string html;
             if (WebProxy == null)
@@ -189,17 +189,20 @@ namespace EvleVo.KMS.Clients.UI
                 }));
             }
             result = string.Empty;
-            // This snapshot is the baseline. The loop below waits until DocumentCompleted replaces
-            // it with different text.
-            html = InnerHtml;
-            WebProxy.Navigate(url);
-            // This polls once a second and has no timeout. It returns only after the page body
-            // differs from the previous one, so the calling thread blocks until then.
-            while (html == InnerHtml)
+            // InnerHtml is cleared on the UI thread together with the navigation. The loop below
+            // waits until DocumentCompleted stores the new body.
+            Invoke(new MethodInvoker(delegate
+            {
+                InnerHtml = null;
+                WebProxy.Navigate(url);
+            }));
+            // This polls once a second and has no timeout. It returns after the page has finished
+            // loading, so the calling thread blocks until then.
+            while ((html = InnerHtml) == null)
             {
                 Thread.Sleep(1000);
             }
-            result = InnerHtml;
+            result = html;
             return result;
         }
 
@@ -209,7 +212,7 @@ namespace EvleVo.KMS.Clients.UI
             // SiteSearch_OnGetInnerHtml polls.
             Invoke(new MethodInvoker(delegate
            {
-               InnerHtml = WebProxy.Document.Body.InnerHtml;
+               InnerHtml = WebProxy.Document.Body.InnerHtml ?? string.Empty;
            }));
         }
         /// <summary>
@@ -417,9 +420,15 @@ namespace EvleVo.KMS.Clients.UI
             notifyIcon.Visible = true;
             notifyIcon.ShowBalloonTip(20000, title, text, ToolTipIcon.Info);
             // The Tag marks this balloon as a proofreading notice, while Text shows the message as
-            // the tray tooltip.
+            // the tray tooltip when it fits.
             notifyIcon.Tag = "ShowNotifyProofRead";
-            notifyIcon.Text = text;
+            try
+            {
+                notifyIcon.Text = text;
+            }
+            catch (ArgumentException)
+            {
+            }
             Thread.Sleep(3000);
         }
 
@@ -693,15 +702,15 @@ namespace EvleVo.KMS.Clients.UI
 
             #region patch 2011-05-17
             // Launches Updating.exe quietly only when the IE upgrade entry is set to run from the
-            // application automatically, and only when the next due date is exactly today.
+            // application automatically, and only when the next due date is today or has passed.
             if ((Configuration.GetUpgrade(Productes.IE).UpdateOn == "Application") && Configuration.GetUpgrade(Productes.IE).UpdateType == "Autorun")
             {
                 DateTime lastUpdateTime = Configuration.GetUpgrade(Productes.IE).LastUpdate;
                 // FrequencyOfUpdate is a day count held as text and parsed as a double. For
                 // example, a last update on the 1st with "7" gives a due date of the 8th. A date
-                // that has already passed does not match today, so it does not trigger a launch.
+                // that has already passed also triggers a launch.
                 DateTime nextUpdateTime = lastUpdateTime.AddDays(double.Parse(Configuration.GetUpgrade(Productes.IE).FrequencyOfUpdate));
-                if (nextUpdateTime.Date == DateTime.Now.Date)
+                if (nextUpdateTime.Date <= DateTime.Now.Date)
                 {
                     // LastUpdate is moved to now before the launch. The next due date then becomes
                     // today plus the frequency, which keeps a second start on the same day from

@@ -401,9 +401,15 @@ namespace EvleVo.KMS.Clients.UI
             notifyIcon.Visible = true;
             notifyIcon.ShowBalloonTip(20000, title, text, ToolTipIcon.Info);
             // The Tag marks this balloon as a proofreading notice, while Text shows the message as
-            // the tray tooltip.
+            // the tray tooltip when it fits.
             notifyIcon.Tag = "ShowNotifyProofRead";
-            notifyIcon.Text = text;
+            try
+            {
+                notifyIcon.Text = text;
+            }
+            catch (ArgumentException)
+            {
+            }
             Thread.Sleep(3000);
         }
 
