@@ -682,10 +682,10 @@ namespace EvleVo.KMS.Clients.UI
                     this.loadSelectItemData(this.currentSelectedNodeName);
                 }
 
-                if (isOpen)
+                if (isOpen && currentState != "0" && currentState != "" && currentState != "-1")
                 {
-                    // When isOpen is true, the download state is handed to Process.Start as the
-                    // thing to open.
+                    // When isOpen is true and the download succeeded, the download state is handed
+                    // to Process.Start as the thing to open.
                     Process.Start(currentState);
                 }
 
