@@ -44,6 +44,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
              Journal journalStyle)
         {
             FieldData fieldData = CreateOrAppendRegionSource(bibliographies);
+            if (fieldData == null)
+            {
+                return null;
+            }
 
             //添加到缓存
             for (int i = 0; i < bibliographies.Count; i++)
@@ -114,6 +118,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //创建域
 
             FieldData fieldData = CreateReferencesInner(cache, bibliographies, JournalStyle);
+            if (fieldData == null)
+            {
+                return 0;
+            }
 
             if (Globals.BibTableAccessor._dictBibs.ContainsKey(Globals.MemoryDataKey))
             {
@@ -369,7 +377,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     catch
                     {
+                    }
+                    // ParseToFieldData gives null for data it cannot read.
+                    if (fieldData == null)
+                    {
                         System.Windows.Forms.MessageBox.Show(Globals.ActiveWindow, "光标所在域中部分引文数据损坏，插入失败，请重现打开文档。", "EvleVo", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return null;
                     }
 
                     bool canInsert = false;
@@ -470,7 +483,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private static void ClearDesignationDoc(string str_DocName)
         {
             //清空 待显示数据list
-            Globals.DictMemoryData[str_DocName].Clear();
+            if (Globals.DictMemoryData.ContainsKey(str_DocName))
+            {
+                Globals.DictMemoryData[str_DocName].Clear();
+            }
+            else
+            {
+                Globals.DictMemoryData[str_DocName] = new List<MemoryData>();
+            }
             if (Globals.BibTableAccessor._dictBibs.ContainsKey(str_DocName))
             {
                 //清空 引文缓存
@@ -478,7 +498,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
 
             //清空 域缓存
-            Globals.Fields[str_DocName].Clear();
+            if (Globals.Fields.ContainsKey(str_DocName))
+            {
+                Globals.Fields[str_DocName].Clear();
+            }
+            else
+            {
+                Globals.Fields[str_DocName] = new List<Field>();
+            }
         }
 
         /// <summary>
