@@ -217,7 +217,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                 mapping.Add(bib.BibliographyId, cache.PublishYearDisplayText);
                             }
                             string author2 = cache.IsShowAuthor ? cache.AuthorDisplayText : string.Empty;
-                            string seaparater = flag ? dictionary[bib.BibliographyId].AuthorYearSeparater : string.Empty;
+                            string seaparater = flag && dictionary[bib.BibliographyId] != null ? dictionary[bib.BibliographyId].AuthorYearSeparater : string.Empty;
                             string year = cache.IsShowYear ? cache.PublishYearDisplayText : string.Empty;
 
 
