@@ -16,7 +16,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         public static void AnalysisAllNFFieldAndUnLink()
         {
-            int index = 0;//ActiveDoc.Fields.Count是动态的
+            int index = 1;//ActiveDoc.Fields.Count是动态的
             if (Globals.ActiveDocument.Fields.Count <= 0)
                 return;
             do
@@ -147,7 +147,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
             }
-            return 0;
+            return 2;
         }
 
 
@@ -166,7 +166,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (currentRange.Fields.Count > 0)
             {
                 fieldCountBeforeCursor = currentRange.Fields.Count;
-                dp = currentRange.Fields[0];
+                dp = currentRange.Fields[1];
                 if (FieldProcess.IsEvleVoField(ref dp))
                 {
                     if ((dp.Code.Start - 1 == end) || (dp.Code.End + 1 == end) || (dp.Code.End + 1 > end && dp.Code.Start - 1 < end) ||
@@ -183,7 +183,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (currentRange.Fields.Count > 0)
             {
                 fieldCountAfterCursor = currentRange.Fields.Count;
-                dp = currentRange.Fields[currentRange.Fields.Count - 1];
+                dp = currentRange.Fields[currentRange.Fields.Count];
                 if (FieldProcess.IsEvleVoField(ref dp))
                 {
                     if ((dp.Code.End + 1 == end) || (dp.Result.End + 1 == end))
@@ -224,9 +224,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             rangefind.SetRange(rangefind.Start, Globals.WordApplication.ActiveDocument.Content.End);
             if (rangefind.Fields.Count == 0)
                 return false;
-            if (rangefind.Fields[0].Code.Text.Contains(fieldCode))
+            if (rangefind.Fields[1].Code.Text.Contains(fieldCode))
             {
-                field = rangefind.Fields[0];
+                field = rangefind.Fields[1];
             }
             return field != null;
         }
