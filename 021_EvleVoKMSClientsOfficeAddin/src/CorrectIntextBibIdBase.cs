@@ -44,7 +44,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     if (item.Count >= intextCodeOrder.CitationNumber)
                     { split = "-"; }
                     else if (item.Count > 1)
-                    { split = ","; }
+                    {
+                        split = ",";
+                        sb.AppendFormat("{0},", string.Join(split, item.Reverse().Select(Mapping)));
+                        continue;
+                    }
                     // Stacks pop the largest value first, so left is the run's end and right is
                     // its start; the text is written start-split-end.
                     int left = item.Pop();

@@ -64,6 +64,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin {
 				}
 				else if (tempContainList[i].Count > 1) {
 					delimiter = ",";
+					spellAfterString.AppendFormat("{0},", string.Join(delimiter, tempContainList[i]));
+					continue;
 				}
 				else {
 					if (spellAfterString.ToString().Contains(tempContainList[i][0].ToString())) {
