@@ -98,9 +98,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // A null XmlResolver stops the reader from fetching external entities or
                         // DTDs.
                         reader.XmlResolver = null;
-                        // The result of Deserialize is discarded, so this call only shows whether
-                        // the file parses, and Globals.DocumentStyles is left unchanged.
-                        xml.Deserialize(reader);
+                        // The deserialized list replaces the contents of Globals.DocumentStyles.
+                        dsHistorylist = (List<DocumentStyle>)xml.Deserialize(reader);
+                        Globals.DocumentStyles.Clear();
+                        Globals.DocumentStyles.AddRange(dsHistorylist);
                     }
                 }
             }
