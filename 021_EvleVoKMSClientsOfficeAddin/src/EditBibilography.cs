@@ -45,6 +45,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Bibliography item = this._bibliographies[selectedIndex].Clone() as Bibliography;
                         this._bibliographies.RemoveAt(selectedIndex);
                         this._bibliographies.Insert(selectedIndex - 1, item);
+                        this._Int_PreItemIndex = selectedIndex - 1;
                         this.BindDataToEditingBibliographyList(this._bibliographies);
                         this.listView.Items[selectedIndex - 1].Selected = true;
                     }
@@ -68,6 +69,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Bibliography item = this._bibliographies[selectedIndex].Clone() as Bibliography;
                         this._bibliographies.RemoveAt(selectedIndex);
                         this._bibliographies.Insert(selectedIndex + 1, item);
+                        this._Int_PreItemIndex = selectedIndex + 1;
                         this.BindDataToEditingBibliographyList(this._bibliographies);
                         this.listView.Items[selectedIndex + 1].Selected = true;
                     }
@@ -87,10 +89,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 this._bibliographies.RemoveAt(index);
                 this.listView.Items.RemoveAt(index);
                 this._newFieldData.Bibliographys = this._bibliographies;
-                // Deleting the first row sets -1, so CheckBoxSet then loads the next row's
-                // settings without saving any. Otherwise the row above the deleted one is treated
-                // as the previous selection.
-                this._Int_PreItemIndex = index - 1;
+                // -1 makes CheckBoxSet load the newly selected row's settings without saving the
+                // deleted row's checkbox state into any other row.
+                this._Int_PreItemIndex = -1;
                 // The row that moved into the deleted slot is selected. If the last row was
                 // deleted, the new last row is selected. An emptied list selects nothing.
                 if ((this.listView.Items.Count - 1) >= index)
@@ -554,6 +555,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             string fieldCode = string.Empty;
             try
             {
+                this._bibliographies = null;
                 if (FieldProcess.JudgeCursorIsInNFDomain(Globals.WordApplication.Selection.Start, Globals.WordApplication.Selection.End, ref fieldCode))
                 {
                     processor = new FieldProcessor();
@@ -578,8 +580,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     this.pageTest = this.txtPage.Text;
                     this.cboxPage.Checked = this._newFieldData.ShowModels[0].IsShowPageScope;
                 }
-                // Duplicate ids are shown once, keeping the first occurrence. _bibliographies
-                // itself keeps every entry.
+                // Duplicate ids are shown once, keeping the first occurrence; _bibliographies
+                // holds the same rows, so row indices match.
                 List<Bibliography> bibliographies = new List<Bibliography>();
                 foreach (Bibliography bibliography in this._bibliographies)
                 {
@@ -603,9 +605,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }
                 }
+                this._bibliographies = bibliographies;
                 this.BindDataToEditingBibliographyList(bibliographies);
                 Journal journal = Globals.Journals[Globals.MemoryDataKey];
                 this.setCheckBoxes(journal);
+                // A hidden form shown again does not raise Load, so its setup runs here.
+                if (this.isFirst && base.IsHandleCreated && (this.listView.Items.Count > 0))
+                {
+                    this.frm_EditBibilography_Load(this, EventArgs.Empty);
+                }
             }
             catch (Exception exception)
             {
