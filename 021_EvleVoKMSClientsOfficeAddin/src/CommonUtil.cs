@@ -193,9 +193,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
             }
+            // fieldCountAfterCursor counts the range (0, end), the fields before the cursor, so
+            // the field spanning the cursor is the one after them.
             if (Globals.ActiveDocument.Fields.Count > fieldCountBeforeCursor + fieldCountAfterCursor)
             {
-                fieldCode = Globals.ActiveDocument.Fields[fieldCountBeforeCursor].Code.Text;
+                fieldCode = Globals.ActiveDocument.Fields[fieldCountAfterCursor + 1].Code.Text;
                 return true;
             }
             return false;

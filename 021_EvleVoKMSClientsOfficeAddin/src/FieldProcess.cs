@@ -39,10 +39,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object Count = Missing.Value;
             Range tmpRange = Globals.WordApplication.ActiveDocument.GoTo(ref These, ref What, ref Count, ref Which);
 
-            if (tmpRange == null || tmpRange.Fields.Count == 0)
+            if (tmpRange == null)
                 return false;
 
             tmpRange.SetRange(tmpRange.Start, Globals.WordApplication.ActiveDocument.Content.End);
+            if (tmpRange.Fields.Count == 0)
+                return false;
 
             field = tmpRange.Fields[1];
             return field == null ? false : true;
@@ -197,12 +199,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             #endregion
 
             // i and j count the fields after and before the cursor. A document total above i + j
-            // means one field spans the cursor without being counted by either scan, and Fields[i
-            // + 1] is read as that field. Its code is returned without any validate check.
+            // means one field spans the cursor without being counted by either scan, and Fields[j
+            // + 1] is read as that field. Its code is returned only when validate accepts it.
             if (Globals.ActiveDocument.Fields.Count > (i + j))//如果当前位置包含除了引用域之外的域
             {
-                fieldCode = Globals.ActiveDocument.Fields[i + 1].Code.Text;
-                return true;
+                field = Globals.ActiveDocument.Fields[j + 1];
+                if (validate(ref field))
+                {
+                    fieldCode = field.Code.Text;
+                    return true;
+                }
             }
 
             return false;
@@ -615,9 +621,19 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }
                 }
-                // Dictionary.Add throws if MemoryDataKey is already present, so this succeeds only
-                // when the key is absent.
-                Globals.DictMemoryData.Add(Globals.MemoryDataKey, tempDataList);
+                // The records of this field replace its earlier records in the stored list, at the
+                // same position; the list is created when MemoryDataKey is absent.
+                List<MemoryData> storedList = Globals.DictMemoryData.ContainsKey(Globals.MemoryDataKey) ? Globals.DictMemoryData[Globals.MemoryDataKey] as List<MemoryData> : null;
+                if (storedList == null)
+                {
+                    Globals.DictMemoryData[Globals.MemoryDataKey] = tempDataList;
+                }
+                else
+                {
+                    int pos = storedList.FindIndex(m => fieldData.FieldID.Equals(m.FieldID));
+                    storedList.RemoveAll(m => fieldData.FieldID.Equals(m.FieldID));
+                    storedList.InsertRange(pos < 0 ? storedList.Count : pos, tempDataList);
+                }
             }
         }
 
