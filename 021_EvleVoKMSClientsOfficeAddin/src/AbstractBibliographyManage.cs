@@ -201,8 +201,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             FieldProcessor processor = new FieldProcessor();
                             Field brokenField = null;
                             processor.GetFieldByCode(f.Code.Text, ref brokenField);
-                            processor.Delete(f.Code.Text);
-                            if (brokenField != null)
+                            if (!processor.Delete(f.Code.Text) && brokenField != null)
                             {
                                 brokenField.Delete();
                             }

@@ -202,8 +202,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     Field field = null;
                     processor.GetFieldByCode(this._newFieldData.FieldCode, ref field);
-                    processor.Delete(this._newFieldData.FieldCode);
-                    if (field != null)
+                    if (!processor.Delete(this._newFieldData.FieldCode) && field != null)
                     {
                         field.Delete();
                     }
@@ -228,14 +227,18 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             {
                                 // The code text is read before field.Delete(). After the delete,
                                 // the Field object no longer stands for a field in the document.
-                                processor.Delete(field.Code.Text);
-                                field.Delete();
+                                if (!processor.Delete(field.Code.Text))
+                                {
+                                    field.Delete();
+                                }
                             }
                             processor.GetFieldByCode("ADDIN EvleVo.Proofread", ref field);
                             if (field != null)
                             {
-                                processor.Delete(field.Code.Text);
-                                field.Delete();
+                                if (!processor.Delete(field.Code.Text))
+                                {
+                                    field.Delete();
+                                }
                             }
                             // Close raises FormClosing, which cancels it and hides the form. The
                             // finally block also hides it.

@@ -48,8 +48,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             Field field = null;
             // When the field is not in the cached list, the document is scanned from the end. The
-            // scan stops at the first add-in field whose code has the EvleVo prefix, and the
-            // field counts as present only if that code matches exactly.
+            // scan checks every add-in field whose code has the EvleVo prefix, and the
+            // field counts as present only if one of those codes matches exactly.
             if (!this.GetFieldByCode(fieldCode, ref field))
             {
                 bool isExit = false;
@@ -68,7 +68,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         else
                         {
                             isExit = false;
-                            break;
+                            continue;
                         }
 
                     }
@@ -354,9 +354,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             try
             {
-                // The field is removed from the cached list first. GetFieldByCode then searches
-                // that same list, so after this removal it no longer finds the field and the
-                // method returns false.
+                // The field is looked up in the cached list first, then removed from that list
+                // and from the document.
+                Field field = null;
+                if (!this.GetFieldByCode(fieldCode, ref field))
+                {
+                    return false;
+                }
                 var fds = Globals.Fields[Globals.MemoryDataKey];
                 int i;
                 for (i = 0; i < fds.Count; i++)
@@ -367,11 +371,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
 
-                Field field = null;
-                if (!this.GetFieldByCode(fieldCode, ref field))
-                {
-                    return false;
-                }
                 field.Delete();
                 return true;
             }
@@ -552,8 +551,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 Field trueField = null;
                 processor.GetFieldByCode(fd_Field.Code.Text, ref trueField);
-                processor.Delete(fd_Field.Code.Text);
-                if (trueField != null)
+                if (!processor.Delete(fd_Field.Code.Text) && trueField != null)
                 {
                     trueField.Delete();
                 }

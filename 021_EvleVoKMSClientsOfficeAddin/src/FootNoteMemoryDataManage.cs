@@ -374,8 +374,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             FieldProcessor fdPr = new FieldProcessor();
             Microsoft.Office.Interop.Word.Field fd_zhu = null;
             fdPr.GetFieldByCode(fd_Field.Code.Text, ref fd_zhu);
-            fdPr.Delete(fd_Field.Code.Text);
-            if (fd_zhu != null)
+            if (!fdPr.Delete(fd_Field.Code.Text) && fd_zhu != null)
             {
                 fd_zhu.Delete();
             }

@@ -316,8 +316,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             FieldProcessor fp = new FieldProcessor();
             Field field2 = null;
             fp.GetFieldByCode(fd_Field.Code.Text, ref field2);
-            fp.Delete(fd_Field.Code.Text);
-            if (field2 != null)
+            if (!fp.Delete(fd_Field.Code.Text) && field2 != null)
             {
                 field2.Delete();
             }

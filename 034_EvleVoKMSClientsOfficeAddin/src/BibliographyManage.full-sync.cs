@@ -71,8 +71,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             FieldProcessor fieldProcess = new FieldProcessor();
                             Word.Field temfield = null;
                             fieldProcess.GetFieldByCode(field.Code.Text, ref temfield);
-                            fieldProcess.Delete(field.Code.Text);
-                            if (temfield != null)
+                            if (!fieldProcess.Delete(field.Code.Text) && temfield != null)
                             {
                                 temfield.Delete();
                             }
@@ -368,8 +367,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             FieldProcessor fieldProcess = new FieldProcessor();
                             Word.Field temfield = null;
                             fieldProcess.GetFieldByCode(field.Code.Text, ref temfield);
-                            fieldProcess.Delete(field.Code.Text);
-                            if (temfield != null)
+                            if (!fieldProcess.Delete(field.Code.Text) && temfield != null)
                             {
                                 temfield.Delete();
                             }
