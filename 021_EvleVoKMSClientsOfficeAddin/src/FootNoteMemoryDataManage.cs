@@ -246,7 +246,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 EvleVo.KMS.Clients.Model.FieldData data;
                 List<EvleVo.KMS.Clients.Model.Bibliography> bib_List1;
                 Microsoft.Office.Interop.Word.Field field, fd = null; ;
-                List<Microsoft.Office.Interop.Word.Field> fields = Globals.Fields[Globals.MemoryDataKey];
+                List<Microsoft.Office.Interop.Word.Field> fields = new List<Microsoft.Office.Interop.Word.Field>(Globals.Fields[Globals.MemoryDataKey]);
                 field = null;
 
                 // The reference table for this key is emptied first so that references from a
@@ -277,8 +277,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         continue;
                     }
-                    // Unlike ReadAllField, a parse exception is not caught here; only a null
-                    // result deletes the field.
+                    // ParseToFieldData returns null rather than throwing on data it cannot parse,
+                    // so such a field is deleted just below, as in ReadAllField.
                     data = Jsonparser.ParseToFieldData(field.Data);
                     if (data == null)
                     {
