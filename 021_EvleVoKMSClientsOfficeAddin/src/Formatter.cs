@@ -12,32 +12,31 @@ namespace EvleVo.KMS.Clients.OfficeAddin
     public static class Formatter<T>
     {
         static XmlSerializer _formatter;
-        static MemoryStream _ms;
         static Formatter()
         {
             _formatter = new XmlSerializer(typeof(T));
         }
         public static byte[] Serializer(T obj)
         {
-            // A fresh stream per call replaces the shared static field, so concurrent callers can
-            // overwrite each other's _ms reference.
-            _ms = new MemoryStream();
-            _ms.Seek(0, SeekOrigin.Begin);
-            _formatter.Serialize(_ms, obj);
-            _ms.Seek(0, SeekOrigin.Begin);
-            return _ms.ToArray();
+            // A fresh local stream per call, so concurrent callers never share a stream
+            // reference.
+            var ms = new MemoryStream();
+            ms.Seek(0, SeekOrigin.Begin);
+            _formatter.Serialize(ms, obj);
+            ms.Seek(0, SeekOrigin.Begin);
+            return ms.ToArray();
         }
         public static T Deserializer(byte[] buffers)
         {
-            _ms = new MemoryStream(buffers);
-            _ms.Seek(0, SeekOrigin.Begin);
-            return (T)_formatter.Deserialize(_ms);
+            var ms = new MemoryStream(buffers);
+            ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(ms);
         }
         public static T Deserializer(string content)
         {
-            _ms = new MemoryStream(Convert.FromBase64String(content));
-            _ms.Seek(0, SeekOrigin.Begin);
-            return (T)_formatter.Deserialize(_ms);
+            var ms = new MemoryStream(Convert.FromBase64String(content));
+            ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(ms);
         }
         public static string GetString(T obj)
         {

@@ -13,11 +13,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// One serializer is built per closed generic type and shared by every call for that T.
         /// </summary>
         private static XmlSerializer _formatter;
-        /// <summary>
-        /// This field is shared by all callers of the same T, so concurrent calls overwrite each
-        /// other's stream.
-        /// </summary>
-        private static MemoryStream _ms;
 
         static Formatter()
         {
@@ -33,13 +28,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// <returns>Serialized object in byte array</returns>
         public static byte[] Serializer(T obj)
         {
-            _ms = new MemoryStream();
-            _ms.Seek(0, SeekOrigin.Begin);
-            _formatter.Serialize(_ms, obj);
-            _ms.Seek(0, SeekOrigin.Begin);
+            var ms = new MemoryStream();
+            ms.Seek(0, SeekOrigin.Begin);
+            _formatter.Serialize(ms, obj);
+            ms.Seek(0, SeekOrigin.Begin);
             // ToArray copies the whole buffer regardless of position, so the seek does not affect
             // the result.
-            return _ms.ToArray();
+            return ms.ToArray();
         }
 
         /// <summary>
@@ -49,9 +44,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// <returns>Deserialized object</returns>
         public static T Deserializer(byte[] buffers)
         {
-            _ms = new MemoryStream(buffers);
-            _ms.Seek(0, SeekOrigin.Begin);
-            return (T)_formatter.Deserialize(_ms);
+            var ms = new MemoryStream(buffers);
+            ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(ms);
         }
 
         /// <summary>
@@ -63,9 +58,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             // Throws FormatException on invalid base64; the line breaks GetString inserts are
             // accepted.
-            _ms = new MemoryStream(System.Convert.FromBase64String(content));
-            _ms.Seek(0, SeekOrigin.Begin);
-            return (T)_formatter.Deserialize(_ms);
+            var ms = new MemoryStream(System.Convert.FromBase64String(content));
+            ms.Seek(0, SeekOrigin.Begin);
+            return (T)_formatter.Deserialize(ms);
         }
 
 
