@@ -20,9 +20,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             {
                 if (!BibTotalInDoc.ContainsKey(documentName))
                 {
-                    if(BibTotalInDoc[documentName] != 0)
+                    if(!BibTotalInDoc.ContainsKey(documentName))
                     {
-                        BibTotalInDoc.Add(Globals.MemoryDataKey, 20);
+                        BibTotalInDoc.Add(documentName, 20);
                     }
                     else
                     {
