@@ -191,7 +191,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 int item = num;
                 Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
                 Dictionary<Guid, string> dictionary2 = new Dictionary<Guid, string>();
-                List<Field> list2 = Globals.Fields[Globals.MemoryDataKey];
+                List<Field> list2 = new List<Field>(Globals.Fields[Globals.MemoryDataKey]);
                 Field field = null;
                 if (Globals.BibTableAccessor._dictBibs.ContainsKey(Globals.MemoryDataKey))
                 {
@@ -221,8 +221,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         continue;
                     }
-                    // Unlike ReadAllField there is no try here, so a parse exception leaves the
-                    // method. The lock is still released by finally.
+                    // ParseToFieldData returns null rather than throwing on data it cannot parse,
+                    // so such a field is deleted just below, as in ReadAllField.
                     FieldData fData = this.Jsonparser.ParseToFieldData(field.Data);
                     if (fData == null)
                     {
