@@ -25,11 +25,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 return;
             }
             List<MemoryData> listMemData = Globals.DictMemoryData[docName];
-            // Only the second sort decides the final order, which is by BOrderInField.
-            // List<T>.Sort is not stable, so records with equal BOrderInField are not bound to
-            // keep the FieldLogicID order from the first sort.
+            // List<T>.Sort is not stable, so this second sort decides the final order by comparing
+            // FieldLogicID first and BOrderInField second.
             listMemData.Sort(new MemoryDataFieldLogicSorter());
-            listMemData.Sort(new MemoryDataBibLogicSorter());
+            listMemData.Sort((x, y) => { int c = x.FieldLogicID.CompareTo(y.FieldLogicID); return c != 0 ? c : x.BOrderInField.CompareTo(y.BOrderInField); });
         }
 
         /// <summary>
@@ -453,7 +452,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Guid guid_BibId = ls_MemoryData[i].BibliographyID;
                         // Only the first record with this BibliographyID in the document's list is
                         // updated.
-                        MemoryData md = Globals.DictMemoryData[@"\" + Globals.ActiveDocument.Name].Find(memData => memData.BibliographyID.Equals(guid_BibId));
+                        MemoryData md = Globals.DictMemoryData[Globals.ActiveDocument.Path + @"\" + Globals.ActiveDocument.Name].Find(memData => memData.BibliographyID.Equals(guid_BibId));
                         if (md != null)
                         {
                             md.PublishYearDisplayText = newYearText;
@@ -513,8 +512,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 if (fields[i].Type == WdFieldType.wdFieldAddin)
                 {
                     // Fields are indexed from 1, and the field before the matching one is the
-                    // anchor for numbering. When the match is the very first field, i - 1 is 0.
-                    if (fields[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fields[i].Code.Text.Equals(fieldCode) && i > 0)
+                    // anchor for numbering. When the match is the very first field, there is no
+                    // anchor and the number stays 1.
+                    if (fields[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fields[i].Code.Text.Equals(fieldCode) && i > 1)
                     {
                         currentField = fields[i - 1];
                         break;
@@ -555,7 +555,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             {
                 if (fields[i].Type == WdFieldType.wdFieldAddin)
                 {
-                    if (fields[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fields[i].Code.Text.Equals(fieldCode) && i > 0)
+                    if (fields[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fields[i].Code.Text.Equals(fieldCode) && i > 1)
                     {
                         // Throws KeyNotFoundException when the current document has no memory
                         // entry.
@@ -954,9 +954,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
 
                 int i;
-                // Fields are indexed from 1, and the condition stops before the last field in the
+                // Fields are indexed from 1, and the loop runs through the last field in the
                 // range.
-                for (i = 1; i < rng_GoTo.Fields.Count; i++)
+                for (i = 1; i <= rng_GoTo.Fields.Count; i++)
                 {
                     if (rng_GoTo.Fields[i].Code.Text.Trim().Contains("EvleVo"))
                     {
