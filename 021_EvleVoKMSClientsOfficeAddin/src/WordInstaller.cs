@@ -19,6 +19,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Security.Permissions;
+using System.Globalization;
 
 
 namespace EvleVo.KMS.Clients.OfficeAddin
@@ -54,7 +55,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("AddIn.ISupportDotNet.1");
                 Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("AddIn.ISupportDotNet");
-                Microsoft.Win32.Registry.Users.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office\Word\Addins\AddIn.ISupportDotNet");
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office\Word\Addins\AddIn.ISupportDotNet");
                 Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\{E5875FA9-C903-4CE5-BDB5-3BC0E35932C2}");
             }
             catch { }            
@@ -128,9 +129,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             vindepKey.SetValue(string.Empty, //"Default" Key
                 "AddIn.ISupportDotNet", RegistryValueKind.String);
 
-            // OpenSubKey returns null when Word's Addins key does not exist, so the CreateSubKey
-            // call below needs that key to be present already.
-            RegistryKey WordKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Office\Word\Addins",
+            // CreateSubKey opens Word's Addins key, or creates it when it does not exist yet.
+            RegistryKey WordKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\Word\Addins",
                 RegistryKeyPermissionCheck.ReadWriteSubTree);
             RegistryKey AddInKey = WordKey.CreateSubKey("AddIn.ISupportDotNet",
                 RegistryKeyPermissionCheck.ReadWriteSubTree);
@@ -228,7 +228,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         float vvv = 0;
                         // Non-numeric subkeys such as shared-component folders fail TryParse and
                         // are skipped.
-                        if (float.TryParse(word, out vvv))
+                        if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out vvv))
                         {
                             RegistryKey r1 = rk.OpenSubKey(word);
                             foreach (string name1 in r1.GetSubKeyNames())

@@ -30,7 +30,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // key. So the first absent key skips the deletes after it.
                 Registry.ClassesRoot.DeleteSubKeyTree("AddIn.ISupportDotNet.1");
                 Registry.ClassesRoot.DeleteSubKeyTree("AddIn.ISupportDotNet");
-                Registry.Users.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office\Word\Addins\AddIn.ISupportDotNet");
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office\Word\Addins\AddIn.ISupportDotNet");
                 Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\{E5875FA9-C903-4CE5-BDB5-3BC0E35932C2}");
             }
             catch
@@ -241,7 +241,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             RegistryKey keyVersionIndependentProgID = keyContext1.CreateSubKey("VersionIndependentProgID", RegistryKeyPermissionCheck.ReadWriteSubTree);
             keyVersionIndependentProgID.SetValue("", "AddIn.ISupportDotNet", RegistryValueKind.String);
 
-            RegistryKey addinUser = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Office\Word\Addins", RegistryKeyPermissionCheck.ReadWriteSubTree);
+            // CreateSubKey opens Word's Addins key, or creates it when it does not exist yet.
+            RegistryKey addinUser = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\Word\Addins", RegistryKeyPermissionCheck.ReadWriteSubTree);
 
             RegistryKey addin = addinUser.CreateSubKey("AddIn.ISupportDotNet", RegistryKeyPermissionCheck.ReadWriteSubTree);
             addin.SetValue("FriendlyName", "EvleVo Addin", RegistryValueKind.String);
@@ -325,7 +326,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         float ver = 0f;
                         // Non-numeric subkeys under the Office key are skipped, since only
                         // version-named keys are considered.
-                        if (float.TryParse(key0, out ver))
+                        if (float.TryParse(key0, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ver))
                         {
                             RegistryKey key1 = root.OpenSubKey(key0);
                             foreach (String key2 in key1.GetSubKeyNames())
@@ -363,7 +364,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     foreach (string key0 in root.GetSubKeyNames())
                     {
                         float ver = 0f;
-                        if (float.TryParse(key0, out ver))
+                        if (float.TryParse(key0, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ver))
                         {
                             RegistryKey key1 = root.OpenSubKey(key0);
                             foreach (String key2 in key1.GetSubKeyNames())
