@@ -89,6 +89,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Word.Field oField = null;
                         ProcessField.GetFieldByCode("ADDIN EvleVo.PublicStore", ref oField);
                         oField.Data = CurrentField.Data;
+                        ActiveDocStyleInfo = value;
                     }
                     catch
                     {
@@ -138,9 +139,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     MessageBox.Show(Globals.ActiveWindow, "无法获取系统默认引文样式，请关闭当前文档和EvleVo客户端后重试。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 List<string> styleNames = new List<string>();
-                // If GetStyle returned null the message is shown, but style is still dereferenced
-                // here.
-                styleNames.Add(style.General.StyleName);
+                // If GetStyle returned null the message is shown and the list is left empty.
+                if (style != null)
+                {
+                    styleNames.Add(style.General.StyleName);
+                }
                 styleInfo.StyleList = styleNames;
 
                 try
@@ -254,14 +257,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             StyleInfo styleInfo = new StyleInfo();
             try
             {
-                // If CurrentField cannot be read, Check rebuilds it, but styleNames stays the
-                // empty list and the new name goes into the empty styleInfo.
+                // If CurrentField cannot be read, Check rebuilds it and its style info is used.
                 styleInfo = Formatter<StyleInfo>.Deserializer(CurrentField.Data);
                 styleNames = styleInfo.StyleList;
             }
             catch
             {
-                Check();
+                styleInfo = Check();
+                styleNames = styleInfo.StyleList;
             }
 
             // The chosen name moves to the front without duplicates; a list longer than nine loses
