@@ -326,14 +326,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         }
 
         /// <summary>
-        /// Replays RecordCursor output in the order page, line, column. The column is applied as a
-        /// move right by that many characters.
+        /// Replays RecordCursor output in the order page, line, column. The 1-based column is
+        /// applied as a move right by one less than that many characters.
         /// </summary>
         public static void ResetCursor(int[] cursorInfos)
         {
             WordTools.GoToPageNumber(cursorInfos[0]);
             WordTools.GotoOppositeLine(cursorInfos[1], cursorInfos[0]);
-            WordTools.MoveRight(cursorInfos[2]);
+            WordTools.MoveRight(cursorInfos[2] - 1);
         }
 
         public static int[] RecordCursor()
@@ -341,7 +341,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Word.Selection selection = WordTools.GetSelection();
 
             object line = selection.Information[Word.WdInformation.wdFirstCharacterLineNumber];
-            object page = selection.Information[Word.WdInformation.wdActiveEndAdjustedPageNumber];
+            object page = selection.Information[Word.WdInformation.wdActiveEndPageNumber];
             object column = selection.Information[Word.WdInformation.wdFirstCharacterColumnNumber];
             // The order page, line, column is what ResetCursor reads back. The Information values
             // are objects, so they are parsed through ToString.
