@@ -188,7 +188,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                    {
                        ReferenceListGenerator.mapping.Add(bi.BibliographyId, cache.PublishYearDisplayText);
                    }
-                   string info = string.Format("{0}{1}{2}", cache.IsShowAuthor ? cache.AuthorDisplayText : string.Empty, isShowContent ? yearFormatMap[bi.BibliographyId].AuthorYearSeparater : string.Empty, cache.IsShowYear ? cache.PublishYearDisplayText : string.Empty);
+                   string info = string.Format("{0}{1}{2}", cache.IsShowAuthor ? cache.AuthorDisplayText : string.Empty, isShowContent && yearFormatMap[bi.BibliographyId] != null ? yearFormatMap[bi.BibliographyId].AuthorYearSeparater : string.Empty, cache.IsShowYear ? cache.PublishYearDisplayText : string.Empty);
                    // The multi-reference separator goes only between entries, never after the last
                    // one. Empty entries add no separator.
                    if ((j != memorydatas.Count - 1) && !string.IsNullOrEmpty(info))
