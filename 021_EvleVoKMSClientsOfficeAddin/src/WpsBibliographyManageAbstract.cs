@@ -27,6 +27,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public FieldData CreateReferencesInner(List<MemoryData> cache, List<Bibliography> bibliographies, Journal journalStyle)
         {
             FieldData fieldsData = CreateOrAppendRegionSource(bibliographies);
+            if (fieldsData == null)
+                return null;
             for (int i = 0; i < bibliographies.Count; i++)
             {
                 // Each inserted reference is added to the document's reference table before the
@@ -79,6 +81,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // through GetJoural.
             WpsGlobals.Journals[WpsGlobals.MemoryDataKey] = this.JournalStyle;
             FieldData fieldsData = CreateReferencesInner(cache, bibliographies, this.JournalStyle);
+            if (fieldsData == null)
+                return 0;
             if (WpsGlobals.BibTableAccessor._dictBibs.ContainsKey(WpsGlobals.MemoryDataKey))
             {
                 var UniqueBibliographies = WpsGlobals.BibTableAccessor._dictBibs[WpsGlobals.MemoryDataKey].GetUniqueBibliographies();
@@ -311,13 +315,18 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     try
                     {
-                        // If parsing fails, the error message is shown but execution continues
-                        // with null data, so the Add below throws.
+                        // If parsing fails (the parser gives null), the error message is shown
+                        // and no field data is returned, so the insert stops.
                         fieldsData = Jsonparser.ParseToFieldData(field.Data);
                     }
                     catch
                     {
+                        fieldsData = null;
+                    }
+                    if (fieldsData == null)
+                    {
                         System.Windows.Forms.MessageBox.Show(WpsGlobals.ActiveWindow, "光标所在域中部分引文数据损坏，插入失败，请重现打开文档。", "EvleVo", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                        return null;
                     }
 
                     bool tempRepeated = false;
@@ -422,14 +431,18 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         private static void ClearDesignationDoc(string str_DocName)
         {
             // 清空相应文档的缓存数据
-            WpsGlobals.DictMemoryData[str_DocName].Clear();
+            if (WpsGlobals.DictMemoryData.ContainsKey(str_DocName))
+                WpsGlobals.DictMemoryData[str_DocName].Clear();
+            else
+                WpsGlobals.DictMemoryData[str_DocName] = new List<MemoryData>();
             if (WpsGlobals.BibTableAccessor._dictBibs.ContainsKey(str_DocName))
             {
                 // 清空当前文档的所有参考文献数据
                 WpsGlobals.BibTableAccessor._dictBibs[str_DocName].Clear();
             }
             // 清空相应文档的数据域
-            WpsGlobals.Fields[str_DocName].Clear();
+            if (WpsGlobals.Fields.ContainsKey(str_DocName))
+                WpsGlobals.Fields[str_DocName].Clear();
         }
 
         private static Journal GetJoural()
