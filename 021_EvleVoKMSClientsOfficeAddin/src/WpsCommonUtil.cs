@@ -22,7 +22,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         public static void AnalysisAllNFFieldAndUnLink()
         {
-            int iCount = 0;
+            int iCount = 1;
             // With no fields there is nothing to walk, so the do-while body, which always runs at
             // least once, is skipped.
             if (WpsGlobals.ActiveDocument.Fields.Count > 0)
@@ -30,8 +30,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 do
                 {
                     bool isNF_BibField = false;
-                    // The index starts at 0 and is post-incremented, so the first pass reads
-                    // Fields[0] and the next one reads Fields[1].
+                    // The index starts at 1 and is post-incremented, so the first pass reads
+                    // Fields[1] and the next one reads Fields[2].
                     KC_Field fd_Field = WpsGlobals.ActiveDocument.Fields[iCount++];
                     isNF_BibField = WpsFieldProcess.IsEvleVoField(ref fd_Field);
                     if (isNF_BibField == false && fd_Field.Type == Word.WdFieldType.wdFieldAddin)
@@ -75,8 +75,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         /// <summary>
         /// Selects the next (Direction true) or previous add-in citation field relative to the
-        /// selection. Returns 2 when there is no range or no candidate field. Otherwise it returns
-        /// 0, and that includes the cases where nothing was selected.
+        /// selection. Returns 0 when a field was selected (or, in the footnote pane, forward does
+        /// nothing) and 2 when no field was found.
         /// </summary>
         public static int LocationField(bool Direction,ref Word.Field fd_Location)
         {
@@ -185,7 +185,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
             }
 
-            return 0;
+            return 2;
         }
 
 
@@ -207,7 +207,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 fildCount = range.Fields.Count;
                 // fieldCode is only set if the first field in the range from start to the document
                 // end is a citation field.
-                field = range.Fields[0];
+                field = range.Fields[1];
                 if (WpsFieldProcess.IsEvleVoField(ref field))
                 {
                     var codeStart = field.Code.Start;
@@ -233,7 +233,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (range.Fields.Count > 0)
             {
                 fieldCountTwo = range.Fields.Count;
-                field = range.Fields[range.Fields.Count - 1];
+                field = range.Fields[range.Fields.Count];
                 if (WpsFieldProcess.IsEvleVoField(ref field))
                 {
                     var codeEnd = field.Code.End;
@@ -252,8 +252,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //插入光标只有start没有end
             if (WpsGlobals.ActiveDocument.Fields.Count > (fildCount + fieldCountTwo))
             {
-                fieldCode = WpsGlobals.ActiveDocument.Fields[fildCount].Code.Text;
-                return true;
+                field = WpsGlobals.ActiveDocument.Fields[fieldCountTwo + 1];
+                if (WpsFieldProcess.IsEvleVoField(ref field))
+                {
+                    fieldCode = field.Code.Text;
+                    return true;
+                }
             }
 
             return false;
@@ -290,8 +294,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             // The first field after the GoTo position is accepted only if its code contains
             // fieldCode. If it does not, field keeps the value the caller passed in.
-            if (SelRange.Fields[0].Code.Text.Contains(fieldCode))
-                field = SelRange.Fields[0];
+            if (SelRange.Fields[1].Code.Text.Contains(fieldCode))
+                field = SelRange.Fields[1];
             return field != null;
 
         }
