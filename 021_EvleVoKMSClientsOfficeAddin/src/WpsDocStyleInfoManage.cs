@@ -96,7 +96,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // DTD processing is prohibited so the XML settings file cannot pull in
                         // external entities.
                         m_Reader.DtdProcessing = DtdProcessing.Prohibit;
-                        xmlFormat.Deserialize(m_Reader);
+                        docStyles = (List<DocumentStyle>)xmlFormat.Deserialize(m_Reader);
+                        WpsGlobals.DocumentStyles.Clear();
+                        WpsGlobals.DocumentStyles.AddRange(docStyles);
                     }
             }
             catch
