@@ -60,6 +60,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Bibliography bib = this._bibliographies[itemIndex].Clone() as Bibliography;
             this._bibliographies.RemoveAt(itemIndex);
             this._bibliographies.Insert(itemIndex - 1, bib);
+            // The moved row stays the previous selection, so its flags are not saved into the
+            // neighbour that took its old place.
+            this._Int_PreItemIndex = itemIndex - 1;
 
             this.BindDataToEditingBibliographyList(this._bibliographies);
             this.listView.Items[itemIndex - 1].Selected = true;
@@ -85,6 +88,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // [A, B, C] with A selected becomes [B, A, C]. The moved row is reselected after
             // rebinding.
             this._bibliographies.Insert(itemIndex + 1, bib);
+            this._Int_PreItemIndex = itemIndex + 1;
 
             this.BindDataToEditingBibliographyList(this._bibliographies);
             this.listView.Items[itemIndex + 1].Selected = true;
@@ -109,8 +113,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             this._newFieldData.Bibliographys = this._bibliographies;
 
             // CheckBoxSet stores the current checkboxes into this position before it loads the new
-            // selection. Deleting row 0 sets it to -1, so the new row's flags are only loaded.
-            _Int_PreItemIndex = itemIndex - 1;
+            // selection. After a deletion it is set to -1, so the new row's flags are only loaded.
+            _Int_PreItemIndex = -1;
             // The row that took the deleted one's place is selected; if the last row was deleted,
             // the new last row is. Example: deleting row 2 of 3 selects row 1.
             if ((this.listView.Items.Count - 1) >= itemIndex)
@@ -597,9 +601,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     this._bibliographies = this._newFieldData.Bibliographys;
                     
                 }
+                else
+                {
+                    this._bibliographies = null;
+                }
 
-                // This stays null when the cursor is in no citation field and no list was loaded
-                // before.
+                // This is null when the cursor is in no citation field.
                 if (this._bibliographies == null)
                 {
                     //　校对后是不会替换域的，打开编辑窗口后，要给出相应的提示信息。
@@ -644,6 +651,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
 
+                this._bibliographies = listresult;
                 this.BindDataToEditingBibliographyList(listresult);
                 Ixririo.EvleVo.Model.RefStyle.Journal journal = WpsGlobals.Journals[WpsGlobals.MemoryDataKey];
                 setCheckBoxes(journal);
