@@ -55,10 +55,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object name = fieldCode;
             object destPageNumber = Missing.Value;
             Word.Range rg = WpsGlobals.WordApplication.ActiveDocument.GoTo(ref start, ref end, ref destPageNumber, ref name);
-            if (rg == null || rg.Fields.Count == 0) return false;
+            if (rg == null) return false;
             // Widens the range to the end of the document so that Fields[1] is the first field at
             // or after the GoTo position.
             rg.SetRange(rg.Start, WpsGlobals.WordApplication.ActiveDocument.Content.End);
+            if (rg.Fields.Count == 0) return false;
             field = rg.Fields[1];
             return field != null;
         }
@@ -167,10 +168,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
             }
 
-            // Fallback: with no match, Fields[index + 1] is taken whenever the document has more
-            // fields than the two counts added together, so the cache still gets a field record.
+            // Fallback: with no match, a document holding more fields than the two counts added
+            // together has a field spanning the cursor, Fields[index2 + 1]; its code is returned
+            // only when validate accepts it.
             if (WpsGlobals.ActiveDocument.Fields.Count > index + index2)
-            { fieldCode = WpsGlobals.ActiveDocument.Fields[index + 1].Code.Text; return true; }//光标不在任何一个域所在范围内,为了不让MemoryCache集合里没有数据，强制给足一个域代码，让它添加一条域记录
+            {
+                field = WpsGlobals.ActiveDocument.Fields[index2 + 1];
+                if (validate(ref field))
+                { fieldCode = field.Code.Text; return true; }
+            }
             return false;
         }
 
@@ -595,8 +601,17 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }
                 }
-                // Dictionary.Add throws if MemoryDataKey is already present.
-                WpsGlobals.DictMemoryData.Add(WpsGlobals.MemoryDataKey, newOrgReocrdList);
+                // Replaces only this field's records, keeping the other cached records of the document.
+                List<MemoryData> allRecords;
+                if (WpsGlobals.DictMemoryData.TryGetValue(WpsGlobals.MemoryDataKey, out allRecords) && allRecords != null)
+                {
+                    allRecords.RemoveAll(m => Equals(m.FieldID, fieldData.FieldID));
+                    allRecords.AddRange(newOrgReocrdList);
+                }
+                else
+                {
+                    WpsGlobals.DictMemoryData[WpsGlobals.MemoryDataKey] = newOrgReocrdList;
+                }
             }
         }
         #endregion
