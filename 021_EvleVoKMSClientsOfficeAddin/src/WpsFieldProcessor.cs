@@ -49,7 +49,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         else
                         {
                             isFind = false;
-                            break;
+                            continue;
                         }
                     }
                 }
@@ -107,7 +107,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     MatchCollection matchBkmkStartTags = regex.Matches(str_Content);
                     for (int i = 1; i <= range.Paragraphs.Count; i++)
                     {
-                        if (matchBkmkStartTags.Count > 0 && matchBkmkStartTags[i - 1].Success && matchBkmkStartTags[i - 1].Groups.Count > 0)
+                        if (matchBkmkStartTags.Count >= i && matchBkmkStartTags[i - 1].Success && matchBkmkStartTags[i - 1].Groups.Count > 0)
                         {
                             range.Paragraphs[i].ID = matchBkmkStartTags[i - 1].Groups[1].Value;
                         }
