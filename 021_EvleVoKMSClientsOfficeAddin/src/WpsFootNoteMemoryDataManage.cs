@@ -239,7 +239,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 Dictionary<Guid, string> dicBibIDToPhysicsID = new Dictionary<Guid, string>();
                 Dictionary<Guid, string> dicBibIDToResultText = new Dictionary<Guid, string>();
-                List<Word.Field> filed_Collection = WpsGlobals.Fields[WpsGlobals.MemoryDataKey];
+                List<Word.Field> filed_Collection = new List<Word.Field>(WpsGlobals.Fields[WpsGlobals.MemoryDataKey]);
                 Word.Field fd_Field = null;
 
                 // The document's bibliography table is emptied first, so it ends up holding only
@@ -271,8 +271,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                     if (WpsFieldProcess.IsEvleVoField(ref fd_Field))
                     {
-                        // Unlike ReadAllField, a parse error here is not caught and will leave the
-                        // lock and abort the rebuild.
+                        // ParseToFieldData returns null for data it cannot read (it throws
+                        // nothing), and such a field is deleted just below.
                         FieldData fData = Jsonparser.ParseToFieldData(fd_Field.Data);
                         if (fData == null)
                         {
