@@ -26,9 +26,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     Journal journal = ButtonEventController.Connection.GetStyleByName(WpsGlobals.Style.UsingStyleName);
                     if (journal != null)
                     {
-                        // The style is stored under the active WPS document's key but read back
-                        // under documentName. Callers pass that same key.
-                        journalStyles.Add(WpsGlobals.MemoryDataKey, journal);
+                        // The style is stored and read back
+                        // under documentName.
+                        journalStyles.Add(documentName, journal);
                     }
                     else
                     {
