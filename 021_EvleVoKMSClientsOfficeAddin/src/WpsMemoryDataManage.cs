@@ -200,7 +200,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 //<key:FieldID;value:Text>
                 var dictPhysics = new Dictionary<Guid, string>();
 
-                var FieldResult = WpsGlobals.Fields[WpsGlobals.MemoryDataKey];
+                var FieldResult = WpsGlobals.Fields[WpsGlobals.MemoryDataKey].ToList();
                 Word.Field fd_Field = null;
 
                 // The table entry is emptied first, so the AddRange below rebuilds it only from
