@@ -151,11 +151,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // An unknown document leaves everything untouched rather than throwing.
             if (!WpsGlobals.DictMemoryData.ContainsKey(docName))
                 return;
-            // List.Sort is not stable, so this second sort decides the final order, and entries
-            // with equal BOrderInField need not keep the FieldLogicID order from the first sort.
+            // List.Sort is not stable, so this second sort decides the final order by comparing
+            // FieldLogicID first and BOrderInField second.
             List<MemoryData> m_listData = WpsGlobals.DictMemoryData[docName];
             m_listData.Sort(new MemoryDataFieldLogicSorter());
-            m_listData.Sort(new MemoryDataBibLogicSorter());
+            m_listData.Sort((x, y) => { int c = x.FieldLogicID.CompareTo(y.FieldLogicID); return c != 0 ? c : x.BOrderInField.CompareTo(y.BOrderInField); });
         }
 
         /// <summary>
@@ -502,9 +502,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // two lists agree.
                         ls_MemoryData[index].PublishYearDisplayText = result;
                         Guid guid_BibId = ls_MemoryData[index].BibliographyID;
-                        // This key is the backslash plus the document name with no path, which
-                        // differs from the key used in GetSameAuthorAndYearRecord.
-                        MemoryData mData = WpsGlobals.DictMemoryData["\\" + WpsGlobals.ActiveDocument.Name].Find(memData => memData.BibliographyID.Equals(guid_BibId));
+                        // This key is the document path, a backslash and the document name, as
+                        // in GetSameAuthorAndYearRecord.
+                        MemoryData mData = WpsGlobals.DictMemoryData[WpsGlobals.ActiveDocument.Path + "\\" + WpsGlobals.ActiveDocument.Name].Find(memData => memData.BibliographyID.Equals(guid_BibId));
                         if (mData != null)
                         {
                             mData.PublishYearDisplayText = result;
@@ -557,7 +557,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Word.Fields fs = WpsGlobals.WordApplication.ActiveDocument.Fields;
             for (int i = 1; i <= fs.Count; i++)
             {
-                if (fs[i].Type == Word.WdFieldType.wdFieldAddin && fs[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fs[i].Code.Text.Equals(fieldCode) && i > 0)
+                if (fs[i].Type == Word.WdFieldType.wdFieldAddin && fs[i].Code.Text.Contains("ADDIN EvleVo.Ref.") && fs[i].Code.Text.Equals(fieldCode) && i > 1)
                 {
                     // The field just before the one whose code matches is taken as the anchor. The
                     // new field's number is one more than that anchor's number.
@@ -598,7 +598,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 if (fs[i].Type == Word.WdFieldType.wdFieldAddin
                 && fs[i].Code.Text.Contains("ADDIN EvleVo.Ref.")
                 && fs[i].Code.Text.Equals(fieldCode)
-                && i > 0)
+                && i > 1)
                 {
                     List<MemoryData> datas = WpsGlobals.DictMemoryData[WpsGlobals.MemoryDataKey];
                     // Only the first record with the anchor's field code is checked for its page.
@@ -892,7 +892,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                 nf_fd = _jsonParser.ParseToFieldData(str_OldData);
                                 if (nf_fd == null)
                                 {
-                                    str_OldData = temp.Data;
+                                    str_OldData = f.Data;
                                     nf_fd = _jsonParser.ParseToFieldData(str_OldData);
                                 }
                                 nf_fd.FieldID = nf_td;
@@ -956,9 +956,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     return;
                 }
                 int i;
-                // The inner loop stops at Fields.Count - 1 or at the first field without
+                // The inner loop stops after Fields.Count or at the first field without
                 // "EvleVo" in its code. i is raised before break, so i - 1 points at that field.
-                for (i = 1; i < rng1.Fields.Count; i += 1)
+                for (i = 1; i <= rng1.Fields.Count; i += 1)
                 {
                     if (rng1.Fields[i].Code.Text.Trim().Contains("EvleVo"))
                     {
