@@ -88,12 +88,17 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     try
                     {
+                        if (CurrentField == null)
+                        {
+                            ProcessField.GetFieldByCode("ADDIN EvleVo.PublicStore", ref CurrentField);
+                        }
                         CurrentField.Data = Formatter<StyleInfo>.GetString(value);
 
                         Word.Field fld = null;
                         ProcessField.GetFieldByCode("ADDIN EvleVo.PublicStore", ref fld);
 
                         fld.Data = CurrentField.Data;
+                        this.ActiveDocStyleInfo = value;
                     }
                     catch
                     {
@@ -146,9 +151,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     MessageBox.Show(WpsGlobals.ActiveWindow, "无法获取系统默认引文样式，请关闭当前文档和EvleVo客户端后重试。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 List<string> styleList = new List<string>();
-                // If the default style is null, this line throws after the message box has been
-                // shown.
-                styleList.Add(journal.General.StyleName);
+                // If the default style is null, the message box has been shown and the list is
+                // left empty.
+                if (journal != null)
+                    styleList.Add(journal.General.StyleName);
                 styleInfo.StyleList = styleList;
                 try
                 {
@@ -267,9 +273,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             catch
             {
-                // If deserializing fails, the field is rebuilt, but the name is then inserted into
-                // a new list, not into styleInfo.
-                Check();
+                // If deserializing fails, the field is rebuilt and the name is inserted into the
+                // rebuilt style list.
+                styleInfo = Check();
+                styles = styleInfo.StyleList;
             }
             if (styles.Contains(newName))
             {
@@ -298,12 +305,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         /// <summary>
         /// Creates a new instance whenever the cached one belongs to a different document. The
-        /// check compares against Globals.MemoryDataKey, but the new instance stores
-        /// WpsGlobals.MemoryDataKey.
+        /// check compares against WpsGlobals.MemoryDataKey, which the new instance stores.
         /// </summary>
         public static void GetInstance()
         {
-            if (WpsGlobals.Style == null || WpsGlobals.Style.DocumentName != Globals.MemoryDataKey)
+            if (WpsGlobals.Style == null || WpsGlobals.Style.DocumentName != WpsGlobals.MemoryDataKey)
             {
                 WpsGlobals.Style = new WpsStyle();
                 WpsGlobals.Style.DocumentName = WpsGlobals.MemoryDataKey;
