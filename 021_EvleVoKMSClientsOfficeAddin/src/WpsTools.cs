@@ -249,10 +249,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static void ResetCursor(int[] cursorInfos)
         {
             // The page jump comes first because GotoOppositeLine moves relative to where the
-            // cursor lands on that page.
+            // cursor lands on that page. The 1-based column is a move right by one less.
             WpsTools.GoToPageNumber(cursorInfos[0]);
             WpsTools.GotoOppositeLine(cursorInfos[1], cursorInfos[0]);
-            WpsTools.MoveRight(cursorInfos[2]); //调整光标到Field结束标签开始处
+            WpsTools.MoveRight(cursorInfos[2] - 1); //调整光标到Field结束标签开始处
         }
 
         //记录光标位置
@@ -261,7 +261,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Word.Selection s1 = WpsTools.GetSelection();
 
             object obj = s1[Word.WdInformation.wdFirstCharacterLineNumber];
-            object obj2 = s1[Word.WdInformation.wdActiveEndAdjustedPageNumber];
+            object obj2 = s1[Word.WdInformation.wdActiveEndPageNumber];
             object obj3 = s1[Word.WdInformation.wdFirstCharacterColumnNumber];
 
             // Order is page, line, column; ResetCursor reads the array in this same order and
