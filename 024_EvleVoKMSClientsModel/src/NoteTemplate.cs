@@ -22,7 +22,7 @@ namespace EvleVo.KMS.Clients.Model
         /// <summary>
         /// /模板名称
         /// </summary>
-        [Column("NTitle", DbType.Int32)]
+        [Column("NTitle", DbType.String)]
         public string Title { get; set; }
         /// <summary>
         ///创建时间
