@@ -91,14 +91,21 @@ namespace EvleVo.Client.RSS.DbTool
 			}
 			else if (value is string)
 			{
-				// Enums are value types, so string columns read as enums are handled in this
-				// branch. Only BibliographyType is parsed here; any other value type returns
-				// defaultValue.
-				if (typeof(T).IsValueType)
+				// Enums are value types, but string columns read as enums are parsed by the enum
+				// branch below. Any other value type not handled here returns defaultValue.
+				if (typeof(T).IsValueType && !typeof(T).IsEnum)
 				{
 					// default(T) is a non-null boxed value for value types, so these checks test T
 					// itself.
-					if (default(T) is int)
+					if (default(T) is Guid)
+					{
+						return (T)(object)new Guid(value as string);
+					}
+					else if (default(T) is long)
+					{
+						return (T)(object)long.Parse(value as string);
+					}
+					else if (default(T) is int)
 					{
 						return (T)(object)int.Parse(value as string);
 					}
@@ -167,9 +174,17 @@ namespace EvleVo.Client.RSS.DbTool
 			}
 			else if (value is string)
 			{
-				if (typeof(T).IsValueType)
+				if (typeof(T).IsValueType && !typeof(T).IsEnum)
 				{
-					if (default(T) is int)
+					if (default(T) is Guid)
+					{
+						return (T)(object)new Guid(value as string);
+					}
+					else if (default(T) is long)
+					{
+						return (T)(object)long.Parse(value as string);
+					}
+					else if (default(T) is int)
 					{
 						return (T)(object)int.Parse(value as string);
 					}
