@@ -127,15 +127,14 @@ namespace Ixririo.EvleVo.Model
                 try
                 {
                     Name = p.Name;
-                    // A nullable property is rebuilt by passing the stored entry to the underlying
-                    // type's static Parse(string); any failure, including a missing entry, leaves
-                    // the property null.
+                    // A nullable property is rebuilt by reading the stored entry as the underlying
+                    // type; any failure, including a missing entry, leaves the property null.
                     if (p.PropertyType.Name == "Nullable`1" && p.PropertyType.GetGenericArguments().Length == 1)
                     {
                         Type dataType = p.PropertyType.GetGenericArguments()[0];
                         System.Reflection.MethodInfo Parse = dataType.GetMethod("Parse", new Type[] { typeof(string) });
 
-                        Value = Parse.Invoke(null, new object[] { info.GetValue(Name, typeof(Object)) });
+                        Value = info.GetValue(Name, dataType);
                     }
                     else
                     {
