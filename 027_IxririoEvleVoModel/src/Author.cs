@@ -118,7 +118,7 @@ namespace Ixririo.EvleVo.Model
         /// <summary>
         /// 列表中作者的序号
         /// </summary>
-        [Column("Order", DbType.Guid)]
+        [Column("Order", DbType.Int32)]
         public int Order
         {
             // Position of this author within the publication's author list.
