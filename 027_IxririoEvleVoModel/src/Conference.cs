@@ -227,15 +227,14 @@ namespace Ixririo.EvleVo.Model
 					var piName = pi.Name;
 					
 					object piDv;
-					// For a Nullable<T> property, the stored object is passed to the underlying
-					// type's static Parse(string). Parse exists on DateTime, but Invoke fails if
-					// the stored value is not a string. That failure is swallowed, and the
-					// property stays null.
+					// For a Nullable<T> property, a stored string is passed to the underlying
+					// type's static Parse(string); any other stored value is used as it is.
 					if (pi.PropertyType.Name == "Nullable`1" && pi.PropertyType.GetGenericArguments().Length == 1)
 					{
 					    var underType = pi.PropertyType.GetGenericArguments()[0];
 					    var mInfo = underType.GetMethod("Parse", new[] { typeof(string) });
-					    piDv = mInfo.Invoke(null, new[] { info.GetValue(piName, typeof(object)) });
+					    var stored = info.GetValue(piName, typeof(object));
+					    piDv = stored is string ? mInfo.Invoke(null, new[] { stored }) : stored;
 					}
 					else
 					{
