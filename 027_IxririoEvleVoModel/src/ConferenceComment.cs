@@ -32,8 +32,7 @@ namespace Ixririo.EvleVo.Model
         public int? Services
         {
             // Nullable so that an unrated score stays distinct from a score of 0. On
-            // deserialization it goes through int.Parse, so it must arrive as a string to be
-            // restored.
+            // deserialization the stored value is converted to a string and goes through int.Parse.
             get;
             set;
         }
@@ -170,11 +169,10 @@ namespace Ixririo.EvleVo.Model
                 {
                     string name = p.Name;
                     object v;
-                    // Nullable properties are parsed from their stored form. If the stored value
-                    // is not a string, Invoke fails, the catch swallows it, and the property stays
-                    // null.
+                    // Nullable properties are parsed from the string form of their stored value.
+                    // If parsing fails, the catch swallows it, and the property stays null.
                     if (p.PropertyType.Name == "Nullable`1" && p.PropertyType.GetGenericArguments().Length == 1)
-                        v = p.PropertyType.GetGenericArguments()[0].GetMethod("Parse", new Type[] { typeof(string) }).Invoke(null, new object[] { info.GetValue(name, typeof(object)) });
+                        v = p.PropertyType.GetGenericArguments()[0].GetMethod("Parse", new Type[] { typeof(string) }).Invoke(null, new object[] { Convert.ToString(info.GetValue(name, typeof(object))) });
                     else
                         v = info.GetValue(name, p.PropertyType);
                     // Properties absent from info, such as a null Comment that was never written,
