@@ -123,10 +123,10 @@ namespace Ixririo.EvleVo.Model
         /// <summary>
         /// 文件夹的特性
         /// </summary>
-        [Column("Settings", DbType.Byte)]
+        [Column("Settings", DbType.Binary)]
         public byte[] Settings
         {
-            // Stored as raw bytes under a DbType.Byte column; the layout is set by whoever writes
+            // Stored as raw bytes under a DbType.Binary column; the layout is set by whoever writes
             // it.
             get;
             set;
