@@ -101,14 +101,15 @@ namespace Ixririo.EvleVo.Model
                 {
                     var n = p.Name;
                     object v;
-                    // A nullable value is read as an object and passed to the underlying type's
-                    // Parse(string), so it is expected to arrive as a string; for DateTime? this
-                    // means CheckDate must round-trip through its text form.
+                    // A nullable value is read as an object; when it is not already of the
+                    // underlying type, it is passed to the underlying type's Parse(string), so a
+                    // text form is accepted as well.
                     if (p.PropertyType.Name == "Nullable`1" && p.PropertyType.GetGenericArguments().Length == 1)
                     {
                         var type = p.PropertyType.GetGenericArguments()[0];
                         var m = type.GetMethod("Parse", new Type[] { typeof(string) });
-                        v = m.Invoke(null, new[] { info.GetValue(n, typeof(object)) });
+                        var raw = info.GetValue(n, typeof(object));
+                        v = type.IsInstanceOfType(raw) ? raw : m.Invoke(null, new[] { raw });
                     }
                     else
                     {
