@@ -107,8 +107,9 @@ namespace Ixririo.EvleVo.Model
             set;
         }
         /// <summary>
-        /// A Bitmap property with no XmlIgnore attribute, so the XML serializer also meets it.
+        /// A Bitmap property marked XmlIgnore, so the XML serializer skips it.
         /// </summary>
+        [XmlIgnore]
         public System.Drawing.Bitmap Operation
         {
             get;
