@@ -212,7 +212,7 @@ namespace Ixririo.EvleVo.Model
         /// <summary>
         /// 期刊格式
         /// </summary>
-        [Column("FormatId", System.Data.DbType.Int32), FieldDisplay("数据格式", Visible = false, Order = 33)]
+        [Column("FormatId", System.Data.DbType.Guid), FieldDisplay("数据格式", Visible = false, Order = 33)]
         public Guid FormatId { get; set; }
 
         /// <summary>
@@ -332,12 +332,12 @@ namespace Ixririo.EvleVo.Model
                     string name = pro.Name;
                     object value;
                     // StareYear, Timeout, PublishFee, AcceptRate and CheckDate take this path and
-                    // are parsed with int, double or DateTime Parse.
+                    // are read as their underlying int, double or DateTime type.
                     if (pro.PropertyType.Name == "Nullable`1" && pro.PropertyType.GetGenericArguments().Length == 1)
                     {
                         System.Type t = pro.PropertyType.GetGenericArguments()[0];
                         MethodInfo mi = t.GetMethod("Parse", new System.Type[] { typeof(string) });
-                        value = mi.Invoke(null, new object[] { info.GetValue(name, typeof(object)) });
+                        value = info.GetValue(name, t);
                     }
                     else
                     {
