@@ -155,7 +155,7 @@ namespace Ixririo.EvleVo.Model
                     {
                         Type type = propertyInfo.PropertyType.GetGenericArguments()[0];
                         MethodInfo method = type.GetMethod("Parse", new Type[] { typeof(string) });
-                        value = method.Invoke(null, new object[] { info.GetValue(name, typeof(object)) });
+                        value = method.Invoke(null, new object[] { Convert.ToString(info.GetValue(name, typeof(object))) });
                     }
                     else
                         value = info.GetValue(name, propertyInfo.PropertyType);
