@@ -101,8 +101,7 @@ namespace Ixririo.EvleVo.Model.RefStyle
         /// <param name="value"></param>
         public void Add(ReferenceSystem refSystem, T value)
         {
-            // Name stays null on this entry, so a string-keyed lookup that reaches it throws
-            // NullReferenceException when calling Name.Equals.
+            // Name stays null on this entry, so string-keyed lookups skip it.
             Proxy<T> p = new Proxy<T>();
             p.RefSystem = refSystem;
             p.Value = value;
@@ -217,10 +216,8 @@ namespace Ixririo.EvleVo.Model.RefStyle
         /// <returns></returns>
         public bool ContainsKey(string key)
         {
-            // This tests the stored value, not whether the key exists. An entry whose value is
-            // null reports false, and for a value-type T the comparison with null is always false,
-            // so this returns true.
-            if (ContansThisKey(key) == null)
+            // This tests whether an entry with the key exists, whatever its stored value.
+            if (GetKeyIndex(key) == -1)
                 return false;
             return true;
         }
@@ -231,7 +228,7 @@ namespace Ixririo.EvleVo.Model.RefStyle
         /// <returns></returns>
         public bool ContainsKey(BibliographyType type)
         {
-            if (ContansThisKey(type) == null)
+            if (GetKeyIndex(type) == -1)
                 return false;
             return true;
         }
@@ -242,7 +239,7 @@ namespace Ixririo.EvleVo.Model.RefStyle
         /// <returns></returns>
         public bool ContainsKey(ReferenceSystem refSystem)
         {
-            if (ContansThisKey(refSystem) == null)
+            if (GetKeyIndex(refSystem) == -1)
                 return false;
             return true;
         }
@@ -256,9 +253,8 @@ namespace Ixririo.EvleVo.Model.RefStyle
             t = default(T);
             for (int i = 0; i < Count; i++)
             {
-                // Any entry added by type or refSystem has a null Name, so this call throws once
-                // the scan reaches such an entry before a match.
-                if (base[i].Name.Equals(key))
+                // Any entry added by type or refSystem has a null Name, so the scan skips it.
+                if (base[i].Name != null && base[i].Name.Equals(key))
                 {
                     t = this[i].Value;
                     break;
@@ -318,7 +314,7 @@ namespace Ixririo.EvleVo.Model.RefStyle
             int index = -1;
             for (int i = 0; i < Count; i++)
             {
-                if (base[i].Name.Equals(key))
+                if (base[i].Name != null && base[i].Name.Equals(key))
                 {
                     index = i;
                     break;
