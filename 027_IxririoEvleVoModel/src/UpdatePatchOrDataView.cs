@@ -40,6 +40,22 @@ namespace Ixririo.EvleVo.Model
         /// </summary>
         public string NewFunction { get; set; }
 
+        public UpdatePatchOrDataView()
+        {
+        }
+
+        protected UpdatePatchOrDataView(SerializationInfo info, StreamingContext context)
+        {
+            var type = GetType();
+            // Keys that were left out stay null, matching GetObjectData.
+            foreach (SerializationEntry entry in info)
+            {
+                var pro = type.GetProperty(entry.Name);
+                if (pro != null && pro.CanWrite)
+                    pro.SetValue(this, info.GetValue(entry.Name, pro.PropertyType), null);
+            }
+        }
+
         /// <summary>
         /// 用于WebService中对象持久化
         /// </summary>
