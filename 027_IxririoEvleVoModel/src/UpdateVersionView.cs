@@ -35,6 +35,25 @@ namespace Ixririo.EvleVo.Model
         /// 版本更新匹配功能，该属性不能为空
         /// </summary>
         public string NewFunction { get; set; }
+
+        public UpdateVersionView()
+        {
+        }
+
+        protected UpdateVersionView(SerializationInfo info, StreamingContext context)
+        {
+            if (info == null)
+            {
+                throw new ArgumentNullException("info");
+            }
+            var type = GetType();
+            foreach (SerializationEntry entry in info)
+            {
+                var pro = type.GetProperty(entry.Name);
+                if (pro != null && pro.CanWrite)
+                    pro.SetValue(this, info.GetValue(entry.Name, pro.PropertyType), null);
+            }
+        }
         /// <summary>
         /// 用于WebService中对象持久化
         /// </summary>
