@@ -282,13 +282,14 @@ namespace Ixririo.EvleVo.Model {
                 try {
                     string propertyName = propertyInfo.Name;
                     object val;
-                    // Birthday takes this branch. It is rebuilt through DateTime.Parse on whatever
-                    // object was stored.
+                    // Birthday takes this branch. A stored string is rebuilt through DateTime.Parse;
+                    // a stored date is used as it is.
                     if (propertyInfo.PropertyType.Name == "Nullable`1" && propertyInfo.PropertyType.GetGenericArguments().Length == 1) {
                         //取得泛型参数类型
                         Type g = propertyInfo.PropertyType.GetGenericArguments()[0];
                         MethodInfo methodInfo = g.GetMethod("Parse", new Type[] { typeof(string) });
-                        val = methodInfo.Invoke(null, new object[] { info.GetValue(propertyName, typeof(object)) });
+                        object raw = info.GetValue(propertyName, typeof(object));
+                        val = raw is string ? methodInfo.Invoke(null, new object[] { raw }) : raw;
                     }
                     else val = info.GetValue(propertyName, propertyInfo.PropertyType);
                     propertyInfo.SetValue(this, val, null);
