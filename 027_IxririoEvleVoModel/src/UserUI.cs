@@ -91,7 +91,7 @@ namespace Ixririo.EvleVo.Model
             set;
         }
         /// <summary>
-        /// Nullable, so deserialization restores it through DateTime.Parse on the stored value.
+        /// Nullable, so deserialization restores it directly, or through DateTime.Parse when stored as text.
         /// </summary>
         [Column(Name = "Birthday", DbType = System.Data.DbType.Date)]
         public DateTime? Birthday
@@ -380,9 +380,8 @@ namespace Ixririo.EvleVo.Model
         }
 
         /// <summary>
-        /// Copies only the properties that User also exposes, matched through this type's
-        /// PropertyInfo. Calling a UserUI getter on a User throws, which is caught, so any property
-        /// that fails keeps its default.
+        /// Copies only the properties that User also exposes, matched by name. Any property that
+        /// User lacks or that fails to copy throws, which is caught, so it keeps its default.
         /// </summary>
         protected UserUI(User user)
         {
@@ -393,7 +392,7 @@ namespace Ixririo.EvleVo.Model
                 try
                 {
                     string name = info.Name;
-                    object value = info.GetValue(user, null);
+                    object value = user.GetType().GetProperty(name).GetValue(user, null);
                     info.SetValue(this, value, null);
                 }
                 catch { }
@@ -421,7 +420,8 @@ namespace Ixririo.EvleVo.Model
                     {
                         Type type = propertyInfo.PropertyType.GetGenericArguments()[0];
                         MethodInfo method = type.GetMethod("Parse", new Type[] { typeof(string) });
-                        value = method.Invoke(null, new object[] { info.GetValue(name, typeof(object)) });
+                        object raw = info.GetValue(name, typeof(object));
+                        value = raw is string ? method.Invoke(null, new object[] { raw }) : raw;
                     }
                     else
                         value = info.GetValue(name, propertyInfo.PropertyType);
