@@ -48,6 +48,24 @@ namespace Ixririo.EvleVo.Model
             set;
         }
 
+        public ViewCounter()
+        {
+        }
+
+        protected ViewCounter(SerializationInfo info, StreamingContext context)
+        {
+            if (info == null)
+            {
+                throw new ArgumentNullException("info");
+            }
+            foreach (SerializationEntry entry in info)
+            {
+                var pro = GetType().GetProperty(entry.Name);
+                if (pro != null && pro.CanWrite)
+                    pro.SetValue(this, entry.Value, null);
+            }
+        }
+
         /// <summary>
         /// Null counts are not written, so the receiver must treat a missing key as "not counted".
         /// </summary>
