@@ -189,9 +189,9 @@ namespace EvleVo.KMS.Clients
         }
         
         /// <summary>
-        /// Sends the card fields and the card's local file together. If the file is missing,
-        /// resolves outside the card folder, or is larger than the limit, the method returns before
-        /// any request is sent.
+        /// Sends the card fields and the card's local file together. If the file is missing, only
+        /// the card fields are sent. If it resolves outside the card folder, or is larger than the
+        /// limit, the method returns before any request is sent.
         /// </summary>
         public void UpdateKnowledgeCard(string sessionId, EvleVo.KMS.Clients.Model.KnowledgeCard model)
         {
@@ -207,20 +207,23 @@ namespace EvleVo.KMS.Clients
             string path = Path.Combine(cardFolder, fileType);
             // The combined path is checked against the folder because FileType is part of the file
             // name, and a value with separators or ".." could point elsewhere.
-            if (!IsInsideFolder(cardFolder, path) || !File.Exists(path))
+            if (!IsInsideFolder(cardFolder, path))
             {
                 return;
             }
             
-            byte[] bytes = File.ReadAllBytes(path);
-            // The limit is 10485760 bytes, which is 10 * 1024 * 1024 = 10 MiB. A file of exactly
-            // 10485760 bytes is still sent.
-            if (bytes.Length > 10485760)
+            if (File.Exists(path))
             {
-                return;
-            }
+                byte[] bytes = File.ReadAllBytes(path);
+                // The limit is 10485760 bytes, which is 10 * 1024 * 1024 = 10 MiB. A file of exactly
+                // 10485760 bytes is still sent.
+                if (bytes.Length > 10485760)
+                {
+                    return;
+                }
 
-            req.Parameters.Add(new NFParameter("konwledgeCardFile", bytes, true));
+                req.Parameters.Add(new NFParameter("konwledgeCardFile", bytes, true));
+            }
 
             var rsp = req.GetResponse();
             if (rsp.Status != ServerStatus.Success)
