@@ -224,10 +224,9 @@ namespace EvleVo.KMS.Clients
             // overload, even though both read the same "InviteInfos" response parameter.
             NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetInviteInfosBaseDate);
             request.Parameters.Add(new NFParameter("sessionId", sessionId));
-            // DateTime.ToString() formats with the current thread culture and drops the time zone.
-            // The text the server receives therefore depends on the client machine's regional
-            // settings.
-            request.Parameters.Add(new NFParameter("lastCheck", lastCheck.ToString()));
+            // The round-trip "o" format, as the other dates of the protocol are sent, does not
+            // depend on the client machine's regional settings.
+            request.Parameters.Add(new NFParameter("lastCheck", lastCheck.ToString("o")));
             NFClientResponse response = null;
             response = request.GetResponse();
             if (response.Status != ServerStatus.Success)
