@@ -27,6 +27,7 @@ namespace EvleVo.KMS.Clients.Model
         /// </summary>
         public Bibliography(Guid bibliographyId) { base.BibliographyId = bibliographyId; }
         public Bibliography(Guid bibliographyId, Bibliography bibliography)
+            : base(bibliography)
         {
             base.BibliographyId = bibliographyId;
         }

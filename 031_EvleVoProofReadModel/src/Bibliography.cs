@@ -44,6 +44,7 @@ namespace EvleVo.ProofRead.Model
         /// <param name="bibliographyId">文献ID</param>
         /// <param name="bibliography">文献</param>
         public Bibliography(Guid bibliographyId, Bibliography bibliography)
+            : base(bibliography)
         {
             base.BibliographyId = bibliographyId;
         }
