@@ -39,7 +39,7 @@ namespace EvleVo.ProofRead.Model
         [XmlElement("provinceEnName")]
         public string ProvinceEnName { get { return this._provinceEnName; } set { _provinceEnName = value; } }
 
-        [XmlElement("provinceShortName ")]
+        [XmlElement("provinceShortName")]
         public string ProvinceShortName { get { return this._provinceShortName; } set { _provinceShortName = value; } }
 
         [XmlElement("countryId")]
