@@ -310,7 +310,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // pull in external entities.
                         reader.DtdProcessing = DtdProcessing.Prohibit;
                         reader.XmlResolver = null;
-                        xs.Deserialize(reader);
+                        documentStyles = xs.Deserialize(reader) as List<DocumentStyle>;
+                        if (documentStyles != null)
+                        {
+                            Globals.DocumentStyles.Clear();
+                            Globals.DocumentStyles.AddRange(documentStyles);
+                        }
                     }
                 }
             }
@@ -331,7 +336,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 int bibPhysicsId = logicId;
                 Dictionary<Guid, string> dictLogicIDPhysicsID = new Dictionary<Guid, string>();
                 Dictionary<Guid, string> dictFieldResults = new Dictionary<Guid, string>();
-                List<Word.Field> NF_Fields = Globals.Fields[Globals.MemoryDataKey];
+                // The loop walks its own copy, so reloading the document's field list below does
+                // not cut it short.
+                List<Word.Field> NF_Fields = new List<Word.Field>(Globals.Fields[Globals.MemoryDataKey]);
                 Word.Field field = null;
 
                 if (Globals.BibTableAccessor._dictBibs.ContainsKey(Globals.MemoryDataKey))
@@ -400,12 +407,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             memoryData.BPhysicsID = bibPhysicsId;
                             memoryData.PublishYear = bibList[j].Year.ToString();
                             ShowModel showModel = fieldData.ShowModels.Find(showModel2 => showModel2.BibId.Equals(bibList[j].BibliographyId));
-                            // No null check on the display model here, so each work in a field
-                            // must have a display model.
-                            memoryData.IsShowAuthor = showModel.IsShowAuthor;
-                            memoryData.IsShowPageScope = showModel.IsShowPageScope;
-                            memoryData.IsShowYear = showModel.IsShowYear;
-                            memoryData.PageText = showModel.PageText;
+                            // A work without a display model keeps the MemoryData defaults for its
+                            // display flags and page text.
+                            if (showModel != null)
+                            {
+                                memoryData.IsShowAuthor = showModel.IsShowAuthor;
+                                memoryData.IsShowPageScope = showModel.IsShowPageScope;
+                                memoryData.IsShowYear = showModel.IsShowYear;
+                                memoryData.PageText = showModel.PageText;
+                            }
 
                             // The first citation of a work assigns the next physics id, stored as
                             // "logic;physics". Later citations of the same work reuse it.
