@@ -301,9 +301,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     cache.Remove(query);
                 }
 
-                cache.Add(cacheTem);
                 // Later fields move one position along to make room for the field being inserted.
-                SortByFieldLogicId(cache, cacheTem.FieldLogicID, 1);
+                if (j == 0)
+                {
+                    SortByFieldLogicId(cache, cacheTem.FieldLogicID, 1);
+                }
+                cache.Add(cacheTem);
 
             }
             // The cache is sorted again after the shifts, because GenerateInTextAYDispText relies
@@ -320,6 +323,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             ReferenceSystem refSystem = journalStyle.General.RefSystem;
             FieldData fieldData = CreateOrAppendRegionSource(bibliographies);
+            if (fieldData == null)
+            {
+                return;
+            }
             for (int i = 0; i < bibliographies.Count; i++)
             {
                 Globals.BibTableAccessor.Add(Globals.MemoryDataKey, bibliographies[i]);
@@ -706,10 +713,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     catch
                     {
-                        // After this message fieldData is still null, so the next line throws and
-                        // the insert is abandoned.
+                    }
+                    // ParseToFieldData gives null for data it cannot read. After this message null
+                    // is returned and the insert is abandoned.
+                    if (fieldData == null)
+                    {
                         MessageBox.Show(Globals.ActiveWindow, "光标所在域中部分引文数据损坏，插入失败，请重现打开文档。"
                                 , "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return null;
                     }
                     bool repeat = false;
                     foreach (Bibliography item in bibliographies)
