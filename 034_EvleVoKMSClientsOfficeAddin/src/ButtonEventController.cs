@@ -969,8 +969,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             {
                                 templeateList = new Dictionary<Guid, EditorGroups>();
                             }
-                            // A duplicate BibliographyId makes Dictionary.Add throw. The empty
-                            // outer catch swallows it, so the balloon never appears and no
+                            // A duplicate BibliographyId makes Dictionary.Add throw. The outer
+                            // catch reports it, so the balloon never appears and no
                             // proofread request is sent.
                             for (int i = 0; i < proofreadList.Length; i++)
                             {
@@ -1010,8 +1010,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         MessageBoxIcon.Information);
                     }
                 }
-                catch 
+                catch (Exception exc)
                 {
+                    MessageBox.Show(Globals.ActiveWindow, "后台校对过程出现错误,请重试。", "EvleVo", MessageBoxButtons.OK,
+                            MessageBoxIcon.Error);
+                    EventLogProcess.Write(exc);
                 }
             }
             else
