@@ -108,7 +108,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
             }
-            return 0;
+            return 2;
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             //special judge 
             if (Globals.ActiveDocument.Fields.Count > (preFieldCount + postFieldCount))
             {
-                fieldCode = Globals.ActiveDocument.Fields.Item(preFieldCount + 1).Code.Text;
+                fieldCode = Globals.ActiveDocument.Fields.Item(postFieldCount + 1).Code.Text;
                 return true;
             }
 
