@@ -62,6 +62,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Bibliography preBib = (Bibliography)(this._bibliographies[preIndex].Clone());
             this._bibliographies.RemoveAt(preIndex);
             this._bibliographies.Insert(preIndex - 1, preBib);
+            this._Int_PreItemIndex = preIndex - 1;
             
             BindDataToEditingBibliographyList(_bibliographies);
             // Rebinding clears the rows, so the moved row is reselected to allow repeated moves.
@@ -82,6 +83,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Bibliography nextBib = (Bibliography)(this._bibliographies[nextIndex].Clone());
             this._bibliographies.RemoveAt(nextIndex);
             this._bibliographies.Insert(nextIndex + 1, nextBib);
+            this._Int_PreItemIndex = nextIndex + 1;
             
             BindDataToEditingBibliographyList(_bibliographies);
             this.listView.Items[nextIndex + 1].Selected = true;
@@ -98,9 +100,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             this._bibliographies.RemoveAt(i);
             this.listView.Items.RemoveAt(i);
             _newFieldData.Bibliographys = this._bibliographies;
-            // After a delete, the row above becomes the "previous" row that CheckBoxSet saves into
-            // next. Deleting row 0 gives -1, so the next CheckBoxSet only loads.
-            this._Int_PreItemIndex = i - 1;
+            // After a delete there is no "previous" row left to save into, so the next
+            // CheckBoxSet only loads.
+            this._Int_PreItemIndex = -1;
             // The row that slid into position i is selected. If the last row was deleted, the new
             // last row is selected instead; for example, deleting index 2 of 3 selects index 1. An
             // empty list leaves nothing selected.
@@ -580,6 +582,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             try
             {
                 string selectedFieldCode = string.Empty;
+                this._bibliographies = null;
 
                 // Data is loaded only when the selection lies inside a citation field. If
                 // _bibliographies is still null afterwards, the dialog hides and false tells the
@@ -641,6 +644,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }
                 }
+                this._bibliographies = tempBibliographys;
                 BindDataToEditingBibliographyList(tempBibliographys);
 
                 #endregion
@@ -649,6 +653,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
                 setCheckBoxes(journal);
+                this.isFirst = false;
 
                 #endregion
             }
