@@ -56,11 +56,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             Word.Range range = Globals.WordApplication.ActiveDocument.GoTo(ref gotoItem, ref direction, ref unit, ref destination);
             // GoTo with the code text as destination. No hit, or a range without fields, means no
             // matching field.
-            if (range == null || range.Fields.Count == 0)
+            if (range == null)
                 return false;
 
             //保险起见，将查找出来的域的范围搞大点
             range.SetRange(range.Start, Globals.WordApplication.ActiveDocument.Content.End);
+            if (range.Fields.Count == 0)
+                return false;
 
             @field = range.Fields[1];
             if (@field == null)
@@ -216,12 +218,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             // If the whole document holds more fields than the two slices counted together, a
             // field straddles the cursor and was missed by both slices. The field right after the
-            // ones counted forward from start is then taken. When neither slice held fields, both
-            // counts stay 0 and this is field 1.
+            // ones counted back from end is then taken if it passes validation. When neither slice
+            // held fields, both counts stay 0 and this is field 1.
             if (Globals.ActiveDocument.Fields.Count > prePartModifyCount + nextPartModifyCount)
             {
-                fieldCode = Globals.ActiveDocument.Fields[prePartModifyCount + 1].Code.Text;
-                return true;
+                field = Globals.ActiveDocument.Fields[nextPartModifyCount + 1];
+                if (validate(ref field))
+                {
+                    fieldCode = field.Code.Text;
+                    return true;
+                }
             }
 
             return false;
@@ -466,8 +472,19 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                 }
 
-                // Dictionary.Add throws if the key is already present.
-                Globals.DictMemoryData.Add(Globals.MemoryDataKey, newDataList);
+                // The records of this field replace its earlier records in the document's list, at
+                // the same position; the list is created when the key is absent.
+                if (!Globals.DictMemoryData.ContainsKey(Globals.MemoryDataKey))
+                {
+                    Globals.DictMemoryData.Add(Globals.MemoryDataKey, newDataList);
+                }
+                else
+                {
+                    List<MemoryData> storedList = Globals.DictMemoryData[Globals.MemoryDataKey];
+                    int pos = storedList.FindIndex(m => fieldData.FieldID.Equals(m.FieldID));
+                    storedList.RemoveAll(m => fieldData.FieldID.Equals(m.FieldID));
+                    storedList.InsertRange(pos < 0 ? storedList.Count : pos, newDataList);
+                }
             }
         }
 
