@@ -26,9 +26,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     Journal journal = ButtonEventController.Connection.GetStyleByName(Globals.Style.UsingStyleName);
                     if (journal != null)
                     {
-                        // The style is stored under the active document's key but read back under
-                        // documentName. Callers pass that same key.
-                        journalStyles.Add(Globals.MemoryDataKey, journal);
+                        // The style is stored under documentName, the key it is read back under.
+                        journalStyles.Add(documentName, journal);
                     }
                     else
                     {

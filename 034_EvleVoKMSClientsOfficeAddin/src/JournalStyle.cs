@@ -28,14 +28,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             get
             {
                 // On a miss, the style named in Globals.Style.UsingStyleName is fetched over the
-                // connection and stored under Globals.MemoryDataKey.
+                // connection and stored under the requested document name.
                 if (!journalStyles.ContainsKey(documentName))
                 {
                     WordStyle style = WordStyle.GetInstance();
                     Journal j = ButtonEventController.Connection.GetStyleByName(Globals.Style.UsingStyleName);
                     if (j != null)
                     {
-                        journalStyles.Add(Globals.MemoryDataKey, j);
+                        journalStyles.Add(documentName, j);
                     }
                     else
                     {
