@@ -33,7 +33,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // Globals.MemoryDataKey or throws.
                 if (!BibTotalInDoc.ContainsKey(documentName))
                 {
-                    if (BibTotalInDoc[documentName] != 0)
+                    if (documentName == Globals.MemoryDataKey)
                     {
                         BibTotalInDoc.Add(Globals.MemoryDataKey, 20);
                     }
