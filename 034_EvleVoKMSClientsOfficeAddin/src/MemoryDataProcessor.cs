@@ -26,12 +26,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             List<MemoryData> updatedDatas = Globals.DictMemoryData[docName];
 
-            // List.Sort is not stable, so ordering by FieldLogicID first does not survive the
-            // second sort; records with equal BOrderInField can end up in any order.
+            // List.Sort is not stable, so the second sort compares FieldLogicID itself before
+            // BOrderInField.
             updatedDatas.Sort(new MemoryDataFieldLogicSorter());
-            // The final order is by BOrderInField alone, since this second sort replaces the order
-            // set by the first.
-            updatedDatas.Sort(new MemoryDataBibLogicSorter());
+            // The final order is by FieldLogicID, then by BOrderInField within each field.
+            updatedDatas.Sort((x, y) =>
+            {
+                int result = x.FieldLogicID.CompareTo(y.FieldLogicID);
+                return result != 0 ? result : x.BOrderInField.CompareTo(y.BOrderInField);
+            });
         }
 
         /// <summary>
@@ -300,7 +303,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Guid guid_BibId = ls_MemoryData[i].BibliographyID;
                         // The suffix is also copied to the record in the document's main list that
                         // has the same BibliographyID. Only the first such record is updated.
-                        MemoryData memData = Globals.DictMemoryData["\\" + Globals.ActiveDocument.Name].Find((memoryData =>
+                        MemoryData memData = Globals.DictMemoryData[Globals.ActiveDocument.Path + "\\" + Globals.ActiveDocument.Name].Find((memoryData =>
                             {
                                 return memoryData.BibliographyID.Equals(guid_BibId);
                             }));
@@ -310,9 +313,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }
                 }
-                // The value returned is the suffix of the last record in sorted order, not
-                // necessarily the one for bibId.
-                return publishYearDisplayText;
+                // The value returned is the suffix of the record for bibId, or the last one
+                // generated when bibId is not in the list.
+                MemoryData ownData = ls_MemoryData.Find(m => m.BibliographyID.Equals(bibId));
+                return ownData != null ? ownData.PublishYearDisplayText : publishYearDisplayText;
             }
             catch (Exception)
             {
@@ -606,6 +610,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         {
                             if (field.Code.Text.Equals(item.Code.Text))
                             {
+                                temp = field;
                                 string fdDataStr = item.Data;
                                 Guid newFdId = Guid.NewGuid();
                                 // The new code uses the "N" format, which is 32 hex digits with no
@@ -614,7 +619,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                 FieldData fd = _jsonParser.ParseToFieldData(fdDataStr);
                                 if (fd == null)
                                 {
-                                    // The fallback reads temp, which this loop never assigns.
+                                    // The fallback reads temp, the matched field.
                                     fdDataStr = temp.Data;
                                     fd = _jsonParser.ParseToFieldData(fdDataStr);
                                 }
