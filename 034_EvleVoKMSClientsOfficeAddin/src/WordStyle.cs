@@ -96,6 +96,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         Word.Field currfield = null;
                         ProcessField.GetFieldByCode("ADDIN EvleVo.PublicStore", ref currfield);
                         currfield.Data = CurrentField.Data;
+                        ActiveDocStyleInfo = value;
                     }
                     catch
                     {
@@ -134,15 +135,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 StyleInfo Check = new StyleInfo();
                 Check.IsUseMissingWarn = true;
                 Check.IsUseSynClient = true;
-                // A null default is reported to the user, but execution continues and the next
-                // access to General throws.
+                // A null default is reported to the user, and the style list is left empty.
                 Journal defaultstyle = Connection.GetStyle(GetStyleMode.Default);
                 if (defaultstyle == null)
                 {
                     MessageBox.Show(Globals.ActiveWindow, "无法获取系统默认引文样式，请关闭当前文档和EvleVo客户端后重试。", "EvleVo", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 List<string> styles = new List<string>();
-                styles.Add(defaultstyle.General.StyleName);
+                if (defaultstyle != null)
+                    styles.Add(defaultstyle.General.StyleName);
                 Check.StyleList = styles;
                 try
                 {
@@ -246,7 +247,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             catch
             {
-                Check();
+                system = Check();
+                styles = system.StyleList;
             }
             // Removing first keeps newName from appearing twice, so a reused style just moves up.
             if (styles.Contains(newName))
