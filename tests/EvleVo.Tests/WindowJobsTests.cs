@@ -183,6 +183,80 @@ namespace EvleVo.Tests
             Assert.Single(loops);
         }
 
+        static Folder NewFolder(string name, Folder parent)
+        {
+            Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = name };
+            BuinessSpace.BLLFolder.CreatFolder(folder, 0, parent);
+            return folder;
+        }
+
+        static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+
+        static TreeNode NodeOf(EvleVo.KMS.Clients.UI.Controls.Tree tree, Folder folder)
+        {
+            return Nodes(tree.Navigate.Nodes).Single(n => n.Tag is Folder && ((Folder)n.Tag).FolderId == folder.FolderId);
+        }
+
+        /// <summary>Runs the tree's command: the folder browser it opens chooses the folder, its message boxes are answered OK; gives their texts.</summary>
+        static List<string> Choosing(Folder chosen, Action command)
+        {
+            List<string> texts = new List<string>();
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f is FolderBrowser || f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        if (form is FolderBrowser)
+                        {
+                            TreeView folders = Field<TreeView>(form, "tree");
+                            folders.SelectedNode = Nodes(folders.Nodes).Single(n => ((Folder)n.Tag).FolderId == chosen.FolderId);
+                            // Mono drops a tree's selection with its handle when the dialog closes: the tree is taken out first.
+                            form.Controls.Remove(folders);
+                            ((Button)form.AcceptButton).PerformClick();
+                            continue;
+                        }
+                        texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+                        form.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                command();
+            }
+            return texts;
+        }
+
+        [Fact]
+        public void FoldersCopiedAndMovedInTheTreeAreStoredUnderTheirNewParents()
+        {
+            Folder a = NewFolder("Chemistry", null), b = NewFolder("Organic", a), c = NewFolder("Polymers", b), d = NewFolder("Archive", null);
+            using (Form form = new Form())
+            {
+                EvleVo.KMS.Clients.UI.Controls.Tree tree = new EvleVo.KMS.Clients.UI.Controls.Tree { Dock = DockStyle.Fill };
+                form.Controls.Add(tree);
+                form.Show();
+                tree.Load_Folder(EvleVo.KMS.Clients.UI.Controls.TreeStatus.All);
+
+                // Copied into another folder: each copy is stored under the copy of its parent.
+                tree.Navigate.SelectedNode = NodeOf(tree, a);
+                Choosing(d, () => tree.CopyFolderMenuItem_Click(null, EventArgs.Empty));
+                List<Folder> stored = BuinessSpace.BLLFolder.Display();
+                Folder a2 = stored.Single(f => f.Name == "Chemistry" && f.ParentId == d.FolderId);
+                Folder b2 = stored.Single(f => f.Name == "Organic" && f.FolderId != b.FolderId);
+                Assert.Equal(a2.FolderId, b2.ParentId);
+                Assert.Equal(b2.FolderId, stored.Single(f => f.Name == "Polymers" && f.FolderId != c.FolderId).ParentId);
+
+                // Moved into its own subfolder: refused, the folder stays where it was.
+                tree.Navigate.SelectedNode = NodeOf(tree, a);
+                Assert.Contains("不能将目标文件夹移动到其子文件夹下。", Choosing(c, () => tree.MoveFolderMenuItem_Click(null, EventArgs.Empty)));
+                Assert.Equal(Guid.Empty, BuinessSpace.BLLFolder.GetFolder(a.FolderId).ParentId);
+                Assert.Same(tree.Navigate.Nodes["NodeBibliography"], NodeOf(tree, a).Parent);
+            }
+        }
+
         [Fact]
         public void ConferenceArticleTypedInTheDetailsPaneIsAConferenceAndKeepsItsIssueText()
         {
