@@ -258,6 +258,30 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void DeletingAFolderKeepsTheOtherSelectedNode()
+        {
+            Folder gone = NewFolder("Drafts", null), kept = NewFolder("Published", null);
+            using (Form form = new Form())
+            {
+                EvleVo.KMS.Clients.UI.Controls.Tree tree = new EvleVo.KMS.Clients.UI.Controls.Tree { Dock = DockStyle.Fill };
+                form.Controls.Add(tree);
+                form.Show();
+                tree.Load_Folder(EvleVo.KMS.Clients.UI.Controls.TreeStatus.All);
+                tree.Navigate.SelectedNode = NodeOf(tree, gone);
+                Choosing(null, () => tree.DeleteFolderMenuItem_Click(null, EventArgs.Empty));
+                // The user selects another folder while the deletion runs.
+                tree.Navigate.SelectedNode = NodeOf(tree, kept);
+                for (int i = 0; i < 200 && Nodes(tree.Navigate.Nodes).Count(n => n.Name == "BibliographyFolderNode") == 2; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                Assert.Null(BuinessSpace.BLLFolder.GetFolder(gone.FolderId));
+                Assert.Equal(new[] { "Published" }, Nodes(tree.Navigate.Nodes).Where(n => n.Name == "BibliographyFolderNode").Select(n => n.Text).ToArray());
+            }
+        }
+
+        [Fact]
         public void ConferenceArticleTypedInTheDetailsPaneIsAConferenceAndKeepsItsIssueText()
         {
             Bibliography paper = Reference("Proceedings paper", 2021, false);
