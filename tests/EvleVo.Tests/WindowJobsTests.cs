@@ -183,6 +183,19 @@ namespace EvleVo.Tests
             Assert.Single(loops);
         }
 
+        [Fact]
+        public void ProofreadNoticeOfADocumentWithALongNameIsShown()
+        {
+            // The window's tray notice that background proofreading gives when a task ends: it returns (a throw there marks the task as failed).
+            MainForm_New window = (MainForm_New)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm_New));
+            using (NotifyIcon icon = new NotifyIcon())
+            {
+                typeof(MainForm_New).GetField("notifyIcon", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, icon);
+                typeof(MainForm_New).GetMethod("ShowNotifyProofRead", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(window, new object[] { "后台校对", "Chapter 3 - Results of the long-term field measurements 2019-2023.docx 文稿的引文校对已经完成。" });
+            }
+        }
+
         static Folder NewFolder(string name, Folder parent)
         {
             Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = name };
