@@ -1234,6 +1234,10 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
             // This is fixed at 15 minutes and ignores the configured DEFAULT_TIMEOUT.
             httpRequest.Timeout = 900000;
             httpRequest.UserAgent = agent;
+            if (!string.IsNullOrEmpty(cookieStr))
+            {
+                httpRequest.Headers.Add(HttpRequestHeader.Cookie, cookieStr);
+            }
             string result = "";
             try
             {
@@ -1245,9 +1249,10 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
                 Res.Close();
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                result = e.Message;
+                // A network error, timeout or error status goes to the caller, not back as the page.
+                throw;
             }
             return result;
         }
@@ -1459,9 +1464,8 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
         }
 
         /// <summary>
-        /// Reads the whole body in 1024-byte chunks. If reading stops partway, the error is logged
-        /// and swallowed, and whatever arrived so far is returned. Only a failure to open the
-        /// stream is rethrown.
+        /// Reads the whole body in 1024-byte chunks. If reading stops partway, or the stream cannot
+        /// be opened, the error is logged and rethrown.
         /// </summary>
         private static byte[] GetResponseByte(Uri uri, HttpWebResponse response)
         {
@@ -1498,6 +1502,7 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
                                     System.IO.File.AppendAllText(pageSourceCodeRecordExceptionPath, "------------------------------------------------------------------------------\r\n");
                                 }
                             }
+                            throw;
                         }
                     }
                 }
