@@ -136,6 +136,19 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void RenamedKnowledgeCardWithoutItsLocalFileReachesTheServer() => Client(() =>
+        {
+            // A card whose file is not in the card folder (its copy failed, or it was removed there).
+            EvleVo.KMS.Clients.Model.KnowledgeCard card = new EvleVo.KMS.Clients.Model.KnowledgeCard { CardId = Guid.NewGuid(), CardName = "Methods", FileType = "pdf", Tags = "", SourceAddress = "", Remarks = "", ReservedFieldString = "", CreatedDate = DateTime.Now, LastAccessDate = DateTime.Now };
+            KnowledgeCardBLL cards = new KnowledgeCardBLL();
+            cards.CreateKnowledgeCard(card, true);
+            card.CardName = "Methods (read)";
+            cards.UpdateKnowledgeCard(card);
+            Sync();
+            Assert.Equal("Methods (read)", new SynchronizeProcess().GetKnowledgeCard(UserContext.SessionId, card.CardId)?.CardName);
+        });
+
+        [Fact]
         public void TeamWorkGroupComesBackInTheGroupChangeLog() => Client(() =>
         {
             TeamWorkSynchronization team = new TeamWorkSynchronization(UserContext.SessionId);
