@@ -312,6 +312,34 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void PageFetcherReportsAPageCutOffMidwayAsAnError()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new Thread(() =>
+            {
+                // The connection drops in the middle of the page's second chunk.
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    stream.Read(new byte[4096], 0, 4096);
+                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/html; charset=utf-8\r\nTransfer-Encoding: chunked\r\n\r\nc\r\n<html><p>The\r\n400\r\n first");
+                    stream.Write(reply, 0, reply.Length);
+                    Thread.Sleep(200);
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                Assert.Throws<WebException>(() => PageSourceCodeProcess.RequestWebServer("http://127.0.0.1:" + port + "/page.html"));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void InstallerActionWritesTheDesktopShortcut()
         {
             string desktop = Path.Combine(Path.GetTempPath(), "desktop" + Guid.NewGuid().ToString("N"));
