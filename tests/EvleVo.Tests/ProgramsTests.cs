@@ -340,6 +340,22 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void PlainPageRequestSendsTheCallersCookieAndThrowsWhenTheServerIsDown()
+        {
+            int port = TestServer.FreePort();
+            HttpListener listener = Serve(port, request => Encoding.UTF8.GetBytes(request.Headers["Cookie"] ?? "no cookie"));
+            try
+            {
+                Assert.Equal("session=reader", PageSourceCodeProcess.DoRequest("http://127.0.0.1:" + port + "/page.html", "session=reader"));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            Assert.Throws<WebException>(() => PageSourceCodeProcess.DoRequest("http://127.0.0.1:" + TestServer.FreePort() + "/page.html", "session=reader"));
+        }
+
+        [Fact]
         public void InstallerActionWritesTheDesktopShortcut()
         {
             string desktop = Path.Combine(Path.GetTempPath(), "desktop" + Guid.NewGuid().ToString("N"));
