@@ -227,8 +227,6 @@ namespace EvleVo.Tests
                         {
                             TreeView folders = Field<TreeView>(form, "tree");
                             folders.SelectedNode = Nodes(folders.Nodes).Single(n => ((Folder)n.Tag).FolderId == chosen.FolderId);
-                            // Mono drops a tree's selection with its handle when the dialog closes: the tree is taken out first.
-                            form.Controls.Remove(folders);
                             ((Button)form.AcceptButton).PerformClick();
                             continue;
                         }
