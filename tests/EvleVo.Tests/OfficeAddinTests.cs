@@ -172,6 +172,21 @@ namespace EvleVo.Tests
             Assert.Equal("[1]Smith J. Alpha. Nature, 2001.", doc.Bookmarks.Item(ref mark).Range.Text);
         }
 
+        /// <summary>The in-text numbers of a field as the add-in writes them, for a style with Arabic numbers.</summary>
+        class ArabicInTextNumbers : CorrectIntextBibIdBase
+        {
+            public override string MappingFromNumber(int number) { return NumberStringTool.MappingFromNumber(number, NumberFormat.Number); }
+        }
+
+        [Fact]
+        public void CitationLabelListsEveryNumberOfAShortRun()
+        {
+            // The style joins runs of four or more as a range; a run of three is listed in full.
+            var order = new InTextCodedOrder { CitationNumber = 4 };
+            Assert.Equal("[1,2,3,5]", new ArabicInTextNumbers().OrderedArrangementBibLogicId(new List<int> { 5, 1, 2, 3 }, order));
+            Assert.Equal("[1-4]", new ArabicInTextNumbers().OrderedArrangementBibLogicId(new List<int> { 4, 3, 2, 1 }, order));
+        }
+
         /// <summary>Word calls its add-ins on its STA thread (the add-in's clipboard paste needs one).</summary>
         static void OnWordThread(Action action)
         {
