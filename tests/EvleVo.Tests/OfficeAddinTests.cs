@@ -275,6 +275,21 @@ namespace EvleVo.Tests
             for (int i = 0; i < 100 && pushed.Fields.Count < 3; i++) System.Threading.Thread.Sleep(100);
             Assert.StartsWith("Pushed[1-2]\r[1]Smith J.", pushed.Content.Text);
 
+            // From 30 citations on, a new one is numbered in place; cited ahead of them all, it is the document's first field.
+            var thirty = new List<Bibliography>();
+            for (int i = 0; i < 30; i++) thirty.Add(Reference("Author" + i + " A", "Title" + i, "Media", 2000 + i));
+            FakeClient.Selected = thirty.ToArray();
+            Word.Document many = word.Documents.Add();
+            many.Content.Text = "Known results";
+            word.Selection.Start = word.Selection.End = many.Content.End - 1;
+            addIn.OnAction(new Control("btn_InsertRef"));
+            FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001) };
+            word.Selection.Start = word.Selection.End = 0;
+            AnswerDialogs(System.Windows.Forms.DialogResult.OK);   // a failed insert reports in a message box
+            addIn.OnAction(new Control("btn_InsertRef"));
+            Assert.StartsWith("[31]Known results[1-30]\r", many.Content.Text);
+            Assert.EndsWith("[30]Author29 A. Title29. Media, 2029.\r[31]Smith J. Alpha. Nature, 2001.\r\r", many.Content.Text);
+
             addIn.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
         }
     }
