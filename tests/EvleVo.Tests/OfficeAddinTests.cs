@@ -292,6 +292,44 @@ namespace EvleVo.Tests
 
             addIn.OnDisconnection(Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
         }
+
+        /// <summary>An author-year style: (Authors, Year) in the text, the list entries as in NumberedStyle.</summary>
+        static Journal AuthorYearStyle()
+        {
+            Journal journal = NumberedStyle();
+            journal.General.RefSystem = ReferenceSystem.AuthorYear;
+            ReferenceList list = journal.ReferenceList["en"];
+            list.CitationTempleate.Add(ReferenceSystem.AuthorYear, list.CitationTempleate[ReferenceSystem.CodeOrder]);
+            journal.AuthorYearInText.Add("en", new InTextAuthorYear { AuthorYearSeparater = ", " });
+            journal.AuthorYearGeneral.MutilRefSeparater = "; ";
+            return journal;
+        }
+
+        [Fact]
+        public void InsertingSeveralWorksCitesThemInTheSelectedOrder()
+        {
+            OnWordThread(() =>
+            {
+                FakeClient.Style = AuthorYearStyle();
+                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+                var word = new Word.Application();
+                Array custom = null;
+                var addIn = new WordAddIn();
+                addIn.OnConnection(word, Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
+                // Word starts the add-in's service once in a process (the test above does): only the document event is hooked here.
+                word.DocumentChange += (Word.ApplicationEvents4_DocumentChangeEventHandler)Delegate.CreateDelegate(
+                    typeof(Word.ApplicationEvents4_DocumentChangeEventHandler), new WordAddInAssistant(), "WordApplication_DocumentChange");
+                string file = System.IO.Path.GetTempFileName();
+                System.IO.File.WriteAllText(file, "Known results");
+                Word.Document doc = word.Documents.Open(file);
+                System.IO.File.Delete(file);
+                word.Selection.Start = word.Selection.End = doc.Content.End - 1;
+
+                addIn.OnAction(new Control("btn_InsertRef"));
+
+                Assert.StartsWith("Known results(Smith, 2001; Li, 2003)\r", doc.Content.Text);
+            });
+        }
     }
 
     /// <summary>Proofreading a document's references: what the client does with the add-in's Proofread call.</summary>
