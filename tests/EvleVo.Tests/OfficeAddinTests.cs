@@ -328,6 +328,12 @@ namespace EvleVo.Tests
                 addIn.OnAction(new Control("btn_InsertRef"));
 
                 Assert.StartsWith("Known results(Smith, 2001; Li, 2003)\r", doc.Content.Text);
+
+                // Another Smith 2001 cited ahead of them: the later citation keeps its order.
+                FakeClient.Selected = new[] { Reference("Smith J", "Gamma", "Nature", 2001) };
+                word.Selection.Start = word.Selection.End = 0;
+                addIn.OnAction(new Control("btn_InsertRef"));
+                Assert.Contains("(Smith, 2001B; Li, 2003)", doc.Content.Text);
             });
         }
     }
