@@ -413,23 +413,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         MessageBox.Show("不能将目标文件夹移动到其子文件夹下。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return;
                     }
-                    List<TreeNode> WaitForExchangeNode = new List<TreeNode>();
-                    TreeNode destFolderNode = null;
-                    TreeNode rootNode = Navigate.Nodes["NodeBibliography"];
-                    // An empty FolderId stands for the bibliography root, which has no Folder tag
-                    // to search by.
-                    if (destinationFolder.FolderId != Guid.Empty)
-                    {
-                        GetNodeByFolderId(rootNode, destinationFolder.FolderId, WaitForExchangeNode);
-                        if (WaitForExchangeNode != null && WaitForExchangeNode.Count > 0)
-                        {
-                            destFolderNode = WaitForExchangeNode[0];
-                        }
-                    }
-                    else
-                    {
-                        destFolderNode = rootNode;
-                    }
+                    TreeNode destFolderNode = GetDestinationNode(destinationFolder);
                     if (destFolderNode == null)
                     {
                         return;
@@ -452,6 +436,22 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 this.IsRefush = true;
             }
+        }
+
+        /// <summary>
+        /// The node of a folder chosen as a destination, or null. An empty FolderId stands for the
+        /// bibliography root, which has no Folder tag to search by.
+        /// </summary>
+        private TreeNode GetDestinationNode(Folder destinationFolder)
+        {
+            TreeNode rootNode = Navigate.Nodes["NodeBibliography"];
+            if (destinationFolder.FolderId == Guid.Empty)
+            {
+                return rootNode;
+            }
+            List<TreeNode> WaitForExchangeNode = new List<TreeNode>();
+            GetNodeByFolderId(rootNode, destinationFolder.FolderId, WaitForExchangeNode);
+            return WaitForExchangeNode.Count > 0 ? WaitForExchangeNode[0] : null;
         }
 
         /// <summary>
@@ -542,21 +542,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 Folder destinationFolder = browser.SelectedFolder;
                 if (destinationFolder == null) { return; }
-                List<TreeNode> WaitForExchangeNode = new List<TreeNode>();
-                TreeNode destFolderNode = null;
-                TreeNode rootNode = Navigate.Nodes["NodeBibliography"];
-                if (destinationFolder.FolderId != Guid.Empty)
-                {
-                    GetNodeByFolderId(rootNode, destinationFolder.FolderId, WaitForExchangeNode);
-                    if (WaitForExchangeNode != null && WaitForExchangeNode.Count > 0)
-                    {
-                        destFolderNode = WaitForExchangeNode[0];
-                    }
-                }
-                else
-                {
-                    destFolderNode = rootNode;
-                }
+                TreeNode destFolderNode = GetDestinationNode(destinationFolder);
                 if (destFolderNode == null)
                 {
                     return;
