@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // List<T>.Sort is not stable, so this second sort decides the final order by comparing
             // FieldLogicID first and BOrderInField second.
             listMemData.Sort(new MemoryDataFieldLogicSorter());
-            listMemData.Sort((x, y) => { int c = x.FieldLogicID.CompareTo(y.FieldLogicID); return c != 0 ? c : x.BOrderInField.CompareTo(y.BOrderInField); });
+            listMemData.Sort(new MemoryDataBibLogicSorter());
         }
 
         /// <summary>
@@ -44,13 +44,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
      
         /// <summary>
-        /// 按备注编号排序内存数据器
+        /// 先按FieldLogicID、再按BOrderInField排序内存数据器
         /// </summary>
         public class MemoryDataBibLogicSorter : IComparer<MemoryData>
         {
             public int Compare(MemoryData x, MemoryData y)
             {
-                return x.BOrderInField.CompareTo(y.BOrderInField);
+                int result = x.FieldLogicID.CompareTo(y.FieldLogicID);
+                return result != 0 ? result : x.BOrderInField.CompareTo(y.BOrderInField);
             }
         }
 

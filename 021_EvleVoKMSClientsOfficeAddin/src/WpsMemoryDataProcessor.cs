@@ -41,7 +41,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         }
 
         /// <summary>
-        /// 按BOrderInField排序的比较器
+        /// 先按FieldLogicID、再按BOrderInField排序的比较器
         /// </summary>
         public class MemoryDataBibLogicSorter : IComparer<MemoryData>
         {
@@ -53,7 +53,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             /// <returns>比较的整数</returns>
             public int Compare(MemoryData x, MemoryData y)
             {
-                return x.BOrderInField.CompareTo(y.BOrderInField);
+                int result = x.FieldLogicID.CompareTo(y.FieldLogicID);
+                return result != 0 ? result : x.BOrderInField.CompareTo(y.BOrderInField);
             }
         }
         /// <summary>
@@ -155,7 +156,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // FieldLogicID first and BOrderInField second.
             List<MemoryData> m_listData = WpsGlobals.DictMemoryData[docName];
             m_listData.Sort(new MemoryDataFieldLogicSorter());
-            m_listData.Sort((x, y) => { int c = x.FieldLogicID.CompareTo(y.FieldLogicID); return c != 0 ? c : x.BOrderInField.CompareTo(y.BOrderInField); });
+            m_listData.Sort(new MemoryDataBibLogicSorter());
         }
 
         /// <summary>

@@ -30,21 +30,18 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // BOrderInField.
             updatedDatas.Sort(new MemoryDataFieldLogicSorter());
             // The final order is by FieldLogicID, then by BOrderInField within each field.
-            updatedDatas.Sort((x, y) =>
-            {
-                int result = x.FieldLogicID.CompareTo(y.FieldLogicID);
-                return result != 0 ? result : x.BOrderInField.CompareTo(y.BOrderInField);
-            });
+            updatedDatas.Sort(new MemoryDataBibLogicSorter());
         }
 
         /// <summary>
-        /// 按BOrderInField排序
+        /// 先按FieldLogicID、再按BOrderInField排序
         /// </summary>
         public class MemoryDataBibLogicSorter : IComparer<MemoryData>
         {
             public int Compare(MemoryData x, MemoryData y)
             {
-                int result = x.BOrderInField.CompareTo(y.BOrderInField);
+                int result = x.FieldLogicID.CompareTo(y.FieldLogicID);
+                result = result != 0 ? result : x.BOrderInField.CompareTo(y.BOrderInField);
 
                 return result;
             }
