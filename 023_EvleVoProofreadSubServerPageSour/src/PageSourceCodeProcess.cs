@@ -1238,22 +1238,13 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
             {
                 httpRequest.Headers.Add(HttpRequestHeader.Cookie, cookieStr);
             }
-            string result = "";
-            try
-            {
-                WebResponse Res = httpRequest.GetResponse();
-                StreamReader sr = new StreamReader(Res.GetResponseStream(), Encoding.UTF8);
-                result = sr.ReadToEnd();
-                sr.Close();
-                sr.Dispose();
-                Res.Close();
-
-            }
-            catch (Exception)
-            {
-                // A network error, timeout or error status goes to the caller, not back as the page.
-                throw;
-            }
+            // A network error, timeout or error status goes to the caller, not back as the page.
+            WebResponse Res = httpRequest.GetResponse();
+            StreamReader sr = new StreamReader(Res.GetResponseStream(), Encoding.UTF8);
+            string result = sr.ReadToEnd();
+            sr.Close();
+            sr.Dispose();
+            Res.Close();
             return result;
         }
 
@@ -1477,33 +1468,18 @@ namespace EvleVo.Proofread.SubServer.PageSourceCodeDotNet4
                 {
                     using (Stream stream = response.GetResponseStream())
                     {
-                        try
+                        do
                         {
-                            do
+                            // A 10 ms pause per chunk adds about one second per 100 chunks, so
+                            // a 1 MB body of 1024 full chunks waits at least about 10 s in
+                            // total.
+                            Thread.Sleep(10);//避免CPU占用过高的情况发生
+                            len = stream.Read(buffer, 0, buffer.Length);
+                            if (len > 0)
                             {
-                                // A 10 ms pause per chunk adds about one second per 100 chunks, so
-                                // a 1 MB body of 1024 full chunks waits at least about 10 s in
-                                // total.
-                                Thread.Sleep(10);//避免CPU占用过高的情况发生
-                                len = stream.Read(buffer, 0, buffer.Length);
-                                if (len > 0)
-                                {
-                                    memStream.Write(buffer, 0, len);
-                                }
-                            } while (len > 0);
-                        }
-                        catch (Exception ex)
-                        {
-                            if (isRecordExceptionLocation)
-                            {
-                                lock ("log")
-                                {
-                                    System.IO.File.AppendAllText(pageSourceCodeRecordExceptionPath, DateTime.Now.ToString() + ex.Message + "\r\n" + uri.ToString() + "\r\n");
-                                    System.IO.File.AppendAllText(pageSourceCodeRecordExceptionPath, "------------------------------------------------------------------------------\r\n");
-                                }
+                                memStream.Write(buffer, 0, len);
                             }
-                            throw;
-                        }
+                        } while (len > 0);
                     }
                 }
                 catch (Exception ex)
