@@ -443,6 +443,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // 清空相应文档的数据域
             if (WpsGlobals.Fields.ContainsKey(str_DocName))
                 WpsGlobals.Fields[str_DocName].Clear();
+            else
+                WpsGlobals.Fields[str_DocName] = new List<Word.Field>();
         }
 
         private static Journal GetJoural()
