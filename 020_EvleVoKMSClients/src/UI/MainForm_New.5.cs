@@ -24,7 +24,7 @@ namespace EvleVo.KMS.Clients.UI
     /// <summary>
     /// What the Word add-in asks of the window over the client service (EvleVoService): the
     /// selected references, styles, name lists, editing and saving references, proofreading.
-    /// The proofread entry and run state came from the older MainForm (MainForm.5).
+    /// The proofread entry and run state came from the older MainForm (MainForm.Proofread.cs).
     /// </summary>
     public partial class MainForm_New : Form
     {
