@@ -4,8 +4,8 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build EvleVo.slnx -nologo -v:q
 # The install copies of the databases and the seed data (bin/Data), made from the shipped schema.
-python3 020_EvleVoKMSClients/Data/make_databases.py 020_EvleVoKMSClients/Data bin/Data
-cp 020_EvleVoKMSClients/Data/InitialData.xml bin/Data/
+python3 projects/EvleVo.KMS.Clients/Data/make_databases.py projects/EvleVo.KMS.Clients/Data bin/Data
+cp projects/EvleVo.KMS.Clients/Data/InitialData.xml bin/Data/
 # The console runner runs from a copy in bin/: without an AppDomain of its own the tests' Application.StartupPath
 # is the runner's folder, and the 012 formats read their templates from Data\ there (bin/Data, as the client's).
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net472"

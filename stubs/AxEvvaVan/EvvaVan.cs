@@ -1,4 +1,4 @@
-// Stand-in for the PDF-viewer interop types that 029_EvvaVan names but does not declare; members as the project calls them.
+// Stand-in for the PDF-viewer interop types that projects/EvvaVan names but does not declare; members as the project calls them.
 namespace EvvaVan
 {
     /// <summary>An annotation's review state, named by 029's PDFAnnotClass; the project uses no value of it.</summary>

@@ -52,7 +52,7 @@ namespace EvleVo.Tests
                 new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015, DOI = "10.1038/local.2015.1" } });
             port = TestServer.FreePort();
             // The client's settings (020's App.config) and seed data pointed at this server, with root as the install folder.
-            File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "020_EvleVoKMSClients", "src", "UI", "App.config"))
+            File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "projects", "EvleVo.KMS.Clients", "UI", "App.config"))
                 .Replace("127.0.0.1:8731", "127.0.0.1:" + port).Replace("\"InstallPath\" value=\"\"", "\"InstallPath\" value=\"" + root + "\""));
             File.WriteAllText(Path.Combine(root, "Data", "InitialData.xml"), File.ReadAllText(Path.Combine(Bin, "Data", "InitialData.xml")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
             server = TestServer.Start(string.Format("--data \"{0}\" --user reader{1}:pw --feeds \"{0}/feeds\" --records \"{0}/records\" --port {1} --licence-port 1098", root, port), port);
