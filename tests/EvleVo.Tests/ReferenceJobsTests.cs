@@ -20,7 +20,7 @@ using File = System.IO.File;
 namespace EvleVo.Tests
 {
     /// <summary>
-    /// The main window's reference jobs (issue 8, 1-5) through the code the window calls: the new
+    /// The main window's reference jobs through the code the window calls: the new
     /// reference and details editor, the import, full-text and export dialogs' work, the folder
     /// tree's BLL calls; and BibliographyProgram handing a file to the running client.
     /// </summary>
