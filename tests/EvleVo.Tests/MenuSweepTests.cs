@@ -15,7 +15,7 @@ using Folder = Ixririo.EvleVo.Model.Folder;
 
 namespace EvleVo.Tests
 {
-    /// <summary>Faults found by the sweep of the main window's menus, tree and list.</summary>
+    /// <summary>The recycle bin commands of the main window's folder tree on the references the list shows.</summary>
     [Collection("Database")]
     public class MenuSweepTests : IDisposable
     {
