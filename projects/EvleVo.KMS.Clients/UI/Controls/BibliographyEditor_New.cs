@@ -97,8 +97,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             ContextMenuStrip menu = new ContextMenuStrip();
             foreach (string item in BuinessSpace.BLLBibliography.GetDatasource(property))
             {
-                string value = item;
-                menu.Items.Add(value, null, delegate { oldValue = Convert.ToString(row.Cells[1].Value); row.Cells[1].Value = value; Apply(row); });
+                menu.Items.Add(item, null, delegate { oldValue = Convert.ToString(row.Cells[1].Value); row.Cells[1].Value = item; Apply(row); });
             }
             if (menu.Items.Count > 0)
             {

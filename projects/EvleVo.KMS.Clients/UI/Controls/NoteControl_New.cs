@@ -77,8 +77,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 if (note.IsPDFNote)
                     continue;
-                Note item = note;
-                toolStripDropDownButton1.DropDownItems.Add(note.Title, null, delegate { ShowNote(item); });
+                toolStripDropDownButton1.DropDownItems.Add(note.Title, null, delegate { ShowNote(note); });
                 if (shown == null || note.NoteId == noteId)
                     shown = note;
             }
