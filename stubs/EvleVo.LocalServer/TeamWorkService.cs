@@ -382,13 +382,12 @@ namespace EvleVo.LocalServer
             });
             foreach (bool delete in new[] { false, true })
             {
-                bool remove = delete;
-                NFProtocol.On(remove ? "DeleteSystemMessage" : "UpdateSystemMessageState", p =>
+                NFProtocol.On(delete ? "DeleteSystemMessage" : "UpdateSystemMessageState", p =>
                 {
                     var user = Accounts.User(p);
                     var message = messages.FirstOrDefault(m => m.Item.Version == p.Long("Version", -1) && m.Item.Owner == user.Id);
                     if (message == null) return Code(false);
-                    if (remove) messages.Remove(message); else message.Item.ReadState = ReadState.Readed;
+                    if (delete) messages.Remove(message); else message.Item.ReadState = ReadState.Readed;
                     Save();
                     return Code(true);
                 });
