@@ -199,7 +199,7 @@ namespace EvleVo.Tests
         }
 
         /// <summary>The user's part: answers the next message box shown on this thread.</summary>
-        static void AnswerDialogs(System.Windows.Forms.DialogResult answer)
+        static void AnswerNextDialog(System.Windows.Forms.DialogResult answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
@@ -259,7 +259,7 @@ namespace EvleVo.Tests
             }
 
             // Clearing the marks asks first (answered OK), then leaves the citations as plain text.
-            AnswerDialogs(System.Windows.Forms.DialogResult.OK);
+            AnswerNextDialog(System.Windows.Forms.DialogResult.OK);
             addIn.OnAction(new Control("btn_ClearFieldCode"));
             Assert.Equal("Known results[1-2]\r[1]Smith J. Alpha. Nature, 2001.\r[2]Li M. Beta. Cell, 2003.\r\r", doc.Content.Text);
             Assert.Equal(1, doc.Fields.Count);
@@ -285,7 +285,7 @@ namespace EvleVo.Tests
             addIn.OnAction(new Control("btn_InsertRef"));
             FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001) };
             word.Selection.Start = word.Selection.End = 0;
-            AnswerDialogs(System.Windows.Forms.DialogResult.OK);   // a failed insert reports in a message box
+            AnswerNextDialog(System.Windows.Forms.DialogResult.OK);   // a failed insert reports in a message box
             addIn.OnAction(new Control("btn_InsertRef"));
             Assert.StartsWith("[31]Known results[1-30]\r", many.Content.Text);
             Assert.EndsWith("[30]Author29 A. Title29. Media, 2029.\r[31]Smith J. Alpha. Nature, 2001.\r\r", many.Content.Text);

@@ -169,7 +169,7 @@ namespace EvleVo.Tests
             RemotingServices.Marshal(service, "EvleVoService.rem");
             string received = null;
             EvleVoService.OnImportBibFile = path => received = path;
-            string file = Path.Combine(dir, "two.ris");
+            string file = Path.Combine(dir, "one.ris");
             File.WriteAllText(file, "TY  - JOUR\nTI  - One\nER  -\n");
             bool created;
             using (new FileMutex(true, "EvleVo", out created))
