@@ -15,7 +15,7 @@ namespace EvleVo.KMS.Clients
     {       
         public int DeleteShareBibliography(string sessionId, Guid bibliographyId)
         {
-            // Every call in this class uses protocol V0. Changing the version for one operation
+            // Every call in this class uses protocol V1. Changing the version for one operation
             // would make it differ from the rest.
             NFClientRequest request = NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.DeleteShareBibliography);
             request.Parameters.Add(new NFParameter("sessionId", sessionId, false));
