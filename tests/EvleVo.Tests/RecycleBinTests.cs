@@ -17,16 +17,16 @@ namespace EvleVo.Tests
 {
     /// <summary>The recycle bin commands of the main window's folder tree on the references the list shows.</summary>
     [Collection("Database")]
-    public class MenuSweepTests : IDisposable
+    public class RecycleBinTests : IDisposable
     {
         readonly string database;
 
-        public MenuSweepTests()
+        public RecycleBinTests()
         {
             if (UserContext.Current == null)
                 UserContext.Current = new User { UserId = Guid.NewGuid(), Username = "sweep" };
             database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
-            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(MenuSweepTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(RecycleBinTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
         }
 
         public void Dispose()
