@@ -1,7 +1,7 @@
 // Stand-in for the PDF-viewer interop types that projects/EvvaVan names but does not declare; members as the project calls them.
 namespace EvvaVan
 {
-    /// <summary>An annotation's review state, named by 029's PDFAnnotClass; the project uses no value of it.</summary>
+    /// <summary>An annotation's review state, named by EvvaVan's PDFAnnotClass; the project uses no value of it.</summary>
     public enum ReviewState
     {
     }

@@ -1,4 +1,4 @@
-// Local replacement of the exception-report server (028 SendExceptionProcess): keeps each report as a file under DATA/exceptions.
+// Local replacement of the exception-report server (SendExceptionProcess): keeps each report as a file under DATA/exceptions.
 using System;
 using System.IO;
 

@@ -1,4 +1,4 @@
-// Local replacement of the licence server that 026 ClientMessage asks over UDP: it ALWAYS refuses.
+// Local replacement of the licence server that the Library's ClientMessage asks over UDP: it ALWAYS refuses.
 using System;
 using System.Net;
 using System.Net.Sockets;

@@ -1,4 +1,4 @@
-// Local replacement of the sync server's HTTP POST protocol (028 HttpClient): OPTYPE header, base64 parameter lines, RECODE status header.
+// Local replacement of the sync server's HTTP POST protocol (the Library's HttpClient/): OPTYPE header, base64 parameter lines, RECODE status header.
 using System;
 using System.Collections.Generic;
 using System.IO;

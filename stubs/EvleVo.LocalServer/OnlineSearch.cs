@@ -1,4 +1,4 @@
-// Local replacement of the online databases (search result and record pages) and of the auto-update server of references (017): answers from the records of the records folder.
+// Local replacement of the online databases (search result and record pages) and of the auto-update server of references (the Library's AutoUpdateBibliography/): answers from the records of the records folder.
 using System;
 using System.Collections.Generic;
 using System.IO;

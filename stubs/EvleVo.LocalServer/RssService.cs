@@ -1,4 +1,4 @@
-// Local replacement of the RSS feed servers and the RSS source list (016 RSSSourceSynBLL.GetRssInfoProcess): serves the feed files of the feeds folder.
+// Local replacement of the RSS feed servers and the RSS source list (RSSSourceSynBLL.GetRssInfoProcess): serves the feed files of the feeds folder.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Local replacement of the synchronization server (028 SynchronizeProcess): stores what each user uploads and answers it back, with the change log since a version.
+// Local replacement of the synchronization server (SynchronizeProcess): stores what each user uploads and answers it back, with the change log since a version.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Local replacement of the team-work sync server (028 TeamWorkSynchronization): groups, shared folders, members and the group change log.
+// Local replacement of the team-work sync server (TeamWorkSynchronization): groups, shared folders, members and the group change log.
 using System;
 using System.Collections.Generic;
 using System.IO;

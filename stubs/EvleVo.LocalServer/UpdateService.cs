@@ -1,4 +1,4 @@
-// Local replacement of the software update server (010 Updating: GetVersion.ashx, GetUpdate.ashx): versions are the subfolders of the updates folder.
+// Local replacement of the software update server (Updating.exe: GetVersion.ashx, GetUpdate.ashx): versions are the subfolders of the updates folder.
 using System;
 using System.IO;
 using System.Linq;

@@ -147,7 +147,7 @@ namespace MSHTML
     {
     }
 
-    /// <summary>020's IMarkupServices2 repeats these members; HTMLDocument implements them.</summary>
+    /// <summary>The main client's IMarkupServices2 repeats these members; HTMLDocument implements them.</summary>
     public interface IMarkupServices
     {
         void CreateMarkupPointer(out IMarkupPointer ppPointer);

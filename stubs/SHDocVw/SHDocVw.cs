@@ -1,4 +1,4 @@
-// Stand-in for the SHDocVw interop (no COM or IE here): the browser interface and the event delegates 020 names.
+// Stand-in for the SHDocVw interop (no COM or IE here): the browser interface and the event delegates the main client names.
 namespace SHDocVw
 {
     /// <summary>The browser object behind a WebBrowser control; Document is its HTML document.</summary>
@@ -7,7 +7,7 @@ namespace SHDocVw
         object Document { get; }
     }
 
-    /// <summary>The browser's event source interface, named by 020's DWebBrowserEvents2_Event.</summary>
+    /// <summary>The browser's event source interface, named by the main client's DWebBrowserEvents2_Event.</summary>
     public interface DWebBrowserEvents2
     {
     }

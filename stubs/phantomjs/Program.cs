@@ -1,6 +1,6 @@
 // Stand-in for the PhantomJS headless browser, which no registry serves for these machines. Selenium's
 // PhantomJSDriverService starts it with --webdriver=[ADDRESS:]PORT; it answers the WebDriver (JSON Wire)
-// calls that 023's HighCrawler makes: a session, loading a URL over HTTP, finding an element (id, name,
+// calls that HighCrawler makes: a session, loading a URL over HTTP, finding an element (id, name,
 // class name, tag name, xpath), whether it is displayed, the page source, quit, and the service's status
 // and shutdown. Pages are parsed with HtmlAgilityPack; scripts are not run.
 using System;
