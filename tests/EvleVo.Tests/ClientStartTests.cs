@@ -15,7 +15,7 @@ using File = System.IO.File;
 
 namespace EvleVo.Tests
 {
-    /// <summary>The client's start (020): signing in at the server, then the first use making the user's data.</summary>
+    /// <summary>The main client's start: signing in at the server, then the first use making the user's data.</summary>
     [Collection("Database")]
     public class ClientStartTests : IDisposable
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace EvleVo.Tests
 {
-    // The style editors and the URL template editor of 004 (StyleGeneral is static: these tests stay in one class).
+    // The style editors and the URL template editor of EvleVo.KMS.Clients.Controls (StyleGeneral is static: these tests stay in one class).
     public class ControlsTests
     {
         static T Field<T>(object owner, string name)

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace EvleVo.Tests
 {
-    /// <summary>022 as IE calls it, with the page as an MSHTML document. SaveWebPage needs a display (its progress form).</summary>
+    /// <summary>The IE add-on (EvleVo.KMS.Clients.HtmlExtractor) as IE calls it, with the page as an MSHTML document. SaveWebPage needs a display (its progress form).</summary>
     public class HtmlExtractorTests
     {
         private const string Page = "<html><head><title>Page</title><link rel=\"stylesheet\" type=\"text/css\" href=\"style.css\"></head>"

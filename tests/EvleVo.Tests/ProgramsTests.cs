@@ -19,8 +19,9 @@ using File = System.IO.File;
 
 namespace EvleVo.Tests
 {
-    /// <summary>The small programs and hosted parts: 001 HtmlSearch, 008 BrowerExt, 006/011 the local server,
-    /// 009 the sign-in module, 023 the page fetcher, 030 the shortcut action.</summary>
+    /// <summary>The small programs and hosted parts: HtmlSearch, BrowerExt, the local server (HttpListenServiceConfig
+    /// and EvleVo.KMS.Client.ServiceProcess), the sign-in module (Ixririo.EvleVo.Authentication), the page fetcher
+    /// (EvleVo.Proofread.SubServer.PageSourceCodeDotNet4), the shortcut action (EvleVo.KMS.Clients.Interop).</summary>
     public class ProgramsTests
     {
         static readonly string Bin = Path.GetDirectoryName(typeof(ProgramsTests).Assembly.Location);
@@ -179,8 +180,8 @@ namespace EvleVo.Tests
             }
         }
 
-        /// <summary>The client's side of a page saved from the browser (MainForm_New.GetSourceFileBySaveType): 016 SavePageUtil
-        /// packs the page 022 analysed, with its image fetched from the page's site.</summary>
+        /// <summary>The client's side of a page saved from the browser (MainForm_New.GetSourceFileBySaveType): SavePageUtil
+        /// packs the page the IE add-on analysed, with its image fetched from the page's site.</summary>
         [Fact]
         public void SavedPageIsPackedWithItsImage()
         {
@@ -212,7 +213,7 @@ namespace EvleVo.Tests
             Directory.CreateDirectory(Path.Combine(install, "Data", "images"));
             byte[] gif = Encoding.ASCII.GetBytes("GIF89a-test");
             File.WriteAllBytes(Path.Combine(install, "Data", "images", "logo.gif"), gif);
-            // The client's section (020's App.config) with the images route, on a free port.
+            // The client's section (the main client's UI/App.config) with the images route, on a free port.
             AppDomain domain = Domain("<configSections><section name=\"HTTPListenServiceConfiguration\" type=\"HttpListenServiceConfig.HTTPListenServiceConfigurationSection, HttpListenServiceConfig\" /></configSections>"
                 + "<HTTPListenServiceConfiguration><OperationProcess><Add AccessPath=\"/Images/\" Type=\"EvleVo.KMS.Client.ServiceProcess.GetImageDataProcess, EvleVo.KMS.Client.ServiceProcess\" /></OperationProcess></HTTPListenServiceConfiguration>"
                 + "<appSettings><add key=\"ListenerPath\" value=\"http://127.0.0.1:" + port + "/\" /><add key=\"MaxPool\" value=\"50\" /><add key=\"InstallPath\" value=\"" + install + "\" /></appSettings>");
@@ -236,7 +237,7 @@ namespace EvleVo.Tests
         public void SignInModuleTurnsTheTokenIntoItsCookieAndTheUserIn()
         {
             int sitePort = TestServer.FreePort(), authPort = TestServer.FreePort();
-            // The web app of 009 (built into bin/Authentication), its sign-in server on a free port.
+            // The web app of Ixririo.EvleVo.Authentication (built into bin/Authentication), its sign-in server on a free port.
             string site = Path.Combine(Path.GetTempPath(), "site" + sitePort);
             Directory.CreateDirectory(Path.Combine(site, "bin"));
             foreach (string file in Directory.GetFiles(Path.Combine(Bin, "Authentication"), "*", SearchOption.AllDirectories))

@@ -51,7 +51,7 @@ namespace EvleVo.Tests
             using (FileStream file = File.Create(Path.Combine(root, "records", "records.xml")))
                 new XmlSerializer(typeof(Bibliography[])).Serialize(file, new[] { new Bibliography { Title = Title, Authors = new[] { new Author { FullName = "Lei Wang" } }, Media = "Nature", Year = 2015, DOI = "10.1038/local.2015.1" } });
             port = TestServer.FreePort();
-            // The client's settings (020's App.config) and seed data pointed at this server, with root as the install folder.
+            // The client's settings (the main client's UI/App.config) and seed data pointed at this server, with root as the install folder.
             File.WriteAllText(Path.Combine(root, "client.config"), File.ReadAllText(Path.Combine(Bin, "..", "projects", "EvleVo.KMS.Clients", "UI", "App.config"))
                 .Replace("127.0.0.1:8731", "127.0.0.1:" + port).Replace("\"InstallPath\" value=\"\"", "\"InstallPath\" value=\"" + root + "\""));
             File.WriteAllText(Path.Combine(root, "Data", "InitialData.xml"), File.ReadAllText(Path.Combine(Bin, "Data", "InitialData.xml")).Replace("127.0.0.1:8731", "127.0.0.1:" + port));
