@@ -1,4 +1,4 @@
-// Written for the add-in (no file held it): the ribbon commands of the WPS host, as 034's ButtonEventController does them for Word, over the Wps* classes and WpsGlobals.
+// Written for the add-in (no file held it): the ribbon commands of the WPS host, as ButtonEventController does them for Word, over the Wps* classes and WpsGlobals.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -10,7 +10,7 @@ namespace EvleVo.KMS.Clients.Business
 {
     /// <summary>
     /// Normalizes field text read from import files (written from its callers: the importers and the BLLs;
-    /// the same methods as 012's DataFormat.cs, plus those the Business layer calls).
+    /// the same methods as EvleVo.KMS.Clients.ImportOrExport's DataFormat.cs, plus those the Business layer calls).
     /// </summary>
     public static class DataFormat
     {

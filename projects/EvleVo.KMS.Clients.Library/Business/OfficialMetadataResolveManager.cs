@@ -14,7 +14,7 @@ using SearchResults = EvleVo.Proofread.Server.Common.Model.SearchResults;
 namespace EvleVo.KMS.Clients.Business
 {
     // Written for the build from its callers (BibliographyAutoUpdateProcess, FullTextSearch): asks
-    // the resolver plug-ins (032's IDatabaseProcess*) for the official record or the full text of
+    // the resolver plug-ins (the model's IDatabaseProcess* interfaces) for the official record or the full text of
     // a reference, found by its title, signing in where the resolver needs it.
     public class OfficialMetadataResolveManager
     {

@@ -56,7 +56,7 @@ namespace EvleVo.KMS.Clients.Resources
         /// <summary>Proper nouns that proofreading keeps as written, one a line.</summary>
         public static string ProperNoun { get { return ResourceManager.GetString("ProperNoun", Culture); } }
 
-        /// <summary>The field mappings of the import and export formats (012), one element a reference type.</summary>
+        /// <summary>The field mappings of the import and export formats (EvleVo.KMS.Clients.ImportOrExport), one element a reference type.</summary>
         public static string BibTex { get { return DataText("BibTex.xml"); } }
         public static string NoteExpress { get { return DataText("NoteExpress.xml"); } }
         public static string RefWorks { get { return DataText("RefWorks.xml"); } }

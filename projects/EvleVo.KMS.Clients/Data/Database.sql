@@ -1,5 +1,5 @@
 -- Schema of the per-user Database.nfdb (the install copy is Data\Database.nfdb, made from this file by
--- make_databases.py). Tables as the data-access SQL uses them; where 003 RenewDatabase creates or alters
+-- make_databases.py). Tables as the data-access SQL uses them; where the Library's RenewDatabase creates or alters
 -- a table, its definition is taken from there. Version row = newest schema (no RenewDatabase step runs).
 
 CREATE TABLE [Version]([Version] VARCHAR(20) NOT NULL, [CreateDate] DATETIME );

@@ -11,7 +11,7 @@ using Folder = Ixririo.EvleVo.Model.Folder;
 namespace EvleVo.KMS.Clients.UI
 {
     /// <summary>
-    /// What the browser add-on (022, or BrowerExt.exe for a protected browser) asks of the window over
+    /// What the browser add-on (EvleVo.KMS.Clients.HtmlExtractor, or BrowerExt.exe for a protected browser) asks of the window over
     /// the client service: a reference made from a page, and a page saved.
     /// </summary>
     public partial class MainForm_New
