@@ -9,8 +9,7 @@ using Ixririo.EvleVo.Model;
 namespace EvleVo.KMS.Clients.Business
 {
     /// <summary>
-    /// Normalizes field text read from import files (written from its callers: the importers and the BLLs;
-    /// the same methods as EvleVo.KMS.Clients.ImportOrExport's DataFormat.cs, plus those the Business layer calls).
+    /// Normalizes field text read from import files (written from its callers: the importers and the BLLs).
     /// </summary>
     public static class DataFormat
     {
