@@ -318,7 +318,7 @@ namespace Ixririo.EvleVo.Tool
 
             if (!String.IsNullOrEmpty(str1) && (!String.IsNullOrEmpty(str2)))
             {
-                similarity = ((int)((1.0 - (double)LD(str1, str2) / (double)Math.Max(str1.Length, str2.Length)) * 100));
+                similarity = ((int)((1.0 - LD(str1, str2) / (double)Math.Max(str1.Length, str2.Length)) * 100));
             }
             else if (String.IsNullOrEmpty(str1) && String.IsNullOrEmpty(str2))
             {

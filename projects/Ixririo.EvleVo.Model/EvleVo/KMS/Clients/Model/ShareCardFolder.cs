@@ -53,7 +53,7 @@ namespace EvleVo.KMS.Clients.Model
         {
             get { return (CDATA)ShareCardFolderName; }
             // A null wrapper clears the name; otherwise the wrapper's Value is stored.
-            set { if ((object)value == null) ShareCardFolderName = null; else ShareCardFolderName = value.Value; }
+            set { if (value == null) ShareCardFolderName = null; else ShareCardFolderName = value.Value; }
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ namespace EvleVo.Proofread.Server.Common.Model
     /// </summary>
     public enum ProtocolVersion : byte
     {
-        V1=(byte)0,
-        UnknownVersion = (byte)0xff
+        V1=0,
+        UnknownVersion = 0xff
     }
 }
