@@ -136,12 +136,12 @@ namespace EvleVo.KMS.Clients
         private static List<char> Getletters(int type = 0)
         {
             List<char> letters = new List<char>();
-            int ascii_s = (int)'a';
-            int ascii_e = (int)'z';
+            int ascii_s = 'a';
+            int ascii_e = 'z';
             if (type == 1)
             {
-                ascii_s = (int)'A';
-                ascii_e = (int)'Z';
+                ascii_s = 'A';
+                ascii_e = 'Z';
             }
             while (ascii_s <= ascii_e)
             {

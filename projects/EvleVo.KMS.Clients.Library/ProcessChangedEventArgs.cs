@@ -36,7 +36,7 @@ namespace EvleVo.KMS.Clients
             {
                 // The result is a fraction from 0 to 1, not a percentage, e.g. 3 of 12 gives 0.25.
                 // A MaxValue of 0 gives Infinity or NaN as a float result rather than throwing.
-                return (float)this.Value / (float)this.MaxValue;
+                return this.Value / (float)this.MaxValue;
             }
         }
 

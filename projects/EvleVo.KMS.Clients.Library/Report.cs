@@ -24,7 +24,7 @@ namespace EvleVo.KMS.Clients
             string fieldName = string.Empty;
             try
             {
-                fieldName = BibliographyFieldTools.GetDisplayName(((Ixririo.EvleVo.Model.BaseBibliography)bib).Type, editorGroup.Context);
+                fieldName = BibliographyFieldTools.GetDisplayName(bib.Type, editorGroup.Context);
             }
             catch { ;}
 
@@ -49,7 +49,7 @@ namespace EvleVo.KMS.Clients
                 string fieldName = string.Empty;
                 try
                 {
-                    fieldName = BibliographyFieldTools.GetDisplayName(((Ixririo.EvleVo.Model.BaseBibliography)bib).Type, editorGroup.Context);
+                    fieldName = BibliographyFieldTools.GetDisplayName(bib.Type, editorGroup.Context);
                 }
                 catch { ;}
 

@@ -50,7 +50,7 @@ namespace EvleVo.KMS.Clients
         public static bool IsSBC(char c)
         {
            
-            int ascII = (int)c;
+            int ascII = c;
             //【全角】：ascII从65281到-65374,
             if (ascII >= 65281 && ascII <= 65374)
                 return true;
@@ -226,7 +226,7 @@ namespace EvleVo.KMS.Clients
                 fixed (char* pOld = souces)
                 {
 	                while (i < souces.Length) {
-		                int temp=(int)pOld[i];
+		                int temp=pOld[i];
 		                if (temp < start || temp > end) {
 			                *(ushort*)(bytes + index) = (ushort)temp;
 			                index++;

@@ -104,7 +104,7 @@ namespace EvleVo.KMS.Clients.Business
                                     b = BllBibliography.GetBibliographyByOldId(item.BiliographyId);
                                 }
 
-                                if ((b != null) && (b as Ixririo.EvleVo.Model.Bibliography != null))
+                                if (b != null)
                                 {
                                     // Entries without editor group XML are skipped and produce no
                                     // report.

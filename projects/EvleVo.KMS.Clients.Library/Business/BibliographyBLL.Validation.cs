@@ -679,7 +679,7 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 isOneBoolean = tempYear != bibliography.Year || bibliography.Year == null;
                             }
-                            bibliography.Year = (int?)tempYear;
+                            bibliography.Year = tempYear;
                         }
                     }
                     return isOneBoolean;

@@ -233,7 +233,7 @@ namespace EvleVo.KMS.Clients.Business
             QueryTerms queryTermsF = new QueryTerms();
             // This subquery selects the folders whose id appears in the link table for the kept
             // entry.
-            queryTermsF.Add(new Term(typeof(Folder), "FolderId",(object)new Term(typeof(BibliographyXFolder),"BibliographyId",(object)mainBib.BibliographyId,MatchMode.Equals),MatchMode.In));
+            queryTermsF.Add(new Term(typeof(Folder), "FolderId", new Term(typeof(BibliographyXFolder), "BibliographyId", mainBib.BibliographyId, MatchMode.Equals), MatchMode.In));
             List<Folder> folderMD = folderDAL.SelectItemSetByQueryTerms(queryTermsF, new SortOrder());
 
 
@@ -242,7 +242,7 @@ namespace EvleVo.KMS.Clients.Business
                 //移动关联文件夹
                 QueryTerms queryTerms = new QueryTerms();
                 // The same subquery, run for the duplicate about to be deleted.
-                queryTerms.Add(new Term(typeof(Folder), "FolderId", (object)new Term(typeof(BibliographyXFolder), "BibliographyId", (object)bibliography.BibliographyId, MatchMode.Equals), MatchMode.In));
+                queryTerms.Add(new Term(typeof(Folder), "FolderId", new Term(typeof(BibliographyXFolder), "BibliographyId", bibliography.BibliographyId, MatchMode.Equals), MatchMode.In));
                 List<Folder> folderEL=folderDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());              
                 
                 foreach (Folder fromFolder in folderEL)

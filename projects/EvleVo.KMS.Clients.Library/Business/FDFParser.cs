@@ -432,19 +432,19 @@ namespace EvleVo.KMS.Clients.Business
                         switch (data[i + 1])
                         {
                             case (byte)'n'://换行
-                                listData.Add((byte)0x0a);
+                                listData.Add(0x0a);
                                 i++;
                                 continue;
                             case (byte)'r':
-                                listData.Add((byte)0x0d);
+                                listData.Add(0x0d);
                                 i++;
                                 continue;
                             case (byte)'t':
-                                listData.Add((byte)0x09);
+                                listData.Add(0x09);
                                 i++;
                                 continue;
                             case (byte)'b':
-                                listData.Add((byte)0x08);
+                                listData.Add(0x08);
                                 i++;
                                 continue;
                             default:
@@ -479,7 +479,7 @@ namespace EvleVo.KMS.Clients.Business
                                         {
                                             // A digit run too long for int adds one zero byte
                                             // instead.
-                                            listData.Add((byte)0x00);
+                                            listData.Add(0x00);
                                         }
                                         i = count - 1;
                                     }

@@ -1000,7 +1000,7 @@ namespace EvleVo.KMS.Clients.Business
                             Type = AttachmentType.FullText,
                             AttachmentId = Guid.NewGuid(),
                             Deleted = ItemDeleted.None,
-                            Size = (int)fileBytes.Length,
+                            Size = fileBytes.Length,
                             LastUpdate = DateTime.Now,
                             Title = bibObject.Title
                         };

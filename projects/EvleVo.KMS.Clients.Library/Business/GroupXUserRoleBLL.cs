@@ -164,7 +164,7 @@ namespace EvleVo.KMS.Clients.Business
                             {
                                 if (bibliography != null)
                                 {
-                                    ((Ixririo.EvleVo.Model.Bibliography)bibliography).Creator = Guid.Empty;
+                                    bibliography.Creator = Guid.Empty;
                                     bibliographyBLL.UpdateBibliography(bibliography);
                                 }
                             }

@@ -19,7 +19,7 @@ namespace EvleVo.KMS.Clients.Business
         public static byte[] Compute(Stream stream, HashType type)
         {
             stream.Position = 0;
-            using (HashAlgorithm algorithm = type == HashType.MD5 ? (HashAlgorithm)MD5.Create() : SHA1.Create())
+            using (HashAlgorithm algorithm = type == HashType.MD5 ? MD5.Create() : SHA1.Create())
             {
                 return algorithm.ComputeHash(stream);
             }

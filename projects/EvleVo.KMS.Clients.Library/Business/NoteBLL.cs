@@ -47,7 +47,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             // The explicit cast throws if the bibliography has no id, before anything is written.
-            note.BibliographyId = (Guid)bibliography.BibliographyId;
+            note.BibliographyId = bibliography.BibliographyId;
             note.LastUpdate = System.DateTime.Now;
 
             // The insert and the sync queue entry commit together, so a note is never stored
@@ -118,7 +118,7 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             note.LastUpdate = System.DateTime.Now;
-            note.BibliographyId = (Guid)bibliography.BibliographyId;
+            note.BibliographyId = bibliography.BibliographyId;
 
             using (TransactionScope sqliteTransaction = new TransactionScope())
             {
@@ -334,7 +334,7 @@ namespace EvleVo.KMS.Clients.Business
 
         public void DeletePDFNote(Bibliography bibliography)
         {
-            List<Note> notes = GetPDFNotes((Guid)bibliography.BibliographyId);
+            List<Note> notes = GetPDFNotes(bibliography.BibliographyId);
             // Only the first PDF note is removed, in line with the single-note rule Create(Guid,
             // Note) keeps.
             if (notes.Count > 0 && notes[0] != null)

@@ -53,7 +53,7 @@ namespace EvleVo.KMS.Clients.Business
             }
             if (dictionary.ContainsKey(key))
             {
-                return (PhysicalData<T>)dictionary[key];
+                return dictionary[key];
             }
             else
             {

@@ -421,7 +421,7 @@ namespace EvleVo.KMS.Clients.Business
                         // resultCount is the item's position among the items stored from this
                         // file, counted from 0. ConvertToBibligraphy reads that position back
                         // through IndexOfFile.
-                        this.RSSSource.CreateItem(itemData.Title, itemData.Description, itemData.AutherStr, ((EvleVo.KMS.Clients.RSSXMLModule.RSSItem)itemData).PostTime, rssXMlFileName, resultCount, itemData.Link);
+                        this.RSSSource.CreateItem(itemData.Title, itemData.Description, itemData.AutherStr, itemData.PostTime, rssXMlFileName, resultCount, itemData.Link);
                         resultCount++;
                     }
                     catch (Exception ex1)

@@ -240,7 +240,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (RSSSourceItem item in source.GetItems())
                     {
-                        if ((item.Status & EnumItemStatus.Readed) == (EnumItemStatus)0)
+                        if ((item.Status & EnumItemStatus.Readed) == 0)
                         {
                             itemList.Add(item);
                         }
@@ -260,7 +260,7 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     foreach (RSSSourceItem item in source.GetItems())
                     {
-                        if ((item.Status & EnumItemStatus.Favorite) != (EnumItemStatus)0)
+                        if ((item.Status & EnumItemStatus.Favorite) != 0)
                         {
                             itemList.Add(item);
                         }

@@ -55,7 +55,7 @@ namespace EvleVo.KMS.Clients.Business
 			// Read outside the lock; null means the provider assembly has no subclass for this
 			// type.
 			if(dictionary.ContainsKey(Key))
-				return (RelationshipData<T>)dictionary[Key];
+				return dictionary[Key];
 			else
 				return null;
 		}

@@ -446,7 +446,7 @@ namespace EvleVo.KMS.Clients.Business
             HttpWebRequest req = WebRequest.Create(uri) as HttpWebRequest;
 
 
-            HttpWebRequest request = req as HttpWebRequest;
+            HttpWebRequest request = req;
             // Decompression is off, so the bytes are returned exactly as sent.
             request.AutomaticDecompression = DecompressionMethods.None;
             WebResponse rp=null;

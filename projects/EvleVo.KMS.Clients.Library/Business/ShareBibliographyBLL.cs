@@ -634,7 +634,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Keywords are shared by name, so an existing Keyword row is reused rather
                         // than duplicated.
-                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)keyWord, MatchMode.Equals));
+                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", keyWord, MatchMode.Equals));
                         Keyword keyWordModel = null;
                         List<Keyword> keyWords = KeywordDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                         if (keyWords.Count > 0)
@@ -666,7 +666,7 @@ namespace EvleVo.KMS.Clients.Business
                     //insert bibliograhy keywords
                     foreach (string foreignKeyWords in tempBibliography.ForeignKeywords)
                     {
-                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", (object)foreignKeyWords, MatchMode.Equals));
+                        QueryTerms terms = new QueryTerms(new Term(typeof(Keyword), "Name", foreignKeyWords, MatchMode.Equals));
                         Keyword keyWordModel = null;
                         List<Keyword> keyWords = KeywordDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                         if (keyWords.Count > 0)

@@ -166,9 +166,9 @@ namespace EvleVo.KMS.Clients.Business
                         if (shareFolderBibliographys.Count == 0)
                         {
                             bibliography = bibliographyDAL.SelectItemByItemId(ssb.BibliographyId);
-                            if (((BaseBibliography)bibliography).UserId != UserContext.Current.UserId)
+                            if (bibliography.UserId != UserContext.Current.UserId)
                             {
-                                ((BaseBibliography)bibliography).Deleted = ItemDeleted.Deleted;
+                                bibliography.Deleted = ItemDeleted.Deleted;
                             }
                             bibliographyDAL.Update(bibliography);
                         }
@@ -587,7 +587,7 @@ namespace EvleVo.KMS.Clients.Business
                             List<ShareFolderXBibliography> sss = ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms2, new SortOrder());
                             if (sss.Count == 0)
                             {
-                                if (((BaseBibliography)bibliographyDAL.SelectItemByItemId(shareFolderXBibliographys[index].BibliographyId)).UserId != UserContext.Current.UserId)
+                                if (bibliographyDAL.SelectItemByItemId(shareFolderXBibliographys[index].BibliographyId).UserId != UserContext.Current.UserId)
                                 {
                                     bibliographyDAL.Delete(shareFolderXBibliographys[index].BibliographyId);
                                 }

@@ -648,7 +648,7 @@ namespace EvleVo.KMS.Clients.Business
                             foreach (var GroupChangeLogItem in GroupChangeLogModelList)
                             {
                                 OnItemSynchronizing(new ItemSynchronizingEventArgs(SynchronizeDirection.Download));
-                                switch ((int)GroupChangeLogItem.ObjectType)
+                                switch (GroupChangeLogItem.ObjectType)
                                 {
                                     case 2:
                                         /// 共享题录文件夹

@@ -334,7 +334,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 for (int i = 0; i < tepList.Count; i++)
                 {
-                    if ((int)tepList[i].ApplicationType == ApplicationType)
+                    if (tepList[i].ApplicationType == ApplicationType)
                     {
                         ApplyList.Add(tepList[i]);
                     }

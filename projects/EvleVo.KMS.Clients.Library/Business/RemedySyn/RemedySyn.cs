@@ -85,7 +85,7 @@ namespace EvleVo.KMS.Clients.Business.RemedySyn
                             // object.
                             if ( size <= 0) //size=-1 则是不存在
                             { //解绑 置为Guid.Empty file_id  
-                                (bib as Ixririo.EvleVo.Model.Bibliography).FileId = Guid.Empty;
+                                bib.FileId = Guid.Empty;
                                 bibBLL.UpdateBibliography(bib);
                                 //绑定附件
                                 FileXBibBll.AddFileXBib(bib.BibliographyId, bib.LocalFulltext);
