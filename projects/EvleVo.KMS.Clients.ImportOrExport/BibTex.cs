@@ -533,7 +533,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                 if (obj is Author[])
                                 {
                                     string authors = "";
-                                    Author[] authorObj = (Author[])obj as Author[];
+                                    Author[] authorObj = (Author[])obj;
                                     if ((authorObj != null) && (authorObj.Length > 0))
                                     {
                                         if (authorObj.Length > 0)

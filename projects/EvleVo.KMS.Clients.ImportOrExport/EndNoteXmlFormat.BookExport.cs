@@ -33,16 +33,16 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     // Ixririo.EvleVo.Model.Bibliography further down. Both casts must succeed
                     // for the object passed in, or an InvalidCastException ends the export
                     // partway, with sb already holding the elements written so far.
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Title))
+                    if (!string.IsNullOrEmpty(bib.Title))
                     {
                         s += "<title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        s += System.Security.SecurityElement.Escape(((BaseBibliography)bib).Title);
+                        s += System.Security.SecurityElement.Escape(bib.Title);
                         s += "</style></title>";
                     }
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).ForeignTitle))
+                    if (!string.IsNullOrEmpty(bib.ForeignTitle))
                     {
                         s1 += "<translated-title><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        s1 += System.Security.SecurityElement.Escape(((BaseBibliography)bib).ForeignTitle);
+                        s1 += System.Security.SecurityElement.Escape(bib.ForeignTitle);
                         s1 += "</style></translated-title>";
                     }
 
@@ -76,7 +76,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     // Subsidiary and secondary authors, and the author address, are nested inside
                     // this check. A record with no Authors entries therefore writes none of them,
                     // even when DutyPerson or Media is filled.
-                    if (((BaseBibliography)bib).Authors != null && ((BaseBibliography)bib).Authors.Length > 0)
+                    if (bib.Authors != null && bib.Authors.Length > 0)
                     {
                         string a1 = string.Empty;
                         string a2 = string.Empty;
@@ -86,7 +86,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // a1 gathers native-script names, a2 English names and a3 affiliations.
                         // Each is filled independently, so an author who has only an English name
                         // adds to a2 and not to a1.
-                        foreach (Ixririo.EvleVo.Model.Author a in ((BaseBibliography)bib).Authors)
+                        foreach (Ixririo.EvleVo.Model.Author a in bib.Authors)
                         {
                             if (!string.IsNullOrEmpty(a.FullName))
                             {
@@ -109,13 +109,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(((BaseBibliography)bib).DutyPerson))
+                        if (!string.IsNullOrEmpty(bib.DutyPerson))
                         {
                             // The split accepts both the ASCII ';' and the full-width '；'.
                             // RemoveEmptyEntries drops the empty pieces. For example, "A；B;;C"
                             // gives A, B and C. A piece made only of spaces is not empty, so it is
                             // kept and written as is.
-                            string[] aArray = ((BaseBibliography)bib).DutyPerson.Split(new char[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] aArray = bib.DutyPerson.Split(new char[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries);
                             foreach (string ss in aArray)
                             {
                                 if (!string.IsNullOrEmpty(ss))
@@ -127,11 +127,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(((BaseBibliography)bib).Media))
+                        if (!string.IsNullOrEmpty(bib.Media))
                         {
                             // Media is split the same way as DutyPerson. Each piece becomes one
                             // secondary author.
-                            string[] aArray = ((BaseBibliography)bib).Media.Split(new char[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] aArray = bib.Media.Split(new char[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries);
                             foreach (string ss in aArray) {
                                 if (!string.IsNullOrEmpty(ss))
                                 {
@@ -243,19 +243,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 else if (pi.Name.Equals("Comments"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).Comments))
+                    if (!string.IsNullOrEmpty(bib.Comments))
                     {
                         sb.Append("<research-notes><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).Comments));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Comments));
                         sb.Append("</style></research-notes>");
                     }
                 }
                 else if (pi.Name.Equals("ISSN"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).ISSN))
+                    if (!string.IsNullOrEmpty(bib.ISSN))
                     {
                         sb.Append("<isbn><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).ISSN));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.ISSN));
                         sb.Append("</style></isbn>");
                     }
                 }
@@ -266,22 +266,22 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     // For a nullable value, the lifted '> 0' comparison is already false when the
                     // value is null, so null, zero and negative years are all skipped. The year is
                     // written with its default integer text.
-                    if (((BaseBibliography)bib).Year != null && ((BaseBibliography)bib).Year > 0)
+                    if (bib.Year != null && bib.Year > 0)
                     {
                         s1 += "<year><style face=\"normal\" font=\"default\" size=\"100%\">";
-                        s1 += ((BaseBibliography)bib).Year;
+                        s1 += bib.Year;
                         s1 += "</style></year>";
                     }
 
                     // DateTime.MinValue acts as the "no date" marker, so a date equal to it is
                     // skipped.
-                    if (((BaseBibliography)bib).PrintDate != null && ((BaseBibliography)bib).PrintDate > DateTime.MinValue)
+                    if (bib.PrintDate != null && bib.PrintDate > DateTime.MinValue)
                     {
                         s2 += "<pub-dates><date><style face=\"normal\" font=\"default\" size=\"100%\">";
                         // The DateTime is turned into text with the current thread culture's
                         // default format. The same record can therefore export different date text
                         // on machines with different regional settings.
-                        s2 += ((BaseBibliography)bib).PrintDate;
+                        s2 += bib.PrintDate;
                         s2 += "</style></date></pub-dates>";
                     }
 
@@ -310,37 +310,37 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 else if (pi.Name.Equals("Volume"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Volume))
+                    if (!string.IsNullOrEmpty(bib.Volume))
                     {
                         sb.Append("<volume><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Volume));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Volume));
                         sb.Append("</style></volume>");
                     }
                 }
                 else if (pi.Name.Equals("Issue"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Issue))
+                    if (!string.IsNullOrEmpty(bib.Issue))
                     {
                         sb.Append("<number><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Issue));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Issue));
                         sb.Append("</style></number>");
                     }
                 }
                 else if (pi.Name.Equals("PageScope"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).PageScope))
+                    if (!string.IsNullOrEmpty(bib.PageScope))
                     {
                         sb.Append("<section><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).PageScope));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.PageScope));
                         sb.Append("</style></section>");
                     }
                 }
                 else if (pi.Name.Equals("DOI"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).DOI))
+                    if (!string.IsNullOrEmpty(bib.DOI))
                     {
                         sb.Append("<electronic-resource-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).DOI));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.DOI));
                         sb.Append("</style></electronic-resource-num>");
                     }
                 }
@@ -349,10 +349,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     // A null or empty keyword array writes no <keywords> element at all. Inside a
                     // non-empty array, every entry is written, including null or empty strings,
                     // which give an empty <keyword>.
-                    if (((BaseBibliography)bib).Keywords != null && ((BaseBibliography)bib).Keywords.Length > 0)
+                    if (bib.Keywords != null && bib.Keywords.Length > 0)
                     {
                         sb.Append("<keywords>");
-                        foreach (string word in ((BaseBibliography)bib).Keywords)
+                        foreach (string word in bib.Keywords)
                         {
                             sb.Append("<keyword>");
                             sb.Append("<style face=\"normal\" font=\"default\" size=\"100%\">");
@@ -365,10 +365,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 else if (pi.Name.Equals("Abstract"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Abstract))
+                    if (!string.IsNullOrEmpty(bib.Abstract))
                     {
                         sb.Append("<abstract><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Abstract));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Abstract));
                         sb.Append("</style></abstract>");
                     }
                 }
@@ -376,28 +376,28 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // Version is nullable, and only values above zero are written. The number goes
                     // out as its default text.
-                    if (((BaseBibliography)bib).Version != null && ((BaseBibliography)bib).Version > 0)
+                    if (bib.Version != null && bib.Version > 0)
                     {
                         sb.Append("<reprint-edition><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).Version);
+                        sb.Append(bib.Version);
                         sb.Append("</style></reprint-edition>");
                     }
                 }
                 else if (pi.Name.Equals("Press"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Press))
+                    if (!string.IsNullOrEmpty(bib.Press))
                     {
                         sb.Append("<publisher><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Press));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Press));
                         sb.Append("</style></publisher>");
                     }
                 }
                 else if (pi.Name.Equals("Place"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Place))
+                    if (!string.IsNullOrEmpty(bib.Place))
                     {
                         sb.Append("<pub-location><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Place));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Place));
                         sb.Append("</style></pub-location>");
                     }
                 }
@@ -405,39 +405,39 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // Same MinValue rule as the dates above. The value is written with
                     // culture-dependent DateTime text.
-                    if (((Ixririo.EvleVo.Model.Bibliography)bib).PublishDate != null && ((Ixririo.EvleVo.Model.Bibliography)bib).PublishDate > DateTime.MinValue)
+                    if (bib.PublishDate != null && bib.PublishDate > DateTime.MinValue)
                     {
                         sb.Append("<edition><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).PublishDate);
+                        sb.Append(bib.PublishDate);
                         sb.Append("</style></edition>");
                     }
                 }
                 else if (pi.Name.Equals("Media"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Media))
+                    if (!string.IsNullOrEmpty(bib.Media))
                     {
                         sb.Append("<edition><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Media));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Media));
                         sb.Append("</style></edition>");
                     }
                 }
                 else if (pi.Name.Equals("Language"))
                 {
-                    if (!string.IsNullOrEmpty(((BaseBibliography)bib).Language))
+                    if (!string.IsNullOrEmpty(bib.Language))
                     {
                         sb.Append("<language><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((BaseBibliography)bib).Language));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Language));
                         sb.Append("</style></language>");
                     }
                 }
                 else if (pi.Name.Equals("Url"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).Url))
+                    if (!string.IsNullOrEmpty(bib.Url))
                     {
                         // Only one URL is written, wrapped in the nested urls/related-urls/url
                         // structure.
                         sb.Append("<urls><related-urls><url><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).Url));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.Url));
                         sb.Append("</style></url></related-urls></urls>");
                     }
                 }
@@ -445,19 +445,19 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // Null, zero and negative page counts are skipped. The count is written as a
                     // plain integer.
-                    if (((BaseBibliography)bib).PageCount != null && ((BaseBibliography)bib).PageCount > 0)
+                    if (bib.PageCount != null && bib.PageCount > 0)
                     {
                         sb.Append("<pages><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((BaseBibliography)bib).PageCount);
+                        sb.Append(bib.PageCount);
                         sb.Append("</style></pages>");
                     }
                 }
                 else if (pi.Name.Equals("Citations"))
                 {
-                    if (((Ixririo.EvleVo.Model.Bibliography)bib).Citations != null && ((Ixririo.EvleVo.Model.Bibliography)bib).Citations > 0)
+                    if (bib.Citations != null && bib.Citations > 0)
                     {
                         sb.Append("<accession-num><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).Citations);
+                        sb.Append(bib.Citations);
                         sb.Append("</style></accession-num>");
                     }
                 }
@@ -465,10 +465,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // An access date at or below DateTime.MinValue, or null, writes nothing.
                     // Otherwise it uses culture-dependent DateTime text.
-                    if (((Ixririo.EvleVo.Model.Bibliography)bib).AccessedDate != null && ((Ixririo.EvleVo.Model.Bibliography)bib).AccessedDate > DateTime.MinValue)
+                    if (bib.AccessedDate != null && bib.AccessedDate > DateTime.MinValue)
                     {
                         sb.Append("<access-date><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(((Ixririo.EvleVo.Model.Bibliography)bib).AccessedDate);
+                        sb.Append(bib.AccessedDate);
                         sb.Append("</style></access-date>");
                     }
                 }
@@ -476,46 +476,46 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     // CustomString1 to CustomString5 map one-to-one onto <custom1> to <custom5>.
                     // Each is written only when non-empty.
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString1))
+                    if (!string.IsNullOrEmpty(bib.CustomString1))
                     {
                         sb.Append("<custom1><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString1));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString1));
                         sb.Append("</style></custom1>");
                     }
                 }
                 else if (pi.Name.Equals("CustomString2"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString2))
+                    if (!string.IsNullOrEmpty(bib.CustomString2))
                     {
                         sb.Append("<custom2><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString2));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString2));
                         sb.Append("</style></custom2>");
                     }
                 }
                 else if (pi.Name.Equals("CustomString3"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString3))
+                    if (!string.IsNullOrEmpty(bib.CustomString3))
                     {
                         sb.Append("<custom3><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString3));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString3));
                         sb.Append("</style></custom3>");
                     }
                 }
                 else if (pi.Name.Equals("CustomString4"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString4))
+                    if (!string.IsNullOrEmpty(bib.CustomString4))
                     {
                         sb.Append("<custom4><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString4));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString4));
                         sb.Append("</style></custom4>");
                     }
                 }
                 else if (pi.Name.Equals("CustomString5"))
                 {
-                    if (!string.IsNullOrEmpty(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString5))
+                    if (!string.IsNullOrEmpty(bib.CustomString5))
                     {
                         sb.Append("<custom5><style face=\"normal\" font=\"default\" size=\"100%\">");
-                        sb.Append(System.Security.SecurityElement.Escape(((Ixririo.EvleVo.Model.Bibliography)bib).CustomString5));
+                        sb.Append(System.Security.SecurityElement.Escape(bib.CustomString5));
                         sb.Append("</style></custom5>");
                     }
                 }
