@@ -27,7 +27,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     blnFlag = FieldProcess.IsEvleVoField(ref FieldTemp);
                     if (!blnFlag && FieldTemp.Type == Word.WdFieldType.wdFieldAddin)
                     {
-                        blnFlag = (FieldTemp.Code.Text as string).Contains("ADDIN EvleVo.Bib");
+                        blnFlag = FieldTemp.Code.Text.Contains("ADDIN EvleVo.Bib");
                     }
                     //unlink field
                     if (blnFlag) { FieldTemp.Unlink(); Index--; }

@@ -83,8 +83,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             // Part one scans from the selection start to the end of the document, so Fields[1] is
             // the first field at or after the cursor.
-            object startTmp = (object)start;
-            object endTmp = (object)(Globals.ActiveDocument.Content.End); ;
+            object startTmp = start;
+            object endTmp = Globals.ActiveDocument.Content.End; ;
 
             fieldRange = Globals.ActiveDocument.Range(ref startTmp, ref endTmp);
 
@@ -145,8 +145,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             #region 第二部分：(0,End)
             // Part two scans from the document start to the selection end, so the last field in
             // that range is the nearest one before the cursor.
-            startTmp = (object)0;
-            endTmp = (object)(end);
+            startTmp = 0;
+            endTmp = end;
             fieldRange = Globals.ActiveDocument.Range(ref startTmp, ref endTmp);
 
             if (fieldRange.Fields.Count > 0)
@@ -233,9 +233,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     try
                     {
-                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey] as List<Bibliography>;
+                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey];
                         List<Bibliography> intBiblis = new List<Bibliography>();
-                        List<MemoryData> mds = Globals.DictMemoryData[Globals.MemoryDataKey] as List<MemoryData>;
+                        List<MemoryData> mds = Globals.DictMemoryData[Globals.MemoryDataKey];
                         // Only records whose FieldCode equals this field's code are kept, so
                         // intBiblis holds the entries of this one footnote citation, in record
                         // order.
@@ -399,7 +399,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     try
                     {
-                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey] as List<Bibliography>;
+                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey];
                         Ixririo.EvleVo.Model.RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
                         if (journal.General.RefSystem == Ixririo.EvleVo.Model.RefStyle.ReferenceSystem.CodeOrder)
                         {
@@ -481,7 +481,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 {
                     try
                     {
-                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey] as List<Bibliography>;
+                        List<Bibliography> biblis = Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey];
 
                         //按引文顺制格式时,对文献重新排序
                         Ixririo.EvleVo.Model.RefStyle.Journal journal = Globals.Journals[Globals.MemoryDataKey];
@@ -623,7 +623,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
                 // The records of this field replace its earlier records in the stored list, at the
                 // same position; the list is created when MemoryDataKey is absent.
-                List<MemoryData> storedList = Globals.DictMemoryData.ContainsKey(Globals.MemoryDataKey) ? Globals.DictMemoryData[Globals.MemoryDataKey] as List<MemoryData> : null;
+                List<MemoryData> storedList = Globals.DictMemoryData.ContainsKey(Globals.MemoryDataKey) ? Globals.DictMemoryData[Globals.MemoryDataKey] : null;
                 if (storedList == null)
                 {
                     Globals.DictMemoryData[Globals.MemoryDataKey] = tempDataList;
@@ -677,8 +677,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             if (fieldObj == null)
             {
-                startTmp = (object)0;
-                endTmp = (object)(Globals.WordApplication.Selection.Start);
+                startTmp = 0;
+                endTmp = Globals.WordApplication.Selection.Start;
                 fieldArea = Globals.ActiveDocument.Range(ref startTmp, ref endTmp);
                 if (fieldArea.Fields.Count > 0)
                 {

@@ -109,7 +109,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             {
                 EventLogProcess.Write("app为空");
             }
-            Office.CommandBar cmdBars = (Office.CommandBar)((app.CommandBars) as Office._CommandBars).Add(menuBarNamne, menuBarPossition, Missing, TemplateMode);
+            Office.CommandBar cmdBars = ((app.CommandBars) as Office._CommandBars).Add(menuBarNamne, menuBarPossition, Missing, TemplateMode);
             if (cmdBars == null)
             {
                 EventLogProcess.Write("cmdBars为空");

@@ -283,7 +283,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object which = System.Reflection.Missing.Value;
             // GoTo finds a field by the name passed in, and the range it returns is then extended
             // to the end of the document.
-            Word.Range SelRange = (Word.Range)WpsGlobals.WordApplication.ActiveDocument.GoTo(ref item, ref direction,
+            Word.Range SelRange = WpsGlobals.WordApplication.ActiveDocument.GoTo(ref item, ref direction,
                         ref which, ref name);
             if (SelRange == null)
                 return false;

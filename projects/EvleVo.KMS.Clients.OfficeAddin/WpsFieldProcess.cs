@@ -88,7 +88,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             * 但Find先后范围如果是从0开始的话，则会读取到两个field， 所以为了考虑此情况，故采用这种先后的方式。
             */
             //从光标起始位置到文档末尾
-            object startSelect = (object)start;
+            object startSelect = start;
             // The forward range is from the cursor start to the document end, so Fields[1] is the
             // nearest field at or after the cursor.
             object endSelect = WpsGlobals.ActiveDocument.Content.End;
@@ -133,8 +133,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
             }
             //从文档开始到光标末尾
-            startSelect = (object)0;
-            endSelect = (object)end;
+            startSelect = 0;
+            endSelect = end;
             // The backward range is from the document start to the cursor end, so the last field
             // in it is the nearest field before the cursor.
             rgFind = WpsGlobals.ActiveDocument.Range(ref startSelect, ref endSelect);

@@ -64,7 +64,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 int pageNo = 1;
                 if (_currentfield_for_FCF != null)
                 {
-                    pageNo = (int)WpsTools.GetPageNoOfField(_currentfield_for_FCF);
+                    pageNo = WpsTools.GetPageNoOfField(_currentfield_for_FCF);
                 }
 
 

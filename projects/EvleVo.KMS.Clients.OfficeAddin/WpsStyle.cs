@@ -178,7 +178,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 CurrentField.Data = Formatter<StyleInfo>.GetString(styleInfo);
                 this.ActiveDocStyleInfo = styleInfo;
-                return styleInfo as StyleInfo;
+                return styleInfo;
             }
         }
 

@@ -14,7 +14,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static int GetTotalPages()
         {
             object missing = System.Reflection.Missing.Value;
-            int totalPages = (int)WpsGlobals.ActiveDocument.ComputeStatistics(Word.WdStatistic.wdStatisticPages, ref missing);
+            int totalPages = WpsGlobals.ActiveDocument.ComputeStatistics(Word.WdStatistic.wdStatisticPages, ref missing);
             return totalPages;
         }
 
