@@ -649,7 +649,7 @@ namespace EvleVo.KMS.Clients.UI
                 switch (this.tvDictionary.SelectedNode.Name)
                 {
                     case Node_JournalName:
-                        JournalName jn = this.JournalNameCache[i] as JournalName;
+                        JournalName jn = this.JournalNameCache[i];
                         //设置编辑对话框中的值为当前记录
 
                         //显示编辑对话框
@@ -658,28 +658,28 @@ namespace EvleVo.KMS.Clients.UI
                         editor.ShowDialog();
                         break;
                     case Node_Publisher:
-                        Publisher p = this.PublisherCache[i] as Publisher;
+                        Publisher p = this.PublisherCache[i];
                         //显示编辑对话框
                         editorPublisher = new EditorPublisher("Update", p);
                         editorPublisher.FormClosed += new FormClosedEventHandler(this.EditorPublisher_FormClosed);
                         editorPublisher.ShowDialog();
                         break;
                     case Node_GrantDrgreeUnit:
-                        GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i] as GrantDrgreeUnit;
+                        GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i];
                         //显示编辑对话框
                         editorGrantDrgreeUnit = new EditorGrantDrgreeUnit("Update", g);
                         editorGrantDrgreeUnit.FormClosed += new FormClosedEventHandler(this.EditorGrantDrgreeUnit_FormClosed);
                         editorGrantDrgreeUnit.ShowDialog();
                         break;
                     case Node_City:
-                        City c = this.CityCache[i] as City;
+                        City c = this.CityCache[i];
                         //显示编辑对话框
                         editorCity = new EditorCity("Update", c);
                         editorCity.FormClosed += new FormClosedEventHandler(this.EditorCity_FormClosed);
                         editorCity.ShowDialog();
                         break;
                     case Node_Country:
-                        Country cr = this.CountryCache[i] as Country;
+                        Country cr = this.CountryCache[i];
                         //显示编辑对话框
                         editorCountry = new EditorCountry("Update", cr);
                         editorCountry.FormClosed += new FormClosedEventHandler(this.EditorCountry_FormClosed);
@@ -734,7 +734,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 int i = this.lsvJournalName.SelectedIndices[0];
 
-                JournalName jn = this.JournalNameCache[i] as JournalName;
+                JournalName jn = this.JournalNameCache[i];
                 // The store is changed first. The cache is then pruned by position, and the full
                 // list by full name.
                 this.BLLJournalName.DeleteJournalName(jn.JournalId);
@@ -818,7 +818,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 int i = this.lsvJournalName.SelectedIndices[0];
 
-                Publisher p = this.PublisherCache[i] as Publisher;
+                Publisher p = this.PublisherCache[i];
                 this.BLLPublisher.DeletePublisher(p.PublisherId);
                 this.PublisherCache.RemoveAt(i);//将要删除的元素从缓存中删除
 
@@ -876,7 +876,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 int i = this.lsvJournalName.SelectedIndices[0];
 
-                GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i] as GrantDrgreeUnit;
+                GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i];
                 this.BLLGrantDrgreeUnit.DeleteGrantDrgreeUnit(g.GrantDrgreeUnitId);
                 this.GrantDrgreeUnitCache.RemoveAt(i);//将要删除的元素从缓存中删除
 
@@ -936,7 +936,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 int i = this.lsvJournalName.SelectedIndices[0];
 
-                City c = this.CityCache[i] as City;
+                City c = this.CityCache[i];
                 this.BLLCity.DeleteCity(c.CityId);
                 this.CityCache.RemoveAt(i);//将要删除的元素从缓存中删除
 
@@ -1071,7 +1071,7 @@ namespace EvleVo.KMS.Clients.UI
             {
                 int i = this.lsvJournalName.SelectedIndices[0];
 
-                Country c = this.CountryCache[i] as Country;
+                Country c = this.CountryCache[i];
                 this.BLLCountry.DeleteCountry(c.CountryId);
                 this.CountryCache.RemoveAt(i);//将要删除的元素从缓存中删除
 
@@ -1306,7 +1306,7 @@ namespace EvleVo.KMS.Clients.UI
                     switch (this.tvDictionary.SelectedNode.Name)
                     {
                         case Node_JournalName:
-                            JournalName jn = this.JournalNameCache[i] as JournalName;
+                            JournalName jn = this.JournalNameCache[i];
                             //设置编辑对话框中的值为当前记录
 
                             //显示编辑对话框
@@ -1317,7 +1317,7 @@ namespace EvleVo.KMS.Clients.UI
                            
                             break;
                         case Node_Publisher:
-                            Publisher p = this.PublisherCache[i] as Publisher;
+                            Publisher p = this.PublisherCache[i];
                             //显示编辑对话框
                             editorPublisher = new EditorPublisher("Update", p);
                             op = "Update";
@@ -1326,7 +1326,7 @@ namespace EvleVo.KMS.Clients.UI
                            
                             break;
                         case Node_GrantDrgreeUnit:
-                            GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i] as GrantDrgreeUnit;
+                            GrantDrgreeUnit g = this.GrantDrgreeUnitCache[i];
                             //显示编辑对话框
                             editorGrantDrgreeUnit = new EditorGrantDrgreeUnit("Update", g);
                             op = "Update";
@@ -1335,7 +1335,7 @@ namespace EvleVo.KMS.Clients.UI
                            
                             break;
                         case Node_City:
-                            City c = this.CityCache[i] as City;
+                            City c = this.CityCache[i];
                             //显示编辑对话框
                             editorCity = new EditorCity("Update", c);
                             op = "Update";
@@ -1344,7 +1344,7 @@ namespace EvleVo.KMS.Clients.UI
                            
                             break;
                         case Node_Country:
-                            Country cr = this.CountryCache[i] as Country;
+                            Country cr = this.CountryCache[i];
                             //显示编辑对话框
                             editorCountry = new EditorCountry("Update", cr);
                             op = "Update";
@@ -1934,7 +1934,7 @@ namespace EvleVo.KMS.Clients.UI
                 #region JournalName
                 JournalName jn = obj as JournalName;
 
-                olvitem = new BrightIdeasSoftware.OLVListItem(jn as object);
+                olvitem = new BrightIdeasSoftware.OLVListItem(jn);
 
                 olvitem.SubItems[0].Text = jn.FullName;
                 olvitem.SubItems.Add(jn.ForeignName);
@@ -1950,7 +1950,7 @@ namespace EvleVo.KMS.Clients.UI
                 #region Publisher
                 Publisher p = obj as Publisher;
 
-                olvitem = new BrightIdeasSoftware.OLVListItem(p as object);
+                olvitem = new BrightIdeasSoftware.OLVListItem(p);
                 olvitem.SubItems[0].Text = p.PublisherName;//出版社
                 olvitem.SubItems.Add(p.PublisherEnName);//出版社英文
                 olvitem.SubItems.Add(p.CityName);//所在城市
@@ -1964,7 +1964,7 @@ namespace EvleVo.KMS.Clients.UI
                 #region GrantDrgreeUnit
                 GrantDrgreeUnit g = obj as GrantDrgreeUnit;
 
-                olvitem = new BrightIdeasSoftware.OLVListItem(g as object);
+                olvitem = new BrightIdeasSoftware.OLVListItem(g);
                 olvitem.SubItems[0].Text = g.GrantDrgreeUnitName;//学位授予单位
                 olvitem.SubItems.Add(g.GrantDrgreeUnitEnName);//学位授予单位英文
                 olvitem.SubItems.Add(g.CityName);//所在城市
@@ -1978,7 +1978,7 @@ namespace EvleVo.KMS.Clients.UI
                 #region City
                 City c = obj as City;
 
-                olvitem = new BrightIdeasSoftware.OLVListItem(c as object);
+                olvitem = new BrightIdeasSoftware.OLVListItem(c);
                 olvitem.SubItems[0].Text = c.CityName;//城市
                 olvitem.SubItems.Add(c.CityEnName);//城市英文
                 olvitem.SubItems.Add(c.ProvinceName);//省
@@ -1993,7 +1993,7 @@ namespace EvleVo.KMS.Clients.UI
                 #region Country
                 Country c = obj as Country;
 
-                olvitem = new BrightIdeasSoftware.OLVListItem(c as object);
+                olvitem = new BrightIdeasSoftware.OLVListItem(c);
                 olvitem.SubItems[0].Text = c.ISOName;//ISO代码
                 olvitem.SubItems.Add(c.CountryName);//国家
                 olvitem.SubItems.Add(c.CountryEnName);//国家英文

@@ -184,7 +184,7 @@ namespace pdfResearch
     /// <returns></returns>
     public static bool IsSBC(char c)
     {
-      int ascii = (int)c;
+      int ascii = c;
       // 65281 to 65374 is the full-width copy of ASCII 33 to 126.
       if (ascii >= 65281 && ascii <= 65374)
       {

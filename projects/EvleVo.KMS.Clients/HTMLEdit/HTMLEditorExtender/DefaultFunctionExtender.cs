@@ -543,7 +543,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                 style |= FontStyle.Strikeout;
             }
             fontDialog.Color = nowStyle.TextColor;
-            fontDialog.Font = new Font(nowStyle.FontName, (float)nowStyle.FontSize, style);
+            fontDialog.Font = new Font(nowStyle.FontName, nowStyle.FontSize, style);
 
             if (fontDialog.ShowDialog(this.HTMLEditorCore.EditWebBrowser) == DialogResult.OK)
             {
@@ -837,7 +837,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                     {
                         // If a random name collides with an existing file, that image is skipped,
                         // and src still points to the existing file.
-                        if (!File.Exists(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                        if (!File.Exists(Path.Combine(saveDirectory.FullName, fileName)))
                         {
                             using (Image img = new Bitmap(uri.LocalPath))
                             {
@@ -847,13 +847,13 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                                 {
                                     using (Image srcImage = new Bitmap(img, image.width, image.height))
                                     {
-                                        srcImage.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                        srcImage.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                         image.src = fileName;
                                     }
                                 }
                                 else
                                 {
-                                    img.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                    img.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                     image.src = fileName;
                                 }
                             }
@@ -865,7 +865,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                         // image keeps its new src without a file being written.
                         try
                         {
-                            if (!File.Exists(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                            if (!File.Exists(Path.Combine(saveDirectory.FullName, fileName)))
                             {
                                 using (Image img = new Bitmap(uri.LocalPath))
                                 {
@@ -873,13 +873,13 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                                     {
                                         using (Image srcImage = new Bitmap(img, image.width, image.height))
                                         {
-                                            srcImage.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                            srcImage.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                             image.src = fileName;
                                         }
                                     }
                                     else
                                     {
-                                        img.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                        img.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                         image.src = fileName;
                                     }
                                 }
@@ -895,15 +895,15 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                 {
                     try
                     {
-                        if (!File.Exists(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                        if (!File.Exists(Path.Combine(saveDirectory.FullName, fileName)))
                         {
                             // Remote images are downloaded and then re-encoded into the chosen
                             // format, in place at the same path.
-                            client.DownloadFile(uriString, Path.Combine(saveDirectory.FullName, (string)fileName));
+                            client.DownloadFile(uriString, Path.Combine(saveDirectory.FullName, fileName));
 
-                            using (Image img = new Bitmap(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                            using (Image img = new Bitmap(Path.Combine(saveDirectory.FullName, fileName)))
                             {
-                                img.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                img.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                 image.src = fileName;
                             }
                         }
@@ -912,12 +912,12 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                     {
                         try
                         {
-                            if (!File.Exists(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                            if (!File.Exists(Path.Combine(saveDirectory.FullName, fileName)))
                             {
-                                client.DownloadFile(uriString, Path.Combine(saveDirectory.FullName, (string)fileName));
-                                using (Image img = new Bitmap(Path.Combine(saveDirectory.FullName, (string)fileName)))
+                                client.DownloadFile(uriString, Path.Combine(saveDirectory.FullName, fileName));
+                                using (Image img = new Bitmap(Path.Combine(saveDirectory.FullName, fileName)))
                                 {
-                                    img.Save(Path.Combine(saveDirectory.FullName, (string)fileName), imgFormat);
+                                    img.Save(Path.Combine(saveDirectory.FullName, fileName), imgFormat);
                                     image.src = fileName;
                                 }
                             }
@@ -931,7 +931,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
             }
             // The HTML is written last, so it includes every src rewritten above, encoded as
             // UTF-8.
-            File.WriteAllText(Path.Combine(saveDirectory.FullName, (string)htmContent), HTMLEditorCore.BaseHTMLDocument.documentElement.outerHTML, Encoding.GetEncoding("Utf-8"));
+            File.WriteAllText(Path.Combine(saveDirectory.FullName, htmContent), HTMLEditorCore.BaseHTMLDocument.documentElement.outerHTML, Encoding.GetEncoding("Utf-8"));
 
             return true;
         }

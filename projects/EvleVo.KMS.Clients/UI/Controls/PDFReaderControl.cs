@@ -489,7 +489,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                 {
                                     byte[] newData = new byte[data.Length + 50];
                                     //将原先的数据全部复制
-                                    Array.Copy(data, newData, (int)data.Length);
+                                    Array.Copy(data, newData, data.Length);
                                     data = newData;
                                     //从后面往前替换
                                     for (int j = data.Length + sub - 1; j >= endIndex; j--)
@@ -609,7 +609,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                         catch
                                         {
                                             //解析失败时添加0
-                                            list.Add((byte)0);
+                                            list.Add(0);
                                         }
                                     }
                                     else

@@ -41,7 +41,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 dataSource.Add(val);
             for (int i = 0; i < remindLicense.Length; i++)
             {
-                NFLicense rnfl = (NFLicense)remindLicense[i];
+                NFLicense rnfl = remindLicense[i];
                 try
                 {
                     // A non-numeric Values throws here. The exception is logged and that licence

@@ -91,7 +91,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     this.Nodes.Add(sourceNode);
                 }
             }
-            this.Text = ((EvleVo.KMS.Clients.Model.RSSSourceType)_rssType).Name;
+            this.Text = _rssType.Name;
         }
     }
    

@@ -484,7 +484,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 // An empty Label is cancelled here even though it passed the check above.
                 if (!String.IsNullOrEmpty(e.Label))
                 {
-                    ((e.Node as RssTypeTreeNode).RssType as RSSSourceType).Name = e.Label;
+                    (e.Node as RssTypeTreeNode).RssType.Name = e.Label;
                     // A group with no group parent is checked for duplicate names against the
                     // fixed parent ID.
                     RSSSourceType type = e.Node.Parent.Tag as RSSSourceType;
@@ -524,7 +524,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
 
                     if (!String.IsNullOrEmpty(e.Label))
                     {
-                        ((e.Node as RssTypeTreeNode).RssType as RSSSourceType).Name = e.Label;
+                        (e.Node as RssTypeTreeNode).RssType.Name = e.Label;
                         // On a duplicate name the newly added node is removed from the tree and
                         // nothing is saved.
                         if (typeNode.RssType.isRepeatTypeName(e.Label))
