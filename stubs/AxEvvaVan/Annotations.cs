@@ -212,7 +212,7 @@ namespace AxEvvaVan
         private static DateTime? ParseDate(string text)
         {
             DateTime time;
-            return text != null && text.Length >= 16 && DateTime.TryParseExact(text.Substring(2, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : (DateTime?)null;
+            return text != null && text.Length >= 16 && DateTime.TryParseExact(text.Substring(2, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out time) ? time : null;
         }
 
         /// <summary>The literal string after /key, unescaped and decoded; null when there is none.</summary>

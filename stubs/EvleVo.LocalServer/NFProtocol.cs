@@ -24,7 +24,7 @@ namespace EvleVo.LocalServer
                     if (parts.Length != 3) continue;
                     string name = Encoding.ASCII.GetString(Convert.FromBase64String(parts[1]));
                     byte[] value = Convert.FromBase64String(parts[2]);
-                    p[name] = parts[0].ToUpper() == "TRUE" ? (object)value : Encoding.UTF8.GetString(value);
+                    p[name] = parts[0].ToUpper() == "TRUE" ? value : Encoding.UTF8.GetString(value);
                 }
             }
             return p;

@@ -79,7 +79,7 @@ namespace Microsoft.Office.Interop.Word
                 string word = rtf.Substring(at, i - at);
                 int numAt = i;
                 if (i < rtf.Length && (rtf[i] == '-' || char.IsDigit(rtf[i]))) { i++; while (i < rtf.Length && char.IsDigit(rtf[i])) i++; }
-                int? arg = i > numAt ? int.Parse(rtf.Substring(numAt, i - numAt)) : (int?)null;
+                int? arg = i > numAt ? int.Parse(rtf.Substring(numAt, i - numAt)) : null;
                 if (i >= rtf.Length || rtf[i] != ' ') i--;
                 if (fallback > 0) { fallback--; continue; }
                 switch (word)

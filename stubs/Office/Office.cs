@@ -63,7 +63,7 @@ namespace Microsoft.Office.Core
         public CommandBarControl Add(object Type, object Id, object Parameter, object Before, object Temporary)
         {
             CommandBarControl control = Type is MsoControlType && (MsoControlType)Type == MsoControlType.msoControlComboBox
-                ? (CommandBarControl)new CommandBarComboBox() : new CommandBarButton();
+                ? new CommandBarComboBox() : new CommandBarButton();
             if (Before is int && (int)Before >= 1 && (int)Before <= Count) Insert((int)Before - 1, control); else Add(control);
             return control;
         }
