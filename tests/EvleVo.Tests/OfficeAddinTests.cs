@@ -272,7 +272,8 @@ namespace EvleVo.Tests
                 string.Format(OfficeService.ServiceUrl, ShareDataRW.OfficeAddinServicesPort));
             Assert.Equal(IntPtr.Zero, (IntPtr)office.GetActiveDocumentWindowHandle());
             office.Insert(EvleVoConvert.ConvertObject(FakeClient.Selected, typeof(Bibliography[])));
-            for (int i = 0; i < 100 && pushed.Fields.Count < 3; i++) System.Threading.Thread.Sleep(100);
+            // The push runs on the service's thread: wait for the list's text as well as its fields.
+            for (int i = 0; i < 100 && (pushed.Fields.Count < 3 || !pushed.Content.Text.Contains("[2]Li M.")); i++) System.Threading.Thread.Sleep(100);
             Assert.StartsWith("Pushed[1-2]\r[1]Smith J.", pushed.Content.Text);
 
             // From 30 citations on, a new one is numbered in place; cited ahead of them all, it is the document's first field.
