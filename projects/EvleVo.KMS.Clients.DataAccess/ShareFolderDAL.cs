@@ -58,8 +58,7 @@ namespace EvleVo.KMS.Clients.DataAccess
                 {
                     if (dataReader.Read())
                     {
-                        ShareFolder item = CreateShareFolderByIDataReader(dataReader);
-                        return item;
+                        return CreateShareFolderByIDataReader(dataReader);
                     }
                 }
                 return null;

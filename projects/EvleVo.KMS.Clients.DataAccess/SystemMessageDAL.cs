@@ -60,8 +60,7 @@ namespace EvleVo.KMS.Clients.DataAccess
                 {
                     if (dataReader.Read())
                     {
-                        SystemMessage item = CreateMessageByIDataReader(dataReader);
-                        return item;
+                        return CreateMessageByIDataReader(dataReader);
                     }
                 }
                 return null;

@@ -223,8 +223,7 @@ namespace EvleVo.KMS.Clients.DataAccess.Databases
         /// </summary>
         public override List<Template> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder, SearchedItemHandler OnSearchedItem)
         {
-            List<Template> list = new List<Template>();
-            return list;
+            return new List<Template>();
         }
         #region DataReader  object
         /// <summary>

@@ -436,8 +436,7 @@ Commit Transaction;
                 AddParameter(sqlComm, "Remark", souces.Remark);
                 AddParameter(sqlComm, "KeywordsScreen", souces.KeywordsScreen);
 
-                bool res = sqlComm.ExecuteNonQuery() == 1;
-                return res;
+                return sqlComm.ExecuteNonQuery() == 1;
             }
         }
 
@@ -580,8 +579,7 @@ Commit Transaction;
                 AddParameter(sqlComm, "Remark", souces.Remark);
                 AddParameter(sqlComm, "KeywordsScreen", souces.KeywordsScreen);
 
-                bool res = sqlComm.ExecuteNonQuery() == 1;
-                return res;
+                return sqlComm.ExecuteNonQuery() == 1;
             }
         }
     }

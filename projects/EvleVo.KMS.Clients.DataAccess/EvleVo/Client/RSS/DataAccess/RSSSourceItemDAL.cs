@@ -231,8 +231,7 @@ Commit Transaction;
                 // last_insert_rowid() comes back as a boxed 64-bit long. It must be unboxed to
                 // long before narrowing to int, because a direct (int) cast of the object throws
                 // InvalidCastException.
-                int source = (int)(long)obj;
-                return source;
+                return (int)(long)obj;
             }
         }
         #endregion
