@@ -158,8 +158,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    User[] ret = serialize.Deserialize(stream) as User[];
-                    return ret;
+                    return serialize.Deserialize(stream) as User[];
                 }
             }
             return new User[] { };
@@ -185,8 +184,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    User[] ret = serialize.Deserialize(stream) as User[];
-                    return ret;
+                    return serialize.Deserialize(stream) as User[];
                 }
             }
             return new User[] { };
@@ -210,8 +208,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    InviteInfos[] ret = serialize.Deserialize(stream) as InviteInfos[];
-                    return ret;
+                    return serialize.Deserialize(stream) as InviteInfos[];
                 }
             }
             return new InviteInfos[] { };
@@ -240,8 +237,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    InviteInfos[] ret = serialize.Deserialize(stream) as InviteInfos[];
-                    return ret;
+                    return serialize.Deserialize(stream) as InviteInfos[];
                 }
             }
             return new InviteInfos[] { };
@@ -274,8 +270,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    InviteInfos[] ret = serialize.Deserialize(stream) as InviteInfos[];
-                    return ret;
+                    return serialize.Deserialize(stream) as InviteInfos[];
                 }
             }
             return new InviteInfos[] { };
@@ -429,8 +424,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    SystemMessage[] ret = serialize.Deserialize(stream) as SystemMessage[];
-                    return ret;
+                    return serialize.Deserialize(stream) as SystemMessage[];
                 }
             }
             return new SystemMessage[] { };
@@ -456,8 +450,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    InviteInfos ret = serialize.Deserialize(stream) as InviteInfos;
-                    return ret;
+                    return serialize.Deserialize(stream) as InviteInfos;
                 }
             }
             // When "InviteInfo" is absent, a default-constructed InviteInfos is returned, not
@@ -491,8 +484,7 @@ namespace EvleVo.KMS.Clients
                 using (MemoryStream stream = new MemoryStream(parameter.ParameterValueBinaryData))
                 {
                     stream.Position = 0;
-                    Bibliography ret = serialize.Deserialize(stream) as Bibliography;
-                    return ret;
+                    return serialize.Deserialize(stream) as Bibliography;
                 }
             }
 

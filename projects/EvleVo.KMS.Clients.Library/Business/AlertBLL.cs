@@ -142,8 +142,7 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         public Alert getAlertByAlertID(Guid alertID)
         {
-            Alert alert = alertDal.SelectItemByItemId(alertID);
-            return alert;
+            return alertDal.SelectItemByItemId(alertID);
         }
         /// <summary>
         /// 同步

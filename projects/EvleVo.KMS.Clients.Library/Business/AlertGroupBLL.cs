@@ -274,8 +274,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public AlertGroup GetGroupByGroupID(Guid GroupID)
         {
-            AlertGroup alertGroup = alertGroupDal.SelectItemByItemId(GroupID);
-            return alertGroup;
+            return alertGroupDal.SelectItemByItemId(GroupID);
         }
 
         public static void SynchronizationAlertGroup(OperationType operationType, Guid groupId)

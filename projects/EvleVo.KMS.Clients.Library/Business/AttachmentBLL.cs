@@ -347,8 +347,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<Attachment> SelectAttachmentByLastAccessTime()
         {
             // Passing nulls selects every attachment, with no filter and no sort order.
-            List<Attachment> attachmentList = attachmentDAL.SelectItemSetByQueryTerms(null, null, null);
-            return attachmentList;
+            return attachmentDAL.SelectItemSetByQueryTerms(null, null, null);
         }
 
         public void AddAttachment(Bibliography clientsbib, FileInfo file)

@@ -242,8 +242,7 @@ namespace EvleVo.KMS.Clients.Business
             // a dead link. OnCheckHost must be assigned before URL checks run.
             if (OnCheckHost(System.Configuration.ConfigurationManager.AppSettings["CheckHost"], 3, 10000, 3000) == CheckUrlMode.Success)
             {
-                var result = OnCheckHost(url, 3, 110000, 5000);
-                return result;
+                return OnCheckHost(url, 3, 110000, 5000);
             }
             return CheckUrlMode.Error;
         }

@@ -37,9 +37,7 @@ namespace EvleVo.KMS.Clients.Business
                           {
                               new Term(typeof(BibliographyXBibTag), "BibliographyId", bibliographyId, MatchMode.Equals)
                           };
-            var result = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
-
-            return result;
+            return bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
         }
 
         /// <summary>
@@ -53,9 +51,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 new Term(typeof(BibliographyXBibTag), "BibTagId", bibTagId, MatchMode.Equals)
             };
-            List<BibliographyXBibTag> bibliographyXBibTags = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
-
-            return bibliographyXBibTags;
+            return bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
         }
 
         /// <summary>
@@ -69,9 +65,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 new Term(typeof(KnowledgeCardXBBibTag), "CardId", knowledgecardid, MatchMode.Equals)
             };
-            List<KnowledgeCardXBBibTag> knowledgecardXBibTags = knowledgecardXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
-
-            return knowledgecardXBibTags;
+            return knowledgecardXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
         }
 
         /// <summary>
@@ -85,9 +79,7 @@ namespace EvleVo.KMS.Clients.Business
             {
                 new Term(typeof(BibliographyXBibTag), "BibTagId", tagId, MatchMode.Equals)
             };
-            List<BibliographyXBibTag> bibliographyXBibTags = bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
-
-            return bibliographyXBibTags;
+            return bibliographyXTagDAL.SelectItemSetByQueryTerms(qts, new SortOrder());
         }
 
         #region Create

@@ -699,9 +699,7 @@ namespace EvleVo.KMS.Clients.Business
             SortOrder so = new SortOrder();
            
             
-            List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(q1, so);
-
-            return bibliographies;
+            return bibliographyDAL.SelectItemSetByQueryTerms(q1, so);
         }
 
         public List<Bibliography> SearchInCurrentFolder(Dictionary<string, string> searchTerm, Guid folderId)
@@ -734,9 +732,7 @@ namespace EvleVo.KMS.Clients.Business
 
             SortOrder so = new SortOrder();
             
-            List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(q1, so);
-
-            return bibliographies;
+            return bibliographyDAL.SelectItemSetByQueryTerms(q1, so);
         }
     }
 }

@@ -382,8 +382,7 @@ namespace EvleVo.KMS.Clients.Business
             SortOrder sortOrder = new SortOrder();
             // Search results are ordered by title, A to Z.
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
-            List<Bibliography> list = bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
-            return list;
+            return bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
         }
         /// <summary>
         /// 查询当前文件夹中的文献
@@ -480,8 +479,7 @@ namespace EvleVo.KMS.Clients.Business
 
             SortOrder sortOrder = new SortOrder();
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
-            List<Bibliography> list = bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
-            return list;
+            return bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
 
         }
         /// <summary>
@@ -604,8 +602,7 @@ namespace EvleVo.KMS.Clients.Business
                             new Term(typeof(BibliographyXFolder), "FolderId", folders[0].FolderId, MatchMode.Equals), MatchMode.In));
             }
             sortOrder.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
-            List<Bibliography> list = bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
-            return list;
+            return bibliographyDAL.SelectItemSetByQueryTerms(queryterms, sortOrder);
 
         }
         /// <summary>

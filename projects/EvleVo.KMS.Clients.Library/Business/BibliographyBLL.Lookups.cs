@@ -155,8 +155,7 @@ namespace EvleVo.KMS.Clients.Business
             queryTerm.Add(queryTermEmpty);
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
-            List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
-            return bibliographies;
+            return bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
         }
         #endregion
 
@@ -182,8 +181,7 @@ namespace EvleVo.KMS.Clients.Business
             queryTerm.Add(new QueryTerms(new Term(typeof(Bibliography), "LocalFulltext", string.Empty, MatchMode.Unequals)));
 
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
-            List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
-            return bibliographies;
+            return bibliographyDAL.SelectItemSetByQueryTerms(queryTerm, so);
         }
         #endregion
 
@@ -227,9 +225,7 @@ namespace EvleVo.KMS.Clients.Business
             querterms.Add(queryTermEmpty);
             SortOrder so = new SortOrder(new SortField(typeof(Bibliography), "DateCreated", SortDirection.Descending));
 
-            List<Bibliography> bibliographies = bibliographyDAL.SelectItemSetByQueryTerms(querterms, so);
-
-            return bibliographies;
+            return bibliographyDAL.SelectItemSetByQueryTerms(querterms, so);
         }
         #endregion
 
@@ -414,9 +410,7 @@ namespace EvleVo.KMS.Clients.Business
 
             // No deletion check is made, so records in the recycle bin and cleaned records are
             // returned as stored.
-            Bibliography bibliography = GetBibliographyByBibliograpyId(bibliograpyId, false);
-
-            return bibliography;
+            return GetBibliographyByBibliograpyId(bibliograpyId, false);
         }
 
         /// <summary>
@@ -428,9 +422,7 @@ namespace EvleVo.KMS.Clients.Business
         {
 
             // No deletion check is made. This is the same call as GetBibliographyByBibliograpy.
-            Bibliography bibliography = GetBibliographyByBibliograpyId(bibliograpyId, false);
-
-            return bibliography;
+            return GetBibliographyByBibliograpyId(bibliograpyId, false);
         }
         #endregion
 

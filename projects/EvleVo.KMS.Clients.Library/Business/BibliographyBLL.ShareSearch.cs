@@ -92,8 +92,7 @@ namespace EvleVo.KMS.Clients.Business
             SortOrder so = new SortOrder();
             // Results are ordered by Title, A to Z.
             so.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
-            List<Bibliography> l = bibliographyDAL.SelectItemSetByQueryTerms(ct, so);
-            return l;
+            return bibliographyDAL.SelectItemSetByQueryTerms(ct, so);
         }
 
         /// <summary>
@@ -185,8 +184,7 @@ namespace EvleVo.KMS.Clients.Business
                 ct.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(ShareFolderXBibliography), "ShareFolderId", shares[0].ShareFolderId, MatchMode.Equals), MatchMode.Contains));
 
             so.Add(new SortField(typeof(Bibliography), "Title", SortDirection.Ascending));
-            List<Bibliography> l = bibliographyDAL.SelectItemSetByQueryTerms(ct, so);
-            return l;
+            return bibliographyDAL.SelectItemSetByQueryTerms(ct, so);
         }
 
 
@@ -386,9 +384,7 @@ namespace EvleVo.KMS.Clients.Business
             // Reserve must be 0 here, as in every other query in this class.
             query.Add(new Term(typeof(Bibliography), "Reserve", 0, MatchMode.Equals));
             // 2. 执行查询，返回回收站文献的总个数
-            int x = bibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder()).Count;
-
-            return x;
+            return bibliographyDAL.SelectItemSetByQueryTerms(query, new SortOrder()).Count;
         }
 
     }

@@ -26,8 +26,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public BibliographyXHashCodeIndex getListByIndexID(int indexID)
         {
-            BibliographyXHashCodeIndex index = indexDAL.SelectItemByItemId(indexID);
-            return index;
+            return indexDAL.SelectItemByItemId(indexID);
         }
 
         /// <summary>
@@ -36,8 +35,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns></returns>
         public List<BibliographyXHashCodeIndex> getaAllIndexList()
         {
-            List<BibliographyXHashCodeIndex> indexList = indexDAL.SelectItemSetByQueryTerms(new QueryTerms(), null);
-            return indexList;
+            return indexDAL.SelectItemSetByQueryTerms(new QueryTerms(), null);
         }
 
         /// <summary>
@@ -48,8 +46,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<BibliographyXHashCodeIndex> getAllIndexListByTitleCode(int Code)
         {
             QueryTerms qTerms = new QueryTerms(new EvleVo.KMS.Clients.Term(typeof(BibliographyXHashCodeIndex), "TitleHashCode", Code));
-            List<BibliographyXHashCodeIndex> indexList = indexDAL.SelectItemSetByQueryTerms(qTerms, null);
-            return indexList;
+            return indexDAL.SelectItemSetByQueryTerms(qTerms, null);
         }
 
         /// <summary>

@@ -20,8 +20,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Sorted by CountryName ascending; an empty QueryTerms matches every row.
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Country), "CountryName", SortDirection.Ascending));
-            List<Country> countryItemSet = countryDAL.SelectItemSetByQueryTerms(new QueryTerms(),sortOrder);
-            return countryItemSet;
+            return countryDAL.SelectItemSetByQueryTerms(new QueryTerms(),sortOrder);
         }
         
         /// <summary>

@@ -694,8 +694,7 @@ namespace EvleVo.KMS.Clients.Business
             int second;
             int.TryParse(dateText.Substring(12, 2), out second);
 
-            DateTime currentTime = new DateTime(year, month, day, hour, minute, second);
-            return currentTime;
+            return new DateTime(year, month, day, hour, minute, second);
         }
         #endregion
     }

@@ -129,8 +129,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             QueryTerms query = new QueryTerms(new Term(typeof(DownLoadFullFile), "State", Convert.ToInt32(state), MatchMode.Equals));
 
-            List<DownLoadFullFile> _downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
-            return _downLoadFullFileItemSet;
+            return DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
         }
 
         /// <summary>
@@ -145,8 +144,7 @@ namespace EvleVo.KMS.Clients.Business
             query.Add(new Term(typeof(DownLoadFullFile), "State", 1, MatchMode.Equals), true);
             query.Add(new Term(typeof(DownLoadFullFile), "State", 0, MatchMode.Equals), true);
 
-            List<DownLoadFullFile> _downLoadFullFileItemSet = DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
-            return _downLoadFullFileItemSet;
+            return DownLoadFullFileDAL.SelectItemSetByQueryTerms(query, new SortOrder(new SortField(typeof(DownLoadFullFile), "ReferDate", SortDirection.Descending)));
         }
 
         /// <summary>

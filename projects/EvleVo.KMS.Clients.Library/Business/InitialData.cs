@@ -108,8 +108,7 @@ namespace EvleVo.KMS.Clients.Business
             using (FileStream fs = File.OpenRead(Path.Combine(Configuration.Configuration.InstallPath, @"Data\InitialData.xml")))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(InitialData));
-                InitialData data = (InitialData)serializer.Deserialize(fs);
-                return data;
+                return (InitialData)serializer.Deserialize(fs);
             }
         }
 

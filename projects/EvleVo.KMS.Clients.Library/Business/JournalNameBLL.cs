@@ -326,8 +326,7 @@ namespace EvleVo.KMS.Clients.Business
         {
             // An empty QueryTerms selects every journal, sorted by FullName ascending.
             SortOrder sortOrder = new SortOrder(new SortField(typeof(JournalName), "FullName", SortDirection.Ascending));
-            List<JournalName> items = journalNameDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
-            return items;
+            return journalNameDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
         }
 
         public void DeleteJournalName(Guid journalNameId)

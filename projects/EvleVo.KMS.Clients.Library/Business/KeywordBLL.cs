@@ -209,8 +209,7 @@ namespace EvleVo.KMS.Clients.Business
             //查询数据库是否存在同名的关键词
             var termss = new QueryTerms(new Term(typeof(Keyword), "Name", name, MatchMode.Contains));
             var sortOrder = new SortOrder();
-            var keywordResults = keywordDAL.SelectItemSetByQueryTerms(termss, sortOrder);
-            return keywordResults;
+            return keywordDAL.SelectItemSetByQueryTerms(termss, sortOrder);
         }
 
         /// <summary>

@@ -66,8 +66,7 @@ namespace EvleVo.KMS.Clients.Business
         /// <returns>本地所有笔述模板的实体集合</returns>
         public List<NoteTemplate> GetAllNoteTemplates()
         {
-            List<NoteTemplate> templates = noteDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder());
-            return templates;
+            return noteDAL.SelectItemSetByQueryTerms(new QueryTerms(), new SortOrder());
         }
 
         /// <summary>
@@ -123,8 +122,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<NoteTemplate> GetAllNoteTemplatesOrder()
         {
             SortOrder ord = new SortOrder(new SortField(typeof(NoteTemplate), "ModifyDate", SortDirection.Descending));
-            List<NoteTemplate> templates = noteDAL.SelectItemSetByQueryTerms(new QueryTerms(), ord);
-            return templates;
+            return noteDAL.SelectItemSetByQueryTerms(new QueryTerms(), ord);
         }
 
         /// <summary>
@@ -208,8 +206,7 @@ namespace EvleVo.KMS.Clients.Business
                     Gu = Gu + "0";
                 }
                 Gu = Gu + itemId;
-                Guid g = new Guid(Gu);
-                return g;
+                return new Guid(Gu);
             }
             catch
             {

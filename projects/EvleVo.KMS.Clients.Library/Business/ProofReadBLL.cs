@@ -305,8 +305,7 @@ namespace EvleVo.KMS.Clients.Business
         public List<BibliographyXProofRead> GetBibliographyXProofReadBYProofReadId(Guid proofReadId)
         {
             QueryTerms terms = new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofReadId, MatchMode.Equals));
-            List<BibliographyXProofRead> list = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
-            return list;
+            return bibliographyXProofReadDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
             
         }
 

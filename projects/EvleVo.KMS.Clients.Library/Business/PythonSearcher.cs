@@ -116,8 +116,7 @@ namespace EvleVo.KMS.Clients.Business
                     WriteLog("SearchPython output:" + resolver.ResolverName + "          " + output);
                     if (output.Contains("DataList"))
                     {
-                        var xmlModel = SerializationHelper.DeserializeObject<SearchModelList>(output);
-                        return xmlModel;
+                        return SerializationHelper.DeserializeObject<SearchModelList>(output);
                     }
                 }
                 else

@@ -443,10 +443,7 @@ namespace EvleVo.KMS.Clients.Business
 
             charSet = string.Empty;
             contentType = string.Empty;
-            HttpWebRequest req = WebRequest.Create(uri) as HttpWebRequest;
-
-
-            HttpWebRequest request = req;
+            HttpWebRequest request = WebRequest.Create(uri) as HttpWebRequest;
             // Decompression is off, so the bytes are returned exactly as sent.
             request.AutomaticDecompression = DecompressionMethods.None;
             WebResponse rp=null;

@@ -411,8 +411,7 @@ namespace EvleVo.KMS.Clients.Business
             qt.Add(new Term(typeof(Style), Style.FieldsName.Name, name, MatchMode.Equals));
             SortOrder so = new SortOrder();
             Style style = new Style();
-            List<Style> list = StyleDAL.SelectItemSetByQueryTerms(qt, so);
-            return list;
+            return StyleDAL.SelectItemSetByQueryTerms(qt, so);
         }
 
         /// <summary>

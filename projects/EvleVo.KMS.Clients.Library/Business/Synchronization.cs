@@ -1607,8 +1607,7 @@ namespace EvleVo.KMS.Clients.Business
             // The whole queue is read, oldest first, so items upload in the order they were
             // queued.
             SortOrder sortOrder = new SortOrder(new SortField(typeof(Model.Synchronization), "DateCreated"));
-            List<Model.Synchronization> sis = SynchronizationDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
-            return sis;
+            return SynchronizationDAL.SelectItemSetByQueryTerms(new QueryTerms(), sortOrder);
         }
 
         private static Model.Synchronization GetLastSynchronization(ItemType itemType, Guid itemId)

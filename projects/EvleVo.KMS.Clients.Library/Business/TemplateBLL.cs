@@ -223,8 +223,7 @@ namespace EvleVo.KMS.Clients.Business
             // out parameter state is still whatever the server call set.
             if (array == null)
             {
-                List<systempTemplateModel> list = new List<systempTemplateModel>();
-                return list;
+                return new List<systempTemplateModel>();
             }
             return arrayToList(array);
 
@@ -239,8 +238,7 @@ namespace EvleVo.KMS.Clients.Business
             TeamTemplateModel[] array = synchronizeProcess.GetGroupTemplate(sessionID, userIntId, totalCount, out state);
             if (array == null)
             {
-                List<TeamTemplateModel> list = new List<TeamTemplateModel>();
-                return list;
+                return new List<TeamTemplateModel>();
             }
             return arrayToList(array);
 
@@ -368,8 +366,7 @@ namespace EvleVo.KMS.Clients.Business
         public systempTemplateModel GetSystemTemplateByID(string sessionID, int id)
         {
             SynchronizeProcess synchronizeProcess = new SynchronizeProcess();
-            systempTemplateModel systemModel = synchronizeProcess.GetSystemTemplateByID(sessionID, id);
-            return systemModel;
+            return synchronizeProcess.GetSystemTemplateByID(sessionID, id);
         }
 
         /// <summary>
@@ -382,8 +379,7 @@ namespace EvleVo.KMS.Clients.Business
         {
 
             SynchronizeProcess synchronizeProcess = new SynchronizeProcess();
-            TeamTemplateModel teamModel = synchronizeProcess.GetGroupTemplateByID(sessionID, id);
-            return teamModel;
+            return synchronizeProcess.GetGroupTemplateByID(sessionID, id);
         }
 
         /// <summary>
