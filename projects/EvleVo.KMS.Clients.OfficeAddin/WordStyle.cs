@@ -100,8 +100,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         }
         public static StyleInfo CreateDefaultStyle()
         {
-            var ret = new StyleInfo { StyleList = new List<string>() };
-            return ret;
+            return new StyleInfo { StyleList = new List<string>() };
         }
 
         private FieldProcessor ProcessField = new FieldProcessor();

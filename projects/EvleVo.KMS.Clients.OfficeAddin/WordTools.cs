@@ -25,9 +25,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
             // Missing leaves Word's default for whether footnotes and endnotes count toward the
             // page total.
-            int totalPages = Globals.ActiveDocument.ComputeStatistics(stat, ref Unit);
-
-            return totalPages;
+            return Globals.ActiveDocument.ComputeStatistics(stat, ref Unit);
         }
         /// <summary>
         /// 跳到指定页

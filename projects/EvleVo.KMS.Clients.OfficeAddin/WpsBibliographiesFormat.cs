@@ -62,14 +62,12 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
        public MemoryData GetCacheByFieldid(Guid fieldId, List<MemoryData> source)
        {
-           MemoryData cache = source.Find(example => example.FieldID == fieldId);
-           return cache;
+           return source.Find(example => example.FieldID == fieldId);
        }
 
        public MemoryData GetCacheByFieldcode(string fieldCode, List<MemoryData> source)
        {
-           MemoryData cache = source.Find(example => example.FieldCode == fieldCode);
-           return cache;
+           return source.Find(example => example.FieldCode == fieldCode);
        }
 
        /// <summary>

@@ -270,8 +270,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         public static T GetSpecFieldData(Word.Field fdField)
         {
-            T fieldData = Formatter<T>.Deserializer(Convert.FromBase64String(fdField.Data));
-            return fieldData;
+            return Formatter<T>.Deserializer(Convert.FromBase64String(fdField.Data));
         }
 
         //查找文本并返回域

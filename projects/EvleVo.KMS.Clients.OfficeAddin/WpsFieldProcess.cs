@@ -479,8 +479,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object objRS2 = field.Result.Start;
             object objRE2 = field.Result.End;
             Range rng = doc.Range(ref objRS2, ref objRE2);
-            string resultContent = GetIndex(doc, rng, start, ref end);
-            return resultContent;
+            return GetIndex(doc, rng, start, ref end);
         }
 
         /// <summary>
@@ -493,8 +492,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// <returns></returns>
         private static string GetIndexOfFootNote(Word.Document doc, Field field, int start, ref int end)
         {
-            string resultContent = GetIndex(doc, field.Result.Footnotes[1].Range, start, ref end);
-            return resultContent;
+            return GetIndex(doc, field.Result.Footnotes[1].Range, start, ref end);
         }
 
         private static string GetIndex(Word.Document doc, Range range, int start, ref int end)

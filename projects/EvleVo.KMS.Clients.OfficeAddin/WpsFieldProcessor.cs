@@ -525,9 +525,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         internal FieldData CreateDefault(List<Bibliography> bibliographies)
         {
-            FieldData defaultFieldData = new FieldData { Bibliographys = bibliographies };
-
-            return defaultFieldData;
+            return new FieldData { Bibliographys = bibliographies };
         }
 
         /// <summary>

@@ -101,10 +101,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             {
                 // Only the "WPS 文字" title form is tried. A zero handle comes back when no window
                 // matches.
-                IntPtr hwnd = EvleVo.KMS.Clients.Win32APIs.FindWindow(null, string.Format("{0} - WPS 文字", ActiveDocument.ActiveWindow.Caption));
-
-                
-                return hwnd;
+                return EvleVo.KMS.Clients.Win32APIs.FindWindow(null, string.Format("{0} - WPS 文字", ActiveDocument.ActiveWindow.Caption));
             }
         }
 

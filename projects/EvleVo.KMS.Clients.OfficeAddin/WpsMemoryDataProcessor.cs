@@ -137,8 +137,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // "Li2" with "005" compare as equal. string.CompareTo uses the current culture.
                 string compareObj1 = string.Format("{0}{1}", x.AuthorDisplayText, x.PublishYear);
                 string compareObj2 = string.Format("{0}{1}", y.AuthorDisplayText, y.PublishYear);
-                int result = compareObj1.CompareTo(compareObj2);
-                return result;
+                return compareObj1.CompareTo(compareObj2);
             }
         }
 

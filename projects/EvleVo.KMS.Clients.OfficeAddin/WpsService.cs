@@ -93,8 +93,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             };
             WpsOfficeServiceProxy.OnGetActiveDocumentWindowHandle = () =>
             {
-                IntPtr ipwin = Win32APIs.FindWindow(null, string.Format("{0} - WPS 文字", WpsGlobals.WordApplication.ActiveWindow.Caption));
-                return ipwin;
+                return Win32APIs.FindWindow(null, string.Format("{0} - WPS 文字", WpsGlobals.WordApplication.ActiveWindow.Caption));
             };
             WpsOfficeServiceProxy.OnGetDateTimeOfActivedDocument = () =>
             {

@@ -14,8 +14,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         public static int GetTotalPages()
         {
             object missing = System.Reflection.Missing.Value;
-            int totalPages = WpsGlobals.ActiveDocument.ComputeStatistics(Word.WdStatistic.wdStatisticPages, ref missing);
-            return totalPages;
+            return WpsGlobals.ActiveDocument.ComputeStatistics(Word.WdStatistic.wdStatisticPages, ref missing);
         }
 
         //根据页码，调整光标到页面
