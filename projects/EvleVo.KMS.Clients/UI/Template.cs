@@ -1018,8 +1018,7 @@ namespace EvleVo.KMS.Clients.UI
             DialogResult dr = progressBarDownLoadActionTemplate.ShowDialog();
             if (dr == DialogResult.OK)
             {
-                string currentState = progressBarDownLoadActionTemplate.State;
-                return currentState;
+                return progressBarDownLoadActionTemplate.State;
             }
             return "-1";
         }

@@ -72,8 +72,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit.HTMLEditorExtender
                 {
                     Clipboard.SetText(Clipboard.GetText());
                 }
-                bool result = HTMLEditorCore.CommandExtender.SendCommand(Command_Standard.Paste);
-                return result;
+                return HTMLEditorCore.CommandExtender.SendCommand(Command_Standard.Paste);
             }
             return false;
         }

@@ -325,8 +325,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
         public string GetFileName(FileInfo file)
         {
             // The extension is cut from the last place it occurs, so "report.pdf" gives "report".
-            string filename = file.Name.Substring(0, file.Name.LastIndexOf(file.Extension));
-            return filename;
+            return file.Name.Substring(0, file.Name.LastIndexOf(file.Extension));
         }
 
         /// <summary>

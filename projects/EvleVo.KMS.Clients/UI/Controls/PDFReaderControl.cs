@@ -302,8 +302,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
             int.TryParse(dateText.Substring(10, 2), out min);
             int sec = 0;
             int.TryParse(dateText.Substring(12, 2), out sec);
-            DateTime dateTime = new DateTime(year, month, day, hour, min, sec);
-            return dateTime;
+            return new DateTime(year, month, day, hour, min, sec);
         }
         /// <summary>
         /// Two notes count as the same when content, page and truncated coordinates are all equal.
