@@ -110,8 +110,7 @@ namespace Ixririo.EvleVo.Authentication
         public static User GetUserFromCookie(string cookieValue)
         {            
                 string CookieValue = DataProtector.DESAPI.DecryptString(cookieValue, Proxy.settings.SecretKey);
-                User user = GetUserByCookieValue(CookieValue);
-                return user;            
+                return GetUserByCookieValue(CookieValue);
         }
     }
 }
