@@ -155,8 +155,7 @@ namespace EvleVo.ProofRead.Model
             // The stream is rewound after writing, since Deserialize would otherwise start reading
             // at the end.
             ms.Position = 0;
-            object obj = bf.Deserialize(ms);
-            return obj;
+            return bf.Deserialize(ms);
         }
     }
 }

@@ -160,8 +160,7 @@ namespace Ixririo.EvleVo.Tool
                 
                 //计算MD5哈希值
                 byte[] data = md5Hash.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
-                string output = System.Convert.ToBase64String(data);
-                return output;
+                return System.Convert.ToBase64String(data);
             }
             return "";
         }
@@ -175,8 +174,7 @@ namespace Ixririo.EvleVo.Tool
 
                 //计算sha1哈希值
                 byte[] data = sha1.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
-                string output = System.Convert.ToBase64String(data);
-                return output;
+                return System.Convert.ToBase64String(data);
             }
 
             return "";
