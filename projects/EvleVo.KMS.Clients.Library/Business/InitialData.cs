@@ -160,11 +160,11 @@ namespace EvleVo.KMS.Clients.Business
                     List<Ixririo.EvleVo.Model.Field> fields = new List<Ixririo.EvleVo.Model.Field>();
                     // Linear scan of every link per database, so the cost is databases times
                     // links.
-                    foreach (FieldXOnlineDatabase item2 in fieldXOnlineDatabases)
+                    foreach (FieldXOnlineDatabase link in fieldXOnlineDatabases)
                     {
-                        if (item2.OnlineDatabaseId == item.OnlineDatabaseId)
+                        if (link.OnlineDatabaseId == item.OnlineDatabaseId)
                         {
-                            fields.Add(fieldBll.GetField(item2.FieldId));
+                            fields.Add(fieldBll.GetField(link.FieldId));
                         }
                     }
                     foreach (Resolvers resolver in resolversList)
@@ -287,9 +287,9 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         private static void OnlineDatabaseExport(FieldXOnlineDatabase[] fieldXOnlineDatabases)
         {
-            foreach (FieldXOnlineDatabase item2 in fieldXOnlineDatabases)
+            foreach (FieldXOnlineDatabase link in fieldXOnlineDatabases)
             {
-                fieldXOnlineDatabaseDAL.Add(item2);
+                fieldXOnlineDatabaseDAL.Add(link);
             }
         }
     }

@@ -129,8 +129,8 @@ namespace EvleVo.KMS.Clients.Business
                 return list[0];
             }
 //读取一条正在校对的校对时出现过错误
-            QueryTerms terms1 = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.Error, MatchMode.Equals));
-            list = proofReadDAL.SelectItemSetByQueryTerms(terms1, order);
+            QueryTerms errorTerms = new QueryTerms(new Term(typeof(ProofRead), "ProofReadState", ProofReadState.Error, MatchMode.Equals));
+            list = proofReadDAL.SelectItemSetByQueryTerms(errorTerms, order);
             if (list != null && list.Count > 0)
             {
                 return list[0];
@@ -281,10 +281,10 @@ namespace EvleVo.KMS.Clients.Business
             using (TransactionScope ts = new TransactionScope())
             {
                 //首先删除校对条目与校对模板关联的所有记录
-                List<BibliographyXProofRead> list1 = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofRead.ProofReadId, MatchMode.Equals)), new SortOrder());
+                List<BibliographyXProofRead> links = bibliographyXProofReadDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(BibliographyXProofRead), "ProofReadId", proofRead.ProofReadId, MatchMode.Equals)), new SortOrder());
                 // Links are removed before the reports and the job itself, all in one transaction,
                 // so a failure leaves the job untouched.
-                foreach (BibliographyXProofRead BxP in list1)
+                foreach (BibliographyXProofRead BxP in links)
                 {
                     bibliographyXProofReadDAL.Remove(BxP);
                 }

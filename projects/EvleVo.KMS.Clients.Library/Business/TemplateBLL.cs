@@ -110,11 +110,11 @@ namespace EvleVo.KMS.Clients.Business
             if (isUserTemplate)
             {
                 var tem = new QueryTerms(new Term(typeof(Template), "Path", temp.Path, MatchMode.Equals));
-                List<Template> list2 = new List<Template>();
-                list2 = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
-                // If the insert added no row with this Path, list2 is empty and indexing throws,
+                List<Template> records = new List<Template>();
+                records = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
+                // If the insert added no row with this Path, records is empty and indexing throws,
                 // so the sync call is never made.
-                Guid templateId = list2[0].TemplateID;
+                Guid templateId = records[0].TemplateID;
                 Synchronization.Synchronize(ItemType.Template, templateId, OperationType.Insert);
                 return;
             }
@@ -169,18 +169,18 @@ namespace EvleVo.KMS.Clients.Business
                 if (isUserTemplate)
                 {
                     var tem = new QueryTerms(new Term(typeof(Template), "Path", FilePath, MatchMode.Equals));
-                    List<Template> list2 = new List<Template>();
-                    list2 = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
+                    List<Template> records = new List<Template>();
+                    records = tempLateDAL.SelectItemSetByQueryTerms(tem, new SortOrder());
                     // The file is deleted before the record, and the record before the sync call.
                     // If File.Delete throws, nothing else runs and the inner catch returns
                     // quietly, so the user sees no message in this branch. If no record matches
-                    // the path, list2[0] throws only after the file and record are already gone,
+                    // the path, records[0] throws only after the file and record are already gone,
                     // and the sync is skipped.
                     try
                     {
                         File.Delete(FilePath);
                         (tempLateDAL as ITemplate).deleteFile(FilePath);
-                        Guid templateId = list2[0].TemplateID;
+                        Guid templateId = records[0].TemplateID;
                         Synchronization.Synchronize(ItemType.Template, templateId, OperationType.Delete);
                     }
                     catch (Exception)
@@ -783,9 +783,9 @@ namespace EvleVo.KMS.Clients.Business
 
                         for (int i = 0; i < temps.Count; i++)
                         {
-                            string path1 = file.FullName;
-                            string path2 = temps[i].Path;
-                            if (path1 == path2)
+                            string filePath = file.FullName;
+                            string storedPath = temps[i].Path;
+                            if (filePath == storedPath)
                             {
                                 var teamID = "";
                                 var serverTemplateID = "";
@@ -892,18 +892,18 @@ namespace EvleVo.KMS.Clients.Business
             // Otherwise the server copy wins. It is inserted if it is missing locally, or replaces
             // the local record if it exists. If the server returns nothing, the local record is
             // left unchanged and null is returned.
-            Template temp2 = synchronizeProcess.GetTemplateByID(UserContext.SessionId, userDataChangeLog.DataId1);
-            if (temp2 != null)
+            Template serverTemplate = synchronizeProcess.GetTemplateByID(UserContext.SessionId, userDataChangeLog.DataId1);
+            if (serverTemplate != null)
             {
                 if (temp == null)
                 {
-                    tempLateDAL.Insert(temp2);
+                    tempLateDAL.Insert(serverTemplate);
                 }
                 else
                 {
-                    tempLateDAL.Update(temp2);
+                    tempLateDAL.Update(serverTemplate);
                 }
-                return temp2;
+                return serverTemplate;
             }
             return null;
         }
