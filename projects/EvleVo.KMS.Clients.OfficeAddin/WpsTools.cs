@@ -44,14 +44,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 pageIndex = WpsTools.GetCurrentPageNum();                
             }
             WpsTools.GoToPageNumber(pageIndex); //调整当前光标到相应页
-            Word.Selection s1 = WpsTools.GetSelection();
-            int start = s1.Start;
+            Word.Selection selection = WpsTools.GetSelection();
+            int start = selection.Start;
             Word.WdGoToItem type = Word.WdGoToItem.wdGoToPage;
             WpsGlobals.ActiveDocument.ActiveWindow.Selection.GoToNext(type);
             var startInt = int.Parse(start.ToString());
-            // s1 is the live window Selection, so after GoToNext moves it, s1.Start reads the next
-            // page's start rather than the value captured before.
-            var end = s1.Start;
+            // selection is the live window Selection, so after GoToNext moves it, selection.Start
+            // reads the next page's start rather than the value captured before.
+            var end = selection.Start;
             var endInt = int.Parse(end.ToString());
             // Equal starts mean GoToNext could not advance, which happens on the last page; the
             // page then runs to the end of the document.
@@ -71,9 +71,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         //判断光标是否在脚注面版
         public static bool IsCursorInFootnotePanel()
         {
-            Word.Selection s1=GetSelection();
+            Word.Selection selection=GetSelection();
 
-            return s1[Word.WdInformation.wdInFootnoteEndnotePane];
+            return selection[Word.WdInformation.wdInFootnoteEndnotePane];
         }
 
         //从nfFields中过滤出位于start和end之间的nf域
@@ -120,9 +120,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         //获取文档开头到光标结尾的Range
         public static Word.Range GetDocumentStartToCursor()
         {
-            Word.Selection s1 = WpsTools.GetSelection();
+            Word.Selection selection = WpsTools.GetSelection();
             object start = WpsGlobals.ActiveDocument.Range().Start;
-            object end = s1.Start;
+            object end = selection.Start;
             return WpsGlobals.ActiveDocument.Range(ref start, ref end);
         }
 
@@ -205,7 +205,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         //光标根据行移动，例如（-5，表示当前光标上移5行），可简单用于同页取证文献作者的比对
         public static void GotoOppositeLine(int lineNum,int pageNo)
         {
-            Word.Selection s1 = WpsTools.GetSelection();
+            Word.Selection selection = WpsTools.GetSelection();
 
             object missing = System.Reflection.Missing.Value;
             object Type = Word.WdGoToItem.wdGoToLine;
@@ -221,7 +221,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object direction = lineNum <= 0 ? Word.WdGoToDirection.wdGoToPrevious : Word.WdGoToDirection.wdGoToNext;
             // GoTo needs a count of at least 1, so a zero offset is sent as 1.
             object Count = Math.Abs(lineNum) == 0 ? 1 : Math.Abs(lineNum);//如果为 0 光标所在行上一次的光标位置
-            s1.GoTo(ref Type, ref direction, ref Count, ref missing);
+            selection.GoTo(ref Type, ref direction, ref Count, ref missing);
         }
 
         //光标向左移动一个词
@@ -229,9 +229,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             object ObjUnit = Word.WdUnits.wdWord;
             object ObjCount = 1;
-            Word.Selection s1 = WpsTools.GetSelection();
+            Word.Selection selection = WpsTools.GetSelection();
             object ObjMove = System.Reflection.Missing.Value;
-            s1.MoveLeft(ref ObjUnit, ref ObjCount, ref ObjMove); //左移一个词
+            selection.MoveLeft(ref ObjUnit, ref ObjCount, ref ObjMove); //左移一个词
         }
 
         //光标向右移动指定的字符数
@@ -240,8 +240,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             object ObjMove = System.Reflection.Missing.Value;
             object ObjCount = columnNumber;
             object ObjUnit = Word.WdUnits.wdCharacter;
-            Word.Selection s1 = WpsTools.GetSelection();
-            s1.MoveRight(ref ObjUnit, ref ObjCount, ref ObjMove);
+            Word.Selection selection = WpsTools.GetSelection();
+            selection.MoveRight(ref ObjUnit, ref ObjCount, ref ObjMove);
         }
 
         //指定光标到一个区域的开始
@@ -257,15 +257,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         //记录光标位置
         public static int[] RecordCursor()
         {
-            Word.Selection s1 = WpsTools.GetSelection();
+            Word.Selection selection = WpsTools.GetSelection();
 
-            object obj = s1[Word.WdInformation.wdFirstCharacterLineNumber];
-            object obj2 = s1[Word.WdInformation.wdActiveEndPageNumber];
-            object obj3 = s1[Word.WdInformation.wdFirstCharacterColumnNumber];
+            object lineNumber = selection[Word.WdInformation.wdFirstCharacterLineNumber];
+            object pageNumber = selection[Word.WdInformation.wdActiveEndPageNumber];
+            object columnNumber = selection[Word.WdInformation.wdFirstCharacterColumnNumber];
 
             // Order is page, line, column; ResetCursor reads the array in this same order and
             // expects exactly three entries.
-            return new int[] { int.Parse(obj2.ToString()), int.Parse(obj.ToString()), int.Parse(obj3.ToString()) };
+            return new int[] { int.Parse(pageNumber.ToString()), int.Parse(lineNumber.ToString()), int.Parse(columnNumber.ToString()) };
         }
 
         //删除脚注首字符上标和制表符
@@ -278,9 +278,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             WpsGlobals.WordApplication.ActiveWindow.ActivePane.View.SeekView = Word.WdSeekView.wdSeekFootnotes;
             Word.Range rg = WpsGlobals.WordApplication.Selection.Range;
             rg.SetRange(start, end);
-            object objMiss = System.Reflection.Missing.Value;
-            object objMissChr9 = System.Reflection.Missing.Value;
-            rg.Delete(ref objMiss, ref objMissChr9);
+            object unit = System.Reflection.Missing.Value;
+            object count = System.Reflection.Missing.Value;
+            rg.Delete(ref unit, ref count);
         }
 
         //删除文档中“参考文献”与“NF证明性”域
