@@ -165,10 +165,10 @@ namespace EvleVo.KMS.Clients
                             break;
                         default:
                             //检测元素是否含有背景图片
-                            IHTMLElement2 item2 = obj as IHTMLElement2;
-                            if (item2 != null)
+                            IHTMLElement2 styledElement = obj as IHTMLElement2;
+                            if (styledElement != null)
                             {
-                                string image = item2.currentStyle.backgroundImage;
+                                string image = styledElement.currentStyle.backgroundImage;
                                 if (!string.IsNullOrEmpty(image) && image != "none")
                                 {
                                     Match mch = Regex.Match(image.Trim(), @"\s*url\(""?'?(?<Url>[^\"")]*)""?'?\)");
@@ -428,10 +428,10 @@ namespace EvleVo.KMS.Clients
                             break;
                         default:
                             //检测元素是否含有背景图片
-                            IHTMLElement2 item2 = obj as IHTMLElement2;
-                            if (item2 != null)
+                            IHTMLElement2 styledElement = obj as IHTMLElement2;
+                            if (styledElement != null)
                             {
-                                string image = item2.currentStyle.backgroundImage;
+                                string image = styledElement.currentStyle.backgroundImage;
                                 if (!string.IsNullOrEmpty(image) && image != "none")
                                 {
                                     // Matches url(...) with optional double or single quotes and
@@ -597,10 +597,10 @@ namespace EvleVo.KMS.Clients
                             break;
                         default:
                             //检测元素是否含有背景图片
-                            IHTMLElement2 item2 = obj as IHTMLElement2;
-                            if (item2 != null)
+                            IHTMLElement2 styledElement = obj as IHTMLElement2;
+                            if (styledElement != null)
                             {
-                                string image = item2.currentStyle.backgroundImage;
+                                string image = styledElement.currentStyle.backgroundImage;
                                 if (!string.IsNullOrEmpty(image) && image != "none")
                                 {
                                     Match mch = backgroundImageRegex.Match(image.Trim());
