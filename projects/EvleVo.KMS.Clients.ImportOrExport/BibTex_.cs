@@ -504,37 +504,37 @@ namespace EvleVo.KMS.Clients.ImportOrExport
         /// <returns></returns>
         public static string SubString(string s1, string s2, string s3)
         {
-            int str1 = 0;
-            int str2 = 0;
+            int start = 0;
+            int end = 0;
 
             try
             {
-                str1 = s1.IndexOf(s2);
+                start = s1.IndexOf(s2);
                 // Search for s3 begins just after s2. Returns null if either is missing or the
                 // slice cannot be taken.
-                str2 = s1.IndexOf(s3, str1 + s2.Length);
+                end = s1.IndexOf(s3, start + s2.Length);
 
-                if (str1 < 0)
+                if (start < 0)
                 {
                     return null;
 
 
                 }
 
-                if (str2 < 0)
+                if (end < 0)
                 {
                     return null;
 
 
                 }
 
-                if (str2 < str1)
+                if (end < start)
                 {
                     return null;
 
 
                 }
-                return (s1.Substring(str1 + s2.Length, str2 - str1 - s2.Length));
+                return (s1.Substring(start + s2.Length, end - start - s2.Length));
             }
             catch
             {

@@ -112,12 +112,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // is "Title". An entry with no '*' gets IndexOf -1, so +1 gives 0 and the
                         // whole entry is used as the name.
                         string pro = type[i].Substring(type[i].IndexOf('*')+1);
-                        foreach (PropertyInfo item2 in proPertyInfo)
+                        foreach (PropertyInfo property in proPertyInfo)
                         {
 
-                            if (pro.Equals(item2.Name))
+                            if (pro.Equals(property.Name))
                             {
-                                object val = item2.GetValue(item, null);
+                                object val = property.GetValue(item, null);
 
                                 if (val == null)
                                 {
@@ -142,11 +142,11 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                                 // Each author becomes its own tag line. FullName is
                                                 // used when present, otherwise Organization. An
                                                 // author with neither produces no line.
-                                                stringS.Append(type[i].Replace(item2.Name, a.FullName) + "\r\n");
+                                                stringS.Append(type[i].Replace(property.Name, a.FullName) + "\r\n");
                                             }
                                             else if (!String.IsNullOrEmpty(a.Organization))
                                             {
-                                                stringS.Append(type[i].Replace(item2.Name, a.Organization) + "\r\n");
+                                                stringS.Append(type[i].Replace(property.Name, a.Organization) + "\r\n");
                                             }
                                         }
 
@@ -186,7 +186,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     {
                                         break;
                                     }
-                                    stringS.Append(type[i].Replace(item2.Name, referenceStr) + "\r\n");
+                                    stringS.Append(type[i].Replace(property.Name, referenceStr) + "\r\n");
                                     break;
 
                                 }
@@ -198,14 +198,14 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     {
                                         break;
                                     }
-                                    stringS.Append(type[i].Replace(item2.Name, val.ToString()));
+                                    stringS.Append(type[i].Replace(property.Name, val.ToString()));
                                     stringS.Append("\r\n");
                                 }
-                                else if (item2.Name.Equals("Type"))
+                                else if (property.Name.Equals("Type"))
                                 {
                                     // The Type property is written as the display name chosen in
                                     // the switch above, not as the enum name.
-                                    stringS.Append(type[i].Replace(item2.Name, typeString));
+                                    stringS.Append(type[i].Replace(property.Name, typeString));
                                     stringS.Append("\r\n");
                                 }
                                 else
@@ -214,7 +214,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     {
                                         break;
                                     }
-                                    stringS.Append(type[i].Replace(item2.Name, val.ToString()));
+                                    stringS.Append(type[i].Replace(property.Name, val.ToString()));
                                     stringS.Append("\r\n");
                                 }
                             }
@@ -585,9 +585,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                             var aus = System.Text.RegularExpressions.Regex.Matches(files[k], @"%A{1}\s{1}[^%]*");
                                             if (aus.Count > 0)
                                             {
-                                                foreach (System.Text.RegularExpressions.Match item2 in aus)
+                                                foreach (System.Text.RegularExpressions.Match authorMatch in aus)
                                                 {
-                                                    author += item2.Value;
+                                                    author += authorMatch.Value;
                                                 }
                                                 author = author.Replace("%A", "");
                                             }

@@ -109,13 +109,13 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     else
                     {
                         //判断\r\n还是\n。
-                        int i1 = str.Split(new string[] { "\r" }, StringSplitOptions.None).Length - 1;
-                        int i2 = str.Split(new string[] { "\n" }, StringSplitOptions.None).Length - 1;
+                        int crCount = str.Split(new string[] { "\r" }, StringSplitOptions.None).Length - 1;
+                        int lfCount = str.Split(new string[] { "\n" }, StringSplitOptions.None).Length - 1;
 
                         // Counting '\r' against '\n' picks the line ending. For example, 10 '\r'
                         // and 10 '\n' give "\r\n"; 0 '\r' and 10 '\n' give "\n". A tie goes to
                         // "\r\n".
-                        wrap = i1 >= i2 ? "\r\n" : "\n";
+                        wrap = crCount >= lfCount ? "\r\n" : "\n";
                         str = str.Trim((wrap + " ").ToCharArray());
                         if (!bStartsWithZero)
                         {

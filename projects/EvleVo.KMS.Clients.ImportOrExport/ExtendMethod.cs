@@ -32,10 +32,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             {
                 sb.Remove(sb.ToString().LastIndexOf("-"), 1);
             }
-            DateTime dt1;
-            if (DateTime.TryParse(sb.ToString(), out dt1))
+            DateTime parsed;
+            if (DateTime.TryParse(sb.ToString(), out parsed))
             {
-                dt = dt1;
+                dt = parsed;
             }
             return dt;
         }
@@ -56,10 +56,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     sb.Append(c.ToString());
                 }
             }
-            int num1;
-            if (int.TryParse(sb.ToString(), out num1))
+            int parsed;
+            if (int.TryParse(sb.ToString(), out parsed))
             {
-                num = num1;
+                num = parsed;
             }
             return num;
         }
