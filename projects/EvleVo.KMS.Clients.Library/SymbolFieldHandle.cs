@@ -278,10 +278,10 @@ namespace EvleVo.KMS.Clients
             }
             else
             {
-                string str2 = AuthorsProcess(bib, journal, proofReadJustInTimeCheck);
-                if (!string.IsNullOrEmpty(str2))
+                string authorsError = AuthorsProcess(bib, journal, proofReadJustInTimeCheck);
+                if (!string.IsNullOrEmpty(authorsError))
                 {
-                    errorBuilder.AppendFormat("{0}；", str2);
+                    errorBuilder.AppendFormat("{0}；", authorsError);
                 }
                 foreach (Author author in bib.Authors)
                 {
@@ -320,10 +320,10 @@ namespace EvleVo.KMS.Clients
             }
             else
             {
-                string str2 = AuthorsProcess(bib, journal, proofReadJustInTimeCheck);
-                if (!string.IsNullOrEmpty(str2))
+                string authorsError = AuthorsProcess(bib, journal, proofReadJustInTimeCheck);
+                if (!string.IsNullOrEmpty(authorsError))
                 {
-                    errorBuilder.AppendFormat("{0}；", str2);
+                    errorBuilder.AppendFormat("{0}；", authorsError);
                 }
                 foreach (Author author in bib.Authors)
                 {

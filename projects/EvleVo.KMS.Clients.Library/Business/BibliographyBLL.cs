@@ -355,15 +355,15 @@ namespace EvleVo.KMS.Clients.Business
 					bibliographyXKeywordDAL.Remove(item);
 					// Looked up after the link is removed, so an empty result means this
 					// bibliography was the keyword's last user and the keyword row can be deleted.
-					List<BibliographyXKeyword> list2 = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
-					if (0 >= list2.Count)
+					List<BibliographyXKeyword> remainingLinks = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
+					if (0 >= remainingLinks.Count)
 					{
 						keywordDAL.Delete(item.KeywordId);
 					}
 				}
 
-				List<BibliographyXBibTag> list1 = bibTagBLL.GetBibliographyXTagsByBibliographyId(bibliography.BibliographyId);
-				foreach (BibliographyXBibTag item in list1)
+				List<BibliographyXBibTag> tagLinks = bibTagBLL.GetBibliographyXTagsByBibliographyId(bibliography.BibliographyId);
+				foreach (BibliographyXBibTag item in tagLinks)
 				{
 					bibliographyXTagDAL.Remove(item);
 				}
@@ -529,8 +529,8 @@ namespace EvleVo.KMS.Clients.Business
 					if (true != item.IsForeign)
 					{
 						bibliographyXKeywordDAL.Remove(item);
-						List<BibliographyXKeyword> list2 = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
-						if (0 >= list2.Count)
+						List<BibliographyXKeyword> remainingLinks = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
+						if (0 >= remainingLinks.Count)
 						{
 							keywordDAL.Delete(item.KeywordId);
 						}
@@ -580,8 +580,8 @@ namespace EvleVo.KMS.Clients.Business
 					if (true == item.IsForeign)
 					{
 						bibliographyXKeywordDAL.Remove(item);
-						List<BibliographyXKeyword> list2 = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
-						if (0 >= list2.Count)
+						List<BibliographyXKeyword> remainingLinks = keywordBLL.GetBibliographyXKeywordsByKeywordId(item.KeywordId);
+						if (0 >= remainingLinks.Count)
 						{
 							keywordDAL.Delete(item.KeywordId);
 						}
@@ -748,9 +748,9 @@ namespace EvleVo.KMS.Clients.Business
 						bibliographyXTagDAL.Remove(data);
 					}
 
-					List<BibliographyXKeyword> list1 =
+					List<BibliographyXKeyword> keywordLinks =
 						keywordBLL.GetBibliographyXKeywordsByBibliographyId(bibliography.BibliographyId);
-					foreach (BibliographyXKeyword item in list1)
+					foreach (BibliographyXKeyword item in keywordLinks)
 					{
 						// Each link goes through RemoveKeyword, which also deletes the keyword
 						// once no other bibliography uses it.

@@ -165,24 +165,24 @@ namespace EvleVo.KMS.Clients.Business
             // so only the deletes run inside it.
             QueryTerms queryTerms = new QueryTerms();
             queryTerms.Add(new Term(typeof(Publisher), "CityId", cityId, MatchMode.Equals), true);
-            List<Publisher> list = publisherDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
+            List<Publisher> publishers = publisherDAL.SelectItemSetByQueryTerms(queryTerms, new SortOrder());
 
             QueryTerms queryTerms2 = new QueryTerms();
             queryTerms2.Add(new Term(typeof(GrantDrgreeUnit), "CityId", cityId, MatchMode.Equals), true);
-            List<GrantDrgreeUnit> list2 = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(queryTerms2, new SortOrder());
+            List<GrantDrgreeUnit> grantDegreeUnits = grantDrgreeUnitDAL.SelectItemSetByQueryTerms(queryTerms2, new SortOrder());
 
             // Dependents are removed before the city itself, and all deletes commit together or
             // not at all.
             using (System.Transactions.TransactionScope transactionScope = new System.Transactions.TransactionScope())
             {
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < publishers.Count; i++)
                 {
-                    publisherDAL.Delete(list[i].PublisherId);
+                    publisherDAL.Delete(publishers[i].PublisherId);
                 }
 
-                for (int i = 0; i < list2.Count; i++)
+                for (int i = 0; i < grantDegreeUnits.Count; i++)
                 {
-                    grantDrgreeUnitDAL.Delete(list2[i].GrantDrgreeUnitId);
+                    grantDrgreeUnitDAL.Delete(grantDegreeUnits[i].GrantDrgreeUnitId);
                 }
 
                 cityDAL.Delete(cityId);

@@ -1292,7 +1292,7 @@ namespace EvleVo.KMS.Clients.Business
                                 Authors[0] = Regex.Replace(Authors[0], @"<sup>\s*[,\d]\s*</sup>", string.Empty, RegexOptions.IgnoreCase);
                                 Authors[0] = Regex.Replace(Authors[0], "(<[a-zA-Z]+[^>]*>)|(</[a-zA-Z\\d]+>)|(<!--[a-zA-Z\\d]*[^>]*-->)|(<[^>]+>)", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
                                 string[] authors = Authors[0].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 bool isSuccess = false;
                                 if (authors.Length > 1)
                                 {
@@ -1314,20 +1314,20 @@ namespace EvleVo.KMS.Clients.Business
                                                 {
                                                     foreach (string name1 in names)
                                                     {
-                                                        list1.Add(name1);
+                                                        authorNames.Add(name1);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                list1.Add(name);
+                                                authorNames.Add(name);
                                             }
                                         }
                                     }
                                     if (!isSuccess)
                                     {
-                                        list1.Remove("[Author vitae]");
-                                        Authors = list1.ToArray();
+                                        authorNames.Remove("[Author vitae]");
+                                        Authors = authorNames.ToArray();
                                     }
                                 }
                                 else if (wrapper["Sciencedirect.Journal.Author.FullName"].ToLower().Contains(" and "))
@@ -1339,12 +1339,12 @@ namespace EvleVo.KMS.Clients.Business
                                         Authors[i] = Regex.Replace(Authors[i], "(<[a-zA-Z]+[^>]*>)|(</[a-zA-Z\\d]+>)|(<!--[a-zA-Z\\d]*[^>]*-->)|(<[^>]+>)", string.Empty, RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
                                         if (!Regex.Match(Authors[i], @"\[[\w\s]*\]").Success && !Authors[i].Trim().Equals(string.Empty))
                                         {
-                                            list1.Add(Authors[i].Trim());
+                                            authorNames.Add(Authors[i].Trim());
                                         }
                                     }
-                                    if (list1.Count > 0)
+                                    if (authorNames.Count > 0)
                                     {
-                                        Authors = list1.ToArray();
+                                        Authors = authorNames.ToArray();
                                     }
                                 }
                                 else
@@ -1870,7 +1870,7 @@ namespace EvleVo.KMS.Clients.Business
                             if (Authors.Length == 1)
                             {
                                 string[] authors1 = wrapper["Author.OrganizationName"].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 bool isSuccess = false;
                                 if (authors1.Length > 1)
                                 {
@@ -1890,20 +1890,20 @@ namespace EvleVo.KMS.Clients.Business
                                                 {
                                                     foreach (string name1 in names)
                                                     {
-                                                        list1.Add(name1);
+                                                        authorNames.Add(name1);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                list1.Add(name);
+                                                authorNames.Add(name);
                                             }
                                         }
                                     }
                                     if (!isSuccess)
                                     {
-                                        list1.Remove("[Author vitae]");
-                                        Authors = list1.ToArray();
+                                        authorNames.Remove("[Author vitae]");
+                                        Authors = authorNames.ToArray();
                                     }
                                 }
                                 else if (wrapper["Author.OrganizationName"].ToLower().Contains(" and "))
@@ -1946,7 +1946,7 @@ namespace EvleVo.KMS.Clients.Business
                             if (Authors.Length == 1)
                             {
                                 string[] authors = wrapper["Author.FullNameAndFullNameEn"].Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 bool isSuccess = false;
                                 if (authors.Length > 1)
                                 {
@@ -1966,20 +1966,20 @@ namespace EvleVo.KMS.Clients.Business
                                                 {
                                                     foreach (string name1 in names)
                                                     {
-                                                        list1.Add(name1);
+                                                        authorNames.Add(name1);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                list1.Add(name);
+                                                authorNames.Add(name);
                                             }
                                         }
                                     }
                                     if (!isSuccess)
                                     {
-                                        list1.Remove("[Author vitae]");
-                                        Authors = list1.ToArray();
+                                        authorNames.Remove("[Author vitae]");
+                                        Authors = authorNames.ToArray();
                                     }
                                 }
                                 else if (wrapper["Author.FullNameAndFullNameEn"].ToLower().Contains(" and "))
@@ -2212,7 +2212,7 @@ namespace EvleVo.KMS.Clients.Business
                                 // The comma fallback splits the original text, so country codes
                                 // are still present in that path.
                                 string[] authorss = wrapper["NewCNKI.Patent.Author.FullName"].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 bool isSuccess = false;
                                 if (authorss.Length > 1)
                                 {
@@ -2232,19 +2232,19 @@ namespace EvleVo.KMS.Clients.Business
                                                 {
                                                     foreach (string name1 in names)
                                                     {
-                                                        list1.Add(name1);
+                                                        authorNames.Add(name1);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                list1.Add(name);
+                                                authorNames.Add(name);
                                             }
                                         }
                                     }
                                     if (!isSuccess)
                                     {
-                                        authors = list1.ToArray();
+                                        authors = authorNames.ToArray();
                                     }
                                 }
                                 else if (wrapper["NewCNKI.Patent.Author.FullName"].ToLower().Contains(" and "))
@@ -2254,17 +2254,17 @@ namespace EvleVo.KMS.Clients.Business
                             }
                             else if (authors.Length > 0)
                             {
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 foreach (string auth in authors)
                                 {
                                     if (!Regex.Match(auth, @"\[[\w\s]*\]").Success)
                                     {
-                                        list1.Add(auth);
+                                        authorNames.Add(auth);
                                     }
                                 }
-                                if (list1.Count > 0)
+                                if (authorNames.Count > 0)
                                 {
-                                    authors = list1.ToArray();
+                                    authors = authorNames.ToArray();
                                 }
                             }
                             foreach (string author11 in authors)
@@ -2333,7 +2333,7 @@ namespace EvleVo.KMS.Clients.Business
                             if (Authorss.Length == 1)
                             {
                                 string[] authors = wrapper["OldCNKI.Conference.Author"].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                List<string> list1 = new List<string>();
+                                List<string> authorNames = new List<string>();
                                 bool isSuccess = false;
                                 if (authors.Length > 1)
                                 {
@@ -2353,19 +2353,19 @@ namespace EvleVo.KMS.Clients.Business
                                                 {
                                                     foreach (string name1 in names)
                                                     {
-                                                        list1.Add(name1);
+                                                        authorNames.Add(name1);
                                                     }
                                                 }
                                             }
                                             else
                                             {
-                                                list1.Add(name);
+                                                authorNames.Add(name);
                                             }
                                         }
                                     }
                                     if (!isSuccess)
                                     {
-                                        Authorss = list1.ToArray();
+                                        Authorss = authorNames.ToArray();
                                     }
                                 }
                                 else if (wrapper["OldCNKI.Conference.Author"].ToLower().Contains(" and "))

@@ -424,9 +424,9 @@ namespace EvleVo.KMS.Clients.Business
                         this.RSSSource.CreateItem(itemData.Title, itemData.Description, itemData.AutherStr, itemData.PostTime, rssXMlFileName, resultCount, itemData.Link);
                         resultCount++;
                     }
-                    catch (Exception ex1)
+                    catch (Exception ex)
                     {
-                        Console.WriteLine("item {0}===={1}", itemData.Title, ex1.Message.ToString());
+                        Console.WriteLine("item {0}===={1}", itemData.Title, ex.Message.ToString());
                     }
 
                 }

@@ -178,8 +178,8 @@ namespace EvleVo.KMS.Clients.Business
                                 }
                                 while (datalen > 0);
                                 buffer.Position = 0;
-                                object obj1 = serializer.Deserialize(buffer);
-                                return obj1 as List<ResolverEx>;
+                                object deserialized = serializer.Deserialize(buffer);
+                                return deserialized as List<ResolverEx>;
                             }
                         }
                     }

@@ -56,20 +56,20 @@ namespace EvleVo.KMS.Clients.RenewDatabase
                     {
                         return;
                     }
-                    string str2 = resourcesProperNoun;
+                    string properNounText = resourcesProperNoun;
                     // Only CRLF separates entries; a resource saved with bare LF line endings
                     // would come through as one long name.
-                    string[] strArray = str2.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (string str3 in strArray)
+                    string[] strArray = properNounText.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    foreach (string properNounName in strArray)
                     {
-                        if (!string.IsNullOrEmpty(str3) && !dictionary.ContainsKey(str3))
+                        if (!string.IsNullOrEmpty(properNounName) && !dictionary.ContainsKey(properNounName))
                         {
                             ProperNoun item = new ProperNoun {
                                 IsConfirmation = false,
-                                ProperNounName = str3
+                                ProperNounName = properNounName
                             };
                             this.properNounBLL.AddProperNoun(item);
-                            dictionary.Add(str3, item);
+                            dictionary.Add(properNounName, item);
                         }
                     }
                     scope.Complete();

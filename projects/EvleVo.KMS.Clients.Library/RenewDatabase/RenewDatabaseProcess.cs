@@ -23,8 +23,8 @@ namespace EvleVo.KMS.Clients.RenewDatabase
             {
                 installPath = installPath + @"\";
             }
-            string str4 = installPath + @"Data\Database.nfdb";
-            string str5 = installPath + @"Data\SystemData.nfdb";
+            string installUserData = installPath + @"Data\Database.nfdb";
+            string installSystemData = installPath + @"Data\SystemData.nfdb";
             Console.WriteLine("开始更新用户数据库信息");
             // The user profile databases run outside any try block, so an exception here stops the
             // install-folder databases from being upgraded.
@@ -38,10 +38,10 @@ namespace EvleVo.KMS.Clients.RenewDatabase
             try
             {
                 Console.WriteLine("安装目录下用户数据库的更新开始");
-                UserDBRenew(dBVersion, str4);
+                UserDBRenew(dBVersion, installUserData);
                 Console.WriteLine("安装目录下用户数据库的更新完成");
                 Console.WriteLine("安装目录下系统数据库的更新开始");
-                SystemDBRenew(dBVersion, str5);
+                SystemDBRenew(dBVersion, installSystemData);
                 Console.WriteLine("安装目录下系统数据库的更新完成");
             }
             catch (Exception exception)
