@@ -245,17 +245,17 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         _fieldData.Bibliographys = bibList;
                         List<ShowModel> showModels = new List<ShowModel>();
 
-                        foreach (Bibliography item1 in _fieldData.Bibliographys)
+                        foreach (Bibliography bibliography in _fieldData.Bibliographys)
                         {
 
                             // Show settings are kept only for references still in the field, and
                             // their BibId is moved to the new id so the lookup by BibliographyId
                             // below finds them.
-                            var mi = _fieldData.ShowModels.Find(show_M => show_M.BibId.Equals(item1.BibliographyOldId));
+                            var mi = _fieldData.ShowModels.Find(show_M => show_M.BibId.Equals(bibliography.BibliographyOldId));
                             if (mi != null)
                             {
                                 //更改文献的RowGuid
-                                mi.BibId = item1.BibliographyId;
+                                mi.BibId = bibliography.BibliographyId;
                                 showModels.Add(mi);
                             }
                         }

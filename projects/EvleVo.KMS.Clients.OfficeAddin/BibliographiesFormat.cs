@@ -105,7 +105,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             List<string> fir = new List<string>();//存储FirlID, 唯一的取到它的各种信息
             Dictionary<string, int> _dictAuthor_Suffix = new Dictionary<string, int>();//key: 同作者同年份, value:后缀标识
             Dictionary<Guid, InTextAuthorYear> dictionary = new Dictionary<Guid, InTextAuthorYear>();
-            Dictionary<Guid, string> dictionary2 = new Dictionary<Guid, string>();
+            Dictionary<Guid, string> yearDisplayTexts = new Dictionary<Guid, string>();
             List<Guid> _list_Written = new List<Guid>();
             foreach (MemoryData cf in Globals.DictMemoryData[Globals.MemoryDataKey])
             {
@@ -171,9 +171,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             Bibliography bib = accessor.GetBibById(documentName, cache.BibliographyID);
                             // A bibliography that already has a year text reuses it. A second
                             // citation of a work suffixed "2001b" still shows "2001b".
-                            if (dictionary2.ContainsKey(cache.BibliographyID))
+                            if (yearDisplayTexts.ContainsKey(cache.BibliographyID))
                             {
-                                cache.PublishYearDisplayText = dictionary2[bib.BibliographyId];
+                                cache.PublishYearDisplayText = yearDisplayTexts[bib.BibliographyId];
                             }
                             else
                             {
@@ -201,7 +201,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                         }
                                     }
                                 }
-                                dictionary2.Add(cache.BibliographyID, cache.PublishYearDisplayText);
+                                yearDisplayTexts.Add(cache.BibliographyID, cache.PublishYearDisplayText);
                             }
                             //拼接输入文本
                             bool flag = cache.IsShowYear && !string.IsNullOrEmpty(cache.PublishYearDisplayText) && cache.IsShowAuthor && !string.IsNullOrEmpty(cache.AuthorDisplayText);

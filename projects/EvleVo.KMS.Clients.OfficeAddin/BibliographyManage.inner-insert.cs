@@ -561,14 +561,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                         fieldData.Bibliographys = bibList;
                         List<ShowModel> show_Models = new List<ShowModel>();
-                        foreach (Bibliography item1 in fieldData.Bibliographys)
+                        foreach (Bibliography bibliography in fieldData.Bibliographys)
                         {
                             // Display options are matched by the old id and re-keyed to the new
                             // id. Display models with no matching work are dropped.
-                            ShowModel showModel = fieldData.ShowModels.Find(show_M => show_M.BibId.Equals(item1.BibliographyOldId));
+                            ShowModel showModel = fieldData.ShowModels.Find(show_M => show_M.BibId.Equals(bibliography.BibliographyOldId));
                             if (showModel != null)
                             {
-                                showModel.BibId = item1.BibliographyId;
+                                showModel.BibId = bibliography.BibliographyId;
                                 show_Models.Add(showModel);
                             }
                         }

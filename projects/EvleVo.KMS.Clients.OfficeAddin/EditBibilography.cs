@@ -306,29 +306,29 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
         /// <summary>
         /// Every other citation field that cites the selected work gets the edited entry in place
-        /// of its old one. list3 makes sure each field code is rewritten once even if it has
+        /// of its old one. doneFieldCodes makes sure each field code is rewritten once even if it has
         /// several memory entries. Requires a selected row.
         /// </summary>
         private void UpdateOtherFieldData(FieldProcessor fProcessor, string fieldCode)
         {
             List<MemoryData> list = Globals.DictMemoryData[Globals.MemoryDataKey];
             Bibliography editingClientBibliography = this.listView.SelectedItems[0].Tag as Bibliography;
-            List<MemoryData> list2 = list.FindAll(delegate (MemoryData m) {
+            List<MemoryData> citingEntries = list.FindAll(delegate (MemoryData m) {
                 return m.BibliographyID == editingClientBibliography.BibliographyId;
             });
-            List<string> list3 = new List<string>();
+            List<string> doneFieldCodes = new List<string>();
             FieldData data = null;
-            foreach (MemoryData data2 in list2)
+            foreach (MemoryData entry in citingEntries)
             {
-                if ((data2.FieldCode != fieldCode) && !list3.Contains(data2.FieldCode))
+                if ((entry.FieldCode != fieldCode) && !doneFieldCodes.Contains(entry.FieldCode))
                 {
-                    list3.Add(data2.FieldCode);
-                    fProcessor.GetFieldDataByCode(data2.FieldCode, ref data);
+                    doneFieldCodes.Add(entry.FieldCode);
+                    fProcessor.GetFieldDataByCode(entry.FieldCode, ref data);
                     if (data != null)
                     {
                         List<Bibliography> bibliographys = data.Bibliographys;
                         Predicate<Bibliography> match = delegate (Bibliography b) {
-                            return b.BibliographyId == data2.BibliographyID;
+                            return b.BibliographyId == entry.BibliographyID;
                         };
                         Bibliography item = bibliographys.Find(match);
                         // The old entry is removed and the new one appended, so in other fields
@@ -526,15 +526,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
                 // The type name must match a key in bibImageList (for example "Book", "Journal"),
                 // or the row shows no icon.
-                ListViewItem item2 = new ListViewItem {
+                ListViewItem row = new ListViewItem {
                     ImageKey = bibliographies[i].Type.ToString()
                 };
                 string text = bibliographies[i].Year.ToString();
-                item2.SubItems.Add(new ListViewItem.ListViewSubItem(item2, text));
-                item2.SubItems.Add(new ListViewItem.ListViewSubItem(item2, builder.ToString()));
-                item2.SubItems.Add(new ListViewItem.ListViewSubItem(item2, bibliographies[i].Title));
-                item2.Tag = bibliographies[i];
-                this.listView.Items.Add(item2);
+                row.SubItems.Add(new ListViewItem.ListViewSubItem(row, text));
+                row.SubItems.Add(new ListViewItem.ListViewSubItem(row, builder.ToString()));
+                row.SubItems.Add(new ListViewItem.ListViewSubItem(row, bibliographies[i].Title));
+                row.Tag = bibliographies[i];
+                this.listView.Items.Add(row);
             }
             // Clear has left nothing selected, so this selects the first row only when the list
             // holds a single work.
@@ -594,15 +594,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     else
                     {
-                        bool flag2 = true;
+                        bool isNew = true;
                         foreach (Bibliography bibliography2 in bibliographies)
                         {
                             if (bibliography2.BibliographyId.Equals(bibliography.BibliographyId))
                             {
-                                flag2 = false;
+                                isNew = false;
                             }
                         }
-                        if (flag2)
+                        if (isNew)
                         {
                             bibliographies.Add(bibliography);
                         }
@@ -640,9 +640,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             {
                 List<KeyValuePair<string, KeyValuePair<int, int>>> list = new List<KeyValuePair<string, KeyValuePair<int, int>>>();
                 Range range = null;
-                object start2 = field.Result.Start;
-                object end2 = field.Result.End;
-                range = doc.Range(ref start2, ref end2);
+                object resultStart = field.Result.Start;
+                object resultEnd = field.Result.End;
+                range = doc.Range(ref resultStart, ref resultEnd);
                 int num = 0;
                 foreach (Paragraph paragraph in range.Paragraphs)
                 {
@@ -651,20 +651,20 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     list.Add(item);
                     num++;
                 }
-                int key = 0;
-                int num3 = 0;
+                int paragraphStart = 0;
+                int paragraphEnd = 0;
                 if (start == end)
                 {
                     end++;
                 }
-                foreach (KeyValuePair<string, KeyValuePair<int, int>> pair3 in list)
+                foreach (KeyValuePair<string, KeyValuePair<int, int>> entry in list)
                 {
-                    KeyValuePair<int, int> pair2 = pair3.Value;
-                    key = pair2.Key;
-                    num3 = pair3.Value.Value;
-                    if ((start >= key) && (end <= num3))
+                    KeyValuePair<int, int> bounds = entry.Value;
+                    paragraphStart = bounds.Key;
+                    paragraphEnd = entry.Value.Value;
+                    if ((start >= paragraphStart) && (end <= paragraphEnd))
                     {
-                        str = pair3.Key;
+                        str = entry.Key;
                         break;
                     }
                 }

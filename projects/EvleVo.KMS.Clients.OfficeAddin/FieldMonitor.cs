@@ -93,7 +93,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     else
                     {
-                        bool flag2 = false;
+                        bool orderChanged = false;
                         // Counts are equal here, so indexing the stored list by position cannot go
                         // out of range.
                         for (int i = 0; i < fieldCodes.Count; i++)
@@ -101,11 +101,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             if (fieldCodes[i] != this.Code[name][i])
                             {
                                 Trace.WriteLine("发现域顺序有变化。");
-                                flag2 = true;
+                                orderChanged = true;
                                 break;
                             }
                         }
-                        if (flag2)
+                        if (orderChanged)
                         {
                             Trace.WriteLine("重新执行格式化程序。");
                             AbstractBibliographyManage manage2 = BibliographyFactory.CreateBibliographyManageInstance(null);

@@ -310,8 +310,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
 
                 if (isCreateFootNote)
                 {
-                    object obj1 = "";
-                    object obj2 = "";
+                    object referenceMark = "";
+                    object noteText = "";
 
                     //修改文本
                     field.Result.Text = dispText + dispTextNoSup;
@@ -321,9 +321,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     {
                         field.Result.Footnotes[i].Delete();
                     }
-                    obj1 = "\uF020 ";
+                    referenceMark = "\uF020 ";
                     Footnote fnNote = field.Result.Footnotes.Add(field.Result,
-                                                                 ref obj1, ref obj2); //插入正文脚注
+                                                                 ref referenceMark, ref noteText); //插入正文脚注
                     // The reference mark is set to a 1-point font so it is barely visible next to
                     // the citation text.
                     fnNote.Reference.Font.Size = 1;

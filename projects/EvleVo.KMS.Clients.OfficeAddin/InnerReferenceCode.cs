@@ -26,14 +26,14 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
             else
             {
-                List<MemoryData> list2 = Globals.DictMemoryData[Globals.MemoryDataKey];
+                List<MemoryData> memoryEntries = Globals.DictMemoryData[Globals.MemoryDataKey];
                 // The list must be sorted by physics ID within field ID before
                 // SetInsertFieldPhysicsId reads it for the new citation.
-                list2.Sort(new MemoryDataProcessor.MemoryDataBPhysicsIDInFieldIDSorter());
+                memoryEntries.Sort(new MemoryDataProcessor.MemoryDataBPhysicsIDInFieldIDSorter());
                 MemoryDataProcessor processor = new MemoryDataProcessor();
                 for (int i = 0; i < bibliographies.Count; i++)
                 {
-                    MemoryData item = MemoryDataFactory.GetInstance(fieldData, bibliographies[i].BibliographyId, processor.SetInsertFieldLogicId(fieldData.FieldCode), processor.SetInsertFieldPhysicsId(list2, bibliographies[i].BibliographyId), i);
+                    MemoryData item = MemoryDataFactory.GetInstance(fieldData, bibliographies[i].BibliographyId, processor.SetInsertFieldLogicId(fieldData.FieldCode), processor.SetInsertFieldPhysicsId(memoryEntries, bibliographies[i].BibliographyId), i);
                     processor.UpdataMemoryFieldLogicId(item.FieldLogicID);
                     if (!processor.IsRepeat(Globals.DictMemoryData[Globals.MemoryDataKey], item))
                     {
@@ -41,9 +41,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     // The list is re-read after each Add, so the next physics-ID lookup sees the
                     // entry just inserted.
-                    list2 = Globals.DictMemoryData[Globals.MemoryDataKey];
+                    memoryEntries = Globals.DictMemoryData[Globals.MemoryDataKey];
                 }
-                list2.Sort(new MemoryDataProcessor.MemoryDataBPhysicsIDInFieldIDSorter());
+                memoryEntries.Sort(new MemoryDataProcessor.MemoryDataBPhysicsIDInFieldIDSorter());
                 List<int> serialNumsByFieldID = MemoryDataFactory.GetSerialNumsByFieldID(fieldData.FieldID);
                 // Serial numbers are sorted ascending before OrderedArrangementBibLogicId formats
                 // them.

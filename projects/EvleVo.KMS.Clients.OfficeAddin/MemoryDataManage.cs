@@ -31,30 +31,30 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         /// </summary>
         public bool ReadAllField(bool isSync, bool readBib)
         {
-            bool flag2;
+            bool succeeded;
             bool lockTaken = false;
             Dictionary<string, List<MemoryData>> syncRoot = null;
             try
             {
                 Monitor.Enter(syncRoot = Globals.DictMemoryData, ref lockTaken);
-                List<MemoryData> list2 = Globals.DictMemoryData[Globals.MemoryDataKey];
+                List<MemoryData> memoryEntries = Globals.DictMemoryData[Globals.MemoryDataKey];
                 // The list is cleared in place rather than replaced, so any other holder of this
                 // same list instance sees it empty during the rebuild.
-                list2.Clear();
+                memoryEntries.Clear();
                 int num = 1;
-                // num2 counts the citation fields that parse, starting at 1. item counts distinct
+                // fieldNumber counts the citation fields that parse, starting at 1. bibNumber counts distinct
                 // bibliographies in order of first appearance, also starting at 1.
-                int num2 = num;
-                int item = num;
+                int fieldNumber = num;
+                int bibNumber = num;
                 Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
-                Dictionary<Guid, string> dictionary2 = new Dictionary<Guid, string>();
-                List<Field> list3 = Globals.Fields[Globals.MemoryDataKey];
+                Dictionary<Guid, string> resultTexts = new Dictionary<Guid, string>();
+                List<Field> fields = Globals.Fields[Globals.MemoryDataKey];
                 Field field = null;
                 List<Bibliography> bibList = new List<Bibliography>();
-                for (int i = 0; i < list3.Count; i++)
+                for (int i = 0; i < fields.Count; i++)
                 {
                     List<Bibliography> bib_List;
-                    field = list3[i];
+                    field = fields[i];
                     if (FieldProcess.IsEvleVoField(ref field))
                     {
                         FieldData fData = null;
@@ -98,7 +98,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                         for (int j = 0; j < bib_List.Count; j++)
                         {
-                            MemoryData memData = MemoryDataFactory.GetInstance(fData, bib_List[j].BibliographyId, num2, item, j);
+                            MemoryData memData = MemoryDataFactory.GetInstance(fData, bib_List[j].BibliographyId, fieldNumber, bibNumber, j);
                             memData.PublishYear = bib_List[j].Year.ToString();
                             ShowModel model = fData.ShowModels.Find(showModel2 => showModel2.BibId.Equals(bib_List[j].BibliographyId));
                             if (model != null)
@@ -111,7 +111,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             // A bibliography cited again reuses the number from its first
                             // citation. If A is cited in field 1 and again in field 3, both
                             // entries get BLogicID 1, and later new bibliographies continue from
-                            // 2. The stored string is "item;item", so the logic and physics IDs
+                            // 2. The stored string is "bibNumber;bibNumber", so the logic and physics IDs
                             // start out equal.
                             if (dictionary.ContainsKey(bib_List[j].BibliographyId))
                             {
@@ -121,16 +121,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             }
                             else
                             {
-                                dictionary.Add(bib_List[j].BibliographyId, string.Format("{0};{1}", item, item));
-                                memData.BLogicID = item;
-                                item++;
+                                dictionary.Add(bib_List[j].BibliographyId, string.Format("{0};{1}", bibNumber, bibNumber));
+                                memData.BLogicID = bibNumber;
+                                bibNumber++;
                             }
                             // The rendered result text is looked up once per field and cached by
                             // FieldID, because every bibliography in one field shares that field's
                             // text.
-                            if (dictionary2.ContainsKey(memData.FieldID))
+                            if (resultTexts.ContainsKey(memData.FieldID))
                             {
-                                memData.ResultText = dictionary2[memData.FieldID];
+                                memData.ResultText = resultTexts[memData.FieldID];
                             }
                             else
                             {
@@ -143,25 +143,25 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                     // already taken, so numbering can skip a value.
                                     continue;
                                 }
-                                dictionary2.Add(memData.FieldID, field2.Result.Text);
-                                memData.ResultText = dictionary2[memData.FieldID];
+                                resultTexts.Add(memData.FieldID, field2.Result.Text);
+                                memData.ResultText = resultTexts[memData.FieldID];
                             }
                             // MemoryData.Equals decides what counts as a duplicate. Only the first
                             // matching entry is kept.
-                            bool flag = list2.Exists(d => d.Equals(memData));
+                            bool flag = memoryEntries.Exists(d => d.Equals(memData));
                             if (!flag)
                             {
-                                list2.Add(memData);
+                                memoryEntries.Add(memData);
                             }
                         }
                         // The field counter only advances for fields that parsed. Deleted or
                         // non-matching fields leave no gap.
-                        num2++;
+                        fieldNumber++;
                     }
                 }
-                Globals.DictMemoryData[Globals.MemoryDataKey] = list2;
+                Globals.DictMemoryData[Globals.MemoryDataKey] = memoryEntries;
                 dictionary.Clear();
-                flag2 = true;
+                succeeded = true;
             }
             finally
             {
@@ -170,7 +170,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     Monitor.Exit(syncRoot);
                 }
             }
-            return flag2;
+            return succeeded;
         }
 
         /// <summary>
@@ -187,20 +187,20 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 List<MemoryData> list = new List<MemoryData>();
                 list.Clear();
                 int num = 1;
-                int num2 = num;
-                int item = num;
+                int fieldNumber = num;
+                int bibNumber = num;
                 Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
-                Dictionary<Guid, string> dictionary2 = new Dictionary<Guid, string>();
-                List<Field> list2 = new List<Field>(Globals.Fields[Globals.MemoryDataKey]);
+                Dictionary<Guid, string> resultTexts = new Dictionary<Guid, string>();
+                List<Field> fields = new List<Field>(Globals.Fields[Globals.MemoryDataKey]);
                 Field field = null;
                 if (Globals.BibTableAccessor._dictBibs.ContainsKey(Globals.MemoryDataKey))
                 {
                     Globals.BibTableAccessor._dictBibs[Globals.MemoryDataKey].Clear();
                 }
-                for (int i = 0; i < list2.Count; i++)
+                for (int i = 0; i < fields.Count; i++)
                 {
                     List<Bibliography> bibList;
-                    field = list2[i];
+                    field = fields[i];
                     try
                     {
                         // The read is only a probe. Word throws when a cached Field no longer
@@ -210,7 +210,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     catch
                     {
                         // On a stale field, the cached field list is reloaded from the document.
-                        // The loop keeps using the old list2 reference, so the rest of this pass
+                        // The loop keeps using the old fields reference, so the rest of this pass
                         // still walks the stale list.
                         Globals.Fields[Globals.MemoryDataKey].Clear();
                         FieldProcessor bfieldProcessor = new FieldProcessor();
@@ -240,7 +240,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     }
                     for (int j = 0; j < bibList.Count; j++)
                     {
-                        MemoryData memData = MemoryDataFactory.GetInstance(fData, bibList[j].BibliographyId, num2, item, j);
+                        MemoryData memData = MemoryDataFactory.GetInstance(fData, bibList[j].BibliographyId, fieldNumber, bibNumber, j);
                         memData.PublishYear = bibList[j].Year.ToString();
                         ShowModel data = fData.ShowModels.Find(showModel2 => showModel2.BibId.Equals(bibList[j].BibliographyId));
                         if (data != null)
@@ -258,13 +258,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                         else
                         {
-                            dictionary.Add(bibList[j].BibliographyId, string.Format("{0};{1}", item, item));
-                            memData.BLogicID = item;
-                            item++;
+                            dictionary.Add(bibList[j].BibliographyId, string.Format("{0};{1}", bibNumber, bibNumber));
+                            memData.BLogicID = bibNumber;
+                            bibNumber++;
                         }
-                        if (dictionary2.ContainsKey(memData.FieldID))
+                        if (resultTexts.ContainsKey(memData.FieldID))
                         {
-                            memData.ResultText = dictionary2[memData.FieldID];
+                            memData.ResultText = resultTexts[memData.FieldID];
                         }
                         else
                         {
@@ -274,8 +274,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             {
                                 continue;
                             }
-                            dictionary2.Add(memData.FieldID, field2.Result.Text);
-                            memData.ResultText = dictionary2[memData.FieldID];
+                            resultTexts.Add(memData.FieldID, field2.Result.Text);
+                            memData.ResultText = resultTexts[memData.FieldID];
                         }
                         bool flag = list.Exists(d => d.Equals(memData));
                         if (!flag)
@@ -283,7 +283,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             list.Add(memData);
                         }
                     }
-                    num2++;
+                    fieldNumber++;
                 }
                 if (Globals.DictMemoryData.ContainsKey(Globals.MemoryDataKey))
                 {

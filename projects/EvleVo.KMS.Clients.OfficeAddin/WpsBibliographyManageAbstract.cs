@@ -203,15 +203,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     fData.Bibliographys = bibList;
 
                     var showModels_new = new List<ShowModel>();
-                    foreach (var item1 in fData.Bibliographys)
+                    foreach (var bibliography in fData.Bibliographys)
                     {
                         // Show settings are still keyed by the old id at this point; each one
                         // found is re-keyed to the new id, and show settings with no matching
                         // reference are dropped from the field.
-                        ShowModel show_M = fData.ShowModels.Find(model => model.BibId.Equals(item1.BibliographyOldId));
+                        ShowModel show_M = fData.ShowModels.Find(model => model.BibId.Equals(bibliography.BibliographyOldId));
                         if (show_M != null)
                         {
-                            show_M.BibId = item1.BibliographyId;
+                            show_M.BibId = bibliography.BibliographyId;
                             showModels_new.Add(show_M);
                         }
                     }

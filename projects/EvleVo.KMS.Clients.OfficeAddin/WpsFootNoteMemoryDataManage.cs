@@ -55,10 +55,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // mode only the passed fields are read.
                 List<Word.Field> filed_Collection = isCrossPageNum ? WpsGlobals.Fields[WpsGlobals.MemoryDataKey] : footNote_Field;
                 int footNote_pageNo = 1;
-                for (int i2 = 0; i2 < filed_Collection.Count; i2++)
+                for (int fieldIndex = 0; fieldIndex < filed_Collection.Count; fieldIndex++)
                 {
 
-                    fd_Field = filed_Collection[i2];
+                    fd_Field = filed_Collection[fieldIndex];
                     if (WpsFieldProcess.IsEvleVoField(ref fd_Field))
                     {
                         FieldData fData = null;
@@ -249,9 +249,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     WpsGlobals.BibTableAccessor._dictBibs[WpsGlobals.MemoryDataKey].Clear();
                 }
 
-                for (int i2 = 0; i2 < filed_Collection.Count; i2++)
+                for (int fieldIndex = 0; fieldIndex < filed_Collection.Count; fieldIndex++)
                 {
-                    fd_Field = filed_Collection[i2];
+                    fd_Field = filed_Collection[fieldIndex];
                     // Reading Code.Text is used as a test that the cached field objects are still
                     // valid. If it throws, the field cache is rebuilt from the document and this
                     // field is skipped. The loop then goes on over the old list held in

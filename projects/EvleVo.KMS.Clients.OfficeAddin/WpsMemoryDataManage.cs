@@ -218,7 +218,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         // Reading the code text probes whether the field is still reachable. If it
                         // throws, the cached field list is reloaded from the document and this
                         // field is skipped.
-                        var i1 = fd_Field.Code.Text;
+                        var codeText = fd_Field.Code.Text;
                     }
                     catch
                     {
