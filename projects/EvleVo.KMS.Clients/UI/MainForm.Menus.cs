@@ -451,10 +451,10 @@ namespace EvleVo.KMS.Clients.UI
         void ToolSearchClicked(object sender, EventArgs e)
         {
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            LocalSearched item2 = item.Tag as LocalSearched;
-            if (item2 != null)
+            LocalSearched search = item.Tag as LocalSearched;
+            if (search != null)
             {
-                bibliographies = BuinessSpace.BLLBibliography.SearchByTermInAll(item2.SearchType, item2.SearchFields, item2.Name);
+                bibliographies = BuinessSpace.BLLBibliography.SearchByTermInAll(search.SearchType, search.SearchFields, search.Name);
                 BibliographyList.SetDatasource(bibliographies);
             }
         }

@@ -206,7 +206,7 @@ namespace pdfResearch
     {
       StringBuilder sb = new StringBuilder(str);
 
-      string str1 = sb.ToString();
+      string text = sb.ToString();
 
       bool isfind = true;
 
@@ -216,21 +216,21 @@ namespace pdfResearch
       {
         isfind = false;
 
-        str1 = sb.ToString();
+        text = sb.ToString();
 
         sb = new StringBuilder();
 
-        for (int i = 0; i < str1.Length; i++)
+        for (int i = 0; i < text.Length; i++)
         {
 
-          char c = str1[i];
+          char c = text[i];
           // A whitespace character is dropped when the next or previous character is a symbol,
           // separator, punctuation or control character. For example, "a , b" becomes "a,b".
           if (Char.IsWhiteSpace(c) || c == ' ')
           {
-            if (i + 1 < str1.Length)
+            if (i + 1 < text.Length)
             {
-              if (Char.IsSymbol(str1[i + 1]) || Char.IsSeparator(str1[i + 1]) || Char.IsPunctuation(str1[i + 1]) || Char.IsControl(str1[i + 1]))
+              if (Char.IsSymbol(text[i + 1]) || Char.IsSeparator(text[i + 1]) || Char.IsPunctuation(text[i + 1]) || Char.IsControl(text[i + 1]))
               {
                 isfind = true;
                 continue;
@@ -240,7 +240,7 @@ namespace pdfResearch
             // dropped, the next space is kept unless its right side qualifies.
             if (!isfind && i - 1 > -1)
             {
-              if (Char.IsSymbol(str1[i - 1]) || Char.IsSeparator(str1[i - 1]) || Char.IsPunctuation(str1[i - 1]) || Char.IsControl(str1[i - 1]))
+              if (Char.IsSymbol(text[i - 1]) || Char.IsSeparator(text[i - 1]) || Char.IsPunctuation(text[i - 1]) || Char.IsControl(text[i - 1]))
               {
                 isfind = true;
                 continue;

@@ -1363,18 +1363,18 @@ namespace EvleVo.KMS.Clients.UI.Controls
             }
             else if (node.Tag is ShareFileFolder)
             {
-                int i = ((ShareFileFolder)node.Tag).GroupIdInt;
-                str = i.ToString();
+                int groupId = ((ShareFileFolder)node.Tag).GroupIdInt;
+                str = groupId.ToString();
             }
             else if (node.Tag is ShareCardFolder)
             {
-                int i2 = ((ShareCardFolder)node.Tag).GroupIDInt;
-                str = i2.ToString();
+                int groupId = ((ShareCardFolder)node.Tag).GroupIDInt;
+                str = groupId.ToString();
             }
             else if (node.Tag is ShareBibFolder)
             {
-                int i3 = ((ShareBibFolder)node.Tag).GroupIdInt;
-                str = i3.ToString();
+                int groupId = ((ShareBibFolder)node.Tag).GroupIdInt;
+                str = groupId.ToString();
             }
             else if (node.Tag is GroupInfo)
             {

@@ -1388,15 +1388,15 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         EvleVoApplication.Application.HomeGroupContentArea.webBrowser1.Url = new Uri(strurl);
                         break;
                     case "tsShareNote":
-                        TreeNode node1 = EvleVoApplication.Application.TeamWordCurrentNode as TreeNode;
-                        if (node1 != null)
-                            if (node1.Tag is ShareBibFolder)
-                                if (node1.Tag is ShareBibFolder)
+                        TreeNode currentNode = EvleVoApplication.Application.TeamWordCurrentNode as TreeNode;
+                        if (currentNode != null)
+                            if (currentNode.Tag is ShareBibFolder)
+                                if (currentNode.Tag is ShareBibFolder)
                                 {
-                                    ShareBibFolder shareBibFolder = node1.Tag as ShareBibFolder;
+                                    ShareBibFolder shareBibFolder = currentNode.Tag as ShareBibFolder;
                                     // pid is the node depth minus 3, GroupId is the folder's group
                                     // and ShareId is the folder id.
-                                    strurl = groupUri + "Groups/AddShareBibNote.aspx?pid=" + (node1.Level - 3) + "&GroupId=" + shareBibFolder.GroupIdInt + "&ShareId=" + shareBibFolder.ShareFolderId + "&Isclear=true";
+                                    strurl = groupUri + "Groups/AddShareBibNote.aspx?pid=" + (currentNode.Level - 3) + "&GroupId=" + shareBibFolder.GroupIdInt + "&ShareId=" + shareBibFolder.ShareFolderId + "&Isclear=true";
                                     EvleVoApplication.Application.HomeGroupContentArea.webBrowser1.Url = new Uri(strurl);
                                 }
                         break;
