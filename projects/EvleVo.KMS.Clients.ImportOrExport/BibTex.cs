@@ -108,24 +108,24 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 }
                 // Entries are split on three "&nbsp;", that is, two or more blank lines. Export
                 // writes four line breaks after each entry, so its own output splits here.
-                string[] array = (strRead).Split(new string[] { "&nbsp;&nbsp;&nbsp;" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] entryTexts = (strRead).Split(new string[] { "&nbsp;&nbsp;&nbsp;" }, StringSplitOptions.RemoveEmptyEntries);
                 string[] strInfos = null;
                 // With one piece or none, the text is split again by CompartStr, which cuts on
                 // "}&nbsp;" and keeps only pieces that start with a known entry type.
-                if ((array == null) || (array.Length <= 1))
+                if ((entryTexts == null) || (entryTexts.Length <= 1))
                 {
-                    array = CompartStr(strRead);
+                    entryTexts = CompartStr(strRead);
                 }
                 // CompartStr returns null for empty input. The whole text is then treated as a
                 // single entry.
-                if (array == null)
+                if (entryTexts == null)
                 {
-                    array = new string[] { strRead };
+                    entryTexts = new string[] { strRead };
                 }
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < entryTexts.Length; i++)
                 {
                     // Pieces without '@' hold no entry header and are skipped silently.
-                    if ((!string.IsNullOrEmpty(array[i])) && (array[i].Contains("@")))
+                    if ((!string.IsNullOrEmpty(entryTexts[i])) && (entryTexts[i].Contains("@")))
                     {
                         Bibliography bibliography = new Bibliography();
                         // The id is set before fields are read because the authors parsed below
@@ -133,7 +133,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         bibliography.BibliographyId = Guid.NewGuid();
                         BibliographyType type = BibliographyType.Default;
                         //get lines
-                        string line = array[i];
+                        string line = entryTexts[i];
                         string lineNew = line.Replace("&nbsp;", Environment.NewLine).Trim();
                         //get type
                         string typestr = lineNew.Substring(lineNew.IndexOf('@') + 1, lineNew.IndexOf('{') - 1).Trim();
@@ -421,7 +421,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 // Export always reads the template file from Data\BibTex.xml and never the
                 // embedded resource, so that file must exist beside the executable.
                 xmlDoc.Load(new DirectoryInfo(System.Windows.Forms.Application.StartupPath).FullName + @"\Data\BibTex.xml");
-                string[] array = null;
+                string[] templateParts = null;
                 // iterate every object, to read every values，then append to the values to the specific file type.
                 PropertyInfo[] properties = typeof(Bibliography).GetProperties();
                 StringBuilder strBuilder = new StringBuilder();
@@ -479,7 +479,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     {
                         // A type without a template node falls back to Default. That also changes
                         // the record's Type in the caller's list.
-                        array = xmlNode.InnerText.Trim().Split(new char[] { '|' });
+                        templateParts = xmlNode.InnerText.Trim().Split(new char[] { '|' });
                     }
                     //default
                     catch
@@ -490,10 +490,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         bibliography.Type = type;
                         //文件格式参数转换
                         xmlNode = xmlDoc.SelectSingleNode("BibTex/" + type.ToString());
-                        array = xmlNode.InnerText.Trim().Split(new char[] { '|' });
+                        templateParts = xmlNode.InnerText.Trim().Split(new char[] { '|' });
                     }
 
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < templateParts.Length; i++)
                     {
                         string start = "";
                         string newAH = "";
@@ -501,10 +501,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         //不用截取: bibliography
                         if (i > 0)
                         {
-                            int iIndex = array[i].IndexOf("*");
-                            int jIndex = array[i].LastIndexOf("*");
-                            start = array[i].Substring(iIndex, jIndex + 1);
-                            newAH = array[i].Substring(jIndex + 1);
+                            int iIndex = templateParts[i].IndexOf("*");
+                            int jIndex = templateParts[i].LastIndexOf("*");
+                            start = templateParts[i].Substring(iIndex, jIndex + 1);
+                            newAH = templateParts[i].Substring(jIndex + 1);
                         }
                         // Property
                         foreach (PropertyInfo property in properties)

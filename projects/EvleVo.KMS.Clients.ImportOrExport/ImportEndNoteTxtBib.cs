@@ -433,9 +433,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                        Match match = Regex.Match(content, "\r\nAccession Number:(?<Content>.*)", RegexOptions.Compiled );
                      if (match.Success)
                      {
-                        int num = 0;
-                        int.TryParse(match.Groups["Content"].Value.Trim(), out num);
-                        this.citations = num;
+                        int accessionNumber = 0;
+                        int.TryParse(match.Groups["Content"].Value.Trim(), out accessionNumber);
+                        this.citations = accessionNumber;
                     }
                      else { this.citations = 0; }
                 } return this.citations;
@@ -452,9 +452,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                     Match match = Regex.Match(content, "\r\nAccession Number:(?<Content>.*)", RegexOptions.Compiled);
                     if (match.Success)
                     {
-                        int num = 0;
-                        int.TryParse(match.Groups["Content"].Value.Trim(), out num);
-                        this.hits = num;
+                        int accessionNumber = 0;
+                        int.TryParse(match.Groups["Content"].Value.Trim(), out accessionNumber);
+                        this.hits = accessionNumber;
                     }
                     else { this.hits = 0; }
                 }

@@ -166,15 +166,15 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             }
                             else if (field is string[])
                             {
-                                string[] array = field as string[];
-                                if (array.Length <= 0) break;
+                                string[] values = field as string[];
+                                if (values.Length <= 0) break;
                                 string value = "";
-                                for (int ij = 0; ij < array.Length; ij++)
+                                for (int ij = 0; ij < values.Length; ij++)
                                 {
-                                    string line = array.GetValue(ij).ToString();
-                                    if (array.Length == 1 || ij == array.Length - 1)
+                                    string line = values.GetValue(ij).ToString();
+                                    if (values.Length == 1 || ij == values.Length - 1)
                                         value += line;
-                                    if (ij < array.Length - 1)
+                                    if (ij < values.Length - 1)
                                         value += line + ";;";
                                 }
 
