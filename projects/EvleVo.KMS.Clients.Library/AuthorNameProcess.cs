@@ -863,11 +863,11 @@ namespace EvleVo.KMS.Clients
                         author.IsSpell = true;
                         author.LastName = familyNameSpell;
                         string[] firstRestNameSection = new string[authorNameSection.Length - familyNameSection.Length];
-                        int num = 0;
+                        int restIndex = 0;
                         for (int i = familyNameSection.Length; i < authorNameSection.Length; i++)
                         {
-                            firstRestNameSection[num] = authorNameSection[i];
-                            num++;
+                            firstRestNameSection[restIndex] = authorNameSection[i];
+                            restIndex++;
                         }
                         ChineseSpellNameDisport(ref author, firstRestNameSection, bibliographyId, out order);
                         // The surname was taken from the front, so the order is forced to
@@ -2115,10 +2115,10 @@ namespace EvleVo.KMS.Clients
             nameSection = new List<string>();
             Dictionary<int, string> dic = new Dictionary<int, string>();
             familyName = string.Empty;
-            bool flag = false;
+            bool hasInitial = false;
             int familyIndex = -1;
             int index = -1;
-            // A single token can never be an abbreviated name, so flag stays false and the caller
+            // A single token can never be an abbreviated name, so hasInitial stays false and the caller
             // falls through to the other strategies.
             if (authors.Length > 1)
             {
@@ -2134,7 +2134,7 @@ namespace EvleVo.KMS.Clients
                     {
                         index = i;
                         nameSection.Add(author);
-                        flag = true;
+                        hasInitial = true;
                     }
                     else if (author.Length == 2 && Regex.IsMatch(author, "^[A-Z]{2}$") && !hasPoly && !IsEnglishFamily(author) && !IsSpellFamilyName(author))
                     {
@@ -2144,7 +2144,7 @@ namespace EvleVo.KMS.Clients
                             nameSection.Add(author[1].ToString());
                         }
                         index = i;
-                        flag = true;
+                        hasInitial = true;
                     }
                     else
                     {
@@ -2188,7 +2188,7 @@ namespace EvleVo.KMS.Clients
                 }
 
 
-                if (flag)
+                if (hasInitial)
                 {
                     // When some tokens are not yet in nameSection, the surname is fixed by where
                     // the initials sit. An initial at the start puts the surname at the end
@@ -2277,7 +2277,7 @@ namespace EvleVo.KMS.Clients
                 // token becomes the surname instead, so "J Smith-Jones" keeps "Smith-Jones".
                 if (!hasPoly)
                 {
-                    if (flag && name.Contains("-") && !familyName.Contains("-"))
+                    if (hasInitial && name.Contains("-") && !familyName.Contains("-"))
                     {
                         foreach (string str in authors)
                         {
@@ -2293,7 +2293,7 @@ namespace EvleVo.KMS.Clients
             }
             // The return value only reports that an initial was found. familyName, nameSection and
             // order are filled whenever there are two or more tokens.
-            return flag;
+            return hasInitial;
         }
 
         /// <summary>

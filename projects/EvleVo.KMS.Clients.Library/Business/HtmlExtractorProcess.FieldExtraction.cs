@@ -135,10 +135,10 @@ namespace EvleVo.KMS.Clients.Business
                             }
                             else if (field.Name == "ACS.Authors")
                             {
-                                bool flag = true;
+                                bool tagsRemain = true;
                                 // Each pass removes the first span or anchor element, together
                                 // with its contents. The loop ends only when no '<' remains.
-                                while (flag)
+                                while (tagsRemain)
                                 {
                                     if (value.IndexOf('<') != -1)
                                     {
@@ -146,7 +146,7 @@ namespace EvleVo.KMS.Clients.Business
                                     }
                                     else
                                     {
-                                        flag = false;
+                                        tagsRemain = false;
                                     }
                                 }
                             }
@@ -300,12 +300,12 @@ namespace EvleVo.KMS.Clients.Business
                         {
                             // Commas and semicolons both separate items. Empty pieces are kept, as
                             // empty strings after trimming.
-                            string[] array = wrapper[dictionary[key].Name].Split(new char[] { ',', ';' });
-                            for (int i = 0; i < array.Length; i++)
+                            string[] items = wrapper[dictionary[key].Name].Split(new char[] { ',', ';' });
+                            for (int i = 0; i < items.Length; i++)
                             {
-                                array[i] = array[i].Trim();
+                                items[i] = items[i].Trim();
                             }
-                            dictionary[key].SetValue(bibliography, array, null);
+                            dictionary[key].SetValue(bibliography, items, null);
                         }
                         if (dictionary[key].PropertyType == typeof(Ixririo.EvleVo.Model.Author[]))//作者数组类型.
                         {
@@ -3331,18 +3331,18 @@ namespace EvleVo.KMS.Clients.Business
                                             // Organizations are numbered from 1 in list order. An
                                             // author receives the organization whose position
                                             // equals its number.
-                                            int num = 1;
+                                            int organizationNumber = 1;
                                             for (int i = 0; i < mc2.Count; i++)
                                             {
                                                 foreach (Ixririo.EvleVo.Model.Author auth in dic.Keys)
                                                 {
                                                     int k = Convert.ToInt32(dic[auth]);
-                                                    if (k == num)
+                                                    if (k == organizationNumber)
                                                     {
                                                         auth.Organization = mc2[i].Groups["Content"].Value.Trim();
                                                     }
                                                 }
-                                                num++;
+                                                organizationNumber++;
                                             }
                                         }
                                     }

@@ -763,11 +763,11 @@ namespace EvleVo.KMS.Clients.Business
         {
             // Empty input and any character that is not an upper-case letter, including digits and
             // spaces, give false.
-            bool flag = true;
+            bool allUpper = true;
 
             if (string.IsNullOrEmpty(str))
             {
-                flag = false;
+                allUpper = false;
             }
             else
             {
@@ -775,13 +775,13 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     if (!char.IsUpper(c))
                     {
-                        flag = false;
+                        allUpper = false;
                         break;
                     }
                 }
             }
 
-            return flag;
+            return allUpper;
         }
         #endregion
 

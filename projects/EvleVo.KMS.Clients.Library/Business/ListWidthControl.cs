@@ -55,32 +55,32 @@ namespace EvleVo.KMS.Clients.Business
         /// </summary>
         private bool CheckXml(XmlNodeList nodeList)
         {
-            int num = 0;
+            int knownColumnCount = 0;
             foreach (XmlNode node in nodeList)
             {
                 switch (node.Name)
                 {
                     case "Combox":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "FullText":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "Year":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "Author":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "Title":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "Media":
-                        num++;
+                        knownColumnCount++;
                         break;
                 }
             }
-            if (num == 6)
+            if (knownColumnCount == 6)
             {
                 return true;
             }

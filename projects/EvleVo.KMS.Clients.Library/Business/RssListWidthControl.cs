@@ -139,26 +139,26 @@ namespace EvleVo.KMS.Clients.Business
 
         private bool CheckXml(XmlNodeList nodeList)
         {
-            int num = 0;
+            int knownColumnCount = 0;
             foreach (XmlNode node in nodeList)
             {
                 switch (node.Name)
                 {
                     case "Title":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "Author":
-                        num++;
+                        knownColumnCount++;
                         break;
                     case "UpdateTime":
-                        num++;
+                        knownColumnCount++;
                         break;
                     default:
                         break;
                 }
             }
             // Counts matching names only, so duplicates such as two Title nodes also reach 3.
-            if (num == 3)
+            if (knownColumnCount == 3)
             {
                 return true;
             }

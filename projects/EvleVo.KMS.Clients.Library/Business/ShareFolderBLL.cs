@@ -392,20 +392,20 @@ namespace EvleVo.KMS.Clients.Business
             }
             else
             {
-                int[] array = listNum.ToArray();
+                int[] numbers = listNum.ToArray();
                 //排序
                 int j;
                 int temp;
                 // This sorts the numbers into ascending order in place.
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < numbers.Length; i++)
                 {
-                    for (j = i; j < array.Length; j++)
+                    for (j = i; j < numbers.Length; j++)
                     {
-                        if (array[i] > array[j])
+                        if (numbers[i] > numbers[j])
                         {
-                            temp = array[j];
-                            array[j] = array[i];
-                            array[i] = temp;
+                            temp = numbers[j];
+                            numbers[j] = numbers[i];
+                            numbers[i] = temp;
                         }
                     }
                 }
@@ -414,18 +414,18 @@ namespace EvleVo.KMS.Clients.Business
                 // The result is one more than the number just before the first gap, or one more
                 // than the largest number if there is no gap. For example, {0, 1, 3} gives 2, {0,
                 // 1, 2} gives 3, and {5} alone gives 6.
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < numbers.Length; i++)
                 {
-                    if (i + 1 == array.Length)
+                    if (i + 1 == numbers.Length)
                     {
-                        nextNum = array[i] + 1;
+                        nextNum = numbers[i] + 1;
                         break;
                     }
                     else
                     {
-                        if (array[i + 1] - array[i] > 1)
+                        if (numbers[i + 1] - numbers[i] > 1)
                         {
-                            nextNum = array[i] + 1;
+                            nextNum = numbers[i] + 1;
                             break;
                         }
                     }

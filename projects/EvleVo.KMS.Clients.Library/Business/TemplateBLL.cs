@@ -218,14 +218,14 @@ namespace EvleVo.KMS.Clients.Business
         public List<systempTemplateModel> GetSystemTemplateByApplicationType(string sessionID, int applicationType, int totalCount, out int state)
         {
             SynchronizeProcess synchronizeProcess = new SynchronizeProcess();
-            systempTemplateModel[] array = synchronizeProcess.GetSystemTemplateByApplicationType(sessionID, applicationType, totalCount, out state);
+            systempTemplateModel[] templates = synchronizeProcess.GetSystemTemplateByApplicationType(sessionID, applicationType, totalCount, out state);
             // A null array from the server becomes an empty list, so callers never get null. The
             // out parameter state is still whatever the server call set.
-            if (array == null)
+            if (templates == null)
             {
                 return new List<systempTemplateModel>();
             }
-            return arrayToList(array);
+            return arrayToList(templates);
 
         }
 
@@ -235,12 +235,12 @@ namespace EvleVo.KMS.Clients.Business
         public List<TeamTemplateModel> GetGroupTemplate(string sessionID, int userIntId, int totalCount, out int state)
         {
             SynchronizeProcess synchronizeProcess = new SynchronizeProcess();
-            TeamTemplateModel[] array = synchronizeProcess.GetGroupTemplate(sessionID, userIntId, totalCount, out state);
-            if (array == null)
+            TeamTemplateModel[] templates = synchronizeProcess.GetGroupTemplate(sessionID, userIntId, totalCount, out state);
+            if (templates == null)
             {
                 return new List<TeamTemplateModel>();
             }
-            return arrayToList(array);
+            return arrayToList(templates);
 
         }
 
