@@ -204,7 +204,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                 yearDisplayTexts.Add(cache.BibliographyID, cache.PublishYearDisplayText);
                             }
                             //拼接输入文本
-                            bool flag = cache.IsShowYear && !string.IsNullOrEmpty(cache.PublishYearDisplayText) && cache.IsShowAuthor && !string.IsNullOrEmpty(cache.AuthorDisplayText);
+                            bool showsAuthorAndYear = cache.IsShowYear && !string.IsNullOrEmpty(cache.PublishYearDisplayText) && cache.IsShowAuthor && !string.IsNullOrEmpty(cache.AuthorDisplayText);
                             Dictionary<Guid, string> mapping = ReferenceListGenerator.mapping;
                             if (mapping.ContainsKey(bib.BibliographyId))
                             {
@@ -217,7 +217,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                                 mapping.Add(bib.BibliographyId, cache.PublishYearDisplayText);
                             }
                             string author2 = cache.IsShowAuthor ? cache.AuthorDisplayText : string.Empty;
-                            string seaparater = flag && dictionary[bib.BibliographyId] != null ? dictionary[bib.BibliographyId].AuthorYearSeparater : string.Empty;
+                            string seaparater = showsAuthorAndYear && dictionary[bib.BibliographyId] != null ? dictionary[bib.BibliographyId].AuthorYearSeparater : string.Empty;
                             string year = cache.IsShowYear ? cache.PublishYearDisplayText : string.Empty;
 
 

@@ -212,15 +212,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     // fields. The dialog then closes without a reformat.
                     if (list.Count <= 3)
                     {
-                        bool flag = true;
+                        bool onlyBookkeepingFields = true;
                         foreach (Field field2 in list)
                         {
                             if ((!field2.Code.Text.Equals("ADDIN EvleVo.PublicStore") && !field2.Code.Text.Equals("ADDIN EvleVo.Bib")) && !field2.Code.Text.Equals("ADDIN EvleVo.Proofread"))
                             {
-                                flag = false;
+                                onlyBookkeepingFields = false;
                             }
                         }
-                        if (flag)
+                        if (onlyBookkeepingFields)
                         {
                             processor.GetFieldByCode("ADDIN EvleVo.Bib", ref field);
                             if (field != null)
@@ -439,11 +439,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             if (this.listView.IsHandleCreated && (this.listView.SelectedIndices.Count != 0))
             {
-                int num = this.listView.SelectedIndices[0];
-                if (num < this._bibliographies.Count)
+                int selectedIndex = this.listView.SelectedIndices[0];
+                if (selectedIndex < this._bibliographies.Count)
                 {
                     ShowModel model;
-                    Bibliography bib_Item = this._bibliographies[num];
+                    Bibliography bib_Item = this._bibliographies[selectedIndex];
                     // -1 means there is no previous row to save: the selected row's settings are
                     // only loaded into the checkboxes. Show models are matched by BibliographyId
                     // here, while PageSet addresses them by row position.
@@ -643,13 +643,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 object resultStart = field.Result.Start;
                 object resultEnd = field.Result.End;
                 range = doc.Range(ref resultStart, ref resultEnd);
-                int num = 0;
+                int paragraphIndex = 0;
                 foreach (Paragraph paragraph in range.Paragraphs)
                 {
                     KeyValuePair<int, int> pair = new KeyValuePair<int, int>(paragraph.Range.Start, paragraph.Range.End);
-                    KeyValuePair<string, KeyValuePair<int, int>> item = new KeyValuePair<string, KeyValuePair<int, int>>(num.ToString(), pair);
+                    KeyValuePair<string, KeyValuePair<int, int>> item = new KeyValuePair<string, KeyValuePair<int, int>>(paragraphIndex.ToString(), pair);
                     list.Add(item);
-                    num++;
+                    paragraphIndex++;
                 }
                 int paragraphStart = 0;
                 int paragraphEnd = 0;

@@ -41,11 +41,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // The list is cleared in place rather than replaced, so any other holder of this
                 // same list instance sees it empty during the rebuild.
                 memoryEntries.Clear();
-                int num = 1;
+                int firstNumber = 1;
                 // fieldNumber counts the citation fields that parse, starting at 1. bibNumber counts distinct
                 // bibliographies in order of first appearance, also starting at 1.
-                int fieldNumber = num;
-                int bibNumber = num;
+                int fieldNumber = firstNumber;
+                int bibNumber = firstNumber;
                 Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
                 Dictionary<Guid, string> resultTexts = new Dictionary<Guid, string>();
                 List<Field> fields = Globals.Fields[Globals.MemoryDataKey];
@@ -148,8 +148,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             }
                             // MemoryData.Equals decides what counts as a duplicate. Only the first
                             // matching entry is kept.
-                            bool flag = memoryEntries.Exists(d => d.Equals(memData));
-                            if (!flag)
+                            bool alreadyListed = memoryEntries.Exists(d => d.Equals(memData));
+                            if (!alreadyListed)
                             {
                                 memoryEntries.Add(memData);
                             }
@@ -186,9 +186,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 Monitor.Enter(syncRoot = Globals.DictMemoryData, ref lockTaken);
                 List<MemoryData> list = new List<MemoryData>();
                 list.Clear();
-                int num = 1;
-                int fieldNumber = num;
-                int bibNumber = num;
+                int firstNumber = 1;
+                int fieldNumber = firstNumber;
+                int bibNumber = firstNumber;
                 Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
                 Dictionary<Guid, string> resultTexts = new Dictionary<Guid, string>();
                 List<Field> fields = new List<Field>(Globals.Fields[Globals.MemoryDataKey]);
@@ -277,8 +277,8 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                             resultTexts.Add(memData.FieldID, field2.Result.Text);
                             memData.ResultText = resultTexts[memData.FieldID];
                         }
-                        bool flag = list.Exists(d => d.Equals(memData));
-                        if (!flag)
+                        bool alreadyListed = list.Exists(d => d.Equals(memData));
+                        if (!alreadyListed)
                         {
                             list.Add(memData);
                         }

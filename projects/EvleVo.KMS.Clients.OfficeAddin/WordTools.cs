@@ -416,7 +416,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
         {
             // Returns false for an unknown name, a null journal, or any exception, such as a
             // missing cache key.
-            bool flag = false;
+            bool enabled = false;
 
             try
             {
@@ -426,13 +426,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     switch (name)
                     {
                         case "IsFootNote":
-                            flag = journal.General.IsFootNote;
+                            enabled = journal.General.IsFootNote;
                             break;
                         case "IsHandleRepeatBib":
-                            flag = (journal.FootNote.RefRepeatRule == Ixririo.EvleVo.Model.RefStyle.FootNoteRepeatRule.Merge);
+                            enabled = (journal.FootNote.RefRepeatRule == Ixririo.EvleVo.Model.RefStyle.FootNoteRepeatRule.Merge);
                             break;
                         case "IsCrossPageNum":
-                            flag = (journal.FootNote.RefNumRule == Ixririo.EvleVo.Model.RefStyle.RefNumberRule.SerialNum);
+                            enabled = (journal.FootNote.RefNumRule == Ixririo.EvleVo.Model.RefStyle.RefNumberRule.SerialNum);
                             break;
 
                         default:
@@ -444,7 +444,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             catch
             { }
 
-            return flag;
+            return enabled;
         }
     }
 }
