@@ -81,7 +81,7 @@ namespace EvleVo.KMS.Clients.UI
             }
 
             //成功导入的记录
-            int num = 0;
+            int importedCount = 0;
             //多选地址文件制作卡片
             List<KnowledgeCard> CardList = new List<KnowledgeCard>();
             string filename; string fileType;
@@ -161,7 +161,7 @@ namespace EvleVo.KMS.Clients.UI
                     }
 
                     // Only counted once both the card and its file copy succeeded.
-                    num = num + 1;
+                    importedCount = importedCount + 1;
                 }
                 catch (Exception ex)
                 {
@@ -193,11 +193,11 @@ namespace EvleVo.KMS.Clients.UI
                 getCard(pInfo.FullName, currentFolderID);
                 // getCard returns nothing, so this count rises whether or not its create and copy
                 // succeeded.
-                num++;
+                importedCount++;
             }
 
             //提示用户导入结果
-            DialogResult tipres = MessageBox.Show("成功导入" + num + "条", "导入提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            DialogResult tipres = MessageBox.Show("成功导入" + importedCount + "条", "导入提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             if (tipres == DialogResult.OK)
             {
                 //导入提示更新

@@ -117,7 +117,7 @@ namespace EvleVo.KMS.Clients.UI
                         }
                     }
                     //修改已读
-                    bool flag = bib.IsRead;
+                    bool wasRead = bib.IsRead;
                     bib.IsRead = true;
                     BuinessSpace.BLLBibliography.UpdateBibliography(bib);
 
@@ -132,7 +132,7 @@ namespace EvleVo.KMS.Clients.UI
                     }
                     // Records that were already read are not refreshed, which avoids redrawing the
                     // list on every repeat click.
-                    if (!flag)
+                    if (!wasRead)
                     {
                         //修改未读为已读，前端题录列表显示相互影响
                         EvleVoApplication.Application.OnRefreshBibliographyChange(new System.Collections.Generic.List<EvleVo.KMS.Clients.Model.Bibliography> { bib }, RefreshBibOperation.Update);

@@ -673,19 +673,19 @@ namespace pdfResearch
     /// <returns></returns>
     public static bool CheckServer(string host = "")
     {
-      bool flag = false;
+      bool reachable = false;
       try
       {
         host = host == "" ? "www.baidu.com" : host;
         Ping ping = new Ping();
         PingReply pr = ping.Send(host);
-        flag = pr.Status == IPStatus.Success ? true : false;
+        reachable = pr.Status == IPStatus.Success ? true : false;
       }
       catch
       {
-        flag = false;
+        reachable = false;
       }
-      return flag;
+      return reachable;
     }
 
     /// <summary>

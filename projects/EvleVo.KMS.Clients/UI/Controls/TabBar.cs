@@ -192,7 +192,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                 currentWidth - 50, this.Height - 10);
 
             int posX = 0;
-            bool flag = false;
+            bool hiddenTabsSkipped = false;
             // The upper bound adds stepUp because the loop skips stepUp indices once. This way it
             // still draws at most showCount tabs and never runs past the end of the list.
             for (int i = startIndex;
@@ -258,14 +258,14 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     }
                 }
 
-                if (!flag && isNeedScroll)
+                if (!hiddenTabsSkipped && isNeedScroll)
                 {
                     // With scrolling on, the first slot keeps showing the home tab and the other
                     // slots skip the stepUp tabs hidden on the left. With showCount 4 and stepUp 2
-                    // it draws tabs 0, 3, 4, 5. The flag makes the skip happen once, right after
+                    // it draws tabs 0, 3, 4, 5. hiddenTabsSkipped makes the skip happen once, right after
                     // the first drawn tab.
                     i = i + stepUp;
-                    flag = true;
+                    hiddenTabsSkipped = true;
                 }
 
                 posX += currentWidth + btnSpacing;

@@ -361,12 +361,12 @@ namespace EvleVo.KMS.Clients.UI.Controls
             {
                 return;
             }
-            // num counts only non-null entries. Because the check is num > 50, the loop stops
+            // addedCount counts only non-null entries. Because the check is addedCount > 50, the loop stops
             // after 51 nodes have been added, not 50.
-            int num = 0;
+            int addedCount = 0;
             foreach (LocalSearched localSearched in listLately)
             {
-                if (num > 50)
+                if (addedCount > 50)
                 {
                     break;
                 }
@@ -388,7 +388,7 @@ namespace EvleVo.KMS.Clients.UI.Controls
                     {
                         lately.Nodes.Add(node);
                     }
-                    num++;
+                    addedCount++;
                 }
             }
         }
