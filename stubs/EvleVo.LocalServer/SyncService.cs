@@ -201,7 +201,7 @@ namespace EvleVo.LocalServer
                 Guid id = p.Id(idParam);
                 byte[] data = store.Get(k, id, ".xml");
                 // A missing text item answers an empty text, which the client reads as no item.
-                var reply = new Reply().Add(replyName, k.IsText ? data == null ? string.Empty : NFProtocol.Text(data) : data);
+                var reply = new Reply().Add(replyName, k.IsText ? (data == null ? string.Empty : NFProtocol.Text(data)) : data);
                 return fileReply == null ? reply : reply.Add(fileReply, store.Get(k, id, ".bin"));
             });
         }
