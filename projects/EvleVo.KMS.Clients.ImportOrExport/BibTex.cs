@@ -210,9 +210,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                             string datastr = "";
                             foreach (Match mItem in m)
                             {
-                                // The first match that contains the key, ignoring case, wins. The
-                                // key is compared by containment, not equality.
-                                if (mItem.Value.ToLower().Contains(strInfo.ToLower().Trim()))
+                                // The first match that starts with the key, ignoring case, wins.
+                                // Each match starts with its whole field name, so "title = " does
+                                // not pick up "booktitle = ".
+                                if (mItem.Value.Trim().ToLower().StartsWith(strInfo.ToLower().Trim()))
                                 {
 
                                     datastr = mItem.Value;

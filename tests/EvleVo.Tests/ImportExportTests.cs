@@ -178,6 +178,15 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void BibTeXBookTitleBeforeTitle()
+        {
+            // A proceedings entry may give its booktitle before its title.
+            string text = string.Join("\r\n", "@inproceedings{a,", "  booktitle = {Proceedings of things},", "  title = {A study of things},", "  year = {2020}", "}", "");
+            Bib b = new BibTex().Import(text, true, Encoding.UTF8).Single();
+            Assert.Equal("A study of things|Proceedings of things", b.Title + "|" + b.Media);
+        }
+
+        [Fact]
         public void Biblioscape()
         {
             List<Bib> bibs = new BiblioscapeTagFile().Import(Sample("biblioscape.txt"), false, Encoding.UTF8);
