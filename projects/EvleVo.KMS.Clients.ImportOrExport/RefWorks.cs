@@ -320,11 +320,12 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                         sList.Add(value);
                                     }
                                 }
-                                else
+                                else if (!string.IsNullOrEmpty(value))
                                 {
-                                    // A continuation line changes only the local value. The entry
-                                    // already added to sList keeps its first-line text.
-                                    value += inner + Environment.NewLine;
+                                    // A continuation line is joined to the value of the line it
+                                    // follows, which is the last entry added to sList.
+                                    value += Environment.NewLine + inner;
+                                    sList[sList.Count - 1] = value;
                                 }
 
                                 #region 最后一行

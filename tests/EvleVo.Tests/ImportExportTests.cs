@@ -169,6 +169,14 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void RefWorksReadsFieldsWhole()
+        {
+            // An abstract over several lines is read whole.
+            Bib b = new RefWorks().Import("RT Journal Article\r\nT1 A study of things\r\nAB First line\r\nsecond line\r\nYR 2020\r\n", true, Encoding.UTF8).Single();
+            Assert.Equal("A study of things|First line" + Environment.NewLine + "second line|2020", b.Title + "|" + b.Abstract + "|" + b.Year);
+        }
+
+        [Fact]
         public void BibTeX()
         {
             List<Bib> bibs = new BibTex().Import(Sample("bibtex.bib"), false, Encoding.UTF8);
