@@ -376,9 +376,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                                     }
                                     if (!string.IsNullOrEmpty(parseStr))
                                     {
-                                        // Every occurrence of the tag text in the line is removed,
-                                        // not only the leading one, and the remainder is trimmed.
-                                        string parseData = parseStr.Replace(des, "").Trim();
+                                        // The leading tag is removed and the remainder is trimmed.
+                                        string parseData = parseStr.Substring(des.Length).Trim();
                                         // The property name is compared with the reflected names
                                         // exactly, including case.
                                         string proName = dataStandards[k].Substring(dataStandards[k].IndexOf('*') + 1).Trim();

@@ -171,9 +171,9 @@ namespace EvleVo.Tests
         [Fact]
         public void RefWorksReadsFieldsWhole()
         {
-            // An abstract over several lines is read whole.
-            Bib b = new RefWorks().Import("RT Journal Article\r\nT1 A study of things\r\nAB First line\r\nsecond line\r\nYR 2020\r\n", true, Encoding.UTF8).Single();
-            Assert.Equal("A study of things|First line" + Environment.NewLine + "second line|2020", b.Title + "|" + b.Abstract + "|" + b.Year);
+            // An abstract over several lines is read whole, and a value may hold its own tag's letters.
+            Bib b = new RefWorks().Import("RT Journal Article\r\nT1 T1 mapping of the heart\r\nAB First line\r\nsecond line\r\nYR 2020\r\n", true, Encoding.UTF8).Single();
+            Assert.Equal("T1 mapping of the heart|First line" + Environment.NewLine + "second line|2020", b.Title + "|" + b.Abstract + "|" + b.Year);
         }
 
         [Fact]
