@@ -3,15 +3,18 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.IDataAccess;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.RenewDatabase;
 using Ixririo.EvleVo.Model;
 using Xunit;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using File = System.IO.File;
+using RSSSourceItem = EvleVo.KMS.Clients.Model.RSSSourceItem;
 
 namespace EvleVo.Tests
 {
@@ -78,6 +81,19 @@ namespace EvleVo.Tests
             SystemTagBLL.AddSystagByTags(new[] { "old tag" }, 0);
             SystemTagBLL.AddSystagByTags(new[] { "new tag" }, 0);
             Assert.Single(new SystemTagBLL().GetSystemTag());
+        }
+
+        [Fact]
+        public void RssItemsAreListedByTheTermsAndOrderGiven()
+        {
+            PhysicalData<RSSSourceItem> items = PhysicalData<RSSSourceItem>.GetInstance(UserContext.Current.UserId);
+            foreach (string[] item in new[] { new[] { "feed.xml", "Beta" }, new[] { "feed.xml", "Alpha" }, new[] { "other.xml", "Gamma" } })
+            {
+                ((IRSSSourceItemDAL)items).CreateSouceItem(new RSSSourceItem { SourceID = Guid.NewGuid(), FileName = item[0], Title = item[1], DateCreate = DateTime.Now });
+            }
+
+            List<RSSSourceItem> found = items.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(RSSSourceItem), "FileName", "feed.xml")), new SortOrder(new SortField(typeof(RSSSourceItem), "Title")));
+            Assert.Equal(new[] { "Alpha", "Beta" }, found.Select(i => i.Title));
         }
 
         object Execute(string sql)

@@ -337,9 +337,9 @@ Commit Transaction;
         public override List<RSSSourceItem> SelectItemSetByQueryTerms(QueryTerms queryTerms, SortOrder sortOrder)
         {
             List<RSSSourceItem> ResolverList = new List<RSSSourceItem>();
-            // Uses the default database rather than the per-user one picked by this.UserId.
-            Database db = DatabaseFactory.CreateDatabase();
-            String SelectCmdText = String.Format(SQL_GetAllCollect, queryTerms, sortOrder);
+            Database db = DatabaseFactory.CreateDatabase(this.UserId);
+            EnsureTable(db, this.UserId);
+            String SelectCmdText = String.Format(SQL_GetAllByWhere + "{0} {1}", queryTerms, sortOrder);
             DataSet ResolverDataSet = db.ExecuteDataSet(CommandType.Text, SelectCmdText);
             foreach (DataRow row in ResolverDataSet.Tables[0].Rows)
             {
