@@ -58,22 +58,18 @@ namespace EvleVo.KMS.Clients.DataAccess
                     }
                 }
             }
-            // A row that still holds text in Content is moved into a note file; after this the
-            // returned note always has an empty Content.
+            // A row that still holds text in Content is moved into a note file; once the file is
+            // written the returned note has an empty Content.
             if (resultvalue != null)
             {
                 if (!string.IsNullOrEmpty(resultvalue.Content) && resultvalue.Content != "NotProcess")//是笔记
                 {
                     // Only when the file is written is the row updated to clear Content; on
-                    // failure the database keeps the text and only this copy is blanked.
+                    // failure both the database and the returned note keep the text.
                     if (CreateNoteFile(resultvalue))//如果创建文件不成功，则保留原有内容
                     {
                         resultvalue.Content = string.Empty;
                         UpdateByOldId(resultvalue);
-                    }
-                    else
-                    {
-                        resultvalue.Content = string.Empty;
                     }
                     // Runs only after content was moved, since the text can be large.
                     GC.Collect();
@@ -178,10 +174,6 @@ namespace EvleVo.KMS.Clients.DataAccess
                     {
                         note.Content = string.Empty;
                         UpdateByOldId(note);
-                    }
-                    else
-                    {
-                        note.Content = string.Empty;
                     }
                 }
             }

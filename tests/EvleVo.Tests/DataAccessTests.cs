@@ -96,6 +96,19 @@ namespace EvleVo.Tests
             Assert.Equal(new[] { "Alpha", "Beta" }, found.Select(i => i.Title));
         }
 
+        [Fact]
+        public void LegacyNoteKeepsItsTextWhenItsNoteFileCannotBeWritten()
+        {
+            Guid noteId = Guid.NewGuid(), bibliographyId = Guid.NewGuid();
+            Execute(string.Format("INSERT INTO Note (NoteId, Title, Content, BibliographyId, Deleted, DateCreated, LastUpdate, IsPDFNote) VALUES ('{0}', 'Reading', 'Legacy text', '{1}', 'None', '2024-01-02 03:04:05', '2024-01-02 03:04:05', 0);", noteId, bibliographyId));
+            // A folder stands where the note file would be written.
+            Directory.CreateDirectory(Path.Combine(ConfigurationTools.GetUserNoteData(UserContext.Current.UserId), noteId + ".nf"));
+
+            Assert.Equal("Legacy text", new NoteBLL().GetNote(noteId).Content);
+            Assert.Equal("Legacy text", new NoteBLL().GetNotesByBibliographyId(bibliographyId).Single().Content);
+            Assert.Equal("Legacy text", Execute(string.Format("SELECT Content FROM Note WHERE NoteId = '{0}';", noteId)));
+        }
+
         object Execute(string sql)
         {
             using (DbConnection connection = new SQLiteConnection("Data Source=" + database))
