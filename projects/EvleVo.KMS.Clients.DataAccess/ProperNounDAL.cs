@@ -37,7 +37,7 @@ namespace EvleVo.KMS.Clients.DataAccess
         /// <summary>
         /// Returns null when no row matches.
         /// </summary>
-        public override EvleVo.KMS.Clients.Model.ProperNoun SelectItemByItemId(Guid itemId)
+        public override EvleVo.KMS.Clients.Model.ProperNoun SelectItemByItemId(int itemId)
         {
             Database database = DatabaseFactory.CreateDatabase();
             using (DbCommand providerCmd = database.GetSqlStringCommand(SQL_SELECT_PROPERNOUN_ITEM_BYPROPERNOUNID))

@@ -109,6 +109,24 @@ namespace EvleVo.Tests
             Assert.Equal("Legacy text", Execute(string.Format("SELECT Content FROM Note WHERE NoteId = '{0}';", noteId)));
         }
 
+        [Fact]
+        public void ProperNounIsFoundByItsId()
+        {
+            string systemData = Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(DataAccessTests).Assembly.Location), "Data", "SystemData.nfdb"), systemData, true);
+            try
+            {
+                new ProperNounBLL().AddProperNoun(new ProperNoun { ProperNounName = "Mono runtime", IsConfirmation = true });
+                int id = new ProperNounBLL().GetAllProperNounItems().Single(n => n.ProperNounName == "Mono runtime").ProperNounId;
+
+                Assert.Equal("Mono runtime", PhysicalData<ProperNoun>.GetInstance(UserContext.Current.UserId).SelectItemByItemId(id).ProperNounName);
+            }
+            finally
+            {
+                File.Delete(systemData);
+            }
+        }
+
         object Execute(string sql)
         {
             using (DbConnection connection = new SQLiteConnection("Data Source=" + database))
