@@ -1,20 +1,28 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Xml.Serialization;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.HttpClient;
 using Ixririo.EvleVo.Analyzer;
+using Ixririo.EvleVo.Model;
 using Ixririo.EvleVo.Model.Synchronization;
 using Xunit;
+using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
+using File = System.IO.File;
 
 namespace EvleVo.Tests
 {
-    /// <summary>The business layer's rules that run without a database: the sync protocol, duplicate titles, pinyin.</summary>
+    /// <summary>The business layer's rules: the sync protocol, duplicate titles, pinyin, and (on a copy of the
+    /// installed empty database, set up as DataAccessTests does) its lookups of records.</summary>
+    [Collection("Database")]
     public class BusinessTests
     {
         [Fact]
@@ -103,6 +111,37 @@ namespace EvleVo.Tests
             Assert.False(PinYin.IsManyPinyin("Smith John"));
             Dictionary<int, string[]> ways = PinYin.GetManyCompositePinYin("xiaoming");
             Assert.Equal(new[] { "xiao", "ming" }, ways[ways.Count - 1]);
+        }
+
+        [Fact]
+        public void AutoUpdateTaskIsFoundByItsRecord()
+        {
+            InUserDatabase(() =>
+            {
+                Guid record = Guid.NewGuid();
+                BibliographyAutoUpdateProcess.AutoUpdateBibliographyTemporaryKeep(new List<EvleVo.KMS.Clients.Model.BibliographyAutoUpdate> { new EvleVo.KMS.Clients.Model.BibliographyAutoUpdate { BibliographyID = record, ReferDate = DateTime.Now } }, EvleVo.KMS.Clients.Model.BibliographyAutoUpdateRule.OfficialMetadate);
+                Assert.True(BibliographyAutoUpdateProcess.IsAutoUpdated(record));
+                Assert.False(BibliographyAutoUpdateProcess.IsAutoUpdated(Guid.NewGuid()));
+            });
+        }
+
+        /// <summary>Runs the action on a fresh copy of the installed empty database as the process user's.</summary>
+        static void InUserDatabase(Action action)
+        {
+            if (UserContext.Current == null)
+            {
+                UserContext.Current = new User { UserId = Guid.NewGuid() };
+            }
+            string database = Path.Combine(ConfigurationTools.GetUserData(UserContext.Current.UserId), "Database.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(BusinessTests).Assembly.Location), "Data", "Database.nfdb"), database, true);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(database), true);
+            }
         }
 
         private static string B64(string text)

@@ -565,7 +565,8 @@ namespace EvleVo.KMS.Clients.Business
         public static bool IsAutoUpdated(Guid bibID)
         {
 
-            return bibliographyAutoUpdateDAL.SelectItemByItemId(bibID) != null;
+            QueryTerms qs = new QueryTerms(new Term(typeof(Model.BibliographyAutoUpdate), "BibliographyID", bibID, MatchMode.Equals));
+            return bibliographyAutoUpdateDAL.SelectItemSetByQueryTerms(qs, new SortOrder()).Count > 0;
 
 
         }
