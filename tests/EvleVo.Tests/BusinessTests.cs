@@ -125,6 +125,26 @@ namespace EvleVo.Tests
             });
         }
 
+        [Fact]
+        public void SyncedRecordMovedToTheRecycleBinLeavesTheFolderCache()
+        {
+            InUserDatabase(() =>
+            {
+                Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+                new FolderBLL().CreatFolder(folder, 0, null);
+                Bibliography local = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Shared paper", LocalFulltext = "paper.pdf" };
+                new BibliographyBLL().Create(local, folder);
+                Assert.Single(CacheData.GetInstance().GetBibliographiesByFolderId(folder.FolderId));
+
+                // The server's copy of the record, now in the recycle bin.
+                MemoryStream xml = new MemoryStream();
+                new XmlSerializer(typeof(Ixririo.EvleVo.Model.Bibliography)).Serialize(xml, new Ixririo.EvleVo.Model.Bibliography { BibliographyId = local.BibliographyId, Title = "Shared paper", Deleted = ItemDeleted.RecycleBin });
+                new BibliographyBLL().SynchronizeBibliography_New(new UserDataChangeLog { DataId1 = local.BibliographyId, Operation = ChangeOperationType.Update, AdditionalData = Encoding.UTF8.GetString(xml.ToArray()) });
+
+                Assert.Empty(CacheData.GetInstance().GetBibliographiesByFolderId(folder.FolderId));
+            });
+        }
+
         /// <summary>Runs the action on a fresh copy of the installed empty database as the process user's.</summary>
         static void InUserDatabase(Action action)
         {

@@ -402,7 +402,7 @@ namespace EvleVo.KMS.Clients.Business
                     // The shared-cache removal runs only when the deleted state actually changed.
                     if (syncBibliography.Deleted != deleted)
                     {
-                        if (syncBibliography.Deleted == ItemDeleted.Deleted || syncBibliography.Deleted == ItemDeleted.Deleted)
+                        if (syncBibliography.Deleted == ItemDeleted.Deleted || syncBibliography.Deleted == ItemDeleted.RecycleBin)
                         {
                             ////如果是调组时的隐藏文献就在cache的共享文献中删除
                             CacheData.GetInstance().DelBibliographyFromAll(syncBibliography.BibliographyId);
