@@ -145,6 +145,25 @@ namespace EvleVo.Tests
             });
         }
 
+        [Fact]
+        public void FolderSearchFindsRecordsOfEachChildFolder()
+        {
+            InUserDatabase(() =>
+            {
+                Folder parent = new Folder { FolderId = Guid.NewGuid(), Name = "Topics" };
+                new FolderBLL().CreatFolder(parent, 0, null);
+                foreach (string name in new[] { "Mono", "SQLite" })
+                {
+                    Folder child = new Folder { FolderId = Guid.NewGuid(), Name = name };
+                    new FolderBLL().CreatFolder(child, 0, parent);
+                    new BibliographyBLL().Create(new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Notes on " + name }, child);
+                }
+
+                List<Bibliography> found = new BibliographyBLL().Search(new Dictionary<string, string> { { "Title", "Notes on" } }, parent.FolderId);
+                Assert.Equal(new[] { "Notes on Mono", "Notes on SQLite" }, found.ConvertAll(b => b.Title).OrderBy(t => t));
+            });
+        }
+
         /// <summary>Runs the action on a fresh copy of the installed empty database as the process user's.</summary>
         static void InUserDatabase(Action action)
         {

@@ -45,12 +45,14 @@ namespace EvleVo.KMS.Clients.Business
             }
 
             QueryTerms queryTerms = new QueryTerms();
+            QueryTerms folderTerms = new QueryTerms();
             foreach (Folder item in lstFolder)
             {
                 // Each folder contributes an Exists sub-term on the BibliographyXFolder link,
-                // matched exactly by FolderId.
-                queryTerms.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.Equals), MatchMode.In));
+                // matched exactly by FolderId; a record linked to any of the folders matches.
+                folderTerms.Add(new Term(typeof(Bibliography), "BibliographyId", new Term(typeof(BibliographyXFolder), "FolderId", item.FolderId, MatchMode.Equals), MatchMode.In), true);
             }
+            queryTerms.Add(folderTerms);
 
             foreach (KeyValuePair<string, string> data in searchTerm)
             {
