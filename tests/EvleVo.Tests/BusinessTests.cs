@@ -164,6 +164,26 @@ namespace EvleVo.Tests
             });
         }
 
+        [Fact]
+        public void NewRecordsAreThoseCreatedToday()
+        {
+            InUserDatabase(() =>
+            {
+                Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+                new FolderBLL().CreatFolder(folder, 0, null);
+                foreach (DateTime created in new[] { DateTime.Today.AddDays(-1).AddHours(15), DateTime.Today.AddHours(9) })
+                {
+                    Bibliography bibliography = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Created " + created.ToString("yyyy-MM-dd HH:mm") };
+                    new BibliographyBLL().Create(bibliography, folder);
+                    bibliography.DateCreated = created;
+                    PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId).Update(bibliography);
+                }
+
+                List<Bibliography> found = new BibliographyBLL().GetBibliographiesByNew();
+                Assert.Equal(new[] { "Created " + DateTime.Today.ToString("yyyy-MM-dd") + " 09:00" }, found.ConvertAll(b => b.Title));
+            });
+        }
+
         /// <summary>Runs the action on a fresh copy of the installed empty database as the process user's.</summary>
         static void InUserDatabase(Action action)
         {

@@ -340,7 +340,7 @@ namespace EvleVo.KMS.Clients.Business
             // DateCreated is compared as formatted text against the time from
             // DataFormat.ConvertTime. The comparison therefore depends on the stored dates using
             // the same text format.
-            query.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Lesser));
+            query.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd HH:mm:ss"), MatchMode.Greater));
             QueryTerms userIdFilter = new QueryTerms(new Term(typeof(Bibliography), "UserId", UserContext.Current.UserId, MatchMode.Equals));
             userIdFilter.Add(new Term(typeof(Bibliography), "UserId", Guid.Empty, MatchMode.Equals), true);
             query.Add(userIdFilter);
