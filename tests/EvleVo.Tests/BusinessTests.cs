@@ -176,11 +176,14 @@ namespace EvleVo.Tests
                     Bibliography bibliography = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Created " + created.ToString("yyyy-MM-dd HH:mm") };
                     new BibliographyBLL().Create(bibliography, folder);
                     bibliography.DateCreated = created;
+                    bibliography.Creator = Guid.NewGuid();   // shared by a member
                     PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId).Update(bibliography);
                 }
 
                 List<Bibliography> found = new BibliographyBLL().GetBibliographiesByNew();
                 Assert.Equal(new[] { "Created " + DateTime.Today.ToString("yyyy-MM-dd") + " 09:00" }, found.ConvertAll(b => b.Title));
+                // The team tree's node of newly shared records.
+                Assert.Equal(found.ConvertAll(b => b.Title), new ShareBibliographyBLL().GetBibliographiesByQueryTerms("NodeShareByNew").ConvertAll(b => b.Title));
             });
         }
 

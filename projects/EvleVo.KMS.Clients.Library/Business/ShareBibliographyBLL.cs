@@ -419,10 +419,7 @@ namespace EvleVo.KMS.Clients.Business
             switch (operationType)
             {
                 case "NodeShareByNew":
-                    // The "hh" format gives a 12-hour clock, so the afternoon hour 15 is written
-                    // as 03. The "ms" part is minutes followed by seconds, not milliseconds. For
-                    // example, 15:07:42 is written as "03:07:0742".
-                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd hh:mm:ss.ms"), MatchMode.Greater));
+                    queryTerms.Add(new Term(typeof(Bibliography), "DateCreated", DataFormat.ConvertTime().ToString("yyyy-MM-dd HH:mm:ss"), MatchMode.Greater));
                     // In the share nodes, Creator != Guid.Empty means "currently shared", because
                     // unsharing resets Creator to empty.
                     queryTerms.Add(new Term(typeof(Bibliography), "Creator", Guid.Empty, MatchMode.Unequals));
