@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
@@ -71,6 +74,43 @@ namespace EvleVo.Tests
             Assert.Equal(2, conflicts);
             Assert.Equal("Methods (server)", folders.GetFolder(taken.FolderId).Name);
             Assert.Equal("Results (here)", folders.GetFolder(kept.FolderId).Name);
+        }
+
+        [Fact]
+        public void FullTextSyncKeepsTheEarlierFullTextFileWithoutAnExtensionAsAnAttachment()
+        {
+            string earlier = Path.Combine(Path.GetDirectoryName(database), "notes");
+            File.WriteAllText(earlier, "earlier full text");
+            EvleVo.KMS.Clients.Model.Bibliography bib = new EvleVo.KMS.Clients.Model.Bibliography(Guid.NewGuid()) { Title = "Methods", LocalFulltext = earlier };
+            new BibliographyBLL().Create(bib, new Folder());
+            // The file service: answers the request with the new full text.
+            int port = TestServer.FreePort();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                HttpListenerContext context = listener.GetContext();
+                context.Response.Headers["Content-Disposition"] = "attachment; filename=methods.pdf";
+                byte[] file = Encoding.UTF8.GetBytes("%PDF-1.4");
+                context.Response.OutputStream.Write(file, 0, file.Length);
+                context.Response.Close();
+            }) { IsBackground = true }.Start();
+            FieldInfo address = typeof(DownLoad).GetField("requestAddress", BindingFlags.Static | BindingFlags.NonPublic);
+            object given = address.GetValue(null);
+            address.SetValue(null, "http://127.0.0.1:" + port + "/FileTransfer.ashx");
+            UserContext.Current.Account = UserContext.Current.Account ?? "sync";
+            UserContext.Current.Password = UserContext.Current.Password ?? "pw";
+            try
+            {
+                Assert.True(DownLoad.DownLoadFile(new AutoDownloadFile { BibliographyId = bib.BibliographyId, FileId = Guid.NewGuid() }, 0));
+            }
+            finally
+            {
+                address.SetValue(null, given);
+                listener.Stop();
+            }
+            Assert.Contains(new AttachmentBLL().GetAttachmentsByBibliographyId(bib.BibliographyId), a => a.Address == earlier && a.Title == "notes");
         }
     }
 }

@@ -227,7 +227,7 @@ namespace EvleVo.KMS.Clients.Business
                                     DateCreated = DateTime.Now,
                                     LastUpdate = DateTime.Now,
                                     Size = (Int32)oldFile.Length / 1024,
-                                    Title = oldFile.Name.Replace(oldFile.Extension, ""),
+                                    Title = string.IsNullOrEmpty(oldFile.Extension) ? oldFile.Name : oldFile.Name.Replace(oldFile.Extension, ""),
                                     Type = AttachmentType.File,
                                     Deleted = ItemDeleted.None
                                 };
@@ -356,7 +356,7 @@ namespace EvleVo.KMS.Clients.Business
                         DateCreated = DateTime.Now,
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
-                        Title = oldFile.Name.Replace(oldFile.Extension, ""),
+                        Title = string.IsNullOrEmpty(oldFile.Extension) ? oldFile.Name : oldFile.Name.Replace(oldFile.Extension, ""),
                         Type = AttachmentType.URL,
                         Deleted = ItemDeleted.None
                     };
@@ -553,7 +553,7 @@ namespace EvleVo.KMS.Clients.Business
                         DateCreated = DateTime.Now,
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
-                        Title = oldFile.Name.Replace(oldFile.Extension, ""),
+                        Title = string.IsNullOrEmpty(oldFile.Extension) ? oldFile.Name : oldFile.Name.Replace(oldFile.Extension, ""),
                         Type = AttachmentType.URL,
                         Deleted = ItemDeleted.None
                     };
