@@ -112,5 +112,13 @@ namespace EvleVo.Tests
             }
             Assert.Contains(new AttachmentBLL().GetAttachmentsByBibliographyId(bib.BibliographyId), a => a.Address == earlier && a.Title == "notes");
         }
+
+        [Fact]
+        public void LocalGroupsAreTheGroupsNotDeleted()
+        {
+            Group group = new Group { GroupId = Guid.NewGuid(), Name = "Readers", Timestamp = DateTime.Now };
+            GroupBLL.AddInOrUpdateGroup(group);
+            Assert.Contains(new GroupBLL().GetLocalGroups(), g => g.GroupId == group.GroupId);
+        }
     }
 }

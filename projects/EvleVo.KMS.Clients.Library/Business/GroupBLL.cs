@@ -18,8 +18,8 @@ namespace EvleVo.KMS.Clients.Business
 
         public List<Group> GetLocalGroups()
         {
-            // Returns groups whose Deleted flag matches ItemDeleted.Deleted, newest Timestamp first.
-            return GroupDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.Deleted, MatchMode.Equals)),
+            // Returns groups whose Deleted flag is not ItemDeleted.Deleted, newest Timestamp first.
+            return GroupDAL.SelectItemSetByQueryTerms(new QueryTerms(new Term(typeof(Group), "Deleted", ItemDeleted.Deleted, MatchMode.Unequals)),
                                 new SortOrder(new SortField(typeof(Group), "Timestamp", SortDirection.Descending)));
         }
         public static Group SelectGroupByGroupID(Guid groupID)
