@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -19,6 +21,7 @@ namespace EvleVo.Tests
     /// <summary>
     /// Sync conflicts as the window answers them (Synchronization_ItemConflicted: Yes sets DownloadData, No leaves the
     /// local copy). The up and down of references between two clients is ServerTests.ReferenceSyncedUpByOneClientComesDownIntoAFreshOne.
+    /// Also the full text a sync or a resolver brings down, and the local groups a data recovery sends up again.
     /// </summary>
     [Collection("Database")]
     public class SyncJobsTests : IDisposable
@@ -119,6 +122,28 @@ namespace EvleVo.Tests
             Group group = new Group { GroupId = Guid.NewGuid(), Name = "Readers", Timestamp = DateTime.Now };
             GroupBLL.AddInOrUpdateGroup(group);
             Assert.Contains(new GroupBLL().GetLocalGroups(), g => g.GroupId == group.GroupId);
+        }
+
+        [Fact]
+        public void FullTextFromTheFirstResolverThatGivesItStandsWhenALaterOneFindsNothing()
+        {
+            string paper = Path.Combine(Path.GetDirectoryName(database), "paper.pdf");
+            File.WriteAllText(paper, "%PDF-1.4");
+            List<Resolvers> resolvers = new List<Resolvers>();
+            foreach (string answer in new[] { "{\"IsSuccess\":true,\"Filename\":\"" + paper + "\"}", "{\"IsSuccess\":false}" })
+            {
+                // A resolver is a program in the user's folder, named by its id, that prints its answer.
+                Resolvers resolver = new Resolvers { ResolverID = Guid.NewGuid(), ResolverName = "Local", DatabaseName = "Local", DatabaseAddress = "http://127.0.0.1/" };
+                string program = Path.Combine(Path.GetDirectoryName(database), resolver.ResolverID.ToString());
+                File.WriteAllText(program, "#!/bin/sh\necho '" + answer + "'\n");
+                Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
+                resolvers.Add(resolver);
+            }
+            string fullFilePath, url, fileName;
+            List<OfficalMetaProcessData> visited;
+            DownLoadFullFileState state;
+            Assert.True(PythonSearcher.GetExtractorFullFile("Methods", "en", out fullFilePath, BibliographyType.Journal, resolvers, Guid.NewGuid(), out visited, out url, null, out fileName, out state));
+            Assert.Equal(new object[] { DownLoadFullFileState.F_Download, paper }, new object[] { state, fileName });
         }
     }
 }

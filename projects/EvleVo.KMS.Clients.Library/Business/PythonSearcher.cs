@@ -269,6 +269,7 @@ namespace EvleVo.KMS.Clients.Business
                                         ReultState = string.Empty,
                                         State = VisitResult.Available
                                     });
+                                    break;
                                 }
                                 else
                                 {
