@@ -194,6 +194,25 @@ namespace EvleVo.Tests
         });
 
         [Fact]
+        public void RssFeedChangedToTextOfTheSameLengthIsStoredAgain() => Client(() =>
+        {
+            RSSSource source = new RSSSource(RSSSourceSynBLL.GetRssInfoProcess(1).Single().SourceUrl, Guid.NewGuid());
+            ManualResetEvent done = new ManualResetEvent(false);
+            RSSAgent.EndDownload += (agent, s) => done.Set();
+            source.Agent.BeginDownloadRSSData();
+            Assert.True(done.WaitOne(30000));
+            Assert.True(source.Agent.StrogeRSSXML());
+            // The item retitled in as many characters.
+            string feed = Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "feeds", "news.xml");
+            File.WriteAllText(feed, File.ReadAllText(feed).Replace("local server", "LOCAL SERVER"));
+            done.Reset();
+            source.Agent.BeginDownloadRSSData();
+            Assert.True(done.WaitOne(30000));
+            Assert.Equal("Reference managers on a LOCAL SERVER", source.Agent.Rss.Channel.Item.Single().Title);
+            Assert.True(source.Agent.StrogeRSSXML());
+        });
+
+        [Fact]
         public void OnlineDatabaseSearchFindsTheServersRecord() => Client(() =>
         {
             // The installed system database, as the client copies it on first start; then the seed data into it.

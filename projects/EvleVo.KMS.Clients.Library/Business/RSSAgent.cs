@@ -358,10 +358,9 @@ namespace EvleVo.KMS.Clients.Business
                 md160hase = Convert.ToBase64String(md160.ComputeHash(dowConDat));
                 sha512Hase = Convert.ToBase64String(sha512.ComputeHash(dowConDat));
 
-                // Only the stored character count decides whether the feed is unchanged. Two
-                // different documents of equal length count as the same, and the computed hashes
-                // are written but never compared.
-                if (len == this.lastXMLData.Length)
+                // The feed is unchanged only when its character count and both hashes match the
+                // stored record.
+                if (len == this.lastXMLData.Length && oldSha == sha512Hase && oldMd == md160hase)
                 {
                     // On an unchanged feed the name of the previously stored file is handed back,
                     // so item records keep pointing at the file that already holds this content.
