@@ -4,6 +4,8 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml.Serialization;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
@@ -11,6 +13,7 @@ using EvleVo.KMS.Clients.IDataAccess;
 using EvleVo.KMS.Clients.Model;
 using EvleVo.KMS.Clients.RenewDatabase;
 using Ixririo.EvleVo.Model;
+using Ixririo.EvleVo.Model.Synchronization;
 using Xunit;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using File = System.IO.File;
@@ -125,6 +128,68 @@ namespace EvleVo.Tests
             {
                 File.Delete(systemData);
             }
+        }
+
+        [Fact]
+        public void AutoUpdateTaskIsFoundByItsRecord()
+        {
+            Guid record = Guid.NewGuid();
+            BibliographyAutoUpdateProcess.AutoUpdateBibliographyTemporaryKeep(new List<EvleVo.KMS.Clients.Model.BibliographyAutoUpdate> { new EvleVo.KMS.Clients.Model.BibliographyAutoUpdate { BibliographyID = record, ReferDate = DateTime.Now } }, EvleVo.KMS.Clients.Model.BibliographyAutoUpdateRule.OfficialMetadate);
+            Assert.True(BibliographyAutoUpdateProcess.IsAutoUpdated(record));
+            Assert.False(BibliographyAutoUpdateProcess.IsAutoUpdated(Guid.NewGuid()));
+        }
+
+        [Fact]
+        public void SyncedRecordMovedToTheRecycleBinLeavesTheFolderCache()
+        {
+            Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+            new FolderBLL().CreatFolder(folder, 0, null);
+            Bibliography local = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Shared paper", LocalFulltext = "paper.pdf" };
+            new BibliographyBLL().Create(local, folder);
+            Assert.Single(CacheData.GetInstance().GetBibliographiesByFolderId(folder.FolderId));
+
+            // The server's copy of the record, now in the recycle bin.
+            MemoryStream xml = new MemoryStream();
+            new XmlSerializer(typeof(Ixririo.EvleVo.Model.Bibliography)).Serialize(xml, new Ixririo.EvleVo.Model.Bibliography { BibliographyId = local.BibliographyId, Title = "Shared paper", Deleted = ItemDeleted.RecycleBin });
+            new BibliographyBLL().SynchronizeBibliography_New(new UserDataChangeLog { DataId1 = local.BibliographyId, Operation = ChangeOperationType.Update, AdditionalData = Encoding.UTF8.GetString(xml.ToArray()) });
+
+            Assert.Empty(CacheData.GetInstance().GetBibliographiesByFolderId(folder.FolderId));
+        }
+
+        [Fact]
+        public void FolderSearchFindsRecordsOfEachChildFolder()
+        {
+            Folder parent = new Folder { FolderId = Guid.NewGuid(), Name = "Topics" };
+            new FolderBLL().CreatFolder(parent, 0, null);
+            foreach (string name in new[] { "Mono", "SQLite" })
+            {
+                Folder child = new Folder { FolderId = Guid.NewGuid(), Name = name };
+                new FolderBLL().CreatFolder(child, 0, parent);
+                new BibliographyBLL().Create(new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Notes on " + name }, child);
+            }
+
+            List<Bibliography> found = new BibliographyBLL().Search(new Dictionary<string, string> { { "Title", "Notes on" } }, parent.FolderId);
+            Assert.Equal(new[] { "Notes on Mono", "Notes on SQLite" }, found.ConvertAll(b => b.Title).OrderBy(t => t));
+        }
+
+        [Fact]
+        public void NewRecordsAreThoseCreatedToday()
+        {
+            Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = "Reading" };
+            new FolderBLL().CreatFolder(folder, 0, null);
+            foreach (DateTime created in new[] { DateTime.Today.AddDays(-1).AddHours(15), DateTime.Today.AddHours(9) })
+            {
+                Bibliography bibliography = new Bibliography { BibliographyId = Guid.NewGuid(), Title = "Created " + created.ToString("yyyy-MM-dd HH:mm") };
+                new BibliographyBLL().Create(bibliography, folder);
+                bibliography.DateCreated = created;
+                bibliography.Creator = Guid.NewGuid();   // shared by a member
+                PhysicalData<Bibliography>.GetInstance(UserContext.Current.UserId).Update(bibliography);
+            }
+
+            List<Bibliography> found = new BibliographyBLL().GetBibliographiesByNew();
+            Assert.Equal(new[] { "Created " + DateTime.Today.ToString("yyyy-MM-dd") + " 09:00" }, found.ConvertAll(b => b.Title));
+            // The team tree's node of newly shared records.
+            Assert.Equal(found.ConvertAll(b => b.Title), new ShareBibliographyBLL().GetBibliographiesByQueryTerms("NodeShareByNew").ConvertAll(b => b.Title));
         }
 
         object Execute(string sql)
