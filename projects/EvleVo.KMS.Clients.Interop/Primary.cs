@@ -24,7 +24,7 @@ namespace EvleVo.KMS.Clients.Interop
             var startDirectory = System.IO.Directory.CreateDirectory(string.Format(@"{0}\EvleVo", Environment.GetFolderPath(Environment.SpecialFolder.Startup)));
             IWshRuntimeLibrary.WshShell wsStart = new IWshRuntimeLibrary.WshShellClass();
             var startMenu = (IWshRuntimeLibrary.IWshShortcut)wsStart.CreateShortcut(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu) + @"\EvleVo 文献管理软件.lnk"); ;
-            startMenu.TargetPath = installPath;
+            startMenu.TargetPath = dllFullName;
             startMenu.WorkingDirectory = startDirectory.FullName;
             startMenu.WindowStyle = 1;
             startMenu.Description = @"EvleVo 文献管理软件.lnk";

@@ -371,6 +371,8 @@ namespace EvleVo.Tests
                 string link = File.ReadAllText(Path.Combine(desktop, "EvleVo 文献管理软件.lnk"));
                 Assert.Contains("Exec=\"/opt/EvleVo/EvleVo.exe\"", link);
                 Assert.Contains("Path=/opt/EvleVo", link);
+                // The start menu's shortcut starts the program too, not its folder.
+                Assert.Contains("Exec=\"/opt/EvleVo/EvleVo.exe\"", File.ReadAllText(startMenuLink));
             }
             finally
             {
