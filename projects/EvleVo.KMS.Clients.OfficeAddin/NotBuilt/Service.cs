@@ -28,7 +28,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin {
 
         public static BibliographyManage Manager = new BibliographyManage();
 
-        public static System.Threading.ManualResetEvent Manual = new System.Threading.ManualResetEvent(false);
+        public static System.Threading.AutoResetEvent Manual = new System.Threading.AutoResetEvent(false);
 
         private static NotifyIcon Notify = new NotifyIcon() {
             Icon = EvleVo.KMS.Clients.Resources.Resources.EvleVo
@@ -91,7 +91,6 @@ namespace EvleVo.KMS.Clients.OfficeAddin {
             OfficeServiceProxy.OnInsertReferencesStream = (stream) => {
                 Source = stream;
                 Manual.Set();
-                Manual.Reset();
             };
 
             //获取当前激活的word实例句柄
