@@ -38,11 +38,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     if (isClipboard)
                     {
-                        // The clipboard text is encoded to bytes with the system ANSI code page
-                        // and then decoded with the caller's encoding. This reinterprets the
-                        // characters, so the result depends on the machine's default code page.
-                        byte[] dataByte = System.Text.Encoding.Default.GetBytes(filePath);
-                        filePath = encoding.GetString(dataByte, 0, dataByte.Length);
+                        // The clipboard text is already text; the encoding is for files only.
                         data = filePath;
                     }
                     else

@@ -540,12 +540,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     if (isClipboard)
                     {
-                        // On the clipboard path filePath holds the XML text itself, not a path; it
-                        // is turned to bytes with the system default code page and decoded again
-                        // with the caller's encoding, so the two encodings must agree or non-ASCII
-                        // text is garbled.
-                        byte[] buf = System.Text.Encoding.Default.GetBytes(filePath);
-                        filePath = encoding.GetString(buf, 0, buf.Length);
+                        // On the clipboard path filePath holds the XML text itself, not a path,
+                        // and is read as it is; the encoding is for files only.
                         // An ampersand that starts no entity reference becomes a space before
                         // parsing; references such as &amp; or &lt; are kept for the parser.
                         if (filePath.Contains("&"))

@@ -98,6 +98,18 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void EndNoteTxtAndXmlFromTheClipboardKeepChineseText()
+        {
+            // Clipboard text is already text: the encoding chosen for files does not apply to it.
+            List<Note[]> notes;
+            Encoding gb = Encoding.GetEncoding("GB2312");
+            Bib txt = new EndNoteTxtFormat().Import("Reference Type:  Journal Article\r\nTitle: 事物研究\r\n", true, gb, out notes).Single();
+            Assert.Equal("事物研究", txt.Title.Trim());
+            string xml = File.ReadAllText(Sample("endnote.xml")).Replace("A study of things", "事物研究");
+            Assert.Equal("事物研究", new EndNoteXmlFormat().Import(xml, true, gb, out notes).Single().Title.Trim());
+        }
+
+        [Fact]
         public void EndNoteXmlKeepsSpecialCharactersTranslatedAuthorsAndCitations()
         {
             // A journal article and a book whose title holds & and <, with English names and a citation count.
