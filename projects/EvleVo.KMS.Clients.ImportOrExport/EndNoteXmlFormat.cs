@@ -38,10 +38,10 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 {
                     if (isBorad)
                     {
-                        // When exporting for the clipboard, the XML is put into the by-value
-                        // parameter filePath and is not returned to the caller; the method still
-                        // returns true.
+                        // When exporting for the clipboard, the XML goes to the clipboard and
+                        // filePath is not used.
                         filePath = sb.ToString();
+                        System.Windows.Forms.Clipboard.SetText(filePath);
                     }
                     else
                     {

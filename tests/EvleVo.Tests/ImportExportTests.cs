@@ -110,6 +110,17 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void EndNoteXmlExportToTheClipboard()
+        {
+            List<Note[]> notes;
+            EndNoteXmlFormat xml = new EndNoteXmlFormat();
+            List<Bib> bibs = xml.Import(Sample("endnote.xml"), false, Encoding.UTF8, out notes);
+            System.Windows.Forms.Clipboard.SetText("nothing");
+            Assert.True(xml.Export(bibs, null, true));
+            Same(bibs, xml.Import(System.Windows.Forms.Clipboard.GetText(), true, Encoding.UTF8, out notes));
+        }
+
+        [Fact]
         public void EndNoteXmlKeepsSpecialCharactersTranslatedAuthorsAndCitations()
         {
             // A journal article and a book whose title holds & and <, with English names and a citation count.
