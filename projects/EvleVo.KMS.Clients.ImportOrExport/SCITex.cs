@@ -53,6 +53,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                 if (itemMatches.Count > 0)
                 {
                     bibliography = new global::EvleVo.KMS.Clients.Model.Bibliography();
+                    bibliography.BibliographyId = Guid.NewGuid();
                 }
                 // PD only stores the month text here and is used when PY arrives. So PD must come
                 // before PY in the record to affect the print date, and it is cleared once PY has
@@ -66,7 +67,6 @@ namespace EvleVo.KMS.Clients.ImportOrExport
                         // group 1 and ItemValue is group 2.
                         string value = match.Groups[2].Value.Trim();
 
-                        bibliography.BibliographyId = Guid.NewGuid();
                         switch (match.Groups[1].Value)
                         {
                             case "PT":

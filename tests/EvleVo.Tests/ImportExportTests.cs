@@ -238,6 +238,13 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void IsiAuthorsCarryTheirRecordsId()
+        {
+            Bib b = new SCITex().Import(Sample("isi.txt"), false, Encoding.UTF8).Single();
+            Assert.All(b.Authors, a => Assert.Equal(b.BibliographyId, a.BibliographyId));
+        }
+
+        [Fact]
         public void CrLfFilesAndRepeatedRisAuAuthors()
         {
             // CRLF files (the usual RIS with an AU line per author, RefWorks, BibTeX) read as 文件 > 导入题录 reads them.
