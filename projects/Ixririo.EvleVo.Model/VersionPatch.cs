@@ -96,7 +96,7 @@ namespace Ixririo.EvleVo.Model
             set;
         }
         [Ixririo.EvleVo.Model.Mapping.Column("Order", DbType.Int32)]
-        public string Order
+        public int Order
         {
             get;
             set;
