@@ -353,6 +353,9 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             // SaveCopyAs writes a copy to filePath and does not mark the workbook in Excel as
             // saved. COM errors here reach the caller instead of returning false.
             workBook.SaveCopyAs(filePath);
+            // The workbook is closed unsaved and Excel quits, so no hidden Excel stays behind.
+            workBook.Close(false, Type.Missing, Type.Missing);
+            excelApp.Quit();
 
             return true;
         }

@@ -5,6 +5,7 @@ namespace Microsoft.Office.Interop.Excel
     public interface Application
     {
         Workbooks Workbooks { get; }
+        void Quit();
     }
 
     public interface Workbooks
@@ -16,6 +17,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         Sheets Worksheets { get; }
         void SaveCopyAs(object Filename);
+        void Close(object SaveChanges, object Filename, object RouteWorkbook);
     }
 
     public interface Sheets
