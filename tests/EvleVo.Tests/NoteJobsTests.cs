@@ -64,8 +64,8 @@ namespace EvleVo.Tests
             owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args.Length == 0 ? new object[] { null, EventArgs.Empty } : args);
         }
 
-        /// <summary>Runs the action, answering OK to each message box it shows; gives the boxes' texts.</summary>
-        static List<string> Answering(Action action)
+        /// <summary>Runs the action, answering OK (or the answer given) to each message box it shows; gives the boxes' texts.</summary>
+        static List<string> Answering(Action action, DialogResult answer = DialogResult.OK)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 100 })
@@ -75,7 +75,7 @@ namespace EvleVo.Tests
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
                     {
                         texts.Add(string.Join("|", box.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(box))));
-                        box.DialogResult = DialogResult.OK;
+                        box.DialogResult = answer;
                     }
                 };
                 timer.Start();
@@ -138,6 +138,27 @@ namespace EvleVo.Tests
             KnowledgeCard saved = BuinessSpace.BLLKnowledgeCard.GetKnowledgeCardModel(cards[0].CardId);
             Assert.Equal("Solver diagram", saved.CardName);
             Assert.Equal("figure;solver", saved.Tags);
+        }
+
+        [Fact]
+        public void NewNoteKeptEditingAfterCancelIsSavedAsNew()
+        {
+            // Cancel on a typed new note, answered 取消 to keep editing, then 保存: the note is stored.
+            Bibliography bib = Reference("Kept editing");
+            using (Form form = new Form())
+            {
+                HTMLEditControl editor = new HTMLEditControl { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.bib = bib;
+                editor.CurrentNote = new Note { Title = "Note-Kept editing" };
+                editor.IsCreate = true;
+                editor.EditDocumentPath = "about:blank";
+                Field<TextBox>(editor.HTMLEditorCore, "standInView").Text = "Draft";
+                Assert.Single(Answering(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel));
+                Call(editor, "btnSave_Click");
+            }
+            Assert.Equal("Note-Kept editing", BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId).Single().Title);
         }
 
         /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>

@@ -165,9 +165,8 @@ namespace EvleVo.KMS.Clients.HTMLEdit
         {
             IsClose = true; //设置  已经关闭所以页面
 
-            // IsClose and IsCreate change before the prompt, so they stay changed when the user
-            // keeps editing.
-            IsCreate = false;
+            // IsClose changes before the prompt, so it stays changed when the user keeps editing;
+            // IsCreate is cleared only once the edits are dropped, so a new note stays new.
             if (this.htmlEditorCore1.TextChanged == true)
             {
                 // The default button is Button2, so pressing Enter keeps the edits.
@@ -178,6 +177,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                     return;
                 }
             }
+            IsCreate = false;
             if (IsNeedClose == true)
             {
                 ((Form)this.Parent).Close();
