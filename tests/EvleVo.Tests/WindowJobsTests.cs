@@ -196,6 +196,40 @@ namespace EvleVo.Tests
             }
         }
 
+        [Fact]
+        public void RelinkedAttachmentThatIsNotTheFullTextStaysAnAttachment()
+        {
+            // The attachments pane's 编辑链接 on an ordinary file: the file dialog picks another file.
+            string folder = Path.GetDirectoryName(database), moved = Path.Combine(folder, "moved.txt");
+            File.WriteAllText(moved, "notes");
+            Bibliography bib = Reference("Relinked", 2021, false);
+            bib.LocalFulltext = Path.Combine(folder, "paper.pdf");
+            Attachment attachment = new Attachment { AttachmentId = Guid.NewGuid(), Title = "notes", Address = Path.Combine(folder, "notes.txt"), Type = AttachmentType.File, DateCreated = DateTime.Now };
+            new AttachmentBLL().Create(attachment, bib);
+            using (Form form = new Form())
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                EvleVo.KMS.Clients.UI.Controls.AttachmentControl pane = new EvleVo.KMS.Clients.UI.Controls.AttachmentControl { Dock = DockStyle.Fill, BibliographySource = bib };
+                form.Controls.Add(pane);
+                form.Show();
+                Field<ListView>(pane, "ListviewSlave").Items[0].Selected = true;
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+                    {
+                        FileDialog files = (FileDialog)dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).Text = moved;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files)).PerformClick();
+                    }
+                };
+                timer.Start();
+                pane.EditSlave();
+            }
+            Attachment saved = new AttachmentBLL().GetAttachmentsByBibliographyId(bib.BibliographyId).Single();
+            Assert.Equal(moved, saved.Address);
+            Assert.Equal(AttachmentType.File, saved.Type);
+        }
+
         static Folder NewFolder(string name, Folder parent)
         {
             Folder folder = new Folder { FolderId = Guid.NewGuid(), Name = name };

@@ -355,17 +355,18 @@ namespace EvleVo.KMS.Clients.UI.Controls
                         address = fileDialog.FileName;
 
                         // When the relinked file was the bibliography's full text, the
-                        // bibliography follows the new path. FileId is cleared so the stored
-                        // full-text file is no longer tied to the old one.
+                        // bibliography follows the new path and the attachment stays its full
+                        // text. FileId is cleared so the stored full-text file is no longer tied
+                        // to the old one.
                         if (bibliographySource.LocalFulltext == attachment.Address)
                         {
                             bibliographySource.LocalFulltext = address;
                             bibliographySource.FileId = Guid.Empty;
                             UpdateAndRefurbishBib(true, true);
+                            attachment.Type = AttachmentType.FullText;
                         }
 
                         attachment.Address = address;
-                        attachment.Type = AttachmentType.FullText;
                         BLLAttachment.Update(attachment, bibliographySource);
                     }
                 }
