@@ -192,6 +192,17 @@ namespace EvleVo.Tests
             Assert.Equal(found.ConvertAll(b => b.Title), new ShareBibliographyBLL().GetBibliographiesByQueryTerms("NodeShareByNew").ConvertAll(b => b.Title));
         }
 
+        [Fact]
+        public void EditedAuthorsCountAsChangedOnlyWhenTheyDiffer()
+        {
+            Bibliography bibliography = new Bibliography(Guid.NewGuid()) { Title = "No authors yet" };
+            bool changed;
+            new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("Authors"), "Marie Curie", bibliography, out changed);
+            Assert.True(changed);
+            new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("Authors"), "Marie Curie", bibliography, out changed);
+            Assert.False(changed);
+        }
+
         object Execute(string sql)
         {
             using (DbConnection connection = new SQLiteConnection("Data Source=" + database))

@@ -442,7 +442,7 @@ namespace EvleVo.KMS.Clients.Business
                             str.Remove(str.Length - 1, 1);
                         }
                     }
-                    if (bibliography.Authors != null && authorList.Count > 0 && bibliography.Authors != authorList.ToArray()) //作者发生变更
+                    if (authorList.Count > 0 && (bibliography.Authors == null || !authorList.SequenceEqual(bibliography.Authors))) //作者发生变更
                     {
                         isSame = true;
                         //新项目尚未同步前无法进行人名消歧。(2012-11-13)
@@ -452,9 +452,9 @@ namespace EvleVo.KMS.Clients.Business
                             // callback runs on a pool thread and is not caught or logged here.
                             System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(c =>
                             {
-                                foreach (Author author in bibliography.Authors)
+                                foreach (Author author in authorList)
                                 {
-                                    // Any stored author whose full name is pinyin is marked
+                                    // Any of the entry's authors whose full name is pinyin is marked
                                     // IsSpell and sent to UpdateSpell, so name disambiguation runs
                                     // for it.
                                     if (PinYin.IsPinyin(author.FullName)) //含拼音的作者自动人名消歧
