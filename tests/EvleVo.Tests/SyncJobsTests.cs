@@ -9,6 +9,7 @@ using System.Threading;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
+using EvleVo.KMS.Clients.HttpClient;
 using EvleVo.KMS.Clients.Model;
 using Ixririo.EvleVo.Model;
 using Xunit;
@@ -144,6 +145,75 @@ namespace EvleVo.Tests
             DownLoadFullFileState state;
             Assert.True(PythonSearcher.GetExtractorFullFile("Methods", "en", out fullFilePath, BibliographyType.Journal, resolvers, Guid.NewGuid(), out visited, out url, null, out fileName, out state));
             Assert.Equal(new object[] { DownLoadFullFileState.F_Download, paper }, new object[] { state, fileName });
+        }
+
+        [Fact]
+        public void SharedEntryDeletedWithoutErasingIsUnsharedOnTheServerInItsGroup()
+        {
+            EvleVo.KMS.Clients.Model.Bibliography bib = new EvleVo.KMS.Clients.Model.Bibliography(Guid.NewGuid()) { Title = "Shared methods" };
+            new BibliographyBLL().Create(bib, new Folder());
+            bib.Creator = Guid.NewGuid();   // shared by a member
+            Guid group = Guid.NewGuid();
+            RelationshipData<ShareFolderXBibliography>.GetInstance(UserContext.Current.UserId).Add(new ShareFolderXBibliography { ShareFolderId = Guid.NewGuid(), BibliographyId = bib.BibliographyId, GroupId = group });
+            Assert.Equal("DeleteShareBibliography " + group, SyncServiceRequest(() => new ShareBibliographyBLL().DownDeleteShareBibliography(bib, false)));
+        }
+
+        /// <summary>Runs call signed in, with the sync service (appSettings Synchronization) on a listener that answers one request
+        /// with CodeState 0; gives back that request's operation and groupId, or null when none came.</summary>
+        static string SyncServiceRequest(Action call)
+        {
+            int port = TestServer.FreePort();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            string asked = null;
+            listener.GetContextAsync().ContinueWith(t =>
+            {
+                byte[] body = new byte[t.Result.Request.ContentLength64];
+                new BinaryReader(t.Result.Request.InputStream).Read(body, 0, body.Length);
+                asked = t.Result.Request.Headers["OPTYPE"] + " " + NFHTTPClientResponse.ConvertBytesToParameters(body)["groupId"].ParameterValueString;
+                t.Result.Response.Headers["RECODE"] = Ixririo.EvleVo.Model.Synchronization.ServerStatus.Success.ToString();
+                byte[] reply = NFHTTPClientRequest.ConvertParametersToBytes(new Ixririo.EvleVo.Model.Synchronization.NFParameters { new Ixririo.EvleVo.Model.Synchronization.NFParameter("CodeState", "0", false) });
+                t.Result.Response.OutputStream.Write(reply, 0, reply.Length);
+                t.Result.Response.Close();
+            });
+            string given = EvleVo.KMS.Clients.Configuration.Application.ServiceUris.Synchronization, session = UserContext.SessionId;
+            Setting("Synchronization", "http://127.0.0.1:" + port + "/");
+            UserContext.SessionId = "sync";
+            try
+            {
+                call();
+            }
+            finally
+            {
+                Setting("Synchronization", given);
+                UserContext.SessionId = session;
+                listener.Stop();
+            }
+            return asked;
+        }
+
+        /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>
+        static void Setting(string key, string value)
+        {
+            Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+            Type manager = configuration.GetType("System.Configuration.ConfigurationManager");
+            object system = manager.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            PropertyInfo client = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (client == null)
+            {
+                // Once System.Web's runtime has started in this process, its configuration system keeps one appSettings collection.
+                System.Collections.Specialized.NameValueCollection web = (System.Collections.Specialized.NameValueCollection)manager.GetProperty("AppSettings").GetValue(null, null);
+                typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(web, false, null);
+                web.Remove(key);
+                if (value != null) web.Add(key, value);
+                return;
+            }
+            object config = client.GetValue(system, null);
+            object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
+            object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
+            settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
+            if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
         }
     }
 }

@@ -717,9 +717,9 @@ namespace EvleVo.KMS.Clients.Business
         }
 
         /// <summary>
-        /// Removes every local share link of an entry. With isPhsicsyDelete true, it also deletes
-        /// the notes, attachments, authors, keywords and the entry itself. Otherwise it unshares
-        /// the entry and marks it completely deleted.
+        /// With isPhsicsyDelete true, removes every local share link of an entry and deletes the
+        /// notes, attachments, authors, keywords and the entry itself. Otherwise it unshares the
+        /// entry on the server group by group and marks it completely deleted.
         /// </summary>
         public void DownDeleteShareBibliography(Bibliography bibliography, bool isPhsicsyDelete)
         {           
@@ -731,9 +731,12 @@ namespace EvleVo.KMS.Clients.Business
                 List<ShareFolderXBibliography> shareFolderXBibliographies =  ShareFolderXBibliographyDAL.SelectItemSetByQueryTerms(terms, new SortOrder());
                 foreach (ShareFolderXBibliography item in shareFolderXBibliographies)
                 {
-                    // All links are removed before the branch, so the query in the else branch
-                    // always finds none and no server delete is made.
-                    ShareFolderXBibliographyDAL.Remove(item);                           
+                    // Only a physical delete removes all links here; otherwise the else branch
+                    // removes each link once the server has deleted the share in its group.
+                    if (isPhsicsyDelete)
+                    {
+                        ShareFolderXBibliographyDAL.Remove(item);
+                    }
                 }
                 if (isPhsicsyDelete)
                 {
