@@ -362,7 +362,7 @@ namespace EvleVo.KMS.Clients
         public Ixririo.EvleVo.Model.GroupXUserRole GetGroupXUserRole(string sessionId, Guid groupId, Guid userId)
         {
             NFClientRequest clientRequest =
-                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupChangeLog);
+                NFClientRequest.CreateReqeust(ProtocolVersion.V1, OperationType.GetGroupXUserRole);
             clientRequest.Parameters.Add(new NFParameter("sessionId", sessionId));
             clientRequest.Parameters.Add(new NFParameter("groupId", groupId));
             clientRequest.Parameters.Add(new NFParameter("userId", userId));

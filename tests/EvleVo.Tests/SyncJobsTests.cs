@@ -158,6 +158,13 @@ namespace EvleVo.Tests
             Assert.Equal("DeleteShareBibliography " + group, SyncServiceRequest(() => new ShareBibliographyBLL().DownDeleteShareBibliography(bib, false)));
         }
 
+        [Fact]
+        public void OneMembersRoleInAGroupIsAskedForAsTheMemberRoleRelation()
+        {
+            Guid group = Guid.NewGuid();
+            Assert.Equal("GetGroupXUserRole " + group, SyncServiceRequest(() => new SynchronizeProcess().GetGroupXUserRole(UserContext.SessionId, group, Guid.NewGuid())));
+        }
+
         /// <summary>Runs call signed in, with the sync service (appSettings Synchronization) on a listener that answers one request
         /// with CodeState 0; gives back that request's operation and groupId, or null when none came.</summary>
         static string SyncServiceRequest(Action call)
