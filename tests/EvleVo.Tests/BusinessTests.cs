@@ -7,9 +7,11 @@ using System.Text;
 using System.Threading;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
+using EvleVo.KMS.Clients.Configuration;
 using EvleVo.KMS.Clients.HttpClient;
 using Ixririo.EvleVo.Analyzer;
 using Ixririo.EvleVo.Model.Synchronization;
+using User = Ixririo.EvleVo.Model.User;
 using Xunit;
 
 namespace EvleVo.Tests
@@ -103,6 +105,18 @@ namespace EvleVo.Tests
             Assert.False(PinYin.IsManyPinyin("Smith John"));
             Dictionary<int, string[]> ways = PinYin.GetManyCompositePinYin("xiaoming");
             Assert.Equal(new[] { "xiao", "ming" }, ways[ways.Count - 1]);
+        }
+
+        [Fact]
+        public void FeedCategoriesWithTheSameIdAreEqual()
+        {
+            if (UserContext.Current == null)
+                UserContext.Current = new User { UserId = Guid.NewGuid() };
+            Guid id = Guid.NewGuid();
+            List<RSSSourceType> categories = new List<RSSSourceType> { new RSSSourceType(id, "News") };
+            Assert.Contains(new RSSSourceType(id, "News"), categories);
+            Assert.DoesNotContain(new RSSSourceType(Guid.NewGuid(), "News"), categories);
+            Assert.True(categories.Remove(new RSSSourceType(id, "Renamed")));
         }
 
         private static string B64(string text)

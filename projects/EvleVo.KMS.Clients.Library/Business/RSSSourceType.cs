@@ -63,7 +63,7 @@ namespace EvleVo.KMS.Clients.Business
 
         public override bool Equals(object obj)
         {
-            return this.ID.Equals(obj);
+            return obj is RSSSourceType && this.ID.Equals(((RSSSourceType)obj).ID);
         }
 
         public override int GetHashCode()
