@@ -119,6 +119,29 @@ namespace EvleVo.Tests
             Assert.True(categories.Remove(new RSSSourceType(id, "Renamed")));
         }
 
+        [Fact]
+        public void ResolverUpdateWithoutAServerPathFindsNothingAndGoesOn()
+        {
+            // The timer's first run comes 10 s after Start.
+            ManualResetEvent ran = new ManualResetEvent(false);
+            ResoleverChangeHandle changed = delegate { ran.Set(); };
+            ResolverUpdate.GetServerPath = delegate { return ""; };
+            ResolverUpdate.SaveData = delegate { };
+            ResolverUpdate.Change += changed;
+            try
+            {
+                ResolverUpdate.Start();
+                Assert.True(ran.WaitOne(20000));
+            }
+            finally
+            {
+                ResolverUpdate.Change -= changed;
+                ResolverUpdate.SaveData = null;
+                ResolverUpdate.GetServerPath = null;
+                ResolverUpdate.Stop();
+            }
+        }
+
         private static string B64(string text)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));

@@ -153,10 +153,10 @@ namespace EvleVo.KMS.Clients.Business
         }
         static private List<ResolverEx> GetChangeResolver(DateTime Version, int maxCount)
         {
-            HttpWebRequest http = WebRequest.Create(BasePath + string.Format("?Version={0}&MaxCount={1}", HttpUtility.UrlEncode(Version.ToString()), maxCount.ToString())) as HttpWebRequest;
-            if (http == null) return new List<ResolverEx>();
             try
             {
+                HttpWebRequest http = WebRequest.Create(BasePath + string.Format("?Version={0}&MaxCount={1}", HttpUtility.UrlEncode(Version.ToString()), maxCount.ToString())) as HttpWebRequest;
+                if (http == null) return new List<ResolverEx>();
                 using (HttpWebResponse response = http.GetResponse() as HttpWebResponse)
                 {
                     string count = response.Headers["Count"];
