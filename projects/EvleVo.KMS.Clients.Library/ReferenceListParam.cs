@@ -129,12 +129,10 @@ namespace EvleVo.KMS.Clients
             switch (editionDisplay)
             {
                 case EditionDisplay.ChineseArabic://"第几版"
-                    // The labels are swapped against the enum names: ChineseArabic gives "2版" and
-                    // NoDi gives "第2版".
-                    result = versionDataChange(version, false, false) + "版";
+                    result = "第" + versionDataChange(version, false, false) + "版";
                     break;
                 case EditionDisplay.ChineseArabicNoDi://“几版” 
-                    result = "第" + versionDataChange(version, false, false) + "版";
+                    result = versionDataChange(version, false, false) + "版";
                     break;
                 case EditionDisplay.EnglishAbbrevAll://"1st ed.","2nd ed.","3rd ed.","4th ed.","5th ed."
                     // Only 2 and 3 get their own suffix; every other value of 4 or more takes
