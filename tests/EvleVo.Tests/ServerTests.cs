@@ -226,6 +226,34 @@ namespace EvleVo.Tests
         });
 
         [Fact]
+        public void OnlineDatabaseLogsInWithTheAccountEnteredForIt() => Client(() =>
+        {
+            // A database that needs a login, with no account stored for it (the installed system database).
+            File.Copy(Path.Combine(Bin, "Data", "SystemData.nfdb"), Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb"), true);
+            Searcher searcher = new Searcher(new Resolvers { ResolverID = Guid.NewGuid(), HoldIntData = 1, IsAutoBibLogin = 1, AssemblyData = File.ReadAllBytes(typeof(ServerTests).Assembly.Location), ClassType = typeof(LoginDatabase).FullName });
+            searcher.GetAccount = (ref string user, ref string password, ref string validate, byte[] image, string message, int code, Resolvers resolver) => { user = "reader"; password = "secret"; return true; };
+            searcher.SimpleSearch(Title);
+            Assert.Equal("reader/secret", AppDomain.CurrentDomain.GetData("login"));
+            Assert.True(searcher.isLogin);
+        });
+
+        /// <summary>A database plug-in that needs a login and notes the account it is given.</summary>
+        public class LoginDatabase : EvleVo.Proofread.Server.Common.Interface.ResolveCommon, EvleVo.Proofread.Server.Common.Interface.IDatabaseProcess, EvleVo.Proofread.Server.Common.Interface.IDatabaseProcessLoginEx
+        {
+            public int Login(string userName, string passWord) { AppDomain.CurrentDomain.SetData("login", userName + "/" + passWord); return 0; }
+            public int Login(string userName, string passWord, string validateCode) { return 1; }
+            public byte[] GetValidateImage() { return null; }
+            public bool IsLogined() { return false; }
+            public bool Search(string title, string author, string type) { return false; }
+            public bool NextPage() { return false; }
+            public bool PreviousPage() { return false; }
+            public bool GotoPage(int pageindex) { return false; }
+            public EvleVo.Proofread.Server.Common.Model.SearchResults GetResult() { return null; }
+            public EvleVo.ProofRead.Model.Bibliography GetBibliography(EvleVo.Proofread.Server.Common.Model.SearchResult result) { return null; }
+            public bool SupportUri(string uri) { return false; }
+        }
+
+        [Fact]
         public void LicenceServerRefuses()
         {
             // ClientMessage reads the server's address and public key from Data\SignIn.xml beside the program.

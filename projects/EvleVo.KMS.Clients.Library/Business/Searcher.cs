@@ -275,21 +275,24 @@ namespace EvleVo.KMS.Clients.Business
                         string pwd = string.Empty;
                         string validate = string.Empty;
                         byte[] imageByte = null;
-                        // For code 3, a fresh plug-in instance supplies the validation image shown
-                        // in the account dialog.
+                        // For code 3, the plug-in that searches supplies the validation image shown
+                        // in the account dialog, so the code entered is one for its own login.
                         if (ret == 3)
                         {
-                            IDatabaseProcess tempDatbaseProcess = LoadResolverAssembly(CurrentResolver).CreateInstance(CurrentResolver.ClassType) as IDatabaseProcess;
+                            IDatabaseProcess tempDatbaseProcess = this.DatabaseProcess;
                             if ((tempDatbaseProcess is IDatabaseProcessLoginEx))
                             {
                                 IDatabaseProcessLoginEx process = tempDatbaseProcess as IDatabaseProcessLoginEx;
                                 imageByte = process.GetValidateImage();
                             }
                         }
-                        // The dialog fills user, pwd and validate by reference. If it returns
-                        // false or GetAccount is null, no search starts and no notification is
-                        // raised.
-                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver))
+                        // The dialog fills user, pwd and validate by reference, and the plug-in
+                        // that searches logs in with them. If the dialog returns false, the login
+                        // is refused or GetAccount is null, no search starts and no notification
+                        // is raised.
+                        IDatabaseProcessLoginEx login = this.DatabaseProcess as IDatabaseProcessLoginEx;
+                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver)
+                            && (ret == 3 ? login.Login(user, pwd, validate) : login.Login(user, pwd)) == 0)
                         {
                             this.isLogin = true;
                             // ReInit runs a second time so that any state changed while the dialog
@@ -459,8 +462,8 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 else if (ret == 1 || ret == 3)
                 {
-                    // If GetAccount is null or returns false, the advanced search is dropped
-                    // without any notification.
+                    // If GetAccount is null or returns false, or the plug-in refuses the account,
+                    // the advanced search is dropped without any notification.
                     if (GetAccount != null)
                     {
                         string user = string.Empty;
@@ -469,16 +472,18 @@ namespace EvleVo.KMS.Clients.Business
                         byte[] imageByte = null;
                         if (ret == 3)
                         {
-                            // A separate plug-in instance is created only to get the validation
-                            // image.
-                            IDatabaseProcess tempDatbaseProcess = LoadResolverAssembly(CurrentResolver).CreateInstance(CurrentResolver.ClassType) as IDatabaseProcess;
+                            // The plug-in that searches gives the validation image, as in
+                            // SimpleSearch.
+                            IDatabaseProcess tempDatbaseProcess = this.DatabaseProcess;
                             if ((tempDatbaseProcess is IDatabaseProcessLoginEx))
                             {
                                 IDatabaseProcessLoginEx process = tempDatbaseProcess as IDatabaseProcessLoginEx;
                                 imageByte = process.GetValidateImage();
                             }
                         }
-                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver))
+                        IDatabaseProcessLoginEx login = this.DatabaseProcess as IDatabaseProcessLoginEx;
+                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver)
+                            && (ret == 3 ? login.Login(user, pwd, validate) : login.Login(user, pwd)) == 0)
                         {
                             this.isLogin = true;
                             this.ReInit();
@@ -539,14 +544,16 @@ namespace EvleVo.KMS.Clients.Business
                         byte[] imageByte = null;
                         if (ret == 3)
                         {
-                            IDatabaseProcess tempDatbaseProcess = LoadResolverAssembly(CurrentResolver).CreateInstance(CurrentResolver.ClassType) as IDatabaseProcess;
+                            IDatabaseProcess tempDatbaseProcess = this.DatabaseProcess;
                             if ((tempDatbaseProcess is IDatabaseProcessLoginEx))
                             {
                                 IDatabaseProcessLoginEx process = tempDatbaseProcess as IDatabaseProcessLoginEx;
                                 imageByte = process.GetValidateImage();
                             }
                         }
-                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver))
+                        IDatabaseProcessLoginEx login = this.DatabaseProcess as IDatabaseProcessLoginEx;
+                        if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, CurrentResolver)
+                            && (ret == 3 ? login.Login(user, pwd, validate) : login.Login(user, pwd)) == 0)
                         {
                             this.isLogin = true;
                             this.Stop();
@@ -993,9 +1000,12 @@ namespace EvleVo.KMS.Clients.Business
                             imageByte = process.GetValidateImage();
                         }
                     }
-                    // The library and the plug-in are switched only when the dialog returns true.
-                    // A false return gives 1 and keeps the old library.
-                    if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, resolver))
+                    // The library and the plug-in are switched only when the dialog returns true
+                    // and the new plug-in logs in with the account it gives. Otherwise 1 is
+                    // returned and the old library is kept.
+                    IDatabaseProcessLoginEx login = TempDatabaseProcess as IDatabaseProcessLoginEx;
+                    if (GetAccount(ref user, ref pwd, ref validate, imageByte, string.Empty, 0, resolver)
+                        && (ret == 3 ? login.Login(user, pwd, validate) : login.Login(user, pwd)) == 0)
                     {
                         CurrentResolver = resolver;
                         if (TempDatabaseProcess != null)
