@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -90,17 +89,7 @@ namespace EvleVo.Tests
             // A new note typed into the reference's note editor is packed into its .nf file and listed.
             Bibliography bib = Reference("Sparse solvers");
             using (Form form = new Form())
-            {
-                HTMLEditControl editor = new HTMLEditControl { Dock = DockStyle.Fill };
-                form.Controls.Add(editor);
-                form.Show();
-                editor.bib = bib;
-                editor.CurrentNote = new Note { Title = "Note-Sparse solvers" };
-                editor.IsCreate = true;
-                editor.EditDocumentPath = "about:blank";
-                Field<TextBox>(editor.HTMLEditorCore, "standInView").Text = "First line\r\nSecond <line>";
-                Call(editor, "btnSave_Click");
-            }
+                Call(NewNoteTyped(form, bib, "First line\r\nSecond <line>"), "btnSave_Click");
             Note note = BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId).Single();
             using (MemoryStream content = new MemoryStream())
             {
@@ -147,41 +136,25 @@ namespace EvleVo.Tests
             Bibliography bib = Reference("Kept editing");
             using (Form form = new Form())
             {
-                HTMLEditControl editor = new HTMLEditControl { Dock = DockStyle.Fill };
-                form.Controls.Add(editor);
-                form.Show();
-                editor.bib = bib;
-                editor.CurrentNote = new Note { Title = "Note-Kept editing" };
-                editor.IsCreate = true;
-                editor.EditDocumentPath = "about:blank";
-                Field<TextBox>(editor.HTMLEditorCore, "standInView").Text = "Draft";
+                HTMLEditControl editor = NewNoteTyped(form, bib, "Draft");
                 Assert.Single(Answering(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel));
                 Call(editor, "btnSave_Click");
             }
             Assert.Equal("Note-Kept editing", BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId).Single().Title);
         }
 
-        /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>
-        static void Setting(string key, string value)
+        /// <summary>The reference's note editor, shown in form, on a new note "Note-" + its title with text typed in.</summary>
+        static HTMLEditControl NewNoteTyped(Form form, Bibliography bib, string text)
         {
-            Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            Type manager = configuration.GetType("System.Configuration.ConfigurationManager");
-            object system = manager.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            PropertyInfo client = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (client == null)
-            {
-                // Once System.Web's runtime has started in this process, its configuration system keeps one appSettings collection.
-                NameValueCollection web = (NameValueCollection)manager.GetProperty("AppSettings").GetValue(null, null);
-                typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(web, false, null);
-                web.Remove(key);
-                if (value != null) web.Add(key, value);
-                return;
-            }
-            object config = client.GetValue(system, null);
-            object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
-            object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
-            settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
-            if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
+            HTMLEditControl editor = new HTMLEditControl { Dock = DockStyle.Fill };
+            form.Controls.Add(editor);
+            form.Show();
+            editor.bib = bib;
+            editor.CurrentNote = new Note { Title = "Note-" + bib.Title };
+            editor.IsCreate = true;
+            editor.EditDocumentPath = "about:blank";
+            Field<TextBox>(editor.HTMLEditorCore, "standInView").Text = text;
+            return editor;
         }
 
         [Fact]
@@ -243,8 +216,8 @@ namespace EvleVo.Tests
             File.SetLastWriteTime(Path.Combine(inputs, "note.txt"), DateTime.Now.AddMinutes(1));
             File.WriteAllText(Path.Combine(inputs, "templates.txt"), "system\t1\t2\t\tjournal.dotx\tJournal paper\nsystem\t2\t3\t\tthesis.dotx\tThesis\nnote\t11\t1\t\tnote.txt\t阅读笔记\tquestions\n");
             int port = TestServer.FreePort();
-            Setting("Synchronization", "http://127.0.0.1:" + port + "/");
-            Setting("NoteTemplateSys", "http://127.0.0.1:" + port + "/NoteTemplateSys.ashx?timestamp={0}");
+            TestServer.Setting("Synchronization", "http://127.0.0.1:" + port + "/");
+            TestServer.Setting("NoteTemplateSys", "http://127.0.0.1:" + port + "/NoteTemplateSys.ashx?timestamp={0}");
             System.Diagnostics.Process server = TestServer.Start(string.Format("--data \"{0}\" --user jobs:pw --templates \"{0}\" --port {1} --licence-port 0", inputs, port), port);
             try
             {
@@ -269,8 +242,8 @@ namespace EvleVo.Tests
             {
                 server.Kill();
                 server.WaitForExit();
-                Setting("Synchronization", null);
-                Setting("NoteTemplateSys", null);
+                TestServer.Setting("Synchronization", null);
+                TestServer.Setting("NoteTemplateSys", null);
                 UserContext.SessionId = null;
             }
         }

@@ -185,7 +185,7 @@ namespace EvleVo.Tests
                 t.Result.Response.Close();
             });
             string given = EvleVo.KMS.Clients.Configuration.Application.ServiceUris.Synchronization, session = UserContext.SessionId;
-            Setting("Synchronization", "http://127.0.0.1:" + port + "/");
+            TestServer.Setting("Synchronization", "http://127.0.0.1:" + port + "/");
             UserContext.SessionId = "sync";
             try
             {
@@ -193,34 +193,11 @@ namespace EvleVo.Tests
             }
             finally
             {
-                Setting("Synchronization", given);
+                TestServer.Setting("Synchronization", given);
                 UserContext.SessionId = session;
                 listener.Stop();
             }
             return asked;
-        }
-
-        /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>
-        static void Setting(string key, string value)
-        {
-            Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-            Type manager = configuration.GetType("System.Configuration.ConfigurationManager");
-            object system = manager.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            PropertyInfo client = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (client == null)
-            {
-                // Once System.Web's runtime has started in this process, its configuration system keeps one appSettings collection.
-                System.Collections.Specialized.NameValueCollection web = (System.Collections.Specialized.NameValueCollection)manager.GetProperty("AppSettings").GetValue(null, null);
-                typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(web, false, null);
-                web.Remove(key);
-                if (value != null) web.Add(key, value);
-                return;
-            }
-            object config = client.GetValue(system, null);
-            object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
-            object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
-            settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
-            if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
         }
     }
 }

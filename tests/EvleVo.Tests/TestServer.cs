@@ -1,12 +1,14 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 
 namespace EvleVo.Tests
 {
-    /// <summary>A free loopback port, and the local server replacement (EvleVo.LocalServer.exe beside the tests) started on one.</summary>
+    /// <summary>A free loopback port, the local server replacement (EvleVo.LocalServer.exe beside the tests) started on one, and the appSettings that point the client at a server.</summary>
     static class TestServer
     {
         public static int FreePort()
@@ -26,6 +28,29 @@ namespace EvleVo.Tests
                 try { new TcpClient("127.0.0.1", port).Close(); break; }
                 catch (SocketException) { Thread.Sleep(100); }
             return server;
+        }
+
+        /// <summary>Sets (null: removes) an appSettings value of this process, in Mono's configuration the client reads.</summary>
+        public static void Setting(string key, string value)
+        {
+            Assembly configuration = Assembly.Load("System.Configuration, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
+            Type manager = configuration.GetType("System.Configuration.ConfigurationManager");
+            object system = manager.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            PropertyInfo client = system.GetType().GetProperty("Configuration", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (client == null)
+            {
+                // Once System.Web's runtime has started in this process, its configuration system keeps one appSettings collection.
+                System.Collections.Specialized.NameValueCollection web = (System.Collections.Specialized.NameValueCollection)manager.GetProperty("AppSettings").GetValue(null, null);
+                typeof(System.Collections.Specialized.NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(web, false, null);
+                web.Remove(key);
+                if (value != null) web.Add(key, value);
+                return;
+            }
+            object config = client.GetValue(system, null);
+            object section = config.GetType().GetMethod("GetSection").Invoke(config, new object[] { "appSettings" });
+            object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
+            settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
+            if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
         }
     }
 }
