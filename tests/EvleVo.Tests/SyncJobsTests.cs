@@ -165,6 +165,34 @@ namespace EvleVo.Tests
             Assert.Equal("GetGroupXUserRole " + group, SyncServiceRequest(() => new SynchronizeProcess().GetGroupXUserRole(UserContext.SessionId, group, Guid.NewGuid())));
         }
 
+        [Fact]
+        public void SyncStartedAgainAfterStopWhileItsPassRunsGoesOnInTheSameThread()
+        {
+            Setting.IsOffline = false;
+            int passes = 0;
+            ManualResetEvent entered = new ManualResetEvent(false), release = new ManualResetEvent(false);
+            // Holds each sync thread at the start of its pass, and ends it there once released.
+            ItemSynchronizingNumEventHandler pass = e => { Interlocked.Increment(ref passes); entered.Set(); release.WaitOne(); Thread.CurrentThread.Abort(); };
+            Synchronization.ItemSynchronizingNum += pass;
+            try
+            {
+                Synchronization.Start();
+                Assert.True(entered.WaitOne(10000));
+                entered.Reset();
+                Synchronization.Stop();
+                Synchronization.Start();
+                Assert.False(entered.WaitOne(2000));
+                Assert.Equal(SynchronizeStatus.Running, Synchronization.Status);
+            }
+            finally
+            {
+                release.Set();
+                Synchronization.ItemSynchronizingNum -= pass;
+                typeof(Synchronization).GetProperty("Status").SetValue(null, SynchronizeStatus.Stopped, null);
+            }
+            Assert.Equal(1, passes);
+        }
+
         /// <summary>Runs call signed in, with the sync service (appSettings Synchronization) on a listener that answers one request
         /// with CodeState 0; gives back that request's operation and groupId, or null when none came.</summary>
         static string SyncServiceRequest(Action call)

@@ -205,13 +205,21 @@ namespace EvleVo.KMS.Clients.Business
         }
         #region Interface Functions
 
+        private static Thread syncThread;
+
         public static void Start()
         {
-            // Start does nothing while Status is Running or Error. A StopRequested thread may
-            // still be running, so a second thread can start alongside it.
-            if (Status == SynchronizeStatus.Unstarted || Status == SynchronizeStatus.StopRequested || Status == SynchronizeStatus.Stopped)
+            // Start does nothing while Status is Running or Error. While the thread of an earlier
+            // Start is alive (not yet running, or still in its pass or sleep after Stop), no second
+            // thread starts beside it: a pending Stop is withdrawn and that thread carries on.
+            if (Status != SynchronizeStatus.Stopped && syncThread != null && syncThread.IsAlive)
             {
-                Thread syncThread = new Thread(Synchronize);
+                if (Status == SynchronizeStatus.StopRequested)
+                    Status = SynchronizeStatus.Running;
+            }
+            else if (Status == SynchronizeStatus.Unstarted || Status == SynchronizeStatus.StopRequested || Status == SynchronizeStatus.Stopped)
+            {
+                syncThread = new Thread(Synchronize);
                 syncThread.Name = "Synchronize";
                 syncThread.IsBackground = true;
                 syncThread.Start();
