@@ -148,6 +148,19 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void TenFrequentDatabasesHoldTheResolversOnesOnceEach()
+        {
+            // Twelve frequent databases; the resolver's two rank 3rd and 12th by search count.
+            OnlineDatabaseBLL databases = new OnlineDatabaseBLL();
+            Guid resolver = Guid.NewGuid();
+            for (int i = 0; i < 12; i++)
+                databases.Create(new OnlineDatabase { OnlineDatabaseId = Guid.NewGuid(), Name = "Database " + i, Description = string.Empty, Language = "en", Encoding = "utf-8", IsSelf = true, IsAlert = 1, SearchTimes = 100 - i, DateCreated = DateTime.Now,
+                    ResolversId = i == 2 || i == 11 ? resolver : Guid.Empty });
+            var ten = databases.GetUsedOnlineDatabasesTen(resolver);
+            Assert.Equal(new[] { "Database 2", "Database 11", "Database 0", "Database 1", "Database 3", "Database 4", "Database 5", "Database 6", "Database 7", "Database 8" }, ten.Select(d => d.Name).ToArray());
+        }
+
+        [Fact]
         public void StylesAreEditedCopiedAndOnlyTheUsersOwnDeleted()
         {
             // An installed style: its file in the user's Styles folder and its row.

@@ -107,22 +107,23 @@ namespace EvleVo.KMS.Clients.Business
                 {
                     // Matches are made on ResolversId, not OnlineDatabaseId, so a caller passing
                     // an id must pass one that is compared against that column.
-                    if (onlineDatabase.ResolversId == onlineDatabaseId)
+                    if (onlineDatabase.ResolversId == onlineDatabaseId && results.Count < max)
                     {
                         results.Add(onlineDatabase);
                     }
                 }
-                // One slot is held back for the requested entry, so the top nine by SearchTimes
-                // follow it; for example, 15 frequent entries and one match give the match plus
-                // nine others.
-                max = 9;
             }
 
-            // The earlier check guarantees more than ten rows here, so indexing up to max never
-            // runs past the end.
-            for (int i = 0; i < max; i++)
+            // The matches come first and the top entries by SearchTimes fill the list up to max,
+            // each once; for example, 15 frequent entries and one match give the match plus nine
+            // others. The earlier check guarantees more than ten rows here, so the list fills
+            // before indexing runs past the end.
+            for (int i = 0; results.Count < max; i++)
             {
-                results.Add(resultSet[i]);
+                if (!results.Contains(resultSet[i]))
+                {
+                    results.Add(resultSet[i]);
+                }
             }
 
             return results;
