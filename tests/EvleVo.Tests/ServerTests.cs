@@ -213,6 +213,23 @@ namespace EvleVo.Tests
         });
 
         [Fact]
+        public void StoredRssItemsConvertWithTheirOwnPublishers() => Client(() =>
+        {
+            string feed = Path.Combine((string)AppDomain.CurrentDomain.GetData("root"), "feeds", "news.xml");
+            File.WriteAllText(feed, "<rss version=\"2.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\"><channel><title>Local news</title>"
+                + "<item><title>First</title><dc:publisher>Nature</dc:publisher></item><item><title>Second</title><dc:publisher>Science</dc:publisher></item></channel></rss>");
+            RSSSource source = new RSSSource(RSSSourceSynBLL.GetRssInfoProcess(1).Single().SourceUrl, Guid.NewGuid());
+            ManualResetEvent done = new ManualResetEvent(false);
+            RSSAgent.EndDownload += (agent, s) => done.Set();
+            source.Agent.BeginDownloadRSSData();
+            Assert.True(done.WaitOne(30000));
+            string file;
+            Assert.True(source.Agent.StrogeRSSXML(out file));
+            Assert.True(source.Agent.StrogeRSSItemData(file));
+            Assert.Equal(new[] { "Nature", "Science" }, source.GetItems().OrderBy(i => i.Title).Select(i => source.Agent.ConvertToBibligraphy(i).Press).ToArray());
+        });
+
+        [Fact]
         public void OnlineDatabaseSearchFindsTheServersRecord() => Client(() =>
         {
             // The installed system database, as the client copies it on first start; then the seed data into it.

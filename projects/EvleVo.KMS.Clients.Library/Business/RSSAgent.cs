@@ -568,14 +568,11 @@ namespace EvleVo.KMS.Clients.Business
             if (rs.Channel == null)
                 return null;
             //文件中RSSItem数量不等于所需要的数据时候
-            if (rs.Channel.Item.Count < item.IndexOfFile)
+            if (rs.Channel.Item.Count <= item.IndexOfFile)
                 return null;
 
             RSSItem rssItemData = null;
-            if (item.IndexOfFile == 0)
-                rssItemData = rs.Channel.Item[item.IndexOfFile];
-            else
-                rssItemData = rs.Channel.Item[item.IndexOfFile - 1];
+            rssItemData = rs.Channel.Item[item.IndexOfFile];
 
             if (rssItemData.GetSubobject("dc:creator", 0) != null)//作者
             {
