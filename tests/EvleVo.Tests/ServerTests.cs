@@ -227,6 +227,15 @@ namespace EvleVo.Tests
             Assert.True(source.Agent.StrogeRSSXML(out file));
             Assert.True(source.Agent.StrogeRSSItemData(file));
             Assert.Equal(new[] { "Nature", "Science" }, source.GetItems().OrderBy(i => i.Title).Select(i => source.Agent.ConvertToBibligraphy(i).Press).ToArray());
+
+            // A third item: the first two are stored already and skipped, the third is read back from its place in the new file.
+            File.WriteAllText(feed, File.ReadAllText(feed).Replace("</channel>", "<item><title>Third</title><dc:publisher>Cell</dc:publisher></item></channel>"));
+            done.Reset();
+            source.Agent.BeginDownloadRSSData();
+            Assert.True(done.WaitOne(30000));
+            Assert.True(source.Agent.StrogeRSSXML(out file));
+            Assert.True(source.Agent.StrogeRSSItemData(file));
+            Assert.Equal("Cell", source.Agent.ConvertToBibligraphy(source.GetItems().Single(i => i.Title == "Third")).Press);
         });
 
         [Fact]

@@ -417,10 +417,9 @@ namespace EvleVo.KMS.Clients.Business
                         if (this.RSSSource.KeywordsScreen && !this.RSSSource.isKeywordsScreen(itemData.Title, itemData.Description))
                             continue;
 
-                        // resultCount is the item's position among the items stored from this
-                        // file, counted from 0. ConvertToBibligraphy reads that position back
-                        // through IndexOfFile.
-                        this.RSSSource.CreateItem(itemData.Title, itemData.Description, itemData.AutherStr, itemData.PostTime, rssXMlFileName, resultCount, itemData.Link);
+                        // The item's position in the file, counted from 0 and including skipped
+                        // items. ConvertToBibligraphy reads that position back through IndexOfFile.
+                        this.RSSSource.CreateItem(itemData.Title, itemData.Description, itemData.AutherStr, itemData.PostTime, rssXMlFileName, this.rss.Channel.Item.IndexOf(itemData), itemData.Link);
                         resultCount++;
                     }
                     catch (Exception ex)
