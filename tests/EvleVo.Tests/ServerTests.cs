@@ -23,6 +23,7 @@ using Bibliography = Ixririo.EvleVo.Model.Bibliography;
 using File = System.IO.File;
 using Folder = Ixririo.EvleVo.Model.Folder;
 using RSSSource = EvleVo.KMS.Clients.Business.RSSSource;
+using RSSSourceType = EvleVo.KMS.Clients.Business.RSSSourceType;
 using Synchronization = EvleVo.KMS.Clients.Business.Synchronization;
 
 namespace EvleVo.Tests
@@ -236,6 +237,16 @@ namespace EvleVo.Tests
             Assert.True(source.Agent.StrogeRSSXML(out file));
             Assert.True(source.Agent.StrogeRSSItemData(file));
             Assert.Equal("Cell", source.Agent.ConvertToBibligraphy(source.GetItems().Single(i => i.Title == "Third")).Press);
+        });
+
+        [Fact]
+        public void NewFeedCategoryIsListedAndFoundByItsId() => Client(() =>
+        {
+            RSSSourceType root = new RSSSourceType(Guid.Empty, "未分组订阅");
+            Assert.Empty(root.GetSubtype());
+            RSSSourceType science = root.CreateType("Science");
+            Assert.Equal(new[] { "Science" }, root.GetSubtype().Select(t => t.Name).ToArray());
+            Assert.Equal("Science", root[science.ID]?.Name);
         });
 
         [Fact]

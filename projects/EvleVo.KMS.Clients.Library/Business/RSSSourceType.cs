@@ -79,8 +79,8 @@ namespace EvleVo.KMS.Clients.Business
         #endregion
 
         /// <summary>
-        /// The new category becomes a child of this one. Synchronisation is queued only when the
-        /// insert succeeds, but the object is returned either way.
+        /// The new category becomes a child of this one. It is cached and synchronisation is
+        /// queued only when the insert succeeds, but the object is returned either way.
         /// </summary>
         public RSSSourceType CreateType(string name)
         {
@@ -93,6 +93,7 @@ namespace EvleVo.KMS.Clients.Business
             type.ExtString =string.Empty;
             if (typeDal.CreateSouceType(type))
             {
+                RssSoucesTypeCache.Instance.Add(type);
                 SynchronizationRssSourceType(OperationType.Insert, type.ID);
             }
             return type;
