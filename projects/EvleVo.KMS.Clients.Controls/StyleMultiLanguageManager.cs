@@ -283,8 +283,10 @@ namespace EvleVo.KMS.Clients.Controls
                 if (MessageBox.Show("是否删除选中的语言标识？", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     List<LanguageSystem> lanList = null;
+                    // The rows show only the available languages, in list order, so the row index
+                    // counts among those.
                     if(StyleGeneral.Journal.MutilLanguageSystem.TryGetValue(StyleGeneral.Journal.General.StyleLanguage.LanguageName,out lanList))
-                        lanList.RemoveAt(lstLanguage.SelectedIndex);
+                        lanList.Remove(lanList.FindAll(subList => subList.IsAvailible)[lstLanguage.SelectedIndex]);
                     lstLanguage.Items.Remove(lstLanguage.SelectedItem);//移除ListBox上的一行
                     // Re-selecting the first row fires SelectedIndexChanged, so the button states
                     // are refreshed for that row.

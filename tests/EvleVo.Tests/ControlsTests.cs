@@ -88,6 +88,25 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void DeletingALanguageRemovesTheLanguageOfTheSelectedRow()
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
+            LanguageSystem japanese = new LanguageSystem { LanguageName = "日文", ISOLanguageName = "ja" };   // not available: no row
+            LanguageSystem chinese = new LanguageSystem { LanguageName = "中文", ISOLanguageName = "zh-CHS", IsAvailible = true, IsDefaultLanguage = true };
+            List<LanguageSystem> languages = new List<LanguageSystem> { japanese, chinese, English() };
+            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", languages);
+            using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
+            {
+                manager.Show();
+                manager.lstLanguage.SelectedIndex = 1;   // 英文
+                OfficeAddinTests.AnswerNextDialog(DialogResult.Yes);
+                Field<Button>(manager, "btnDel").PerformClick();
+            }
+            Assert.Equal(new[] { japanese, chinese }, languages);
+        }
+
+        [Fact]
         public void UrlTemplatesReplaceTheRowsAndSkipEmptyOnes()
         {
             using (Form form = new Form())

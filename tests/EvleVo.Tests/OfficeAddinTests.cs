@@ -199,7 +199,7 @@ namespace EvleVo.Tests
         }
 
         /// <summary>The user's part: answers the next message box shown on this thread.</summary>
-        static void AnswerNextDialog(System.Windows.Forms.DialogResult answer)
+        internal static void AnswerNextDialog(System.Windows.Forms.DialogResult answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
