@@ -237,6 +237,27 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void DeletingAPublisherRemovesOnlyThatPublisherFromTheList()
+        {
+            // Two publishers without an English name; the full list is bound when the node is chosen.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            foreach (string name in new[] { "甲出版社" + tag, "乙出版社" + tag })
+                new PublisherBLL().AddPublisher(new Publisher { PublisherId = Guid.NewGuid(), PublisherName = name, PublisherEnName = "" });
+            JournalNameManager manager = new JournalNameManager();
+            manager.Show();
+            TreeView tree = Field<TreeView>(manager, "tvDictionary");
+            tree.SelectedNode = tree.Nodes.Find("NodePublisher", true)[0];
+            List<Publisher> shown = Field<List<Publisher>>(manager, "PublisherCache");
+            ListView list = Field<ListView>(manager, "lsvJournalName");
+            list.SelectedIndices.Clear();
+            list.SelectedIndices.Add(shown.FindIndex(p => p.PublisherName == "甲出版社" + tag));
+            OfficeAddinTests.AnswerNextDialog(DialogResult.Yes);
+            Call(manager, "DeletePublisher");
+            Assert.Equal(new[] { "乙出版社" + tag }, Field<List<Publisher>>(manager, "allPublisher").Select(p => p.PublisherName).Where(n => n.EndsWith(tag)).ToArray());
+            manager.Dispose();
+        }
+
+        [Fact]
         public void DictionaryEntriesAndProperNounsAreAddedCheckedAndListed()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);

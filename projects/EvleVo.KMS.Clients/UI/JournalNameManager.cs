@@ -826,9 +826,9 @@ namespace EvleVo.KMS.Clients.UI
                 bool exist = false;
                 foreach (Publisher pub in allPublisher)
                 {
-                    // Removes the first entry whose Chinese or English name equals the deleted
-                    // one's.
-                    if (pub.PublisherName == p.PublisherName || pub.PublisherEnName == p.PublisherEnName)
+                    // Removes the deleted entry by its Id. When the cache is the full list itself,
+                    // the entry is gone already and nothing else is removed.
+                    if (pub.PublisherId == p.PublisherId)
                     {
                         exist = true;
                         break;
@@ -884,9 +884,8 @@ namespace EvleVo.KMS.Clients.UI
                 bool exist = false;
                 foreach (GrantDrgreeUnit gdu in allGrantDrgreeUnit)
                 {
-                    // Removes the first entry whose Chinese or English name equals the deleted
-                    // one's.
-                    if (gdu.GrantDrgreeUnitName == g.GrantDrgreeUnitName || gdu.GrantDrgreeUnitEnName == g.GrantDrgreeUnitEnName)
+                    // Removes the deleted entry by its Id, as for publishers.
+                    if (gdu.GrantDrgreeUnitId == g.GrantDrgreeUnitId)
                     {
                         exist = true;
                         break;
