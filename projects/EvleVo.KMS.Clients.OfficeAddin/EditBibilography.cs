@@ -135,6 +135,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     this._bibliographies.RemoveAt(selectedIndices);
                     this._bibliographies.Insert(selectedIndices, bibliography);
                     this.BindDataToEditingBibliographyList(this._bibliographies);
+                    // Rebinding clears the selection, so the edited row is selected again: OK
+                    // passes the selected row's work on to the other citations of it.
+                    this.listView.Items[selectedIndices].Selected = true;
                     this._newFieldData.Bibliographys = this._bibliographies;
                     // Each listed work is removed from the shared table by id and the whole list
                     // is added again, so the table carries the edited copy.
@@ -164,6 +167,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     this._bibliographies.RemoveAt(selectedIndices);
                     this._bibliographies.Insert(selectedIndices, bibliography2);
                     this.BindDataToEditingBibliographyList(this._bibliographies);
+                    this.listView.Items[selectedIndices].Selected = true;
                     this._newFieldData.Bibliographys = this._bibliographies;
                     for (int i = 0; i < this._bibliographies.Count; i++)
                     {
@@ -194,6 +198,13 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     else
                     {
                         this.listView.Items[0].Selected = true;
+                        // The list selects several rows, so a chosen row stays selected beside
+                        // row 0. Row 0 is let go again, so the chosen row's work is the one
+                        // UpdateOtherFieldData passes on to the other fields.
+                        if (this.listView.SelectedItems.Count > 1)
+                        {
+                            this.listView.Items[0].Selected = false;
+                        }
                     }
                 }
                 FieldProcessor processor = new FieldProcessor();

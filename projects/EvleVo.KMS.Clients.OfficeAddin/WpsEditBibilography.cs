@@ -161,6 +161,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             this._bibliographies.Insert(itemIndex, newBib);
 
             this.BindDataToEditingBibliographyList(this._bibliographies);
+            // Rebinding clears the selection, so the edited row is selected again: OK passes the
+            // selected row's entry on to the other fields that cite it.
+            this.listView.Items[itemIndex].Selected = true;
             _newFieldData.Bibliographys = _bibliographies;
             // Each listed ID goes through Remove before the whole list is appended under
             // MemoryDataKey. That key must already exist in _dictBibs.
@@ -193,6 +196,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 this._bibliographies.Insert(itemIndex, rebib);
 
                 this.BindDataToEditingBibliographyList(this._bibliographies);
+                this.listView.Items[itemIndex].Selected = true;
                 _newFieldData.Bibliographys = _bibliographies;
                 for (int i = 0; i < _bibliographies.Count; i++)
                 {
@@ -221,6 +225,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                     else
                     {
                         this.listView.Items[0].Selected = true;
+                        // The list selects several rows, so a chosen row stays selected beside
+                        // row 0. Row 0 is let go again, so the chosen row's entry is the one
+                        // UpdateOtherFieldData passes on to the other fields.
+                        if (this.listView.SelectedItems.Count > 1)
+                            this.listView.Items[0].Selected = false;
                     }
 
                 }

@@ -53,7 +53,8 @@ namespace EvleVo.Tests
             public int ImportBibliographies(string bibliographies) { return 0; }
             public string AutoImportBibliographies(string bibliographies, string wordName) { return bibliographies; }
             public string GetBibliography(Guid bibliographyId) { return null; }
-            public string EditBibliographyByBibliographyId(Guid bibliographyId) { return null; }
+            internal static Bibliography Edited;   // what the user saves when the add-in has the client edit a work
+            public string EditBibliographyByBibliographyId(Guid bibliographyId) { return Edited == null ? null : EvleVoConvert.ConvertObject(Edited, typeof(Bibliography)); }
             public string GetCountryEnName(string countryName) { return null; }
             public string GetCityEnName(string cityName) { return null; }
             public string GetPublisherEnName(string publisherName) { return null; }
@@ -306,6 +307,22 @@ namespace EvleVo.Tests
             return journal;
         }
 
+        /// <summary>Word with the add-in on a saved document of the text. Word starts the add-in's service once in a process
+        /// (InsertsTheClientsSelectionAndTurnsFieldsIntoText does): only the document event is hooked here.</summary>
+        static Word.Document OpenWithAddIn(Word.Application word, string text, out WordAddIn addIn)
+        {
+            Array custom = null;
+            addIn = new WordAddIn();
+            addIn.OnConnection(word, Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
+            word.DocumentChange += (Word.ApplicationEvents4_DocumentChangeEventHandler)Delegate.CreateDelegate(
+                typeof(Word.ApplicationEvents4_DocumentChangeEventHandler), new WordAddInAssistant(), "WordApplication_DocumentChange");
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, text);
+            Word.Document doc = word.Documents.Open(file);
+            System.IO.File.Delete(file);
+            return doc;
+        }
+
         [Fact]
         public void InsertingSeveralWorksCitesThemInTheSelectedOrder()
         {
@@ -314,16 +331,8 @@ namespace EvleVo.Tests
                 FakeClient.Style = AuthorYearStyle();
                 FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
                 var word = new Word.Application();
-                Array custom = null;
-                var addIn = new WordAddIn();
-                addIn.OnConnection(word, Extensibility.ext_ConnectMode.ext_cm_Startup, null, ref custom);
-                // Word starts the add-in's service once in a process (the test above does): only the document event is hooked here.
-                word.DocumentChange += (Word.ApplicationEvents4_DocumentChangeEventHandler)Delegate.CreateDelegate(
-                    typeof(Word.ApplicationEvents4_DocumentChangeEventHandler), new WordAddInAssistant(), "WordApplication_DocumentChange");
-                string file = System.IO.Path.GetTempFileName();
-                System.IO.File.WriteAllText(file, "Known results");
-                Word.Document doc = word.Documents.Open(file);
-                System.IO.File.Delete(file);
+                WordAddIn addIn;
+                Word.Document doc = OpenWithAddIn(word, "Known results", out addIn);
                 word.Selection.Start = word.Selection.End = doc.Content.End - 1;
 
                 addIn.OnAction(new Control("btn_InsertRef"));
@@ -335,6 +344,73 @@ namespace EvleVo.Tests
                 word.Selection.Start = word.Selection.End = 0;
                 addIn.OnAction(new Control("btn_InsertRef"));
                 Assert.Contains("(Smith, 2001B; Li, 2003)", doc.Content.Text);
+            });
+        }
+
+        /// <summary>Opens the citation editor; the user's steps run on it once it shows, and end with its OK.</summary>
+        static void InCitationEditor(Action open, Action<EditBibilography, System.Windows.Forms.ListView> steps)
+        {
+            Exception error = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (!(form is EditBibilography) || !form.Visible) continue;
+                    timer.Stop();
+                    try { steps((EditBibilography)form, Part<System.Windows.Forms.ListView>(form, "listView")); }
+                    catch (Exception ex) { error = ex; }
+                    Part<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+                    return;
+                }
+            };
+            timer.Start();
+            open();
+            if (error != null) throw new Exception("In the citation editor", error);
+        }
+
+        static T Part<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+        }
+
+        /// <summary>A click on a row of the editor's list.</summary>
+        static void Click(System.Windows.Forms.ListView list, int row)
+        {
+            list.SelectedItems.Clear();
+            list.Items[row].Selected = true;
+        }
+
+        [Fact]
+        public void AWorkEditedInOneCitationReachesItsOtherCitations()
+        {
+            OnWordThread(() =>
+            {
+                FakeClient.Style = AuthorYearStyle();
+                Bibliography smith = Reference("Smith J", "Alpha", "Nature", 2001), li = Reference("Li M", "Beta", "Cell", 2003);
+                var word = new Word.Application();
+                WordAddIn addIn;
+                Word.Document doc = OpenWithAddIn(word, "First. Second.", out addIn);
+                word.Selection.Start = word.Selection.End = doc.Content.End - 1;
+                FakeClient.Selected = new[] { li };
+                addIn.OnAction(new Control("btn_InsertRef"));
+                word.Selection.Start = word.Selection.End = 5;
+                FakeClient.Selected = new[] { smith, li };
+                addIn.OnAction(new Control("btn_InsertRef"));
+
+                // In the first citation Li's work is edited in the client.
+                FakeClient.Edited = (Bibliography)li.Clone();
+                FakeClient.Edited.Title = "Beta revised";
+                word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
+                InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
+                {
+                    Click(list, 1);
+                    Part<System.Windows.Forms.Button>(editor, "btnEdit").PerformClick();
+                });
+                FakeClient.Edited = null;
+
+                Assert.Equal("Beta revised", new JsonParser().ParseToFieldData(doc.Fields[3].Data).Bibliographys[0].Title);
+                Assert.EndsWith("\rLi M. Beta revised. Cell, 2003.\rSmith J. Alpha. Nature, 2001.\r\r", doc.Content.Text);
             });
         }
     }
