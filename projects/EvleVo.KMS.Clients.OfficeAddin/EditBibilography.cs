@@ -46,6 +46,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         this._bibliographies.RemoveAt(selectedIndex);
                         this._bibliographies.Insert(selectedIndex - 1, item);
                         this._Int_PreItemIndex = selectedIndex - 1;
+                        this.index = selectedIndex - 1;
                         this.BindDataToEditingBibliographyList(this._bibliographies);
                         this.listView.Items[selectedIndex - 1].Selected = true;
                     }
@@ -70,6 +71,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         this._bibliographies.RemoveAt(selectedIndex);
                         this._bibliographies.Insert(selectedIndex + 1, item);
                         this._Int_PreItemIndex = selectedIndex + 1;
+                        this.index = selectedIndex + 1;
                         this.BindDataToEditingBibliographyList(this._bibliographies);
                         this.listView.Items[selectedIndex + 1].Selected = true;
                     }
@@ -86,6 +88,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             if (this.listView.SelectedItems.Count != 0)
             {
                 int index = this.listView.SelectedIndices[0];
+                // PageSet writes nothing until a row is selected again, so the deleted row's
+                // checkbox state goes into no other row.
+                this.index = -1;
                 this._bibliographies.RemoveAt(index);
                 this.listView.Items.RemoveAt(index);
                 this._newFieldData.Bibliographys = this._bibliographies;
@@ -369,12 +374,17 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 this._newFieldData.ShowModels[0].IsShowPageScope = this.cboxPage.Checked;
             }
             // With index still -1 (no row yet selected), the list indexer throws. The exception is
-            // logged and the other steps continue.
+            // logged and the other steps continue. As in CheckBoxSet, the show model is found by
+            // the row's work: rows move, and a work cited twice is shown once.
             try
             {
-                this._newFieldData.ShowModels[this.index].IsShowAuthor = this.cboxAuthor.Checked;
-                this._newFieldData.ShowModels[this.index].IsShowYear = this.cboxYear.Checked;
-                this._newFieldData.ShowModels[this.index].IsShowPageScope = this.cboxPage.Checked;
+                Bibliography bib_Item = this._bibliographies[this.index];
+                ShowModel model = this._newFieldData.ShowModels.Find(delegate (ShowModel showModel) {
+                    return bib_Item.BibliographyId.Equals(showModel.BibId);
+                });
+                model.IsShowAuthor = this.cboxAuthor.Checked;
+                model.IsShowYear = this.cboxYear.Checked;
+                model.IsShowPageScope = this.cboxPage.Checked;
             }
             catch (Exception exception)
             {

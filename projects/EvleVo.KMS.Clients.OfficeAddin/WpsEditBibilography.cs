@@ -63,6 +63,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // The moved row stays the previous selection, so its flags are not saved into the
             // neighbour that took its old place.
             this._Int_PreItemIndex = itemIndex - 1;
+            this.index = itemIndex - 1;
 
             this.BindDataToEditingBibliographyList(this._bibliographies);
             this.listView.Items[itemIndex - 1].Selected = true;
@@ -89,6 +90,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // rebinding.
             this._bibliographies.Insert(itemIndex + 1, bib);
             this._Int_PreItemIndex = itemIndex + 1;
+            this.index = itemIndex + 1;
 
             this.BindDataToEditingBibliographyList(this._bibliographies);
             this.listView.Items[itemIndex + 1].Selected = true;
@@ -103,6 +105,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
 
             int itemIndex = this.listView.SelectedIndices[0];//listView当前选中项
+            // PageSet writes nothing until a row is selected again, so the deleted row's flags go
+            // into no other row.
+            this.index = -1;
             this._bibliographies.RemoveAt(itemIndex);
             // The row is removed in place rather than rebound, so the remaining rows keep their
             // Tag objects.
@@ -404,10 +409,15 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             try
             {
                 // index is the last selected row. While it is -1 the indexer throws, the exception
-                // is logged, and only the single-citation flags above apply.
-                _newFieldData.ShowModels[index].IsShowAuthor = cboxAuthor.Checked;
-                _newFieldData.ShowModels[index].IsShowYear = cboxYear.Checked;
-                _newFieldData.ShowModels[index].IsShowPageScope = cboxPage.Checked;
+                // is logged, and only the single-citation flags above apply. As in CheckBoxSet,
+                // the ShowModel is found by the row's entry: rows move, and an entry cited twice
+                // is shown once.
+                Bibliography bib_Item = _bibliographies[index];
+                ShowModel showModel = _newFieldData.ShowModels.Find(showModel2 =>
+                    bib_Item.BibliographyId.Equals(showModel2.BibId));
+                showModel.IsShowAuthor = cboxAuthor.Checked;
+                showModel.IsShowYear = cboxYear.Checked;
+                showModel.IsShowPageScope = cboxPage.Checked;
             }
             catch (Exception ex)
             {

@@ -413,6 +413,31 @@ namespace EvleVo.Tests
                 Assert.EndsWith("\rLi M. Beta revised. Cell, 2003.\rSmith J. Alpha. Nature, 2001.\r\r", doc.Content.Text);
             });
         }
+
+        [Fact]
+        public void AuthorHiddenOnAMovedRowIsHiddenForThatRowsWork()
+        {
+            OnWordThread(() =>
+            {
+                FakeClient.Style = AuthorYearStyle();
+                var word = new Word.Application();
+                WordAddIn addIn;
+                Word.Document doc = OpenWithAddIn(word, "First.", out addIn);
+                word.Selection.Start = word.Selection.End = 5;
+                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+                addIn.OnAction(new Control("btn_InsertRef"));
+
+                word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
+                InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
+                {
+                    Click(list, 1);
+                    Part<System.Windows.Forms.Button>(editor, "btnMoveUp").PerformClick();
+                    Part<System.Windows.Forms.CheckBox>(editor, "cboxAuthor").Checked = false;
+                });
+
+                Assert.StartsWith("First(2003; Smith, 2001).", doc.Content.Text);
+            });
+        }
     }
 
     /// <summary>Proofreading a document's references: what the client does with the add-in's Proofread call.</summary>

@@ -63,6 +63,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             this._bibliographies.RemoveAt(preIndex);
             this._bibliographies.Insert(preIndex - 1, preBib);
             this._Int_PreItemIndex = preIndex - 1;
+            this.index = preIndex - 1;
             
             BindDataToEditingBibliographyList(_bibliographies);
             // Rebinding clears the rows, so the moved row is reselected to allow repeated moves.
@@ -84,6 +85,7 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             this._bibliographies.RemoveAt(nextIndex);
             this._bibliographies.Insert(nextIndex + 1, nextBib);
             this._Int_PreItemIndex = nextIndex + 1;
+            this.index = nextIndex + 1;
             
             BindDataToEditingBibliographyList(_bibliographies);
             this.listView.Items[nextIndex + 1].Selected = true;
@@ -97,6 +99,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 return;
             }
             int i = this.listView.SelectedIndices[0];
+            // PageSet writes nothing until a row is selected again, so the deleted row's flags go
+            // into no other row.
+            this.index = -1;
             this._bibliographies.RemoveAt(i);
             this.listView.Items.RemoveAt(i);
             _newFieldData.Bibliographys = this._bibliographies;
@@ -361,13 +366,16 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             }
 
 
-            // index can be -1 or past the end after a delete; the exception is logged and the
-            // flags are not written for that row.
+            // index is -1 before a row is selected and after a delete; the exception is logged
+            // and the flags are not written for that row. As in CheckBoxSet, the ShowModel is
+            // found by the row's reference: rows move, and a reference cited twice is shown once.
             try
             {
-                this._newFieldData.ShowModels[index].IsShowAuthor = cboxAuthor.Checked;
-                this._newFieldData.ShowModels[index].IsShowYear = cboxYear.Checked;
-                this._newFieldData.ShowModels[index].IsShowPageScope = cboxPage.Checked;
+                Bibliography bib_Item = _bibliographies[index];
+                ShowModel showModel = this._newFieldData.ShowModels.Find(showModel2 => bib_Item.BibliographyId.Equals(showModel2.BibId));
+                showModel.IsShowAuthor = cboxAuthor.Checked;
+                showModel.IsShowYear = cboxYear.Checked;
+                showModel.IsShowPageScope = cboxPage.Checked;
             }
             catch (Exception e)
             {
