@@ -91,6 +91,11 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 // PageSet writes nothing until a row is selected again, so the deleted row's
                 // checkbox state goes into no other row.
                 this.index = -1;
+                // The work's show models go with it: a citation cut down to one work shows its
+                // page only from a single show model.
+                this._newFieldData.ShowModels.RemoveAll(delegate (ShowModel showModel) {
+                    return this._bibliographies[index].BibliographyId.Equals(showModel.BibId);
+                });
                 this._bibliographies.RemoveAt(index);
                 this.listView.Items.RemoveAt(index);
                 this._newFieldData.Bibliographys = this._bibliographies;

@@ -108,6 +108,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // PageSet writes nothing until a row is selected again, so the deleted row's flags go
             // into no other row.
             this.index = -1;
+            // The entry's ShowModels go with it: a field cut down to one entry shows its page only
+            // from a single ShowModel.
+            this._newFieldData.ShowModels.RemoveAll(showModel =>
+                this._bibliographies[itemIndex].BibliographyId.Equals(showModel.BibId));
             this._bibliographies.RemoveAt(itemIndex);
             // The row is removed in place rather than rebound, so the remaining rows keep their
             // Tag objects.

@@ -438,6 +438,33 @@ namespace EvleVo.Tests
                 Assert.StartsWith("First(2003; Smith, 2001).", doc.Content.Text);
             });
         }
+
+        [Fact]
+        public void PageTypedForTheWorkLeftInACitationIsShown()
+        {
+            OnWordThread(() =>
+            {
+                FakeClient.Style = AuthorYearStyle();
+                var word = new Word.Application();
+                WordAddIn addIn;
+                Word.Document doc = OpenWithAddIn(word, "First.", out addIn);
+                word.Selection.Start = word.Selection.End = 5;
+                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+                addIn.OnAction(new Control("btn_InsertRef"));
+
+                // Smith's work is taken out of the citation; Li's, left alone, is cited at page 12.
+                word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
+                InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
+                {
+                    Click(list, 0);
+                    Part<System.Windows.Forms.Button>(editor, "btnDelete").PerformClick();
+                    Part<System.Windows.Forms.CheckBox>(editor, "cboxPage").Checked = true;
+                    Part<System.Windows.Forms.TextBox>(editor, "txtPage").Text = ": 12";
+                });
+
+                Assert.StartsWith("First(Li, 2003): 12.", doc.Content.Text);
+            });
+        }
     }
 
     /// <summary>Proofreading a document's references: what the client does with the add-in's Proofread call.</summary>

@@ -102,6 +102,9 @@ namespace EvleVo.KMS.Clients.OfficeAddin
             // PageSet writes nothing until a row is selected again, so the deleted row's flags go
             // into no other row.
             this.index = -1;
+            // The reference's ShowModels go with it: a field cut down to one reference shows its
+            // page only from a single ShowModel.
+            this._newFieldData.ShowModels.RemoveAll(showModel => this._bibliographies[i].BibliographyId.Equals(showModel.BibId));
             this._bibliographies.RemoveAt(i);
             this.listView.Items.RemoveAt(i);
             _newFieldData.Bibliographys = this._bibliographies;
