@@ -184,6 +184,17 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void FullTextSavedUnderATakenNameOverwritesNoNumberedCopy()
+        {
+            // The full-text download's new name when its title is taken: the copy (1) was deleted, (2) is kept.
+            string folder = Path.GetDirectoryName(database);
+            File.WriteAllText(Path.Combine(folder, "Methods.pdf"), "first");
+            File.WriteAllText(Path.Combine(folder, "Methods(2).pdf"), "third");
+            string name = (string)typeof(FullTextSearch).GetMethod("GetNewFileName", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { folder, "Methods", "pdf" });
+            Assert.False(File.Exists(name));
+        }
+
+        [Fact]
         public void ProofreadNoticeOfADocumentWithALongNameIsShown()
         {
             // The window's tray notice that background proofreading gives when a task ends: it returns (a throw there marks the task as failed).

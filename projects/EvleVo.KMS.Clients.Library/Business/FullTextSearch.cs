@@ -1091,9 +1091,14 @@ namespace EvleVo.KMS.Clients.Business
             {
                 // The new name numbers the copy by how many files already match
                 // "filename*extension", e.g. with "paper.pdf" and "paper(1).pdf" present the
-                // result is "paper(2).pdf". Because the pattern has no dot before the extension,
-                // unrelated files starting with the same name are counted too.
-                result = string.Format("{0}\\{1}({2}).{3}", saveFilePath, filename.Replace(extension, ""), files.Length, extension);
+                // result is "paper(2).pdf"; a number already taken is passed over, so no file is
+                // overwritten. Because the pattern has no dot before the extension, unrelated
+                // files starting with the same name are counted too.
+                int number = files.Length;
+                do
+                {
+                    result = string.Format("{0}\\{1}({2}).{3}", saveFilePath, filename.Replace(extension, ""), number++, extension);
+                } while (File.Exists(result));
             }
             return result;
         }
