@@ -28,7 +28,7 @@ namespace EvleVo.Tests
         const string Title = "缺电子联吡啶环蕃与富电子苯醚链的结合能";
 
         /// <summary>Answers each request on 127.0.0.1:port with answer's bytes, one thread a request.</summary>
-        static HttpListener Serve(int port, Func<HttpListenerRequest, byte[]> answer)
+        internal static HttpListener Serve(int port, Func<HttpListenerRequest, byte[]> answer)
         {
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -357,7 +357,7 @@ namespace EvleVo.KMS.Clients.Business
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
                         Title = string.IsNullOrEmpty(oldFile.Extension) ? oldFile.Name : oldFile.Name.Replace(oldFile.Extension, ""),
-                        Type = AttachmentType.URL,
+                        Type = AttachmentType.File,
                         Deleted = ItemDeleted.None
                     };
                     attachmentDAL.Insert(attach);
@@ -378,7 +378,7 @@ namespace EvleVo.KMS.Clients.Business
                             LastUpdate = DateTime.Now,
                             Size = (Int32)newFile.Length / 1024,
                             Title = string.IsNullOrEmpty(newFile.Extension) ? newFile.Name : newFile.Name.Replace(newFile.Extension, ""),
-                            Type = AttachmentType.URL,
+                            Type = AttachmentType.File,
                             Deleted = ItemDeleted.None
                         };
                         attachmentDAL.Insert(attach);
@@ -554,7 +554,7 @@ namespace EvleVo.KMS.Clients.Business
                         LastUpdate = DateTime.Now,
                         Size = (Int32)oldFile.Length / 1024,
                         Title = string.IsNullOrEmpty(oldFile.Extension) ? oldFile.Name : oldFile.Name.Replace(oldFile.Extension, ""),
-                        Type = AttachmentType.URL,
+                        Type = AttachmentType.File,
                         Deleted = ItemDeleted.None
                     };
                     attachmentDAL.Insert(attach);
@@ -575,7 +575,7 @@ namespace EvleVo.KMS.Clients.Business
                             LastUpdate = DateTime.Now,
                             Size = (Int32)newFile.Length / 1024,
                             Title = string.IsNullOrEmpty(newFile.Extension) ? newFile.Name : newFile.Name.Replace(newFile.Extension, ""),
-                            Type = AttachmentType.URL,
+                            Type = AttachmentType.File,
                             Deleted = ItemDeleted.None
                         };
                         attachmentDAL.Insert(attach);
