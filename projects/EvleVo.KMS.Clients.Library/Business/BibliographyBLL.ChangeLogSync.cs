@@ -669,10 +669,11 @@ namespace EvleVo.KMS.Clients.Business
             try
             {
                 // Any failure while reading the reply is ignored, and the method returns normally.
-                WebResponse response = webrequest.GetResponse();
-
-                sr = new StreamReader(response.GetResponseStream());
-                string result = sr.ReadToEnd();
+                using (WebResponse response = webrequest.GetResponse())
+                using (sr = new StreamReader(response.GetResponseStream()))
+                {
+                    string result = sr.ReadToEnd();
+                }
             }
             catch (Exception ex)
             {
