@@ -213,6 +213,24 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void FullTextRequestAddedForAReferenceReportsItsRecord()
+        {
+            // The request's source databases are taken from the system data's resolvers.
+            string systemData = Path.Combine(ConfigurationTools.GetSystemData(), "SystemData.nfdb");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(WindowJobsTests).Assembly.Location), "Data", "SystemData.nfdb"), systemData, true);
+            Bibliography bib = Reference("Requested full text", 2022, false);
+            try
+            {
+                Assert.True(FullTextSearch.AddForSearch(bib.BibliographyId, "http://127.0.0.1:8731/record/1", bib.Title));
+            }
+            finally
+            {
+                File.Delete(systemData);
+            }
+            Assert.Contains(new FullTextSearch().GetAllList(), r => r.BibliographyID == bib.BibliographyId);
+        }
+
+        [Fact]
         public void FullTextSavedUnderATakenNameOverwritesNoNumberedCopy()
         {
             // The full-text download's new name when its title is taken: the copy (1) was deleted, (2) is kept.

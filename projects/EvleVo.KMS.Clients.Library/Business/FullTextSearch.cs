@@ -193,12 +193,10 @@ namespace EvleVo.KMS.Clients.Business
                     State = DownLoadFullFileState.F_UnSubmit
                 };
                 downLoadFullFile.AccessDatabase = GetAccessDatabaseIdByBib(url, title);
-                AddForSearch(downLoadFullFile);
+                result = AddForSearch(downLoadFullFile);
             }
             catch { }
 
-            // result is never set in this overload, so it always returns false whatever the inner
-            // AddForSearch did.
             return result;
 
         }
