@@ -213,6 +213,16 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void FullTextSyncWithoutTipsEndsWhenNoWindowShowsItsSummary()
+        {
+            // A reference whose full text is on the server only; the sync's run without per-file tips (ManualDownLoadFile(false)).
+            Bibliography bib = Reference("Full text on the server", 2022, false);
+            bib.FileId = Guid.NewGuid();
+            new BibliographyBLL().UpdateBibliography(bib);
+            typeof(DownLoad).GetMethod("ManualDownLoadFile", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { 0 });
+        }
+
+        [Fact]
         public void FullTextRequestAddedForAReferenceReportsItsRecord()
         {
             // The request's source databases are taken from the system data's resolvers.

@@ -659,7 +659,7 @@ namespace EvleVo.KMS.Clients.Business
                 }
                 // The summary appears only when per-file tips were off, so a run with tips does
                 // not also show a total.
-                if (isTip == 0)
+                if (isTip == 0 && ShowDownloadFile != null)
                 {
                     string mesage = string.Empty;
                     // The counts use files.Count, which includes entries skipped because of
