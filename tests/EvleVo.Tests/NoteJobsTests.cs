@@ -143,6 +143,30 @@ namespace EvleVo.Tests
             Assert.Equal("Note-Kept editing", BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId).Single().Title);
         }
 
+        [Fact]
+        public void NoteThatCannotBePackedIsNotStoredAndStaysInTheEditor()
+        {
+            // The note folder takes no file (it leads into /proc), so packing fails on 保存.
+            Bibliography bib = Reference("Unpacked");
+            string notes = ConfigurationTools.GetUserNoteData(UserContext.Current.UserId);
+            Directory.Delete(notes, true);
+            System.Diagnostics.Process.Start("ln", "-s /proc \"" + notes + "\"").WaitForExit();
+            try
+            {
+                using (Form form = new Form())
+                {
+                    HTMLEditControl editor = NewNoteTyped(form, bib, "Draft");
+                    Assert.Contains("笔记数据保存失败", Answering(() => Call(editor, "btnSave_Click")).Single());
+                    Assert.Equal("Draft", Field<TextBox>(editor.HTMLEditorCore, "standInView").Text);
+                }
+                Assert.Empty(BuinessSpace.BLLNote.GetNotesByBibliographyId(bib.BibliographyId));
+            }
+            finally
+            {
+                Directory.Delete(notes);
+            }
+        }
+
         /// <summary>The reference's note editor, shown in form, on a new note "Note-" + its title with text typed in.</summary>
         static HTMLEditControl NewNoteTyped(Form form, Bibliography bib, string text)
         {

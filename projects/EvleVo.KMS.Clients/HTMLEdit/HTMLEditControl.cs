@@ -120,9 +120,12 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                     // after NoteId.
                     CurrentNote.NoteId = Guid.NewGuid();
                 }
-                // SaveNoteContent reports its own failures and returns nothing, so Create or
-                // Update below still run when packing fails.
-                SaveNoteContent(CurrentNote);//保存笔记
+                // SaveNoteContent reports its own failures; on one the note stays in the editor
+                // and no record is written.
+                if (SaveNoteContent(CurrentNote) == false)//保存笔记
+                {
+                    return;
+                }
                 // The note body is kept in the packed .nf file, so Content is cleared before the
                 // record is written.
                 CurrentNote.Content = string.Empty;
@@ -658,7 +661,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit
         /// </summary>
         /// <param name="note"></param>
 #region 保存临时文件或清空文件  
-        public void SaveNoteContent(Note note)
+        public bool SaveNoteContent(Note note)
         { 
             //数据暂存
             string saveTemppath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.InternetCache), string.Format("{0}{1}{2}{3}",
@@ -684,7 +687,7 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                 {
                     //打包异常
                     MessageBox.Show("笔记数据保存失败, 请联系我们的技术支持帮您解决问题。"+ errcode.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    return;
+                    return false;
                 }
                 
                 //打包完成删除临时文件夹
@@ -692,10 +695,12 @@ namespace EvleVo.KMS.Clients.HTMLEdit
                 {
                     curDir.Delete(true);
                 }
+                return true;
             }
             else
             {
                 MessageBox.Show("笔记数据保存失败(保存临时文件夹内容失败), 请联系我们的技术支持帮您解决问题。", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);           
+                return false;
             }
        }
 #endregion 
