@@ -671,24 +671,28 @@ namespace EvleVo.KMS.Clients.HTMLEdit
             DirectoryInfo curDir = new DirectoryInfo(saveTemppath);            
             if (this.HTMLEditorCore.FunctionExtender.SaveTo(saveTemppath) == true)
             {
-                //已有笔记文件 先删除
+                //已有笔记文件 打包成功后再替换
                 string noteDataPath = System.IO.Path.Combine(Configuration.ConfigurationTools.GetUserNoteData(Configuration.UserContext.Current.UserId),
                                         note.NoteId + ".nf");
 
-                // Any existing .nf file is removed before packing. If packing then fails, that
-                // file is already gone and the temporary folder stays on disk.
-                if (System.IO.File.Exists(noteDataPath) == true)
+                // The folder is packed into a file beside the note file first, so an existing
+                // .nf file is replaced only once packing has succeeded. If packing fails, the old
+                // file is kept and the temporary folder stays on disk.
+                string packedPath = noteDataPath + ".tmp";
+                if (System.IO.File.Exists(packedPath) == true)
                 {
-                    System.IO.File.Delete(noteDataPath);
+                    System.IO.File.Delete(packedPath);
                 }
 
-                int errcode = NoteNativeMethods.PacketDirToFile(saveTemppath, noteDataPath);
+                int errcode = NoteNativeMethods.PacketDirToFile(saveTemppath, packedPath);
                 if (errcode != 0)
                 {
                     //打包异常
                     MessageBox.Show("笔记数据保存失败, 请联系我们的技术支持帮您解决问题。"+ errcode.ToString(), "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return false;
                 }
+                System.IO.File.Copy(packedPath, noteDataPath, true);
+                System.IO.File.Delete(packedPath);
                 
                 //打包完成删除临时文件夹
                 if (curDir.Exists)
