@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using EvleVo.KMS.Clients;
 using EvleVo.KMS.Clients.Business;
 using EvleVo.KMS.Clients.Configuration;
@@ -12,6 +15,9 @@ using Xunit;
 using Bibliography = EvleVo.KMS.Clients.Model.Bibliography;
 using File = System.IO.File;
 using Folder = Ixririo.EvleVo.Model.Folder;
+using RSSSource = EvleVo.KMS.Clients.Business.RSSSource;
+using RSSSourceType = EvleVo.KMS.Clients.Business.RSSSourceType;
+using Application = System.Windows.Forms.Application;
 
 namespace EvleVo.Tests
 {
@@ -61,6 +67,43 @@ namespace EvleVo.Tests
             Tree.DeleteAll(null, EventArgs.Empty);
             Assert.Null(references.GetBibliographyByBibliograpyId(gone.BibliographyId));
             Assert.NotNull(references.GetBibliographyByBibliograpyId(back.BibliographyId));
+        }
+
+        [Fact]
+        public void RssHistoryCleanUpThatFailsToReadAFeedSaysSoAndCloses()
+        {
+            // A feed subscribed from a file, whose stored copy then no longer reads as XML.
+            string feed = Path.Combine(Path.GetTempPath(), "feed-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(feed, "<?xml version=\"1.0\" encoding=\"utf-8\"?><rss version=\"2.0\"><channel><title>Tests</title><link>http://127.0.0.1/</link><description>d</description><item><title>Only item</title><link>http://127.0.0.1/1</link></item></channel></rss>");
+            RSSSource source = new RSSSourceType(Guid.Empty, "未分组订阅").CreateSouces(new Uri(feed).AbsoluteUri, "Feed");
+            source.InsertSource(source);
+            for (int i = 0; i < 300 && source.GetItems().Count == 0; i++)
+                Thread.Sleep(100);
+            File.WriteAllText(Path.Combine(RSSSource.BaseRssDataPath, source.ID.ToString(), source.GetItems()[0].FileName), "<rss><channel>");
+            File.Delete(feed);
+
+            // 历史数据清理 of the RSS tree: the waiting form reports the failure and closes (given up on after 10 s).
+            EvleVoApplication.Application.LiteratureGainTabBar = new LiteratureFetchTabBar();
+            List<string> shown = new List<string>();
+            DateTime end = DateTime.Now.AddSeconds(10);
+            using (WaittingForm waiting = new WaittingForm())
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        shown.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                        box.Close();
+                    }
+                    if (DateTime.Now > end)
+                        waiting.Close();
+                };
+                timer.Start();
+                waiting.ShowDialog();
+            }
+            source.Remove();
+            Assert.Single(shown);
         }
     }
 }

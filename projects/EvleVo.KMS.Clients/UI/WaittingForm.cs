@@ -58,7 +58,7 @@ namespace EvleVo.KMS.Clients.UI
             EvleVoApplication.Application.LiteratureGainTabBar.SetBarLogo(new Guid("1188800c-1c5f-4fa5-851f-827ac63a04cb"), KMS.Clients.Resources.Resources.RssSource);
             // Replaces any thread passed to the constructor, so cancel and close abort this fetch
             // thread. An abort lands in the empty catch, and the runtime re-raises it at the end
-            // of the catch, ending the thread.
+            // of the catch, ending the thread. Any other failure is shown and closes this form.
             thread = new Thread(()=>
             {
                 try
@@ -78,9 +78,17 @@ namespace EvleVo.KMS.Clients.UI
                         this.Close();
                     });
                 }
-                catch
+                catch (ThreadAbortException)
                 {
 
+                }
+                catch (Exception ex)
+                {
+                    this.BeginInvoke((MethodInvoker)delegate
+                    {
+                        MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        this.Close();
+                    });
                 }
             });
             thread.Start(); 
