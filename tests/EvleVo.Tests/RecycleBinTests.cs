@@ -82,19 +82,40 @@ namespace EvleVo.Tests
             File.WriteAllText(Path.Combine(RSSSource.BaseRssDataPath, source.ID.ToString(), source.GetItems()[0].FileName), "<rss><channel>");
             File.Delete(feed);
 
-            // 历史数据清理 of the RSS tree: the waiting form reports the failure and closes (given up on after 10 s).
+            List<string> shown;
+            using (WaittingForm waiting = new WaittingForm())
+                shown = ShowWaiting(waiting);
+            source.Remove();
+            // The waiting form reports the failure and closes.
+            Assert.Single(shown);
+        }
+
+        [Fact]
+        public void RssHistoryCleanUpOpensItsDialogEachTime()
+        {
+            // With no feeds the counts come at once, before the waiting form is fully shown; each run opens the clean-up dialog.
+            for (int i = 0; i < 3; i++)
+                using (WaittingForm waiting = new WaittingForm())
+                    Assert.Equal(new[] { "RSS历史数据清理" }, ShowWaiting(waiting));
+        }
+
+        /// <summary>
+        /// Shows the waiting form of 历史数据清理 (the RSS tree's clean-up) and gives the texts of the message boxes
+        /// and the titles of the clean-up dialogs shown while it is up, closing each; the waiting form is closed after 10 s.
+        /// </summary>
+        static List<string> ShowWaiting(WaittingForm waiting)
+        {
             EvleVoApplication.Application.LiteratureGainTabBar = new LiteratureFetchTabBar();
             List<string> shown = new List<string>();
             DateTime end = DateTime.Now.AddSeconds(10);
-            using (WaittingForm waiting = new WaittingForm())
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += delegate
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f is DelRssInfoFrm || f.GetType().Name == "MessageBoxForm").ToList())
                     {
-                        shown.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-                        box.Close();
+                        shown.Add(form is DelRssInfoFrm ? form.Text : (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+                        form.Close();
                     }
                     if (DateTime.Now > end)
                         waiting.Close();
@@ -102,8 +123,7 @@ namespace EvleVo.Tests
                 timer.Start();
                 waiting.ShowDialog();
             }
-            source.Remove();
-            Assert.Single(shown);
+            return shown;
         }
     }
 }

@@ -41,9 +41,9 @@ namespace EvleVo.KMS.Clients.UI
             set { isCanle = value; }
         }
         /// <summary>
-        /// Registers the RSS tab, then loads the counts on a background thread. That thread hides
-        /// this form, shows DelRssInfoFrm modally over the main form, then closes this one. All
-        /// four queries finish before the dialog opens.
+        /// Registers the RSS tab, then loads the counts on a background thread. That thread has
+        /// this form's thread hide this form, show DelRssInfoFrm modally over the main form, then
+        /// close this one. All four queries finish before the dialog opens.
         /// </summary>
         private void WaittingForm_Load(object sender, EventArgs e)
         {
@@ -70,7 +70,8 @@ namespace EvleVo.KMS.Clients.UI
                     itemCount = RSSSourceItem.GetAllItemCount();
 
                     // Mono's X11 windows serve one UI thread only, so the forms are handled on this form's thread.
-                    this.Invoke((MethodInvoker)delegate
+                    // BeginInvoke posts there even before this form is fully shown, when Invoke would run them on this thread.
+                    this.BeginInvoke((MethodInvoker)delegate
                     {
                         this.Hide();
                         DelRssInfoFrm d = new DelRssInfoFrm(rssCollectItemList, rssNewItemList, rssUnreadItemList,itemCount);
