@@ -99,6 +99,16 @@ namespace EvleVo.Tests
                     Assert.Equal(new[] { "RSS历史数据清理" }, ShowWaiting(waiting));
         }
 
+        [Fact]
+        public void RssHistoryCleanUpThatRanIsNotCancelled()
+        {
+            using (WaittingForm waiting = new WaittingForm())
+            {
+                ShowWaiting(waiting);
+                Assert.False(waiting.IsCanle);
+            }
+        }
+
         /// <summary>
         /// Shows the waiting form of 历史数据清理 (the RSS tree's clean-up) and gives the texts of the message boxes
         /// and the titles of the clean-up dialogs shown while it is up, closing each; the waiting form is closed after 10 s.

@@ -138,12 +138,13 @@ namespace EvleVo.KMS.Clients.UI
         }
 
         /// <summary>
-        /// A close with CloseReason.UserClosing is treated like the cancel button: abort the fetch
-        /// and mark the run cancelled.
+        /// A close with CloseReason.UserClosing while the fetch still runs is treated like the
+        /// cancel button: abort the fetch and mark the run cancelled. The form's own close after
+        /// the fetch has ended is no cancel.
         /// </summary>
         private void WaittingForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && thread != null && thread.IsAlive)
             {
                 if (thread != null)
                 {
