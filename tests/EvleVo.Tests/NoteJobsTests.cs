@@ -297,6 +297,15 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void PdfNoteTextWithOctalEscapesIsRead()
+        {
+            // A stored PDF note whose text is UTF-16 written with PDF's octal escapes: "C" as \000C, "笔记" (7B14 8BB0) as \173\024\213\260.
+            byte[] fdf = Encoding.GetEncoding(28591).GetBytes("%FDF-1.2\n1 0 obj\n<</FDF<</Annots[2 0 R]>>>>\nendobj\n2 0 obj\n<</Type/Annot/Subtype/Text/M(D:20240102030405+00'00')/F 28/Name(Note)/Rect[100.000000 600.000000 132.000000 632.000000]/CreationDate(D:20240102030405+00'00')/Subj(Note)/T(jobs)/Contents(\u00fe\u00ff\\000C\\173\\024\\213\\260)/Page 1>>\nendobj\ntrailer\n<</Root 1 0 R>>\n%%EOF\n");
+            Note written = FDFParser.GetNoteList(new List<Note> { new Note { NoteId = Guid.NewGuid(), IsPDFNote = true, AttachInfo = fdf } }).Single();
+            Assert.Contains(FDFParser.ParseTextToRTF("C笔记"), written.Content);
+        }
+
+        [Fact]
         public void PdfNotesAreKeptWithTheReferenceAndShownAgain()
         {
             Bibliography bib = Reference("Full text");

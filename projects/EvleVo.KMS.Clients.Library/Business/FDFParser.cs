@@ -419,8 +419,8 @@ namespace EvleVo.KMS.Clients.Business
         public static byte[] ByteDataProcess(byte[] data)
         {
             // Resolves backslash escapes in raw note text. \n, \r, \t and \b become control bytes.
-            // A backslash before any other non-digit byte yields that byte, so "\(" gives '(' and
-            // "\\" gives '\'.
+            // A backslash before any other byte that is no octal digit yields that byte, so "\("
+            // gives '(' and "\\" gives '\'.
             List<byte> listData = new List<byte>();
             for (int i = 0; i < data.Length; i++)
             {
@@ -448,17 +448,17 @@ namespace EvleVo.KMS.Clients.Business
                                 i++;
                                 continue;
                             default:
-                                // A run of digits after the backslash is read as one decimal
-                                // number. Example: "\65" gives 65, which is added as the single
-                                // byte 0x41. A value of 0 adds no byte.
-                                if (data[i + 1] >= (byte)'0' && data[i + 1] <= (byte)'9')
+                                // One to three octal digits after the backslash give one byte,
+                                // as in PDF strings. Example: "\101" gives 0x41 and "\000" a
+                                // zero byte.
+                                if (data[i + 1] >= (byte)'0' && data[i + 1] <= (byte)'7')
                                 {
                                     int count = 0;
                                     StringBuilder sbNumber = new StringBuilder();
                                     count = i + 1;
-                                    while (count < data.Length)
+                                    while (count < data.Length && count <= i + 3)
                                     {
-                                        if (data[count] < (byte)'0' || data[count] > (byte)'9')
+                                        if (data[count] < (byte)'0' || data[count] > (byte)'7')
                                         {
                                             break;
                                         }
@@ -467,20 +467,7 @@ namespace EvleVo.KMS.Clients.Business
                                     }
                                     if (sbNumber.Length > 0)
                                     {
-                                        try
-                                        {
-                                            int nNumber = int.Parse(sbNumber.ToString());
-                                            if (nNumber << 24 >> 24 != 0)
-                                                listData.Add((byte)(nNumber << 24 >> 24));
-                                            if (nNumber << 16 >> 24 != 0)
-                                                listData.Add((byte)(nNumber << 16 >> 16));
-                                        }
-                                        catch
-                                        {
-                                            // A digit run too long for int adds one zero byte
-                                            // instead.
-                                            listData.Add(0x00);
-                                        }
+                                        listData.Add((byte)Convert.ToInt32(sbNumber.ToString(), 8));
                                         i = count - 1;
                                     }
                                     continue;

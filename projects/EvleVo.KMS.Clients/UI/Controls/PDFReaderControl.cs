@@ -569,19 +569,17 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                 continue;
                             default:
                                 #region 数字形式的转义
-                                // The run of digits is read as a decimal number. The low byte is
-                                // added when it is nonzero, and a second byte is added when bits
-                                // 8–15 are nonzero. For example, "\65" gives the single byte 65. A
-                                // value too large for int adds a 0 byte instead.
-                                if (data[i + 1] >= 48 && data[i + 1] <= 57)
+                                // One to three octal digits give one byte, as in PDF strings.
+                                // For example, "\101" gives the byte 65 and "\000" a zero byte.
+                                if (data[i + 1] >= 48 && data[i + 1] <= 55)
                                 {
                                     int endInex = 0;
                                     //查找连续的数字
                                     StringBuilder sb = new StringBuilder();
                                     endInex = i + 1;
-                                    for (; endInex < data.Length; endInex++)
+                                    for (; endInex < data.Length && endInex <= i + 3; endInex++)
                                     {
-                                        if (data[endInex] >= 48 && data[endInex] <= 57)
+                                        if (data[endInex] >= 48 && data[endInex] <= 55)
                                         {
                                             sb.Append((char)data[endInex]);
                                         }
@@ -592,32 +590,16 @@ namespace EvleVo.KMS.Clients.UI.Controls
                                     }
                                     if (sb.Length > 0)
                                     {
-                                        try
-                                        {
-                                            //转为数值
-                                            int value = int.Parse(sb.ToString(), System.Globalization.NumberStyles.Number);
-                                            if (value << 24 >> 24 != 0)
-                                            {
-                                                list.Add((byte)(value << 24 >> 24));
-                                            }
-                                            if (value << 16 >> 24 != 0)
-                                            {
-                                                list.Add((byte)(value << 16 >> 16));
-                                            }
-                                        }
-                                        catch
-                                        {
-                                            //解析失败时添加0
-                                            list.Add(0);
-                                        }
+                                        //转为数值
+                                        list.Add((byte)Convert.ToInt32(sb.ToString(), 8));
                                     }
                                     else
                                     {
                                         continue;
                                     }
-                                    // Resumes at the first non-digit byte. The loop's i++ then
-                                    // skips that byte, so it is not copied.
-                                    i = endInex;
+                                    // Resumes at the first byte after the digits, which the
+                                    // loop's i++ reaches next.
+                                    i = endInex - 1;
                                     continue;
                                 }
                                 else
