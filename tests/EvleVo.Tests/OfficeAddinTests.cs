@@ -358,9 +358,9 @@ namespace EvleVo.Tests
                 {
                     if (!(form is EditBibilography) || !form.Visible) continue;
                     timer.Stop();
-                    try { steps((EditBibilography)form, Part<System.Windows.Forms.ListView>(form, "listView")); }
+                    try { steps((EditBibilography)form, Field<System.Windows.Forms.ListView>(form, "listView")); }
                     catch (Exception ex) { error = ex; }
-                    Part<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+                    Field<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
                     return;
                 }
             };
@@ -369,7 +369,7 @@ namespace EvleVo.Tests
             if (error != null) throw new Exception("In the citation editor", error);
         }
 
-        static T Part<T>(object form, string name)
+        static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
         }
@@ -405,7 +405,7 @@ namespace EvleVo.Tests
                 InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
                 {
                     Click(list, 1);
-                    Part<System.Windows.Forms.Button>(editor, "btnEdit").PerformClick();
+                    Field<System.Windows.Forms.Button>(editor, "btnEdit").PerformClick();
                 });
                 FakeClient.Edited = null;
 
@@ -414,56 +414,43 @@ namespace EvleVo.Tests
             });
         }
 
+        /// <summary>"First." with one citation of Smith 2001 and Li 2003, edited in the citation editor by the steps: the document's text after.</summary>
+        static string EditedCitationOfSmithAndLi(Action<EditBibilography, System.Windows.Forms.ListView> steps)
+        {
+            FakeClient.Style = AuthorYearStyle();
+            var word = new Word.Application();
+            WordAddIn addIn;
+            Word.Document doc = OpenWithAddIn(word, "First.", out addIn);
+            word.Selection.Start = word.Selection.End = 5;
+            FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+            addIn.OnAction(new Control("btn_InsertRef"));
+            word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
+            InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), steps);
+            return doc.Content.Text;
+        }
+
         [Fact]
         public void AuthorHiddenOnAMovedRowIsHiddenForThatRowsWork()
         {
-            OnWordThread(() =>
+            OnWordThread(() => Assert.StartsWith("First(2003; Smith, 2001).", EditedCitationOfSmithAndLi((editor, list) =>
             {
-                FakeClient.Style = AuthorYearStyle();
-                var word = new Word.Application();
-                WordAddIn addIn;
-                Word.Document doc = OpenWithAddIn(word, "First.", out addIn);
-                word.Selection.Start = word.Selection.End = 5;
-                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
-                addIn.OnAction(new Control("btn_InsertRef"));
-
-                word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
-                InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
-                {
-                    Click(list, 1);
-                    Part<System.Windows.Forms.Button>(editor, "btnMoveUp").PerformClick();
-                    Part<System.Windows.Forms.CheckBox>(editor, "cboxAuthor").Checked = false;
-                });
-
-                Assert.StartsWith("First(2003; Smith, 2001).", doc.Content.Text);
-            });
+                Click(list, 1);
+                Field<System.Windows.Forms.Button>(editor, "btnMoveUp").PerformClick();
+                Field<System.Windows.Forms.CheckBox>(editor, "cboxAuthor").Checked = false;
+            })));
         }
 
         [Fact]
         public void PageTypedForTheWorkLeftInACitationIsShown()
         {
-            OnWordThread(() =>
+            // Smith's work is taken out of the citation; Li's, left alone, is cited at page 12.
+            OnWordThread(() => Assert.StartsWith("First(Li, 2003): 12.", EditedCitationOfSmithAndLi((editor, list) =>
             {
-                FakeClient.Style = AuthorYearStyle();
-                var word = new Word.Application();
-                WordAddIn addIn;
-                Word.Document doc = OpenWithAddIn(word, "First.", out addIn);
-                word.Selection.Start = word.Selection.End = 5;
-                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
-                addIn.OnAction(new Control("btn_InsertRef"));
-
-                // Smith's work is taken out of the citation; Li's, left alone, is cited at page 12.
-                word.Selection.Start = word.Selection.End = doc.Fields[1].Result.Start + 2;
-                InCitationEditor(() => addIn.OnAction(new Control("btn_EditRef")), (editor, list) =>
-                {
-                    Click(list, 0);
-                    Part<System.Windows.Forms.Button>(editor, "btnDelete").PerformClick();
-                    Part<System.Windows.Forms.CheckBox>(editor, "cboxPage").Checked = true;
-                    Part<System.Windows.Forms.TextBox>(editor, "txtPage").Text = ": 12";
-                });
-
-                Assert.StartsWith("First(Li, 2003): 12.", doc.Content.Text);
-            });
+                Click(list, 0);
+                Field<System.Windows.Forms.Button>(editor, "btnDelete").PerformClick();
+                Field<System.Windows.Forms.CheckBox>(editor, "cboxPage").Checked = true;
+                Field<System.Windows.Forms.TextBox>(editor, "txtPage").Text = ": 12";
+            })));
         }
     }
 
