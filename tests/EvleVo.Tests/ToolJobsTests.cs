@@ -137,6 +137,10 @@ namespace EvleVo.Tests
             Assert.Equal(new[] { "共导入1个RSS源。" }, Answered(() => Assert.True((bool)Call(import, "Accept"))));
             Assert.Equal(new[] { "共导入0个RSS源。" }, Answered(() => Assert.True((bool)Call(import, "Accept"))));
             Assert.Equal("Test feed", imported.GetSouces().Single().SourceName);
+            // The imported feed is fetched in the background: its items are in before the next test may remove the user's data.
+            for (int i = 0; i < 300 && imported.GetSouces().Single().GetItems().Count < 3; i++)
+                Thread.Sleep(100);
+            Assert.Equal(3, imported.GetSouces().Single().GetItems().Count);
 
             // Topic subscriptions: names are unique across the groups.
             Func<string, Alert> alert = name => new Alert { AlertId = Guid.NewGuid(), GroupId = Guid.NewGuid(), AlertName = name, SearchKeywords = name, DateCreate = DateTime.Now, LastUpdate = DateTime.Now, IsDeleted = "0" };
