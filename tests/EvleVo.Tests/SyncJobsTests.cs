@@ -100,18 +100,12 @@ namespace EvleVo.Tests
                 context.Response.OutputStream.Write(file, 0, file.Length);
                 context.Response.Close();
             }) { IsBackground = true }.Start();
-            FieldInfo address = typeof(DownLoad).GetField("requestAddress", BindingFlags.Static | BindingFlags.NonPublic);
-            object given = address.GetValue(null);
-            address.SetValue(null, "http://127.0.0.1:" + port + "/FileTransfer.ashx");
-            UserContext.Current.Account = UserContext.Current.Account ?? "sync";
-            UserContext.Current.Password = UserContext.Current.Password ?? "pw";
             try
             {
-                Assert.True(DownLoad.DownLoadFile(new AutoDownloadFile { BibliographyId = bib.BibliographyId, FileId = Guid.NewGuid() }, 0));
+                TestServer.DownLoadFrom(port, () => Assert.True(DownLoad.DownLoadFile(new AutoDownloadFile { BibliographyId = bib.BibliographyId, FileId = Guid.NewGuid() }, 0)));
             }
             finally
             {
-                address.SetValue(null, given);
                 listener.Stop();
             }
             Assert.Contains(new AttachmentBLL().GetAttachmentsByBibliographyId(bib.BibliographyId), a => a.Address == earlier && a.Title == "notes");

@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace EvleVo.Tests
 {
-    /// <summary>A free loopback port, the local server replacement (EvleVo.LocalServer.exe beside the tests) started on one, and the appSettings that point the client at a server.</summary>
+    /// <summary>A free loopback port, the local server replacement (EvleVo.LocalServer.exe beside the tests) started on one, and the appSettings and addresses that point the client at a server.</summary>
     static class TestServer
     {
         public static int FreePort()
@@ -51,6 +51,18 @@ namespace EvleVo.Tests
             object settings = section.GetType().GetProperty("Settings").GetValue(section, null);
             settings.GetType().GetMethod("Remove", new[] { typeof(string) }).Invoke(settings, new object[] { key });
             if (value != null) settings.GetType().GetMethod("Add", new[] { typeof(string), typeof(string) }).Invoke(settings, new object[] { key, value });
+        }
+
+        /// <summary>Runs the steps with the full-text downloads (DownLoad) pointed at a file service on the port, for a signed-in account.</summary>
+        public static void DownLoadFrom(int port, Action steps)
+        {
+            FieldInfo address = typeof(EvleVo.KMS.Clients.Business.DownLoad).GetField("requestAddress", BindingFlags.Static | BindingFlags.NonPublic);
+            object given = address.GetValue(null);
+            address.SetValue(null, "http://127.0.0.1:" + port + "/FileTransfer.ashx");
+            EvleVo.KMS.Clients.Configuration.UserContext.Current.Account = EvleVo.KMS.Clients.Configuration.UserContext.Current.Account ?? "jobs";
+            EvleVo.KMS.Clients.Configuration.UserContext.Current.Password = EvleVo.KMS.Clients.Configuration.UserContext.Current.Password ?? "pw";
+            try { steps(); }
+            finally { address.SetValue(null, given); }
         }
     }
 }

@@ -190,22 +190,19 @@ namespace EvleVo.Tests
             Bibliography manual = Reference("Downloaded by the sync", 2020, false), single = Reference("Downloaded alone", 2020, false);
             int port = TestServer.FreePort();
             HttpListener listener = ProgramsTests.Serve(port, request => Encoding.UTF8.GetBytes("%PDF-1.4"));
-            FieldInfo address = typeof(DownLoad).GetField("requestAddress", BindingFlags.Static | BindingFlags.NonPublic);
-            object given = address.GetValue(null);
-            address.SetValue(null, "http://127.0.0.1:" + port + "/FileTransfer.ashx");
-            UserContext.Current.Account = UserContext.Current.Account ?? "jobs";
-            UserContext.Current.Password = UserContext.Current.Password ?? "pw";
             try
             {
-                for (int i = 0; i < 2; i++)
+                TestServer.DownLoadFrom(port, () =>
                 {
-                    Assert.True(DownLoad.DownLoadFile(new AutoDownloadFile { BibliographyId = manual.BibliographyId, FileId = Guid.NewGuid() }, 0));
-                    DownLoad.DownLoadFile(new object[] { new AutoDownloadFile { BibliographyId = single.BibliographyId, FileId = Guid.NewGuid() }, false });
-                }
+                    for (int i = 0; i < 2; i++)
+                    {
+                        Assert.True(DownLoad.DownLoadFile(new AutoDownloadFile { BibliographyId = manual.BibliographyId, FileId = Guid.NewGuid() }, 0));
+                        DownLoad.DownLoadFile(new object[] { new AutoDownloadFile { BibliographyId = single.BibliographyId, FileId = Guid.NewGuid() }, false });
+                    }
+                });
             }
             finally
             {
-                address.SetValue(null, given);
                 listener.Stop();
             }
             Assert.Single(new AttachmentBLL().GetAttachmentsByBibliographyId(manual.BibliographyId));

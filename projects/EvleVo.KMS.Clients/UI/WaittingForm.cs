@@ -146,10 +146,7 @@ namespace EvleVo.KMS.Clients.UI
         {
             if (e.CloseReason == CloseReason.UserClosing && thread != null && thread.IsAlive)
             {
-                if (thread != null)
-                {
-                    thread.Abort();
-                }
+                thread.Abort();
                 isCanle = true;
             }
         }
