@@ -193,13 +193,18 @@ namespace EvleVo.Tests
         }
 
         [Fact]
-        public void EditedAuthorsCountAsChangedOnlyWhenTheyDiffer()
+        public void EditedFieldsCountAsChangedOnlyWhenTheyDiffer()
         {
             Bibliography bibliography = new Bibliography(Guid.NewGuid()) { Title = "No authors yet" };
             bool changed;
             new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("Authors"), "Marie Curie", bibliography, out changed);
             Assert.True(changed);
             new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("Authors"), "Marie Curie", bibliography, out changed);
+            Assert.False(changed);
+            // The media type chosen from its list (纸张, 联机网络, 磁盘, 光盘).
+            new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("MediaType"), "光盘", bibliography, out changed);
+            Assert.True(changed);
+            new BibliographyBLL().ValidatorAndDisplay(typeof(Bibliography).GetProperty("MediaType"), "光盘", bibliography, out changed);
             Assert.False(changed);
         }
 

@@ -205,6 +205,7 @@ namespace EvleVo.KMS.Clients.Business
                     {
                         // Unrecognised text leaves MediaType and isSame as they are, and the input
                         // is returned unchanged.
+                        MediaType mediaType = bibliography.MediaType;
                         switch (value)
                         {
                             case "纸张":          //纸张
@@ -221,6 +222,10 @@ namespace EvleVo.KMS.Clients.Business
                                 break;
                             default:
                                 break;
+                        }
+                        if (mediaType != bibliography.MediaType)
+                        {
+                            isSame = true;
                         }
                         break;
                     }
