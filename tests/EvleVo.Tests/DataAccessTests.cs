@@ -208,6 +208,14 @@ namespace EvleVo.Tests
             Assert.False(changed);
         }
 
+        [Fact]
+        public void CheckedFieldsKeepTheValueEntered()
+        {
+            Bibliography paper = new Bibliography(Guid.NewGuid()) { Title = "A conference paper", Type = BibliographyType.Conference };
+            Assert.True(new BibliographyBLL().ValidatorField(paper, typeof(Bibliography).GetProperty("Issue"), "第3期"));
+            Assert.Equal("第3期", paper.Issue);
+        }
+
         object Execute(string sql)
         {
             using (DbConnection connection = new SQLiteConnection("Data Source=" + database))

@@ -652,13 +652,13 @@ namespace EvleVo.KMS.Clients.Business
             {
                 case "Issue":   //期刊的期
                     {
-                        // For conference papers dispose stays empty, so Issue is set to empty and
-                        // false is returned.
+                        // Conference papers keep the issue text exactly as entered.
+                        dispose = value;
                         if (bibliography.Type != BibliographyType.Conference)
                         {
                             dispose = DataFormat.IssueDispose(value);
-                            isOneBoolean = bibliography.Issue != dispose;
                         }
+                        isOneBoolean = bibliography.Issue != dispose;
                         bibliography.Issue = dispose; ;
                         return isOneBoolean;
                     }
