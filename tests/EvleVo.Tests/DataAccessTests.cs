@@ -214,6 +214,8 @@ namespace EvleVo.Tests
             Bibliography paper = new Bibliography(Guid.NewGuid()) { Title = "A conference paper", Type = BibliographyType.Conference };
             Assert.True(new BibliographyBLL().ValidatorField(paper, typeof(Bibliography).GetProperty("Issue"), "第3期"));
             Assert.Equal("第3期", paper.Issue);
+            Assert.True(new BibliographyBLL().ValidatorField(paper, typeof(Bibliography).GetProperty("PageScope"), "12-15,120-125"));
+            Assert.Equal("12-15,120-125", paper.PageScope);
         }
 
         object Execute(string sql)

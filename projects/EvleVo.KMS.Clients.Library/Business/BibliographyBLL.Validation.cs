@@ -713,11 +713,11 @@ namespace EvleVo.KMS.Clients.Business
                 case "PageScope":       //页码范围
                     {
                         dispose = DataFormat.PageScopeDispose(value);
-                        // Here page ranges are cut to 10 characters. "1234-12345678" becomes
-                        // "1234-12345".
-                        if (!string.IsNullOrEmpty(dispose) && dispose.Length > 10)
+                        // As in ValidatorAndDisplay, over 50 characters only the last
+                        // comma-separated part is cut, so no page number is cut in half.
+                        if (!string.IsNullOrEmpty(dispose) && dispose.Length > 50 && dispose.LastIndexOf(',') != -1)
                         {
-                            dispose = dispose.Substring(0, 10);
+                            dispose = dispose.Remove(dispose.LastIndexOf(','));
                         }
                         isOneBoolean = dispose != bibliography.PageScope;
                         bibliography.PageScope = dispose;
