@@ -80,8 +80,8 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             try
             {
 
-                // Resolve returns null for empty input or input with no records, so callers of
-                // ParseExportData can get null.
+                // Resolve returns null for empty input, input with no records or a record that
+                // cannot be read, so callers of ParseExportData can get null.
                 listSpiderResult = Resolve(txtData);
                 return listSpiderResult;
 
@@ -126,6 +126,7 @@ namespace EvleVo.KMS.Clients.ImportOrExport
             }
             catch (Exception)
             {
+                return null;
             }
             return listSpiderResults;
         }

@@ -238,6 +238,14 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void CssciExportWithARecordItCannotReadIsNoPartialList()
+        {
+            // The second record lacks 【年代卷期】: reading it fails, and the text is not read as the first record alone.
+            string text = File.ReadAllText(Sample("cssci.txt")) + "【文件序号】2\r\n【来源篇名】缺年代的研究\r\n【参考文献】\r\n------------\r\n";
+            Assert.Null(new CssciImport().ParseExportData(text));
+        }
+
+        [Fact]
         public void IsiAuthorsCarryTheirRecordsId()
         {
             Bib b = new SCITex().Import(Sample("isi.txt"), false, Encoding.UTF8).Single();
