@@ -462,9 +462,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                 }
 
 
-                // Returns the text assigned to the last record in the list, not necessarily the
-                // one for bibId.
-                return newYearText;
+                // Returns the text assigned to the record for bibId, or the last one assigned
+                // when bibId is not in the list.
+                MemoryData md_Bib = ls_MemoryData.Find(memData => memData.BibliographyID.Equals(bibId));
+                return md_Bib != null ? md_Bib.PublishYearDisplayText : newYearText;
             }
             catch (Exception)
             {

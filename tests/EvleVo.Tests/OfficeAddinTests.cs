@@ -329,7 +329,8 @@ namespace EvleVo.Tests
             OnWordThread(() =>
             {
                 FakeClient.Style = AuthorYearStyle();
-                FakeClient.Selected = new[] { Reference("Smith J", "Alpha", "Nature", 2001), Reference("Li M", "Beta", "Cell", 2003) };
+                Bibliography smith = Reference("Smith J", "Alpha", "Nature", 2001);
+                FakeClient.Selected = new[] { smith, Reference("Li M", "Beta", "Cell", 2003) };
                 var word = new Word.Application();
                 WordAddIn addIn;
                 Word.Document doc = OpenWithAddIn(word, "Known results", out addIn);
@@ -344,6 +345,11 @@ namespace EvleVo.Tests
                 word.Selection.Start = word.Selection.End = 0;
                 addIn.OnAction(new Control("btn_InsertRef"));
                 Assert.Contains("(Smith, 2001B; Li, 2003)", doc.Content.Text);
+                // The add-in's year text asked for one of the two Smith 2001 works is the one it gives that work.
+                var memory = (MemoryDataProcessor)typeof(Globals).GetField("MemoryDataProcessor", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                List<MemoryData> same = null;
+                string year = memory.GenerateAuthorYearDispText(smith.BibliographyId, "2001", SameAuthorYearAppedSuffix.AppedUper, ref same);
+                Assert.Equal(same.Find(m => m.BibliographyID == smith.BibliographyId).PublishYearDisplayText, year);
             });
         }
 
