@@ -511,9 +511,10 @@ namespace EvleVo.KMS.Clients.OfficeAddin
                         }
                     }//for
                 }
-                // The text returned is the one given to the last entry in the sorted list, not
-                // necessarily the one for bibId.
-                return result;
+                // Returns the text assigned to the record for bibId, or the last one assigned
+                // when bibId is not in the list.
+                MemoryData md_Bib = ls_MemoryData.Find(memData => memData.BibliographyID.Equals(bibId));
+                return md_Bib != null ? md_Bib.PublishYearDisplayText : result;
             }
             catch (Exception)
             {
