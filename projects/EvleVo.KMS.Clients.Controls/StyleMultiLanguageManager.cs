@@ -27,8 +27,9 @@ namespace EvleVo.KMS.Clients.Controls
         private Label label1;
         public ListBox lstLanguage;
         /// <summary>
-        /// Snapshot of the available languages taken at load; Cancel writes it back as the language
-        /// list of the style language.
+        /// Snapshot of the style language's languages taken at load, as copies, since the handlers
+        /// change the stored entries themselves; Cancel writes it back as the language list of the
+        /// style language.
         /// </summary>
         private List<LanguageSystem> lanList = new List<LanguageSystem>();
         private Button btnCancel;
@@ -349,8 +350,8 @@ namespace EvleVo.KMS.Clients.Controls
         }
 
         /// <summary>
-        /// Only entries with IsAvailible set are shown and kept in the snapshot. The default row
-        /// gets a "*" suffix, which the other handlers use to recognise it.
+        /// Every entry is kept in the snapshot, but only entries with IsAvailible set are shown. The
+        /// default row gets a "*" suffix, which the other handlers use to recognise it.
         /// </summary>
         private void MultiLanguageManager_Load(object sender, EventArgs e)
         {
@@ -359,9 +360,9 @@ namespace EvleVo.KMS.Clients.Controls
             {
                 foreach (LanguageSystem language in lanList)
                 {
+                    this.lanList.Add(new LanguageSystem { LanguageName = language.LanguageName, ISOLanguageName = language.ISOLanguageName, IsAvailible = language.IsAvailible, IsDefaultLanguage = language.IsDefaultLanguage });
                     if (language.IsAvailible)
                     {
-                        this.lanList.Add(language);
                         if (language.IsDefaultLanguage)
                         {
                             lstLanguage.Items.Add(language.LanguageName.ToString() + "*");
@@ -402,7 +403,7 @@ namespace EvleVo.KMS.Clients.Controls
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // With no available languages at load there is nothing to restore, so the stored list
+            // With no languages at load there is nothing to restore, so the stored list
             // is left as it is. The button's DialogResult of Cancel closes a form that is shown
             // modally.
             if (this.lanList.Count >= 1)

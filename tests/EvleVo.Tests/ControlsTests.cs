@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EvleVo.KMS.Clients.Controls;
@@ -104,6 +105,27 @@ namespace EvleVo.Tests
                 Field<Button>(manager, "btnDel").PerformClick();
             }
             Assert.Equal(new[] { japanese, chinese }, languages);
+        }
+
+        [Fact]
+        public void CancelKeepsTheUnavailableLanguagesAndTheDefaultAsLoaded()
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
+            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", new List<LanguageSystem> {
+                new LanguageSystem { LanguageName = "日文", ISOLanguageName = "ja" },   // not available: no row
+                new LanguageSystem { LanguageName = "中文", ISOLanguageName = "zh-CHS", IsAvailible = true, IsDefaultLanguage = true },
+                English() });
+            using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
+            {
+                manager.Show();
+                manager.lstLanguage.SelectedIndex = 1;   // 英文
+                Field<Button>(manager, "btnIsDefault").PerformClick();
+                Field<Button>(manager, "btnCancel").PerformClick();
+            }
+            List<LanguageSystem> stored = StyleGeneral.Journal.MutilLanguageSystem["中文"];
+            Assert.Equal(new[] { "ja", "zh-CHS", "en" }, stored.Select(l => l.ISOLanguageName));
+            Assert.Equal(new[] { false, true, false }, stored.Select(l => l.IsDefaultLanguage));
         }
 
         [Fact]
