@@ -277,7 +277,10 @@ namespace EvleVo.KMS.Clients.Controls
         /// <param name="e"></param>
         private void btnDel_Click(object sender, EventArgs e)
         {
-            // A trailing "*" on the row text marks the default language, which cannot be deleted.
+            // With no row selected (an empty list) there is nothing to delete. A trailing "*" on
+            // the row text marks the default language, which cannot be deleted.
+            if (lstLanguage.SelectedItem == null)
+                return;
             string language = lstLanguage.SelectedItem.ToString();
             if (language.IndexOf("*") == -1)
             {
@@ -306,6 +309,8 @@ namespace EvleVo.KMS.Clients.Controls
         /// <param name="e"></param>
         private void btnIsDefault_Click(object sender, EventArgs e)
         {
+            if (lstLanguage.SelectedItem == null)
+                return;
             string language = lstLanguage.SelectedItem.ToString();
             // The row is already the default, so nothing changes.
             if (language.IndexOf("*") != -1)

@@ -129,6 +129,20 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void DeleteAndSetDefaultWithNoLanguageRowDoNothing()
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
+            using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
+            {
+                manager.Show();
+                Field<Button>(manager, "btnDel").PerformClick();
+                Field<Button>(manager, "btnIsDefault").PerformClick();
+            }
+            Assert.Empty(StyleGeneral.Journal.MutilLanguageSystem);
+        }
+
+        [Fact]
         public void UrlTemplatesReplaceTheRowsAndSkipEmptyOnes()
         {
             using (Form form = new Form())
