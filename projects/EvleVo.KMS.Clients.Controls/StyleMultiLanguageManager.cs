@@ -293,8 +293,9 @@ namespace EvleVo.KMS.Clients.Controls
                         lanList.Remove(lanList.FindAll(subList => subList.IsAvailible)[lstLanguage.SelectedIndex]);
                     lstLanguage.Items.Remove(lstLanguage.SelectedItem);//移除ListBox上的一行
                     // Re-selecting the first row fires SelectedIndexChanged, so the button states
-                    // are refreshed for that row.
-                    lstLanguage.SelectedIndex = 0;
+                    // are refreshed for that row. With the last row gone there is none to select.
+                    if (lstLanguage.Items.Count > 0)
+                        lstLanguage.SelectedIndex = 0;
                 }
             }
             else

@@ -143,6 +143,23 @@ namespace EvleVo.Tests
         }
 
         [Fact]
+        public void DeletingTheLastLanguageRowEmptiesTheList()
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
+            List<LanguageSystem> languages = new List<LanguageSystem> { English() };   // added to a style with no default
+            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", languages);
+            using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
+            {
+                manager.Show();
+                OfficeAddinTests.AnswerNextDialog(DialogResult.Yes);
+                Field<Button>(manager, "btnDel").PerformClick();
+                Assert.Empty(manager.lstLanguage.Items);
+            }
+            Assert.Empty(languages);
+        }
+
+        [Fact]
         public void UrlTemplatesReplaceTheRowsAndSkipEmptyOnes()
         {
             using (Form form = new Form())
