@@ -248,9 +248,21 @@ namespace EvleVo.Tests
             foreach (string name in new[] { "甲出版社" + tag, "乙出版社" + tag })
                 new PublisherBLL().AddPublisher(new Publisher { PublisherId = Guid.NewGuid(), PublisherName = name, PublisherEnName = "" });
             JournalNameManager manager = new JournalNameManager();
+            // The journal count links are counted and then hidden for publishers, on the window's thread.
+            LinkLabel all = Field<LinkLabel>(manager, "linkAll");
+            List<int> threads = new List<int>();
+            all.TextChanged += delegate { lock (threads) threads.Add(Thread.CurrentThread.ManagedThreadId); };
+            all.VisibleChanged += delegate { lock (threads) threads.Add(Thread.CurrentThread.ManagedThreadId); };
             manager.Show();
+            for (DateTime end = DateTime.Now.AddSeconds(10); !Field<bool>(manager, "AllowClose") && DateTime.Now < end; )
+                Application.DoEvents();
             TreeView tree = Field<TreeView>(manager, "tvDictionary");
             tree.SelectedNode = tree.Nodes.Find("NodePublisher", true)[0];
+            for (DateTime end = DateTime.Now.AddSeconds(10); all.Visible && DateTime.Now < end; )
+                Application.DoEvents();
+            Assert.False(all.Visible);
+            lock (threads)
+                Assert.Equal(new[] { Thread.CurrentThread.ManagedThreadId }, threads.Distinct());
             List<Publisher> shown = Field<List<Publisher>>(manager, "PublisherCache");
             ListView list = Field<ListView>(manager, "lsvJournalName");
             list.SelectedIndices.Clear();

@@ -1207,6 +1207,14 @@ namespace EvleVo.KMS.Clients.UI
         /// </summary>
         private void SetLinkLabel(string currentNodeName)
         {
+            // Every caller queues this method on a thread-pool thread; the links and the lists
+            // behind them belong to the UI thread, so the work is handed there with Invoke, which
+            // blocks the worker until it is done.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(delegate() { this.SetLinkLabel(currentNodeName); }));
+                return;
+            }
             switch (currentNodeName)
             {
                 case "JournalName":
@@ -1243,24 +1251,12 @@ namespace EvleVo.KMS.Clients.UI
                         }
                     }
 
-                    // Every caller here queues this method on a thread-pool thread, so this branch
-                    // is the one taken. The counts and AllowClose are written only through Invoke,
-                    // which blocks the worker until the UI thread has applied them.
-                    if (this.linkAll.InvokeRequired)
-                    {
-                        MethodInvoker showMethodInvoker = new MethodInvoker(
-                             delegate()
-                             {
-                                 this.linkAll.Text = this.allJournalNames.Count.ToString();
-                                 this.linkLabelChinese.Text = this.chineseJournalNames.Count.ToString();
-                                 this.linkLabelChineseForeign.Text = this.chinese_foreignJournalNames.Count.ToString();
-                                 this.linkLabelForeign.Text = this.foreignJournalNames.Count.ToString();
-                                 // The only assignment in this file that lets the dialog close.
-                                 this.AllowClose = true;
-                             }
-                            );
-                        this.linkAll.Invoke(showMethodInvoker);
-                    }
+                    this.linkAll.Text = this.allJournalNames.Count.ToString();
+                    this.linkLabelChinese.Text = this.chineseJournalNames.Count.ToString();
+                    this.linkLabelChineseForeign.Text = this.chinese_foreignJournalNames.Count.ToString();
+                    this.linkLabelForeign.Text = this.foreignJournalNames.Count.ToString();
+                    // The only assignment in this file that lets the dialog close.
+                    this.AllowClose = true;
                     break;
                 default:
                     this.labelAll.Visible = false;
@@ -2121,8 +2117,8 @@ namespace EvleVo.KMS.Clients.UI
         /// <summary>
         /// A type's full list is fetched only while it is empty, so an empty dictionary is asked
         /// for again each time its node is chosen. Columns are rebuilt before binding. The count
-        /// links are refreshed on a thread-pool thread, and for types other than journals that call
-        /// only hides them.
+        /// links are refreshed through a thread-pool thread, which hands the work back to the UI
+        /// thread, and for types other than journals that call only hides them.
         /// </summary>
         private void tvDictionary_AfterSelect(object sender, TreeViewEventArgs e)
         {
