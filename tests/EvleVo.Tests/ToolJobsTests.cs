@@ -270,6 +270,9 @@ namespace EvleVo.Tests
             OfficeAddinTests.AnswerNextDialog(DialogResult.Yes);
             Call(manager, "DeletePublisher");
             Assert.Equal(new[] { "乙出版社" + tag }, Field<List<Publisher>>(manager, "allPublisher").Select(p => p.PublisherName).Where(n => n.EndsWith(tag)).ToArray());
+            // A double-click with no row selected opens nothing.
+            list.SelectedIndices.Clear();
+            Call(manager, "lsvJournalName_MouseDoubleClick", list, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
             manager.Dispose();
         }
 

@@ -1292,7 +1292,8 @@ namespace EvleVo.KMS.Clients.UI
         {
             if (e.Button == MouseButtons.Left)
             {
-                if (this.lsvJournalName.SelectedIndices[0] != -1 &&
+                if (this.lsvJournalName.SelectedIndices.Count > 0 &&
+                    this.lsvJournalName.SelectedIndices[0] != -1 &&
                     this.lsvJournalName.SelectedIndices[0] < this.lsvJournalName.Items.Count)
                 {
                     int i = this.lsvJournalName.SelectedIndices[0];
