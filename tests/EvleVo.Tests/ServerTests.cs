@@ -130,8 +130,11 @@ namespace EvleVo.Tests
         /// <summary>One pass of the client's sync thread: uploads the queue, downloads the change logs, then stops.</summary>
         static void Sync()
         {
-            Synchronization.ItemSynchronizingNum += e => Synchronization.Stop();
+            // Waits for the pass to begin, as a pass before it left the status Stopped.
+            ManualResetEvent begun = new ManualResetEvent(false);
+            Synchronization.ItemSynchronizingNum += e => { Synchronization.Stop(); begun.Set(); };
             Synchronization.Start();
+            Assert.True(begun.WaitOne(60000));
             for (int i = 0; i < 600 && Synchronization.Status != SynchronizeStatus.Stopped; i++) Thread.Sleep(100);
             Assert.Equal(SynchronizeStatus.Stopped, Synchronization.Status);
         }
@@ -155,6 +158,21 @@ namespace EvleVo.Tests
             TeamWorkSynchronization team = new TeamWorkSynchronization(UserContext.SessionId);
             int groupId = team.UpdateGroupInfo(new GroupInfo { Name = "Readers" });
             Assert.Contains(team.GetChangeLogByVersion(0), log => log.ObjectType == 5 && log.GroupID == groupId && Serializable.XmlDeserialize<GroupInfo>(log.KeepData).Name == "Readers");
+        });
+
+        [Fact]
+        public void GroupRecoveredTwiceInOneRunIsSentUpBothTimes() => Client(() =>
+        {
+            // A group and its share folder kept only here, queued for recovery as a data recovery queues them, twice.
+            ShareFolder folder = new ShareFolder { ShareFolderId = Guid.NewGuid(), ShareFolderName = "Readers", GroupId = Guid.NewGuid(), UserId = UserContext.Current.UserId, DateCreated = DateTime.Now, LastUpdate = DateTime.Now, Description = "" };
+            PhysicalData<ShareFolder>.GetInstance(UserContext.Current.UserId).Insert(folder);
+            GroupBLL.AddInOrUpdateGroup(new Group { GroupId = folder.GroupId, Name = "Readers", UserId = UserContext.Current.UserId, ShareFolderId = folder.ShareFolderId, DateCreated = DateTime.Now, LastUpdate = DateTime.Now, Timestamp = DateTime.Now });
+            for (int i = 0; i < 2; i++)
+            {
+                Synchronization.Synchronize(ItemType.Group, folder.GroupId, EvleVo.KMS.Clients.Model.OperationType.Update);
+                Sync();
+                Assert.Null(Synchronization.GetSynchronization(ItemType.Group, folder.GroupId));
+            }
         });
 
         [Fact]

@@ -1413,9 +1413,9 @@ namespace EvleVo.KMS.Clients.Business
                 // parentId is a static field reused as a scratch value. It now holds the server id
                 // of the folder just created.
                 parentId = teamworkSyn.UpdateShareBibFolder(shareBibFolder);
-                // folderIdDic is static and never cleared. Recovering the same share folder twice
-                // in one process makes Add throw on the duplicate key.
-                folderIdDic.Add(shareFolderId, parentId);
+                // folderIdDic is static and never cleared. Recovering the same share folder again
+                // in one process replaces its entry with the server id just created.
+                folderIdDic[shareFolderId] = parentId;
                 List<ShareFolder> shareFolderList = shareFolderBll.GetChildren(shareFolderId);
                 if (shareFolderList != null && shareFolderList.Count > 0)
                 {
