@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -117,6 +118,16 @@ namespace EvleVo.Tests
             Group group = new Group { GroupId = Guid.NewGuid(), Name = "Readers", Timestamp = DateTime.Now };
             GroupBLL.AddInOrUpdateGroup(group);
             Assert.Contains(new GroupBLL().GetLocalGroups(), g => g.GroupId == group.GroupId);
+        }
+
+        [Fact]
+        public void ReceivedInviteIsListedWhenItsInviterIsNotKeptHere()
+        {
+            // An invite and its message kept here, its inviter's record not (its look-up at the message's arrival failed).
+            InviteInfos invite = new InviteInfos { InviteID = Guid.NewGuid(), InviteUserId = Guid.NewGuid(), InviteeUserId = UserContext.Current.UserId, GroupId = Guid.NewGuid(), Email = "", Title = "Readers", Content = "", InviteTime = DateTime.Now, Timestamp = DateTime.Now, State = AcceptState.NoDispose };
+            PhysicalData<InviteInfos>.GetInstance(UserContext.Current.UserId).Insert(invite);
+            PhysicalData<Ixririo.EvleVo.Model.SystemMessage>.GetInstance(UserContext.Current.UserId).Insert(new Ixririo.EvleVo.Model.SystemMessage { SystemMessageID = Guid.NewGuid(), MessageType = MessageType.Invite, Sender = invite.InviteUserId, Owner = invite.InviteeUserId, MessageContent = "", RelateData = invite.InviteID.ToString() });
+            Assert.Equal(invite.InviteID, new InviteSystemInformationBLL().GetInviteInfos("invited").Single().InviteID);
         }
 
         [Fact]

@@ -221,9 +221,13 @@ namespace EvleVo.KMS.Clients.Business
                     break;
                 case "invited":
                     userInforForShow = InviteUserInfosDAL.SelectItemByItemId(InviteInfosItem.InviteUserId);
-                    // For received invites the inviter's user record is read without a null check.
-                    // It is expected to exist locally, saved by GetNewMessages.
-                    if (string.IsNullOrEmpty(userInforForShow.RealName))
+                    // For received invites the inviter's user record is expected to exist locally,
+                    // saved by GetNewMessages. When its look-up failed there, the name is left empty.
+                    if (userInforForShow == null)
+                    {
+                        InviteInfosItem.ShowName = string.Empty;
+                    }
+                    else if (string.IsNullOrEmpty(userInforForShow.RealName))
                     {
                         InviteInfosItem.ShowName = userInforForShow.UserName;
                     }
@@ -464,7 +468,7 @@ namespace EvleVo.KMS.Clients.Business
                         }
 
                         // The inviter's user record is cached locally once, so the received-invite
-                        // list can later resolve a name without a null check.
+                        // list can later resolve a name.
                         if (InviteUserInfosDAL.SelectItemByItemId(systemMessageItems[i].InviteUserId) == null)
                         {
 
