@@ -22,6 +22,27 @@ namespace EvleVo.Tests
             return new LanguageSystem { LanguageName = "英文", ISOLanguageName = "en", IsAvailible = true };
         }
 
+        /// <summary>A language that is not available: the language manager shows no row for it.</summary>
+        static LanguageSystem Japanese()
+        {
+            return new LanguageSystem { LanguageName = "日文", ISOLanguageName = "ja" };
+        }
+
+        static LanguageSystem DefaultChinese()
+        {
+            return new LanguageSystem { LanguageName = "中文", ISOLanguageName = "zh-CHS", IsAvailible = true, IsDefaultLanguage = true };
+        }
+
+        /// <summary>A new style whose language 中文 lists these languages, the list the language manager edits.</summary>
+        static List<LanguageSystem> ChineseStyleListing(params LanguageSystem[] languages)
+        {
+            StyleGeneral.Journal = new Journal();
+            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
+            List<LanguageSystem> listed = new List<LanguageSystem>(languages);
+            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", listed);
+            return listed;
+        }
+
         [Fact]
         public void AuthorFormatCommaOrderForcesSemicolonsAndOtherOrdersRestoreTheLoadedSeparators()
         {
@@ -91,12 +112,8 @@ namespace EvleVo.Tests
         [Fact]
         public void DeletingALanguageRemovesTheLanguageOfTheSelectedRow()
         {
-            StyleGeneral.Journal = new Journal();
-            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
-            LanguageSystem japanese = new LanguageSystem { LanguageName = "日文", ISOLanguageName = "ja" };   // not available: no row
-            LanguageSystem chinese = new LanguageSystem { LanguageName = "中文", ISOLanguageName = "zh-CHS", IsAvailible = true, IsDefaultLanguage = true };
-            List<LanguageSystem> languages = new List<LanguageSystem> { japanese, chinese, English() };
-            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", languages);
+            LanguageSystem japanese = Japanese(), chinese = DefaultChinese();
+            List<LanguageSystem> languages = ChineseStyleListing(japanese, chinese, English());
             using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
             {
                 manager.Show();
@@ -110,12 +127,7 @@ namespace EvleVo.Tests
         [Fact]
         public void CancelKeepsTheUnavailableLanguagesAndTheDefaultAsLoaded()
         {
-            StyleGeneral.Journal = new Journal();
-            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
-            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", new List<LanguageSystem> {
-                new LanguageSystem { LanguageName = "日文", ISOLanguageName = "ja" },   // not available: no row
-                new LanguageSystem { LanguageName = "中文", ISOLanguageName = "zh-CHS", IsAvailible = true, IsDefaultLanguage = true },
-                English() });
+            ChineseStyleListing(Japanese(), DefaultChinese(), English());
             using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
             {
                 manager.Show();
@@ -145,10 +157,7 @@ namespace EvleVo.Tests
         [Fact]
         public void DeletingTheLastLanguageRowEmptiesTheList()
         {
-            StyleGeneral.Journal = new Journal();
-            StyleGeneral.Journal.General.StyleLanguage.LanguageName = "中文";
-            List<LanguageSystem> languages = new List<LanguageSystem> { English() };   // added to a style with no default
-            StyleGeneral.Journal.MutilLanguageSystem.Add("中文", languages);
+            List<LanguageSystem> languages = ChineseStyleListing(English());   // added to a style with no default
             using (StyleMultiLanguageManager manager = new StyleMultiLanguageManager())
             {
                 manager.Show();
